@@ -1,0 +1,6 @@
+namespace telteZo.Modules.ChartWizard
+{
+	public partial class ChartWizard : Module
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace telteZo.Modules.ElementWizard
+{
+  public partial class ElementWizard : Module
+  {
+  }
+}

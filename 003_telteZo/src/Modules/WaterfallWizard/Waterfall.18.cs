@@ -1,0 +1,6 @@
+namespace telteZo.Modules.WaterfallWizard
+{
+    public partial class Waterfall
+    {
+    }
+}

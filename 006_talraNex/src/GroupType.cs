@@ -1,0 +1,8 @@
+namespace talraNex
+{
+    public enum GroupType
+    {
+        Domain = 1,
+        SharePoint = 2
+    }
+}
