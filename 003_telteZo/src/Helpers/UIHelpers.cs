@@ -767,7 +767,7 @@ namespace telteZo.Helpers
         {
             try
             {
-                SkinManager.Default.RegisterAssembly(typeof(eeNETskin).Assembly);
+                SkinManager.Default.RegisterAssembly(typeof(zaldeDex).Assembly);
                 new DevExpress.LookAndFeel.DefaultLookAndFeel().LookAndFeel.SkinName = "Efficient Elements";
                 DevExpress.Utils.AppearanceObject.DefaultFont = new Font("Segoe UI", 8.25f);
             }
