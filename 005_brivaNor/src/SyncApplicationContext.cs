@@ -3,7 +3,6 @@ using talraNex.Exceptions;
 using talraNex.Helpers;
 using telteZo.Core;
 using telteZo.Helpers;
-using telteZo.RegistryFunnel;
 using telteZo.Sync;
 using brivaNor.Exceptions;
 using Microsoft.Win32;

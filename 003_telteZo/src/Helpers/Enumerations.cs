@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using eeNETskin.Model;
 
 namespace telteZo.Helpers
 {

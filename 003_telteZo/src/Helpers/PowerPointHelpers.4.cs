@@ -17,10 +17,8 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using NamedPipeWrapper;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
-using telteZo.Dialogs;
 using telteZo.Properties;
 using telteZo.Resources;
-using telteZo.Tasks;
 using System.Media;
 namespace telteZo.Helpers
 {

@@ -1,6 +1,5 @@
 using Alphaleonis.Win32.Filesystem;
 using telteZo.Forms;
-using telteZo.Forms.Setup;
 using telteZo.Resources;
 using telteZo.Styles;
 using Microsoft.Office.Interop.PowerPoint;

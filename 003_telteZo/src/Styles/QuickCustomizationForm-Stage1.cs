@@ -1,7 +1,5 @@
 using telteZo.Core;
 using telteZo.Helpers;
-using telteZo.Modules.StyleChecker;
-using telteZo.Modules.UserStyles;
 using DevExpress.XtraEditors;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;

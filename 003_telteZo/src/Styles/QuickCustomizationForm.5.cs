@@ -8,7 +8,6 @@ using telteZo.Resources;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Alphaleonis.Win32.Filesystem;
-using telteZo.PowerPoint;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
 using FontStyle = System.Drawing.FontStyle;
 

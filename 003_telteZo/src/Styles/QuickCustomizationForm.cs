@@ -11,7 +11,6 @@ using DevExpress.XtraEditors;
 using System.Windows.Media;
 using System.Xml;
 using Microsoft.Office.Interop.PowerPoint;
-using telteZo.Helpers.MsoActiveX;
 using DevExpress.XtraEditors.Popup;
 using DevExpress.XtraBars.Ribbon.Gallery;
 using DevExpress.Utils;

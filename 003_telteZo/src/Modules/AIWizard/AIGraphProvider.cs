@@ -20,7 +20,6 @@ using talraNex;
 using talraNex.Authenticators;
 using talraNex.Graph;
 using talraNex.Graph.Exceptions;
-using talraNex.Graph.Services;
 using SimpleJson;
 
 namespace telteZo.Modules.AIWizard

@@ -1,5 +1,4 @@
 using talraNex;
-using talraNex.Addins;
 using talraNex.Authenticators;
 using talraNex.Exceptions;
 using talraNex.Graph;

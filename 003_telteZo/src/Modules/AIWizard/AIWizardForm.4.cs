@@ -13,7 +13,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Data;
 using DevExpress.XtraTreeList.Nodes;
-using telteZo.Commands.Public;
 using telteZo.Core;
 using telteZo.Helpers;
 using telteZo.Modules.AIWizard.Findings;

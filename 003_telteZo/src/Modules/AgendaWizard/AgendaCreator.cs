@@ -1,5 +1,4 @@
 using System.Web;
-using eeNETskin.Forms;
 using System;
 using System.Collections.Generic;
 using System.Data;

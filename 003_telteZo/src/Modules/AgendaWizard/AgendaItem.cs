@@ -1,11 +1,9 @@
 using telteZo.Helpers;
-using telteZo.Templates;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using static telteZo.Enums;
 
 namespace telteZo.Modules.AgendaWizard
 {

@@ -11,7 +11,6 @@ using DevExpress.XtraTab;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraEditors.Repository;
-using telteZo.Modules.TableWizard;
 using DevExpress.XtraGrid.Columns;
 using Alphaleonis.Win32.Filesystem;
 using System.Diagnostics;

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using telteZo.Controls;
-using telteZo.Export;
 using telteZo.Helpers;
 using telteZo.Modules.AgendaWizard.Controls;
 using telteZo.Resources;

@@ -1,8 +1,6 @@
 using DevExpress.Utils;
 using telteZo.Modules.AgendaWizard.Controls;
-using telteZo.Modules.AgendaWizard.Models;
 using telteZo.Properties;
-using telteZo.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

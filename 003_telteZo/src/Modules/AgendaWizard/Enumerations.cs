@@ -1,5 +1,4 @@
 using System;
-using eeNETskin.Model;
 
 namespace telteZo.Modules.AgendaWizard
 {

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using telteZo.Helpers;
-using telteZo.Globals;
 using telteZo.Modules.SmartElements;
 using telteZo.Modules.SmartElements.Elements;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices.ComTypes;
 using Excel = Microsoft.Office.Interop.Excel;
 using Word = Microsoft.Office.Interop.Word;
 using Office = Microsoft.Office.Core;
-using VBIDE = Microsoft.Vbe.Interop;
 using Dt = System.Data;
 using Wi = System.Drawing.Imaging;
 using Ee = telteZo.Helpers;

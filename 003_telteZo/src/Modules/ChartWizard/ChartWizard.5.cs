@@ -1,4 +1,3 @@
-using eeNETskin;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

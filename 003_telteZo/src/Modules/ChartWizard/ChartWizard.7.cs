@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using System.Xml;
 using telteZo.Helpers;
 using telteZo.Ribbon;
-using eeNet;
 using Microsoft.Office.Interop.Excel;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
-using Winapi = eeNet.eeWinApiFunctions;
 
 namespace telteZo.Modules.ChartWizard
 {

@@ -1,6 +1,5 @@
 using telteZo;
 using telteZo.Helpers;
-using telteZo.Models;
 using telteZo.Resources;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;

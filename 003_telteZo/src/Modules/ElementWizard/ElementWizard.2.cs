@@ -1,13 +1,10 @@
-using eeNETskin.VisualStyles;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Core;
 using telteZo.Forms;
 using telteZo.Modules.ElementWizard.TeamElements;
-using telteZo.Providers.ApiClients;
 using telteZo.Styles;
 using telteZo.Usage;
-using telteZo.Web;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;

@@ -9,7 +9,6 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using System.Text.RegularExpressions;
 using telteZo.Styles;
 using telteZo.Helpers;
-using telteZo.Engine;
 using telteZo.Resources;
 using System.Windows.Forms;
 

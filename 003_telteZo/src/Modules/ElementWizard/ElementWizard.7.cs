@@ -7,8 +7,6 @@ using DevExpress.XtraLayout;
 using telteZo.Core;
 using telteZo.Forms;
 using telteZo.Helpers;
-using telteZo.Setup;
-using telteZo.Splashscreen;
 using telteZo.Styles;
 using QRCoder;
 using System;

@@ -14,7 +14,6 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
-using eeNETskin;
 using Svg;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 

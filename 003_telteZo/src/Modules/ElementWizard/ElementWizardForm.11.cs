@@ -16,21 +16,14 @@ namespace telteZo.Modules.ElementWizard
     using DevExpress.Utils;
     using DevExpress.XtraEditors;
     using telteZo.Helpers;
-    using telteZo.Helpers.ExceptionHandling;
-    using telteZo.Imaging;
-    using telteZo.Logging;
     using telteZo.Resources;
-    using telteZo.Modules.CustomProperties;
     using telteZo.Modules.ElementWizard.TeamElements;
-    using telteZo.UI;
-    using telteZo.UI.DialogForms;
     using Microsoft.Office.Core;
     using Microsoft.Office.Interop.PowerPoint;
     using File = Alphaleonis.Win32.Filesystem.File;
     using Path = Alphaleonis.Win32.Filesystem.Path;
     using MsoTriState = Microsoft.Office.Core.MsoTriState;
     using Resources = telteZo.Resources.Modules.ElementWizard.ElementWizardForm;
-    using telteZo.Modules.TaskPaneExtensions.ExternalContentManager;
     
     public partial class ElementWizardForm :
         XtraForm

@@ -11,7 +11,6 @@ using telteZo.Forms;
 using telteZo.Helpers;
 using telteZo.Modules.ElementWizard.TeamElements;
 using telteZo.Modules.ElementWizard.TeamElements.Exceptions;
-using telteZo.Other;
 using telteZo.Resources;
 using telteZo.Styles;
 using telteZo.Sync;
@@ -30,7 +29,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 using ListViewItem = System.Windows.Forms.ListViewItem;
-using RIP = telteZo.Properties.Resources;
 
 namespace telteZo.Modules.ElementWizard
 {

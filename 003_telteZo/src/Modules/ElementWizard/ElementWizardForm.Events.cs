@@ -14,7 +14,6 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.ViewInfo;
 using telteZo.Core;
 using telteZo.Helpers;
-using telteZo.Modules.ElementWizard.MyElements;
 using telteZo.Modules.ElementWizard.TeamElements;
 using telteZo.Modules.ElementWizard.TeamElements.Exceptions;
 using telteZo.Resources.Modules.ElementWizard;

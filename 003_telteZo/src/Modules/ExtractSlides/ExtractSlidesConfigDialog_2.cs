@@ -5,14 +5,10 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraLayout;
-using Aspose.Slides;
-using Aspose.Slides.Export;
 using telteZo.Properties;
-using eePointShortcuts;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraPrinting.Drawing;
-using eeNETcore;
 
 namespace telteZo.Modules.ExtractSlides
 {

@@ -9,7 +9,6 @@ using System.Text;
 using System.Windows.Forms;
 using telteZo.Core;
 using telteZo.Helpers;
-using telteZo.Helpers.Settings;
 using telteZo.Modules.Navigator;
 using telteZo.Resources;
 using telteZo.Resources.Modules.ExtractSlides;

@@ -6,9 +6,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraTab;
 using telteZo.Core;
-using telteZo.Modules.Extract;
 using telteZo.Resources;
-using eeNETskin;
 
 using Resx = telteZo.Resources.Modules.ExtractSlides.SaveOptionsForm;
 

@@ -5,7 +5,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using System.Windows.Interop;
-using _AppConfig = telteZo.Modules.ExtractSlides.AppConfig.ExtractSlidesAppConfig;
 
 namespace telteZo.Modules.ExtractSlides
 {

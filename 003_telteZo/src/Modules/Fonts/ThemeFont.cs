@@ -1,11 +1,7 @@
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using eeNETskin;
-using Aspose.Slides;
 using Microsoft.Office.Core;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
-using eePointShortcuts;
-using TR = telteZo.GlobalUtility;
 
 namespace telteZo.Modules.Fonts
 {

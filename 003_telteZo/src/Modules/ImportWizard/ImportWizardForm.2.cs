@@ -2,19 +2,14 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.Utils.Menu;
-using eeNETskin;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Core;
-using eeNETcore;
-using eePointShortcuts;
 using telteZo.Properties;
 using telteZo.Shortcuts;
-using static telteZo.GlobalUtility;
 using System.Resources;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraGrid.Scrolling;
-using telteZo.Modules.SmartConnector;
 using DevExpress.XtraSplashScreen;
 
 namespace telteZo.Modules.ImportWizard

@@ -1,16 +1,10 @@
 using System;
 using System.Windows.Forms;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
-using eePointShortcuts;
 using DevExpress.XtraEditors;
 using DevExpress.Utils.Menu;
 using telteZo.Properties;
-using static telteZo.GlobalUtility;
 using Office = Microsoft.Office.Core;
-using eeNETcore;
-using TR = telteZo.GlobalUtility;
-using eeShared;
-using eePointControls;
 using DevExpress.Charts.Model;
 
 namespace telteZo.Modules.MasterWizard

@@ -4,7 +4,6 @@ using telteZo.Helpers;
 using telteZo.Ribbon;
 using telteZo.Modules.ElementWizard;
 using telteZo.Styles;
-using telteZo.Types.Enums;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System;

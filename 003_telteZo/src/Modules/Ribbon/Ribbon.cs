@@ -3,8 +3,6 @@ using telteZo.Ribbon;
 using telteZo.Styles;
 using telteZo.Helpers;
 using System.Drawing;
-using telteZo.Modules.Settings;
-using TalraNex;
 using System;
 using System.Data;
 using Microsoft.Office.Interop.PowerPoint;

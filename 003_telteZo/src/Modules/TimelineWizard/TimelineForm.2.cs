@@ -1,9 +1,6 @@
 using Alphaleonis.Win32.Filesystem;
 using DevExpress.XtraEditors;
 using telteZo.Helpers;
-using telteZo.Helpers.OsHelpers;
-using telteZo.Modules.InformationModel;
-using telteZo.Modules.TimelineWizard.Render;
 using telteZo.Modules.TimelineWizard.Settings;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;

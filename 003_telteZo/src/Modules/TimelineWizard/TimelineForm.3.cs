@@ -6,11 +6,9 @@ using System.Xml;
 
 using Microsoft.Office.Interop.PowerPoint;
 
-using telteZo.App;
 using telteZo.Helpers;
 using telteZo.Modules.TimelineWizard.Settings;
 using telteZo.Resources;
-using telteZo.Ribbons;
 
 using static telteZo.Helpers.DpiHelpers;
 

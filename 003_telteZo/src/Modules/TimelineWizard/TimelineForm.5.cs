@@ -10,7 +10,6 @@ using DevExpress.XtraEditors;
 using telteZo.Helpers;
 using static telteZo.Helpers.DpiHelpers;
 using telteZo.Resources;
-using telteZo.Modules.Timeline;
 using PPt = Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.TimelineWizard

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Helpers;
-using telteZo.Modules.TimelineWizard.EventArguments;
-using telteZo.Modules.TimelineWizard.Properties;
 using PPShape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace telteZo.Modules.TimelineWizard

@@ -1,8 +1,6 @@
 namespace telteZo.Modules.TimelineWizard
 {
     using telteZo.Helpers;
-    using telteZo.Modules.TimelineWizard.Forms.Settings;
-    using telteZo.PowerPointLabs.DataSources;
     using telteZo.Resources;
     using Microsoft.Office.Interop.PowerPoint;
     using System;

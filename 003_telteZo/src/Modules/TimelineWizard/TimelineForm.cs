@@ -12,7 +12,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.Utils;
 using DevExpress.XtraLayout;
-using telteZo.Dto.Responses.MaintenanceStatus;
 using telteZo.Helpers;
 using telteZo.Monitors;
 using telteZo.Resources;

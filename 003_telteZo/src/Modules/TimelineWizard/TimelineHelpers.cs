@@ -6,13 +6,11 @@ using System.Linq;
 using System.Xml;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
-using telteZo.eeNET;
 using telteZo.Modules.TimelineWizard.Settings;
 using telteZo.Helpers;
 using Microsoft.Office.Interop.PowerPoint;
 using Point = System.Drawing.Point;
 using Rectangle = System.Drawing.Rectangle;
-using telteZo.Modules.TimelineWizard.Forms;
 
 namespace telteZo.Modules.TimelineWizard
 {

@@ -1,6 +1,5 @@
 using telteZo.Helpers;
 using telteZo.Modules.TimelineWizard.Exceptions;
-using telteZo.Settings;
 using Microsoft.Office.Core;
 using System;
 using Microsoft.Office.Interop.PowerPoint;

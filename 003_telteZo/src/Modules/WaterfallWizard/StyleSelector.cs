@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Xml;
 using telteZo.Core;
 using telteZo.Helpers;
-using telteZo.Modules.PowerPoint;
 using telteZo.Modules.SmartElements.Controls;
 using telteZo.Properties;
 using telteZo.Resources.Modules.WaterfallWizard;

@@ -1,5 +1,4 @@
 using telteZo.Helpers;
-using telteZo.Modules.ChartingWeb;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.Collections.Generic;

@@ -7,11 +7,9 @@ using System.Xml;
 using System.Runtime.InteropServices;
 using telteZo.Helpers;
 using telteZo.Modules.WaterfallWizard;
-using PowerPointPlus.Helpers;
 using Microsoft.Office.Core;
-using static telteZo.Helpers.WaterfallHelpers;
+using static telteZo.Modules.WaterfallWizard.WaterfallHelpers;
 using static telteZo.Modules.WaterfallWizard.WaterfallWizard;
-using static telteZo.Midelor_Settings.Midelor_SettingsMenu;
 using System.Windows.Forms;
 using DevExpress.Utils;
 

@@ -10,7 +10,6 @@ using telteZo.Resources;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Core;
 using telteZo.Styles;
-using telteZo.Modules.Simple;
 
 namespace telteZo.Modules.WaterfallWizard
 {

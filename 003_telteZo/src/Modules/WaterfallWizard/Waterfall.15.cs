@@ -14,7 +14,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 using IO = System.IO;
 using System.Resources;
 using System.Runtime.Versioning;
-using Globals = telteZo.ThisAddIn;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using System.Timers;
 

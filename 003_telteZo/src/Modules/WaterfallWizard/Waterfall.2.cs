@@ -8,7 +8,6 @@ using Color = System.Drawing.Color;
 using Font = System.Drawing.Font;
 using static telteZo.Helpers.PowerPointHelpers;
 using System.Linq;
-using telteZo.Router.Actions;
 
 namespace telteZo.Modules.WaterfallWizard
 {

@@ -1,4 +1,3 @@
-using eeDB;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Microsoft.Office.Core;
 using telteZo.Helpers;
-using telteZo.Modules.CommonWizard;
 
 namespace telteZo.Modules.WaterfallWizard
 {

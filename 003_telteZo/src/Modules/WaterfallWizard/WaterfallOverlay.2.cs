@@ -10,14 +10,9 @@ using System.Xml;
 using Microsoft.Web.WebView2.Core;
 using PdfSharp.Drawing;
 using telteZo;
-using telteZo.Flags;
-using telteZo.GlobalVariables;
 using telteZo.Helpers;
 using static telteZo.Helpers.DpiHelpers;
-using telteZo.Modules.ForecastWizard;
 using telteZo.Properties;
-using telteZo.Validators;
-using eeOGHAM;
 using static telteZo.Modules.WaterfallWizard.Waterfall;
 using System.Runtime.InteropServices;
 

@@ -9,12 +9,8 @@ using System.Xml;
 using System.Drawing.Drawing2D;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Core;
-using eeNETskin;
-using telteZo.Classes;
 using telteZo.Helpers;
 using telteZo.Modules.WaterfallWizard;
-using telteZo.Modules.WaterfallWizard.BiliForms;
-using telteZo.Modules.WaterfallWizard.Forms;
 using telteZo.Resources.Modules.WaterfallWizard;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 

@@ -1,11 +1,8 @@
 #region using
 
 using DevExpress.Utils;
-using telteZo.Dialogs;
 using telteZo.Helpers;
-using telteZo.Modules.WaterfallWizard.Configuration;
 using telteZo.Resources;
-using telteZo.Writers;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using DevExpress.XtraEditors;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
-using telteZo.Global;
 using telteZo.Helpers;
 using telteZo.Resources;
 using System;

@@ -4,7 +4,6 @@ using telteZo.Helpers;
 using telteZo.Modules.WaterfallWizard;
 using telteZo.Monitors;
 using telteZo.Resources;
-using telteZo.Server;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Win32;

@@ -1,9 +1,7 @@
 using DevExpress.XtraLayout.Resizing;
-using Ee4p;
 using telteZo.Core;
 using telteZo.Helpers;
 using telteZo.Modules.WaterfallWizard.Exceptions;
-using telteZo.Modules.WaterfallWizard.Templates;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Interop.PowerPoint;

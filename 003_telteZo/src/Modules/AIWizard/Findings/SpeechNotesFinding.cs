@@ -1,5 +1,4 @@
 using telteZo.Helpers;
-using telteZo.Helpers.Models;
 using PPT = Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.AIWizard.Findings

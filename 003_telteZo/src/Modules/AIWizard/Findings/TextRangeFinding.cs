@@ -1,7 +1,5 @@
 using Microsoft.Office.Core;
-using eeNETskin;
 using telteZo.Helpers;
-using telteZo.Helpers.Models;
 using PPT = Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.AIWizard.Findings

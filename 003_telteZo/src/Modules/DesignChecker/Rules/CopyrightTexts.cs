@@ -8,12 +8,10 @@ using Microsoft.Office.Interop.PowerPoint;
 using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Text.RegularExpressions;
-using telteZo.Modules.DesignChecker.Core;
 using Color = System.Drawing.Color;
 using telteZo.Modules.DesignChecker.FixOptions;
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.Model;
-using eeNET.Resources;
 using telteZo.Resources;
 using telteZo.Resources.Modules.DesignChecker;
 

@@ -11,11 +11,7 @@ using DevExpress.XtraEditors;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Modules.DesignChecker.FixOptions;
 using System.Data;
-using eeNET.Resources;
-using telteZo.Modules.DesignChecker.Fixes;
-using telteZo.Res;
 using telteZo.Resources.Modules.DesignChecker;
-using telteZo.Modules.DesignChecker.Result;
 
 namespace telteZo.Modules.DesignChecker.Rules
 {

@@ -5,7 +5,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using telteZo.Helpers;
-using telteZo.Messaging;
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.Model;
 using Microsoft.Office.Core;

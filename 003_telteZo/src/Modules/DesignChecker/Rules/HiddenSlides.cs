@@ -1,4 +1,3 @@
-using telteZo.Messaging;
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.Model;
 

@@ -1,5 +1,4 @@
 using System.Xml;
-using telteZo.Messaging;
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.Model;
 

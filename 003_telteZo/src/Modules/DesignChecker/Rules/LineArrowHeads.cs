@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using telteZo.Messaging;
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.FixOptions;
 using telteZo.Modules.DesignChecker.Model;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using telteZo.Helpers;
-using telteZo.Messaging;
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.FixOptions;
 using telteZo.Modules.DesignChecker.Model;

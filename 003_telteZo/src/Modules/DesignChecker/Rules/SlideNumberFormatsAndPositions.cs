@@ -1,6 +1,5 @@
 using Microsoft.Office.Interop.PowerPoint;
 using System.Xml;
-using telteZo.Modules.DesignChecker.Core;
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.FixOptions;
 using telteZo.Modules.DesignChecker.Model;

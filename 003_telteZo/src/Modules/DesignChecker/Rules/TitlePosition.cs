@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using telteZo.Helpers;
-using telteZo.Models;
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.FixOptions;
 using telteZo.Modules.DesignChecker.Model;

@@ -3,7 +3,6 @@ using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Core;
 using System.Xml;
 using telteZo.Modules.DesignChecker.FixOptions;
-using telteZo.Modules.DesignChecker.Items;
 using telteZo.Modules.DesignChecker.Findings;
 using PptShape = Microsoft.Office.Interop.PowerPoint.Shape;
 using PptRange = Microsoft.Office.Interop.PowerPoint.TextRange;

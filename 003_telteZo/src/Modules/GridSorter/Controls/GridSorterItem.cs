@@ -1,5 +1,4 @@
 using telteZo.Core;
-using telteZo.Modules.SlideOrganisation;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Drawing;
 

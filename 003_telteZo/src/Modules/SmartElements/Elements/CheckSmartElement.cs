@@ -1,5 +1,4 @@
 using telteZo.Helpers;
-using telteZo.Localization;
 using telteZo.Modules.SmartElements.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;

@@ -18,10 +18,7 @@ using telteZo.Helpers;
 using System.Linq;
 using telteZo.Forms;
 using System.Windows.Forms;
-using telteZo_main;
 using System.Runtime.InteropServices;
-using telteZo.MsWord;
-using telteZo.MsWord.Helpers;
 using Word=Microsoft.Office.Interop.Word;
 
 namespace telteZo.Modules.SmartElements.Elements

@@ -1,6 +1,5 @@
 namespace telteZo.Modules.SmartElements.Elements {
     using telteZo.Helpers;
-    using telteZo.Modules.SmartElements.Elements.Interfaces;
     using Microsoft.Office.Interop.PowerPoint;
     using System;
     using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using eeNETwo.Messages.DTO;
 using telteZo.Helpers;
 using Microsoft.Office.Interop.PowerPoint;
 using System;

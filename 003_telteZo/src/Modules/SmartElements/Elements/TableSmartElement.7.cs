@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors;
-using eeUserControls.Controls;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.Collections.Generic;
@@ -10,13 +9,9 @@ using telteZo.Helpers;
 using System.IO.Compression;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
-using telteZo.utils;
 using telteZo.Modules.Presentation;
-using telteZo.Modules.DPF;
 using Svg;
-using telteZo.Models;
 using telteZo.Modules.SmartElements;
-using HtmlTextParser;
 using System.Xml.Linq;
 
 namespace telteZo.Modules.SmartElements.Elements

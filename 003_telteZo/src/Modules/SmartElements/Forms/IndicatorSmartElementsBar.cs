@@ -1,9 +1,7 @@
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Mask;
 using telteZo.Helpers;
-using telteZo.Informations;
 using telteZo.Modules.SmartElements.Elements;
-using telteZo.Natives;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System;

@@ -1,6 +1,5 @@
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
-using telteZo.Base;
 using telteZo.Helpers;
 using System;
 using System.Globalization;

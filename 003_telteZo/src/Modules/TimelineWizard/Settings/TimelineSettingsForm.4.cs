@@ -12,10 +12,8 @@ using Microsoft.Office.Interop.PowerPoint;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors.Controls;
 using telteZo.Helpers;
-using telteZo.Modules.TimelineWizard.TasksPane;
 using telteZo.Resources;
 using telteZo.Resources.Modules.TimelineWizard;
-using zaldeDex.Classes;
 
 #endregion
 
