@@ -245,7 +245,7 @@ namespace brivaNor
                     Helpers.SafeXmlDocument syncSettings = new Helpers.SafeXmlDocument();
                     syncSettings.LoadXml(syncSettingsContents);
 
-                    if (syncSettings.SelectSingleNode("/ee4p/sync") is XmlElement syncElement)
+                    if (syncSettings.SelectSingleNode("/rendavo/sync") is XmlElement syncElement)
                     {
                         if (syncElement.GetAttribute("available") == "0")
                         {

@@ -53,10 +53,10 @@ namespace telteZo.Core
                 {
                     // Create a new if it does not exist yet.
                     FreshInstall = true;
-                    // A new file holds only the root element "ee4p", which is the root every XPath
+                    // A new file holds only the root element "rendavo", which is the root every XPath
                     // query in this class expects.
                     xmlUser = new SafeXmlDocument();
-                    var newNode = xmlUser.CreateElement("ee4p");
+                    var newNode = xmlUser.CreateElement("rendavo");
                     xmlUser.AppendChild(newNode);
                     // Save needs xmlUser to be non-null, so it must run after the document has
                     // been built.
@@ -89,7 +89,7 @@ namespace telteZo.Core
                 // The name is inserted into the XPath unescaped. A name containing a single quote
                 // makes an invalid expression, and SelectSingleNode throws instead of returning
                 // null.
-                var node = (XmlElement)xmlUser.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                var node = (XmlElement)xmlUser.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                 if (node == null)
                 {
                     return false;
@@ -129,7 +129,7 @@ namespace telteZo.Core
                 // If there is a user setting at user level, that is not an admin policy, return that
                 if (!IsPolicy(setting) && xmlUser != null)
                 {
-                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (userNode != null)
                     { 
                         var userValue = userNode.GetAttribute("value");
@@ -142,7 +142,7 @@ namespace telteZo.Core
                 // Look for the setting at program level
                 if (xmlProgram != null)
                 {
-                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (progNode != null)
                     { 
                         var progValue = progNode.GetAttribute("value");
@@ -173,7 +173,7 @@ namespace telteZo.Core
                 // If there is a user setting at user level, that is not an admin policy, return that
                 if (!IsPolicy(setting) && xmlUser != null)
                 {
-                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     // A user value that does not parse as an integer is skipped, and the program
                     // value or the default is used instead.
                     if (userNode != null
@@ -186,7 +186,7 @@ namespace telteZo.Core
                 // Look for the setting at program level
                 if (xmlProgram != null)
                 {
-                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (progNode != null
                         && Int32.TryParse(progNode.GetAttribute("value"), out var progValue))
                     {
@@ -217,7 +217,7 @@ namespace telteZo.Core
                 // If there is a user setting at user level, that is not an admin policy, return that
                 if (!IsPolicy(setting) && xmlUser != null)
                 {
-                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     // Parsed with the invariant culture to match Write(string, float), so "1.5"
                     // reads as 1.5 whatever the user's locale.
                     if (userNode != null
@@ -230,7 +230,7 @@ namespace telteZo.Core
                 // Look for the setting at program level
                 if (xmlProgram != null)
                 {
-                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (progNode != null
                         && Single.TryParse(progNode.GetAttribute("value"), NumberStyles.Float, CultureInfo.InvariantCulture, out var progValue))
                     {
@@ -261,7 +261,7 @@ namespace telteZo.Core
                 // If there is a user setting at user level, that is not an admin policy, return that
                 if (!IsPolicy(setting) && xmlUser != null)
                 {
-                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     // RoundtripKind keeps the Kind of the "o" format written by Write(string,
                     // DateTime). The null provider means the current culture is used for any other
                     // format.
@@ -275,7 +275,7 @@ namespace telteZo.Core
                 // Look for the setting at program level
                 if (xmlProgram != null)
                 {
-                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (progNode != null
                         && DateTime.TryParse(progNode.GetAttribute("value"), null, DateTimeStyles.RoundtripKind, out var progValue))
                     {
@@ -302,7 +302,7 @@ namespace telteZo.Core
                 // If there is a user setting at user level, that is not an admin policy, return that
                 if (!IsPolicy(setting) && xmlUser != null)
                 {
-                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (userNode != null)
                     {
                         return userNode;
@@ -315,7 +315,7 @@ namespace telteZo.Core
                     // Unlike the typed reads, this returns the Program.xml element even when the
                     // user element exists but is a policy. It returns null when neither file has
                     // the setting.
-                    return (XmlElement)xmlProgram.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    return (XmlElement)xmlProgram.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                 }
 
                 return null;
@@ -348,7 +348,7 @@ namespace telteZo.Core
                 // If there is a user setting at user level, that is not an admin policy, return that
                 if (!IsPolicy(setting) && xmlUser != null)
                 {
-                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (userNode != null)
                     {
                         // Found in user file
@@ -365,7 +365,7 @@ namespace telteZo.Core
                 // Look for the setting at program level
                 if (xmlProgram != null)
                 {
-                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (progNode != null)
                     {
                         // Found in program file
@@ -424,7 +424,7 @@ namespace telteZo.Core
                 // If there is a user setting at user level, that is not an admin policy, return that
                 if (!IsPolicy(setting) && xmlUser != null)
                 {
-                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var userNode = (XmlElement)xmlUser.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (userNode != null)
                     {
                         // Found in user file
@@ -439,7 +439,7 @@ namespace telteZo.Core
                 // Look for the setting at program level
                 if (xmlProgram != null)
                 {
-                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (progNode != null)
                     {
                         // Found in program file
@@ -514,7 +514,7 @@ namespace telteZo.Core
             {
                 if (xml != null)
                 {
-                    var node = (XmlElement)xml.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var node = (XmlElement)xml.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (node != null)
                     {
                         // Found in XML
@@ -537,7 +537,7 @@ namespace telteZo.Core
             {
                 if (xml != null)
                 {
-                    var node = (XmlElement)xml.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var node = (XmlElement)xml.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (node != null)
                     {
                         // Found in XML
@@ -622,7 +622,7 @@ namespace telteZo.Core
                     return;
                 }
 
-                var node = (XmlElement)xmlUser.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                var node = (XmlElement)xmlUser.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                 if (node == null)
                 {
                     // Missing settings are added as new "setting" children of the root. Every
@@ -702,7 +702,7 @@ namespace telteZo.Core
                 // Look for the setting at program level
                 if (xmlProgram != null)
                 {
-                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/ee4p/setting[@name='{setting}']");
+                    var progNode = (XmlElement)xmlProgram.SelectSingleNode($"/rendavo/setting[@name='{setting}']");
                     if (progNode != null)
                     {
                         // If the setting is present in Program.xml
@@ -729,7 +729,7 @@ namespace telteZo.Core
                         return null;
                     }
 
-                    var nodes = xmlProgram.SelectNodes($"/ee4p/option");
+                    var nodes = xmlProgram.SelectNodes($"/rendavo/option");
                     return nodes;
                 }
             }
@@ -748,7 +748,7 @@ namespace telteZo.Core
                     return;
                 }
 
-                var nodes = xmlProgram.SelectNodes($"/ee4p/setting");
+                var nodes = xmlProgram.SelectNodes($"/rendavo/setting");
                 // For each Program.xml setting that the user has overridden, every matching
                 // "reset" child overwrites the user value. A reset with no pattern always applies.
                 foreach (XmlElement node in nodes)

@@ -895,7 +895,7 @@ namespace telteZo.Helpers
                         try
                         {
                             tgs = rngshp.Tags;
-                            var keepAr = tgs["EE4P_KEEP_ASPECT_RATIO"];
+                            var keepAr = tgs["RENDAVO_KEEP_ASPECT_RATIO"];
                             if (!string.IsNullOrWhiteSpace(keepAr))
                             {
                                 // A tag value that cannot be parsed falls back to KeepHeight.

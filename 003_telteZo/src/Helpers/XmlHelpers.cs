@@ -435,7 +435,7 @@ namespace telteZo.Helpers
         public string Path // returns the file path or (if not known) the path where the document was stored last
             => path ?? lastSavePath;
 
-        public string RelativePath // file path relative to ee4p customization directory
+        public string RelativePath // file path relative to rendavo customization directory
         {
             get
             {

@@ -88,12 +88,12 @@ namespace telteZo.Styles
                 string templateName = "Quick Customization";
                 // The old entry with the fixed id is removed, because the migrated template is
                 // nested under the new style below.
-                var xTemplate = (XmlElement)doc.SelectSingleNode("ee4p/templates/template[@id='QuickCustomization']");
+                var xTemplate = (XmlElement)doc.SelectSingleNode("rendavo/templates/template[@id='QuickCustomization']");
                 if (xTemplate != null)
                 {
                     xTemplate.ParentNode.RemoveChild(xTemplate);
                 }
-                var xStyles = (XmlElement)doc.SelectSingleNode("/ee4p/styles");
+                var xStyles = (XmlElement)doc.SelectSingleNode("/rendavo/styles");
                 if (xStyles == null)
                 {
                     xStyles = doc.CreateElement("styles");
@@ -138,7 +138,7 @@ namespace telteZo.Styles
                 string tempFile = Paths.Templates + templatePath;
                 Presentation tempPptx = PowerPointHelpers.PptApp.Presentations.Open(tempFile, WithWindow: Microsoft.Office.Core.MsoTriState.msoFalse);
                 var tags = tempPptx.Tags;
-                tags.Add("EE4P_STYLE_ID", styleGuid);
+                tags.Add("RENDAVO_STYLE_ID", styleGuid);
                 Marshal.ReleaseComObject(tags);
                 // Set only around the save this code starts, so save handlers can tell it apart
                 // from a user save.
@@ -253,10 +253,10 @@ namespace telteZo.Styles
             if (doc == null)
             {
                 doc = new SafeXmlDocument();
-                XmlElement xRoot = doc.CreateElement("ee4p");
+                XmlElement xRoot = doc.CreateElement("rendavo");
                 doc.AppendChild(xRoot);
             }
-            XmlElement xStyles = (XmlElement)doc.SelectSingleNode("/ee4p/styles");
+            XmlElement xStyles = (XmlElement)doc.SelectSingleNode("/rendavo/styles");
             if (xStyles == null)
             {
                 xStyles = doc.CreateElement("styles");
@@ -347,7 +347,7 @@ namespace telteZo.Styles
                 DeleteSampleSlides(slds2);
                 tags = tempPptx.Tags;
                 // The tag ties the template file to the style entry by the style's GUID.
-                tags.Add("EE4P_STYLE_ID", styleGuid);
+                tags.Add("RENDAVO_STYLE_ID", styleGuid);
                 PowerPointHelpers.SavingFromCode = true;
                 tempPptx.Save();
                 PowerPointHelpers.SavingFromCode = false;

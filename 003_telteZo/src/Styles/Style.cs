@@ -315,7 +315,7 @@ namespace telteZo.Styles
                 {
                     tags = sld.Tags;
                     // Returns "" when the slide is null or the tag lookup throws.
-                    return tags["EE4P_LAYOUT_ID"];
+                    return tags["RENDAVO_LAYOUT_ID"];
                 }
                 catch { }
                 finally

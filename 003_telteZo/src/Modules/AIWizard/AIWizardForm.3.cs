@@ -59,8 +59,8 @@ namespace telteZo.Modules.AIWizard
             }
 
             // An item without its own element, such as the user group root, falls back to the
-            // /ee4p/prompts element of the document.
-            XmlElement promptsXmlElement = promptItem?.XmlPromptElement ?? (XmlElement)userAIWizardXml.DocumentElement?.SelectSingleNode("/ee4p/prompts");
+            // /rendavo/prompts element of the document.
+            XmlElement promptsXmlElement = promptItem?.XmlPromptElement ?? (XmlElement)userAIWizardXml.DocumentElement?.SelectSingleNode("/rendavo/prompts");
             promptsXmlElement.AppendChild(item);
             // The XML is saved before the tree node is created. The tree node is built from the
             // appended element.
@@ -138,7 +138,7 @@ namespace telteZo.Modules.AIWizard
 
             if (isRemoveConfirmed)
             {
-                var xmlNode = promptItem?.XmlPromptElement ?? (XmlElement)userAIWizardXml.DocumentElement?.SelectSingleNode("/ee4p/prompts");
+                var xmlNode = promptItem?.XmlPromptElement ?? (XmlElement)userAIWizardXml.DocumentElement?.SelectSingleNode("/rendavo/prompts");
                 // The element is removed from its parent in the XML, together with any children,
                 // and saved before the tree node is dropped.
                 xmlNode.ParentNode.RemoveChild(xmlNode);
@@ -645,7 +645,7 @@ namespace telteZo.Modules.AIWizard
                 return;
             }
 
-            var dragTargetXmlElement = targetPromptItem.XmlPromptElement ?? (XmlElement)userAIWizardXml.DocumentElement?.SelectSingleNode("/ee4p/prompts");
+            var dragTargetXmlElement = targetPromptItem.XmlPromptElement ?? (XmlElement)userAIWizardXml.DocumentElement?.SelectSingleNode("/rendavo/prompts");
             // Dropping an item onto itself does nothing.
             if (dragTargetXmlElement == null || dragTargetXmlElement == draggedXmlElement)
             {

@@ -225,7 +225,7 @@ namespace telteZo.Modules.AIWizard
                         // Any tag whose name starts with this prefix marks the slide as created by
                         // the add-in; the comparison is case-sensitive here, unlike the shape
                         // checks.
-                        if (tagname.StartsWith("EE4P_SLIDEID"))
+                        if (tagname.StartsWith("RENDAVO_SLIDEID"))
                         {
                             isAgendaWizardSlide = true;
 
@@ -415,7 +415,7 @@ namespace telteZo.Modules.AIWizard
             }
 
             // Upper-casing first makes the name prefix check case-insensitive.
-            if (shpName.ToUpper().StartsWith("EE4P_TIMELINE", StringComparison.Ordinal)) { return true; }
+            if (shpName.ToUpper().StartsWith("RENDAVO_TIMELINE", StringComparison.Ordinal)) { return true; }
 
             // ignore our metadata
             bool isEe4pShape = false;
@@ -430,12 +430,12 @@ namespace telteZo.Modules.AIWizard
                 {
                     string tagname = tags.Name(jj);
                     string tagvalue = tags.Value(jj);
-                    if (tagname.ToUpper().StartsWith("EE4P_AGENDAWIZARD", StringComparison.Ordinal))
+                    if (tagname.ToUpper().StartsWith("RENDAVO_AGENDAWIZARD", StringComparison.Ordinal))
                     {
                         isEe4pShape = true;
                         break;
                     }
-                    else if (tagname.ToUpper().StartsWith("EE4P_TIMELINE", StringComparison.Ordinal))
+                    else if (tagname.ToUpper().StartsWith("RENDAVO_TIMELINE", StringComparison.Ordinal))
                     {
                         isEe4pShape = true;
                         break;

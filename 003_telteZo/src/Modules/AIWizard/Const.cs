@@ -8,7 +8,7 @@ namespace telteZo.Modules.AIWizard
         /// <summary>
         /// Tag name and value used to mark slides with their translation language.
         /// </summary>
-        public const string TransLangTagName = "EE4P_TRANSLATION_LANGUAGE";
+        public const string TransLangTagName = "RENDAVO_TRANSLATION_LANGUAGE";
         public const string TransLangTagValueSource = "source";
         public const string FileNameAIXml = "AI.xml";
         /// <summary>

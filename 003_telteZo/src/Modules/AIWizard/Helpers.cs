@@ -562,7 +562,7 @@ namespace telteZo.Modules.AIWizard
                 try
                 {
                     tags = slide.Tags;
-                    tags.Delete("EE4P_TRANSLATION_LANGUAGE");
+                    tags.Delete("RENDAVO_TRANSLATION_LANGUAGE");
                 } 
                 finally
                 {
@@ -586,7 +586,7 @@ namespace telteZo.Modules.AIWizard
                 try
                 {
                     tags = slide.Tags;
-                    var tagValue = tags["EE4P_TRANSLATION_LANGUAGE"];
+                    var tagValue = tags["RENDAVO_TRANSLATION_LANGUAGE"];
                     if (!string.IsNullOrEmpty(tagValue) && tagValue == "source")
                     {
                         // Returning early skips the release of this slide.
@@ -616,7 +616,7 @@ namespace telteZo.Modules.AIWizard
                 try
                 {
                     tags = slide.Tags;
-                    var tagValue = tags["EE4P_TRANSLATION_LANGUAGE"];
+                    var tagValue = tags["RENDAVO_TRANSLATION_LANGUAGE"];
                     if (!string.IsNullOrEmpty(tagValue) && tagValue != "source")
                     {
                         return true;

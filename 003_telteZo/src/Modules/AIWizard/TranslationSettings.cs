@@ -116,7 +116,7 @@ namespace telteZo.Modules.AIWizard
          {
             if (aiWizardXml is not null)
             {
-               var translationsSection = (System.Xml.XmlElement?)aiWizardXml.SelectSingleNode("/ee4p/translations");
+               var translationsSection = (System.Xml.XmlElement?)aiWizardXml.SelectSingleNode("/rendavo/translations");
                if (translationsSection is not null)
                {
                   // A missing attribute yields an empty string, so the split gives no codes.
@@ -142,7 +142,7 @@ namespace telteZo.Modules.AIWizard
          {
             if (aiWizardXml is not null)
             {
-               var xmlElemRoot = (System.Xml.XmlElement?)aiWizardXml.SelectSingleNode("/ee4p/translations");
+               var xmlElemRoot = (System.Xml.XmlElement?)aiWizardXml.SelectSingleNode("/rendavo/translations");
                if (xmlElemRoot is not null)
                {
                   System.Xml.XmlNodeList xmlTranslations = xmlElemRoot.SelectNodes("./translation")!;
@@ -196,10 +196,10 @@ namespace telteZo.Modules.AIWizard
       {
          try
          {
-            var xmlElementRoot = (System.Xml.XmlElement?)xDocument.SelectSingleNode("/ee4p");
+            var xmlElementRoot = (System.Xml.XmlElement?)xDocument.SelectSingleNode("/rendavo");
             if (xmlElementRoot is null)
             {
-               xmlElementRoot = xDocument.CreateElement("ee4p");
+               xmlElementRoot = xDocument.CreateElement("rendavo");
                xDocument.AppendChild(xmlElementRoot);
             }
 
@@ -279,7 +279,7 @@ namespace telteZo.Modules.AIWizard
       /// </summary>
       public void ExportPredefinedTranslations(IEnumerable<PredefinedTranslation> predefinedTranslations, string xmlFileName)
       {
-         // Builds a fresh document with only the ee4p/translations structure, separate from either
+         // Builds a fresh document with only the rendavo/translations structure, separate from either
          // AI.xml.
          var xDocument = new SafeXmlDocument();
          WriteTranslationsFile(predefinedTranslations, xDocument);

@@ -221,7 +221,7 @@ namespace telteZo.Modules.AgendaWizard
         public static SafeXmlDocument CreateNewXml()
         {
             var xDoc = new SafeXmlDocument();
-            var xRoot = xDoc.CreateElement("ee4p");
+            var xRoot = xDoc.CreateElement("rendavo");
             xDoc.AppendChild(xRoot);
             var xContents = xDoc.CreateElement("contents");
             xRoot.AppendChild(xContents);
@@ -237,13 +237,13 @@ namespace telteZo.Modules.AgendaWizard
         /// </summary>
         public static XmlElement CreateBlankXmlAgenda(SafeXmlDocument xXml, SafeXmlDocument xPpt)
         {
-            XmlElement xStandardLayout = (XmlElement)xXml.SelectSingleNode("/ee4p/layouts/layout");
+            XmlElement xStandardLayout = (XmlElement)xXml.SelectSingleNode("/rendavo/layouts/layout");
             xStandardLayout = (XmlElement)xPpt.ImportNode(xStandardLayout, true);
-            xPpt.SelectSingleNode("/ee4p/layouts").AppendChild(xStandardLayout);
+            xPpt.SelectSingleNode("/rendavo/layouts").AppendChild(xStandardLayout);
             XmlElement xAgenda = (XmlElement)xStandardLayout.SelectSingleNode("agenda");
             xAgenda = (XmlElement)xPpt.ImportNode(xAgenda, false);
             xAgenda.SetAttribute("layoutId", xStandardLayout.GetAttribute("id"));
-            xPpt.SelectSingleNode("/ee4p/contents").AppendChild(xAgenda);
+            xPpt.SelectSingleNode("/rendavo/contents").AppendChild(xAgenda);
             XmlElement xColumns = (XmlElement)xStandardLayout.SelectSingleNode("columns");
             xColumns = (XmlElement)xPpt.ImportNode(xColumns, true);
             xAgenda.AppendChild(xColumns);
@@ -386,7 +386,7 @@ namespace telteZo.Modules.AgendaWizard
                 UpdateProgressInfo(resources.GetString("ProgressInfo_CreatingSingleAgendaSlide"));
                 lastAgendaSlide = CreateAgendaSlide(agenda.SingleSlideId, AgendaSlideType.SingleSlide);
                 Tags grTags = lastAgendaSlide.Tags;
-                agenda.SingleSlideId = grTags["ee4p_slideID"];
+                agenda.SingleSlideId = grTags["rendavo_slideID"];
                 agenda.SingleSlideIdNative = lastAgendaSlide.SlideID;
                 Marshal.ReleaseComObject(grTags);
             }
@@ -401,7 +401,7 @@ namespace telteZo.Modules.AgendaWizard
                         // Stores the native SlideID used as the hyperlink target from agenda rows.
                         ai.SlideId = aiSlide.SlideID;
                         Tags tgAi = aiSlide.Tags;
-                        ai.AgendaSlideId = tgAi["ee4p_slideID"];
+                        ai.AgendaSlideId = tgAi["rendavo_slideID"];
                         Marshal.ReleaseComObject(tgAi);
                         SlideShowTransition sst = aiSlide.SlideShowTransition;
                         sst.Hidden = agenda.HideSeparatingSlides ? MsoTriState.msoTrue : MsoTriState.msoFalse;
@@ -445,7 +445,7 @@ namespace telteZo.Modules.AgendaWizard
                 Tags grBackupTags = lastBackupSlide.Tags;
                 Shapes backupShapes = lastBackupSlide.Shapes;
                 CreateAgendaTitle(lastBackupSlide, agenda.BackupSlideTitle, agenda.BackupSlideSubtitle, layout.Settings.DeleteTitleBackup, SlideType.Backup);
-                agenda.BackupSlideId = grBackupTags["ee4p_slideID"];
+                agenda.BackupSlideId = grBackupTags["rendavo_slideID"];
                 agenda.BackupSlideIdNative = lastBackupSlide.SlideID;
                 CreateSlideElements(lastBackupSlide, backupShapes, SlideType.Backup);
                 ZOrder(lastBackupSlide, SlideType.Backup);
@@ -456,7 +456,7 @@ namespace telteZo.Modules.AgendaWizard
         }
 
         /// <summary>
-        /// Reuses the slide carrying the stored ee4p_slideID tag when one is found. It re-applies
+        /// Reuses the slide carrying the stored rendavo_slideID tag when one is found. It re-applies
         /// the layout and removes earlier wizard shapes, so user content on that slide survives.
         /// Otherwise it appends a new slide and tags it.
         /// </summary>
@@ -473,7 +473,7 @@ namespace telteZo.Modules.AgendaWizard
                 // fresh GUID.
                 if (string.IsNullOrEmpty(slideId) || slideId.Length < 36) slideId = Guid.NewGuid().ToString();
                 Tags grTags = slide.Tags;
-                grTags.Add("ee4p_slideID", slideId);
+                grTags.Add("rendavo_slideID", slideId);
                 Marshal.ReleaseComObject(grTags);
                 Marshal.ReleaseComObject(slides);
             }
@@ -542,7 +542,7 @@ namespace telteZo.Modules.AgendaWizard
         }
 
         /// <summary>
-        /// Deletes only shapes carrying the ee4p_agendaWizard tag, then resets headers and footers.
+        /// Deletes only shapes carrying the rendavo_agendaWizard tag, then resets headers and footers.
         /// Shapes that the user added by hand stay.
         /// </summary>
         void CleanAgendaSlide(Slide sld)
@@ -558,7 +558,7 @@ namespace telteZo.Modules.AgendaWizard
                     {
                         shp = shps[i];
                         tgs = shp.Tags;
-                        if (tgs["ee4p_agendaWizard"].Length > 0)
+                        if (tgs["rendavo_agendaWizard"].Length > 0)
                             shp.Delete();
                     }
                     finally
@@ -602,7 +602,7 @@ namespace telteZo.Modules.AgendaWizard
                     Tags grTags = newTitle.Tags;
                     TextFrame grTextFrame = newTitle.TextFrame;
                     TextRange grTextRange = grTextFrame.TextRange;
-                    grTags.Add("ee4p_agendaWizard", "title");
+                    grTags.Add("rendavo_agendaWizard", "title");
                     grTextRange.Text = title;
                     if (layout.Title != null) FormatElement(newTitle, layout.Title);
                     Marshal.ReleaseComObject(grTextRange);
@@ -619,7 +619,7 @@ namespace telteZo.Modules.AgendaWizard
                 Tags grTags = grSubtitle.Tags;
                 TextFrame grTextFrame = grSubtitle.TextFrame;
                 TextRange grTextRange = grTextFrame.TextRange;
-                grTags.Add("ee4p_agendaWizard", "subtitle");
+                grTags.Add("rendavo_agendaWizard", "subtitle");
                 grTextRange.Text = subtitle;
                 FormatElement(grSubtitle, layout.Subtitle);
                 Marshal.ReleaseComObject(grTextRange);
@@ -692,7 +692,7 @@ namespace telteZo.Modules.AgendaWizard
                             Tags grHeadingTags = newHeading.Tags;
                             TextFrame2 grHeadingTextFrame = newHeading.TextFrame2;
                             Microsoft.Office.Core.TextRange2 grHeadingTextRange = grHeadingTextFrame.TextRange;
-                            grHeadingTags.Add("ee4p_agendaWizard", string.Format("heading_{0}", layoutColumn.Field));
+                            grHeadingTags.Add("rendavo_agendaWizard", string.Format("heading_{0}", layoutColumn.Field));
                             if (layoutColumn.Field == Field.FreeColumn)
                                 grHeadingTextRange.Text = agendaColumn.GetLabelInCulture(agenda.Culture);
                             else
@@ -800,7 +800,7 @@ namespace telteZo.Modules.AgendaWizard
                                 Tags grElementTags = newElement.Tags;
                                 TextFrame2 grElementTextFrame = newElement.TextFrame2;
                                 Microsoft.Office.Core.TextRange2 grElementTextRange = grElementTextFrame.TextRange;
-                                grElementTags.Add("ee4p_agendaWizard", string.Format("item_{0}_{1}", tempAgendaSlideId, layoutColumn.Field));
+                                grElementTags.Add("rendavo_agendaWizard", string.Format("item_{0}_{1}", tempAgendaSlideId, layoutColumn.Field));
                                 string text = item.Columns[layoutColumn.Field].Value;
                                 // A vertical tab is PowerPoint's line break inside a paragraph. A
                                 // multi-line value therefore stays one paragraph with the same
@@ -818,7 +818,7 @@ namespace telteZo.Modules.AgendaWizard
                                 }
                                 grElementTextRange.Text = text;
                                 if (layoutColumn.Field == Field.PageNo)
-                                    grElementTags.Add("ee4p_agendaWizard_pageNoFormat", layout.Settings.PageNoFormat);
+                                    grElementTags.Add("rendavo_agendaWizard_pageNoFormat", layout.Settings.PageNoFormat);
                                 AgendaWizardHelpers.TagElement(newElement, grElementTags, grElementTextRange.Text);
                                 FormatElement(newElement, element, agenda.FontSize, agenda.Scale, item, selected, itemRight);
                                 Marshal.ReleaseComObject(grElementTextRange);
@@ -863,7 +863,7 @@ namespace telteZo.Modules.AgendaWizard
                             if (newElement != null)
                             {
                                 Tags grElementTags = newElement.Tags;
-                                grElementTags.Add("ee4p_agendaWizard", string.Format("item_{0}_{1}", item.AgendaSlideId, "Element"));
+                                grElementTags.Add("rendavo_agendaWizard", string.Format("item_{0}_{1}", item.AgendaSlideId, "Element"));
                                 if (element.Type == ElementType.AutoShape || element.Type == 0)
                                 {
                                     if (!string.IsNullOrEmpty(element.Value))
@@ -1122,7 +1122,7 @@ namespace telteZo.Modules.AgendaWizard
                     if (newElement != null)
                     {
                         Tags grElementTags = newElement.Tags;
-                        grElementTags.Add("ee4p_agendaWizard", "element");
+                        grElementTags.Add("rendavo_agendaWizard", "element");
                         if (element.Type == ElementType.AutoShape || element.Type == 0)
                         {
                             if (!string.IsNullOrEmpty(element.Value))
@@ -1253,7 +1253,7 @@ namespace telteZo.Modules.AgendaWizard
         {
             Shape newLine = shps.AddLine(beginX, beginY, endX, endY);
             Tags grLineTags = newLine.Tags;
-            grLineTags.Add("ee4p_agendaWizard", "line");
+            grLineTags.Add("rendavo_agendaWizard", "line");
             if (line.HasAttribute("weight"))
                 newLine.Line.Weight = FileHelpers.ParseFloat(line.GetAttribute("weight"), 0.75f);
             if (line.HasAttribute("style"))
@@ -1312,7 +1312,7 @@ namespace telteZo.Modules.AgendaWizard
                     try
                     {
                         tgs = shp.Tags;
-                        if (tgs["ee4p_agendaWizard"].Length > 0)
+                        if (tgs["rendavo_agendaWizard"].Length > 0)
                             shp.ZOrder(MsoZOrderCmd.msoSendToBack);
                         if (shp.Type == MsoShapeType.msoPlaceholder)
                         {

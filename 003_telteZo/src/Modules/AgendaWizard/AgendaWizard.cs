@@ -76,7 +76,7 @@ namespace telteZo.Modules.AgendaWizard
                 tags = pres.Tags;
 
                 // A presentation that already holds this add-in's agenda is not converted again.
-                if (!string.IsNullOrWhiteSpace(tags["ee4p_AgendaWizard"]))
+                if (!string.IsNullOrWhiteSpace(tags["rendavo_AgendaWizard"]))
                 {
                     UiHelpers.ShowInformation(ResourceManager.GetString("Convert3rdPartyAgenda_EEAgendaFound"));
                     return;
@@ -295,7 +295,7 @@ namespace telteZo.Modules.AgendaWizard
                     // exist in items, or the lookup throws and the catch at the end logs it before
                     // the presentation tag is written.
                     string eeSlideId = (kvp.Key == 0 ? singleSlideId : items[kvp.Key].SlideId);
-                    stags.Add("EE4P_SLIDEID", eeSlideId);
+                    stags.Add("RENDAVO_SLIDEID", eeSlideId);
                     // The third-party tags are removed so the slide is no longer picked up as a
                     // foreign agenda page.
                     stags.Delete("VCTAGENDAPAGE");
@@ -324,7 +324,7 @@ namespace telteZo.Modules.AgendaWizard
 
                 // The tag is written before the wizard opens, so it is already present on the
                 // presentation when ShowAgendaWizard runs.
-                tags.Add("ee4p_AgendaWizard", neuDocXml.OuterXml);
+                tags.Add("rendavo_AgendaWizard", neuDocXml.OuterXml);
                 ShowAgendaWizard();
             }
             catch (Exception ex)
@@ -367,7 +367,7 @@ namespace telteZo.Modules.AgendaWizard
             // With no old agenda XML tag there is nothing to warn about, so the wizard opens
             // directly.
             bool ClickedYes = true;
-            string strXml = tags["ee4p_AgendaWizardXml"];
+            string strXml = tags["rendavo_AgendaWizardXml"];
             if (!string.IsNullOrEmpty(strXml))
             {
                 ClickedYes = UiHelpers.AskQuestion(ResourceManager.GetString("ShowAgendaWizard_OldAgendaWarning"), MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2, messageBoxIcon: MessageBoxIcon.Question) == DialogResult.Yes;
@@ -407,7 +407,7 @@ namespace telteZo.Modules.AgendaWizard
 
                 // Indicators are refreshed only when the presentation tag is exactly "1".
                 // Otherwise the user is told that none were found.
-                if (tags["ee4p_agendawizard_indicators"] == "1") AgendaWizardHelpers.UpdateIndicators(pres, false);
+                if (tags["rendavo_agendawizard_indicators"] == "1") AgendaWizardHelpers.UpdateIndicators(pres, false);
                 else UiHelpers.ShowInformation(ResourceManager.GetString("UpdateIndicators_NotFound"));
             }
             finally
@@ -458,7 +458,7 @@ namespace telteZo.Modules.AgendaWizard
                 {
                     // A missing tag reads as an empty string, which yields no matches. In that
                     // case no backup slide limits the search.
-                    MatchCollection mCol = Regex.Matches(tags["EE4P_AGENDAWIZARD"], "backupSlideId=\"([^\"]+)\"");
+                    MatchCollection mCol = Regex.Matches(tags["RENDAVO_AGENDAWIZARD"], "backupSlideId=\"([^\"]+)\"");
                     foreach (Match m in mCol)
                     {
                         if (m.Success) backupSlideIds.Add(m.Groups[1].Value);
@@ -478,7 +478,7 @@ namespace telteZo.Modules.AgendaWizard
                         try { sldTags = sld.Tags; } catch { }
                         if (sldTags != null)
                         {
-                            string slideId = sldTags["ee4p_slideId"];
+                            string slideId = sldTags["rendavo_slideId"];
                             if (backupSlideIds.Contains(slideId))
                             {
                                 // When several slides match backup ids, the last one in slide

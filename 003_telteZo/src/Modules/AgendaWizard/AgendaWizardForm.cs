@@ -378,7 +378,7 @@ namespace telteZo.Modules.AgendaWizard {
 			// Layout definitions come from the style-specific wizard file, not from the
 			// presentation. Each layout element becomes one entry in the collection.
 			this.xXml = FileHelpers.LoadXmlDocumentInCurrentStyle("AgendaWizard.xml");
-			var xLayouts = (XmlElement)xXml.SelectSingleNode("/ee4p/layouts");
+			var xLayouts = (XmlElement)xXml.SelectSingleNode("/rendavo/layouts");
 			this.layouts = new Layouts(xLayouts);
 			foreach (XmlElement xLayout in xLayouts.SelectNodes("./layout")) {
 				var layout = new Layout(xLayout);
@@ -389,8 +389,8 @@ namespace telteZo.Modules.AgendaWizard {
 			var tags = this.ppt.Tags;
 			// The current agenda state and the legacy format are stored under separate
 			// presentation tags. Both are read before the decision below about which one to load.
-			var xml = (string)tags["ee4p_AgendaWizard"];
-			var oldXml = (string)tags["ee4p_AgendaWizardXml"];
+			var xml = (string)tags["rendavo_AgendaWizard"];
+			var oldXml = (string)tags["rendavo_AgendaWizardXml"];
 			// The Tags collection is a COM object obtained only to read the two values, so it is
 			// released here rather than left for the finalizer.
 			Marshal.ReleaseComObject(tags);
@@ -427,7 +427,7 @@ namespace telteZo.Modules.AgendaWizard {
 			}
 
 			// Add tabs for each agenda
-			foreach (XmlElement xAgenda in xPpt.SelectNodes("/ee4p/contents/agenda")) {
+			foreach (XmlElement xAgenda in xPpt.SelectNodes("/rendavo/contents/agenda")) {
 				this.AddTab(this.CreateAgenda(xAgenda));
 			}
 

@@ -296,10 +296,10 @@ namespace telteZo.Modules.ChartWizard {
                 }
 
                 // This is the default gap in points between the plot area edge and the label
-                // circle. A "doughnutSpacing" attribute on /ee4p/labels overrides it.
+                // circle. A "doughnutSpacing" attribute on /rendavo/labels overrides it.
                 float doughnutSpacing = 20F;
 
-                XmlElement xLabels = XmlConfig.SelectSingleNode("/ee4p/labels") as XmlElement;
+                XmlElement xLabels = XmlConfig.SelectSingleNode("/rendavo/labels") as XmlElement;
                 if (xLabels != null) {
                     if (xLabels.HasAttribute("doughnutSpacing")) doughnutSpacing = FileHelpers.ParseFloat(xLabels.GetAttribute("doughnutSpacing"));
                 }

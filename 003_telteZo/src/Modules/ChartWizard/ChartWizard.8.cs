@@ -29,7 +29,7 @@ namespace telteZo.Modules.ChartWizard
                     case "Presets":
                         // Uses the same hidden-group filter as the menu builder, so the menu is
                         // shown only if it would list at least one preset.
-                        return XmlConfig != null && XmlConfig.SelectNodes($"/ee4p/presets/group[not(@hidden)]/preset").Count > 0;
+                        return XmlConfig != null && XmlConfig.SelectNodes($"/rendavo/presets/group[not(@hidden)]/preset").Count > 0;
                     case "RedoPreset":
                         // Invalidates the presets menu each time the repeat button's visibility is
                         // queried.
@@ -101,7 +101,7 @@ namespace telteZo.Modules.ChartWizard
 
             // Groups marked hidden are skipped. Group numbers count only the visible groups,
             // starting at 1.
-            foreach (XmlElement xgroup in XmlConfig.SelectNodes($"/ee4p/presets/group[not(@hidden)]"))
+            foreach (XmlElement xgroup in XmlConfig.SelectNodes($"/rendavo/presets/group[not(@hidden)]"))
             {
                 g++;
 
@@ -138,7 +138,7 @@ namespace telteZo.Modules.ChartWizard
 
             var k = 0;
 
-            foreach (XmlElement xcolorscheme in XmlConfig.SelectNodes($"/ee4p/colorschemes/colorscheme"))
+            foreach (XmlElement xcolorscheme in XmlConfig.SelectNodes($"/rendavo/colorschemes/colorscheme"))
             {
                 k++;
                 // The tag carries the scheme name itself, and buttons are numbered from 1 in

@@ -116,7 +116,7 @@ namespace telteZo.Modules.ColorTools
             {
                 XmlElement xColor;
 
-                xColor = (XmlElement)xmlDoc.SelectSingleNode("//ee4p/recent");
+                xColor = (XmlElement)xmlDoc.SelectSingleNode("//rendavo/recent");
                 if (xColor != null)
                 {
                     if (Helpers.FileHelpers.ParseBool(xColor.GetAttribute("hide"), false))
@@ -159,7 +159,7 @@ namespace telteZo.Modules.ColorTools
             if (this.xmlDoc != null)
             {
                 int maxColumns = 10;
-                XmlElement xPalette = (XmlElement)this.xmlDoc.SelectSingleNode("//ee4p/palette");
+                XmlElement xPalette = (XmlElement)this.xmlDoc.SelectSingleNode("//rendavo/palette");
 
                 if (xPalette != null && xPalette.HasAttribute("columns"))
                 {
@@ -170,7 +170,7 @@ namespace telteZo.Modules.ColorTools
                     maxColumns = Math.Max(int.Parse(xPalette.GetAttribute("columns")), maxColumns);
                     this.GroupsPanel.MaximumSize = new Size((maxColumns + 1) * gridSize, 0);
 
-                    XmlNodeList nlGroups = xmlDoc.SelectNodes("//ee4p/palette/group");
+                    XmlNodeList nlGroups = xmlDoc.SelectNodes("//rendavo/palette/group");
 
                     foreach (XmlElement xGroup in nlGroups)
                     {

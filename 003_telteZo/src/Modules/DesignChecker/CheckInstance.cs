@@ -116,7 +116,7 @@ namespace telteZo.Modules.DesignChecker
             }
 
             Rules = new BindingList<Rule>();
-            foreach (XmlElement xCategory in doc.SelectNodes("/ee4p/category"))
+            foreach (XmlElement xCategory in doc.SelectNodes("/rendavo/category"))
             {
                 foreach (XmlElement xRule in xCategory.SelectNodes("rule"))
                 {

@@ -318,7 +318,7 @@ namespace telteZo.Modules.DesignChecker
             if (xmlUser == null)
             {
                 xmlUser = new SafeXmlDocument();
-                var root = xmlUser.CreateElement("ee4p");
+                var root = xmlUser.CreateElement("rendavo");
                 xmlUser.AppendChild(root);
                 xmlUser.Save(Paths.User + CHECK_XML);
             }
@@ -333,12 +333,12 @@ namespace telteZo.Modules.DesignChecker
             // file order.
             ProfileCombo.Properties.Items.Add(resources.GetString("DefaultProfile"));
 
-            foreach (XmlElement xProfile in xmlUser.SelectNodes("/ee4p/profile"))
+            foreach (XmlElement xProfile in xmlUser.SelectNodes("/rendavo/profile"))
             {
                 var profileName = xProfile.GetAttribute("name");
 
                 // Rename profiles stored under the old default name
-                if (profileName == "ee4p_default")
+                if (profileName == "rendavo_default")
                 {
                     // The legacy name is rewritten in memory only; it reaches disk with the next
                     // SaveSettings call.
@@ -466,7 +466,7 @@ namespace telteZo.Modules.DesignChecker
             // localized text change what matches.
             var regex = new System.Text.RegularExpressions.Regex(string.Format("^{0} (\\d+)$", prefix));
 
-            foreach (XmlElement xProfile in xmlUser.SelectNodes("/ee4p/profile"))
+            foreach (XmlElement xProfile in xmlUser.SelectNodes("/rendavo/profile"))
             {
                 var match = regex.Match(xProfile.GetAttribute("name"));
                 if (match.Success)
@@ -667,7 +667,7 @@ namespace telteZo.Modules.DesignChecker
 
         private XmlElement GetProfileXml(string name)
         {
-            foreach (XmlElement xProfile in xmlUser.SelectNodes("/ee4p/profile"))
+            foreach (XmlElement xProfile in xmlUser.SelectNodes("/rendavo/profile"))
             {
                 // First exact, case-sensitive match wins.
                 if (xProfile.GetAttribute("name") == name) { return xProfile; }

@@ -202,7 +202,7 @@ namespace telteZo.Modules.ElementWizard
             try
             {
                 srcSldTgs = srcSld.Tags;
-                var stretchTag = srcSldTgs["ee4p_stretch"];
+                var stretchTag = srcSldTgs["rendavo_stretch"];
                 return int.Parse(stretchTag);
             }
             catch

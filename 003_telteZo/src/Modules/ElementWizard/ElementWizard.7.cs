@@ -499,7 +499,7 @@ namespace telteZo.Modules.ElementWizard
 										// The tick count in the name keeps each temporary file
 										// distinct. The finally block below deletes the file
 										// whether or not the picture was added.
-										tmpthumb = Environment.ExpandEnvironmentVariables(@"%temp%\ee4p_createhandbook_" + DateTime.Now.Ticks + ".png");
+										tmpthumb = Environment.ExpandEnvironmentVariables(@"%temp%\rendavo_createhandbook_" + DateTime.Now.Ticks + ".png");
 										tmpimg.Save(tmpthumb, System.Drawing.Imaging.ImageFormat.Png);
 									}
 								}

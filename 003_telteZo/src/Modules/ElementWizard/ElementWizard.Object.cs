@@ -92,7 +92,7 @@ public partial class ElementWizard : Module
 			string attribute = item2.GetAttribute("name");
 			// Groups with the same name are merged into one target group; XPathLiteral quotes
 			// names containing quote characters.
-			XmlElement xmlElement = (XmlElement)myElementsXml.SelectSingleNode($"/ee4p/group[@name={XmlHelpers.XPathLiteral(attribute)}]");
+			XmlElement xmlElement = (XmlElement)myElementsXml.SelectSingleNode($"/rendavo/group[@name={XmlHelpers.XPathLiteral(attribute)}]");
 			if (xmlElement == null)
 			{
 				xmlElement = myElementsXml.CreateElement("group");
@@ -236,7 +236,7 @@ public partial class ElementWizard : Module
 	private static SafeXmlDocument CreateMyElementsXml()
 	{
 		SafeXmlDocument safeXmlDocument = new SafeXmlDocument();
-		XmlElement xmlElement = safeXmlDocument.CreateElement("ee4p");
+		XmlElement xmlElement = safeXmlDocument.CreateElement("rendavo");
 		safeXmlDocument.AppendChild(xmlElement);
 		// Saving here writes the empty root element to disk at once, so the file exists even if
 		// migration stops early.

@@ -44,7 +44,7 @@ namespace telteZo.Modules.ElementWizard
                     {
                         // This query is used only for the total count behind the progress bar. The
                         // per-group queries apply the same element filter.
-                        XmlNodeList elements = importProperties.SelectNodes(@"/ee4p/group[@id]/element[@id or (@file and @thumb)]");
+                        XmlNodeList elements = importProperties.SelectNodes(@"/rendavo/group[@id]/element[@id or (@file and @thumb)]");
                         int elementCount = 0;
                         if(teamElements)
                         {
@@ -81,7 +81,7 @@ namespace telteZo.Modules.ElementWizard
                                 return;
                             }
 
-                            foreach(XmlElement group in importProperties.SelectNodes(@"/ee4p/group[@id]"))
+                            foreach(XmlElement group in importProperties.SelectNodes(@"/rendavo/group[@id]"))
                             {
                                 string groupNameText = XmlHelpers.GetAttributeInCulture(group, "name", CultureInfo.InvariantCulture);
                                 string groupName = groupNameText;
@@ -232,13 +232,13 @@ namespace telteZo.Modules.ElementWizard
                             bool applyToAll = false;
                             bool replaceElement = false;
 
-                            foreach(XmlElement group in importProperties.SelectNodes(@"/ee4p/group[@id]"))
+                            foreach(XmlElement group in importProperties.SelectNodes(@"/rendavo/group[@id]"))
                             {
                                 string groupId = group.GetAttribute("id");
                                 Dictionary<CultureInfo, string> groupNames = XmlHelpers.GetAttributeInAllCultures(group, "name");
 
                                 // create new group if it does not exist otherwise use the exisiting one
-                                XmlElement currentGroup = xmlMyElements.SelectSingleNode(String.Format("/ee4p/group[@id='{0}']", groupId)) as XmlElement;
+                                XmlElement currentGroup = xmlMyElements.SelectSingleNode(String.Format("/rendavo/group[@id='{0}']", groupId)) as XmlElement;
                                 if(currentGroup == null)
                                 {
                                     currentGroup = xmlMyElements.CreateElement("group");
@@ -431,7 +431,7 @@ namespace telteZo.Modules.ElementWizard
             Directory.CreateDirectory(ElementWizard.MyElementsPath + "export");
 
             SafeXmlDocument exportProperties = new SafeXmlDocument();
-            XmlElement ee4p = exportProperties.CreateElement("ee4p");
+            XmlElement ee4p = exportProperties.CreateElement("rendavo");
             exportProperties.AppendChild(ee4p);
 
             int amountOfExportedElements = 0;

@@ -169,11 +169,11 @@ namespace telteZo.Modules.ExtractSlides
                                         return;
 
                                     case 1:
-                                        tags.Delete("EE4P_INVALID_MASTER_TIMESTAMP");
+                                        tags.Delete("RENDAVO_INVALID_MASTER_TIMESTAMP");
                                         return;
 
                                     case 2:
-                                        tags.Add("EE4P_INVALID_MASTER_TIMESTAMP", DateTime.Now.ToString("o"));
+                                        tags.Add("RENDAVO_INVALID_MASTER_TIMESTAMP", DateTime.Now.ToString("o"));
                                         break;
                                 }
                                 invalidMasterForm.Dispose();
@@ -453,9 +453,9 @@ namespace telteZo.Modules.ExtractSlides
                     }
                     if (tags != null)
                     {
-                        // Slides tagged with ee4p_hiddenShapes are remembered, so hidden objects
+                        // Slides tagged with rendavo_hiddenShapes are remembered, so hidden objects
                         // are removed from those slides only.
-                        if (tags["ee4p_hiddenShapes"].Equals("1"))
+                        if (tags["rendavo_hiddenShapes"].Equals("1"))
                         {
                             hiddenShapeIds.Add(slide.SlideID);
                         }
@@ -552,7 +552,7 @@ namespace telteZo.Modules.ExtractSlides
                                         {
                                             foreach (Shape groupItem in PowerPointHelpers.GetGroupItems(shape))
                                             {
-                                                if (groupItem.Name.StartsWith("ee4pMapWizardDataSheet", StringComparison.Ordinal))
+                                                if (groupItem.Name.StartsWith("rendavoMapWizardDataSheet", StringComparison.Ordinal))
                                                 {
                                                     groupItem.Visible = MsoTriState.msoFalse;
                                                 }
@@ -561,7 +561,7 @@ namespace telteZo.Modules.ExtractSlides
                                         }
                                         else
                                         {
-                                            if (shape.Name.StartsWith("ee4pMapWizardDataSheet", StringComparison.Ordinal))
+                                            if (shape.Name.StartsWith("rendavoMapWizardDataSheet", StringComparison.Ordinal))
                                             {
                                                 shape.Visible = MsoTriState.msoFalse;
                                             }
@@ -575,7 +575,7 @@ namespace telteZo.Modules.ExtractSlides
                                 if (format.HasFlag(Format.Pptx) && options.DeleteHiddenObjects && hiddenShapeIds.Contains(slideId))
                                 {
                                     Tags tags = slide.Tags;
-                                    tags.Delete("ee4p_hiddenShapes");
+                                    tags.Delete("rendavo_hiddenShapes");
                                     Marshal.ReleaseComObject(tags);
 
                                     Shapes shapes = slide.Shapes;
@@ -586,7 +586,7 @@ namespace telteZo.Modules.ExtractSlides
                                     {
                                         Shape shape = shapes[i2];
                                         Tags shapeTags = shape.Tags;
-                                        if (shapeTags["ee4p_hiddenShape"] == "1" && shape.Visible == MsoTriState.msoFalse)
+                                        if (shapeTags["rendavo_hiddenShape"] == "1" && shape.Visible == MsoTriState.msoFalse)
                                         {
                                             shape.Delete();
                                         }
@@ -595,7 +595,7 @@ namespace telteZo.Modules.ExtractSlides
                                             foreach (Shape groupItem in PowerPointHelpers.GetGroupItems(shape))
                                             {
                                                 Tags groupTags = groupItem.Tags;
-                                                if (groupTags["ee4p_hiddenShape"] == "1" && groupItem.Visible == MsoTriState.msoFalse)
+                                                if (groupTags["rendavo_hiddenShape"] == "1" && groupItem.Visible == MsoTriState.msoFalse)
                                                 {
                                                     groupItem.Delete();
                                                 }

@@ -246,7 +246,7 @@ namespace telteZo.Modules.Fonts
 				dd.Items.Clear();
 			}
 			SafeXmlDocument ssDoc = FileHelpers.LoadXmlDocumentInCurrentStyle(XML_FONTS);
-			var fonts = ssDoc == null ? null : ssDoc.SelectNodes("/ee4p/fonts/font");
+			var fonts = ssDoc == null ? null : ssDoc.SelectNodes("/rendavo/fonts/font");
 			if (fonts == null || fonts.Count == 0)
 			{
 				dd.Renderer = new TaskPaneToolStripRenderer();

@@ -134,8 +134,8 @@ namespace telteZo.Modules.GridSorter
                 try
                 {
                     tags = pptx.Tags;
-                    this.NavigationArrowsCheck.Checked = FileHelpers.ParseBool(tags["EE4P_GRIDSORTER_NAVIGATION_ARROWS"], false);
-                    this.ClientFriendlyCheck.Checked = FileHelpers.ParseBool(tags["EE4P_GRIDSORTER_CLIENT_FRIENDLY"], false);
+                    this.NavigationArrowsCheck.Checked = FileHelpers.ParseBool(tags["RENDAVO_GRIDSORTER_NAVIGATION_ARROWS"], false);
+                    this.ClientFriendlyCheck.Checked = FileHelpers.ParseBool(tags["RENDAVO_GRIDSORTER_CLIENT_FRIENDLY"], false);
                 }
                 catch { }
                 finally
@@ -211,20 +211,20 @@ namespace telteZo.Modules.GridSorter
                     // rather than set to another value.
                     if (this.NavigationArrowsCheck.Checked)
                     {
-                        tags.Add("EE4P_GRIDSORTER_NAVIGATION_ARROWS", "1");
+                        tags.Add("RENDAVO_GRIDSORTER_NAVIGATION_ARROWS", "1");
                     }
                     else
                     {
-                        tags.Delete("EE4P_GRIDSORTER_NAVIGATION_ARROWS");
+                        tags.Delete("RENDAVO_GRIDSORTER_NAVIGATION_ARROWS");
                     }
 
                     if (this.ClientFriendlyCheck.Checked)
                     {
-                        tags.Add("EE4P_GRIDSORTER_CLIENT_FRIENDLY", "1");
+                        tags.Add("RENDAVO_GRIDSORTER_CLIENT_FRIENDLY", "1");
                     }
                     else
                     {
-                        tags.Delete("EE4P_GRIDSORTER_CLIENT_FRIENDLY");
+                        tags.Delete("RENDAVO_GRIDSORTER_CLIENT_FRIENDLY");
                     }
                 }
                 catch { }

@@ -39,7 +39,7 @@ namespace telteZo.Modules.ImageWizard
                     var doc = FileHelpers.LoadXmlDocument(Alphaleonis.Win32.Filesystem.Path.Combine(telteZo.Core.Paths.Customization, "ImageWizard.xml"));
                     if (doc != null)
                     {
-                        foreach (System.Xml.XmlElement siteElement in doc.SelectNodes("/ee4p/sites/site"))
+                        foreach (System.Xml.XmlElement siteElement in doc.SelectNodes("/rendavo/sites/site"))
                         {
                             sites.Add(new Site(siteElement));
                         }

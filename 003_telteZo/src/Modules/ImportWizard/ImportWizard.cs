@@ -109,7 +109,7 @@ namespace telteZo.Modules.ImportWizard
             var xdocIdt = FileHelpers.LoadXmlDocumentInStyle(template.Style, "Indents.xml");
             XmlElement xLevels = null;
             // Without Indents.xml, xLevels stays null and bullet formatting is skipped.
-            if (xdocIdt != null) xLevels = (XmlElement)xdocIdt.SelectSingleNode("/ee4p/levels");
+            if (xdocIdt != null) xLevels = (XmlElement)xdocIdt.SelectSingleNode("/rendavo/levels");
 
             Progress progress = null;
             PPt.Presentations presentations = null;
@@ -146,7 +146,7 @@ namespace telteZo.Modules.ImportWizard
                     var key = srcPptTgs.Name(t);
                     // The style id tag is not copied, so the new presentation keeps the id of the
                     // template it was created from.
-                    if (key == "EE4P_STYLE_ID") continue;
+                    if (key == "RENDAVO_STYLE_ID") continue;
                     var val = srcPptTgs.Value(t);
                     dstPptTgs.Add(key, val);
                 }
@@ -199,7 +199,7 @@ namespace telteZo.Modules.ImportWizard
                         srcLayout = srcPptSld.CustomLayout;
                         srcMaster = srcLayout.Design;
                         PPt.CustomLayout dstLayout = null;
-                        foreach (XmlElement x in xdocIWz.SelectNodes("/ee4p/layouts/layout"))
+                        foreach (XmlElement x in xdocIWz.SelectNodes("/rendavo/layouts/layout"))
                         {
                             var name = x.GetAttribute("name");
                             var nameParts = name.Split('¦');

@@ -236,8 +236,8 @@ namespace telteZo.Modules.IntelligentElements
                 tgs = ppt.Tags;
                 // Deck variables are stored as two '¶'-separated tag lists, paired by position:
                 // name i goes with value i.
-                var ieVariables = tgs["ee4p_intelligent_element_variables"].Split('¶');
-                var ieValues = tgs["ee4p_intelligent_element_values"].Split('¶');
+                var ieVariables = tgs["rendavo_intelligent_element_variables"].Split('¶');
+                var ieValues = tgs["rendavo_intelligent_element_values"].Split('¶');
 
                 foreach (Microsoft.Office.Interop.PowerPoint.Shape shp in shps)
                 {
@@ -251,9 +251,9 @@ namespace telteZo.Modules.IntelligentElements
                         {
                             stgs = shp.Tags;
                             // A missing or unparsable flags tag falls back to None.
-                            var ieFlags = FileHelpers.ParseEnum(stgs["ee4p_intelligent_element_flags"], IntelligentElementFlags.None);
-                            var el = stgs["ee4p_intelligent_element"];
-                            var elReg = stgs["ee4p_intelligent_element_regex"];
+                            var ieFlags = FileHelpers.ParseEnum(stgs["rendavo_intelligent_element_flags"], IntelligentElementFlags.None);
+                            var el = stgs["rendavo_intelligent_element"];
+                            var elReg = stgs["rendavo_intelligent_element_regex"];
                             if (!string.IsNullOrWhiteSpace(el) || !string.IsNullOrWhiteSpace(elReg))
                             {
                                 // ForceOnly elements are updated only through a forced call, never
@@ -400,7 +400,7 @@ namespace telteZo.Modules.IntelligentElements
                                 for (var i = stgs.Count; i > 0; i--)
                                 {
                                     var tagName = stgs.Name(i);
-                                    if (tagName.StartsWith("ee4p_intelligent_element", StringComparison.OrdinalIgnoreCase))
+                                    if (tagName.StartsWith("rendavo_intelligent_element", StringComparison.OrdinalIgnoreCase))
                                         stgs.Delete(tagName);
                                 }
                             }

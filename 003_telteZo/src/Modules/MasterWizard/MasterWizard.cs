@@ -27,7 +27,7 @@ namespace telteZo.Modules.MasterWizard
 {
     public class MasterWizard : Module
     {
-        private const string EE4P_MASTERWIZARD = "EE4P_MASTERWIZARD";
+        private const string EE4P_MASTERWIZARD = "RENDAVO_MASTERWIZARD";
         private List<string> templates;
 
         #region Module Overrides ==========================================================================================
@@ -246,7 +246,7 @@ namespace telteZo.Modules.MasterWizard
                 int index;
                 // A missing or unparsable tag leaves index at 0, so the first toggle on a fresh
                 // presentation selects entry 1, not entry 0.
-                int.TryParse(tags["EE4P_MASTERWIZARD_" + id], out index);
+                int.TryParse(tags["RENDAVO_MASTERWIZARD_" + id], out index);
 
                 // Cycles through all menuitems sharing this id in document order. With three
                 // matches and a stored index of 2, the next index is (2 + 1) % 3 = 0, back to the
@@ -254,7 +254,7 @@ namespace telteZo.Modules.MasterWizard
                 var nextIndex = (index + 1) % count;
                 // The index is stored on the presentation itself, so each open presentation keeps
                 // its own position in the cycle and the position is saved with the file.
-                tags.Add("EE4P_MASTERWIZARD_" + id, nextIndex.ToString());
+                tags.Add("RENDAVO_MASTERWIZARD_" + id, nextIndex.ToString());
 
 	            ClipboardHelpers.PreserveClipboard(() => InsertItem(xMenuItems[nextIndex] as XmlElement));
             }
@@ -909,9 +909,9 @@ namespace telteZo.Modules.MasterWizard
                                 try
                                 {
                                     tags = heede.Tags;
-                                    if (tags["ee4p_intelligent_element"].Length > 0)
+                                    if (tags["rendavo_intelligent_element"].Length > 0)
                                     {
-                                        tags.Delete("ee4p_intelligent_element");
+                                        tags.Delete("rendavo_intelligent_element");
                                     }
                                 }
                                 catch { }

@@ -30,7 +30,7 @@ namespace telteZo.Modules.Plugins
                     {
                         SafeXmlDocument xPluginsDoc = new SafeXmlDocument();
                         xPluginsDoc.Load(dataFileName);
-                        foreach (XmlElement xPlugin in xPluginsDoc.SelectNodes("/ee4p/plugins/plugin"))
+                        foreach (XmlElement xPlugin in xPluginsDoc.SelectNodes("/rendavo/plugins/plugin"))
                         {
                             Plugin plugin = new Plugin(xPlugin);
                             // The first valid entry with a given id wins; later duplicates and

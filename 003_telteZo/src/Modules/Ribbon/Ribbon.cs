@@ -165,7 +165,7 @@ namespace telteZo.Modules.Ribbon
 
                     presentation = window.Presentation;
                     tags = presentation.Tags;
-                    string styleName = tags["EE4P_STYLE_NAME"];
+                    string styleName = tags["RENDAVO_STYLE_NAME"];
 
                     if (!String.IsNullOrWhiteSpace(styleName))
                     {

@@ -370,7 +370,7 @@ namespace telteZo.Modules.SmartElements
 				tags   = shp.Tags;
 				// A tag value of "None" turns recognition off for this shape; a missing tag leaves
 				// typeId null and falls through to the shape-based detection.
-				typeId = tags["ee4p_smart_element"];
+				typeId = tags["rendavo_smart_element"];
 			}
 			catch { }
 			finally
@@ -438,7 +438,7 @@ namespace telteZo.Modules.SmartElements
 								Eppip.Shape grpItem     = grpShapes[i];
 								Eppip.Tags  grpItemTags = grpItem.Tags;
 
-								isMap = !string.IsNullOrWhiteSpace(grpItemTags["EE4P_MAPWIZARD_ID"]);
+								isMap = !string.IsNullOrWhiteSpace(grpItemTags["RENDAVO_MAPWIZARD_ID"]);
 
 								Marshal.ReleaseComObject(grpItemTags);
 								Marshal.ReleaseComObject(grpItem);
@@ -596,7 +596,7 @@ namespace telteZo.Modules.SmartElements
 			// When several entries share this id and carry a layoutPattern, the first whose regex
 			// matches the current slide's custom layout name wins; any COM or regex failure falls
 			// through to the plain id lookup below.
-			XmlNodeList xNodes = xDoc.SelectNodes(string.Format("/ee4p/smartelements/smartelement[@id='{0}' and @layoutPattern]", id));
+			XmlNodeList xNodes = xDoc.SelectNodes(string.Format("/rendavo/smartelements/smartelement[@id='{0}' and @layoutPattern]", id));
 
 			if (xNodes.Count > 1)
 			{
@@ -632,7 +632,7 @@ namespace telteZo.Modules.SmartElements
 
 			// Fallback returns the first entry with this id, with or without layoutPattern, so a
 			// document with a single patterned entry uses it whatever the layout.
-			return xDoc.SelectSingleNode(string.Format("/ee4p/smartelements/smartelement[@id='{0}']", id)) as XmlElement;
+			return xDoc.SelectSingleNode(string.Format("/rendavo/smartelements/smartelement[@id='{0}']", id)) as XmlElement;
 		}
 
 		//--------------------------------------------------------------------------------------------------

@@ -64,7 +64,7 @@ namespace telteZo.Modules.TextWizard
 
 			try
 			{
-				foreach (XmlElement xGroup in xMyTexts.SelectNodes("/ee4p/set"))
+				foreach (XmlElement xGroup in xMyTexts.SelectNodes("/rendavo/set"))
 				{
 					string gName = xGroup.GetAttributeInCurrentCulture("name");
 					string gId = xGroup.GetAttribute("id");
@@ -175,7 +175,7 @@ namespace telteZo.Modules.TextWizard
 				GroupItem group = (GroupItem)this.GroupEdit.SelectedItem;
 				// Every listed group got an id when the form was shown, so this lookup by id
 				// matches the set that was picked.
-				xGroup = (XmlElement)this.xMyTexts.SelectSingleNode(String.Format("/ee4p/set[@id='{0}']", group.Id));
+				xGroup = (XmlElement)this.xMyTexts.SelectSingleNode(String.Format("/rendavo/set[@id='{0}']", group.Id));
 			}
 			else
 			{

@@ -89,7 +89,7 @@ namespace telteZo.Modules.TextWizard
         {
             ElementList.BeginUnboundLoad();
 
-            foreach (XmlElement xExistingSet in xMyTexts.SelectNodes("/ee4p/set"))
+            foreach (XmlElement xExistingSet in xMyTexts.SelectNodes("/rendavo/set"))
             {
                 string setName = xExistingSet.GetAttributeInCurrentCulture("name");
 
@@ -160,7 +160,7 @@ namespace telteZo.Modules.TextWizard
             {
                 xMyTexts = new SafeXmlDocument();
 
-                XmlElement xRoot = xMyTexts.CreateElement("ee4p");
+                XmlElement xRoot = xMyTexts.CreateElement("rendavo");
                 xMyTexts.AppendChild(xRoot);
 
                 foreach (TreeListNode tlnSet in ElementList.Nodes)
@@ -712,7 +712,7 @@ namespace telteZo.Modules.TextWizard
                     bool applyToAll = false;
                     bool replace = false;
 
-                    foreach (XmlElement xImportSet in xDoc.SelectNodes("/ee4p/set"))
+                    foreach (XmlElement xImportSet in xDoc.SelectNodes("/rendavo/set"))
                     {
                         string setName = xImportSet.GetAttributeInCurrentCulture("name");
 

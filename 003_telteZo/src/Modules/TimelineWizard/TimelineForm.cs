@@ -204,21 +204,21 @@ namespace telteZo.Modules.TimelineWizard
                     try
                     {
 
-                        // Shapes before the canvas are walked first. An ee4p_ shape before the
+                        // Shapes before the canvas are walked first. An rendavo_ shape before the
                         // canvas is accepted, while any foreign shape, or a second canvas, marks
                         // the period layer for rearranging.
-                        if (!readingShapesAfterCanvas && shape.Name == "ee4p_timeline_canvas")
+                        if (!readingShapesAfterCanvas && shape.Name == "rendavo_timeline_canvas")
                         {
                             readingShapesAfterCanvas = true;
                         }
-                        else if (!shape.Name.StartsWith("ee4p_") || readingShapesAfterCanvas && shape.Name == "ee4p_timeline_canvas")
+                        else if (!shape.Name.StartsWith("rendavo_") || readingShapesAfterCanvas && shape.Name == "rendavo_timeline_canvas")
                         {
                             arrangePeriod = true;
                         }
 
-                        // A single ee4p_period_ shape anywhere in the group is enough to keep the
+                        // A single rendavo_period_ shape anywhere in the group is enough to keep the
                         // stored layout. With none, the layout is reset below.
-                        if (shape.Name.StartsWith("ee4p_period_"))
+                        if (shape.Name.StartsWith("rendavo_period_"))
                         {
                             timelineLayoutResetNecessary = false;
                         }

@@ -48,7 +48,7 @@ namespace telteZo.Modules.TimelineWizard
             // Xml from external source
             SafeXmlDocument xmlDocExternal = new SafeXmlDocument();
             xmlDocExternal.LoadXml(xml);
-            XmlElement xRoot = (XmlElement)timeline.XmlDocument.SelectSingleNode("/ee4p");
+            XmlElement xRoot = (XmlElement)timeline.XmlDocument.SelectSingleNode("/rendavo");
             XmlElement xPlan = (XmlElement)xRoot.SelectSingleNode("projectplan");
             XmlElement xSettings = (XmlElement)xPlan.SelectSingleNode("settings");
             XmlElement xColumns = (XmlElement)xSettings.SelectSingleNode("columns");
@@ -61,7 +61,7 @@ namespace telteZo.Modules.TimelineWizard
             DateTime tlEnd = timeline.Settings.End;
 
             // Load external xml doc for import
-            XmlElement xRootExternal = (XmlElement)xmlDocExternal.SelectSingleNode("/ee4p");
+            XmlElement xRootExternal = (XmlElement)xmlDocExternal.SelectSingleNode("/rendavo");
             XmlElement xPlanExternal = (XmlElement)xRootExternal.SelectSingleNode("projectplan");
             XmlElement xSettingsExternal = (XmlElement)xPlanExternal.SelectSingleNode("settings");
             XmlElement xCalendarExternal = (XmlElement)xSettingsExternal.SelectSingleNode("calendar");
@@ -75,16 +75,16 @@ namespace telteZo.Modules.TimelineWizard
                 // The layout element is looked up by the imported id. Any layout with the same id
                 // in the current document is removed before the imported copy is appended, so only
                 // one element per id remains.
-                XmlElement xLayoutExternal = (XmlElement)xmlDocExternal.SelectSingleNode($"/ee4p/layouts/layout[@id='{layoutId}']");
+                XmlElement xLayoutExternal = (XmlElement)xmlDocExternal.SelectSingleNode($"/rendavo/layouts/layout[@id='{layoutId}']");
                 if (xLayoutExternal != null)
                 {
                     XmlElement xLayoutCurrent =
-                        (XmlElement)timeline.XmlDocument.SelectSingleNode($"/ee4p/layouts/layout[@id='{layoutId}']");
+                        (XmlElement)timeline.XmlDocument.SelectSingleNode($"/rendavo/layouts/layout[@id='{layoutId}']");
                     if (xLayoutCurrent != null)
                     {
                         xLayoutCurrent.ParentNode.RemoveChild(xLayoutCurrent);
                     }
-                    XmlElement xLayoutsDst = (XmlElement)timeline.XmlDocument.SelectSingleNode("/ee4p/layouts");
+                    XmlElement xLayoutsDst = (XmlElement)timeline.XmlDocument.SelectSingleNode("/rendavo/layouts");
                     XmlElement xLayout = (XmlElement)timeline.XmlDocument.ImportNode(xLayoutExternal, true);
                     xLayoutsDst.AppendChild(xLayout);
                 }
@@ -95,7 +95,7 @@ namespace telteZo.Modules.TimelineWizard
             if (all && rows == AddOrReplace.Replace && holidays == AddOrReplace.Replace)
             {
                 // Replace whole project
-                XmlElement xPlanImported = (XmlElement)timeline.XmlDocument.ImportNode((XmlElement)xmlDocExternal.SelectSingleNode("/ee4p/projectplan"), true);
+                XmlElement xPlanImported = (XmlElement)timeline.XmlDocument.ImportNode((XmlElement)xmlDocExternal.SelectSingleNode("/rendavo/projectplan"), true);
                 xPlan.ParentNode.RemoveChild(xPlan);
                 if (!layout)
                 {
@@ -370,7 +370,7 @@ namespace telteZo.Modules.TimelineWizard
         public static void ExportToExcel(Timeline timeline, string fileName)
         {
             // Xml from active (current) timeline
-            XmlElement xPlan = (XmlElement)timeline.XmlDocument.SelectSingleNode("/ee4p/projectplan");
+            XmlElement xPlan = (XmlElement)timeline.XmlDocument.SelectSingleNode("/rendavo/projectplan");
             XmlElement xSettings = (XmlElement)xPlan.SelectSingleNode("settings");
             XmlElement xCalendar = (XmlElement)xSettings.SelectSingleNode("calendar");
             XmlElement xHolidays = (XmlElement)xCalendar.SelectSingleNode("holidays");
@@ -947,7 +947,7 @@ namespace telteZo.Modules.TimelineWizard
         public static void ImportFromExcel(Timeline timeline, string fileName, AddOrReplace addOrReplaceRows, AddOrReplace addOrReplaceHolidays)
         {
             var xmlDocExternal = new SafeXmlDocument();
-            XmlElement xRoot = xmlDocExternal.CreateElement("ee4p");
+            XmlElement xRoot = xmlDocExternal.CreateElement("rendavo");
             xmlDocExternal.AppendChild(xRoot);
             XmlElement xPlanExternal = xmlDocExternal.CreateElement("projectplan");
             xRoot.AppendChild(xPlanExternal);

@@ -86,7 +86,7 @@ namespace telteZo.Modules.TimelineWizard
                 x.LoadXml(xml);
                 // The layout name from the file fills the placeholder in the translated Layout
                 // caption.
-                string name = ((XmlElement)x.SelectSingleNode($"/ee4p/layouts/layout")).GetAttribute("name");
+                string name = ((XmlElement)x.SelectSingleNode($"/rendavo/layouts/layout")).GetAttribute("name");
 
                 LayoutCheckEdit.Text = string.Format(resources.GetString("LayoutCheckEdit_Text"), name);
             }

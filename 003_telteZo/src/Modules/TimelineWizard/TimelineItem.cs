@@ -352,7 +352,7 @@ namespace telteZo.Modules.TimelineWizard
                     : Timeline.AddShape(autoShapeType: MsoAutoShapeType.msoShapeRectangle);
                 // FindShapes locates the shapes again by these names, so the name format must stay
                 // in step with it.
-                Shape.Name = "ee4p_item_" + Id + "_shape";
+                Shape.Name = "rendavo_item_" + Id + "_shape";
 
                 // add shadow
                 XmlElement xShadow = xCalEle.SelectSingleNode("shadow") as XmlElement;
@@ -365,7 +365,7 @@ namespace telteZo.Modules.TimelineWizard
             if (MilestoneLine)
             {
                 Indicator = Timeline.AddLine(Timeline.Left, Timeline.Top);
-                Indicator.Name = "ee4p_item_" + Id + "_line";
+                Indicator.Name = "rendavo_item_" + Id + "_line";
 
                 if (Dashed && xCalEle.SelectSingleNode("indicator") is XmlElement xIndicator && xIndicator.HasAttribute("dashStyle2"))
                 {
@@ -532,7 +532,7 @@ namespace telteZo.Modules.TimelineWizard
 
             // Placed at the original left and size, so the new shape covers the deleted one.
             Shape = Timeline.AddFreeform(edges, left2, top, width, height);
-            Shape.Name = $"ee4p_item_{Id}_shape";
+            Shape.Name = $"rendavo_item_{Id}_shape";
 
             // format text
             TextFrame2 tf2 = Shape.TextFrame2;
@@ -611,11 +611,11 @@ namespace telteZo.Modules.TimelineWizard
 
             if (ShapeType != ShapeType.LineGlobal)
             {
-                string name = "ee4p_item_" + Id + "_shape";
+                string name = "rendavo_item_" + Id + "_shape";
                 Shape = Timeline.FindShape(name);
                 if (Shape == null)
                 {
-                    // Falls back to names without the "ee4p_item_" prefix; the indicator is then
+                    // Falls back to names without the "rendavo_item_" prefix; the indicator is then
                     // looked up with the same naming scheme.
                     name = Id + "_shape";
                     Shape = Timeline.FindShape(name);
@@ -627,12 +627,12 @@ namespace telteZo.Modules.TimelineWizard
 
             if (MilestoneLine)
             {
-                var iName = newId ? "ee4p_item_" + Id + "_line" : Id + "_line";
+                var iName = newId ? "rendavo_item_" + Id + "_line" : Id + "_line";
                 Indicator = Timeline.FindShape(iName);
 
                 if (Indicator == null) throw new TimelineShapeNotFoundException(iName);
                 // The text line is optional; null is accepted.
-                LabelBottomLine = Timeline.FindShape("ee4p_item_" + Id + "_textline");    // Nothing Found - no Problem!
+                LabelBottomLine = Timeline.FindShape("rendavo_item_" + Id + "_textline");    // Nothing Found - no Problem!
             }
         }
 
@@ -790,7 +790,7 @@ namespace telteZo.Modules.TimelineWizard
             float bottom = Timeline.Rows.Last().Bottom;
 
             LabelBottomLine = Timeline.AddLine(Shape.Left, bottom, Shape.Left + Shape.Width, bottom);
-            LabelBottomLine.Name = "ee4p_item_" + Id + "_textline";
+            LabelBottomLine.Name = "rendavo_item_" + Id + "_textline";
             LabelBottomLine.Visible = MsoTriState.msoFalse;
         }
     }

@@ -69,7 +69,7 @@ namespace telteZo.Modules.TimelineWizard
                                     shpGrps = shp.GroupItems;
                                     // The indexer throws when the group has no shape of this name;
                                     // the outer empty catch then lets the command go ahead.
-                                    shpData = shpGrps["ee4p_timeline_data"];
+                                    shpData = shpGrps["rendavo_timeline_data"];
 
                                     // Reached only when the lookup succeeded, so only timeline
                                     // groups block the command.
@@ -311,12 +311,12 @@ namespace telteZo.Modules.TimelineWizard
                             if (shp.Type == MsoShapeType.msoGroup)
                             {
                                 shpGrps = shp.GroupItems;
-                                shpTimeline = shpGrps["ee4p_timeline_data"];
+                                shpTimeline = shpGrps["rendavo_timeline_data"];
                                 timTags = shpTimeline.Tags;
 
                                 // Only groups whose data shape has a non-empty timeline tag count
                                 // as timelines.
-                                if (timTags["ee4p_timeline"].Length > 0)
+                                if (timTags["rendavo_timeline"].Length > 0)
                                 {
                                     // Unselecting here raises another selection change, which
                                     // opens the form through the pending timeline.
@@ -392,7 +392,7 @@ namespace telteZo.Modules.TimelineWizard
                         tags = TimelineForm.Timeline.Data.Tags;
                         // A tag that differs from the one the editor holds means the slide was
                         // changed outside the editor, for example by undo.
-                        if (TimelineForm.Timeline.Tag != null && tags["ee4p_timeline"] != TimelineForm.Timeline.Tag)
+                        if (TimelineForm.Timeline.Tag != null && tags["rendavo_timeline"] != TimelineForm.Timeline.Tag)
                         {
                             TimelineSaved = false;
                             TimelineForm.Close();
@@ -432,13 +432,13 @@ namespace telteZo.Modules.TimelineWizard
                                 if (shp.Type == MsoShapeType.msoGroup)
                                 {
                                     shpGrps = shp.GroupItems;
-                                    shpData = shpGrps["ee4p_timeline_data"];
+                                    shpData = shpGrps["rendavo_timeline_data"];
                                     tags = shpData.Tags;
 
-                                    if (tags["ee4p_timeline"].Length > 0)
+                                    if (tags["rendavo_timeline"].Length > 0)
                                     {
-                                        float width = FileHelpers.ParseFloat(tags["ee4p_timeline_width"], float.MinValue);
-                                        float height = FileHelpers.ParseFloat(tags["ee4p_timeline_height"], float.MinValue);
+                                        float width = FileHelpers.ParseFloat(tags["rendavo_timeline_width"], float.MinValue);
+                                        float height = FileHelpers.ParseFloat(tags["rendavo_timeline_height"], float.MinValue);
 
                                         // float.MinValue marks a missing or unparsable stored
                                         // size; such timelines are never rebuilt.

@@ -51,7 +51,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     PtProperty pt = pts[idx];
 
-                    Shape shl = GetShape("ee4p_wf_lbl_" + pt.Name, false);
+                    Shape shl = GetShape("rendavo_wf_lbl_" + pt.Name, false);
                     if (shl != null)
                     {
 
@@ -262,7 +262,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     PtProperty pt = pts[idx];
 
-                    Shape shl = GetShape("ee4p_wf_lbl_" + pt.Name, false);
+                    Shape shl = GetShape("rendavo_wf_lbl_" + pt.Name, false);
                     if (shl != null)
                     {
                         RectangleF r = pt.Rect;
@@ -432,7 +432,7 @@ namespace telteZo.Modules.WaterfallWizard
                 foreach (int idx in pts.Keys)
                 {
                     PtProperty pt = pts[idx];
-                    Shape shl = GetShape("ee4p_wf_lbl_" + pt.Name, false);
+                    Shape shl = GetShape("rendavo_wf_lbl_" + pt.Name, false);
                     if (shl != null)
                     {
                         RectangleF r = pt.Rect;
@@ -595,7 +595,7 @@ namespace telteZo.Modules.WaterfallWizard
 
                     RectangleF r1 = dictLabelsBaseLine[key];
 
-                    Shape shl = GetShape("ee4p_wf_lbl_" + key, false);
+                    Shape shl = GetShape("rendavo_wf_lbl_" + key, false);
                     shl.SetTop(valTop - r1.Height / 2);
                     // The left edge moves 2 points from the rectangle GetLabelRect gave. The
                     // leader line starts at the middle of the label's right edge.
@@ -612,7 +612,7 @@ namespace telteZo.Modules.WaterfallWizard
                     // Any earlier leader line is removed first, so repeated runs do not stack
                     // lines. A new line is drawn only when the label ends before the segment
                     // starts.
-                    Shape shaL = GetShape("ee4p_wf_lbl_line_" + key, false);
+                    Shape shaL = GetShape("rendavo_wf_lbl_line_" + key, false);
                     if (shaL != null) { WaterfallWizard.DeleteAndReleaseShape(shaL); }
 
                     if (xOrd < lft)
@@ -620,7 +620,7 @@ namespace telteZo.Modules.WaterfallWizard
                         // Add Line
                         shaL = pptCht.Shapes.AddLine(xOrd, yOrd, lft, tp);
 
-                        shaL.Name = "ee4p_wf_lbl_line_" + key;
+                        shaL.Name = "rendavo_wf_lbl_line_" + key;
 
                         LineFormat shaLL = shaL.Line;
                         if (xLine != null)
@@ -654,7 +654,7 @@ namespace telteZo.Modules.WaterfallWizard
 
                     RectangleF r1 = dictLabelsTopLine[key];
 
-                    Shape shl = GetShape("ee4p_wf_lbl_" + key, false);
+                    Shape shl = GetShape("rendavo_wf_lbl_" + key, false);
                     shl.SetTop(valTop - r1.Height / 2);
                     // Right labels shift by padding, and the line starts at the label's left edge.
                     shl.SetLeft(r1.Left + padding);
@@ -668,7 +668,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 
 
-                    Shape shaL = GetShape("ee4p_wf_lbl_line_" + key, false);
+                    Shape shaL = GetShape("rendavo_wf_lbl_line_" + key, false);
                     if (shaL != null) { WaterfallWizard.DeleteAndReleaseShape(shaL); }
 
                     // The line ends at the middle of the segment's right edge and is drawn only
@@ -678,7 +678,7 @@ namespace telteZo.Modules.WaterfallWizard
                         // Add Line
                         shaL = pptCht.Shapes.AddLine(xOrd, yOrd, rt, tp);
 
-                        shaL.Name = "ee4p_wf_lbl_line_" + key;
+                        shaL.Name = "rendavo_wf_lbl_line_" + key;
 
                         LineFormat shaLL = shaL.Line;
                         if (xLine != null)
@@ -799,7 +799,7 @@ namespace telteZo.Modules.WaterfallWizard
 
                     RectangleF r1 = dictLabelsBaseLine[key];
 
-                    Shape shl = GetShape("ee4p_wf_lbl_" + key, false);
+                    Shape shl = GetShape("rendavo_wf_lbl_" + key, false);
                     shl.SetTop(valTop - r1.Height / 2);
                     shl.SetLeft(r1.Left - padding);
 
@@ -812,7 +812,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 
 
-                    Shape shaL = GetShape("ee4p_wf_lbl_line_" + key, false);
+                    Shape shaL = GetShape("rendavo_wf_lbl_line_" + key, false);
                     if (shaL != null) { WaterfallWizard.DeleteAndReleaseShape(shaL); }
 
                     if (xOrd < lft)
@@ -820,7 +820,7 @@ namespace telteZo.Modules.WaterfallWizard
                         // Add Line
                         shaL = pptCht.Shapes.AddLine(xOrd, yOrd, lft, tp);
 
-                        shaL.Name = "ee4p_wf_lbl_line_" + key;
+                        shaL.Name = "rendavo_wf_lbl_line_" + key;
 
                         LineFormat shaLL = shaL.Line;
                         if (xLine != null)
@@ -849,7 +849,7 @@ namespace telteZo.Modules.WaterfallWizard
 
                     RectangleF r1 = dictLabelsTopLine[key];
 
-                    Shape shl = GetShape("ee4p_wf_lbl_" + key, false);
+                    Shape shl = GetShape("rendavo_wf_lbl_" + key, false);
                     shl.SetTop(valTop - r1.Height / 2);
                     shl.SetLeft(r1.Left + 2);
 
@@ -866,14 +866,14 @@ namespace telteZo.Modules.WaterfallWizard
 
 
 
-                    Shape shaL = GetShape("ee4p_wf_lbl_line_" + key, false);
+                    Shape shaL = GetShape("rendavo_wf_lbl_line_" + key, false);
                     if (shaL != null) { WaterfallWizard.DeleteAndReleaseShape(shaL); }
 
                     if (rt < xOrd)
                     {
                         // Add Line
                         shaL = pptCht.Shapes.AddLine(xOrd, yOrd, rt, tp);
-                        shaL.Name = "ee4p_wf_lbl_line_" + key;
+                        shaL.Name = "rendavo_wf_lbl_line_" + key;
 
                         LineFormat shaLL = shaL.Line;
                         if (xLine != null)

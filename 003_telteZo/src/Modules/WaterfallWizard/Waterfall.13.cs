@@ -64,8 +64,8 @@ namespace telteZo.Modules.WaterfallWizard {
 
 			// key and shape else
 			string key = val_str;
-			Shape line = GetShape($"ee4p_wf_range_value_line1_{key}", false);
-			Shape arrow = GetShape($"ee4p_wf_range_value_line2_{key}", false);
+			Shape line = GetShape($"rendavo_wf_range_value_line1_{key}", false);
+			Shape arrow = GetShape($"rendavo_wf_range_value_line2_{key}", false);
 
 			float axTop = GetAxisTop();
 
@@ -152,7 +152,7 @@ namespace telteZo.Modules.WaterfallWizard {
 
 			// создание label
 			Shape label = CreateDiffLabel(0f, value, arrowPosX, arrowPosY, key, LayoutDiffArrow.LineValue, strictUnit: true);
-			label.Name = $"ee4p_wf_range_value_lbl_{key}";
+			label.Name = $"rendavo_wf_range_value_lbl_{key}";
 			System.Runtime.InteropServices.Marshal.ReleaseComObject(label);
 			
 
@@ -162,7 +162,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			if (line == null) {
 				// создание
 				line = (chartType == ChartType.Column) ? pptCht.Shapes.AddLine(linePosBeginX, linePosBeginY, linePosEndX, linePosBeginY) : pptCht.Shapes.AddLine(linePosBeginX, linePosBeginY, linePosBeginX, linePosEndY);
-				line.Name = $"ee4p_wf_range_value_line1_{key}";
+				line.Name = $"rendavo_wf_range_value_line1_{key}";
 				isNew = true;
 			}
 			// Formatting is reapplied only to new lines or after a layout change; existing lines
@@ -196,7 +196,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			if (arrow == null) {
 				// создание
 				arrow = (chartType == ChartType.Column) ? pptCht.Shapes.AddLine(arrowPosX, linePosBeginY, linePosEndX, linePosBeginY) : pptCht.Shapes.AddLine(linePosBeginX, linePosEndY + wZoom, linePosBeginX, linePosEndY);
-				arrow.Name = $"ee4p_wf_range_value_line2_{key}";
+				arrow.Name = $"rendavo_wf_range_value_line2_{key}";
 				isNew = true;
 			}
 			if (isNew || changedLayout) {
@@ -544,7 +544,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			// An end with no links has nothing to measure, so any existing arrow for this pair is
 			// removed instead of drawn.
 			if (links[j].Count == 0 || links[j1].Count == 0) {
-				DeleteDifferenceArrow(indexes, "ee4p_wf_total_diff_");
+				DeleteDifferenceArrow(indexes, "rendavo_wf_total_diff_");
 				return;
 			}
 
@@ -552,7 +552,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			if (floors.Contains(j) && floors.Contains(j1)) {
 				AddTotalDifferenceArrow(j, j1);
 			} else {
-				DeleteDifferenceArrow(indexes, "ee4p_wf_total_diff_");
+				DeleteDifferenceArrow(indexes, "rendavo_wf_total_diff_");
 			}
 		}
 
@@ -569,7 +569,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			int j1 = int.Parse(spl[2]);
 
 			if (links[j].Count == 0 || links[j1].Count == 0) {
-				DeleteDifferenceArrow(indexes, "ee4p_wf_cagr_diff_");
+				DeleteDifferenceArrow(indexes, "rendavo_wf_cagr_diff_");
 				return false;
 			}
 
@@ -577,7 +577,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			if (floors.Contains(j) && floors.Contains(j1)) {
 				AddCagrDifferenceArrow(j, j1);
 			} else {
-				DeleteDifferenceArrow(indexes, "ee4p_wf_cagr_diff_");
+				DeleteDifferenceArrow(indexes, "rendavo_wf_cagr_diff_");
 				return false;
 			}
 			return true;
@@ -595,14 +595,14 @@ namespace telteZo.Modules.WaterfallWizard {
 			// direction is reused instead of duplicated; the key picked here names all four lines
 			// and the label.
 			string key = $"{j1}_{j}";
-			Shape l1 = GetShape($"ee4p_wf_total_diff_line1_{key}", false);
+			Shape l1 = GetShape($"rendavo_wf_total_diff_line1_{key}", false);
 			if(l1 == null) {
 				key = $"{j}_{j1}";
-				l1 = GetShape($"ee4p_wf_total_diff_line1_{key}", false);
+				l1 = GetShape($"rendavo_wf_total_diff_line1_{key}", false);
 			}
-			Shape l3 = GetShape($"ee4p_wf_total_diff_line3_{key}", false);
-			Shape l4 = GetShape($"ee4p_wf_total_diff_line4_{key}", false);
-			Shape l5 = GetShape($"ee4p_wf_total_diff_line5_{key}", false);
+			Shape l3 = GetShape($"rendavo_wf_total_diff_line3_{key}", false);
+			Shape l4 = GetShape($"rendavo_wf_total_diff_line4_{key}", false);
+			Shape l5 = GetShape($"rendavo_wf_total_diff_line5_{key}", false);
 			Shape lbl = null;
 
 			// A column whose total flag is -1 is measured by its running sum; any other column
@@ -706,7 +706,7 @@ namespace telteZo.Modules.WaterfallWizard {
 					// line first
 					if (l1 == null) {
 						l1 = chartType == ChartType.Column ? pptCht.Shapes.AddLine(l1X, l1Y, l1X, lbTop) : pptCht.Shapes.AddLine(l1X, l1Y, lbLeft, l1Y);
-						l1.Name = $"ee4p_wf_total_diff_line1_{key}";
+						l1.Name = $"rendavo_wf_total_diff_line1_{key}";
 						isNew = true;
 					} else {
 						l1.SetLeft(chartType == ChartType.Column ? l1X : Math.Min(l1X, lbLeft));
@@ -718,7 +718,7 @@ namespace telteZo.Modules.WaterfallWizard {
 					// line third
 					if (l3 == null) {
 						l3 = chartType == ChartType.Column ? pptCht.Shapes.AddLine(l3X, lbTop, l3X, l3Y) : pptCht.Shapes.AddLine(lbLeft, l3Y, l3X, l3Y);
-						l3.Name = $"ee4p_wf_total_diff_line3_{key}";
+						l3.Name = $"rendavo_wf_total_diff_line3_{key}";
 						isNew = true;
 					} else {
 						l3.SetLeft(chartType == ChartType.Column ? l3X : Math.Min(lbLeft, l3X));
@@ -733,7 +733,7 @@ namespace telteZo.Modules.WaterfallWizard {
 						// leaving a gap where the label sits, so the label must already be
 						// positioned before they are drawn or moved.
 						l4 = chartType == ChartType.Column ? pptCht.Shapes.AddLine(Math.Min(l1X, l3X), lbTop, lbl.Left, lbTop) : pptCht.Shapes.AddLine(lbLeft, Math.Min(l1Y, l3Y), lbLeft, lbl.Top);
-						l4.Name = $"ee4p_wf_total_diff_line4_{key}";
+						l4.Name = $"rendavo_wf_total_diff_line4_{key}";
 						isNew = true;
 					} else {
 						l4.SetLeft(chartType == ChartType.Column ? Math.Min(l1X, l3X) : lbLeft);
@@ -745,7 +745,7 @@ namespace telteZo.Modules.WaterfallWizard {
 					// line fifth
 					if (l5 == null) {
 						l5 = chartType == ChartType.Column ? pptCht.Shapes.AddLine(lbl.Left + lbl.Width, lbTop, Math.Max(l1X, l3X), lbTop) : pptCht.Shapes.AddLine(lbLeft, lbl.Top + lbl.Height, lbLeft, Math.Max(l1Y, l3Y));
-						l5.Name = $"ee4p_wf_total_diff_line5_{key}";
+						l5.Name = $"rendavo_wf_total_diff_line5_{key}";
 						isNew = true;
 					} else {
 						l5.SetLeft(chartType == ChartType.Column ? lbl.Left + lbl.Width : lbLeft);

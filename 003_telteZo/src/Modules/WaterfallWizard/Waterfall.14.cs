@@ -28,17 +28,17 @@ namespace telteZo.Modules.WaterfallWizard
             // group.
             string ident = "cagr_" + j1.ToString() + "_" + j.ToString();
 
-            PowerPoint.Shape shp = GetShape("ee4p_wf_cagr_diff_line1_" + ident, false);
+            PowerPoint.Shape shp = GetShape("rendavo_wf_cagr_diff_line1_" + ident, false);
 
             if (shp == null)
             {
                 ident = "cagr_" + j.ToString() + "_" + j1.ToString();
-                shp = GetShape("ee4p_wf_cagr_diff_line1_" + ident, false);
+                shp = GetShape("rendavo_wf_cagr_diff_line1_" + ident, false);
             }
 
 
-            PowerPoint.Shape shpt1 = GetShape("ee4p_wf_cagr_diff_line4_" + ident, false);
-            PowerPoint.Shape shpt2 = GetShape("ee4p_wf_cagr_diff_line5_" + ident, false);
+            PowerPoint.Shape shpt1 = GetShape("rendavo_wf_cagr_diff_line4_" + ident, false);
+            PowerPoint.Shape shpt2 = GetShape("rendavo_wf_cagr_diff_line5_" + ident, false);
 
 
             // Counts the total columns (total[i-1] != -1) in the span, both ends included. They
@@ -136,7 +136,7 @@ namespace telteZo.Modules.WaterfallWizard
                     // The guide line is hidden. It only stores the ident and the extent that
                     // GetCagrRect and sorting rely on.
                     shp = pptCht.Shapes.AddLine(x1, y1, x2, y2);
-                    shp.Name = "ee4p_wf_cagr_diff_line1_" + ident;
+                    shp.Name = "rendavo_wf_cagr_diff_line1_" + ident;
                     shp.Visible = Microsoft.Office.Core.MsoTriState.msoFalse;
                 }
                 else
@@ -210,7 +210,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     shpt1 = pptCht.Shapes.AddLine(p[ileftPt1].X, p[ileftPt1].Y, x2, y2);
                 }
-                shpt1.Name = "ee4p_wf_cagr_diff_line4_" + ident;
+                shpt1.Name = "rendavo_wf_cagr_diff_line4_" + ident;
 
                 // l1 was already released above. Calling ReleaseComObject on it again here acts on
                 // an object whose wrapper count is already zero.
@@ -248,7 +248,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     shpt2 = pptCht.Shapes.AddLine(p[irightPt1].X, p[irightPt1].Y, x1, y1);
                 }
-                shpt2.Name = "ee4p_wf_cagr_diff_line5_" + ident;
+                shpt2.Name = "rendavo_wf_cagr_diff_line5_" + ident;
 
                 l1 = shpt2.Line;
 
@@ -319,9 +319,9 @@ namespace telteZo.Modules.WaterfallWizard
             for (int i = cr.Count; i > 0; i--)
             {
                 PowerPoint.Shape p = cr[i];
-				if (p.Name.StartsWith("ee4p_wf_lbl_axisvalue_")) 
+				if (p.Name.StartsWith("rendavo_wf_lbl_axisvalue_")) 
 				{
-					int axisValue = int.Parse(p.Name.Substring("ee4p_wf_lbl_axisvalue_".Length));
+					int axisValue = int.Parse(p.Name.Substring("rendavo_wf_lbl_axisvalue_".Length));
 					if (axisValue > index)
 					{
 						WaterfallWizard.DeleteAndReleaseShape(p);
@@ -347,11 +347,11 @@ namespace telteZo.Modules.WaterfallWizard
             {
                 PowerPoint.Shape p = cr[i];
 
-                if (((p.Name.StartsWith("ee4p_wf_total_diff_") ||
-                    p.Name.StartsWith("ee4p_wf_level_diff_") ||
-                    p.Name.StartsWith("ee4p_wf_range_value_")) &&
+                if (((p.Name.StartsWith("rendavo_wf_total_diff_") ||
+                    p.Name.StartsWith("rendavo_wf_level_diff_") ||
+                    p.Name.StartsWith("rendavo_wf_range_value_")) &&
                      p.Name.Contains("_" + ext)) ||
-                    (p.Name.StartsWith("ee4p_wf_cagr_diff_") && p.Name.Contains(ext) && ext.Contains("cagr_")))
+                    (p.Name.StartsWith("rendavo_wf_cagr_diff_") && p.Name.Contains(ext) && ext.Contains("cagr_")))
                 {
                     WaterfallWizard.DeleteAndReleaseShape(p);
                 }
@@ -398,7 +398,7 @@ namespace telteZo.Modules.WaterfallWizard
             {
                 PowerPoint.Shape p = cr[i];
 
-                if ((p.Name.StartsWith("ee4p_wf_level_diff_line")) && (p.Name.Contains("_" + ext)))
+                if ((p.Name.StartsWith("rendavo_wf_level_diff_line")) && (p.Name.Contains("_" + ext)))
                 {
                     WaterfallWizard.DeleteAndReleaseShape(p);
                 }
@@ -460,7 +460,7 @@ namespace telteZo.Modules.WaterfallWizard
                     }
                     else
                     {
-                        DeleteDifferenceArrow(s, "ee4p_wf_cagr_diff_");
+                        DeleteDifferenceArrow(s, "rendavo_wf_cagr_diff_");
                     }
                 }
             }
@@ -522,9 +522,9 @@ namespace telteZo.Modules.WaterfallWizard
             {
 
                 PowerPoint.Shape p = cr[i];
-                if (p.Name.StartsWith("ee4p_wf_level_diff_lbl_"))
+                if (p.Name.StartsWith("rendavo_wf_level_diff_lbl_"))
                 {
-                    string ext = p.Name.Substring("ee4p_wf_level_diff_lbl_".Length);
+                    string ext = p.Name.Substring("rendavo_wf_level_diff_lbl_".Length);
                     l.Add(ext);
 
                     if (GetNumColLevelDiffArrow(ext) == numCols)
@@ -612,7 +612,7 @@ namespace telteZo.Modules.WaterfallWizard
                             try
                             {
                                 p = ps.Item(i2);
-                                PowerPoint.Shape ptlbl = GetShape("ee4p_wf_lbl_line_" + p.Name, false);
+                                PowerPoint.Shape ptlbl = GetShape("rendavo_wf_lbl_line_" + p.Name, false);
                                 if (ptlbl != null)
                                 {
                                     WaterfallWizard.DeleteAndReleaseShape(ptlbl);
@@ -720,9 +720,9 @@ namespace telteZo.Modules.WaterfallWizard
             for (int i = cr.Count; i > 0; i--)
             {
                 PowerPoint.Shape p = cr[i];
-                if (p.Name.StartsWith("ee4p_wf_lbl_total_"))
+                if (p.Name.StartsWith("rendavo_wf_lbl_total_"))
                 {
-                    string ident = p.Name.Substring("ee4p_wf_lbl_total_".Length);
+                    string ident = p.Name.Substring("rendavo_wf_lbl_total_".Length);
                     l.Add(int.Parse(ident));
                 }
             }
@@ -737,10 +737,10 @@ namespace telteZo.Modules.WaterfallWizard
             for (int i = cr.Count; i > 0; i--)
             {
                 PowerPoint.Shape p = cr[i];
-                if (p.Name.StartsWith("ee4p_wf_lbl_S"))
+                if (p.Name.StartsWith("rendavo_wf_lbl_S"))
                 {
-                    // Names have the form "ee4p_wf_lbl_S{a}P{b}" and are parsed into Point(a, b).
-                    string[] ids = p.Name.Substring("ee4p_wf_lbl_S".Length).Split(new char[] { 'P' });
+                    // Names have the form "rendavo_wf_lbl_S{a}P{b}" and are parsed into Point(a, b).
+                    string[] ids = p.Name.Substring("rendavo_wf_lbl_S".Length).Split(new char[] { 'P' });
 
                     l.Add(new Point(Convert.ToInt32(ids[0]), Convert.ToInt32(ids[1])));
                 }
@@ -754,7 +754,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public void DeleteTotalLabel(int j, bool global = true)
         {
-            PowerPoint.Shape ps = GetShape("ee4p_wf_lbl_total_" + j.ToString(), false);
+            PowerPoint.Shape ps = GetShape("rendavo_wf_lbl_total_" + j.ToString(), false);
 
             if (ps != null)
             {
@@ -764,7 +764,7 @@ namespace telteZo.Modules.WaterfallWizard
 
             // remove property
 
-            XmlElement xmlWf = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            XmlElement xmlWf = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             XmlNodeList columns = xmlWf.SelectNodes("columns/column");
 
             if (columns == null)
@@ -799,7 +799,7 @@ namespace telteZo.Modules.WaterfallWizard
 
         public string GetLabelNameForChartPoint(System.Drawing.Point chartPoint)
         {
-            return "ee4p_wf_lbl_" + GetPtName(chartPoint);
+            return "rendavo_wf_lbl_" + GetPtName(chartPoint);
         }
 
         /// <summary>
@@ -855,7 +855,7 @@ namespace telteZo.Modules.WaterfallWizard
 		/// </summary>
 		public AxisTitlePosition GetAxisTitlePosition(AxisType type)
 		{
-		    XmlElement xeAxes = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall/axes");
+		    XmlElement xeAxes = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall/axes");
 
 		    AxisTitlePosition ret = AxisTitlePosition.No;
 
@@ -879,7 +879,7 @@ namespace telteZo.Modules.WaterfallWizard
 
         public XmlElement GetAxis(AxisType type)
         {
-            XmlElement xeAxes = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall/axes");
+            XmlElement xeAxes = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall/axes");
             XmlElement ret = null;
 
             foreach (XmlElement xeAxis in xeAxes.SelectNodes("axis"))
@@ -922,7 +922,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public void SetAxisTitlePosition(AxisType type, AxisTitlePosition pos)
         {
-            XmlElement xeAxes = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall/axes");
+            XmlElement xeAxes = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall/axes");
 
             foreach (XmlElement xeAxis in xeAxes.SelectNodes("axis"))
             {
@@ -986,7 +986,7 @@ namespace telteZo.Modules.WaterfallWizard
 
         public void SetLayoutId(string id)
         {
-            XmlElement xeStyle = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            XmlElement xeStyle = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             xeStyle.SetAttribute("layoutId", id);
         }
 

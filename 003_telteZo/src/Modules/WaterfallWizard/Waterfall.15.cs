@@ -28,7 +28,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public void SetGridlines(AxisType axisType, Gridlines glines)
         {
-            var wfNode = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var wfNode = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             // Category gridlines are stored under the "Horizontal" attribute names and value
             // gridlines under the "Vertical" ones. The "Mayor" spelling is the stored key and must
             // stay as is, or saved charts lose their setting.
@@ -126,7 +126,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public void CreateGridlines()
         {
-            var wfNode = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var wfNode = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
 
             var show1 = IsGridlinesVisible(AxisType.Category, Gridlines.Major);
             var show2 = IsGridlinesVisible(AxisType.Category, Gridlines.Minor);
@@ -198,9 +198,9 @@ namespace telteZo.Modules.WaterfallWizard
             try
             {
                 tags = Shape.Tags;
-                if (tags["ee4p_waterfall"] != XmlDocument.OuterXml)
+                if (tags["rendavo_waterfall"] != XmlDocument.OuterXml)
                 {
-                    tags.Add("ee4p_waterfall", XmlDocument.OuterXml);
+                    tags.Add("rendavo_waterfall", XmlDocument.OuterXml);
                 }
                 // Tag keeps the last saved XML in memory, for comparison elsewhere against the
                 // current document.
@@ -307,7 +307,7 @@ namespace telteZo.Modules.WaterfallWizard
         public WaterfallColor GetResultColorFromXml(int ser, bool serwf = false)
         {
             var dic = new Dictionary<WaterfallColor, int>();
-            var wfNode = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var wfNode = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             var series = wfNode.SelectNodes("data/series");
             var points = GetSeriePoints(ser);
             WaterfallColor wfc = null;
@@ -376,7 +376,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public string GetColumnsColorFromXml()
         {
-            var wfNode = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var wfNode = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             var columns = wfNode.SelectNodes("columns/column");
             var colorR = "";
             for (int i = 1; i <= columns.Count; i++)
@@ -405,7 +405,7 @@ namespace telteZo.Modules.WaterfallWizard
         }
         /// <summary>
         /// The position is read from the suffix of the legend marker shape's name. For example,
-        /// "ee4p_waterfall_legend_pos_Right" gives Right. If no marker shape exists, No is
+        /// "rendavo_waterfall_legend_pos_Right" gives Right. If no marker shape exists, No is
         /// returned.
         /// </summary>
         public LegendPosition GetLegendPosition()
@@ -413,7 +413,7 @@ namespace telteZo.Modules.WaterfallWizard
             var leg = GetLegend();
             if (leg != null)
             {
-                var posS = leg.Name.Substring("ee4p_waterfall_legend_pos_".Length);
+                var posS = leg.Name.Substring("rendavo_waterfall_legend_pos_".Length);
                 var pos = (LegendPosition)System.Enum.Parse(typeof(LegendPosition), posS);
                 Marshal.ReleaseComObject(leg);
                 return pos;
@@ -422,7 +422,7 @@ namespace telteZo.Modules.WaterfallWizard
         }
         public PowerPoint.Shape GetLegend()
         {
-            return GetShape("ee4p_waterfall_legend_pos_", true);
+            return GetShape("rendavo_waterfall_legend_pos_", true);
         }
         /// <summary>
         /// Removes every chart shape whose name starts with the legend prefix: the position marker
@@ -430,7 +430,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public void DeleteLegend()
         {
-            DeleteChartShapes("ee4p_waterfall_legend_", false);
+            DeleteChartShapes("rendavo_waterfall_legend_", false);
         }
         /// <summary>
         /// Gives the bounding box, in slide points, of all legend colour and text items. With one
@@ -446,7 +446,7 @@ namespace telteZo.Modules.WaterfallWizard
                 float xMax = 0, yMax = 0;
                 foreach (var k in dic.Keys)
                 {
-                    if (k.StartsWith("ee4p_waterfall_legend_Color_") || k.StartsWith("ee4p_waterfall_legend_Text_"))
+                    if (k.StartsWith("rendavo_waterfall_legend_Color_") || k.StartsWith("rendavo_waterfall_legend_Text_"))
                     {
                         var r = dic[k];
                         if (r.X + r.Width > xMax)
@@ -532,14 +532,14 @@ namespace telteZo.Modules.WaterfallWizard
             int n = 0;
             for (int i = 1; i <= numEls; i++)
             {
-                var c = hasPlusMinusColors ? dic["ee4p_waterfall_legend_Color_Plus_" + i] : dic["ee4p_waterfall_legend_Color_" + i];
+                var c = hasPlusMinusColors ? dic["rendavo_waterfall_legend_Color_Plus_" + i] : dic["rendavo_waterfall_legend_Color_" + i];
                 if(hasPlusMinusColors)
                 {
                     // The width is doubled to make room for the Plus and Minus swatches side by
                     // side.
                     c.Width = c.Width * 2;
                 }
-                var t = dic["ee4p_waterfall_legend_Text_" + i];
+                var t = dic["rendavo_waterfall_legend_Text_" + i];
                 // The gap between items is a third of the text height. The colour box is centred
                 // vertically on the text.
                 float space = t.Height / 3;
@@ -588,7 +588,7 @@ namespace telteZo.Modules.WaterfallWizard
             List<float> listStarts = new List<float>();
             for (var i = 1; i <= numEls; i++)
             {
-                var c = hasPlusMinusColors ? dic["ee4p_waterfall_legend_Color_Plus_" + i] : dic["ee4p_waterfall_legend_Color_" + i];
+                var c = hasPlusMinusColors ? dic["rendavo_waterfall_legend_Color_Plus_" + i] : dic["rendavo_waterfall_legend_Color_" + i];
                 // hstart starts at 0, so a first item at exactly top 0 is not recorded as a row.
                 // An empty legend leaves listStarts empty, and listStarts[0] below would then
                 // throw.
@@ -603,7 +603,7 @@ namespace telteZo.Modules.WaterfallWizard
 
             for (var i = 1; i <= numEls; i++)
             {
-                var c = hasPlusMinusColors ? dic["ee4p_waterfall_legend_Color_Plus_" + i] : dic["ee4p_waterfall_legend_Color_" + i];
+                var c = hasPlusMinusColors ? dic["rendavo_waterfall_legend_Color_Plus_" + i] : dic["rendavo_waterfall_legend_Color_" + i];
                 if (c.Top.ToString("F2") == listStarts[0].ToString("F2"))
                 {
                     quantbefore++;
@@ -657,7 +657,7 @@ namespace telteZo.Modules.WaterfallWizard
         public float GetLegendElementsHeight()
         {
             var dic = GetLegendMap();
-            return dic["ee4p_waterfall_legend_Text_1"].Height;
+            return dic["rendavo_waterfall_legend_Text_1"].Height;
         }
         /// <summary>
         /// Maps legend shape names to their rectangles in slide coordinates by adding the chart
@@ -674,13 +674,13 @@ namespace telteZo.Modules.WaterfallWizard
                 var shp = shps[i];
                 if (shp != null)
                 {
-                    if (shp.Name.StartsWith("ee4p_waterfall_legend_Color_") || shp.Name.StartsWith("ee4p_waterfall_legend_Text_"))
+                    if (shp.Name.StartsWith("rendavo_waterfall_legend_Color_") || shp.Name.StartsWith("rendavo_waterfall_legend_Text_"))
                     {
                         var r = new RectangleF(shp.Left + parentCoor.X, shp.Top + parentCoor.Y, shp.Width, shp.Height);
                         dic.Add(shp.Name, r);
                     }
 
-                    if (shp.Name.StartsWith("ee4p_waterfall_legend_pos_"))
+                    if (shp.Name.StartsWith("rendavo_waterfall_legend_pos_"))
                     {
                         dic.Add(shp.Name, new RectangleF());
                     }
@@ -699,7 +699,7 @@ namespace telteZo.Modules.WaterfallWizard
                 var shp = shps[i];
                 if (shp != null)
                 {
-                    if (shp.Name.StartsWith("ee4p_waterfall_legend_Text_"))
+                    if (shp.Name.StartsWith("rendavo_waterfall_legend_Text_"))
                     {
                         var textFrame2 = shp.TextFrame2;
                         var textRange2 = textFrame2.TextRange;
@@ -891,7 +891,7 @@ namespace telteZo.Modules.WaterfallWizard
             var dic = GetLegendMap();
             foreach (var k in dic.Keys)
             {
-                if (k.StartsWith("ee4p_waterfall_legend_Color_") || k.StartsWith("ee4p_waterfall_legend_Text_"))
+                if (k.StartsWith("rendavo_waterfall_legend_Color_") || k.StartsWith("rendavo_waterfall_legend_Text_"))
                 {
                     var shp = GetShape(k);
                     if (shp != null)

@@ -26,7 +26,7 @@ namespace telteZo.Modules.WaterfallWizard
             bool isVerticalLegend = IsVerticalLegend(pos);
             string posName = System.Enum.GetName(typeof(LegendPosition), pos);
 
-            XmlElement xData = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall")
+            XmlElement xData = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall")
                                                       .SelectSingleNode("data");
             XmlNodeList nodeList = xData.SelectNodes("series");
             int seriesCount = nodeList.Count;
@@ -120,10 +120,10 @@ namespace telteZo.Modules.WaterfallWizard
 
                 // A Plus name means the colour shape also created a Minus partner. That partner is
                 // fetched by its name and kept in a parallel list.
-                if (shapeColor.Name.StartsWith("ee4p_waterfall_legend_Color_Plus_"))
+                if (shapeColor.Name.StartsWith("rendavo_waterfall_legend_Color_Plus_"))
                 {
                     legendIsPlusMinus = true;
-                    shapeColorMinus = GetShape($"ee4p_waterfall_legend_Color_Minus_{count + 1}", false);
+                    shapeColorMinus = GetShape($"rendavo_waterfall_legend_Color_Minus_{count + 1}", false);
                     legendShapeColorsMinus.Add(shapeColorMinus);
                 }
                 count++;
@@ -256,7 +256,7 @@ namespace telteZo.Modules.WaterfallWizard
             // An invisible 1×1 marker records the legend position in its name, so the position can
             // be read back from the chart.
             Shape shp = pptCht.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 1, 1);
-            shp.Name = $"ee4p_waterfall_legend_pos_{posName}";
+            shp.Name = $"rendavo_waterfall_legend_pos_{posName}";
             shp.Visible = MsoTriState.msoFalse;
 
             return new WaterfallLegend(pos, new RectangleF(0, 0, legLeft, legTop));
@@ -283,7 +283,7 @@ namespace telteZo.Modules.WaterfallWizard
 			{
 				Shape shpColor = null;
 				shpColor = pptCht.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 6, 12);
-				shpColor.Name = "ee4p_waterfall_legend_Color_Plus_" + (index + 1).ToString();
+				shpColor.Name = "rendavo_waterfall_legend_Color_Plus_" + (index + 1).ToString();
 
 				FillFormat fill = null;
 				ColorFormat clr = null;
@@ -319,7 +319,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 				Shape shpColorMinus = null;
 				shpColorMinus = pptCht.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 6, 0, 6, 12);
-				shpColorMinus.Name = "ee4p_waterfall_legend_Color_Minus_" + (index + 1).ToString();
+				shpColorMinus.Name = "rendavo_waterfall_legend_Color_Minus_" + (index + 1).ToString();
 
 				fill = null;
 				clr = null;
@@ -359,7 +359,7 @@ namespace telteZo.Modules.WaterfallWizard
 				Shape shpColor = null;
 
 				shpColor = pptCht.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 12, 12);
-				shpColor.Name = "ee4p_waterfall_legend_Color_" + (index + 1).ToString();
+				shpColor.Name = "rendavo_waterfall_legend_Color_" + (index + 1).ToString();
 				
 				FillFormat fill = null;
 				ColorFormat clr = null;
@@ -438,7 +438,7 @@ namespace telteZo.Modules.WaterfallWizard
             float fromt_size = Layout.xLegendFont != null ?
                 FileHelpers.ParseFloat(Layout.xLegendFont.GetAttribute("size"), 16) : 16;
 
-            XmlElement data = (XmlElement)((XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall"))
+            XmlElement data = (XmlElement)((XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall"))
                 .SelectSingleNode("data");
             if (!this.resetLayout)
             {
@@ -449,7 +449,7 @@ namespace telteZo.Modules.WaterfallWizard
             
             Shape shp = null;
             shp = pptCht.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 50, 10);
-            shp.Name = "ee4p_waterfall_legend_Text_" + (index + 1).ToString();
+            shp.Name = "rendavo_waterfall_legend_Text_" + (index + 1).ToString();
 
             string fontName = "";
             string fontColor = "";
@@ -511,7 +511,7 @@ namespace telteZo.Modules.WaterfallWizard
 		/// </summary>
 		public WaterfallLegend CreateLegendOptimal(LegendPosition pos)
 		{
-			XmlElement xWf = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+			XmlElement xWf = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
 			XmlElement xData = (XmlElement)xWf.SelectSingleNode("data");
 			int seriesCount = xData.SelectNodes("series").Count;
 
@@ -768,7 +768,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public XmlElement GetDiffArrowXml(string ext)
         {
-            XmlElement xParent = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall/diffArrows");
+            XmlElement xParent = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall/diffArrows");
             XmlElement xDiffArrow = null;
 
             XmlNodeList xNodeList = xParent.SelectNodes("diff");
@@ -801,7 +801,7 @@ namespace telteZo.Modules.WaterfallWizard
             for (int i = shapes.Count; i > 0; i--)
             {
                 Shape shp = shapes[i];
-                if (shp.Name.StartsWith("ee4p_wf_level_diff_lbl_"))
+                if (shp.Name.StartsWith("rendavo_wf_level_diff_lbl_"))
                 {
                     string ext = GetExt(shp.Name);
                     if (GetNumColLevelDiffArrow(ext) == numCols)
@@ -860,11 +860,11 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public void SetCagrDiffArrowPos(string ext, RectangleF rect)
         {
-            Shape shpCagrLine1 = GetShape("ee4p_wf_cagr_diff_line1_" + ext, false);
+            Shape shpCagrLine1 = GetShape("rendavo_wf_cagr_diff_line1_" + ext, false);
             if (shpCagrLine1 != null)
             {
-                Shape shpCagrLine4 = GetShape("ee4p_wf_cagr_diff_line4_" + ext, false);
-                Shape shpCagrLine5 = GetShape("ee4p_wf_cagr_diff_line5_" + ext, false);
+                Shape shpCagrLine4 = GetShape("rendavo_wf_cagr_diff_line4_" + ext, false);
+                Shape shpCagrLine5 = GetShape("rendavo_wf_cagr_diff_line5_" + ext, false);
 
                 if (shpCagrLine4 != null && shpCagrLine5 != null)
                 {
@@ -901,7 +901,7 @@ namespace telteZo.Modules.WaterfallWizard
                 MarshalCls.ReleaseComObject(shpCagrLine1);
             }
 
-            Shape shpCagrLbl = GetShape("ee4p_wf_cagr_diff_lbl_" + ext, false);
+            Shape shpCagrLbl = GetShape("rendavo_wf_cagr_diff_lbl_" + ext, false);
             if (shpCagrLbl != null)
             {
                 if (this.chartType == ChartType.Column)

@@ -56,7 +56,7 @@ namespace telteZo.Modules.WaterfallWizard
             float cy = start.Y + ((end.Y - start.Y) / 2);
             float cx = start.X + ((end.X - start.X) / 2);
 
-            var lblShape = GetShape($"ee4p_wf_cagr_diff_lbl_{ext}", false); //area for straight line
+            var lblShape = GetShape($"rendavo_wf_cagr_diff_lbl_{ext}", false); //area for straight line
 
             var lblRect = lblShape != null ? new RectangleF(cx - (lblShape.Width / 2), cy - (lblShape.Height / 2), lblShape.Width, lblShape.Height) : new RectangleF();
             // A second copy that moves with each shift step; lblRect keeps the unshifted location
@@ -156,7 +156,7 @@ namespace telteZo.Modules.WaterfallWizard
 
                         // Legend shapes, range value line1 and CAGR line4/line5 are never treated
                         // as obstacles.
-                        if (!key.StartsWith("ee4p_waterfall_legend_") && !key.StartsWith("ee4p_wf_range_value_line1_") && !key.StartsWith("ee4p_wf_cagr_diff_line4_") && !key.StartsWith("ee4p_wf_cagr_diff_line5_"))
+                        if (!key.StartsWith("rendavo_waterfall_legend_") && !key.StartsWith("rendavo_wf_range_value_line1_") && !key.StartsWith("rendavo_wf_cagr_diff_line4_") && !key.StartsWith("rendavo_wf_cagr_diff_line5_"))
                             if (currExt2.Length == 0 || hExt < currExt) //only diffren cagr arrows
                             {
                                 // A line shape is tested as its diagonal, not its whole bounding
@@ -209,7 +209,7 @@ namespace telteZo.Modules.WaterfallWizard
         public List<string> GetTotalDiffArrowEqList(string ext, List<string> totalDiffArrows)
         {
             var totalDiffArrowEqHeightEq = new List<string>();
-            var lineTotalDiff4 = GetShape($"ee4p_wf_total_diff_line4_{ext}", false);
+            var lineTotalDiff4 = GetShape($"rendavo_wf_total_diff_line4_{ext}", false);
 
             if (lineTotalDiff4 != null)
             {
@@ -221,7 +221,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     if (ext2 != ext)
                     {
-                        var lineTotalDiff4_2 = GetShape($"ee4p_wf_total_diff_line4_{ext2}", false);
+                        var lineTotalDiff4_2 = GetShape($"rendavo_wf_total_diff_line4_{ext2}", false);
                         if (lineTotalDiff4_2 != null)
                         {
                             float levelNext = chartType == ChartType.Column ? lineTotalDiff4_2.Top : lineTotalDiff4_2.Left;
@@ -238,11 +238,11 @@ namespace telteZo.Modules.WaterfallWizard
 
         public void SetTotalDiffArrowPos(string ext, float h)
         {
-            var lineTotalDiff1 = GetShape($"ee4p_wf_total_diff_line1_{ext}", false);
-            var lineTotalDiff3 = GetShape($"ee4p_wf_total_diff_line3_{ext}", false);
-            var lineTotalDiff4 = GetShape($"ee4p_wf_total_diff_line4_{ext}", false);
-            var lineTotalDiff5 = GetShape($"ee4p_wf_total_diff_line5_{ext}", false);
-            var lblTotDiff = GetShape($"ee4p_wf_total_diff_lbl_{ext}", false);
+            var lineTotalDiff1 = GetShape($"rendavo_wf_total_diff_line1_{ext}", false);
+            var lineTotalDiff3 = GetShape($"rendavo_wf_total_diff_line3_{ext}", false);
+            var lineTotalDiff4 = GetShape($"rendavo_wf_total_diff_line4_{ext}", false);
+            var lineTotalDiff5 = GetShape($"rendavo_wf_total_diff_line5_{ext}", false);
+            var lblTotDiff = GetShape($"rendavo_wf_total_diff_lbl_{ext}", false);
 
             // Nothing moves unless all five shapes exist. For Column, lines 1 and 3 grow upward by
             // h: the top rises while the bottom stays put. Lines 4 and 5 and the label move up by
@@ -302,7 +302,7 @@ namespace telteZo.Modules.WaterfallWizard
 
             for (int i = 1; i <= numCols; i++)
             {
-                var lbl = GetShape($"ee4p_wf_lbl_total_{i}", false);
+                var lbl = GetShape($"rendavo_wf_lbl_total_{i}", false);
 
 
                 var colRect = GetColumnRect(i);
@@ -403,7 +403,7 @@ namespace telteZo.Modules.WaterfallWizard
             for (int i = allPptShapes.Count; i > 0; i--)
             {
                 Shape shape = allPptShapes[i];
-                if (shape.Name.StartsWith("ee4p_wf_range_value_lbl_"))
+                if (shape.Name.StartsWith("rendavo_wf_range_value_lbl_"))
                 {
                     if (chartType == ChartType.Column && shape.Width > lblWidth)
                     {
@@ -460,20 +460,20 @@ namespace telteZo.Modules.WaterfallWizard
 
             if (name.Contains("_cagr_"))
             {
-                if (name.Contains("ee4p_wf_cagr_diff_lbl_"))
-                    ext = name.Substring("ee4p_wf_cagr_diff_lbl_".Length);
-                else ext = name.Substring("ee4p_wf_cagr_diff_line1_".Length);
+                if (name.Contains("rendavo_wf_cagr_diff_lbl_"))
+                    ext = name.Substring("rendavo_wf_cagr_diff_lbl_".Length);
+                else ext = name.Substring("rendavo_wf_cagr_diff_line1_".Length);
             }
 
             else if (name.Contains("_range_"))
             {
                 var adexp = name.Contains("_value_line") ? 2 : 0;
-                ext = name.Substring("ee4p_wf_range_value_line".Length + adexp);
+                ext = name.Substring("rendavo_wf_range_value_line".Length + adexp);
             }
             else if (name.Contains("_diff_"))
             {
                 var adexp = name.Contains("_diff_line") ? 2 : 0;
-                ext = name.Substring("ee4p_wf_level_diff_line".Length + adexp);
+                ext = name.Substring("rendavo_wf_level_diff_line".Length + adexp);
             }
             return ext;
         }
@@ -484,19 +484,19 @@ namespace telteZo.Modules.WaterfallWizard
             // "_total_" and "_cagr_" counts as total.
             if (name.Contains("_total_"))
             {
-                return "ee4p_wf_total_diff_";
+                return "rendavo_wf_total_diff_";
             }
             else if (name.Contains("_level_"))
             {
-                return "ee4p_wf_level_diff_";
+                return "rendavo_wf_level_diff_";
             }
             else if (name.Contains("_cagr_"))
             {
-                return "ee4p_wf_cagr_diff_";
+                return "rendavo_wf_cagr_diff_";
             }
             else if (name.Contains("_range_"))
             {
-                return "ee4p_wf_range_value_";
+                return "rendavo_wf_range_value_";
             }
             return "";
         }

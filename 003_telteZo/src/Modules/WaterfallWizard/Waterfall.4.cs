@@ -20,9 +20,9 @@ namespace telteZo.Modules.WaterfallWizard
 				var shape = collection[i];
 				// Legend, axis value and header labels are placed outside the plot area by design,
 				// so they are left out of the overflow test.
-				if (!shape.Name.StartsWith("ee4p_waterfall_legend_") &&
-					!shape.Name.StartsWith("ee4p_wf_lbl_axisvalue_") &&
-					!shape.Name.StartsWith("ee4p_wf_lbl_header_"))
+				if (!shape.Name.StartsWith("rendavo_waterfall_legend_") &&
+					!shape.Name.StartsWith("rendavo_wf_lbl_axisvalue_") &&
+					!shape.Name.StartsWith("rendavo_wf_lbl_header_"))
 				{
 					// Column charts measure how far a shape rises above the inside top of the plot
 					// area, bar charts how far it reaches past the inside right edge; any positive
@@ -66,8 +66,8 @@ namespace telteZo.Modules.WaterfallWizard
 			for (var i = collection.Count; i > 0; i--)
 			{
 				var shape = collection[i];
-				if (!shape.Name.StartsWith("ee4p_waterfall_legend_") &&
-					!shape.Name.StartsWith("ee4p_wf_lbl_axisvalue_"))
+				if (!shape.Name.StartsWith("rendavo_waterfall_legend_") &&
+					!shape.Name.StartsWith("rendavo_wf_lbl_axisvalue_"))
 				{
 					var dis = (chartType == ChartType.Column) ? shape.Top - area.Top :
 						(area.Left + area.Width) - (shape.Left + shape.Width);
@@ -88,7 +88,7 @@ namespace telteZo.Modules.WaterfallWizard
 			for (var i = collection.Count; i > 0; i--)
 			{
 				var shape = collection[i];
-				if (shape.Name.StartsWith("ee4p_wf_lbl_total_"))
+				if (shape.Name.StartsWith("rendavo_wf_lbl_total_"))
 				{
 					// Only total labels are tested against the lower edge: column charts check for
 					// overshoot below the inside bottom, bar charts for overshoot past the inside
@@ -113,7 +113,7 @@ namespace telteZo.Modules.WaterfallWizard
 			for (var i = collection.Count; i > 0; i--)
 			{
 				var shape = collection[i];
-				if (shape.Name.StartsWith("ee4p_wf_lbl_total_"))
+				if (shape.Name.StartsWith("rendavo_wf_lbl_total_"))
 				{
 					var dis = (chartType == ChartType.Column)
 						? (area.InsideTop + area.InsideHeight) - (shape.Top + shape.Height)
@@ -141,8 +141,8 @@ namespace telteZo.Modules.WaterfallWizard
 			for (var i = collection.Count; i > 0; i--)
 			{
 				var shape = collection[i];
-				if (!shape.Name.StartsWith("ee4p_waterfall_legend_") &&
-					!shape.Name.StartsWith("ee4p_wf_lbl_axisvalue_"))
+				if (!shape.Name.StartsWith("rendavo_waterfall_legend_") &&
+					!shape.Name.StartsWith("rendavo_wf_lbl_axisvalue_"))
 				{
 					var dis = (chartType == ChartType.Column) ? shape.Top - area.Top :
 						(area.Left + area.Width) - (shape.Left + shape.Width);
@@ -170,10 +170,10 @@ namespace telteZo.Modules.WaterfallWizard
 		/// </summary>
 		public void UpdateInPlotArea()
 		{
-			var lvlDiffArrows = GetDiffArrows("ee4p_wf_level_diff_lbl_", true);
-			var valDiffArrows = GetDiffArrows("ee4p_wf_range_value_lbl_", true);
-			var totalArrows = GetDiffArrows("ee4p_wf_total_diff_lbl_", true);
-			var cagrArrows = GetDiffArrows("ee4p_wf_cagr_diff_lbl_", true);
+			var lvlDiffArrows = GetDiffArrows("rendavo_wf_level_diff_lbl_", true);
+			var valDiffArrows = GetDiffArrows("rendavo_wf_range_value_lbl_", true);
+			var totalArrows = GetDiffArrows("rendavo_wf_total_diff_lbl_", true);
+			var cagrArrows = GetDiffArrows("rendavo_wf_cagr_diff_lbl_", true);
 
 			// Value-line keys are parsed with the invariant culture so that a '.' decimal
 			// separator reads the same under any regional setting.
@@ -210,7 +210,7 @@ namespace telteZo.Modules.WaterfallWizard
 						var others = GetTotalDiffArrowEqList(index, totalArrows);
 						if (others.Count > 0)
 						{
-							var shape = GetShape("ee4p_wf_total_diff_lbl_" + index, false);
+							var shape = GetShape("rendavo_wf_total_diff_lbl_" + index, false);
 							if (shape != null)
 							{
 								// Arrows that share a position are stacked: the offset starts at
@@ -218,7 +218,7 @@ namespace telteZo.Modules.WaterfallWizard
 								var posFirst = chartType == ChartType.Column ? shape.Height : shape.Width;
 								foreach (var other in others)
 								{
-									shape = GetShape("ee4p_wf_total_diff_lbl_" + other, false);
+									shape = GetShape("rendavo_wf_total_diff_lbl_" + other, false);
 									if (shape != null)
 									{
 										var size = chartType == ChartType.Column ? shape.Height : shape.Width;
@@ -423,7 +423,7 @@ namespace telteZo.Modules.WaterfallWizard
 			{
 				series = pptCht.SeriesCollection();
 
-				var node = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+				var node = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
 				var maxMagnitude = node.GetAttribute("magnitude").ParseInt(0);
 				var strComponent = GetDecimalSeparator();
 				var strAbsolute = GetDecimalAbsolute();
@@ -549,7 +549,7 @@ namespace telteZo.Modules.WaterfallWizard
 									for (var i = s2.Count; i > 0; i--)
 									{
 										var shape = s2[i];
-										if (shape.Name == "ee4p_wf_dec_" + p.Name)
+										if (shape.Name == "rendavo_wf_dec_" + p.Name)
 										{
 											if (chartType == ChartType.Column)
 											{
@@ -578,7 +578,7 @@ namespace telteZo.Modules.WaterfallWizard
 										var shape = s2[i];
 										// Labels are brought in front of the split markers so the
 										// markers do not hide them.
-										if (shape.Name == "ee4p_wf_lbl_" + p.Name) shape.ZOrder(MsoZOrderCmd.msoBringToFront);
+										if (shape.Name == "rendavo_wf_lbl_" + p.Name) shape.ZOrder(MsoZOrderCmd.msoBringToFront);
 										Marshal.ReleaseComObject(shape);
 									}
 									Marshal.ReleaseComObject(s2);

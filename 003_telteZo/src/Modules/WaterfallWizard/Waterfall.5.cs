@@ -185,10 +185,10 @@ namespace telteZo.Modules.WaterfallWizard
                 for (int i = shapes.Count; i > 0; --i)
                 {
                     var shape = shapes[i];
-                    if (shape.Name.StartsWith("ee4p_wf_lbl_header_"))
+                    if (shape.Name.StartsWith("rendavo_wf_lbl_header_"))
                     {
                         // The suffix after the prefix is the 1-based column number.
-                        int col = int.Parse(shape.Name.Substring("ee4p_wf_lbl_header_".Length));
+                        int col = int.Parse(shape.Name.Substring("rendavo_wf_lbl_header_".Length));
                         if (chartType == ChartType.Column)
                         {
                             
@@ -204,9 +204,9 @@ namespace telteZo.Modules.WaterfallWizard
                             shape.SetTop(positions[col - 1] - shape.Height / 2);
                         }
                     }
-                    else if (shape.Name.StartsWith("ee4p_wf_lbl_axisvalue_"))
+                    else if (shape.Name.StartsWith("rendavo_wf_lbl_axisvalue_"))
                     {
-                        int pt = int.Parse(shape.Name.Substring("ee4p_wf_lbl_axisvalue_".Length));
+                        int pt = int.Parse(shape.Name.Substring("rendavo_wf_lbl_axisvalue_".Length));
                         if (chartType == ChartType.Column)
                         {
                             // Value labels sit where the value falls on the axis, relative to the
@@ -304,7 +304,7 @@ namespace telteZo.Modules.WaterfallWizard
             float ret = 0;
             for (int c = 1; c <= numCols; ++c)
             {
-                var headerShape = GetShape($"ee4p_wf_lbl_header_{c}", false);
+                var headerShape = GetShape($"rendavo_wf_lbl_header_{c}", false);
                 if (headerShape != null)
                 {
                     var cur = chartType == ChartType.Column ? headerShape.Height : headerShape.Width;
@@ -321,14 +321,14 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public void AddTotalLabel(int j)
         {
-            var shape = GetShape($"ee4p_wf_lbl_total_{j}", false);
+            var shape = GetShape($"rendavo_wf_lbl_total_{j}", false);
             if (shape != null)
             {
                 Marshal.ReleaseComObject(shape);
                 return;
             }
 
-            XmlElement xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            XmlElement xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             XmlElement xColumns = (XmlElement)xWaterfall.SelectSingleNode("columns");
             // Removing the visibility flags makes CreateTotalLabel fall back to its default of
             // visible.
@@ -455,7 +455,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         private void CreateTotalLabel(Point pt, XmlElement xColumn, string text, float fontSize, double y, int posLabel, int col)
         {
-            var xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             XmlElement xCol = (XmlElement)xWaterfall.SelectSingleNode("columns");
             string totalLabelsVisible = xCol.GetAttribute("totalLabelsVisible");
             bool totalVisible = totalLabelsVisible.ParseBool(true);
@@ -471,14 +471,14 @@ namespace telteZo.Modules.WaterfallWizard
             Microsoft.Office.Core.Font2 objTextFont = null;
             try
             {
-                shLabel = GetShape($"ee4p_wf_lbl_total_{col}", false);
+                shLabel = GetShape($"rendavo_wf_lbl_total_{col}", false);
                 bool isNew = false;
                 if (shLabel == null)
                 {
                     // A new label starts as a small rectangle off the visible area and is
                     // positioned below.
                     shLabel = pptCht.Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeRectangle, -10, -10, 10, 10);
-                    shLabel.Name = $"ee4p_wf_lbl_total_{col}";
+                    shLabel.Name = $"rendavo_wf_lbl_total_{col}";
                     isNew = true;
                 }
                 // Font, colour and alignment are applied only to new labels or after a layout

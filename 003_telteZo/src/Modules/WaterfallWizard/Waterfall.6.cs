@@ -21,7 +21,7 @@ namespace telteZo.Modules.WaterfallWizard
     {
         private Shape CreateDiffLabel(float procent, double val, double x, double y, string ext, LayoutDiffArrow layoutDiffArrow, bool noProc = false)
         {
-            var xWf = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var xWf = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             var xDiffArrows = (XmlElement)xWf.SelectSingleNode("./diffArrows");
             var xLayoutDiff = Layout.GetLayoutDiff(layoutDiffArrow);
             var xFont = Layout.GetLayoutDiffFont(xLayoutDiff);
@@ -34,7 +34,7 @@ namespace telteZo.Modules.WaterfallWizard
             switch (layoutDiffArrow)
             {
                 case LayoutDiffArrow.Level:
-                    shapeName = "ee4p_wf_level_diff_lbl_";
+                    shapeName = "rendavo_wf_level_diff_lbl_";
                     defaultNumberFormat = 2;
                     if (xLayoutDiff != null)
                         defaultNumberFormat = FileHelpers.ParseInt(xLayoutDiff.GetAttribute("numberFormat"), defaultNumberFormat);
@@ -44,7 +44,7 @@ namespace telteZo.Modules.WaterfallWizard
                         defaultNumberFormat = FileHelpers.ParseInt(xDiff.GetAttribute("numberFormat"), defaultNumberFormat);
                     break;
                 case LayoutDiffArrow.Total:
-                    shapeName = "ee4p_wf_total_diff_lbl_";
+                    shapeName = "rendavo_wf_total_diff_lbl_";
                     defaultNumberFormat = 2;
                     if (xLayoutDiff != null)
                         defaultNumberFormat = FileHelpers.ParseInt(xLayoutDiff.GetAttribute("numberFormat"), defaultNumberFormat);
@@ -52,11 +52,11 @@ namespace telteZo.Modules.WaterfallWizard
                         defaultNumberFormat = FileHelpers.ParseInt(xDiff.GetAttribute("numberFormat"), defaultNumberFormat);
                     break;
                 case LayoutDiffArrow.Cagr:
-                    shapeName = "ee4p_wf_cagr_diff_lbl_";
+                    shapeName = "rendavo_wf_cagr_diff_lbl_";
                     defaultNumberFormat = 2;
                     break;
                 case LayoutDiffArrow.LineValue:
-                    shapeName = "ee4p_wf_range_value_lbl_";
+                    shapeName = "rendavo_wf_range_value_lbl_";
                     defaultNumberFormat = 1;
                     break;
             }
@@ -294,7 +294,7 @@ namespace telteZo.Modules.WaterfallWizard
                 return;
             }
 
-            var xWf = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var xWf = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             var xData = (XmlElement)xWf.SelectSingleNode("data");
 
             if (!FileHelpers.ParseBool(xData.GetAttribute("chartLabelsVisible"), true))
@@ -356,7 +356,7 @@ namespace telteZo.Modules.WaterfallWizard
             Microsoft.Office.Core.FillFormat? pptFillText = null;
             Microsoft.Office.Core.ColorFormat? pptColFillText = null;
 
-            shapeLabel = GetShape("ee4p_wf_lbl_" + pointName, false);
+            shapeLabel = GetShape("rendavo_wf_lbl_" + pointName, false);
             // An empty label text means the label should not be shown, so an existing shape is
             // deleted. The try block then skips all formatting because the text is empty.
             if (shapeLabel != null && string.IsNullOrEmpty(labelText))
@@ -372,7 +372,7 @@ namespace telteZo.Modules.WaterfallWizard
                     if (shapeLabel == null)
                     {
                         shapeLabel = pptCht.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, -10f, -10f, 10f, 10f);
-                        shapeLabel.Name = "ee4p_wf_lbl_" + pointName;
+                        shapeLabel.Name = "rendavo_wf_lbl_" + pointName;
 
                         newCreated = true;
                     }
@@ -505,7 +505,7 @@ namespace telteZo.Modules.WaterfallWizard
             var shapeLabel = GetShape(GetLabelNameForChartPoint(chartPoint), false);
             if (shapeLabel != null)
             {
-                var xWf = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+                var xWf = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
                 var xData = (XmlElement)xWf.SelectSingleNode("data");
 
                 var valuePoint = Convert.ToDouble(valueAtt);
@@ -568,7 +568,7 @@ namespace telteZo.Modules.WaterfallWizard
             Font2? pptFont = null;
             try
             {
-                var name = "ee4p_wf_lbl_header_" + col;
+                var name = "rendavo_wf_lbl_header_" + col;
                 shapeLabel = GetShape(name, false);
                 bool newCreated = false;
                 if (shapeLabel is null)
@@ -642,12 +642,12 @@ namespace telteZo.Modules.WaterfallWizard
 
             // Old axis labels are removed first because the number of ticks can shrink, and any
             // label with a higher index would otherwise be left behind.
-            DeleteChartShapes("ee4p_wf_lbl_axisvalue_", false);
+            DeleteChartShapes("rendavo_wf_lbl_axisvalue_", false);
 
             var pptAxes = (Axes)pptCht.Axes(Type.Missing, XlAxisGroup.xlPrimary);
             var pptAxis = (Axis)pptAxes.Item(XlAxisType.xlValue, XlAxisGroup.xlPrimary);
 
-            var xWf = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var xWf = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             var decSep = GetDecimalSeparator();
             var iScale = FileHelpers.ParseInt(xWf.GetAttribute("magnitude"), 0);
             var decAbs = GetDecimalAbsolute();
@@ -715,7 +715,7 @@ namespace telteZo.Modules.WaterfallWizard
 
             try
             {
-                var name = "ee4p_wf_lbl_axisvalue_" + index;
+                var name = "rendavo_wf_lbl_axisvalue_" + index;
                 shapeLabel = GetShape(name, false);
                 bool newCreated = false;
                 if (shapeLabel is null)

@@ -30,7 +30,7 @@ namespace telteZo.Modules.WaterfallWizard
 		{
 			// Total labels are looked up by the 1-based column index j. If no shape with that name
 			// exists, the method does nothing and the XML is left unchanged.
-			Shape shapeTotalLabel = GetShape("ee4p_wf_lbl_total_" + j.ToString(), false);
+			Shape shapeTotalLabel = GetShape("rendavo_wf_lbl_total_" + j.ToString(), false);
 			if (shapeTotalLabel != null)
 			{
 				// The font size comes from the column XML and falls back to 10 when the attribute
@@ -89,7 +89,7 @@ namespace telteZo.Modules.WaterfallWizard
 											string decAbs
 										)
 		{
-			Shape shapeTotalLabel = GetShape("ee4p_wf_lbl_total_" + j.ToString(), false);
+			Shape shapeTotalLabel = GetShape("rendavo_wf_lbl_total_" + j.ToString(), false);
 			if (shapeTotalLabel != null)
 			{
 				TextFrame2 textFrame2 = null;
@@ -159,7 +159,7 @@ namespace telteZo.Modules.WaterfallWizard
 		{
 			// Category headers are named by column index. A missing shape means the axis labels
 			// were deleted, for example when the category axis is hidden.
-			Shape shapeLabelHeader = GetShape("ee4p_wf_lbl_header_" + col.ToString(), false);
+			Shape shapeLabelHeader = GetShape("rendavo_wf_lbl_header_" + col.ToString(), false);
 			if (shapeLabelHeader != null)
 			{
 				TextFrame2 textFrame2 = null;
@@ -212,7 +212,7 @@ namespace telteZo.Modules.WaterfallWizard
 		/// <param name="selectionProperty"></param>
 		public void SetValueAxisLabelFormat( int index, TextProperty tp, float fontSize,SelectionProperty selectionProperty)
 		{
-			Shape shape = GetShape("ee4p_wf_lbl_axisvalue_" + index.ToString(), false);
+			Shape shape = GetShape("rendavo_wf_lbl_axisvalue_" + index.ToString(), false);
 			if (shape != null)
 			{
 				TextFrame2 textFrame2 = null;
@@ -274,7 +274,7 @@ namespace telteZo.Modules.WaterfallWizard
 			Shape shapeLabel = GetShape( GetLabelNameForChartPoint(chartPoint), false);
 			if (shapeLabel != null)
 			{
-				XmlElement xData = (XmlElement)((XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall")).SelectSingleNode("data");
+				XmlElement xData = (XmlElement)((XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall")).SelectSingleNode("data");
 				double iValue = Convert.ToDouble(value);
 				// The percentage is the point's share of its column total, with chartPoint.Y as
 				// the 1-based column. For example, 25 out of a total of 200 gives 12.5. A column
@@ -446,7 +446,7 @@ namespace telteZo.Modules.WaterfallWizard
 				throw new Exception("Error getting XmlDocument");
 
 
-			XmlElement xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+			XmlElement xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
 			
 			if (xWaterfall != null)
 			{
@@ -456,8 +456,8 @@ namespace telteZo.Modules.WaterfallWizard
 				string id = xWaterfall.GetAttribute("layoutId");
 				// The layout id from the XML is inserted directly into the XPath expression, so an
 				// id containing an apostrophe would break the query.
-				XmlElement xLayout = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/layouts/layout[@id='" + id + "']");
-				XmlNodeList xLayouts = XmlDocument.SelectNodes("/ee4p/layouts/layout");
+				XmlElement xLayout = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/layouts/layout[@id='" + id + "']");
+				XmlNodeList xLayouts = XmlDocument.SelectNodes("/rendavo/layouts/layout");
 				if (xLayout != null)
 				{
 					// When the chosen layout exists, every other layout is removed, leaving
@@ -521,8 +521,8 @@ namespace telteZo.Modules.WaterfallWizard
 				pptShapes = pptSlide.Shapes;
 				Shape = pptShapes.AddChart(XlChartType.xlColumnStacked, left, top, width, height);
 				// The shape name is how the chart is found later, and the label shapes use the
-				// same ee4p_wf_ prefix.
-				Shape.Name = "ee4p_waterfall";
+				// same rendavo_wf_ prefix.
+				Shape.Name = "rendavo_waterfall";
 				pptCht = Shape.Chart;
 				pptCht.ChartStyle = 1;
 				pptCht.HasLegend = false;
@@ -570,7 +570,7 @@ namespace telteZo.Modules.WaterfallWizard
 				tags = Shape.Tags;
 				// The complete XML state is stored in a shape tag so that the chart can be
 				// reopened and edited.
-				tags.Add("ee4p_waterfall", XmlDocument.OuterXml);
+				tags.Add("rendavo_waterfall", XmlDocument.OuterXml);
 
 				if (FileHelpers.ParseBool(Layout.xLegend.GetAttribute("visible"), false))
 				{
@@ -615,7 +615,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			try
 			{
-				XmlElement xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+				XmlElement xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
 
 				XmlElement xAxis = GetAxis( axisType );
 
@@ -717,9 +717,9 @@ namespace telteZo.Modules.WaterfallWizard
 					// are deleted because the axis is hidden.
 					axis.MajorTickMark = XlTickMark.xlTickMarkNone;
 					if (axisType == AxisType.Category)
-						this.DeleteChartShapes("ee4p_wf_lbl_header_", false);
+						this.DeleteChartShapes("rendavo_wf_lbl_header_", false);
 					else
-						this.DeleteChartShapes("ee4p_wf_lbl_axisvalue_", false);
+						this.DeleteChartShapes("rendavo_wf_lbl_axisvalue_", false);
 				}
 
 				// The gridlines are switched on only so their line formats exist to be hidden;
@@ -772,7 +772,7 @@ namespace telteZo.Modules.WaterfallWizard
 		{
 			bool chartLabelsVisible = FileHelpers.ParseBool(Layout.xChartLabels.GetAttribute("visible"), true);
 			bool totalLabelsVisible = FileHelpers.ParseBool(Layout.xTotalLabels.GetAttribute("visible"), true);
-			XmlElement xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+			XmlElement xWaterfall = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
 			if (!chartLabelsVisible)
 			{
 				XmlElement xData = (XmlElement)xWaterfall.SelectSingleNode("data");

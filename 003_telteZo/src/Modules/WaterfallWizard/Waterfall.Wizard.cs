@@ -65,9 +65,9 @@ namespace telteZo.Modules.WaterfallWizard
                     var tags = Shape.Tags;
                     // The tag name is spelled "wterfall" here, and the constructor reads the same
                     // spelling, so both must change together.
-                    tags.Add("ee4p_waterfall_style_id", StyleId);
-                    tags.Add("ee4p_wterfall_style_name", StyleName);
-                    tags.Delete("ee4p_waterfall_style_keep");
+                    tags.Add("rendavo_waterfall_style_id", StyleId);
+                    tags.Add("rendavo_wterfall_style_name", StyleName);
+                    tags.Delete("rendavo_waterfall_style_keep");
                     Marshal.ReleaseComObject(tags);
                 }
             }
@@ -87,7 +87,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     keepStyle = value;
                     var tags = Shape.Tags;
-                    tags.Add("ee4p_waterfall_style_keep", value ? "1" : "0");
+                    tags.Add("rendavo_waterfall_style_keep", value ? "1" : "0");
                     Marshal.ReleaseComObject(tags);
                 }
 
@@ -156,17 +156,17 @@ namespace telteZo.Modules.WaterfallWizard
             try
             {
                 tags = Shape.Tags;
-                StyleId = tags["ee4p_waterfall_style_id"];
-                StyleName = tags["ee4p_wterfall_style_name"];
+                StyleId = tags["rendavo_waterfall_style_id"];
+                StyleName = tags["rendavo_wterfall_style_name"];
                 // A shape without a stored style id adopts the presentation style. That assignment
                 // also writes the id and name tags back onto the shape.
                 if (string.IsNullOrWhiteSpace(StyleId))
                 {
                     Style = PresentationStyle;
                 }
-                keepStyle = tags["ee4p_waterfall_style_keep"] == "1";
+                keepStyle = tags["rendavo_waterfall_style_keep"] == "1";
 
-                string wfXml = tags["ee4p_waterfall"];
+                string wfXml = tags["rendavo_waterfall"];
 
                 XmlDocument = new SafeXmlDocument();
                 XmlDocument.LoadXml(wfXml);
@@ -213,7 +213,7 @@ namespace telteZo.Modules.WaterfallWizard
         {
             WaterfallWizard.writeInExcel = true;
 
-            var chartNode = (System.Xml.XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var chartNode = (System.Xml.XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
 
             var seriesXmlNodes = chartNode.SelectNodes("data/series");
             var columns = chartNode.SelectNodes("columns/column");
@@ -361,7 +361,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public string[,] ReadDataFromXml()
         {
-            var data = (System.Xml.XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var data = (System.Xml.XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             var columns = data.SelectNodes("columns/column");
             var series = data.SelectNodes("data/series");
             if (columns == null || series == null)
@@ -392,7 +392,7 @@ namespace telteZo.Modules.WaterfallWizard
         // get the colors for the total bars
         public string[] ReadTotalColorsFromXml()
         {
-            var data = (System.Xml.XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var data = (System.Xml.XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
             var columns = data.SelectNodes("columns/column");
             int numCols = columns.Count;
             string[] colors = new string[numCols];

@@ -422,7 +422,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// Rebuilds the chart XML. The old column and series node lists are taken first,
 			// because the children are cleared below and the old values are needed for copying.
-			XmlElement xWaterfallChart = (XmlElement)XmlDocument.SelectSingleNode("/ee4p/waterfall");
+			XmlElement xWaterfallChart = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall");
 			
 			XmlNodeList xColumns = xWaterfallChart.SelectNodes("columns/column");
 			XmlNodeList xSeries = xWaterfallChart.SelectNodes("data/series");

@@ -154,7 +154,7 @@ namespace telteZo.Modules.WaterfallWizard {
             Layout.SetColorScheme(selectedItem);
             // The scheme id is stored on the root settings node so the choice persists with the
             // chart.
-            var rootNode = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var rootNode = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
             rootNode.SetAttribute("colorschemeId", selectedItem);
             var seriesNode = rootNode.SelectNodes("data/series");
             int totalSeries = seriesNode.Count;
@@ -191,7 +191,7 @@ namespace telteZo.Modules.WaterfallWizard {
             // dragging per move: a label first, then the legend, and so on.
             if (selectedLabel != null && CanDrag(e)) {
                 // permitir arrastrar si el label no es de total o de tipo header
-                if (!selectedLabel.Name.StartsWith("ee4p_wf_lbl_total_") && !selectedLabel.Name.StartsWith("ee4p_wf_lbl_header_")) {
+                if (!selectedLabel.Name.StartsWith("rendavo_wf_lbl_total_") && !selectedLabel.Name.StartsWith("rendavo_wf_lbl_header_")) {
                     SetCursor(Cursors.SizeAll);
                     dragType = DragType.Move;
                     overlay.Refresh();

@@ -141,7 +141,7 @@ namespace telteZo.Modules.WaterfallWizard
                 // The keyboard hook is removed while the modal dialog is open so that keystrokes
                 // reach the dialog; the finally block always reinstalls it.
                 UnhookKeyboard();
-                int magni = FileHelpers.ParseInt(((XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall")).GetAttribute("magnitude"), 0);
+                int magni = FileHelpers.ParseInt(((XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall")).GetAttribute("magnitude"), 0);
                 string decSep = Waterfall.GetDecimalSeparator();
                 string decAbs = Waterfall.GetDecimalAbsolute();
                 string decPercen = Waterfall.GetDecimalsPercent();
@@ -270,7 +270,7 @@ namespace telteZo.Modules.WaterfallWizard
         {
             this.SetCursor(Cursors.WaitCursor);
             TextProperty tp = new TextProperty("textFormat", b, l, u, BulletType.None, false, false, false);
-            XmlNodeList columns = ((XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall")).SelectNodes("columns/column");
+            XmlNodeList columns = ((XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall")).SelectNodes("columns/column");
             if (columns != null && columns.Count > 0)
             {
                 foreach (int pos in selectedTotalLabels)
@@ -300,7 +300,7 @@ namespace telteZo.Modules.WaterfallWizard
         public void UpdateTotalLabelsFormat()
         {
             this.SetCursor(Cursors.WaitCursor);
-            XmlElement root = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            XmlElement root = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
             string decSep = Waterfall.GetDecimalSeparator();
             int magni = FileHelpers.ParseInt(root.GetAttribute("magnitude"), 0);
             string decAbs = Waterfall.GetDecimalAbsolute();
@@ -355,7 +355,7 @@ namespace telteZo.Modules.WaterfallWizard
             this.SetCursor(Cursors.WaitCursor);
             TextProperty tp = new TextProperty("textFormat", b, l, u, BulletType.None, false, false, false);
             string txt = Waterfall.FormatText("textFormat", tp);
-            XmlElement root = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            XmlElement root = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
             XmlElement diffsRes = (XmlElement)root.SelectSingleNode("./diffArrows");
             // The diffArrows container and a missing diff entry are created on demand, so the
             // first edit of an arrow also stores it.
@@ -410,7 +410,7 @@ namespace telteZo.Modules.WaterfallWizard
         public void UpdateDiffArrowsLabelsFormat(LayoutDiffArrow layoutDiffArrow, bool changeCulture, int FormatResAbs = 0, int FormatResPercent = 0)
         {
             this.SetCursor(Cursors.WaitCursor);
-            XmlElement root = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            XmlElement root = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
             XmlElement layoutDiffSettings = Waterfall.Layout.GetLayoutDiff(layoutDiffArrow);
 
             int numberFormat = 0;
@@ -420,27 +420,27 @@ namespace telteZo.Modules.WaterfallWizard
             switch (layoutDiffArrow)
             {
                 case LayoutDiffArrow.Level:
-                    prefix = "ee4p_wf_level_diff_lbl_";
+                    prefix = "rendavo_wf_level_diff_lbl_";
                     // Level and Total arrows take their number format from the layout, defaulting
                     // to 2 when the layout has no settings or the attribute does not parse; CAGR
                     // is fixed at 2 and line values at 1.
                     numberFormat = layoutDiffSettings == null ? 2 : FileHelpers.ParseInt(layoutDiffSettings.GetAttribute("numberFormat"), 2);
-                    listChangeNameLabels = changeCulture ? Waterfall.GetDiffArrows("ee4p_wf_level_diff_lbl_", true) : Waterfall.GetLevelDiffLabels(selectedDiffLabels);
+                    listChangeNameLabels = changeCulture ? Waterfall.GetDiffArrows("rendavo_wf_level_diff_lbl_", true) : Waterfall.GetLevelDiffLabels(selectedDiffLabels);
                     break;
                 case LayoutDiffArrow.Total:
-                    prefix = "ee4p_wf_total_diff_lbl_";
+                    prefix = "rendavo_wf_total_diff_lbl_";
                     numberFormat = layoutDiffSettings == null ? 2 : FileHelpers.ParseInt(layoutDiffSettings.GetAttribute("numberFormat"), 2);
-                    listChangeNameLabels = changeCulture ? Waterfall.GetDiffArrows("ee4p_wf_total_diff_lbl_", true) : Waterfall.GetTotalDiffLabels(selectedDiffLabels);
+                    listChangeNameLabels = changeCulture ? Waterfall.GetDiffArrows("rendavo_wf_total_diff_lbl_", true) : Waterfall.GetTotalDiffLabels(selectedDiffLabels);
                     break;
                 case LayoutDiffArrow.Cagr:
-                    prefix = "ee4p_wf_cagr_diff_lbl_";
+                    prefix = "rendavo_wf_cagr_diff_lbl_";
                     numberFormat = 2;
-                    listChangeNameLabels = changeCulture ? Waterfall.GetDiffArrows("ee4p_wf_cagr_diff_lbl_", true) : selectedCagrDiffLabels;
+                    listChangeNameLabels = changeCulture ? Waterfall.GetDiffArrows("rendavo_wf_cagr_diff_lbl_", true) : selectedCagrDiffLabels;
                     break;
                 case LayoutDiffArrow.LineValue:
-                    prefix = "ee4p_wf_range_value_lbl_";
+                    prefix = "rendavo_wf_range_value_lbl_";
                     numberFormat = 1;
-                    listChangeNameLabels = changeCulture ? Waterfall.GetDiffArrows("ee4p_wf_range_value_lbl_", true) : selectedLineValueLabels;
+                    listChangeNameLabels = changeCulture ? Waterfall.GetDiffArrows("rendavo_wf_range_value_lbl_", true) : selectedLineValueLabels;
                     break;
             }
             foreach (string item in listChangeNameLabels)
@@ -540,7 +540,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     try
                     {
-                        XmlNodeList columns = ((XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall")).SelectNodes("columns/column");
+                        XmlNodeList columns = ((XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall")).SelectNodes("columns/column");
                         if (columns != null)
                         {
                             int numberOfColumns = columns.Count;
@@ -688,7 +688,7 @@ namespace telteZo.Modules.WaterfallWizard
             TextProperty tp = new TextProperty("textFormat", b, l, u, BulletType.None, false, false, false);
             try
             {
-                XmlElement root = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall");
+                XmlElement root = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
                 XmlElement data = (XmlElement)root.SelectSingleNode("data");
                 // The legend font size lives on the data element and is shared by all series.
                 data.SetAttribute("legendFontSize", fontRes.ToString());

@@ -274,7 +274,7 @@ namespace telteZo.Modules.WaterfallWizard
 
                     // The XML title position is updated before the chart title is moved, so both
                     // hold the same position when Save runs.
-                    System.Xml.XmlElement axesNode = (System.Xml.XmlElement)telteZo.Modules.WaterfallWizard.Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall/axes");
+                    System.Xml.XmlElement axesNode = (System.Xml.XmlElement)telteZo.Modules.WaterfallWizard.Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall/axes");
                     System.Xml.XmlNodeList axisNodeList = axesNode.SelectNodes("axis");
                     foreach (System.Xml.XmlElement axisNode in axisNodeList)
                     {

@@ -31,13 +31,13 @@ namespace telteZo.Modules.WaterfallWizard
             {
                 try
                 {
-                    if (dragType != DragType.Move && !selectedLabel.Name.StartsWith("ee4p_wf_lbl_axisvalue_"))
+                    if (dragType != DragType.Move && !selectedLabel.Name.StartsWith("rendavo_wf_lbl_axisvalue_"))
                     {
-                        if (selectedLabel.Name.StartsWith("ee4p_wf_lbl_header_") && selectedHeaders.Count > 1)
+                        if (selectedLabel.Name.StartsWith("rendavo_wf_lbl_header_") && selectedHeaders.Count > 1)
                         {
                             foreach (int header in selectedHeaders)
                             {
-                                var shape = Waterfall.GetShape("ee4p_wf_lbl_header_" + header, false);
+                                var shape = Waterfall.GetShape("rendavo_wf_lbl_header_" + header, false);
 
                                 if (shape != null)
                                 {
@@ -47,11 +47,11 @@ namespace telteZo.Modules.WaterfallWizard
                                 }
                             }
                         }
-                        else if (selectedLabel.Name.StartsWith("ee4p_wf_lbl_total_") && selectedTotalLabels.Count > 1)
+                        else if (selectedLabel.Name.StartsWith("rendavo_wf_lbl_total_") && selectedTotalLabels.Count > 1)
                         {
                             foreach (int header in selectedTotalLabels)
                             {
-                                var shape = Waterfall.GetShape("ee4p_wf_lbl_total_" + header, false);
+                                var shape = Waterfall.GetShape("rendavo_wf_lbl_total_" + header, false);
 
                                 if (shape != null)
                                 {
@@ -119,7 +119,7 @@ namespace telteZo.Modules.WaterfallWizard
             {
                 foreach (int header in selectedTotalLabels)
                 {
-                    var shape = Waterfall.GetShape("ee4p_wf_lbl_total_" + header, false);
+                    var shape = Waterfall.GetShape("rendavo_wf_lbl_total_" + header, false);
 
                     if (shape != null)
                     {
@@ -200,7 +200,7 @@ namespace telteZo.Modules.WaterfallWizard
 
                     newUnit = Math.Abs(value);
 
-                    var xmlMag = (System.Xml.XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall");
+                    var xmlMag = (System.Xml.XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
                     string decimalSeparator = Waterfall.GetDecimalSeparator();
                     string decimalAbsolute = Waterfall.GetDecimalAbsolute();
                     int magnitude = Helpers.FileHelpers.ParseInt(xmlMag.GetAttribute("magnitude"), 0);
@@ -305,7 +305,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     var shape = shapes[i];
 
-                    if (shape.Name.StartsWith("ee4p_wf_total_diff_") && shape.Name.Contains("_" + ext))
+                    if (shape.Name.StartsWith("rendavo_wf_total_diff_") && shape.Name.Contains("_" + ext))
                     {
                         overlay.PaintShape(shape, e, true, false);
                     }
@@ -385,11 +385,11 @@ namespace telteZo.Modules.WaterfallWizard
 
                     if (shape.Name.Contains("_" + ext))
                     {
-                        if (shape.Name.StartsWith("ee4p_wf_cagr_diff_lbl_") && shape.Name.Contains("_" + ext))
+                        if (shape.Name.StartsWith("rendavo_wf_cagr_diff_lbl_") && shape.Name.Contains("_" + ext))
                         {
                             overlay.PaintShape(shape, e, true, false);
                         }
-                        else if (shape.Name.StartsWith("ee4p_wf_cagr_diff_line1_") && shape.Name.Contains("_" + ext))
+                        else if (shape.Name.StartsWith("rendavo_wf_cagr_diff_line1_") && shape.Name.Contains("_" + ext))
                         {
                             var ids = ext.Split('_');
                             var colDeparture = int.Parse(ids[1]);
@@ -454,8 +454,8 @@ namespace telteZo.Modules.WaterfallWizard
 
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(shapes);
 
-                var line4 = Waterfall.GetShape("ee4p_wf_cagr_diff_line4_" + ext, false);
-                var line5 = Waterfall.GetShape("ee4p_wf_cagr_diff_line5_" + ext, false);
+                var line4 = Waterfall.GetShape("rendavo_wf_cagr_diff_line4_" + ext, false);
+                var line5 = Waterfall.GetShape("rendavo_wf_cagr_diff_line5_" + ext, false);
 
                 if (line4 != null && line5 != null)
                 {
@@ -486,7 +486,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     var shape = shapes[i];
 
-                    if (shape.Name.StartsWith("ee4p_wf_range_value_") && shape.Name.Contains("_" + ext))
+                    if (shape.Name.StartsWith("rendavo_wf_range_value_") && shape.Name.Contains("_" + ext))
                     {
                         overlay.PaintShape(shape, e, true, dragTypeLineValueArrow == DragType.Move);
 
@@ -503,7 +503,7 @@ namespace telteZo.Modules.WaterfallWizard
                                 int num = (int)Math.Round(value / valueStep);
                                 value = valueStep * num;
 
-                                var xmlMag = (System.Xml.XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall");
+                                var xmlMag = (System.Xml.XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
 
                                 string decimalSeparator = Waterfall.GetDecimalSeparator();
                                 string decimalAbsolute = Waterfall.GetDecimalAbsolute();
@@ -541,13 +541,13 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     var shape = shapes[i];
 
-                    if (shape.Name.StartsWith("ee4p_wf_level_diff_") && shape.Name.Contains(selectedLevelDiffArrowIndexes))
+                    if (shape.Name.StartsWith("rendavo_wf_level_diff_") && shape.Name.Contains(selectedLevelDiffArrowIndexes))
                     {
                         overlay.PaintShape(shape, e, true, false);
 
                         if (selectedLevelDiffArrowDragRect.Width == 0)
                         {
-                            if (shape.Name.StartsWith("ee4p_wf_level_diff_line2") || shape.Name.StartsWith("ee4p_wf_level_diff_line3"))
+                            if (shape.Name.StartsWith("rendavo_wf_level_diff_line2") || shape.Name.StartsWith("rendavo_wf_level_diff_line3"))
                             {
                                 for (var col = 1; col <= Waterfall.numCols; col++)
                                 {
@@ -685,11 +685,11 @@ namespace telteZo.Modules.WaterfallWizard
 
             foreach (var ext in selectedDiffLabels)
             {
-                var shape = Waterfall.GetShape("ee4p_wf_total_diff_lbl_" + ext, false);
+                var shape = Waterfall.GetShape("rendavo_wf_total_diff_lbl_" + ext, false);
 
                 if (shape == null)
                 {
-                    shape = Waterfall.GetShape("ee4p_wf_level_diff_lbl_" + ext, false);
+                    shape = Waterfall.GetShape("rendavo_wf_level_diff_lbl_" + ext, false);
                 }
 
                 if (shape != null)
@@ -702,7 +702,7 @@ namespace telteZo.Modules.WaterfallWizard
 
             foreach (var ext in selectedCagrDiffLabels)
             {
-                var shape = Waterfall.GetShape("ee4p_wf_cagr_diff_lbl_" + ext, false);
+                var shape = Waterfall.GetShape("rendavo_wf_cagr_diff_lbl_" + ext, false);
 
                 if (shape != null)
                 {
@@ -715,7 +715,7 @@ namespace telteZo.Modules.WaterfallWizard
 
             foreach (var ext in selectedLineValueLabels)
             {
-                var shape = Waterfall.GetShape("ee4p_wf_range_value_lbl_" + ext, false);
+                var shape = Waterfall.GetShape("rendavo_wf_range_value_lbl_" + ext, false);
 
                 if (shape != null)
                 {

@@ -175,7 +175,7 @@ namespace telteZo.Modules.WaterfallWizard
         {
             if (shp != null)
             {
-                if (shp.Name == "ee4p_waterfall" && PowerPointHelpers.IsChart(shp))
+                if (shp.Name == "rendavo_waterfall" && PowerPointHelpers.IsChart(shp))
                 {
                     Microsoft.Office.Interop.PowerPoint.DocumentWindow dw = null;
                     Microsoft.Office.Interop.PowerPoint.Selection sel = null;
@@ -267,7 +267,7 @@ namespace telteZo.Modules.WaterfallWizard
                             {
                                 shp = shps[h];
 
-                                if (shp.Name == "ee4p_waterfall" && PowerPointHelpers.IsChart(shp))
+                                if (shp.Name == "rendavo_waterfall" && PowerPointHelpers.IsChart(shp))
                                 {
                                     // Shape bounds are in points; they are converted to screen
                                     // pixels so they can be compared with the cursor position.
@@ -324,9 +324,9 @@ namespace telteZo.Modules.WaterfallWizard
                         {
                             tags = waterfall.Shape.Tags;
 
-                            if (Overlay.Waterfall.Tag != null && tags != null && tags["ee4p_waterfall"] != Overlay.Waterfall.Tag)
+                            if (Overlay.Waterfall.Tag != null && tags != null && tags["rendavo_waterfall"] != Overlay.Waterfall.Tag)
                             {
-                                Overlay.Waterfall.Tag = tags["ee4p_waterfall"];
+                                Overlay.Waterfall.Tag = tags["rendavo_waterfall"];
                                 Waterfall.XmlDocument.LoadXml(Overlay.Waterfall.Tag);
                             }
                         }

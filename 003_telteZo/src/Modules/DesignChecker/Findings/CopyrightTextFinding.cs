@@ -35,7 +35,7 @@ namespace telteZo.Modules.DesignChecker.Findings
                     tags = Shape.Shape.Tags;
                     // The tag marks the shape as handled by this check; Undo restores the text but
                     // leaves the tag in place.
-                    tags.Add("EE4P_CHECK_COPYRIGHTTEXT", "1");
+                    tags.Add("RENDAVO_CHECK_COPYRIGHTTEXT", "1");
                 }
                 finally
                 {

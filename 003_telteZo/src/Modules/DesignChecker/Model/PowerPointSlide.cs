@@ -101,7 +101,7 @@ namespace telteZo.Modules.DesignChecker.Model {
 							tags = shp.Tags;
 							// A shape carrying either of these tags counts as agenda material and
 							// is left out of every list.
-							isAgenda = tags["EE4P_AGENDAWIZARD"] != "" || tags["THINKCELLSHAPEDONOTDELETE"] != "";
+							isAgenda = tags["RENDAVO_AGENDAWIZARD"] != "" || tags["THINKCELLSHAPEDONOTDELETE"] != "";
 						} catch {
 						} finally {
 							if (tags != null) {

@@ -60,7 +60,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
       }
     }
 
-    private static Mutex mutex = new Mutex(false, "ee4p_TeamElements");
+    private static Mutex mutex = new Mutex(false, "rendavo_TeamElements");
     private static bool hasHandle = false;
 
     public static bool SetMutex()
@@ -140,7 +140,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
     private static SafeXmlDocument CreateTeamElementsXml(string path)
     {
       var xmlTeamElements = new SafeXmlDocument();
-      var xRoot = xmlTeamElements.CreateElement("ee4p");
+      var xRoot = xmlTeamElements.CreateElement("rendavo");
       xmlTeamElements.AppendChild(xRoot);
       xmlTeamElements.Save(path);
       return xmlTeamElements;
@@ -151,7 +151,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
       if (xmlTeamElements != null)
       {
         // Load Locations
-        foreach (XmlElement xLocation in xmlTeamElements.SelectNodes("/ee4p/teamelements"))
+        foreach (XmlElement xLocation in xmlTeamElements.SelectNodes("/rendavo/teamelements"))
         {
           if (xLocation.SelectSingleNode("./provider") is XmlElement xProvider)
           {
@@ -203,7 +203,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
       templates = new List<XmlElement>();
       var xmlTemplates = FileHelpers.LoadXmlDocument(Path.Combine(Paths.Customization, "TeamElements.xml"));
       if (xmlTemplates != null)
-        foreach (XmlElement xItem in xmlTemplates.SelectNodes("ee4p/template"))
+        foreach (XmlElement xItem in xmlTemplates.SelectNodes("rendavo/template"))
         {
           if (!string.IsNullOrWhiteSpace(xItem.GetAttribute("id")))
             templates.Add(xItem);

@@ -25,7 +25,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
 {
     public class TeamElementsLocation
     {
-        public const string PNG_KEYWORD = "ee4p_ew";
+        public const string PNG_KEYWORD = "rendavo_ew";
 
         private string logPath;
         private NamedPipeClient<string> client;
@@ -234,7 +234,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
 
             // The mutex name includes the Id so that every process editing this location shares
             // it.
-            Mutex = new Mutex(false, "ee4p_TeamElements_" + Id);
+            Mutex = new Mutex(false, "rendavo_TeamElements_" + Id);
         }
 
         ~TeamElementsLocation()

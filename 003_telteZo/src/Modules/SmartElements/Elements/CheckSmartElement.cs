@@ -181,9 +181,9 @@ namespace telteZo.Modules.SmartElements.Elements
             if (Shape != null)
             {
                 Tags tags = Shape.Tags;
-                styleID = tags["ee4p_style_id"];
-                styleName = tags["ee4p_style_name"];
-                styleKeep = tags["ee4p_style_keep"];
+                styleID = tags["rendavo_style_id"];
+                styleName = tags["rendavo_style_name"];
+                styleKeep = tags["rendavo_style_keep"];
                 Marshal.ReleaseComObject(tags);
             }
             // The colour is captured before the rebuild and assigned again at the end. This
@@ -276,9 +276,9 @@ namespace telteZo.Modules.SmartElements.Elements
             if (styleID != null)
             {
                 Tags tags = Shape.Tags;
-                tags.Add("ee4p_style_id", styleID);
-                tags.Add("ee4p_style_name", styleName);
-                tags.Add("ee4p_style_keep", styleKeep);
+                tags.Add("rendavo_style_id", styleID);
+                tags.Add("rendavo_style_name", styleName);
+                tags.Add("rendavo_style_keep", styleKeep);
                 Marshal.ReleaseComObject(tags);
             }
             Color = color;

@@ -10,7 +10,7 @@ namespace telteZo.Modules.SmartElements.Elements
 {
     /// <summary>
     /// Wraps one marker shape on a slide. Its XML settings live in the shape's
-    /// "ee4p_smart_element_xml" tag and its style in the "ee4p_style_*" tags, so the state survives
+    /// "rendavo_smart_element_xml" tag and its style in the "rendavo_style_*" tags, so the state survives
     /// save and reload.
     /// </summary>
     public class SmartElement
@@ -151,7 +151,7 @@ namespace telteZo.Modules.SmartElements.Elements
                 // Tags is a COM object and is released straight after use, so no interop
                 // references are left pinned.
                 var tags = Shape.Tags;
-                tags.Add("ee4p_style_keep", value ? "1" : "0");
+                tags.Add("rendavo_style_keep", value ? "1" : "0");
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(tags);
             }
         }
@@ -207,9 +207,9 @@ namespace telteZo.Modules.SmartElements.Elements
                 StyleName = style.Name;
 
                 var tags = Shape.Tags;
-                tags.Add("ee4p_style_id", StyleId);
-                tags.Add("ee4p_style_name", StyleName);
-                tags.Delete("ee4p_style_keep");
+                tags.Add("rendavo_style_id", StyleId);
+                tags.Add("rendavo_style_name", StyleName);
+                tags.Delete("rendavo_style_keep");
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(tags);
             }
         }
@@ -250,10 +250,10 @@ namespace telteZo.Modules.SmartElements.Elements
             try
             {
                 tags = shp.Tags;
-                StyleId = tags["ee4p_style_id"];
-                StyleName = tags["ee4p_style_name"];
-                xmlString = tags["ee4p_smart_element_xml"];
-                keepStyle = tags["ee4p_style_keep"] == "1";
+                StyleId = tags["rendavo_style_id"];
+                StyleName = tags["rendavo_style_name"];
+                xmlString = tags["rendavo_smart_element_xml"];
+                keepStyle = tags["rendavo_style_keep"] == "1";
             }
             catch { }
             finally
@@ -400,7 +400,7 @@ namespace telteZo.Modules.SmartElements.Elements
                 try
                 {
                     tags = Shape.Tags;
-                    tags.Add("ee4p_smart_element_xml", Xml.OuterXml);
+                    tags.Add("rendavo_smart_element_xml", Xml.OuterXml);
                 }
                 catch (Exception ex)
                 {
@@ -423,7 +423,7 @@ namespace telteZo.Modules.SmartElements.Elements
 
             Style = StyleManager.GetStyle(false);
             var tags = Shape.Tags;
-            tags.Add("ee4p_smart_element", Id);
+            tags.Add("rendavo_smart_element", Id);
             System.Runtime.InteropServices.Marshal.ReleaseComObject(tags);
 
             if (lockAspectRatio) Shape.LockAspectRatio = MsoTriState.msoTrue;
@@ -444,7 +444,7 @@ namespace telteZo.Modules.SmartElements.Elements
         {
             Style = StyleManager.GetStyle(false);
             var tags = shape.Tags;
-            tags.Add("ee4p_smart_element", Id);
+            tags.Add("rendavo_smart_element", Id);
             System.Runtime.InteropServices.Marshal.ReleaseComObject(tags);
 
             if (lockAspectRatio) shape.LockAspectRatio = MsoTriState.msoTrue;

@@ -73,7 +73,7 @@ namespace telteZo.Modules.SmartElements.Elements
 				if (Doc == null)
 					return null;
 
-				return Doc.SelectSingleNode(String.Format("/ee4p/layouts")) as XmlElement;
+				return Doc.SelectSingleNode(String.Format("/rendavo/layouts")) as XmlElement;
 			}
 		}
 
@@ -106,7 +106,7 @@ namespace telteZo.Modules.SmartElements.Elements
 			try
 			{
 				tags = shp.Tags;
-				xml = tags["ee4p_table_xml"];
+				xml = tags["rendavo_table_xml"];
 			}
 			catch { }
 			finally {
@@ -135,12 +135,12 @@ namespace telteZo.Modules.SmartElements.Elements
 
 			if (Doc != null && Layouts != null && !String.IsNullOrEmpty(LayoutId))
 			{
-				XmlElement xELayout = Doc.SelectSingleNode(String.Format("/ee4p/layouts/layout[@id='{0}']", LayoutId)) as XmlElement;
+				XmlElement xELayout = Doc.SelectSingleNode(String.Format("/rendavo/layouts/layout[@id='{0}']", LayoutId)) as XmlElement;
 				// An unknown layout id is replaced by the first layout in the document and written
 				// back to the table element.
 				if (xELayout == null)
 				{
-					foreach (XmlElement xELay in Doc.SelectNodes("/ee4p/layouts/layout"))
+					foreach (XmlElement xELay in Doc.SelectNodes("/rendavo/layouts/layout"))
 					{
 						if (xELay != null)
 						{
@@ -156,7 +156,7 @@ namespace telteZo.Modules.SmartElements.Elements
 
 			if (!IsStyleNone())
 			{
-				XmlElement xETable = Doc.SelectSingleNode("/ee4p/table") as XmlElement;
+				XmlElement xETable = Doc.SelectSingleNode("/rendavo/table") as XmlElement;
 				Table = new TableSmartElementTable(Doc, xETable);
 			}
 			else
@@ -183,7 +183,7 @@ namespace telteZo.Modules.SmartElements.Elements
 
 		public void SetLayoutId(string id)
 		{
-			XmlElement xETable = Doc.SelectSingleNode("/ee4p/table") as XmlElement;
+			XmlElement xETable = Doc.SelectSingleNode("/rendavo/table") as XmlElement;
 			xETable.SetAttribute("layoutId", id);
 		}
 
@@ -195,11 +195,11 @@ namespace telteZo.Modules.SmartElements.Elements
 		{
 			get
 			{
-				XmlElement xETable = Doc.SelectSingleNode("/ee4p/table") as XmlElement;
+				XmlElement xETable = Doc.SelectSingleNode("/rendavo/table") as XmlElement;
 				if (xETable != null && xETable.HasAttribute("layoutId"))
 					return xETable.GetAttribute("layoutId");
 
-				if (Doc.SelectSingleNode(String.Format("/ee4p/layouts/layout[@id='{0}']", "none")) != null)
+				if (Doc.SelectSingleNode(String.Format("/rendavo/layouts/layout[@id='{0}']", "none")) != null)
 					return "none";
 
 				string idLay = "";
@@ -226,12 +226,12 @@ namespace telteZo.Modules.SmartElements.Elements
 			}
 			set
 			{
-				XmlElement xETable = Doc.SelectSingleNode("/ee4p/table") as XmlElement;
+				XmlElement xETable = Doc.SelectSingleNode("/rendavo/table") as XmlElement;
 				xETable.SetAttribute("layoutId", value);
 				
 				Table = new TableSmartElementTable(Doc, xETable);
 
-				XmlElement xELayout = Doc.SelectSingleNode(String.Format("/ee4p/layouts/layout[@id='{0}']", value)) as XmlElement;
+				XmlElement xELayout = Doc.SelectSingleNode(String.Format("/rendavo/layouts/layout[@id='{0}']", value)) as XmlElement;
 				Layout = new TableSmartElementLayout(xELayout);
 			}
 		}
@@ -247,7 +247,7 @@ namespace telteZo.Modules.SmartElements.Elements
 
 			SafeXmlDocument doc = new SafeXmlDocument();
 
-			XmlElement xERoot = doc.CreateElement("ee4p");
+			XmlElement xERoot = doc.CreateElement("rendavo");
 			doc.AppendChild(xERoot);
 
 			XmlElement xELayouts = doc.CreateElement("layouts");
@@ -262,7 +262,7 @@ namespace telteZo.Modules.SmartElements.Elements
 			if (Shape != null && doc != null)
 			{
 				Tags tags = Shape.Tags;
-				tags.Add("ee4p_table_xml", doc.OuterXml);
+				tags.Add("rendavo_table_xml", doc.OuterXml);
 				Marshal.ReleaseComObject(tags);
 
 				Doc = doc;

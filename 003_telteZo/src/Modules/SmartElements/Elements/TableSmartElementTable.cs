@@ -114,12 +114,12 @@ namespace telteZo.Modules.SmartElements.Elements
 		}
 
 		/// <summary>
-		/// Replaces any existing table node, so the document keeps at most one /ee4p/table. The
+		/// Replaces any existing table node, so the document keeps at most one /rendavo/table. The
 		/// setters write into the new element before it is attached.
 		/// </summary>
 		public void CreateTable(string layoutId, int topRows, int bottomRows, int leftColumns, int rightColumns, bool bandedRows, bool bandedColumns)
 		{
-			var tableNode = (XmlElement)xDoc.SelectSingleNode("/ee4p/table");
+			var tableNode = (XmlElement)xDoc.SelectSingleNode("/rendavo/table");
 			if (tableNode != null)
 			{
 				tableNode.ParentNode.RemoveChild(tableNode);
@@ -132,7 +132,7 @@ namespace telteZo.Modules.SmartElements.Elements
 			RightColumns = rightColumns;
 			BandedRows = bandedRows;
 			BandedColumns = bandedColumns;
-			xDoc.SelectSingleNode("/ee4p").AppendChild(xTable);
+			xDoc.SelectSingleNode("/rendavo").AppendChild(xTable);
 		}
 	}
 }
