@@ -29,9 +29,6 @@ namespace telteZo.Helpers
     {
         #region Private Fields
 
-        // the localized resource manager
-        private static TorviNo resources = null;
-
         #endregion
         #region Public Methods
 

@@ -634,7 +634,7 @@ namespace telteZo.Helpers
             return false;
         }
 
-        private static telteZo.Resources.TorviNo resources = new telteZo.Resources.TorviNo();
+        private static telteZo.Resources.TorviNo resources = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Helpers.PowerPointHelpers));
 
         public static bool IsIRM(string filename, bool showInfo)
         {

@@ -223,8 +223,6 @@ namespace telteZo.Modules.AIWizard
         private System.Windows.Forms.PictureBox ModelDeploymentsSwitchIcon;
         private LabelControl ModelDeploymentsSwitchDetailsLabel;
 
-        private static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.AIWizard.AIWizardForm));
-
         public AIWizardForm(AIProvider aiProvider, bool editEntirePresentation, bool includeTitles, bool includeSlideContent, bool includeNotesPages)
         {
             InitializeComponent();

@@ -11,7 +11,7 @@ using telteZo.Helpers;
 
 namespace telteZo.Modules.ChartWizard
 {
-    public partial class ChartWizard : telteZo.Module
+    public partial class ChartWizard : Module
     {
         /// <summary>
         /// Applies the preset whose id matches to the chart selected in the active presentation. A

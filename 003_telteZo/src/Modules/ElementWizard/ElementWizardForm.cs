@@ -41,8 +41,6 @@ namespace telteZo.Modules.ElementWizard
     {
         public ElementWizardForm() : this(null, null, null, null, false) { }
 
-        public static telteZo.Resources.TorviNo Resources;
-
         private int sync = 0;
         private bool adminMode = false;
         private Client syncClient = null;

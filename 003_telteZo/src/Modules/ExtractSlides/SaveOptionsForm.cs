@@ -212,8 +212,6 @@ namespace telteZo.Modules.ExtractSlides
         private ComboBoxEdit DefaultSectionsEdit;
         private LabelControl DefaultSettingsLabel;
 
-        private static TorviNo resources;
-
         private bool firstLoad = true;
 
         private List<UserOffice> offices = new List<UserOffice>();

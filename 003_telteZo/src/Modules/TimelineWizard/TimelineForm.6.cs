@@ -13,11 +13,6 @@ namespace telteZo.Modules.TimelineWizard
 {
     public partial class TimelineForm : Form
     {
-        private delegate IntPtr HookProc(int nCode, IntPtr wParam, IntPtr lParam);
-
-        [DllImport("user32.dll", EntryPoint = "SetCursor")]
-        public static extern int SetCursor(IntPtr cursor);
-
         private bool IsSelectedCurrentTypeObjects()
         {
             // Items and shades count as the same type here because both are dynamic objects.

@@ -19,21 +19,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 
 namespace telteZo.Modules.WaterfallWizard {
-	public class Waterfall {
-		public Shape Shape { get; set; }
-		public static Microsoft.Office.Interop.PowerPoint.Chart pptCht { get; set; }
-		public int[] direction;
-		public double[] sumtotal;
-		double[] currents;
-		public int[] total;
-		List<int> splits;
-		List<int> numPos;
-		public int numCols;
-		public static Dictionary<int, List<int>> links;
-		public static WaterfallLayout Layout { get; set; }
-		public bool changedLayout = false;
-
-		public ChartType chartType;
+	public partial class Waterfall {
 		
 		
 		

@@ -18,14 +18,6 @@ using System.Runtime.InteropServices;
 
 namespace telteZo.Modules.WaterfallWizard {
     public partial class WaterfallOverlay : Form {
-        /// <summary>
-        /// Declares the Win32 cursor call so a cursor handle can be set directly. The managed
-        /// SetCursor(Cursor) overload below shares the name but takes a Cursor, so calls with a
-        /// Cursors value resolve to that one.
-        /// </summary>
-        [DllImport("user32.dll")]
-        public static extern int SetCursor(IntPtr cursor);
-
         private void ColorPicker_Click(object sender, EventArgs e) {
             Color currentColor, color;
             LegendPosition legendePosition;
