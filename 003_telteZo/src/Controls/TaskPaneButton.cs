@@ -72,7 +72,7 @@ namespace telteZo.Controls
         /// Looked up on every read, so the value follows assignments and removals made elsewhere
         /// without caching.
         /// </summary>
-        public Shortcut Shortcut => Globals.ShortcutManager.GetShortcut(Module.Name, Id, Tag as string);
+        public telteZo.Shortcuts.Shortcut Shortcut => Globals.ShortcutManager.GetShortcut(Module.Name, Id, Tag as string);
 
         public ExtendedToolTip ExtendedToolTip { get; set; }
 

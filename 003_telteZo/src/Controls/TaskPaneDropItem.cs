@@ -28,7 +28,7 @@ namespace telteZo.Controls
 
         public string ToolTipTitle { get; set; }
 
-        public Shortcut Shortcut => Globals.ShortcutManager.GetShortcut(Module.Name, Id, Tag as string);
+        public telteZo.Shortcuts.Shortcut Shortcut => Globals.ShortcutManager.GetShortcut(Module.Name, Id, Tag as string);
 
         #endregion
 

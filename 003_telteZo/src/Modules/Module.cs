@@ -6,13 +6,13 @@ using telteZo.Core;
 using telteZo.Helpers;
 using telteZo.Resources;
 using telteZo.Usage;
-using Forms = System.Windows.Forms;
 using Drawing = System.Drawing;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules
 {
+    using Forms = System.Windows.Forms;
     public abstract class Module : IDisposable
     {
         private readonly Dictionary<string, Control> controls = new Dictionary<string, Control>();

@@ -21,6 +21,7 @@ using Task = System.Threading.Tasks.Task;
 
 namespace telteZo.Modules.AIWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class AITranslationProgressForm : DevExpress.XtraEditors.XtraForm
     {
         private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AIWizard.AITranslationProgressForm));

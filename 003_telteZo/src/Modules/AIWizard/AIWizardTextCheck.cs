@@ -9,6 +9,7 @@ using telteZo.Helpers;
 
 namespace telteZo.Modules.AIWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     /// <summary>
     /// Reports whether slides, shapes or a selection contain text the assistant can work on,
     /// skipping agenda slides, date, footer and slide-number placeholders, think-cell shapes and

@@ -21,6 +21,7 @@ using ShapeRange = Microsoft.Office.Interop.PowerPoint.ShapeRange;
 
 namespace telteZo.Modules.Admin
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public class Admin : Module
     {
         public override void Execute(string id, object sender, string tag)

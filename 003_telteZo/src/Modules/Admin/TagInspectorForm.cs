@@ -12,6 +12,7 @@ using telteZo.Helpers;
 
 namespace telteZo.Modules.Admin
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class TagInspectorForm : DevExpress.XtraEditors.XtraForm
     {
         /// <summary>

@@ -14,6 +14,7 @@ using System.Drawing.Drawing2D;
 
 namespace telteZo.Modules.AgendaWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public class Agenda
     {
         private XmlElement xAgenda;

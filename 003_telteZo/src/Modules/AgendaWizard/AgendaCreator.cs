@@ -27,6 +27,7 @@ using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 
 namespace telteZo.Modules.AgendaWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public class AgendaCreator
     {
         public enum AgendaSlideType { SingleSlide = 1, SeparatingSlide = 2, BackupSlide = 3 }

@@ -23,6 +23,7 @@ using DevExpress.XtraBars;
 
 namespace telteZo.Modules.AgendaWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class AgendaWizardForm : XtraForm
     {
         /// <summary>

@@ -20,6 +20,7 @@ using telteZo.Resources.Modules.AgendaWizard;
 using Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.AgendaWizard {
+	using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 	public partial class AgendaWizardForm : XtraForm {
 		#region Private members
 
@@ -144,7 +145,7 @@ namespace telteZo.Modules.AgendaWizard {
 
 			this.Logo.Image = UiHelpers.GetLogo(this.Handle, false);
 
-			var showHints = Settings.Read("showCustomizationHints", false);
+			var showHints = telteZo.Core.Settings.Read("showCustomizationHints", false);
 			this.CustomizationHintImage.Visible = showHints;
 			this.CustomizationHintLabel.Visible = showHints;
 			this.CustomizationHintLabel.Text = string.Format(resources.GetString("CustomizationHintLabel_Text"), "https://www.help.example/powerpoint/customization");
@@ -446,13 +447,13 @@ namespace telteZo.Modules.AgendaWizard {
 				}
 
 				// Show hint for drag & drop
-				else if (!Settings.Read("noDragAndDropHint", false)) {
+				else if (!telteZo.Core.Settings.Read("noDragAndDropHint", false)) {
 					var dontShowAgain = false;
 					UiHelpers.ShowMessageBoxWithCheck(resources.GetString("Initialize_DragAndDropHint"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, resources.GetString("Initialize_DoNotShowAgain"), ref dontShowAgain);
 					// The choice is saved only when the box was ticked. Leaving it unticked keeps
 					// the hint for the next opening.
 					if (dontShowAgain) {
-						Settings.Write("noDragAndDropHint", true);
+						telteZo.Core.Settings.Write("noDragAndDropHint", true);
 					}
 				}
 			}

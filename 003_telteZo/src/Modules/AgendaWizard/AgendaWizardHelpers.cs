@@ -18,6 +18,7 @@ using System.Security.Policy;
 
 namespace telteZo.Modules.AgendaWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public static class AgendaWizardHelpers
     {
         private const string RENDAVO_INDICATOR_TAG = "rendavo_agendawizard_indicator";

@@ -24,6 +24,7 @@ using telteZo.Styles;
 
 namespace telteZo.Modules.AlignPosition
 {
+	using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 	public class AlignPosition : Module
 {
 		private MultiplyAndDistributeInfo multiplyAndDistributeInfo;

@@ -8,6 +8,7 @@ using System.Xml;
 
 namespace telteZo.Modules.ColorTools
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class ColorPalette : XtraForm
     {
         #region Fields

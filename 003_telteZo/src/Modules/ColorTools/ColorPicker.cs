@@ -15,6 +15,7 @@ using ColorTools_res = telteZo.Resources.Modules.ColorTools.ColorTools;
 
 namespace telteZo.Modules.ColorTools
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     /// <summary>
     /// Floating dialog that samples screen pixels through a global low-level mouse hook. It
     /// magnifies a 7x7 area around the cursor and applies the picked color to the PowerPoint

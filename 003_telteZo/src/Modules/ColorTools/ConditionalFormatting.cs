@@ -569,7 +569,7 @@ namespace telteZo.Modules.ColorTools
             // The palette file is read per style. If it is missing, the ten theme colours are used
             // instead.
             SafeXmlDocument doc = FileHelpers.LoadXmlDocumentInStyle(style, "ColorPalette.xml");
-            var themeColors = PowerPointHelpers.GetThemeColors(null);
+            var themeColors = PowerPointHelpers.GetThemeColors((Slide)null);
             if (doc != null)
             {
                 foreach (System.Xml.XmlElement xmlElementGroup in doc.SelectNodes("/rendavo/palette/group"))

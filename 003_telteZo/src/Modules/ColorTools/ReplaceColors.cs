@@ -35,6 +35,7 @@ using View = Microsoft.Office.Interop.PowerPoint.View;
 
 namespace telteZo.Modules.ColorTools
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public class ReplaceColors : XtraForm
     {
         private telteZo.Styles.Style style;
@@ -681,7 +682,7 @@ namespace telteZo.Modules.ColorTools
 
                 // Theme colors are read once here and passed to each ColorItem so theme-based
                 // entries can resolve their values.
-                Dictionary<MsoThemeColorIndex, int> themeColors = PowerPointHelpers.GetThemeColors(null);
+                Dictionary<MsoThemeColorIndex, int> themeColors = PowerPointHelpers.GetThemeColors((Slide)null);
 
                 ProfileItem profile = (ProfileItem)this.ProfileEdit.SelectedItem;
 
@@ -1325,7 +1326,7 @@ namespace telteZo.Modules.ColorTools
         {
             SafeXmlDocument xDoc = FileHelpers.LoadXmlDocumentInStyle(this.style, "ColorPalette.xml");
 
-            Dictionary<MsoThemeColorIndex, int> themeColors = PowerPointHelpers.GetThemeColors(null);
+            Dictionary<MsoThemeColorIndex, int> themeColors = PowerPointHelpers.GetThemeColors((Slide)null);
 
             if (xDoc != null)
             {

@@ -13,6 +13,7 @@ using System.Xml;
 
 namespace telteZo.Modules.DesignChecker
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     /// <summary>
     /// Design check state for one PowerPoint window, which is identified by its handle so that COM
     /// references are not held.

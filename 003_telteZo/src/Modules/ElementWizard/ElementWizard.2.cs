@@ -21,6 +21,7 @@ using System.Runtime.InteropServices;
 
 namespace telteZo.Modules.ElementWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class ElementWizard : Module
     {
         #region Paste Elements

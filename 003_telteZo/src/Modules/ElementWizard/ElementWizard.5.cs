@@ -16,6 +16,7 @@ using ElementWizardResources = telteZo.Resources.Modules.ElementWizard.ElementWi
 
 namespace telteZo.Modules.ElementWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class ElementWizard : Module
     {
         /// <summary>

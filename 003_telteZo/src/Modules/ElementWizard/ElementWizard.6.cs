@@ -12,6 +12,7 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace telteZo.Modules.ElementWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class ElementWizard : Module
     {
         private static Shape PasteImageAsNewObject(Selection sel, PageSetup ps, string filename, float resize = 0)

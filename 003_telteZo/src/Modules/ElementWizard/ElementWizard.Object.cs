@@ -23,6 +23,8 @@ using MSPP = Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.ElementWizard;
 
+using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+
 public partial class ElementWizard : Module
 {
 	public static void MigrateMyElements()

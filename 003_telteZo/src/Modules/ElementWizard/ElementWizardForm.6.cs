@@ -26,6 +26,7 @@ using System.Xml;
 
 namespace telteZo.Modules.ElementWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class ElementWizardForm : XtraForm
     {
         /// <summary>
@@ -583,7 +584,7 @@ namespace telteZo.Modules.ElementWizard
                 string temp = Path.Combine(Core.Paths.Temp, Path.GetRandomFileName());
 
                 DocumentWindow documentWindow = null;
-                Selection selection = null;
+                Microsoft.Office.Interop.PowerPoint.Selection selection = null;
                 SlideRange slideRange = null;
                 Slide slide = null;
                 Presentation presentation = null;

@@ -27,6 +27,8 @@ using System.Windows.Forms;
 
 namespace telteZo.Modules.ExtractSlides
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using Settings = telteZo.Core.Settings;
     public class ExtractSlides : Module
     {
         private void PptApp_PresentationBeforeSave(Presentation Pres, ref bool Cancel)

@@ -19,6 +19,7 @@ using DraB = System.Drawing;
 using DevExp = DevExpress.XtraEditors;
 namespace telteZo.Modules.Fonts
 {
+	using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 	public class Fonts : Module
 	{
 		#region Fields

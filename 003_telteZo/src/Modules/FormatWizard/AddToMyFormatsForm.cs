@@ -13,7 +13,6 @@ using DevExpress.XtraEditors;
 using telteZo.Helpers;
 using telteZo.Resources;
 
-using Core = Microsoft.Office.Core;
 using PPT = Microsoft.Office.Interop.PowerPoint;
 
 #pragma warning disable IDE1006
@@ -21,6 +20,7 @@ using PPT = Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.FormatWizard
 {
+    using Core = Microsoft.Office.Core;
     public partial class AddToMyFormatsForm : XtraForm
     {
         /// <summary>

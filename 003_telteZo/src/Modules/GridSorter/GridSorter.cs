@@ -1,5 +1,6 @@
 namespace telteZo.Modules.GridSorter
 {
+	using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 	using telteZo.Core;
 	using telteZo.Helpers;
 	using telteZo.Ribbon;

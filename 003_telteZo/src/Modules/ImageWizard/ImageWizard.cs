@@ -153,7 +153,7 @@ namespace telteZo.Modules.ImageWizard
                                 progress.Info = string.Format(ResourceManager.GetString("Progress_Info"), i + 1, filenames.Length);
                                 // Only files ending in ".svg", compared case-insensitively, get a
                                 // height of 3 cm, converted to points. All other files pass 0.
-                                var height = filename.ToLowerInvariant().EndsWith(".svg") ? PowerPointHelpers.CentimetersToPoints(3) : 0;
+                                var height = filename.ToLowerInvariant().EndsWith(".svg") ? PowerPointHelpers.CentimetersToPoints(3f) : 0;
                                 ElementWizard.ElementWizard.PasteImage(filename, true, height);
                             }
                             progress.Close();

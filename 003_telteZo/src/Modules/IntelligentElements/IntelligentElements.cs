@@ -10,6 +10,7 @@ using Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.IntelligentElements
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public class IntelligentElements
     {
         private Dictionary<Presentation, string> lastFileNames;

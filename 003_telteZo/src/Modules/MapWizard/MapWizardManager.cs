@@ -19,6 +19,7 @@ using X = Microsoft.Office.Interop.Excel;
 
 namespace telteZo.Modules.MapWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public static partial class MapWizardManager
     {
         #region Properties

@@ -25,6 +25,7 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace telteZo.Modules.MasterWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public class MasterWizard : Module
     {
         private const string EE4P_MASTERWIZARD = "RENDAVO_MASTERWIZARD";

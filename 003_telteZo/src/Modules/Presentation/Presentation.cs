@@ -198,7 +198,7 @@ namespace telteZo.Modules.Presentation
                 StyleManager.SetStyle(style);
 
             // Ribbon and color bar show the style, so both are refreshed after a change.
-            Ribbon.RibbonManager.Invalidate();
+            telteZo.Ribbon.RibbonManager.Invalidate();
             TaskPaneManager.InvalidateCurrentColorBar();
         }
 

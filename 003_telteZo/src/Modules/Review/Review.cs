@@ -24,6 +24,7 @@ using View = Microsoft.Office.Interop.PowerPoint.View;
 
 namespace telteZo.Modules.Review
 {
+	using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 	public class Review : Module
 	{
 		private const string COMMENT_TAG = "RENDAVO_COMMENT";

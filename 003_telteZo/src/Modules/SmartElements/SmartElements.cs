@@ -14,6 +14,7 @@ using Eppis = Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.SmartElements
 {
+	using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 	/// <summary>
 	/// Module that maps the current PowerPoint selection to smart elements and shows one toolbar
 	/// form for them; all state is static, so only one form is open at a time.

@@ -117,7 +117,7 @@ namespace telteZo.Modules.TimelineWizard
         private ContextMenuStrip contextMenuNoObjectSelected;
 
         private TimelineSetTextForm textForm;
-        private TimelineSettingsForm tls;
+        private Settings.TimelineSettingsForm tls;
 
         [DllImport("user32.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         private static extern IntPtr SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hMod, uint dwThreadId);

@@ -14,6 +14,7 @@ using GroupShapes = Microsoft.Office.Interop.PowerPoint.GroupShapes;
 
 namespace telteZo.Modules.TimelineWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class TimelineWizard : Module
     {
         /// <summary>

@@ -37,6 +37,7 @@ using XlChartType = Microsoft.Office.Core.XlChartType;
 
 namespace telteZo.Modules.WaterfallWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class WaterfallOverlay : Form
     {
         private void Gridlines_Click(object sender, EventArgs e)

@@ -16,6 +16,7 @@ using Application = Microsoft.Office.Interop.PowerPoint.Application;
 
 namespace telteZo.Modules.WaterfallWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class WaterfallWizard : Module
     {
         #region Constants

@@ -16,6 +16,7 @@ using ZoomResources = telteZo.Resources.Modules.Zoom.Zoom;
 
 namespace telteZo.Modules.Zoom
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class Zoom : Module
     {
         private static TorviNo resources = new TorviNo(typeof(ZoomResources));

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace telteZo.Modules.DesignChecker.Model {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     /// <summary>
     /// Snapshot of the slides under check, built either from the whole deck or from the current
     /// selection.

@@ -17,6 +17,7 @@ using telteZo.Resources.Modules.DesignChecker;
 
 namespace telteZo.Modules.DesignChecker.Rules
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public class CopyrightTexts : Rule
     {
         private static TorviNo modelResources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Model));

@@ -8,11 +8,11 @@ using System.Runtime.InteropServices;
 using telteZo.Helpers;
 using telteZo.Modules.SmartElements.Forms;
 
-using Core = Microsoft.Office.Core;
 using ppt = Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.SmartElements.Elements
 {
+    using Core = Microsoft.Office.Core;
     /// <summary>
     /// Status lamp built as a group of named shapes: an optional background plate, one "single"
     /// light, and a red/amber/green row or column. Only one of the two light sets is visible at a
