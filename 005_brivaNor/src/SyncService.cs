@@ -94,7 +94,7 @@ namespace brivaNor
                 // The finally block always clears this flag, including after a cancel or an error.
                 SyncManager.Retry = true;
 
-                var sync = new Sync(cts.Token);
+                var sync = new Sync(cts.Token, false);
                 sync.SyncProgressChanged += Sync_SyncProgressChanged;
 
                 var result = sync.Start();

@@ -104,7 +104,7 @@ namespace telteZo.Helpers
 
         #region Aktuelles Fenster und aktuelle Präsentation
         //Kann in eingeschränktem Modus laufen (z.B. nur prüfen, ob überhaupt ein aktives Fenster existiert etc.)
-        public static bool HasActiveWindow(bool showInfo, bool checkSharePointOrPermissionReadOnly = true)
+        public static bool HasActiveWindow(bool showInfo = true, bool checkSharePointOrPermissionReadOnly = true)
         {
             PP.DocumentWindow dw = null;
             try
@@ -154,7 +154,7 @@ namespace telteZo.Helpers
             return true;
         }
 
-        public static bool HasActivePresentation(bool showInfo, bool checkSharePointReadOnly = true)
+        public static bool HasActivePresentation(bool showInfo = true, bool checkSharePointReadOnly = true)
         {
             bool sharePointReadOnly = false;
             PP.Presentation pptx = null;
@@ -270,7 +270,7 @@ namespace telteZo.Helpers
         }
 
         //Nur Rechte-Management (u.a. Permission)
-        public static bool IsPermissionReadOnly(bool showInfo)
+        public static bool IsPermissionReadOnly(bool showInfo = true)
         {
             return IsPermissionReadOnly(null, showInfo);
         }

@@ -99,7 +99,7 @@ namespace telteZo.Helpers
             }
         }
 
-        public static bool HasShapeSelection(int minShapes, int maxShapes, bool showInfo)
+        public static bool HasShapeSelection(int minShapes = 1, int maxShapes = int.MaxValue, bool showInfo = true)
         {
             if (!HasActiveWindow(showInfo))
                 return false;
@@ -148,7 +148,7 @@ namespace telteZo.Helpers
             return false;
         }
 
-        public static bool HasShapeOrTextSelection(bool showInfo)
+        public static bool HasShapeOrTextSelection(bool showInfo = true)
         {
             if (!HasActiveWindow(showInfo))
                 return false;
@@ -356,7 +356,7 @@ namespace telteZo.Helpers
             return bHasTable;
         }
 
-        public static bool HasSlideSelection(int minSlides, int maxSlides, bool showInfo)
+        public static bool HasSlideSelection(int minSlides = 1, int maxSlides = int.MaxValue, bool showInfo = true)
         {
             if (!HasActiveWindow(showInfo))
                 return false;
@@ -436,7 +436,7 @@ namespace telteZo.Helpers
             return isChart;
         }
 
-        public static bool HasTextSelection(bool showInfo, int minLength = 0, int maxLength = 2147483647)
+        public static bool HasTextSelection(bool showInfo = false, int minLength = 0, int maxLength = 2147483647)
         {
             if (!HasActiveWindow(showInfo))
                 return false;

@@ -137,7 +137,7 @@ namespace telteZo.Helpers
         /// </summary>
         /// <param name="minBlockArrows">Specifies the minimum required number of block arrows in the selection.</param>
         /// <param name="showInfo">Set to <c>true</c> to display info messages.</param>
-        public static bool HasBlockArrowSelection(int minBlockArrows, bool showInfo)
+        public static bool HasBlockArrowSelection(int minBlockArrows, bool showInfo = true)
         {
             // No active window means no selection to inspect; the caller's showInfo decides
             // whether that is reported.
@@ -633,7 +633,7 @@ namespace telteZo.Helpers
         /// </summary>
         /// <param name="minProcessArrows">Specifies the minimum required number of process arrows in the selection.</param>
         /// <param name="showInfo">Set to <c>true</c> to display info messages.</param>
-        public static bool HasProcessArrowSelection(int minProcessArrows, bool showInfo)
+        public static bool HasProcessArrowSelection(int minProcessArrows = 1, bool showInfo = true)
         {
             if (!HasActiveWindow(showInfo, true))
             {
@@ -852,7 +852,7 @@ namespace telteZo.Helpers
         /// returns <c>true</c> is the current selection consists of rounded rectangles only.
         /// </summary>
         /// <param name="showInfo">Set to <c>true</c> to display info messages.</param>
-        public static bool HasRoundedRectangleSelection(bool showInfo)
+        public static bool HasRoundedRectangleSelection(bool showInfo = true)
         {
             if (!HasActiveWindow(true, true))
             {

@@ -813,7 +813,7 @@ namespace telteZo.Helpers
             return Zoom(value, new IntPtr(hwnd));
         }
 
-        public static int Zoom(int value, IntPtr hwnd)
+        public static int Zoom(int value, IntPtr hwnd = default)
         {
             var dpi = GetDpi(hwnd);
             // Scales a 96-DPI size to the window's DPI. For example, 16 at 144 DPI gives 16*144/96

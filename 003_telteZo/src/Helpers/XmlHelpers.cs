@@ -330,19 +330,19 @@ namespace telteZo.Helpers
             }
         }
 
-        public static XmlElement MergeXmlElementsCloned(XmlElement xElementDst, XmlElement xElementSrc)
+        public static XmlElement MergeXmlElementsCloned(XmlElement overrule, XmlElement xmlElement)
         {
-            if (xElementDst == null)
+            if (overrule == null)
             {
                 return null;
             }
 
             // Both inputs are cloned so neither caller document is changed. A null source just
             // returns a copy of the destination.
-            var xResult = (XmlElement)xElementDst.Clone();
-            if (xElementSrc != null)
+            var xResult = (XmlElement)overrule.Clone();
+            if (xmlElement != null)
             {
-                var xSrc = (XmlElement)xElementSrc.Clone();
+                var xSrc = (XmlElement)xmlElement.Clone();
                 MergeXmlElements(xResult, xSrc);
             }
 

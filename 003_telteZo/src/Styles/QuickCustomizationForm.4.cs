@@ -97,7 +97,7 @@ namespace telteZo.Styles
             try
             {
                 // The editor that raised the event picks the slide type: agenda or chapter.
-                activeSlide = GetSlide(pge == AgendaLayoutEdit ? SlideType.Agenda : SlideType.Chapter);
+                activeSlide = GetSlide(pge == AgendaLayoutEdit ? SlideType.Agenda : SlideType.Content);
                 DesignLayout dlayout = GetDesignLayout(pge.EditValue);
                 if (dlayout != null)
                 {

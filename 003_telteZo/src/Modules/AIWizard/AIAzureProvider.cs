@@ -218,7 +218,7 @@ namespace telteZo.Modules.AIWizard
             var options = FileHelpers.ParseBool(xProvider.GetAttribute("useUPN"), false) ? MsalAuthenticatorOptions.UPN : MsalAuthenticatorOptions.None;
             // The connection is checked before any authenticator is built, so no sign-in is tried
             // while offline.
-            GraphClient.CheckConnection(connectTimeout: 5000);
+            GraphClient.CheckConnection(timeout: 5000);
             switch (authType)
             {
                 case "WebAccountManager":

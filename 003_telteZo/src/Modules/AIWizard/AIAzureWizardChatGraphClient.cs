@@ -58,7 +58,7 @@ namespace telteZo.Modules.AIWizard
             // The signed-in username is sent as the user field of the body.
             dynamic customBodyObject = GetRequestBody(aiWizardRequest, graphClient.Authenticator.GetCurrentUsername());
 
-            RestRequest request = new RestRequest(restUrl, Method.Post)
+            RestRequest request = new RestRequest(restUrl, Method.POST)
             {
                 Timeout = timeOut
             };

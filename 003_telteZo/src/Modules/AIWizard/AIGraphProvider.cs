@@ -416,7 +416,7 @@ namespace telteZo.Modules.AIWizard
             
             object requestBody = GetRequestBody(system, prompt, chatMessages, temperature, numberOfRequests);
 
-            request = new RestRequest(chatRestUrl, Method.Post, -1) { Timeout = timeOut };
+            request = new RestRequest(chatRestUrl, Method.POST, -1) { Timeout = timeOut };
             request.AddJsonBody(requestBody, "application/json");
 
             return request;
@@ -932,7 +932,7 @@ namespace telteZo.Modules.AIWizard
                     var (requestBody, targetLanguageCodesStr) = GetTranslationRequestBodyAndLanguages(sourceTexts, sourceLanguageCode, targetLanguageCodes, format, predefinedTranslations);
                     // The endpoint URL must hold a {0} where the language query, such as
                     // "&from=de&to=fr", is inserted.
-                    request = new RestRequest(string.Format(translator.TranslationEndpointUrl30, targetLanguageCodesStr), Method.Post, -1);
+                    request = new RestRequest(string.Format(translator.TranslationEndpointUrl30, targetLanguageCodesStr), Method.POST, -1);
                     request.Headers.Add("Ocp-Apim-Subscription-Key", translator.SubscriptionKey);
                     request.Authenticate = false;
                     request.AddJsonBody(requestBody, "application/json");
@@ -941,7 +941,7 @@ namespace telteZo.Modules.AIWizard
                 {
                     // isNMT false: terms are masked with numbered placeholders.
                     var requestBody = GetTranslationRequestBody(sourceTexts, sourceLanguageCode, targetLanguageCodes, format, translator.ModelDeploymentName, predefinedTranslations, isNMT: false);
-                    request = new RestRequest(translator.TranslationEndpointUrl, Method.Post, -1);
+                    request = new RestRequest(translator.TranslationEndpointUrl, Method.POST, -1);
                     request.Headers.Add("Ocp-Apim-Subscription-Key", translator.SubscriptionKey);
                     request.Authenticate = false;
                     request.AddJsonBody(requestBody, "application/json");
@@ -952,7 +952,7 @@ namespace telteZo.Modules.AIWizard
                 if (translator.Version == 1) // NMT
                 {
                     var (requestBody, targetLanguageCodesStr) = GetTranslationRequestBodyAndLanguages(sourceTexts, sourceLanguageCode, targetLanguageCodes, format, predefinedTranslations);
-                    request = new RestRequest(string.Format(translator.TranslationEndpointUrl, targetLanguageCodesStr), Method.Post, -1);
+                    request = new RestRequest(string.Format(translator.TranslationEndpointUrl, targetLanguageCodesStr), Method.POST, -1);
                     request.AddHeader("Ocp-Apim-Subscription-Region", translator.Region);
                     request.AddHeader("Ocp-Apim-ResourceId", translator.ResourceId);
                     request.AddJsonBody(requestBody, "application/json");
@@ -962,7 +962,7 @@ namespace telteZo.Modules.AIWizard
                     // isNMT true: terms with target text are wrapped in dynamic dictionary markup.
                     var requestBody = GetTranslationRequestBody(sourceTexts, sourceLanguageCode, targetLanguageCodes, format, translator.ModelDeploymentName, predefinedTranslations, isNMT: true);
                     // Formats with an empty string because this body carries its own languages.
-                    request = new RestRequest(string.Format(translator.TranslationEndpointUrl, ""), Method.Post, -1);
+                    request = new RestRequest(string.Format(translator.TranslationEndpointUrl, ""), Method.POST, -1);
                     request.AddHeader("Ocp-Apim-Subscription-Region", translator.Region);
                     request.AddHeader("Ocp-Apim-ResourceId", translator.ResourceId);
                     request.AddJsonBody(requestBody, "application/json");
@@ -1392,7 +1392,7 @@ namespace telteZo.Modules.AIWizard
         {
             // This call is not authenticated. Accept-Language chooses the language of the returned
             // names.
-            RestRequest request = new RestRequest(translator.TargetLanguagesEndpointUrl, Method.Get, -1) { Authenticate = false };
+            RestRequest request = new RestRequest(translator.TargetLanguagesEndpointUrl, Method.GET, -1) { Authenticate = false };
             request.AddHeader("Accept-Language", outputLanguage);
 
             return request;

@@ -134,7 +134,7 @@ namespace telteZo.Modules.AIWizard
         this.TargetOptions.Properties.Items[1].Enabled = true;
         this.TargetOptions.Properties.Items[2].Enabled = false;
 
-        this.TargetOptions.SelectedIndex = (int)ETarget.CreateCopyInSlide;
+        this.TargetOptions.SelectedIndex = (int)ETarget.SlideCopy;
       }
 
       // size layout-ScopeOptions relative to available space
@@ -320,7 +320,7 @@ namespace telteZo.Modules.AIWizard
         // to slide copy first. Otherwise a disabled option would stay chosen.
         if(this.TargetOptions.SelectedIndex == (int)ETarget.PresentationCopy)
         {
-          this.TargetOptions.SelectedIndex = (int)ETarget.CreateCopyInSlide;
+          this.TargetOptions.SelectedIndex = (int)ETarget.SlideCopy;
         }
 
         this.TargetOptions.Properties.Items[0].Enabled = true;

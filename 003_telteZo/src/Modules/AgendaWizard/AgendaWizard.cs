@@ -370,7 +370,7 @@ namespace telteZo.Modules.AgendaWizard
             string strXml = tags["rendavo_AgendaWizardXml"];
             if (!string.IsNullOrEmpty(strXml))
             {
-                ClickedYes = UiHelpers.AskQuestion(ResourceManager.GetString("ShowAgendaWizard_OldAgendaWarning"), MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2, messageBoxIcon: MessageBoxIcon.Question) == DialogResult.Yes;
+                ClickedYes = UiHelpers.AskQuestion(ResourceManager.GetString("ShowAgendaWizard_OldAgendaWarning"), MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2, icon: MessageBoxIcon.Question) == DialogResult.Yes;
             }
             Marshal.ReleaseComObject(tags);
             Marshal.ReleaseComObject(pres);

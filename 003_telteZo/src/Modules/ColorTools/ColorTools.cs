@@ -222,7 +222,7 @@ namespace telteZo.Modules.ColorTools {
     #region "Private methods"
 
     private void ConditionalFormatting() {
-      if (!PowerPointHelpers.HasShapeSelection(requireFill:true)) {
+      if (!PowerPointHelpers.HasShapeSelection()) {
         return;
       }
 
@@ -898,7 +898,7 @@ namespace telteZo.Modules.ColorTools {
         // Slide selections are only converted in normal, outline or notes view; any other view
         // returns before the completion message.
         if (selection.Type == PpSelectionType.ppSelectionSlides) {
-          if (!PowerPointHelpers.IsView(normalView: true, outlineView: true, notesView: true)) {
+          if (!PowerPointHelpers.IsView(false, true, false, false, true, true, false, false, false, false, true)) {
             return;
           }
 

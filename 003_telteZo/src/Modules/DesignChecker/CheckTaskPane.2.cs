@@ -114,17 +114,17 @@ namespace telteZo.Modules.DesignChecker {
                     // The current-slide check needs exactly one selected slide. Selected slides
                     // need one or more. The whole presentation needs visible slides. If the
                     // condition is not met, the pane and the findings stay as they are.
-                    if (!PowerPointHelpers.HasSlideSelection(minimumSlideSelect: 1, maximumSlideSelect: 1)) {
+                    if (!PowerPointHelpers.HasSlideSelection(minSlides: 1, maxSlides: 1)) {
                         return;
                     }
                     break;
                 case CheckRange.SelectedSlides:
-                    if (!PowerPointHelpers.HasSlideSelection(minimumSlideSelect: 1)) {
+                    if (!PowerPointHelpers.HasSlideSelection(minSlides: 1)) {
                         return;
                     }
                     break;
                 case CheckRange.CompletePresentation:
-                    if (!PowerPointHelpers.HasActivePresentation(needVisibleSlides: true)) {
+                    if (!PowerPointHelpers.HasActivePresentation(showInfo: true)) {
                         return;
                     }
                     break;

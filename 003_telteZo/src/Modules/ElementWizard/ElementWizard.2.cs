@@ -186,7 +186,7 @@ namespace telteZo.Modules.ElementWizard
                         if (xElement.HasAttribute("layoutId"))
                         {
                             string layoutIdOfElement = xElement.GetAttribute("layoutId").Trim();
-                            string layoutIdForActiveSlide = telteZo.Styles.StyleManager.GetLayoutId(cache: false).Trim();
+                            string layoutIdForActiveSlide = telteZo.Styles.StyleManager.GetLayoutId().Trim();
 
                             // In auto-style mode an element is skipped only when both layout ids
                             // are present and differ; an empty id on either side means it fits any
@@ -212,7 +212,7 @@ namespace telteZo.Modules.ElementWizard
 
                     bool isCommon = FileHelpers.ParseBool(xGroup.GetAttribute("common"), false);
 
-                    var style = StyleManager.GetStyle(cache: false);
+                    var style = StyleManager.GetStyle();
 
                     // Element zOrder overrides the group value; Int32.MaxValue means none was
                     // given on either.

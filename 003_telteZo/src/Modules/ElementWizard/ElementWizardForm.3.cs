@@ -230,9 +230,9 @@ namespace telteZo.Modules.ElementWizard
             // Every range other than the current folder alone also searches subfolders.
             var recursive = searchRange != SearchRange.CurrentFolderOnly;
 
-            if (xmlElementWizard != null && (searchRange == SearchRange.AllFolders || currentFolderType == ItemType.ElementWizard))
+            if (xmlElementWizard != null && (searchRange == SearchRange.Global || currentFolderType == ItemType.ElementWizard))
             {
-                var context = searchRange == SearchRange.AllFolders ? xmlElementWizard.DocumentElement : currentFolder;
+                var context = searchRange == SearchRange.Global ? xmlElementWizard.DocumentElement : currentFolder;
                 elementWizardFindings = FindElements(context, search, recursive);
                 // The same element can be reached through more than one menu, so duplicates are
                 // removed using the element comparer.
@@ -244,9 +244,9 @@ namespace telteZo.Modules.ElementWizard
             }
 
             // While converting a slide, the personal library is never searched.
-            if (!convertSlide && (searchRange == SearchRange.AllFolders || currentFolderType == ItemType.MyElements))
+            if (!convertSlide && (searchRange == SearchRange.Global || currentFolderType == ItemType.MyElements))
             {
-                var context = searchRange == SearchRange.AllFolders ? xmlMyElements.DocumentElement : currentFolder;
+                var context = searchRange == SearchRange.Global ? xmlMyElements.DocumentElement : currentFolder;
                 myElementsFindings = FindElements(context, search, recursive);
             }
             else
@@ -255,9 +255,9 @@ namespace telteZo.Modules.ElementWizard
             }
 
             teamElementsFindings = new List<XmlElement>();
-            if (nTeamElements != null && (searchRange == SearchRange.AllFolders || currentFolderType == ItemType.TeamElements))
+            if (nTeamElements != null && (searchRange == SearchRange.Global || currentFolderType == ItemType.TeamElements))
             {
-                if (searchRange == SearchRange.AllFolders)
+                if (searchRange == SearchRange.Global)
                 {
                     // The add-location entry is a pseudo node without a location, so it is
                     // skipped. Every other child must carry a loaded team XML.

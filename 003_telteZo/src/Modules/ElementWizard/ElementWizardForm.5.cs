@@ -396,7 +396,7 @@ namespace telteZo.Modules.ElementWizard
         private void Export()
         {
             Selection selection = CheckSelection();
-            if(selection == Selection.Invalid)
+            if(selection == Selection.None)
             {
                 return;
             }

@@ -130,8 +130,8 @@ namespace telteZo.Modules.ElementWizard
         string sourceRemotePath2 = telteZo.Sync.SyncManager.CombinePath(this.style.Folder, "ElementWizard", "Thumbs", Path.GetFileName(sourcePath));
         try
         {
-          this.syncClient.UploadFile(sourceFileName, sourceRemotePath, false, false, TimestampSync.LocalToRemote);
-          this.syncClient.UploadFile(sourcePath, sourceRemotePath2, false, false, TimestampSync.LocalToRemote);
+          this.syncClient.UploadFile(sourceFileName, sourceRemotePath, false, false, TimestampSync.Local);
+          this.syncClient.UploadFile(sourcePath, sourceRemotePath2, false, false, TimestampSync.Local);
         }
         catch (Exception ex)
         {

@@ -237,7 +237,7 @@ namespace telteZo.Modules.ExtractSlides
                         // C:\Decks\Offer.pptx becomes C:\Decks\Offer.pdf. If that PDF already
                         // exists, it is overwritten only after the user confirms.
                         string possiblePdfPath = Regex.Replace(targetPath, ".pptx$", ".pdf", RegexOptions.IgnoreCase);
-                        if (!File.Exists(possiblePdfPath) || UiHelpers.AskQuestion(ResourceManager.GetString("Extract_PdfExistingWarning")) == DialogResult.Yes)
+                        if (!File.Exists(possiblePdfPath) || UiHelpers.AskQuestion(ResourceManager.GetString("Extract_PdfExistingWarning"), MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                         {
                             pdfPath = possiblePdfPath;
                             try

@@ -48,7 +48,7 @@ namespace telteZo.Modules.ExtractSlides
                 // Delete sections
                 SectionsEdit.Enabled = true;                // We just don't display it so we can read the sections count and check for matching templates
                 DefaultSectionsEdit.Enabled = !Settings.IsPolicy("extractDeleteSections");
-                var defaultDeleteSections = (DeleteSections)Settings.Read("extractDeleteSections", (int)DeleteSections.Unused);
+                var defaultDeleteSections = (DeleteSections)Settings.Read("extractDeleteSections", (int)DeleteSections.Empty);
                 // A stored value outside the enum, such as one written by hand into the settings,
                 // falls back to Empty rather than producing an index that is out of range.
                 if (!Enum.IsDefined(typeof(DeleteSections), defaultDeleteSections))

@@ -18,7 +18,7 @@ namespace telteZo.Modules.MagicResizer
 
             // Auf Formen beschränken, die noch nicht gruppiert sind. Auch Platzhalter und verschachtelte Gruppen außen vor lassen,
             // da sich die sonst nicht mehr entruppieren lassen.
-            if (PowerPointHelpers.HasShapeSelection(atLeastSelectedShapes: 1, atMostSelectedShapes: int.MaxValue, allowOnlyAutoShapes: true))
+            if (PowerPointHelpers.HasShapeSelection(1, int.MaxValue))
             {
                 // The dialog runs inside the unlock callback, so the shapes stay unlocked exactly
                 // while it is open.

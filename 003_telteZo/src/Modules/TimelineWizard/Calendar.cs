@@ -113,7 +113,7 @@ namespace telteZo.Modules.TimelineWizard
 
                 // Weeks
                 if (date == start || 
-                    (Settings.Calendar.CalendarWeekType == CalendarWeekType.ISO && date.DayOfWeek == DayOfWeek.Monday) || 
+                    (Settings.Calendar.CalendarWeekType == CalendarWeekType.European && date.DayOfWeek == DayOfWeek.Monday) || 
                     (Settings.Calendar.CalendarWeekType == CalendarWeekType.NorthAmerican && date.DayOfWeek == DayOfWeek.Sunday) ||
                     (Settings.Calendar.CalendarWeekType == CalendarWeekType.MiddleEast && date.DayOfWeek == DayOfWeek.Saturday))
                 {

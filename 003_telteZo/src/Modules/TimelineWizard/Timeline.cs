@@ -1683,7 +1683,7 @@ namespace telteZo.Modules.TimelineWizard
                 {
                     TimelineItem item = itemsInRow[i];
 
-                    if (this.Settings.Calendar.OverlapType == OverlapType.Auto)
+                    if (this.Settings.Calendar.OverlapType == OverlapType.Optimal)
                     {
                         #region Overlap optimized
                         int l = 0;
@@ -2511,7 +2511,7 @@ namespace telteZo.Modules.TimelineWizard
         /// Freeform variant: the contour builds the path, and the bounds given here are applied
         /// afterwards, so the contour is scaled into the box.
         /// </summary>
-        public Shape AddFreeform(List<float[]> contour, float left, float top, float width, float height, bool release)
+        public Shape AddFreeform(List<float[]> contour, float left, float top, float width, float height, bool release = false)
         {
             var slide = this.Shape.Parent as _Slide;
             var shapes = slide.Shapes;
@@ -2558,7 +2558,7 @@ namespace telteZo.Modules.TimelineWizard
         /// Creates an autoshape in the current slide, placing it in the queue to be added into
         /// the Timeline main Group at the next AddQueuedShapes
         /// </summary>
-        public Shape AddShape(MsoAutoShapeType type, bool release)
+        public Shape AddShape(MsoAutoShapeType type, bool release = false)
         {
             return AddShape(type, Left, Top, 0f, 0f, release);
         }
@@ -2567,7 +2567,7 @@ namespace telteZo.Modules.TimelineWizard
         /// Creates a line in the current slide, placing it in the queue to be added into
         /// the Timeline main Group at the next AddQueuedShapes
         /// </summary>
-        public Shape AddLine(float beginX, float beginY, float endX, float endY, bool release)
+        public Shape AddLine(float beginX, float beginY, float endX, float endY, bool release = false)
         {
             var slide = this.Shape.Parent as _Slide;
             var shapes = slide.Shapes;

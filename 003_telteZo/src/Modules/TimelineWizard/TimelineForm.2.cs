@@ -596,11 +596,11 @@ namespace telteZo.Modules.TimelineWizard
                 // deleted and all rows are redrawn. Otherwise only this row's item tops are
                 // adjusted and the queued shapes are added.
                 float rowHeight = item.Row.Height;
-                Timeline.CalculateTimelineRows(checkRows: false);
+                Timeline.CalculateTimelineRows();
                 if (Math.Abs(item.Row.Height - rowHeight) > 0.1)
                 {
                     item.DeleteAndReleaseComObjects();
-                    UpdateRows(true, checkRows: false);
+                    UpdateRows(true);
                 }
                 else
                 {

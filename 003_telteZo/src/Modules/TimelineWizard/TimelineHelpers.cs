@@ -286,7 +286,7 @@ namespace telteZo.Modules.TimelineWizard
 
             int days = ((TimeSpan)(end - start)).Days;
 
-            if (format != WeekendFormatType.Working)
+            if (format != WeekendFormatType.Normal)
             {
                 return days;
             }
@@ -313,7 +313,7 @@ namespace telteZo.Modules.TimelineWizard
 
             DateTime end = start.AddDays(visibleDays);
 
-            if (format != WeekendFormatType.Working)
+            if (format != WeekendFormatType.Normal)
             {
                 return end;
             }

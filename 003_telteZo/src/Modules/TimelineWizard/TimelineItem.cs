@@ -348,8 +348,8 @@ namespace telteZo.Modules.TimelineWizard
                 // Braces start as a rectangle; CreateFreeform later replaces them with a traced
                 // contour.
                 Shape = ShapeType != ShapeType.Brace
-                    ? Timeline.AddShape(autoShapeType: autoShapeType)
-                    : Timeline.AddShape(autoShapeType: MsoAutoShapeType.msoShapeRectangle);
+                    ? Timeline.AddShape(type: autoShapeType)
+                    : Timeline.AddShape(type: MsoAutoShapeType.msoShapeRectangle);
                 // FindShapes locates the shapes again by these names, so the name format must stay
                 // in step with it.
                 Shape.Name = "rendavo_item_" + Id + "_shape";
@@ -364,7 +364,7 @@ namespace telteZo.Modules.TimelineWizard
             // otherwise the line stays as created.
             if (MilestoneLine)
             {
-                Indicator = Timeline.AddLine(Timeline.Left, Timeline.Top);
+                Indicator = Timeline.AddLine(false);
                 Indicator.Name = "rendavo_item_" + Id + "_line";
 
                 if (Dashed && xCalEle.SelectSingleNode("indicator") is XmlElement xIndicator && xIndicator.HasAttribute("dashStyle2"))

@@ -162,7 +162,7 @@ namespace telteZo.Modules.TimelineWizard
             if (!PowerPointHelpers.IsView(false, true, false, false, false, false, false, true, false, false, true))
                 return;
 
-            if (!PowerPointHelpers.HasActivePresentation(onlyWindow: true, errorMessage: true))
+            if (!PowerPointHelpers.HasActivePresentation(showInfo: true))
                 return;
 
             Presentation pres = null;
@@ -452,7 +452,7 @@ namespace telteZo.Modules.TimelineWizard
                                             {
                                                 Timeline newTimeline = new Timeline(shp);
                                                 newTimeline.Update();
-                                                newTimeline.Save(readjustLeft: true);
+                                                newTimeline.Save();
                                                 // The rebuilt timeline is a new shape, so it
                                                 // replaces the old one in the reselection list.
                                                 sel2add = newTimeline.Shape;

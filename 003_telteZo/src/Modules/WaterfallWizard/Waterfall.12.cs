@@ -604,7 +604,7 @@ namespace telteZo.Modules.WaterfallWizard
                     Microsoft.Office.Interop.PowerPoint.LineFormat line1Format = line1.Line;
 
                     // Apply layout
-                    XmlElement xLineLayout = (XmlElement)Layout.GetLayoutDiff(WaterfallWizard.LayoutDiffArrow.Level).SelectSingleNode("line");
+                    XmlElement xLineLayout = (XmlElement)Layout.GetLayoutDiff(LayoutDiffArrow.Level).SelectSingleNode("line");
                     if (xLineLayout == null)
                     {
                         line1Format.EndArrowheadStyle = Microsoft.Office.Core.MsoArrowheadStyle.msoArrowheadTriangle;

@@ -137,7 +137,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			}
 
 			// создание label
-			Shape label = CreateDiffLabel(0f, value, arrowPosX, arrowPosY, key, LayoutDiffArrow.LineValue, strictUnit: true);
+			Shape label = CreateDiffLabel(0f, value, arrowPosX, arrowPosY, key, LayoutDiffArrow.LineValue, noProc: true);
 			label.Name = $"rendavo_wf_range_value_lbl_{key}";
 			System.Runtime.InteropServices.Marshal.ReleaseComObject(label);
 			

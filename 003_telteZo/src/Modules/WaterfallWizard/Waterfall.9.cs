@@ -122,11 +122,11 @@ namespace telteZo.Modules.WaterfallWizard
             {
                 // Any name without "_total_" counts as a stack arrow. This includes names of other
                 // arrow kinds, which fall into the stack group as well.
-                var argType = selName.Contains("_total_") ? LayoutDiffArrow.total : LayoutDiffArrow.stack;
+                var argType = selName.Contains("_total_") ? LayoutDiffArrow.Total : LayoutDiffArrow.Level;
 
                 foreach (var diff in foundDiffShapes)
                 {
-                    var diffType = diff.Contains("_total_") ? LayoutDiffArrow.total : LayoutDiffArrow.stack;
+                    var diffType = diff.Contains("_total_") ? LayoutDiffArrow.Total : LayoutDiffArrow.Level;
 
                     // Both the extension and the total/stack type have to match before an
                     // overlapping arrow is preferred over the default hit.

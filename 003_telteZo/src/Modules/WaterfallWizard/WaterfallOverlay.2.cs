@@ -166,7 +166,7 @@ namespace telteZo.Modules.WaterfallWizard {
             // The flag is raised only for this redraw and cleared right after, so later updates do
             // not treat themselves as scheme changes.
             this.Waterfall.changedColorscheme = true;
-            this.Waterfall.UpdateWaterfall(changeChartTypeToWhite: false, forceChartOnDeletedLabel: true);
+            this.Waterfall.UpdateWaterfall(update: true);
             this.Waterfall.changedColorscheme = false;
         }
 

@@ -114,8 +114,8 @@ namespace telteZo.Modules.WaterfallWizard {
 			// A positive difference starts the arrow at the top of the point and ends at the
 			// bottom; a negative one runs the other way. Zero returns early because there is
 			// nothing to draw.
-			ChartPointPosition pos1 = (ChartPointPosition)(valDiff > 0? (int)ChartPointPosition.TopPos : (int)ChartPointPosition.BottomPos);
-			ChartPointPosition pos2 = (ChartPointPosition)(valDiff > 0? (int)ChartPointPosition.BottomPos : (int)ChartPointPosition.TopPos);
+			ChartPointPosition pos1 = (ChartPointPosition)(valDiff > 0? (int)ChartPointPosition.Top : (int)ChartPointPosition.Bottom);
+			ChartPointPosition pos2 = (ChartPointPosition)(valDiff > 0? (int)ChartPointPosition.Bottom : (int)ChartPointPosition.Top);
 			LevelStruct pt1 = new LevelStruct(chartPoint.X, chartPoint.Y, pos1);
 			LevelStruct pt2 = new LevelStruct(chartPoint.X, chartPoint.Y, pos2);
 			selectedPoints = new List<Point>();
@@ -191,15 +191,15 @@ namespace telteZo.Modules.WaterfallWizard {
 		}			
 
 		private void AxisLabelsMenu_Click(object sender, EventArgs e) { 
-			AxisLabelsShow(posInCategoryAxis? AxisType.Category : AxisType.Value);
+			AxisLabelsShow(posInCategoryAxis? AxisType.Category : AxisType.Values);
 		} 
 
 		private void AxisTitleMenu_Click(object sender, EventArgs e) { 
-			AxisTitleShow(posInCategoryAxis? AxisType.Category : AxisType.Value);
+			AxisTitleShow(posInCategoryAxis? AxisType.Category : AxisType.Values);
 		}
 
 		private void AxisDeleteMenu_Click(object sender, EventArgs e) { 
-			AxisDelete(posInCategoryAxis? AxisType.Category : AxisType.Value);
+			AxisDelete(posInCategoryAxis? AxisType.Category : AxisType.Values);
 		}
 
 		private void AxisDelete(AxisType axisType) { 
@@ -242,12 +242,12 @@ namespace telteZo.Modules.WaterfallWizard {
 
 		private void MajorTickMarkMenu_Click(object sender, EventArgs e) { 
 			string id = (string)(sender as ToolStripMenuItem).Tag;
-			SetTickMark(posInCategoryAxis? AxisType.Category : AxisType.Value, id, TickMark.Major);
+			SetTickMark(posInCategoryAxis? AxisType.Category : AxisType.Values, id, TickMark.Major);
 		}
 
 		private void MinorTickMarkMenu_Click(object sender, EventArgs e) { 
 			string id = (string)(sender as ToolStripMenuItem).Tag;
-			SetTickMark(posInCategoryAxis? AxisType.Category : AxisType.Value, id, TickMark.Minor);
+			SetTickMark(posInCategoryAxis? AxisType.Category : AxisType.Values, id, TickMark.Minor);
 		}
 
 		private void TickMarkMenu_DropDownOpening(object sender, EventArgs e) {
@@ -458,9 +458,9 @@ namespace telteZo.Modules.WaterfallWizard {
 			// Items are looked up in axisContextMenu by name, so CreateGridlinesItems must have
 			// added both items there first, or the cast result is null.
 			ToolStripMenuItem majorGl = (ToolStripMenuItem)axisContextMenu.Items["GridlinesMajor"];				
-			majorGl.CheckState = gridlinesMayor == Gridlines.None? CheckState.Unchecked : CheckState.Checked;
+			majorGl.CheckState = gridlinesMayor == Gridlines.No? CheckState.Unchecked : CheckState.Checked;
 			ToolStripMenuItem minor = (ToolStripMenuItem)axisContextMenu.Items["GridlinesMinor"];				
-			minor.CheckState = gridlinesMinor == Gridlines.None? CheckState.Unchecked : CheckState.Checked;
+			minor.CheckState = gridlinesMinor == Gridlines.No? CheckState.Unchecked : CheckState.Checked;
 		}
 		
 		private void AxisLabelsShow(AxisType axisType) { 

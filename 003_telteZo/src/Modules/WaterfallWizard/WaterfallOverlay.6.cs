@@ -278,7 +278,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 
             // Update Waterfall
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
 
         }
         /// <summary>
@@ -304,7 +304,7 @@ namespace telteZo.Modules.WaterfallWizard
             }
 
             selectedTotalLabels = new List<int>();
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
             overlay.Refresh();
         }
         private void TotalLabelsAdd_Click()
@@ -316,7 +316,7 @@ namespace telteZo.Modules.WaterfallWizard
             }
             
             Waterfall.Save();
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
             contextMenu.Close();
         }
 
@@ -412,7 +412,7 @@ namespace telteZo.Modules.WaterfallWizard
             selectedLabel = null;
 
             // Update Waterfall
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
 
             // Update overlay display
             overlay.Refresh();
@@ -424,7 +424,7 @@ namespace telteZo.Modules.WaterfallWizard
         private void DeleteLegend_Click(object sender, EventArgs e)
         {
             Waterfall.DeleteLegend();
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
             this.NoHighlights();
         }
 
@@ -520,7 +520,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 
             // Update Waterfall
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
             Presentation pres = PowerPointHelpers.PptApp.ActivePresentation;
             // Slide update information is removed from the active presentation after the redraw.
             pres.RemoveDocumentInformation(PpRemoveDocInfoType.ppRDISlideUpdateInformation);
@@ -550,7 +550,7 @@ namespace telteZo.Modules.WaterfallWizard
                 var colorIndex = (currentSerie - 1) % Waterfall.Layout.dicColors.Count;
                 rgb = ColorHelpers.ToRgb(WaterfallHelpers.ToColor(Waterfall.Layout.dicColors[colorIndex].GetAttribute("value")));
 
-                WaterfallColor resultColor = Waterfall.GetResultColorFromXml(serieNumber: currentSerie, filledPerson: false);
+                WaterfallColor resultColor = Waterfall.GetResultColorFromXml(currentSerie);
                 String currentSerieColorValue = resultColor != null ? resultColor.Value : "";
                 if (!string.IsNullOrEmpty(currentSerieColorValue))
                 {

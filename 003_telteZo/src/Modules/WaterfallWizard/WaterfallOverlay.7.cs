@@ -495,7 +495,7 @@ namespace telteZo.Modules.WaterfallWizard
                         {
                         }
                     }
-                    string labeltext = Waterfall.GetLabelTextPlusFormatted(xep, xep.GetAttribute("label"), value, procent, layoutDiffSettings, Waterfall.Layout.xLabelsFormat, xep, numberFormat, duel: false);
+                    string labeltext = Waterfall.GetLabelTextPlusFormatted(xep, xep.GetAttribute("label"), value, procent, layoutDiffSettings, Waterfall.Layout.xLabelsFormat, xep, numberFormat);
                     HtmlHelpers.PasteHtmlToShape(labeltext, tr2);
                 }
                 catch (Exception ex)

@@ -576,7 +576,7 @@ namespace telteZo.Modules.WaterfallWizard
                                     var posLimitDelta = Waterfall.GetPosLimitDelta((float)Waterfall.sumtotal[c - 1]);
                                     var indexCapPosV = Waterfall.countPosV[c - 1];
                                     var idV = xCaps[indexCapPosV];
-                                    var src = new LevelStruct(idV, c, idV > 0 ? ChartPointPosition.TopOfRangeValue : ChartPointPosition.InvTopOfRangeValue);
+                                    var src = new LevelStruct(idV, c, idV > 0 ? ChartPointPosition.TopM : ChartPointPosition.BottomM);
                                     if (Waterfall.chartType == ChartType.Column)
                                         levelDiffArrowDragDestRect.Add(src, new RectangleF(splitRectAux.Left + splitRectAux.Width / 2 - inDragDestSize / 2, posLimit - posLimitDelta + pos2.Y - inDragDestSize / 2, inDragDestSize, inDragDestSize));
                                     else
@@ -1404,7 +1404,7 @@ namespace telteZo.Modules.WaterfallWizard
                     // The axis menu reflects the current tick-label and title state. The matching
                     // format bars appear only for visible parts.
                     Axes axes = Waterfall.pptCht.Axes(Type.Missing, XlAxisGroup.xlPrimary);
-                    var axisType = posInCategoryAxis ? AxisType.Category : AxisType.Value;
+                    var axisType = posInCategoryAxis ? AxisType.Category : AxisType.Values;
                     var axis = posInCategoryAxis ? axes.Item(XlAxisType.xlCategory, XlAxisGroup.xlPrimary) : axes.Item(XlAxisType.xlValue, XlAxisGroup.xlPrimary);
                     var visibleTickLabels = Waterfall.IsTickLabels(axisType);
                     var visibleTitle = axis.HasTitle;

@@ -63,7 +63,7 @@ namespace telteZo.Modules.WaterfallWizard
             try
             {
 
-                if (!PowerPointHelpers.IsView(false, true, false, false, false, true, false, true, false, true))
+                if (!PowerPointHelpers.IsView(false, true, false, false, false, true, false, true, false, true, true))
                     return;
                 // Slide ranges are one-based; only the first slide in the selection is considered.
                 slide = sldRange[1];

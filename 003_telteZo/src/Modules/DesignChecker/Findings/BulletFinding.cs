@@ -16,7 +16,7 @@ namespace telteZo.Modules.DesignChecker.Findings
         
         public PowerPointTextFrame TextFrame { get; private set; }
 
-        public BulletFinding(Rule rule, PowerPointSlide msld, PowerPointTextFrame tf, XmlElement xLevels, string label, string description)
+        public BulletFinding(Rule rule, PowerPointSlide msld, PowerPointTextFrame tf, XmlElement xLevels, string label, string description = null)
             : base(rule, msld, label, description)
         {
             TextFrame = tf;

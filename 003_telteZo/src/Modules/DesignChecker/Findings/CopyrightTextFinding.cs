@@ -15,7 +15,7 @@ namespace telteZo.Modules.DesignChecker.Findings
         /// Passes a null slide to the base, so Slide is null and Slides holds one null entry;
         /// highlighting and slide pane activation do nothing for this finding.
         /// </summary>
-        public CopyrightTextFinding(Rule rule, Shape shp, string label, string description)
+        public CopyrightTextFinding(Rule rule, Shape shp, string label, string description = null)
             : base(rule, null, label, description)
         {
             Shape = new PowerPointShape(shp, false);

@@ -18,7 +18,7 @@ namespace telteZo.Modules.DesignChecker.Findings
                 
         public FontInfo FontInfo { get; private set; }
 
-        public FontFinding(Rule rule, PowerPointSlide msld, OfficeTextRange tr, string label, string description)
+        public FontFinding(Rule rule, PowerPointSlide msld, OfficeTextRange tr, string label, string description = null)
             : base(rule, msld, label, description)
         {
             TextRange = tr;

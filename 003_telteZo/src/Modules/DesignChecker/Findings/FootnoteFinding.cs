@@ -16,7 +16,7 @@ namespace telteZo.Modules.DesignChecker.Findings
     {
         public List<FootnoteOccurrence> FootnoteOccurrences { get; private set; }
 
-        public FootnoteFinding(Rule rule, PowerPointSlide msld, List<FootnoteOccurrence> footnoteOccurrences, string label, string description)
+        public FootnoteFinding(Rule rule, PowerPointSlide msld, List<FootnoteOccurrence> footnoteOccurrences, string label, string description = null)
             : base(rule, msld, label, description)
         {
             FootnoteOccurrences = footnoteOccurrences;

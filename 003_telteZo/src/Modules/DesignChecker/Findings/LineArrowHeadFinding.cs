@@ -18,7 +18,7 @@ namespace telteZo.Modules.DesignChecker.Findings
         private Office.MsoArrowheadStyle beginStyle, endStyle;
         private Office.MsoArrowheadWidth beginWidth, endWidth;
 
-        public LineArrowHeadFinding(Rule rule, PowerPointSlide sld, PowerPointShape shp, string label, string description)
+        public LineArrowHeadFinding(Rule rule, PowerPointSlide sld, PowerPointShape shp, string label, string description = null)
             : base(rule, sld, label, description)
         {
             Shape = shp;

@@ -15,7 +15,7 @@ namespace telteZo.Modules.DesignChecker.Findings
 
         private Office.MsoLineDashStyle dashStyle;
 
-        public LineDashStyleFinding(Rule rule, PowerPointSlide sld, PowerPointShape shp, string label, string description)
+        public LineDashStyleFinding(Rule rule, PowerPointSlide sld, PowerPointShape shp, string label, string description = null)
             : base(rule, sld, label, description)
         {
             Shape = shp;

@@ -15,7 +15,7 @@ namespace telteZo.Modules.DesignChecker.Findings
         public OfficeTextRange TextRange { get; private set; }
         public OfficeLineSpacingFormat Format { get; private set; }
 
-        public LineSpacingFinding(Rule rule, PowerPointSlide msld, OfficeTextRange tr, OfficeLineSpacingFormat format, string label, string description)
+        public LineSpacingFinding(Rule rule, PowerPointSlide msld, OfficeTextRange tr, OfficeLineSpacingFormat format, string label, string description = null)
             : base(rule, msld, label, description)
         {
             TextRange = tr;

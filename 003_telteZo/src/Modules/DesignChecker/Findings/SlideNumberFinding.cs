@@ -50,7 +50,7 @@ namespace telteZo.Modules.DesignChecker.Findings
         /// <param name="slideNumberLayoutShape">PowerPoint Layout SlideNumber Shape.</param>
         /// <param name="label">Short description of inconsistency.</param>
         /// <param name="description">Long description of inconsistency.</param>
-        public SlideNumberFinding(Rule rule, PowerPointSlide sld, PowerPointHeaderFooter slideNumber, PowerPointShape slideNumberShape, PowerPointShape slideNumberLayoutShape, string label, string description) : base(rule, sld, label, description)
+        public SlideNumberFinding(Rule rule, PowerPointSlide sld, PowerPointHeaderFooter slideNumber, PowerPointShape slideNumberShape, PowerPointShape slideNumberLayoutShape, string label, string description = null) : base(rule, sld, label, description)
         {
             SlideNumber = slideNumber;
             SlideNumberLayoutShape = slideNumberLayoutShape;

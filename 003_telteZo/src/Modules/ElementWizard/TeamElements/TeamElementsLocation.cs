@@ -393,8 +393,8 @@ namespace telteZo.Modules.ElementWizard.TeamElements
             List<string> localFolders = GetLocalFolders(relativePath);
             List<string> localFiles = GetLocalFiles(relativePath).Keys.ToList();
             List<Item> serverItems = Provider.Client.GetItems(relativePath, true);
-            List<string> serverFolders = serverItems.Where(i => i.ItemType == ItemType.folder).Select(i => i.RelativePath).ToList();
-            List<string> serverFiles = serverItems.Where(i => i.ItemType == ItemType.file).Select(i => i.RelativePath).ToList();
+            List<string> serverFolders = serverItems.Where(i => i.ItemType == ItemType.Folder).Select(i => i.RelativePath).ToList();
+            List<string> serverFiles = serverItems.Where(i => i.ItemType == ItemType.File).Select(i => i.RelativePath).ToList();
 
             if (!serverFolders.OrderBy(f => f).SequenceEqual(localFolders.OrderBy(f => f)) ||
                 !serverFiles.OrderBy(f => f).SequenceEqual(localFiles.OrderBy(f => f)))

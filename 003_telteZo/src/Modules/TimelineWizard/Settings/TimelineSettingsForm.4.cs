@@ -379,7 +379,7 @@ namespace telteZo.Modules.TimelineWizard.Settings
             /// </summary>
             public override string ToString()
             {
-                if (type == FormatType.Automatic)
+                if (type == FormatType.Auto)
                     return resources.GetString("Automatic");
 
                 // Samples start at the current year, e.g. in 2025 the preview shows 2025, 2026,
@@ -512,7 +512,7 @@ namespace telteZo.Modules.TimelineWizard.Settings
                 // df is not used below.
                 DateTimeFormatInfo df = info.DateTimeFormat;
 
-                if (type == FormatType.Automatic)
+                if (type == FormatType.Auto)
                     return resources.GetString("Automatic");
 
                 return TimelineHelpers.FormatMonth(1, type, info) + ", " +
@@ -554,7 +554,7 @@ namespace telteZo.Modules.TimelineWizard.Settings
             /// </summary>
             public override string ToString()
             {
-                if (type == FormatType.Automatic)
+                if (type == FormatType.Auto)
                     return resources.GetString("Automatic");
                 return TimelineHelpers.FormatWeek(1, type, prefix) + ", " +
                     TimelineHelpers.FormatWeek(2, type, prefix) + ", " +
@@ -600,7 +600,7 @@ namespace telteZo.Modules.TimelineWizard.Settings
             {
                 DateTimeFormatInfo df = info.DateTimeFormat;
 
-                if (type == FormatType.Automatic)
+                if (type == FormatType.Auto)
                     return resources.GetString("Automatic");
 
                 // Uses three consecutive days, 1 to 3 September 2014, so a pattern that includes

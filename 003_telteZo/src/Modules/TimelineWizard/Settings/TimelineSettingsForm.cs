@@ -219,7 +219,7 @@ namespace telteZo.Modules.TimelineWizard.Settings
             // Deactivated or the old one was Hidden. Any other weekend change is handled as a
             // separator update.
             if (sollUpdateSeparators == true)
-                sollUpdateAll = sollUpdateAll || ((WeekendFormatItem)WeekendFormatEdit.EditValue).WeekendFormatType == WeekendFormatType.Deactivated || settings.Calendar.WeekendFormatType == WeekendFormatType.Hidden;
+                sollUpdateAll = sollUpdateAll || ((WeekendFormatItem)WeekendFormatEdit.EditValue).WeekendFormatType == WeekendFormatType.Hidden || settings.Calendar.WeekendFormatType == WeekendFormatType.Hidden;
             settings.Calendar.WeekendFormatType = ((WeekendFormatItem)WeekendFormatEdit.EditValue).WeekendFormatType;
             sollUpdateSeparators = sollUpdateSeparators || settings.Calendar.HolidaysShow != ShowHolidays.Checked;
             settings.Calendar.HolidaysShow = ShowHolidays.Checked;
