@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using telteZo.Helpers;
 using telteZo.Modules.WaterfallWizard;
 using Microsoft.Office.Core;
-using static telteZo.Modules.WaterfallWizard.WaterfallHelpers;
 using static telteZo.Modules.WaterfallWizard.WaterfallWizard;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -652,7 +651,7 @@ namespace telteZo.Modules.WaterfallWizard
 
                 // Positioning
                 float xLine = GetLevelDiffArrowPos(diffName);
-                int oMargin = Zoom(4);
+                int oMargin = WaterfallHelpers.Zoom(4);
                 if (this.chartType == ChartType.Column)
                 {
                     line1.SetLeft(xLine);
