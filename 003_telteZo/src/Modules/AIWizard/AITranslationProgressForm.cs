@@ -16,7 +16,6 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
 using Form = System.Windows.Forms.Form;
-using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 using Task = System.Threading.Tasks.Task;
 
 namespace telteZo.Modules.AIWizard

@@ -8,7 +8,6 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Helpers;
 using telteZo.Styles;
-using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace telteZo.Modules.DesignChecker
