@@ -16,11 +16,11 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
 using Form = System.Windows.Forms.Form;
-using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 using Task = System.Threading.Tasks.Task;
 
 namespace telteZo.Modules.AIWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class AITranslationProgressForm : DevExpress.XtraEditors.XtraForm
     {
         private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AIWizard.AITranslationProgressForm));

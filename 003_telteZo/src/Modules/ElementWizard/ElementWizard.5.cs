@@ -16,6 +16,7 @@ using ElementWizardResources = telteZo.Resources.Modules.ElementWizard.ElementWi
 
 namespace telteZo.Modules.ElementWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class ElementWizard : Module
     {
         /// <summary>
@@ -202,7 +203,7 @@ namespace telteZo.Modules.ElementWizard
             try
             {
                 srcSldTgs = srcSld.Tags;
-                var stretchTag = srcSldTgs["ee4p_stretch"];
+                var stretchTag = srcSldTgs["rendavo_stretch"];
                 return int.Parse(stretchTag);
             }
             catch

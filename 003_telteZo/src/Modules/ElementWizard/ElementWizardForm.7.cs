@@ -12,18 +12,14 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.ViewInfo;
 using DevExpress.XtraWizard;
 using telteZo.Core;
-using telteZo.Data;
 using telteZo.Helpers;
 using telteZo.Modules.ElementWizard.TeamElements.Exceptions;
-using telteZo.Modules.ElementWizard.TeamElementsProviders;
 using telteZo.Resources;
 using telteZo.Resources.Sync;
 using telteZo.Styles;
 using telteZo.Sync;
 using talraNex;
 using talraNex.Exceptions;
-using talraNex.Providers;
-using eeNETskin.XtraWidgets;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
@@ -134,8 +130,8 @@ namespace telteZo.Modules.ElementWizard
         string sourceRemotePath2 = telteZo.Sync.SyncManager.CombinePath(this.style.Folder, "ElementWizard", "Thumbs", Path.GetFileName(sourcePath));
         try
         {
-          this.syncClient.UploadFile(sourceFileName, sourceRemotePath, false, false, TimestampSync.LocalToRemote);
-          this.syncClient.UploadFile(sourcePath, sourceRemotePath2, false, false, TimestampSync.LocalToRemote);
+          this.syncClient.UploadFile(sourceFileName, sourceRemotePath, false, false, TimestampSync.Local);
+          this.syncClient.UploadFile(sourcePath, sourceRemotePath2, false, false, TimestampSync.Local);
         }
         catch (Exception ex)
         {

@@ -27,6 +27,8 @@ using System.Windows.Forms;
 
 namespace telteZo.Modules.ExtractSlides
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using Settings = telteZo.Core.Settings;
     public class ExtractSlides : Module
     {
         private void PptApp_PresentationBeforeSave(Presentation Pres, ref bool Cancel)
@@ -169,11 +171,11 @@ namespace telteZo.Modules.ExtractSlides
                                         return;
 
                                     case 1:
-                                        tags.Delete("EE4P_INVALID_MASTER_TIMESTAMP");
+                                        tags.Delete("RENDAVO_INVALID_MASTER_TIMESTAMP");
                                         return;
 
                                     case 2:
-                                        tags.Add("EE4P_INVALID_MASTER_TIMESTAMP", DateTime.Now.ToString("o"));
+                                        tags.Add("RENDAVO_INVALID_MASTER_TIMESTAMP", DateTime.Now.ToString("o"));
                                         break;
                                 }
                                 invalidMasterForm.Dispose();
@@ -235,7 +237,7 @@ namespace telteZo.Modules.ExtractSlides
                         // C:\Decks\Offer.pptx becomes C:\Decks\Offer.pdf. If that PDF already
                         // exists, it is overwritten only after the user confirms.
                         string possiblePdfPath = Regex.Replace(targetPath, ".pptx$", ".pdf", RegexOptions.IgnoreCase);
-                        if (!File.Exists(possiblePdfPath) || UiHelpers.AskQuestion(ResourceManager.GetString("Extract_PdfExistingWarning")) == DialogResult.Yes)
+                        if (!File.Exists(possiblePdfPath) || UiHelpers.AskQuestion(ResourceManager.GetString("Extract_PdfExistingWarning"), MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                         {
                             pdfPath = possiblePdfPath;
                             try
@@ -453,9 +455,9 @@ namespace telteZo.Modules.ExtractSlides
                     }
                     if (tags != null)
                     {
-                        // Slides tagged with ee4p_hiddenShapes are remembered, so hidden objects
+                        // Slides tagged with rendavo_hiddenShapes are remembered, so hidden objects
                         // are removed from those slides only.
-                        if (tags["ee4p_hiddenShapes"].Equals("1"))
+                        if (tags["rendavo_hiddenShapes"].Equals("1"))
                         {
                             hiddenShapeIds.Add(slide.SlideID);
                         }
@@ -552,7 +554,7 @@ namespace telteZo.Modules.ExtractSlides
                                         {
                                             foreach (Shape groupItem in PowerPointHelpers.GetGroupItems(shape))
                                             {
-                                                if (groupItem.Name.StartsWith("ee4pMapWizardDataSheet", StringComparison.Ordinal))
+                                                if (groupItem.Name.StartsWith("rendavoMapWizardDataSheet", StringComparison.Ordinal))
                                                 {
                                                     groupItem.Visible = MsoTriState.msoFalse;
                                                 }
@@ -561,7 +563,7 @@ namespace telteZo.Modules.ExtractSlides
                                         }
                                         else
                                         {
-                                            if (shape.Name.StartsWith("ee4pMapWizardDataSheet", StringComparison.Ordinal))
+                                            if (shape.Name.StartsWith("rendavoMapWizardDataSheet", StringComparison.Ordinal))
                                             {
                                                 shape.Visible = MsoTriState.msoFalse;
                                             }
@@ -575,7 +577,7 @@ namespace telteZo.Modules.ExtractSlides
                                 if (format.HasFlag(Format.Pptx) && options.DeleteHiddenObjects && hiddenShapeIds.Contains(slideId))
                                 {
                                     Tags tags = slide.Tags;
-                                    tags.Delete("ee4p_hiddenShapes");
+                                    tags.Delete("rendavo_hiddenShapes");
                                     Marshal.ReleaseComObject(tags);
 
                                     Shapes shapes = slide.Shapes;
@@ -586,7 +588,7 @@ namespace telteZo.Modules.ExtractSlides
                                     {
                                         Shape shape = shapes[i2];
                                         Tags shapeTags = shape.Tags;
-                                        if (shapeTags["ee4p_hiddenShape"] == "1" && shape.Visible == MsoTriState.msoFalse)
+                                        if (shapeTags["rendavo_hiddenShape"] == "1" && shape.Visible == MsoTriState.msoFalse)
                                         {
                                             shape.Delete();
                                         }
@@ -595,7 +597,7 @@ namespace telteZo.Modules.ExtractSlides
                                             foreach (Shape groupItem in PowerPointHelpers.GetGroupItems(shape))
                                             {
                                                 Tags groupTags = groupItem.Tags;
-                                                if (groupTags["ee4p_hiddenShape"] == "1" && groupItem.Visible == MsoTriState.msoFalse)
+                                                if (groupTags["rendavo_hiddenShape"] == "1" && groupItem.Visible == MsoTriState.msoFalse)
                                                 {
                                                     groupItem.Delete();
                                                 }

@@ -4,7 +4,6 @@ using telteZo.Helpers;
 using telteZo.Ribbon;
 using telteZo.Modules.ElementWizard;
 using telteZo.Styles;
-using telteZo.Types.Enums;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
@@ -25,6 +24,7 @@ using View = Microsoft.Office.Interop.PowerPoint.View;
 
 namespace telteZo.Modules.Review
 {
+	using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 	public class Review : Module
 	{
 		private const string COMMENT_TAG = "RENDAVO_COMMENT";

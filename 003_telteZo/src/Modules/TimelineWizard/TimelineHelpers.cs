@@ -6,13 +6,11 @@ using System.Linq;
 using System.Xml;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
-using telteZo.eeNET;
 using telteZo.Modules.TimelineWizard.Settings;
 using telteZo.Helpers;
 using Microsoft.Office.Interop.PowerPoint;
 using Point = System.Drawing.Point;
 using Rectangle = System.Drawing.Rectangle;
-using telteZo.Modules.TimelineWizard.Forms;
 
 namespace telteZo.Modules.TimelineWizard
 {
@@ -288,7 +286,7 @@ namespace telteZo.Modules.TimelineWizard
 
             int days = ((TimeSpan)(end - start)).Days;
 
-            if (format != WeekendFormatType.Working)
+            if (format != WeekendFormatType.Normal)
             {
                 return days;
             }
@@ -315,7 +313,7 @@ namespace telteZo.Modules.TimelineWizard
 
             DateTime end = start.AddDays(visibleDays);
 
-            if (format != WeekendFormatType.Working)
+            if (format != WeekendFormatType.Normal)
             {
                 return end;
             }

@@ -1,5 +1,3 @@
-using DocumentFormat.OpenXml.Packaging;
-using eeNETskin;
 using telteZo.Modules.WaterfallWizard;
 using telteZo.Helpers;
 using System;
@@ -10,18 +8,10 @@ using Microsoft.Office.Interop.PowerPoint;
 using System.Xml;
 using System.Globalization;
 using Microsoft.Office.Core;
-using eeNETlanguager;
 using Svg;
-using telteZo.Energeia;
 using eefT = telteZo.Helpers.FormatHelpers;
 using PPTWord = Microsoft.Office.Interop.Word;
 using Sys = System.Drawing;
-using Drw = DocumentFormat.OpenXml.Drawing;
-using DW = DocumentFormat.OpenXml.Drawing.Wordprocessing;
-using dwd = ee4dWord_DLL;
-using wtp = ee4dWord_DLL.WaterfallTypes;
-using eexl = ee4dWord_DLL.eeExcel;
-using static telteZo.Disagregator;
 using System.Drawing;
 using System.Diagnostics.Eventing;
 using System.Security.Policy;
@@ -29,21 +19,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 
 namespace telteZo.Modules.WaterfallWizard {
-	public class Waterfall {
-		public Shape Shape { get; set; }
-		public static Microsoft.Office.Interop.PowerPoint.Chart pptCht { get; set; }
-		public int[] direction;
-		public double[] sumtotal;
-		double[] currents;
-		public int[] total;
-		List<int> splits;
-		List<int> numPos;
-		public int numCols;
-		public static Dictionary<int, List<int>> links;
-		public static WaterfallLayout Layout { get; set; }
-		public bool changedLayout = false;
-
-		public ChartType chartType;
+	public partial class Waterfall {
 		
 		
 		
@@ -74,8 +50,8 @@ namespace telteZo.Modules.WaterfallWizard {
 
 			// key and shape else
 			string key = val_str;
-			Shape line = GetShape($"ee4p_wf_range_value_line1_{key}", false);
-			Shape arrow = GetShape($"ee4p_wf_range_value_line2_{key}", false);
+			Shape line = GetShape($"rendavo_wf_range_value_line1_{key}", false);
+			Shape arrow = GetShape($"rendavo_wf_range_value_line2_{key}", false);
 
 			float axTop = GetAxisTop();
 
@@ -161,8 +137,8 @@ namespace telteZo.Modules.WaterfallWizard {
 			}
 
 			// создание label
-			Shape label = CreateDiffLabel(0f, value, arrowPosX, arrowPosY, key, LayoutDiffArrow.LineValue, strictUnit: true);
-			label.Name = $"ee4p_wf_range_value_lbl_{key}";
+			Shape label = CreateDiffLabel(0f, value, arrowPosX, arrowPosY, key, LayoutDiffArrow.LineValue, noProc: true);
+			label.Name = $"rendavo_wf_range_value_lbl_{key}";
 			System.Runtime.InteropServices.Marshal.ReleaseComObject(label);
 			
 
@@ -172,7 +148,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			if (line == null) {
 				// создание
 				line = (chartType == ChartType.Column) ? pptCht.Shapes.AddLine(linePosBeginX, linePosBeginY, linePosEndX, linePosBeginY) : pptCht.Shapes.AddLine(linePosBeginX, linePosBeginY, linePosBeginX, linePosEndY);
-				line.Name = $"ee4p_wf_range_value_line1_{key}";
+				line.Name = $"rendavo_wf_range_value_line1_{key}";
 				isNew = true;
 			}
 			// Formatting is reapplied only to new lines or after a layout change; existing lines
@@ -206,7 +182,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			if (arrow == null) {
 				// создание
 				arrow = (chartType == ChartType.Column) ? pptCht.Shapes.AddLine(arrowPosX, linePosBeginY, linePosEndX, linePosBeginY) : pptCht.Shapes.AddLine(linePosBeginX, linePosEndY + wZoom, linePosBeginX, linePosEndY);
-				arrow.Name = $"ee4p_wf_range_value_line2_{key}";
+				arrow.Name = $"rendavo_wf_range_value_line2_{key}";
 				isNew = true;
 			}
 			if (isNew || changedLayout) {
@@ -554,7 +530,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			// An end with no links has nothing to measure, so any existing arrow for this pair is
 			// removed instead of drawn.
 			if (links[j].Count == 0 || links[j1].Count == 0) {
-				DeleteDifferenceArrow(indexes, "ee4p_wf_total_diff_");
+				DeleteDifferenceArrow(indexes, "rendavo_wf_total_diff_");
 				return;
 			}
 
@@ -562,7 +538,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			if (floors.Contains(j) && floors.Contains(j1)) {
 				AddTotalDifferenceArrow(j, j1);
 			} else {
-				DeleteDifferenceArrow(indexes, "ee4p_wf_total_diff_");
+				DeleteDifferenceArrow(indexes, "rendavo_wf_total_diff_");
 			}
 		}
 
@@ -579,7 +555,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			int j1 = int.Parse(spl[2]);
 
 			if (links[j].Count == 0 || links[j1].Count == 0) {
-				DeleteDifferenceArrow(indexes, "ee4p_wf_cagr_diff_");
+				DeleteDifferenceArrow(indexes, "rendavo_wf_cagr_diff_");
 				return false;
 			}
 
@@ -587,7 +563,7 @@ namespace telteZo.Modules.WaterfallWizard {
 			if (floors.Contains(j) && floors.Contains(j1)) {
 				AddCagrDifferenceArrow(j, j1);
 			} else {
-				DeleteDifferenceArrow(indexes, "ee4p_wf_cagr_diff_");
+				DeleteDifferenceArrow(indexes, "rendavo_wf_cagr_diff_");
 				return false;
 			}
 			return true;
@@ -605,14 +581,14 @@ namespace telteZo.Modules.WaterfallWizard {
 			// direction is reused instead of duplicated; the key picked here names all four lines
 			// and the label.
 			string key = $"{j1}_{j}";
-			Shape l1 = GetShape($"ee4p_wf_total_diff_line1_{key}", false);
+			Shape l1 = GetShape($"rendavo_wf_total_diff_line1_{key}", false);
 			if(l1 == null) {
 				key = $"{j}_{j1}";
-				l1 = GetShape($"ee4p_wf_total_diff_line1_{key}", false);
+				l1 = GetShape($"rendavo_wf_total_diff_line1_{key}", false);
 			}
-			Shape l3 = GetShape($"ee4p_wf_total_diff_line3_{key}", false);
-			Shape l4 = GetShape($"ee4p_wf_total_diff_line4_{key}", false);
-			Shape l5 = GetShape($"ee4p_wf_total_diff_line5_{key}", false);
+			Shape l3 = GetShape($"rendavo_wf_total_diff_line3_{key}", false);
+			Shape l4 = GetShape($"rendavo_wf_total_diff_line4_{key}", false);
+			Shape l5 = GetShape($"rendavo_wf_total_diff_line5_{key}", false);
 			Shape lbl = null;
 
 			// A column whose total flag is -1 is measured by its running sum; any other column
@@ -716,7 +692,7 @@ namespace telteZo.Modules.WaterfallWizard {
 					// line first
 					if (l1 == null) {
 						l1 = chartType == ChartType.Column ? pptCht.Shapes.AddLine(l1X, l1Y, l1X, lbTop) : pptCht.Shapes.AddLine(l1X, l1Y, lbLeft, l1Y);
-						l1.Name = $"ee4p_wf_total_diff_line1_{key}";
+						l1.Name = $"rendavo_wf_total_diff_line1_{key}";
 						isNew = true;
 					} else {
 						l1.SetLeft(chartType == ChartType.Column ? l1X : Math.Min(l1X, lbLeft));
@@ -728,7 +704,7 @@ namespace telteZo.Modules.WaterfallWizard {
 					// line third
 					if (l3 == null) {
 						l3 = chartType == ChartType.Column ? pptCht.Shapes.AddLine(l3X, lbTop, l3X, l3Y) : pptCht.Shapes.AddLine(lbLeft, l3Y, l3X, l3Y);
-						l3.Name = $"ee4p_wf_total_diff_line3_{key}";
+						l3.Name = $"rendavo_wf_total_diff_line3_{key}";
 						isNew = true;
 					} else {
 						l3.SetLeft(chartType == ChartType.Column ? l3X : Math.Min(lbLeft, l3X));
@@ -743,7 +719,7 @@ namespace telteZo.Modules.WaterfallWizard {
 						// leaving a gap where the label sits, so the label must already be
 						// positioned before they are drawn or moved.
 						l4 = chartType == ChartType.Column ? pptCht.Shapes.AddLine(Math.Min(l1X, l3X), lbTop, lbl.Left, lbTop) : pptCht.Shapes.AddLine(lbLeft, Math.Min(l1Y, l3Y), lbLeft, lbl.Top);
-						l4.Name = $"ee4p_wf_total_diff_line4_{key}";
+						l4.Name = $"rendavo_wf_total_diff_line4_{key}";
 						isNew = true;
 					} else {
 						l4.SetLeft(chartType == ChartType.Column ? Math.Min(l1X, l3X) : lbLeft);
@@ -755,7 +731,7 @@ namespace telteZo.Modules.WaterfallWizard {
 					// line fifth
 					if (l5 == null) {
 						l5 = chartType == ChartType.Column ? pptCht.Shapes.AddLine(lbl.Left + lbl.Width, lbTop, Math.Max(l1X, l3X), lbTop) : pptCht.Shapes.AddLine(lbLeft, lbl.Top + lbl.Height, lbLeft, Math.Max(l1Y, l3Y));
-						l5.Name = $"ee4p_wf_total_diff_line5_{key}";
+						l5.Name = $"rendavo_wf_total_diff_line5_{key}";
 						isNew = true;
 					} else {
 						l5.SetLeft(chartType == ChartType.Column ? lbl.Left + lbl.Width : lbLeft);

@@ -8,17 +8,16 @@ using Microsoft.Office.Interop.PowerPoint;
 using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Text.RegularExpressions;
-using telteZo.Modules.DesignChecker.Core;
 using Color = System.Drawing.Color;
 using telteZo.Modules.DesignChecker.FixOptions;
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.Model;
-using eeNET.Resources;
 using telteZo.Resources;
 using telteZo.Resources.Modules.DesignChecker;
 
 namespace telteZo.Modules.DesignChecker.Rules
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public class CopyrightTexts : Rule
     {
         private static TorviNo modelResources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Model));
