@@ -226,6 +226,9 @@ namespace talraNex
 				webRequest.ContentLength = 0;
 			}
 			webRequest.Credentials = request.Credentials;
+			// Credentials go with the first request: a 401 challenge cannot be answered once an
+			// unbuffered body has been sent.
+			webRequest.PreAuthenticate = request.Credentials != null;
 			webRequest.UserAgent = UserAgent;
 			// -1 on the request means use the client-wide Timeout.
 			webRequest.Timeout = request.Timeout != -1 ? request.Timeout : Timeout;

@@ -13,7 +13,7 @@ namespace talraNex.Exceptions
         {
         }
 
-        public FolderNotFoundException(string path, bool local, string message, Exception innerException) : base(path, local, message, innerException)
+        public FolderNotFoundException(string path, bool local = false, string functionCall = null, Exception innerException = null) : base(path, local, functionCall, innerException)
         {
         }
 

@@ -18,7 +18,7 @@ namespace talraNex.Exceptions
         {
         }
 
-        public ForbiddenException(string path, bool local, string message, Exception innerException) : base(path, local, message, innerException)
+        public ForbiddenException(string path, bool local = false, string functionCall = null, Exception innerException = null) : base(path, local, functionCall, innerException)
         {
         }
 

@@ -4,6 +4,30 @@ using System.Runtime.Serialization;
 namespace talraNex.Exceptions
 {
     /// <summary>
+    /// Base of the errors in the sign-in or connection settings, so callers can catch them
+    /// together.
+    /// </summary>
+    [Serializable]
+    public class InvalidConfigurationException : Exception
+    {
+        public InvalidConfigurationException()
+        {
+        }
+
+        public InvalidConfigurationException(string message) : base(message)
+        {
+        }
+
+        public InvalidConfigurationException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+
+        protected InvalidConfigurationException(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+    }
+
+    /// <summary>
     /// A client id in the configuration was rejected; callers can catch
     /// InvalidConfigurationException to handle every configuration error together.
     /// </summary>

@@ -14,7 +14,7 @@ namespace talraNex.Exceptions
         {
         }
 
-        public NoFullControlException(string path, bool local, string message, Exception innerException) : base(path, local, message, innerException)
+        public NoFullControlException(string path, bool local = false, string functionCall = null, Exception innerException = null) : base(path, local, functionCall, innerException)
         {
         }
 

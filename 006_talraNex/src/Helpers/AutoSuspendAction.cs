@@ -1,4 +1,3 @@
-using talraNex.Helpers.Extensions;
 
 namespace talraNex.Helpers
 {

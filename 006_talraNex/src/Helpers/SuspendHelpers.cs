@@ -38,7 +38,7 @@ namespace talraNex.Helpers
                     try
                     {
                         //AutoSuspendUpdate event may take long
-                        AutoSuspendUpdate?.Invoke(null, new AutoSuspendEventArgs(soonAsItEnds ? AutoSuspendAction.SoonAsItEnds : AutoSuspendAction.AsSoonAsPossible, items));    
+                        AutoSuspendUpdate?.Invoke(null, new AutoSuspendEventArgs(soonAsItEnds ? AutoSuspendAction.Update : AutoSuspendAction.Start, items));    
                     }
                     catch (Exception ex)
                     {

@@ -30,7 +30,7 @@ namespace talraNex.SharePoint
         {
             switch (ItemType)
             {
-                case ItemType.FILE:
+                case ItemType.File:
                     return string.Join("\t", new object[] { ServerRelativeUrl, Size, TimeLastModifiedUtc});
                 default:
                     return ServerRelativeUrl;
