@@ -91,7 +91,7 @@ namespace telteZo.Sync
                                 string clientId = provider.GetAttribute("clientId");
                                 string tenantId = provider.GetAttribute("tenantId");
                                 string username = provider.GetAttribute("username");
-                                MsalAuthenticatorOptions msalOptions = FileHelpers.ParseBool(provider.GetAttribute("useUPN"), false) ? MsalAuthenticatorOptions.PromptForUsername : MsalAuthenticatorOptions.None;
+                                MsalAuthenticatorOptions msalOptions = FileHelpers.ParseBool(provider.GetAttribute("useUPN"), false) ? MsalAuthenticatorOptions.UseUPN : MsalAuthenticatorOptions.None;
                                 SecureString password = new NetworkCredential("", EncryptionHelpers.Decrypt(provider.GetAttribute("password"), null)).SecurePassword;
                                 string thumbprint = provider.GetAttribute("thumbprint");
 
@@ -108,13 +108,13 @@ namespace telteZo.Sync
                                 switch (authType)
                                 {
                                     case "Certificate":
-                                        authenticator = new MsalAuthenticator(tenantId, clientId, scopes, cacheFile, accountIdFile, thumbprint, appInfo, MsalAuthenticatorOptions.FlowCertificateClientCredential);
+                                        authenticator = new MsalAuthenticator(tenantId, clientId, scopes, cacheFile, accountIdFile, thumbprint, appInfo, MsalAuthenticatorOptions.UseCertificate);
                                         break;
                                     case "WebAccountManager":
-                                        authenticator = new MsalAuthenticator(tenantId, clientId, scopes, cacheFile, accountIdFile, accountId, appInfo, MsalAuthenticatorOptions.FlowWebAccountManager | msalOptions);
+                                        authenticator = new MsalAuthenticator(tenantId, clientId, scopes, cacheFile, accountIdFile, accountId, appInfo, MsalAuthenticatorOptions.UseWAM | msalOptions);
                                         break;
                                     case "IntegratedWindows":
-                                        authenticator = new MsalAuthenticator(tenantId, clientId, scopes, cacheFile, accountIdFile, accountId, appInfo, MsalAuthenticatorOptions.FlowIntegratedWindows | msalOptions);
+                                        authenticator = new MsalAuthenticator(tenantId, clientId, scopes, cacheFile, accountIdFile, accountId, appInfo, MsalAuthenticatorOptions.UseIWA | msalOptions);
                                         break;
                                     case "Interactive":
                                         authenticator = new MsalAuthenticator(tenantId, clientId, scopes, cacheFile, accountIdFile, accountId, appInfo, msalOptions);

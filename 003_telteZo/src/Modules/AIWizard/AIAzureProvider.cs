@@ -215,7 +215,7 @@ namespace telteZo.Modules.AIWizard
             var accountIdFile = Paths.User + "ai_accountId";
             var cacheFilename = Paths.User + "ai_msalcache.bin3";
             var cachedAccountId = MsalAuthenticator.GetAccountId(accountIdFile);
-            var options = FileHelpers.ParseBool(xProvider.GetAttribute("useUPN"), false) ? MsalAuthenticatorOptions.UPN : MsalAuthenticatorOptions.None;
+            var options = FileHelpers.ParseBool(xProvider.GetAttribute("useUPN"), false) ? MsalAuthenticatorOptions.UseUPN : MsalAuthenticatorOptions.None;
             // The connection is checked before any authenticator is built, so no sign-in is tried
             // while offline.
             GraphClient.CheckConnection(timeout: 5000);
@@ -225,7 +225,7 @@ namespace telteZo.Modules.AIWizard
                     result = new MsalAuthenticator(tenantId, clientId, scopeArray, cacheFilename, accountIdFile, cachedAccountId, titleForLogin, MsalAuthenticatorOptions.UseWAM | options); // requires admin privilegs in office context to run
                     break;
                 case "IntegratedWindows":
-                    result = new MsalAuthenticator(tenantId, clientId, scopeArray, cacheFilename, accountIdFile, cachedAccountId, titleForLogin, MsalAuthenticatorOptions.IntegratedWindows | options);
+                    result = new MsalAuthenticator(tenantId, clientId, scopeArray, cacheFilename, accountIdFile, cachedAccountId, titleForLogin, MsalAuthenticatorOptions.UseIWA | options);
                     break;
                 case "Interactive":
                     result = new MsalAuthenticator(tenantId, clientId, scopeArray, cacheFilename, accountIdFile, cachedAccountId, titleForLogin, options); // opens default browser with talraNex.html

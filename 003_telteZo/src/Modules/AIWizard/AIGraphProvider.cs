@@ -185,7 +185,7 @@ namespace telteZo.Modules.AIWizard
 
             // useUPN adds the login hint flag, which is combined with the flag of the chosen flow.
             MsalAuthenticatorOptions options = FileHelpers.ParseBool(xProvider.GetAttribute("useUPN"), false)
-                ? MsalAuthenticatorOptions.UseLoginHint : MsalAuthenticatorOptions.None;
+                ? MsalAuthenticatorOptions.UseUPN : MsalAuthenticatorOptions.None;
 
             // Runs before any authenticator is created.
             GraphClient.CheckConnection(5000);
@@ -201,7 +201,7 @@ namespace telteZo.Modules.AIWizard
                         userAccountIdFileName,
                         userAccountId,
                         titleForLogin,
-                        MsalAuthenticatorOptions.UseWam | options);
+                        MsalAuthenticatorOptions.UseWAM | options);
                     break;
 
                 case "IntegratedWindows":

@@ -57,7 +57,7 @@ namespace telteZo.Modules.ElementWizard
                         string remoteElementWizardImagePath = telteZo.Sync.SyncManager.CombinePath(new string[] { style.Folder, "ElementWizard", newFileGuid + extension });
                         // The remote upload comes before the local copy. A failed upload then
                         // leaves no local file and no xml item for this picture.
-                        syncClient.UploadFile(imageFilePath, remoteElementWizardImagePath, false, false, TimestampSync.Modify);
+                        syncClient.UploadFile(imageFilePath, remoteElementWizardImagePath, false, false, TimestampSync.None);
                         DateTime lastModifiedUtcElementWizard = syncClient.GetTimeLastModifiedUtc(remoteElementWizardImagePath);
 
                         string localElementWizardImagePath = ElementWizard.ElementWizardPath(style, false) + newFileGuid + extension;

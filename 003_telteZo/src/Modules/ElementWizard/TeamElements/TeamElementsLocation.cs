@@ -260,7 +260,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                 // Create remote folder
                 string relativePath = GetRelativePath(xElement);
                 string remotePath = Path.Combine(relativePath, name);
-                Provider.Client.CreateFolder(relativePath, name, raiseExceptionIfExisting: true, updateTrigger: false);
+                Provider.Client.CreateFolder(relativePath, name, throwIfExisting: true);
                 Log("Remote folder " + remotePath + " created.");
 
                 // Create local folder
@@ -356,7 +356,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                 // anything the local copy does not, so content added by another user is not
                 // deleted unseen.
                 Provider.Client.DeleteFolder(relativePath,
-                contentsChangedAction: () =>
+                beforeDeleteFolderAction: () =>
                 {
                     CheckFolderContentsChanged(relativePath);
                 });
@@ -406,7 +406,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
 
         private void UploadFile(string sourcePath, string path)
         {
-            Provider.Client.UploadFile(sourcePath, path, true, true, TimestampSync.bySize);
+            Provider.Client.UploadFile(sourcePath, path, true, true, TimestampSync.None);
             Log("File " + sourcePath + " uploaded to " + path + ".");
 
             if (!Provider.NoSync)
@@ -786,7 +786,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                                 Log("Remote file " + f + " is outside of " + TeamElementsPath + " and is skipped.");
                                 continue;
                             }
-                            Provider.Client.DownloadFile(f, path2, createFolders: true, timestampSyncFile: true, timestampSyncFolder: true);
+                            Provider.Client.DownloadFile(f, path2, createFolder: true, keepTimestamp: true);
                             Log("Remote file " + f + " downloaded to " + path2 + ".");
                         }
                         catch (talraNex.Exceptions.FileNotFoundException)

@@ -59,7 +59,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements.Providers
             string clientId = GetAttribute(Xml, "clientId");
             string tenantId = GetAttribute(Xml, "tenantId");
             string username = GetAttribute(Xml, "username");
-            MsalAuthenticatorOptions options = FileHelpers.ParseBool(GetAttribute(Xml, "useUPN"), false) ? MsalAuthenticatorOptions.Username : MsalAuthenticatorOptions.None;
+            MsalAuthenticatorOptions options = FileHelpers.ParseBool(GetAttribute(Xml, "useUPN"), false) ? MsalAuthenticatorOptions.UseUPN : MsalAuthenticatorOptions.None;
             // The password is stored encrypted in the settings and decrypted here into a
             // SecureString.
             var password = new NetworkCredential("", EncryptionHelpers.Decrypt(GetAttribute(Xml, "password"), null)).SecurePassword;
@@ -76,10 +76,10 @@ namespace telteZo.Modules.ElementWizard.TeamElements.Providers
             switch (authType)
             {
                 case "WebAccountManager":
-                    authenticator = new MsalAuthenticator(tenantId, clientId, scopes, CacheFilePath, AccountIdPath, accountId, productName, MsalAuthenticatorOptions.WAM | options);
+                    authenticator = new MsalAuthenticator(tenantId, clientId, scopes, CacheFilePath, AccountIdPath, accountId, productName, MsalAuthenticatorOptions.UseWAM | options);
                     break;
                 case "IntegratedWindows":
-                    authenticator = new MsalAuthenticator(tenantId, clientId, scopes, CacheFilePath, AccountIdPath, accountId, productName, MsalAuthenticatorOptions.IntegratedWindows | options);
+                    authenticator = new MsalAuthenticator(tenantId, clientId, scopes, CacheFilePath, AccountIdPath, accountId, productName, MsalAuthenticatorOptions.UseIWA | options);
                     break;
                 case "Interactive":
                     authenticator = new MsalAuthenticator(tenantId, clientId, scopes, CacheFilePath, AccountIdPath, accountId, productName, options);
