@@ -22,8 +22,6 @@ namespace Alphaleonis.Win32.Filesystem
 
         public static DirectoryInfo CreateDirectory(string path) => new DirectoryInfo(System.IO.Directory.CreateDirectory(Path.In(path)));
 
-        public static void Delete(string path) => System.IO.Directory.Delete(Path.In(path));
-
         public static void Delete(string path, bool recursive) => System.IO.Directory.Delete(Path.In(path), recursive);
 
         /// <summary>With ignoreReadOnly the read-only flag of each item is cleared first.</summary>

@@ -33,10 +33,6 @@ namespace Alphaleonis.Win32.Filesystem
 
         public static void Move(string sourceFileName, string destFileName) => System.IO.File.Move(Path.In(sourceFileName), Path.In(destFileName));
 
-        public static FileStream Open(string path, FileMode mode) => System.IO.File.Open(Path.In(path), mode);
-
-        public static FileStream Open(string path, FileMode mode, FileAccess access) => System.IO.File.Open(Path.In(path), mode, access);
-
         public static FileStream Open(string path, FileMode mode, FileAccess access, FileShare share) => System.IO.File.Open(Path.In(path), mode, access, share);
 
         public static FileStream OpenRead(string path) => System.IO.File.OpenRead(Path.In(path));
