@@ -29,7 +29,6 @@ namespace talraNex.SharePoint
         public string RootUrl { get; private set; }
 
         public RestClient RestClient { get; private set; }
-        public int Timeout { get; set; }
 
         public Authenticator Authenticator => RestClient?.Authenticator;
 
@@ -42,7 +41,6 @@ namespace talraNex.SharePoint
             SiteUrl = url.TrimEnd('/');
             RootUrl = Uri.UnescapeDataString(new Uri(SiteUrl).AbsolutePath).TrimEnd('/');
             RelativePathSeparator = relativePathSeparator;
-            Timeout = timeout;
             RestClient = new RestClient();
             RestClient.AddDefaultHeader("Accept", "application/json");
             RestClient.UserAgent = userAgent;
@@ -411,7 +409,7 @@ namespace talraNex.SharePoint
         /// <summary>
         /// For root "/sites/team/Shared Documents", "a\b.txt" gives "/sites/team/Shared Documents/a/b.txt".
         /// </summary>
-        public string GetServerRelativeUrl(string relativePath)
+        private string GetServerRelativeUrl(string relativePath)
         {
             string url = (RootUrl + "/" + Normalize(relativePath).Replace('\\', '/')).TrimEnd('/');
             return url.Length == 0 ? "/" : url;
@@ -420,7 +418,7 @@ namespace talraNex.SharePoint
         /// <summary>
         /// Assumes the URL lies below RootUrl, as the server's listings do.
         /// </summary>
-        public string GetRelativePath(string serverRelativeUrl)
+        private string GetRelativePath(string serverRelativeUrl)
             => serverRelativeUrl.Substring(RootUrl.Length).Trim('/').Replace('/', '\\');
 
         private static string Normalize(string relativePath)
