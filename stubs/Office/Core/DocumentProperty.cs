@@ -1,0 +1,13 @@
+// Stand-in for Microsoft.Office.Core.DocumentProperty.
+namespace Microsoft.Office.Core
+{
+    public class DocumentProperty
+    {
+        internal DocumentProperty(string name, object value) { Name = name; Value = value; }
+
+        public string Name { get; }
+        public object Value { get; set; }
+
+        public void Delete() { Value = null; }
+    }
+}

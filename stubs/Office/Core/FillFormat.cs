@@ -1,0 +1,19 @@
+// Stand-in for Microsoft.Office.Core.FillFormat (the fill of text in TextRange2.Font).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Microsoft.Office.Core
+{
+    public class FillFormat
+    {
+        private readonly IList<CharFormat> chars;
+
+        internal FillFormat(IList<CharFormat> chars) { this.chars = chars; }
+
+        public ColorFormat ForeColor => new ColorFormat(chars.Select(c => c.Color).ToList());
+        public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
+        public float Transparency { get => chars.Count > 0 ? chars[0].Transparency : 0; set { foreach (var c in chars) c.Transparency = value; } }
+
+        public void Solid() => Visible = MsoTriState.msoTrue;
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for Microsoft.Office.Core.Font2: reads the first character's format (Mixed where they differ), writes all.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Microsoft.Office.Core
+{
+    public class Font2
+    {
+        private readonly IList<CharFormat> chars;
+
+        internal Font2(IList<CharFormat> chars) { this.chars = chars; }
+
+        private MsoTriState Tri(System.Func<CharFormat, bool> f)
+        {
+            bool first = f(chars[0]);
+            if (chars.Any(c => f(c) != first))
+                return MsoTriState.msoTriStateMixed;
+            return first ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+        }
+
+        public string Name { get => chars[0].Name; set { foreach (var c in chars) c.Name = value; } }
+        public float Size { get => chars[0].Size; set { foreach (var c in chars) c.Size = value; } }
+        public MsoTriState Bold { get => Tri(c => c.Bold); set { foreach (var c in chars) c.Bold = value == MsoTriState.msoTrue; } }
+        public MsoTriState Italic { get => Tri(c => c.Italic); set { foreach (var c in chars) c.Italic = value == MsoTriState.msoTrue; } }
+        public MsoTextUnderlineType UnderlineStyle
+        {
+            get => chars[0].Underline ? MsoTextUnderlineType.msoUnderlineSingleLine : MsoTextUnderlineType.msoNoUnderline;
+            set { foreach (var c in chars) c.Underline = value != MsoTextUnderlineType.msoNoUnderline; }
+        }
+        public MsoTriState Superscript { get => Tri(c => c.Superscript); set { foreach (var c in chars) c.Superscript = value == MsoTriState.msoTrue; } }
+        public MsoTriState Subscript { get => Tri(c => c.Subscript); set { foreach (var c in chars) c.Subscript = value == MsoTriState.msoTrue; } }
+        public float Spacing { get => chars[0].Spacing; set { foreach (var c in chars) c.Spacing = value; } }
+        public MsoTextCaps Caps { get => chars[0].Caps; set { foreach (var c in chars) c.Caps = value; } }
+        public FillFormat Fill => new FillFormat(chars);
+    }
+}

@@ -1,0 +1,135 @@
+// Stand-in for Microsoft.Office.Core.TextRange2: a view on a shape's text (start and length), split into units
+// by Characters/Words/Runs/Paragraphs/Lines; the indexer and Item pick units, 1-based.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Microsoft.Office.Core
+{
+    public class TextRange2 : IEnumerable
+    {
+        internal readonly TextStore Store;
+        private int start, length;
+        private readonly TextUnit unit;
+
+        public TextRange2(TextStore store, int start, int length, TextUnit unit)
+        {
+            Store = store;
+            this.start = start;
+            this.length = length;
+            this.unit = unit;
+        }
+
+        private List<int[]> Parts => Store.Split(start, length, unit);
+
+        public object Parent => Store.Owner;
+        public int Start => start + 1;
+        public int Length => length;
+        public int Count => unit == TextUnit.None ? 1 : Parts.Count;
+
+        public string Text
+        {
+            get => Store.Text.ToString(start, length);
+            set
+            {
+                Store.Replace(start, length, value);
+                length = (value ?? "").Length;
+            }
+        }
+
+        public Font2 Font => new Font2(Store.FormatsOf(start, length));
+        public ParagraphFormat2 ParagraphFormat => new ParagraphFormat2(Store.ParagraphFormatsOf(start, length));
+
+        public TextRange2 Characters => Sub(TextUnit.Character);
+        public TextRange2 Words => Sub(TextUnit.Word);
+        public TextRange2 Runs => Sub(TextUnit.Run);
+        public TextRange2 Paragraphs => Sub(TextUnit.Paragraph);
+        public TextRange2 Lines => Sub(TextUnit.Line);
+
+        private TextRange2 Sub(TextUnit u) => new TextRange2(Store, start, length, u);
+
+        public TextRange2 get_Characters(int Start = -1, int Length = -1) => Sub(TextUnit.Character)[Start, Length];
+        public TextRange2 get_Words(int Start = -1, int Length = -1) => Sub(TextUnit.Word)[Start, Length];
+        public TextRange2 get_Runs(int Start = -1, int Length = -1) => Sub(TextUnit.Run)[Start, Length];
+        public TextRange2 get_Paragraphs(int Start = -1, int Length = -1) => Sub(TextUnit.Paragraph)[Start, Length];
+        public TextRange2 get_Lines(int Start = -1, int Length = -1) => Sub(TextUnit.Line)[Start, Length];
+
+        /// <summary>Units Start..Start+Length-1 of this range as one range (Start -1: the whole range; Length -1: one unit).</summary>
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
+        public TextRange2 this[int Start, int Length = -1]
+        {
+            get
+            {
+                if (Start < 0)
+                    return new TextRange2(Store, start, length, TextUnit.None);
+                var parts = unit == TextUnit.None ? Store.Split(start, length, TextUnit.Character) : Parts;
+                if (Length < 0) Length = 1;
+                if (Start > parts.Count || parts.Count == 0)
+                    return new TextRange2(Store, start + length, 0, TextUnit.None);
+                int last = Math.Min(parts.Count, Start + Length - 1);
+                int s = parts[Start - 1][0], e = Length == 0 ? s : parts[last - 1][0] + parts[last - 1][1];
+                return new TextRange2(Store, s, e - s, TextUnit.None);
+            }
+        }
+
+        public TextRange2 Item(object Index) => this[Convert.ToInt32(Index)];
+
+        public TextRange2 InsertAfter(string NewText = "")
+        {
+            Store.Replace(start + length, 0, NewText);
+            return new TextRange2(Store, start + length, (NewText ?? "").Length, TextUnit.None);
+        }
+
+        public TextRange2 InsertBefore(string NewText = "")
+        {
+            Store.Replace(start, 0, NewText);
+            var r = new TextRange2(Store, start, (NewText ?? "").Length, TextUnit.None);
+            start += r.length;
+            return r;
+        }
+
+        public void Delete()
+        {
+            Store.Replace(start, length, "");
+            length = 0;
+        }
+
+        public TextRange2 TrimText()
+        {
+            string t = Text;
+            int a = 0, b = t.Length;
+            while (a < b && char.IsWhiteSpace(t[a])) a++;
+            while (b > a && char.IsWhiteSpace(t[b - 1])) b--;
+            return new TextRange2(Store, start + a, b - a, TextUnit.None);
+        }
+
+        public TextRange2 Find(string FindWhat, int After = 0, MsoTriState MatchCase = MsoTriState.msoFalse, MsoTriState WholeWords = MsoTriState.msoFalse)
+        {
+            int i = Text.IndexOf(FindWhat, After, MatchCase == MsoTriState.msoTrue ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
+            return i < 0 ? null : new TextRange2(Store, start + i, FindWhat.Length, TextUnit.None);
+        }
+
+        public TextRange2 Replace(string FindWhat, string ReplaceWhat, int After = 0, MsoTriState MatchCase = MsoTriState.msoFalse, MsoTriState WholeWords = MsoTriState.msoFalse)
+        {
+            var r = Find(FindWhat, After, MatchCase, WholeWords);
+            if (r == null)
+                return null;
+            r.Text = ReplaceWhat;
+            length += (ReplaceWhat ?? "").Length - FindWhat.Length;
+            return r;
+        }
+
+        public float BoundLeft => TextLayout.Bounds(Store, start, length)[0];
+        public float BoundTop => TextLayout.Bounds(Store, start, length)[1];
+        public float BoundWidth => TextLayout.Bounds(Store, start, length)[2];
+        public float BoundHeight => TextLayout.Bounds(Store, start, length)[3];
+
+        public IEnumerator GetEnumerator()
+        {
+            if (unit == TextUnit.None)
+                return new[] { this }.GetEnumerator();
+            return Parts.Select(p => new TextRange2(Store, p[0], p[1], TextUnit.None)).ToList().GetEnumerator();
+        }
+    }
+}

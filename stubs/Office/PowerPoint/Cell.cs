@@ -1,0 +1,22 @@
+// Stand-in for Microsoft.Office.Interop.PowerPoint.Cell.
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class Cell
+    {
+        internal Cell(Shape table)
+        {
+            Shape = new Shape(MsoShapeType.msoAutoShape, 0, 0, 0, 0) { Owner = table.Owner };
+        }
+
+        public Shape Shape { get; }
+        public MsoTriState Selected { get; set; } = MsoTriState.msoFalse;
+
+        public void Merge(Cell MergeTo)
+        {
+            Shape.TextStore.Replace(Shape.TextStore.Length, 0, MergeTo.Shape.TextStore.Text.ToString());
+            MergeTo.Shape.TextStore.SetText("");
+        }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for Microsoft.Office.Interop.PowerPoint.Design: one slide master with its layouts.
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class Design
+    {
+        internal Design(Presentation pres, string name)
+        {
+            Presentation = pres;
+            Name = name;
+            SlideMaster = new Master(this);
+        }
+
+        internal Presentation Presentation;
+
+        public object Parent => Presentation;
+        public string Name { get; set; }
+        public Master SlideMaster { get; }
+        public int Index => Presentation.Designs.Items.IndexOf(this) + 1;
+        public Microsoft.Office.Core.MsoTriState Preserved { get; set; }
+
+        public void Delete() => Presentation.Designs.Items.Remove(this);
+    }
+}

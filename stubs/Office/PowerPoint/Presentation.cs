@@ -1,0 +1,118 @@
+// Stand-in for Microsoft.Office.Interop.PowerPoint.Presentation: slides, masters, tags, windows and file state in memory.
+using System;
+using System.IO;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class Presentation
+    {
+        internal int NextSlideId = 256;
+
+        public Presentation(Application app)
+        {
+            Application = app;
+            Slides = new Slides(this);
+            Designs = new Designs(this);
+            Designs.Add("Office Theme");
+            PageSetup = new PageSetup();
+            Windows = new DocumentWindows { Parent = this };
+            Name = "Presentation";
+            FullName = Name;
+        }
+
+        public Application Application { get; }
+        public object Parent => Application;
+        public Slides Slides { get; }
+        public Designs Designs { get; }
+        public Master SlideMaster => Designs.Item(1).SlideMaster;
+        public PageSetup PageSetup { get; }
+        public Tags Tags { get; } = new Tags();
+        public DocumentWindows Windows { get; }
+        public string Name { get; set; }
+        public string FullName { get; set; }
+        public string Path { get; set; } = "";
+        public MsoTriState Saved { get; set; } = MsoTriState.msoTrue;
+        public MsoTriState ReadOnly { get; set; } = MsoTriState.msoFalse;
+        public MsoTriState Final { get; set; } = MsoTriState.msoFalse;
+        public DocumentProperties BuiltInDocumentProperties { get; } = new DocumentProperties();
+        public DocumentProperties CustomDocumentProperties { get; } = new DocumentProperties();
+        public SectionProperties SectionProperties { get; } = new SectionProperties();
+        public bool IsClosed { get; private set; }
+
+        public DocumentWindow NewWindow()
+        {
+            var wnd = new DocumentWindow(this);
+            Windows.Items.Add(wnd);
+            Application.Windows.Items.Add(wnd);
+            Application.Activate(wnd);
+            return wnd;
+        }
+
+        public void Save()
+        {
+            if (string.IsNullOrEmpty(Path))
+                throw new System.Runtime.InteropServices.COMException("Presentation.Save : The presentation has no file name yet.");
+            SaveTo(FullName, true);
+        }
+
+        public void SaveAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
+        {
+            SaveTo(FileName, true);
+        }
+
+        public void SaveCopyAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
+        {
+            PresentationFile.Save(this, FileName);
+        }
+
+        private void SaveTo(string fileName, bool rename)
+        {
+            if (!Application.OnBeforeSave(this))
+                return;
+            PresentationFile.Save(this, fileName);
+            if (rename)
+            {
+                FullName = System.IO.Path.GetFullPath(fileName);
+                Path = System.IO.Path.GetDirectoryName(FullName);
+                Name = System.IO.Path.GetFileName(FullName);
+            }
+            Saved = MsoTriState.msoTrue;
+            Application.OnSave(this);
+        }
+
+        public void Close()
+        {
+            if (IsClosed)
+                return;
+            if (!Application.OnBeforeClose(this))
+                return;
+            Application.OnClose(this);
+            Application.OnCloseFinal(this);
+            foreach (var wnd in Windows.Items.ToArray())
+                Application.RemoveWindow(wnd);
+            Windows.Items.Clear();
+            Application.Presentations.Items.Remove(this);
+            IsClosed = true;
+        }
+
+        public void ApplyTemplate(string FileName)
+        {
+            var other = PresentationFile.Load(Application, FileName);
+            Designs.Items.Clear();
+            foreach (var d in other.Designs)
+            {
+                d.Presentation = this;
+                Designs.Items.Add(d);
+            }
+            foreach (Slide s in Slides)
+                s.CustomLayout = Designs.Item(1).SlideMaster.CustomLayouts.Item(1);
+        }
+
+        public void RemoveDocumentInformation(PpRemoveDocInfoType Type)
+        {
+            BuiltInDocumentProperties.Clear();
+            CustomDocumentProperties.Clear();
+        }
+    }
+}

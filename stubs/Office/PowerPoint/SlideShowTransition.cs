@@ -1,0 +1,10 @@
+// Stand-in for Microsoft.Office.Interop.PowerPoint.SlideShowTransition.
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class SlideShowTransition
+    {
+        public MsoTriState Hidden { get; set; } = MsoTriState.msoFalse;
+    }
+}
