@@ -3,7 +3,7 @@ namespace Microsoft.Office.Core
 {
     public class CharFormat
     {
-        public string Name = "Calibri";
+        public string Name = "Calibri", NameFarEast = "", NameComplexScript = "";
         public float Size = 18;
         public bool Bold, Italic, Underline, Superscript, Subscript;
         public ColorState Color = new ColorState(0);
@@ -14,12 +14,19 @@ namespace Microsoft.Office.Core
         public int IndentLevel = 1;
         public MsoBulletType BulletType = MsoBulletType.msoBulletNone;
         public int BulletChar = 8226;
+        public MsoNumberedBulletStyle BulletStyle = MsoNumberedBulletStyle.msoBulletArabicPeriod;
+        public string BulletFont = "Arial";
+        public bool BulletUseTextColor = true, BulletUseTextFont = false;
+        public float BulletRelativeSize = 1;
+        public ColorState BulletColor = new ColorState(0);
+        public bool LineRuleWithin = true, LineRuleBefore = true, LineRuleAfter = true;
         public float SpaceBefore, SpaceAfter, SpaceWithin = 1, LeftIndent, FirstLineIndent;
 
         public CharFormat Clone()
         {
             var c = (CharFormat)MemberwiseClone();
             c.Color = Color.Clone();
+            c.BulletColor = BulletColor.Clone();
             return c;
         }
 

@@ -11,7 +11,7 @@ namespace Microsoft.Office.Core
 
         public int Count => Items.Count;
 
-        public object Parent { get; internal set; }
+        public dynamic Parent { get; internal set; }
 
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public T this[object index] => Item(index);

@@ -8,9 +8,11 @@ namespace Microsoft.Office.Core
     {
         private readonly IList<CharFormat> chars;
 
-        internal FillFormat(IList<CharFormat> chars) { this.chars = chars; }
+        private readonly bool bullet;
 
-        public ColorFormat ForeColor => new ColorFormat(chars.Select(c => c.Color).ToList());
+        internal FillFormat(IList<CharFormat> chars, bool bullet = false) { this.chars = chars; this.bullet = bullet; }
+
+        public ColorFormat ForeColor => new ColorFormat(chars.Select(c => bullet ? c.BulletColor : c.Color).ToList());
         public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
         public float Transparency { get => chars.Count > 0 ? chars[0].Transparency : 0; set { foreach (var c in chars) c.Transparency = value; } }
 

@@ -8,7 +8,9 @@ namespace Microsoft.Office.Core
     {
         private readonly IList<CharFormat> chars;
 
-        internal Font2(IList<CharFormat> chars) { this.chars = chars; }
+        private readonly bool bullet;
+
+        internal Font2(IList<CharFormat> chars, bool bullet = false) { this.chars = chars; this.bullet = bullet; }
 
         private MsoTriState Tri(System.Func<CharFormat, bool> f)
         {
@@ -18,7 +20,13 @@ namespace Microsoft.Office.Core
             return first ? MsoTriState.msoTrue : MsoTriState.msoFalse;
         }
 
-        public string Name { get => chars[0].Name; set { foreach (var c in chars) c.Name = value; } }
+        public string Name
+        {
+            get => bullet ? chars[0].BulletFont : chars[0].Name;
+            set { foreach (var c in chars) if (bullet) c.BulletFont = value; else c.Name = value; }
+        }
+        public string NameFarEast { get => chars[0].NameFarEast; set { foreach (var c in chars) c.NameFarEast = value; } }
+        public string NameComplexScript { get => chars[0].NameComplexScript; set { foreach (var c in chars) c.NameComplexScript = value; } }
         public float Size { get => chars[0].Size; set { foreach (var c in chars) c.Size = value; } }
         public MsoTriState Bold { get => Tri(c => c.Bold); set { foreach (var c in chars) c.Bold = value == MsoTriState.msoTrue; } }
         public MsoTriState Italic { get => Tri(c => c.Italic); set { foreach (var c in chars) c.Italic = value == MsoTriState.msoTrue; } }
@@ -31,6 +39,6 @@ namespace Microsoft.Office.Core
         public MsoTriState Subscript { get => Tri(c => c.Subscript); set { foreach (var c in chars) c.Subscript = value == MsoTriState.msoTrue; } }
         public float Spacing { get => chars[0].Spacing; set { foreach (var c in chars) c.Spacing = value; } }
         public MsoTextCaps Caps { get => chars[0].Caps; set { foreach (var c in chars) c.Caps = value; } }
-        public FillFormat Fill => new FillFormat(chars);
+        public FillFormat Fill => new FillFormat(chars, bullet);
     }
 }

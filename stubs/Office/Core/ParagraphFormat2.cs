@@ -16,6 +16,10 @@ namespace Microsoft.Office.Core
         public float SpaceWithin { get => chars[0].SpaceWithin; set { foreach (var c in chars) c.SpaceWithin = value; } }
         public float LeftIndent { get => chars[0].LeftIndent; set { foreach (var c in chars) c.LeftIndent = value; } }
         public float FirstLineIndent { get => chars[0].FirstLineIndent; set { foreach (var c in chars) c.FirstLineIndent = value; } }
+        public MsoTriState LineRuleWithin { get => Tri(chars[0].LineRuleWithin); set { foreach (var c in chars) c.LineRuleWithin = value == MsoTriState.msoTrue; } }
+        public MsoTriState LineRuleBefore { get => Tri(chars[0].LineRuleBefore); set { foreach (var c in chars) c.LineRuleBefore = value == MsoTriState.msoTrue; } }
+        public MsoTriState LineRuleAfter { get => Tri(chars[0].LineRuleAfter); set { foreach (var c in chars) c.LineRuleAfter = value == MsoTriState.msoTrue; } }
+        private static MsoTriState Tri(bool b) => b ? MsoTriState.msoTrue : MsoTriState.msoFalse;
         public BulletFormat2 Bullet => new BulletFormat2(chars);
     }
 }

@@ -23,7 +23,7 @@ namespace Microsoft.Office.Core
 
         private List<int[]> Parts => Store.Split(start, length, unit);
 
-        public object Parent => Store.Owner;
+        public dynamic Parent => Store.Owner;
         public int Start => start + 1;
         public int Length => length;
         public int Count => unit == TextUnit.None ? 1 : Parts.Count;

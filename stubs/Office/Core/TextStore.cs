@@ -21,6 +21,7 @@ namespace Microsoft.Office.Core
         public MsoTriState WordWrap = MsoTriState.msoTrue;
         public MsoAutoSize AutoSize = MsoAutoSize.msoAutoSizeNone;
         public MsoVerticalAnchor VerticalAnchor = MsoVerticalAnchor.msoAnchorTop;
+        public MsoHorizontalAnchor HorizontalAnchor = MsoHorizontalAnchor.msoAnchorNone;
         public MsoTextOrientation Orientation = MsoTextOrientation.msoTextOrientationHorizontal;
 
         public int Length => Text.Length;
@@ -111,7 +112,7 @@ namespace Microsoft.Office.Core
                 Formats.Add(f.Clone());
             Default = o.Default.Clone();
             MarginLeft = o.MarginLeft; MarginRight = o.MarginRight; MarginTop = o.MarginTop; MarginBottom = o.MarginBottom;
-            WordWrap = o.WordWrap; AutoSize = o.AutoSize; VerticalAnchor = o.VerticalAnchor; Orientation = o.Orientation;
+            WordWrap = o.WordWrap; HorizontalAnchor = o.HorizontalAnchor; AutoSize = o.AutoSize; VerticalAnchor = o.VerticalAnchor; Orientation = o.Orientation;
         }
     }
 }

@@ -22,6 +22,11 @@ namespace Microsoft.Office.Interop.PowerPoint
             set { foreach (var c in chars) c.BulletType = value == MsoTriState.msoTrue ? (c.BulletType == MsoBulletType.msoBulletNone ? MsoBulletType.msoBulletUnnumbered : c.BulletType) : MsoBulletType.msoBulletNone; }
         }
 
+        public MsoTriState UseTextColor { get => chars[0].BulletUseTextColor ? MsoTriState.msoTrue : MsoTriState.msoFalse; set { foreach (var c in chars) c.BulletUseTextColor = value == MsoTriState.msoTrue; } }
+        public MsoTriState UseTextFont { get => chars[0].BulletUseTextFont ? MsoTriState.msoTrue : MsoTriState.msoFalse; set { foreach (var c in chars) c.BulletUseTextFont = value == MsoTriState.msoTrue; } }
+        public float RelativeSize { get => chars[0].BulletRelativeSize; set { foreach (var c in chars) c.BulletRelativeSize = value; } }
+        public Font Font => new Font(chars, true);
+        public MsoNumberedBulletStyle Style { get => chars[0].BulletStyle; set { foreach (var c in chars) { c.BulletStyle = value; c.BulletType = MsoBulletType.msoBulletNumbered; } } }
         public int Character { get => chars[0].BulletChar; set { foreach (var c in chars) c.BulletChar = value; } }
     }
 }

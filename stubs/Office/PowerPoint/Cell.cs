@@ -11,7 +11,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public Shape Shape { get; }
-        public MsoTriState Selected { get; set; } = MsoTriState.msoFalse;
+        public bool Selected { get; set; }
 
         public void Merge(Cell MergeTo)
         {

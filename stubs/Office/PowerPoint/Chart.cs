@@ -9,7 +9,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal Chart(Shape shape, XlChartType type) { this.shape = shape; ChartType = type; }
 
-        public object Parent => shape;
+        public dynamic Parent => shape;
         public XlChartType ChartType { get; set; }
         public bool HasTitle { get; set; }
         public bool HasLegend { get; set; } = true;

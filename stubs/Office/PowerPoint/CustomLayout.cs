@@ -14,11 +14,15 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal PpSlideLayout LayoutType;
 
         public Master Master { get; }
-        public object Parent => Master;
+        public dynamic Parent => Master;
         public Design Design => Master.Design;
         public string Name { get; set; }
         public Shapes Shapes { get; }
         public Tags Tags { get; } = new Tags();
+        public string MatchingName { get; set; } = "";
+        public Microsoft.Office.Core.MsoTriState Preserved { get; set; }
+        public Microsoft.Office.Core.ThemeColorScheme ThemeColorScheme => Design.Theme.ThemeColorScheme;
+        public ColorScheme ColorScheme => new ColorScheme(Design.Theme.ThemeColorScheme);
         public int Index => Master.CustomLayouts.Items.IndexOf(this) + 1;
 
         public void Delete() => Master.CustomLayouts.Items.Remove(this);

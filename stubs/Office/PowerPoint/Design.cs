@@ -12,9 +12,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal Presentation Presentation;
 
-        public object Parent => Presentation;
+        public dynamic Parent => Presentation;
         public string Name { get; set; }
         public Master SlideMaster { get; }
+        internal Microsoft.Office.Core.OfficeTheme Theme = new Microsoft.Office.Core.OfficeTheme();
         public int Index => Presentation.Designs.Items.IndexOf(this) + 1;
         public Microsoft.Office.Core.MsoTriState Preserved { get; set; }
 

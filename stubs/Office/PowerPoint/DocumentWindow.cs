@@ -17,7 +17,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Presentation Presentation { get; }
         public Application Application => Presentation.Application;
-        public object Parent => Application;
+        public dynamic Parent => Application;
         public int HWND { get; }
         public View View { get; }
         public Selection Selection { get; }
@@ -29,6 +29,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float Top { get; set; }
         public float Width { get; set; } = 720;
         public float Height { get; set; } = 540;
+        public int SplitHorizontal { get; set; } = 15;
+        public int SplitVertical { get; set; } = 80;
         public PpWindowState WindowState { get; set; } = PpWindowState.ppWindowNormal;
         public MsoTriState Active => Application.activeWindow == this ? MsoTriState.msoTrue : MsoTriState.msoFalse;
 
@@ -55,6 +57,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             return null;
         }
+
+        public void FitToPage() => View.ZoomToFit = MsoTriState.msoTrue;
 
         public void Activate() => Application.Activate(this);
 

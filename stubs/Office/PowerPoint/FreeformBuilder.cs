@@ -10,6 +10,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         private readonly Shapes shapes;
         private readonly List<float[]> points = new List<float[]>();
+        private readonly List<MsoSegmentType> segments = new List<MsoSegmentType> { MsoSegmentType.msoSegmentLine };
 
         internal FreeformBuilder(Shapes shapes, float x, float y)
         {
@@ -24,9 +25,13 @@ namespace Microsoft.Office.Interop.PowerPoint
                 points.Add(new[] { X1, Y1 });
                 points.Add(new[] { X2, Y2 });
                 points.Add(new[] { X3, Y3 });
+                segments.AddRange(new[] { SegmentType, SegmentType, SegmentType });
             }
             else
+            {
                 points.Add(new[] { X1, Y1 });
+                segments.Add(SegmentType);
+            }
         }
 
         public Shape ConvertToShape()
@@ -34,7 +39,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             float l = points.Min(p => p[0]), t = points.Min(p => p[1]);
             float r = points.Max(p => p[0]), b = points.Max(p => p[1]);
             var s = new Shape(MsoShapeType.msoFreeform, l, t, r - l, b - t) { AutoShapeType = MsoAutoShapeType.msoShapeNotPrimitive };
-            s.Nodes = new ShapeNodes(points);
+            s.nodes = new ShapeNodes(s, points, segments);
             return shapes.Add(s);
         }
     }

@@ -17,10 +17,13 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public Design Design { get; }
-        public object Parent => Design;
+        public dynamic Parent => Design;
         public string Name { get => Design.Name; set => Design.Name = value; }
         public Shapes Shapes { get; }
         public CustomLayouts CustomLayouts { get; }
+        public OfficeTheme Theme => Design.Theme;
+        public ColorScheme ColorScheme => new ColorScheme(Design.Theme.ThemeColorScheme);
+        public TextStyles TextStyles { get; } = new TextStyles();
         public Tags Tags { get; } = new Tags();
         public float Width => Design.Presentation.PageSetup.SlideWidth;
         public float Height => Design.Presentation.PageSetup.SlideHeight;

@@ -22,7 +22,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public Application Application { get; }
-        public object Parent => Application;
+        public dynamic Parent => Application;
         public Slides Slides { get; }
         public Designs Designs { get; }
         public Master SlideMaster => Designs.Item(1).SlideMaster;
@@ -38,6 +38,9 @@ namespace Microsoft.Office.Interop.PowerPoint
         public DocumentProperties BuiltInDocumentProperties { get; } = new DocumentProperties();
         public DocumentProperties CustomDocumentProperties { get; } = new DocumentProperties();
         public SectionProperties SectionProperties { get; } = new SectionProperties();
+        public Permission Permission { get; } = new Permission();
+        public bool InMergeMode => false;
+        public MsoLanguageID DefaultLanguageID { get; set; } = MsoLanguageID.msoLanguageIDEnglishUS;
         public bool IsClosed { get; private set; }
 
         public DocumentWindow NewWindow()

@@ -28,7 +28,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal bool IsDeleted => ParentGroup != null ? ParentGroup.IsDeleted || !ParentGroup.Children.Contains(this) : Owner == null || !Owner.Items.Contains(this) || (Slide != null && Slide.IsDeleted);
         internal Slide Slide => (ParentGroup ?? this).Owner?.Slide;
 
-        public object Parent => ParentGroup != null ? ParentGroup.Owner?.Parent : Owner?.Parent;
+        public dynamic Parent => ParentGroup != null ? ParentGroup.Owner?.Parent : Owner?.Parent;
         public Application Application => Slide?.Application;
         public MsoShapeType Type { get; internal set; }
         public MsoAutoShapeType AutoShapeType { get; set; } = MsoAutoShapeType.msoShapeRectangle;
@@ -43,12 +43,36 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
         public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoFalse;
         public MsoTriState Connector { get; internal set; } = MsoTriState.msoFalse;
+        internal MsoConnectorType ConnectorType = MsoConnectorType.msoConnectorStraight;
+        public MsoShapeStyleIndex ShapeStyle { get; set; } = MsoShapeStyleIndex.msoShapeStylePreset1;
+        public ConnectorFormat ConnectorFormat => new ConnectorFormat(this);
         public Adjustments Adjustments { get; } = new Adjustments();
         public FillFormat Fill { get; } = new FillFormat();
         public LineFormat Line { get; } = new LineFormat();
         public ShadowFormat Shadow { get; } = new ShadowFormat();
         public PlaceholderFormat PlaceholderFormat { get; internal set; }
-        public ShapeNodes Nodes { get; internal set; }
+        internal ShapeNodes nodes;
+
+        /// <summary>The outline's nodes; a shape that has none yet gets its bounding rectangle's corners.</summary>
+        public ShapeNodes Nodes
+        {
+            get
+            {
+                if (nodes == null)
+                    nodes = new ShapeNodes(this, new[] { new[] { left, top }, new[] { left + width, top }, new[] { left + width, top + height }, new[] { left, top + height }, new[] { left, top } });
+                return nodes;
+            }
+        }
+
+        /// <summary>Sets the bounds from the nodes, as PowerPoint does after a node edit.</summary>
+        internal void FitToNodes(float l, float t, float r, float b)
+        {
+            left = l;
+            top = t;
+            width = r - l;
+            height = b - t;
+            Changed();
+        }
         public Table Table { get; internal set; }
         public Chart Chart { get; internal set; }
         public MsoTriState HasTable => Table != null ? MsoTriState.msoTrue : MsoTriState.msoFalse;
@@ -361,10 +385,11 @@ namespace Microsoft.Office.Interop.PowerPoint
                 LockAspectRatio = LockAspectRatio,
                 Connector = Connector,
                 PictureFile = PictureFile,
-                Nodes = Nodes,
             };
             if (PlaceholderFormat != null)
                 c.PlaceholderFormat = new PlaceholderFormat(PlaceholderFormat.Type) { Name = PlaceholderFormat.Name };
+            if (nodes != null)
+                c.nodes = new ShapeNodes(c, nodes.Items.Select(n => new[] { n.X, n.Y }));
             Tags.CopyTo(c.Tags);
             c.Adjustments.CopyFrom(Adjustments);
             c.Fill.CopyFrom(Fill);

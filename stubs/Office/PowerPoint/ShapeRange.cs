@@ -29,7 +29,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 a(s);
         }
 
-        public object Parent => First.Parent;
+        public dynamic Parent => First.Parent;
         public Application Application => First.Application;
         public MsoShapeType Type => Items.Count > 1 ? MsoShapeType.msoShapeTypeMixed : First.Type;
         public MsoAutoShapeType AutoShapeType { get => First.AutoShapeType; set => Each(s => s.AutoShapeType = value); }
@@ -167,6 +167,11 @@ namespace Microsoft.Office.Interop.PowerPoint
                     case MsoAlignCmd.msoAlignBottoms: s.Top = b - s.Height; break;
                     case MsoAlignCmd.msoAlignMiddles: s.Top = (t + b - s.Height) / 2; break;
                 }
+        }
+
+        public void Export(string PathName, PpShapeFormat Filter, int ScaleWidth = 0, int ScaleHeight = 0, PpExportMode ExportMode = PpExportMode.ppRelativeToSlide)
+        {
+            SlideRenderer.Export(First.Slide, Items, PathName, ScaleWidth, ScaleHeight);
         }
 
         public void PickUp() => First.PickUp();

@@ -58,6 +58,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             var s = AddLine(BeginX, BeginY, EndX, EndY);
             s.Connector = MsoTriState.msoTrue;
+            s.ConnectorType = Type;
             return s;
         }
 

@@ -18,7 +18,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal Presentation Presentation;
         internal bool IsDeleted => !Presentation.Slides.Items.Contains(this);
 
-        public object Parent => Presentation;
+        public dynamic Parent => Presentation;
         public Application Application => Presentation.Application;
         public Shapes Shapes { get; }
         public Tags Tags { get; } = new Tags();
@@ -30,8 +30,16 @@ namespace Microsoft.Office.Interop.PowerPoint
         public PpSlideLayout Layout { get => CustomLayout?.LayoutType ?? PpSlideLayout.ppLayoutBlank; set => CustomLayout = Presentation.SlideMaster.CustomLayouts.Items.FirstOrDefault(l => l.LayoutType == value) ?? CustomLayout; }
         public Design Design => CustomLayout?.Design ?? Presentation.Designs.Item(1);
         public Master Master => Design.SlideMaster;
+        public ThemeColorScheme ThemeColorScheme => Design.Theme.ThemeColorScheme;
+        public ColorScheme ColorScheme => new ColorScheme(Design.Theme.ThemeColorScheme);
         public SlideShowTransition SlideShowTransition { get; } = new SlideShowTransition();
         public int sectionIndex { get; set; } = 1;
+
+        /// <summary>Writes a picture of the slide (see SlideRenderer).</summary>
+        public void Export(string FileName, string FilterName, int ScaleWidth = 0, int ScaleHeight = 0)
+        {
+            SlideRenderer.Export(this, Shapes.Items, FileName, ScaleWidth, ScaleHeight);
+        }
 
         public void Select()
         {

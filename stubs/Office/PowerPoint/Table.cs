@@ -24,7 +24,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
         }
 
-        public object Parent => shape;
+        public dynamic Parent => shape;
         public Rows Rows => new Rows(this);
         public Columns Columns => new Columns(this);
 

@@ -9,7 +9,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal TextFrame(TextStore store) { this.store = store; }
 
-        public object Parent => store.Owner;
+        public dynamic Parent => store.Owner;
         public TextRange TextRange => new TextRange(store, 0, store.Length, TextUnit.None);
         public MsoTriState HasText => store.Length > 0 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
         public float MarginLeft { get => store.MarginLeft; set => store.MarginLeft = value; }

@@ -9,7 +9,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal TextFrame2(TextStore store) { this.store = store; }
 
-        public object Parent => store.Owner;
+        public dynamic Parent => store.Owner;
         public TextRange2 TextRange => new TextRange2(store, 0, store.Length, TextUnit.None);
         public MsoTriState HasText => store.Length > 0 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
         public float MarginLeft { get => store.MarginLeft; set => store.MarginLeft = value; }
@@ -19,6 +19,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTriState WordWrap { get => store.WordWrap; set => store.WordWrap = value; }
         public MsoAutoSize AutoSize { get => store.AutoSize; set => store.AutoSize = value; }
         public MsoVerticalAnchor VerticalAnchor { get => store.VerticalAnchor; set => store.VerticalAnchor = value; }
+        public MsoHorizontalAnchor HorizontalAnchor { get => store.HorizontalAnchor; set => store.HorizontalAnchor = value; }
         public MsoTextOrientation Orientation { get => store.Orientation; set => store.Orientation = value; }
 
         public void DeleteText() => store.SetText("");

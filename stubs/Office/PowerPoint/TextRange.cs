@@ -17,7 +17,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         private static TextRange Of(TextRange2 x) => x == null ? null : new TextRange(x);
 
-        public object Parent => r.Parent;
+        public dynamic Parent => r.Parent;
         public string Text { get => r.Text; set => r.Text = value; }
         public int Start => r.Start;
         public int Length => r.Length;

@@ -16,7 +16,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Microsoft.Office.Core.MsoTriState DisplaySlideMiniature { get; set; }
 
         /// <summary>The slide shown; the first slide while none was chosen.</summary>
-        public object Slide
+        public dynamic Slide
         {
             get
             {
