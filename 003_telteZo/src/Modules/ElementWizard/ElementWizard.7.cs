@@ -7,8 +7,6 @@ using DevExpress.XtraLayout;
 using telteZo.Core;
 using telteZo.Forms;
 using telteZo.Helpers;
-using telteZo.Setup;
-using telteZo.Splashscreen;
 using telteZo.Styles;
 using QRCoder;
 using System;
@@ -501,7 +499,7 @@ namespace telteZo.Modules.ElementWizard
 										// The tick count in the name keeps each temporary file
 										// distinct. The finally block below deletes the file
 										// whether or not the picture was added.
-										tmpthumb = Environment.ExpandEnvironmentVariables(@"%temp%\ee4p_createhandbook_" + DateTime.Now.Ticks + ".png");
+										tmpthumb = Environment.ExpandEnvironmentVariables(@"%temp%\rendavo_createhandbook_" + DateTime.Now.Ticks + ".png");
 										tmpimg.Save(tmpthumb, System.Drawing.Imaging.ImageFormat.Png);
 									}
 								}
