@@ -6,7 +6,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using static telteZo.Helpers.FormatHelpers;
-using static telteZo.Helpers.HyperlinkHelpers;
 using static telteZo.Helpers.PowerPointHelpers;
 using static telteZo.Helpers.UiHelpers;
 

@@ -9,9 +9,7 @@ using System.Windows.Forms;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using Table = Microsoft.Office.Interop.PowerPoint.Table;
 
-using static telteZo.Helpers.CommonHelpers;
 using static telteZo.Helpers.PowerPointHelpers;
-using static telteZo.Helpers.SettingsHelpers;
 using static telteZo.Helpers.FormatHelpers;
 
 namespace telteZo.Modules.SmartElements.Elements
