@@ -447,6 +447,8 @@ namespace telteZo.Helpers
             return (int)GetDpiForSystem();
         }
 
+        public static int Dpi => GetSystemDpi();
+
         public static void LogError(string message)
         {
             // Setting logLevel to 0 turns off file logging only. Event log writes made elsewhere
