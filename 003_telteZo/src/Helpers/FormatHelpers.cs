@@ -75,7 +75,8 @@ namespace telteZo.Helpers
 
             bool html = ColorHelpers.IsHtml(parts[0]);
             // Neither an HTML colour nor a theme index: nothing to assign.
-            if (!html && !int.TryParse(parts[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out int index)) return;
+            int index = 0;
+            if (!html && !int.TryParse(parts[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out index)) return;
 
             if (html || shp != null)
             {

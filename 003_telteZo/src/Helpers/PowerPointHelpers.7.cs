@@ -120,7 +120,7 @@ namespace telteZo.Helpers
         {
             Presentation pres = null;
             PageSetup pageSetup = null;
-            View view = null;
+            Microsoft.Office.Interop.PowerPoint.View view = null;
             try
             {
                 pres = wnd.Presentation;
