@@ -21,7 +21,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Presentations Presentations { get; }
         public DocumentWindows Windows { get; }
         public CommandBars CommandBars { get; }
-        public int HWND { get; }
+        /// <summary>The main window handle; the host sets it to its own window.</summary>
+        public int HWND { get; set; }
         public string Version { get; set; } = "16.0";
         public string Build { get; set; } = "0";
         public string Name => "Microsoft PowerPoint";

@@ -18,7 +18,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Presentation Presentation { get; }
         public Application Application => Presentation.Application;
         public dynamic Parent => Application;
-        public int HWND { get; }
+        /// <summary>The window handle; the host sets it to the window it shows this one in.</summary>
+        public int HWND { get; set; }
         public View View { get; }
         public Selection Selection { get; }
         public Panes Panes { get; }

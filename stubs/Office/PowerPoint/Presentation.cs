@@ -38,6 +38,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public DocumentProperties BuiltInDocumentProperties { get; } = new DocumentProperties();
         public DocumentProperties CustomDocumentProperties { get; } = new DocumentProperties();
         public SectionProperties SectionProperties { get; } = new SectionProperties();
+        public SlideShowSettings SlideShowSettings => new SlideShowSettings(this);
         public Permission Permission { get; } = new Permission();
         public bool InMergeMode => false;
         public MsoLanguageID DefaultLanguageID { get; set; } = MsoLanguageID.msoLanguageIDEnglishUS;

@@ -12,6 +12,9 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
+        // XML keeps no carriage returns or vertical tabs: paragraph ends are written as new lines, line breaks as U+2028.
+        private const char LineBreak = '\u2028';
+
         public static void Save(Presentation pres, string fileName)
         {
             var root = new XElement("presentation",
@@ -74,7 +77,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                     new XAttribute("font", f.Name), new XAttribute("size", F(f.Size)), new XAttribute("bold", f.Bold), new XAttribute("italic", f.Italic),
                     new XAttribute("underline", f.Underline), new XAttribute("rgb", f.Color.Rgb), new XAttribute("theme", f.Color.Theme),
                     new XAttribute("align", f.Alignment), new XAttribute("level", f.IndentLevel), new XAttribute("bullet", f.BulletType),
-                    t.Text.ToString(p[0], p[1]));
+                    t.Text.ToString(p[0], p[1]).Replace('\r', '\n').Replace('\v', LineBreak));
             }));
 
         public static Presentation Load(Application app, string fileName)
@@ -218,7 +221,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 };
                 f.Color.SetRgb((int)r.Attribute("rgb"));
                 f.Color.SetTheme(Enum(r, "theme", MsoThemeColorIndex.msoNotThemeColor));
-                foreach (char c in r.Value)
+                foreach (char c in r.Value.Replace('\n', '\r').Replace(LineBreak, '\v'))
                 {
                     store.Text.Append(c);
                     store.Formats.Add(f.Clone());

@@ -106,6 +106,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             var s = new Shape(MsoShapeType.msoPlaceholder, Left < 0 ? 36 : Left, Top < 0 ? 36 : Top, Width < 0 ? 648 : Width, Height < 0 ? 100 : Height);
             s.PlaceholderFormat = new PlaceholderFormat(Type);
+            s.Fill.Visible = MsoTriState.msoFalse;
+            s.Line.Visible = MsoTriState.msoFalse;
             return Add(s);
         }
 

@@ -1,11 +1,20 @@
 // Stand-in for Microsoft.Office.Interop.PowerPoint.SlideShowWindow.
+using Microsoft.Office.Core;
+
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class SlideShowWindow
     {
-        public SlideShowWindow(Presentation pres) { Presentation = pres; HWND = Application.NewHwnd(); }
+        internal SlideShowWindow(Presentation pres, DocumentWindow from)
+        {
+            Presentation = pres;
+            HWND = Application.NewHwnd();
+            View = new SlideShowView(this, from);
+        }
+
         public Presentation Presentation { get; }
-        public int HWND { get; }
-        public Microsoft.Office.Core.MsoTriState IsFullScreen { get; set; } = Microsoft.Office.Core.MsoTriState.msoTrue;
+        public int HWND { get; set; }
+        public SlideShowView View { get; }
+        public MsoTriState IsFullScreen { get; set; } = MsoTriState.msoTrue;
     }
 }

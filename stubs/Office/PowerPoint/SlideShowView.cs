@@ -1,0 +1,25 @@
+// Stand-in for Microsoft.Office.Interop.PowerPoint.SlideShowView: Exit ends the show (SlideShowEnd, then the window is active again).
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class SlideShowView
+    {
+        private readonly SlideShowWindow ssw;
+        private readonly DocumentWindow from;
+
+        internal SlideShowView(SlideShowWindow ssw, DocumentWindow from)
+        {
+            this.ssw = ssw;
+            this.from = from;
+        }
+
+        public void Exit()
+        {
+            var app = ssw.Presentation.Application;
+            if (!app.SlideShowWindows.Items.Remove(ssw))
+                return;
+            app.RaiseSlideShowEnd(ssw.Presentation);
+            if (from != null && app.Windows.Items.Contains(from))
+                app.Activate(from);
+        }
+    }
+}

@@ -1,0 +1,105 @@
+// Stand-in for PowerPoint's slide editing pane: draws the window's current slide and lets the user select shapes
+// (click, Ctrl+click to add, double-click to select the shape's text).
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+
+namespace PowerPoint
+{
+    public class SlideCanvas : Panel
+    {
+        private float scale = 1;
+        private PointF origin;
+
+        public SlideCanvas()
+        {
+            DoubleBuffered = true;
+            BackColor = Color.FromArgb(230, 230, 230);
+            Dock = DockStyle.Fill;
+        }
+
+        public DocumentWindow Window { get; set; }
+
+        private Slide CurrentSlide
+        {
+            get
+            {
+                try
+                {
+                    return Window?.Presentation.Slides.Count > 0 ? (Slide)Window.View.Slide : null;
+                }
+                catch (System.Runtime.InteropServices.COMException)
+                {
+                    return null;
+                }
+            }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            var slide = CurrentSlide;
+            if (slide == null)
+                return;
+            var ps = ((Presentation)slide.Parent).PageSetup;
+            scale = Math.Min((Width - 20) / ps.SlideWidth, (Height - 20) / ps.SlideHeight);
+            if (scale <= 0)
+                return;
+            origin = new PointF((Width - ps.SlideWidth * scale) / 2, (Height - ps.SlideHeight * scale) / 2);
+            var screen = PointToScreen(Point.Round(origin));
+            Window.SlideScreenLeft = screen.X;
+            Window.SlideScreenTop = screen.Y;
+            Window.View.Zoom = (int)Math.Round(scale * 100 * 72 / 96);
+            var g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            g.TranslateTransform(origin.X, origin.Y);
+            g.ScaleTransform(scale, scale);
+            g.FillRectangle(Brushes.White, 0, 0, ps.SlideWidth, ps.SlideHeight);
+            foreach (var s in slide.Shapes)
+                SlideRenderer.Draw(g, s, slide.ThemeColorScheme);
+            using (var pen = new Pen(Color.DodgerBlue, 1.5f / scale) { DashStyle = DashStyle.Dash })
+            {
+                var sel = Window.Selection;
+                if (sel.Type == PpSelectionType.ppSelectionShapes || sel.Type == PpSelectionType.ppSelectionText)
+                    foreach (var s in (sel.HasChildShapeRange ? sel.ChildShapeRange : sel.ShapeRange))
+                        g.DrawRectangle(pen, s.Left, s.Top, s.Width, s.Height);
+            }
+        }
+
+        private Shape HitTest(Point p)
+        {
+            var slide = CurrentSlide;
+            if (slide == null)
+                return null;
+            float x = (p.X - origin.X) / scale, y = (p.Y - origin.Y) / scale;
+            return slide.Shapes.Reverse().FirstOrDefault(s => x >= s.Left && x <= s.Left + s.Width && y >= s.Top && y <= s.Top + s.Height);
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            Focus();
+            if (Window == null)
+                return;
+            var shape = HitTest(e.Location);
+            if (shape != null)
+                shape.Select((ModifierKeys & Keys.Control) != 0 ? MsoTriState.msoFalse : MsoTriState.msoTrue);
+            else
+                Window.Selection.Unselect();
+            Invalidate();
+        }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            var shape = HitTest(e.Location);
+            if (shape != null && shape.HasTextFrame == MsoTriState.msoTrue)
+                shape.TextFrame.TextRange.Select();
+            Invalidate();
+        }
+    }
+}
