@@ -20,6 +20,14 @@ namespace Microsoft.Office.Core
         public float RelativeSize { get => chars[0].BulletRelativeSize; set { foreach (var c in chars) c.BulletRelativeSize = value; } }
         public Font2 Font => new Font2(chars, true);
         public MsoNumberedBulletStyle Style { get => chars[0].BulletStyle; set { foreach (var c in chars) { c.BulletStyle = value; c.BulletType = MsoBulletType.msoBulletNumbered; } } }
+        public int StartValue { get => chars[0].BulletStartValue; set { foreach (var c in chars) c.BulletStartValue = value; } }
+
+        public void Picture(string FileName)
+        {
+            foreach (var c in chars)
+                c.BulletType = MsoBulletType.msoBulletPicture;
+        }
+
         public int Character { get => chars[0].BulletChar; set { foreach (var c in chars) { c.BulletChar = value; c.BulletType = MsoBulletType.msoBulletUnnumbered; } } }
     }
 }

@@ -8,7 +8,16 @@ namespace Microsoft.Office.Core
         public bool Bold, Italic, Underline, Superscript, Subscript;
         public ColorState Color = new ColorState(0);
         public float Transparency;
-        public float Spacing;
+        public float Spacing, BaselineOffset;
+        public bool AllCaps;
+        public ColorState Highlight = new ColorState(0xFFFFFF);
+        public string NameAscii = "", NameOther = "";
+        public MsoTextDirection TextDirection = MsoTextDirection.msoTextDirectionLeftToRight;
+        public MsoBaselineAlignment BaselineAlignment = MsoBaselineAlignment.msoBaselineAlignAuto;
+        public bool HangingPunctuation = true, ParagraphWordWrap = true;
+        public float RightIndent;
+        public MsoLanguageID LanguageID = MsoLanguageID.msoLanguageIDEnglishUS;
+        public int BulletStartValue = 1;
         public MsoTextCaps Caps = MsoTextCaps.msoNoCaps;
         public MsoParagraphAlignment Alignment = MsoParagraphAlignment.msoAlignLeft;
         public int IndentLevel = 1;
@@ -27,6 +36,7 @@ namespace Microsoft.Office.Core
             var c = (CharFormat)MemberwiseClone();
             c.Color = Color.Clone();
             c.BulletColor = BulletColor.Clone();
+            c.Highlight = Highlight.Clone();
             return c;
         }
 

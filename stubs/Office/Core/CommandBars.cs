@@ -19,6 +19,20 @@ namespace Microsoft.Office.Core
         /// <summary>Ids of built-in commands that are disabled now.</summary>
         public HashSet<string> Disabled { get; } = new HashSet<string>();
 
+        private readonly Dictionary<string, CommandBar> bars = new Dictionary<string, CommandBar>();
+
+        /// <summary>A command bar by name (the ribbon, the status bar, ...); the host sets their heights.</summary>
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
+        public CommandBar this[string Index]
+        {
+            get
+            {
+                if (!bars.TryGetValue(Index, out var bar))
+                    bars[Index] = bar = new CommandBar(Index);
+                return bar;
+            }
+        }
+
         public void ExecuteMso(string idMso)
         {
             if (!Commands.TryGetValue(idMso, out var action) || Disabled.Contains(idMso))

@@ -14,6 +14,7 @@ namespace Microsoft.Office.Core
 
         public ColorFormat ForeColor => new ColorFormat(chars.Select(c => bullet ? c.BulletColor : c.Color).ToList());
         public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
+        public MsoFillType Type => MsoFillType.msoFillSolid;
         public float Transparency { get => chars.Count > 0 ? chars[0].Transparency : 0; set { foreach (var c in chars) c.Transparency = value; } }
 
         public void Solid() => Visible = MsoTriState.msoTrue;

@@ -39,6 +39,15 @@ namespace Microsoft.Office.Core
         public MsoTriState Subscript { get => Tri(c => c.Subscript); set { foreach (var c in chars) c.Subscript = value == MsoTriState.msoTrue; } }
         public float Spacing { get => chars[0].Spacing; set { foreach (var c in chars) c.Spacing = value; } }
         public MsoTextCaps Caps { get => chars[0].Caps; set { foreach (var c in chars) c.Caps = value; } }
+        public MsoTriState Allcaps { get => Tri(c => c.AllCaps); set { foreach (var c in chars) c.AllCaps = value == MsoTriState.msoTrue; } }
+        public float BaselineOffset { get => chars[0].BaselineOffset; set { foreach (var c in chars) c.BaselineOffset = value; } }
+        public string NameAscii { get => chars[0].NameAscii; set { foreach (var c in chars) c.NameAscii = value; } }
+        public string NameOther { get => chars[0].NameOther; set { foreach (var c in chars) c.NameOther = value; } }
+        public ColorFormat Highlight => new ColorFormat(chars.Select(c => c.Highlight).ToList());
+        public GlowFormat Glow { get; } = new GlowFormat();
+        public ReflectionFormat Reflection { get; } = new ReflectionFormat();
+        public Microsoft.Office.Interop.PowerPoint.ShadowFormat Shadow { get; } = new Microsoft.Office.Interop.PowerPoint.ShadowFormat();
+        public Microsoft.Office.Interop.PowerPoint.LineFormat Line { get; } = new Microsoft.Office.Interop.PowerPoint.LineFormat { Visible = MsoTriState.msoFalse };
         public FillFormat Fill => new FillFormat(chars, bullet);
     }
 }

@@ -5,6 +5,7 @@ namespace Microsoft.Office.Core
     {
         msoShapeStyleMixed = -2,
         msoShapeStyleNotAPreset = 0,
-        msoShapeStylePreset1 = 1
+        msoShapeStylePreset1 = 1,
+        msoLineStylePreset1 = 10001
     }
 }

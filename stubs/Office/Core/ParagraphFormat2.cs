@@ -20,6 +20,11 @@ namespace Microsoft.Office.Core
         public MsoTriState LineRuleBefore { get => Tri(chars[0].LineRuleBefore); set { foreach (var c in chars) c.LineRuleBefore = value == MsoTriState.msoTrue; } }
         public MsoTriState LineRuleAfter { get => Tri(chars[0].LineRuleAfter); set { foreach (var c in chars) c.LineRuleAfter = value == MsoTriState.msoTrue; } }
         private static MsoTriState Tri(bool b) => b ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+        public float RightIndent { get => chars[0].RightIndent; set { foreach (var c in chars) c.RightIndent = value; } }
+        public MsoTextDirection TextDirection { get => chars[0].TextDirection; set { foreach (var c in chars) c.TextDirection = value; } }
+        public MsoBaselineAlignment BaselineAlignment { get => chars[0].BaselineAlignment; set { foreach (var c in chars) c.BaselineAlignment = value; } }
+        public MsoTriState HangingPunctuation { get => Tri(chars[0].HangingPunctuation); set { foreach (var c in chars) c.HangingPunctuation = value == MsoTriState.msoTrue; } }
+        public MsoTriState WordWrap { get => Tri(chars[0].ParagraphWordWrap); set { foreach (var c in chars) c.ParagraphWordWrap = value == MsoTriState.msoTrue; } }
         public BulletFormat2 Bullet => new BulletFormat2(chars);
     }
 }

@@ -38,6 +38,14 @@ namespace Microsoft.Office.Core
             }
         }
 
+        public MsoLanguageID LanguageID { get => Store.FormatsOf(start, length)[0].LanguageID; set { foreach (var f in Store.FormatsOf(start, length)) f.LanguageID = value; } }
+
+        /// <summary>Equation zones; the stand-in keeps no equations, so this is an empty range.</summary>
+        public TextRange2 get_MathZones(int Start = -1, int Length = -1) => new TextRange2(Store, start, 0, TextUnit.None);
+
+        /// <summary>Copies the text to the Windows clipboard.</summary>
+        public void Copy() => System.Windows.Forms.Clipboard.SetText(Text);
+
         public Font2 Font => new Font2(Store.FormatsOf(start, length));
         public ParagraphFormat2 ParagraphFormat => new ParagraphFormat2(Store.ParagraphFormatsOf(start, length));
 

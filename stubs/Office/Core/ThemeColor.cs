@@ -3,7 +3,9 @@ namespace Microsoft.Office.Core
 {
     public class ThemeColor
     {
-        internal ThemeColor(int rgb) { RGB = rgb; }
+        internal ThemeColor(int rgb, MsoThemeColorSchemeIndex index) { RGB = rgb; ThemeColorSchemeIndex = index; }
+
+        public MsoThemeColorSchemeIndex ThemeColorSchemeIndex { get; }
 
         public int RGB { get; set; }
     }

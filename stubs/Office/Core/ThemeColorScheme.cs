@@ -8,9 +8,9 @@ namespace Microsoft.Office.Core
     {
         internal readonly ThemeColor[] colors =
         {
-            new ThemeColor(0x000000), new ThemeColor(0xFFFFFF), new ThemeColor(0x7A4744), new ThemeColor(0xE1ECE7),
-            new ThemeColor(0xC47244), new ThemeColor(0x317DED), new ThemeColor(0xA5A5A5), new ThemeColor(0x00C0FF),
-            new ThemeColor(0xC69B5B), new ThemeColor(0x47AD70), new ThemeColor(0xC17805), new ThemeColor(0x7F3F95),
+            new ThemeColor(0x000000, (MsoThemeColorSchemeIndex)1), new ThemeColor(0xFFFFFF, (MsoThemeColorSchemeIndex)2), new ThemeColor(0x7A4744, (MsoThemeColorSchemeIndex)3), new ThemeColor(0xE1ECE7, (MsoThemeColorSchemeIndex)4),
+            new ThemeColor(0xC47244, (MsoThemeColorSchemeIndex)5), new ThemeColor(0x317DED, (MsoThemeColorSchemeIndex)6), new ThemeColor(0xA5A5A5, (MsoThemeColorSchemeIndex)7), new ThemeColor(0x00C0FF, (MsoThemeColorSchemeIndex)8),
+            new ThemeColor(0xC69B5B, (MsoThemeColorSchemeIndex)9), new ThemeColor(0x47AD70, (MsoThemeColorSchemeIndex)10), new ThemeColor(0xC17805, (MsoThemeColorSchemeIndex)11), new ThemeColor(0x7F3F95, (MsoThemeColorSchemeIndex)12),
         };
 
         public int Count => colors.Length;

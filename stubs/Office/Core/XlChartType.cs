@@ -17,6 +17,17 @@ namespace Microsoft.Office.Core
         xlArea = 1,
         xlAreaStacked = 76,
         xlBubble = 15,
-        xlRadar = -4151
+        xlRadar = -4151,
+        xl3DArea = -4098,
+        xl3DColumn = -4100,
+        xl3DLine = -4101,
+        xl3DPie = -4102,
+        xl3DPieExploded = 70,
+        xlAreaStacked100 = 77,
+        xlBarOfPie = 71,
+        xlBubble3DEffect = 87,
+        xlDoughnutExploded = 80,
+        xlPieExploded = 69,
+        xlPieOfPie = 68
     }
 }

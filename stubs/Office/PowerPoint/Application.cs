@@ -62,6 +62,11 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
         }
 
+        public FileDialog get_FileDialog(MsoFileDialogType Type) => new FileDialog(Type);
+
+        [System.Runtime.CompilerServices.IndexerName("FileDialog")]
+        public FileDialog this[MsoFileDialogType Type] => get_FileDialog(Type);
+
         public void StartNewUndoEntry() => UndoEntries++;
 
         public object Run(string MacroName, params object[] safeArrayOfParams)

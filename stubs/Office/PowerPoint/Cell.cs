@@ -12,6 +12,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Shape Shape { get; }
         public bool Selected { get; set; }
+        public Borders Borders { get; } = new Borders();
 
         public void Merge(Cell MergeTo)
         {

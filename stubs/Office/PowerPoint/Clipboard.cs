@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public static class Clipboard
+    internal static class Clipboard
     {
         private static readonly Shapes holder = new Shapes(null);
         internal static List<Slide> Slides = new List<Slide>();

@@ -19,6 +19,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public string Name { get; set; }
         public Shapes Shapes { get; }
         public Tags Tags { get; } = new Tags();
+        public Microsoft.Office.Core.MsoTriState DisplayMasterShapes { get; set; } = Microsoft.Office.Core.MsoTriState.msoTrue;
         public string MatchingName { get; set; } = "";
         public Microsoft.Office.Core.MsoTriState Preserved { get; set; }
         public Microsoft.Office.Core.ThemeColorScheme ThemeColorScheme => Design.Theme.ThemeColorScheme;

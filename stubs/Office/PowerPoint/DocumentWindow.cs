@@ -43,7 +43,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public int PointsToScreenPixelsY(float Points) => SlideScreenTop + (int)Math.Round(Points * View.Zoom / 100f * 96f / 72f);
 
-        public object RangeFromPoint(int X, int Y)
+        public dynamic RangeFromPoint(int X, int Y)
         {
             var slide = View.Slide as Slide;
             if (slide == null)

@@ -15,6 +15,13 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoArrowheadStyle BeginArrowheadStyle { get; set; } = MsoArrowheadStyle.msoArrowheadNone;
         public MsoArrowheadStyle EndArrowheadStyle { get; set; } = MsoArrowheadStyle.msoArrowheadNone;
 
+        public MsoArrowheadLength BeginArrowheadLength { get; set; } = MsoArrowheadLength.msoArrowheadLengthMedium;
+        public MsoArrowheadWidth BeginArrowheadWidth { get; set; } = MsoArrowheadWidth.msoArrowheadWidthMedium;
+        public MsoArrowheadLength EndArrowheadLength { get; set; } = MsoArrowheadLength.msoArrowheadLengthMedium;
+        public MsoArrowheadWidth EndArrowheadWidth { get; set; } = MsoArrowheadWidth.msoArrowheadWidthMedium;
+        public MsoTriState InsetPen { get; set; } = MsoTriState.msoFalse;
+        public MsoPatternType Pattern { get; set; } = MsoPatternType.msoPatternMixed;
+
         internal void CopyFrom(LineFormat o)
         {
             ForeColor.CopyFrom(o.ForeColor);
@@ -26,6 +33,10 @@ namespace Microsoft.Office.Interop.PowerPoint
             Style = o.Style;
             BeginArrowheadStyle = o.BeginArrowheadStyle;
             EndArrowheadStyle = o.EndArrowheadStyle;
+            BeginArrowheadLength = o.BeginArrowheadLength;
+            BeginArrowheadWidth = o.BeginArrowheadWidth;
+            EndArrowheadLength = o.EndArrowheadLength;
+            EndArrowheadWidth = o.EndArrowheadWidth;
         }
     }
 }

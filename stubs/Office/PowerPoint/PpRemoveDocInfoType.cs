@@ -6,6 +6,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         ppRDIComments = 1,
         ppRDIRemovePersonalInformation = 4,
         ppRDIDocumentProperties = 8,
+        ppRDISlideUpdateInformation = 17,
         ppRDIAll = 99
     }
 }

@@ -37,8 +37,20 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTriState Final { get; set; } = MsoTriState.msoFalse;
         public DocumentProperties BuiltInDocumentProperties { get; } = new DocumentProperties();
         public DocumentProperties CustomDocumentProperties { get; } = new DocumentProperties();
-        public SectionProperties SectionProperties { get; } = new SectionProperties();
+        public SectionProperties SectionProperties => sections ?? (sections = new SectionProperties(this));
+        private SectionProperties sections;
         public SlideShowSettings SlideShowSettings => new SlideShowSettings(this);
+        public SlideShowWindow SlideShowWindow
+        {
+            get
+            {
+                foreach (SlideShowWindow w in Application.SlideShowWindows)
+                    if (w.Presentation == this)
+                        return w;
+                throw new System.Runtime.InteropServices.COMException("Presentation.SlideShowWindow : The presentation is not running a slide show.");
+            }
+        }
+        internal NamedSlideShows NamedSlideShows = new NamedSlideShows();
         public Permission Permission { get; } = new Permission();
         public bool InMergeMode => false;
         public MsoLanguageID DefaultLanguageID { get; set; } = MsoLanguageID.msoLanguageIDEnglishUS;

@@ -8,7 +8,17 @@ namespace Microsoft.Office.Interop.PowerPoint
         private readonly List<string> names = new List<string>();
         private readonly List<int> firsts = new List<int>();
 
+        private readonly List<string> ids = new List<string>();
+        private readonly Presentation pres;
+
+        internal SectionProperties(Presentation pres) { this.pres = pres; }
+
         public int Count => names.Count;
+
+        public string SectionID(int sectionIndex) => ids[sectionIndex - 1];
+
+        /// <summary>Slides from the section's first slide up to the next section's.</summary>
+        public int SlidesCount(int sectionIndex) => (sectionIndex < firsts.Count ? firsts[sectionIndex] : pres.Slides.Count + 1) - firsts[sectionIndex - 1];
 
         public string Name(int sectionIndex) => names[sectionIndex - 1];
 
@@ -20,12 +30,14 @@ namespace Microsoft.Office.Interop.PowerPoint
             while (i < firsts.Count && firsts[i] < SlideIndex) i++;
             names.Insert(i, sectionName);
             firsts.Insert(i, SlideIndex);
+            ids.Insert(i, "{" + System.Guid.NewGuid().ToString().ToUpperInvariant() + "}");
             return i + 1;
         }
 
         public int AddSection(int sectionIndex, string sectionName = "")
         {
             names.Insert(sectionIndex - 1, sectionName);
+            ids.Insert(sectionIndex - 1, "{" + System.Guid.NewGuid().ToString().ToUpperInvariant() + "}");
             firsts.Insert(sectionIndex - 1, sectionIndex > 1 ? firsts[sectionIndex - 2] : 1);
             return sectionIndex;
         }
@@ -35,6 +47,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Delete(int sectionIndex, bool deleteSlides)
         {
             names.RemoveAt(sectionIndex - 1);
+            ids.RemoveAt(sectionIndex - 1);
             firsts.RemoveAt(sectionIndex - 1);
         }
     }

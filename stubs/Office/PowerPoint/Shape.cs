@@ -17,6 +17,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             this.top = top;
             this.width = width;
             this.height = height;
+            Tags = new Tags { Parent = this };
             TextStore = new TextStore(this) { Origin = () => new[] { Left, Top } };
         }
 
@@ -36,7 +37,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public string Name { get; set; }
         public string AlternativeText { get; set; } = "";
         public string Title { get; set; } = "";
-        public Tags Tags { get; } = new Tags();
+        public Tags Tags { get; }
         public float Rotation { get; set; }
         public MsoTriState HorizontalFlip { get; internal set; } = MsoTriState.msoFalse;
         public MsoTriState VerticalFlip { get; internal set; } = MsoTriState.msoFalse;
@@ -44,6 +45,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoFalse;
         public MsoTriState Connector { get; internal set; } = MsoTriState.msoFalse;
         internal MsoConnectorType ConnectorType = MsoConnectorType.msoConnectorStraight;
+        public GlowFormat Glow { get; } = new GlowFormat();
+        public ReflectionFormat Reflection { get; } = new ReflectionFormat();
+        public ThreeDFormat ThreeD { get; } = new ThreeDFormat();
+        public ActionSettings ActionSettings { get; } = new ActionSettings();
+        public MsoBlackWhiteMode BlackWhiteMode { get; set; } = MsoBlackWhiteMode.msoBlackWhiteAutomatic;
         public MsoShapeStyleIndex ShapeStyle { get; set; } = MsoShapeStyleIndex.msoShapeStylePreset1;
         public ConnectorFormat ConnectorFormat => new ConnectorFormat(this);
         public Adjustments Adjustments { get; } = new Adjustments();

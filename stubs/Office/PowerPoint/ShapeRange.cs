@@ -45,6 +45,9 @@ namespace Microsoft.Office.Interop.PowerPoint
         public FillFormat Fill => First.Fill;
         public LineFormat Line => First.Line;
         public ShadowFormat Shadow => First.Shadow;
+        public GlowFormat Glow => First.Glow;
+        public ReflectionFormat Reflection => First.Reflection;
+        public MsoBlackWhiteMode BlackWhiteMode { get => First.BlackWhiteMode; set => Each(s => s.BlackWhiteMode = value); }
         public TextFrame TextFrame => First.TextFrame;
         public TextFrame2 TextFrame2 => First.TextFrame2;
         public MsoTriState HasTextFrame => First.HasTextFrame;

@@ -13,6 +13,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             Name = "Slide" + SlideID;
             CustomLayout = layout;
             Shapes = new Shapes(this);
+            Tags = new Tags { Parent = this };
         }
 
         internal Presentation Presentation;
@@ -21,7 +22,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public dynamic Parent => Presentation;
         public Application Application => Presentation.Application;
         public Shapes Shapes { get; }
-        public Tags Tags { get; } = new Tags();
+        public Tags Tags { get; }
         public string Name { get; set; }
         public int SlideID { get; internal set; }
         public int SlideIndex => Presentation.Slides.Items.IndexOf(this) + 1;
@@ -32,6 +33,28 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Master Master => Design.SlideMaster;
         public ThemeColorScheme ThemeColorScheme => Design.Theme.ThemeColorScheme;
         public ColorScheme ColorScheme => new ColorScheme(Design.Theme.ThemeColorScheme);
+        public MsoTriState FollowMasterBackground { get; set; } = MsoTriState.msoTrue;
+        public MsoTriState DisplayMasterShapes { get; set; } = MsoTriState.msoTrue;
+        public ShapeRange Background => new ShapeRange(new[] { background });
+        private readonly Shape background = new Shape(MsoShapeType.msoAutoShape, 0, 0, 0, 0) { Name = "Background" };
+        public HeadersFooters HeadersFooters { get; } = new HeadersFooters();
+        public MsoTriState HasNotesPage => MsoTriState.msoTrue;
+
+        /// <summary>The notes page: one page with its own shapes (the notes text is its body placeholder).</summary>
+        public SlideRange NotesPage
+        {
+            get
+            {
+                if (notes == null)
+                {
+                    notes = new Slide(Presentation, null) { SlideID = SlideID, Name = "Notes" + SlideID };
+                    notes.Shapes.AddPlaceholder(PpPlaceholderType.ppPlaceholderBody, 54, 300, 612, 400);
+                }
+                return new SlideRange(new[] { notes });
+            }
+        }
+        private Slide notes;
+        public TimeLine TimeLine { get; } = new TimeLine();
         public SlideShowTransition SlideShowTransition { get; } = new SlideShowTransition();
         public int sectionIndex { get; set; } = 1;
 

@@ -8,6 +8,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal SlideShowSettings(Presentation pres) { this.pres = pres; }
 
+        public NamedSlideShows NamedSlideShows => pres.NamedSlideShows;
+
         public SlideShowWindow Run()
         {
             var app = pres.Application;

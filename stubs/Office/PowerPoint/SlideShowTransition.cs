@@ -6,5 +6,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class SlideShowTransition
     {
         public MsoTriState Hidden { get; set; } = MsoTriState.msoFalse;
+        public PpEntryEffect EntryEffect { get; set; } = PpEntryEffect.ppEffectNone;
+        public float Duration { get; set; }
     }
 }

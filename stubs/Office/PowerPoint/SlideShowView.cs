@@ -1,4 +1,6 @@
 // Stand-in for Microsoft.Office.Interop.PowerPoint.SlideShowView: Exit ends the show (SlideShowEnd, then the window is active again).
+using MsoTriStateAlias = Microsoft.Office.Core.MsoTriState;
+
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class SlideShowView
@@ -10,6 +12,19 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             this.ssw = ssw;
             this.from = from;
+        }
+
+        private int position = 1;
+
+        public int CurrentShowPosition => position;
+        public MsoTriStateAlias IsNamedShow => MsoTriStateAlias.msoFalse;
+        public string SlideShowName => "";
+        public Slide Slide => ssw.Presentation.Slides.Item(position);
+
+        public void GotoSlide(int Index, MsoTriStateAlias ResetSlide = MsoTriStateAlias.msoTrue)
+        {
+            ssw.Presentation.Slides.Item(Index);
+            position = Index;
         }
 
         public void Exit()

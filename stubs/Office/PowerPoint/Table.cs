@@ -25,6 +25,16 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public dynamic Parent => shape;
+        public bool FirstRow { get; set; } = true;
+        public bool LastRow { get; set; }
+        public bool FirstCol { get; set; }
+        public bool LastCol { get; set; }
+        public bool HorizBanding { get; set; } = true;
+        public bool VertBanding { get; set; }
+        public TableStyle Style { get; private set; } = new TableStyle("{5C22544A-7EE6-4342-B048-85BDC9FD1C3A}", "Medium Style 2 - Accent 1");
+
+        public void ApplyStyle(string StyleID = "", bool SaveFormatting = false) => Style = new TableStyle(StyleID, StyleID);
+
         public Rows Rows => new Rows(this);
         public Columns Columns => new Columns(this);
 

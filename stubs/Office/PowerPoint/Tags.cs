@@ -8,6 +8,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal readonly List<KeyValuePair<string, string>> Items = new List<KeyValuePair<string, string>>();
 
         public int Count => Items.Count;
+        public dynamic Parent { get; internal set; }
 
         public string this[string Name] => Find(Name);
 
