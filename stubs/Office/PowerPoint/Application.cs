@@ -64,7 +64,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public FileDialog get_FileDialog(MsoFileDialogType Type) => new FileDialog(Type);
 
-        [System.Runtime.CompilerServices.IndexerName("FileDialog")]
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
         public FileDialog this[MsoFileDialogType Type] => get_FileDialog(Type);
 
         public void StartNewUndoEntry() => UndoEntries++;
