@@ -1,0 +1,8 @@
+// Stand-in for Microsoft.Office.Interop.Outlook.OlDefaultFolders (values the code uses).
+namespace Microsoft.Office.Interop.Outlook
+{
+    public enum OlDefaultFolders
+    {
+        olFolderInbox = 6
+    }
+}
