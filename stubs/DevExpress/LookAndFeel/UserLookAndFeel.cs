@@ -1,0 +1,19 @@
+// Stands in for DevExpress.LookAndFeel.UserLookAndFeel: the skin settings of a control (plain state).
+namespace DevExpress.LookAndFeel
+{
+    public class UserLookAndFeel
+    {
+        public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
+
+        public string SkinName { get; set; } = "";
+        public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
+        public bool UseDefaultLookAndFeel { get; set; } = true;
+        public bool UseWindowsXPTheme { get; set; }
+
+        public void SetSkinStyle(string skinName)
+        {
+            SkinName = skinName;
+            Style = LookAndFeelStyle.Skin;
+        }
+    }
+}

@@ -1,0 +1,56 @@
+// Stands in for DevExpress.Utils.AppearanceObject: the look values an owner control applies to itself.
+using System;
+using System.Drawing;
+
+namespace DevExpress.Utils
+{
+    public class AppearanceObject
+    {
+        public static Font DefaultFont { get; set; } = System.Windows.Forms.Control.DefaultFont;
+
+        private Font font;
+        private Color backColor = Color.Empty, foreColor = Color.Empty;
+
+        public AppearanceOptions Options { get; } = new AppearanceOptions();
+        public TextOptions TextOptions { get; } = new TextOptions();
+
+        public AppearanceObject()
+        {
+            TextOptions.Changed += (s, e) => OnChanged();
+        }
+
+        /// <summary>Raised when a value that the owner shows changes.</summary>
+        public event EventHandler Changed;
+
+        public Font Font
+        {
+            get { return font ?? DefaultFont; }
+            set { font = value; Options.UseFont = value != null; OnChanged(); }
+        }
+
+        public Color BackColor
+        {
+            get { return backColor; }
+            set { backColor = value; OnChanged(); }
+        }
+
+        public Color ForeColor
+        {
+            get { return foreColor; }
+            set { foreColor = value; OnChanged(); }
+        }
+
+        /// <summary>Puts the values set here on the control.</summary>
+        public void ApplyTo(System.Windows.Forms.Control control)
+        {
+            if (font != null) control.Font = font;
+            if (!backColor.IsEmpty) control.BackColor = backColor;
+            if (!foreColor.IsEmpty) control.ForeColor = foreColor;
+        }
+
+        protected void OnChanged()
+        {
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,56 @@
+// Stands in for DevExpress.XtraEditors.CheckEdit, built on a WinForms CheckBox.
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class CheckEdit : CheckBox
+    {
+        public CheckEdit()
+        {
+            AutoSize = false;
+            Properties.PropertiesChanged += (s, e) =>
+            {
+                Text = Properties.Caption;
+                TabStop = Properties.AllowFocused;
+                AutoCheck = !Properties.ReadOnly;
+            };
+            Properties.Appearance.Changed += (s, e) => Properties.Appearance.ApplyTo(this);
+        }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RepositoryItemCheckEdit Properties { get; } = new RepositoryItemCheckEdit();
+
+        public new AppearanceObject Appearance => Properties.Appearance;
+
+        public object EditValue
+        {
+            get { return Checked ? Properties.ValueChecked : Properties.ValueUnchecked; }
+            set { Checked = value != null && value != DBNull.Value && (Equals(value, Properties.ValueChecked) || value is bool b && b); }
+        }
+
+        public event EventHandler EditValueChanged;
+
+        protected override void OnClick(EventArgs e)
+        {
+            // A checked radio-style edit stays checked when clicked again.
+            if (Properties.CheckStyle == CheckStyles.Radio && Checked) { AutoCheck = false; base.OnClick(e); AutoCheck = !Properties.ReadOnly; return; }
+            base.OnClick(e);
+        }
+
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            if (Checked && Properties.RadioGroupIndex != -1 && Parent != null)
+                foreach (Control c in Parent.Controls)
+                    if (c != this && c is CheckEdit other && other.Properties.RadioGroupIndex == Properties.RadioGroupIndex)
+                        other.Checked = false;
+            base.OnCheckedChanged(e);
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+            Properties.RaiseEditValueChanged(this);
+        }
+    }
+}

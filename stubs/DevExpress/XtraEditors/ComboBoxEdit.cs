@@ -1,0 +1,87 @@
+// Stands in for DevExpress.XtraEditors.ComboBoxEdit, built on a WinForms ComboBox.
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class ComboBoxEdit : ComboBox
+    {
+        private readonly RepositoryItemComboBox properties;
+        private bool syncing;
+
+        public ComboBoxEdit()
+        {
+            properties = CreateRepositoryItem();
+            properties.PropertiesChanged += (s, e) => ApplyProperties();
+            properties.Appearance.Changed += (s, e) => properties.Appearance.ApplyTo(this);
+        }
+
+        protected virtual RepositoryItemComboBox CreateRepositoryItem()
+        {
+            return new RepositoryItemComboBox();
+        }
+
+        public virtual string EditorTypeName => "ComboBoxEdit";
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RepositoryItemComboBox Properties => properties;
+
+        public AppearanceObject Appearance => properties.Appearance;
+
+        public object EditValue
+        {
+            get { return SelectedItem ?? (DropDownStyle == ComboBoxStyle.DropDownList || Text.Length == 0 ? null : Text); }
+            set
+            {
+                int i = value == null ? -1 : Items.IndexOf(value);
+                if (i < 0 && value != null) i = Properties.Items.ToList().FindIndex(o => Equals(o, value) || Equals(Convert.ToString(o), Convert.ToString(value)));
+                if (i >= 0 || DropDownStyle == ComboBoxStyle.DropDownList) SelectedIndex = i;
+                else Text = Convert.ToString(value);
+            }
+        }
+
+        public event EventHandler EditValueChanged;
+
+        private void ApplyProperties()
+        {
+            var p = properties;
+            DropDownStyle = p.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+            MaxDropDownItems = Math.Max(1, Math.Min(100, p.DropDownRows));
+            if (!Items.Cast<object>().SequenceEqual(p.Items))
+            {
+                object selected = SelectedItem;
+                syncing = true;
+                BeginUpdate();
+                Items.Clear();
+                Items.AddRange(p.Items.ToArray());
+                EndUpdate();
+                syncing = false;
+                if (selected != null && Items.Contains(selected)) SelectedItem = selected;
+            }
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            if (syncing) return;
+            base.OnSelectedIndexChanged(e);
+            RaiseEditValueChanged();
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (!syncing && DropDownStyle != ComboBoxStyle.DropDownList && SelectedIndex < 0) RaiseEditValueChanged();
+        }
+
+        private void RaiseEditValueChanged()
+        {
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+            properties.RaiseEditValueChanged(this);
+        }
+    }
+}

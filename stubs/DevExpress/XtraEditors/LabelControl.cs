@@ -1,0 +1,62 @@
+// Stands in for DevExpress.XtraEditors.LabelControl, built on a WinForms Label.
+using System;
+using System.Drawing;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors
+{
+    public class LabelControl : Label
+    {
+        private LabelAutoSizeMode autoSizeMode;
+
+        public LabelControl()
+        {
+            AutoSize = true;
+            Appearance.Changed += (s, e) => ApplyAppearance();
+        }
+
+        public new AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool AllowHtmlString { get; set; }
+        public bool LineVisible { get; set; }
+
+        public LabelAutoSizeMode AutoSizeMode
+        {
+            get { return autoSizeMode; }
+            set { autoSizeMode = value; AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal; FitHeight(); }
+        }
+
+        private void ApplyAppearance()
+        {
+            Appearance.ApplyTo(this);
+            TextAlign = Appearance.TextOptions.ToContentAlignment();
+            FitHeight();
+        }
+
+        /// <summary>In vertical mode the height follows the wrapped text at the current width.</summary>
+        private void FitHeight()
+        {
+            if (autoSizeMode != LabelAutoSizeMode.Vertical || Width <= 0) return;
+            int h = TextRenderer.MeasureText(Text, Font, new Size(Width - Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical;
+            if (Height != h) Height = h;
+        }
+
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); FitHeight(); }
+        protected override void OnFontChanged(EventArgs e) { base.OnFontChanged(e); FitHeight(); }
+        protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); FitHeight(); }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (!AllowHtmlString || Text.IndexOf('<') < 0) { base.OnPaint(e); return; }
+            // Html markup is shown as its plain text.
+            var flags = TextFormatFlags.WordBreak;
+            var o = Appearance.TextOptions;
+            if (o.HAlignment == HorzAlignment.Center) flags |= TextFormatFlags.HorizontalCenter;
+            if (o.HAlignment == HorzAlignment.Far) flags |= TextFormatFlags.Right;
+            if (o.VAlignment == VertAlignment.Center) flags |= TextFormatFlags.VerticalCenter;
+            if (o.VAlignment == VertAlignment.Bottom) flags |= TextFormatFlags.Bottom;
+            TextRenderer.DrawText(e.Graphics, Regex.Replace(Text, "<[^>]*>", ""), Font, ClientRectangle, ForeColor, flags);
+        }
+    }
+}

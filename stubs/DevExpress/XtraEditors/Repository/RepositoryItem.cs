@@ -1,0 +1,46 @@
+// Stands in for DevExpress.XtraEditors.Repository.RepositoryItem: the settings object behind an editor's Properties.
+using System;
+using System.ComponentModel;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItem : Component, ISupportInitialize
+    {
+        private bool readOnly;
+
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
+        public bool AutoHeight { get; set; } = true;
+        public bool AllowFocused { get; set; } = true;
+        public string Name { get; set; }
+
+        public bool ReadOnly
+        {
+            get { return readOnly; }
+            set { readOnly = value; OnPropertiesChanged(); }
+        }
+
+        /// <summary>Raised when a value that the owning editor shows changes.</summary>
+        public event EventHandler PropertiesChanged;
+
+        public event EventHandler EditValueChanged;
+
+        public void BeginInit() { }
+
+        public void EndInit() { OnPropertiesChanged(); }
+
+        protected void OnPropertiesChanged()
+        {
+            PropertiesChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Called by the owning editor, or by a grid cell using this item, when its value changed.</summary>
+        public void RaiseEditValueChanged(object sender)
+        {
+            EditValueChanged?.Invoke(sender, EventArgs.Empty);
+        }
+    }
+}

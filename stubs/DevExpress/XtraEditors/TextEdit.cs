@@ -1,0 +1,66 @@
+// Stands in for DevExpress.XtraEditors.TextEdit, built on a WinForms TextBox.
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class TextEdit : TextBox
+    {
+        private readonly RepositoryItem properties;
+
+        public TextEdit()
+        {
+            properties = CreateRepositoryItem();
+            properties.PropertiesChanged += (s, e) => ApplyProperties();
+            properties.Appearance.Changed += (s, e) => properties.Appearance.ApplyTo(this);
+        }
+
+        protected virtual RepositoryItem CreateRepositoryItem()
+        {
+            return new RepositoryItemTextEdit();
+        }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)properties;
+
+        public AppearanceObject Appearance => properties.Appearance;
+
+        /// <summary>The inner text box; here the editor is the text box itself.</summary>
+        public TextBox MaskBox => this;
+
+        public virtual object EditValue
+        {
+            get { return Text; }
+            set { Text = value == null || value == DBNull.Value ? "" : Convert.ToString(value); }
+        }
+
+        public bool IsModified { get; set; }
+
+        public event EventHandler EditValueChanged;
+
+        protected virtual void ApplyProperties()
+        {
+            var p = Properties;
+            MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
+            UseSystemPasswordChar = p.UseSystemPasswordChar;
+            PasswordChar = p.PasswordChar;
+            ReadOnly = p.ReadOnly;
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            IsModified = true;
+            OnEditValueChanged();
+        }
+
+        protected void OnEditValueChanged()
+        {
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+            properties.RaiseEditValueChanged(this);
+        }
+    }
+}
