@@ -21,6 +21,21 @@ namespace DevExpress.XtraEditors
         public bool AllowHtmlString { get; set; }
         public bool LineVisible { get; set; }
 
+        private string toolTip;
+        private ToolTipController toolTipController;
+
+        public string ToolTip
+        {
+            get { return toolTip; }
+            set { toolTip = value; (toolTipController ?? ToolTipController.DefaultController).SetToolTip(this, value); }
+        }
+
+        public ToolTipController ToolTipController
+        {
+            get { return toolTipController; }
+            set { (toolTipController ?? ToolTipController.DefaultController).SetToolTip(this, null); toolTipController = value; ToolTip = toolTip; }
+        }
+
         public LabelAutoSizeMode AutoSizeMode
         {
             get { return autoSizeMode; }

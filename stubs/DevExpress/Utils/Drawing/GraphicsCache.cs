@@ -1,0 +1,18 @@
+// Stands in for DevExpress.Utils.Drawing.GraphicsCache: the Graphics a painter draws on.
+using System;
+using System.Drawing;
+
+namespace DevExpress.Utils.Drawing
+{
+    public class GraphicsCache : IDisposable
+    {
+        public GraphicsCache(Graphics graphics)
+        {
+            Graphics = graphics;
+        }
+
+        public Graphics Graphics { get; }
+
+        public void Dispose() { }
+    }
+}

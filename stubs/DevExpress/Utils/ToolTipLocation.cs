@@ -1,0 +1,5 @@
+// Stands in for DevExpress.Utils.ToolTipLocation.
+namespace DevExpress.Utils
+{
+    public enum ToolTipLocation { Default, BottomLeft, BottomCenter, BottomRight, TopLeft, TopCenter, TopRight, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, Fixed }
+}

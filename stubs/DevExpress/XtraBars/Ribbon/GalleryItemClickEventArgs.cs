@@ -1,0 +1,17 @@
+// Stands in for DevExpress.XtraBars.Ribbon.GalleryItemClickEventArgs: the clicked gallery item.
+using System;
+
+namespace DevExpress.XtraBars.Ribbon
+{
+    public class GalleryItemClickEventArgs : EventArgs
+    {
+        public GalleryItemClickEventArgs(GalleryItem item, BaseGallery gallery)
+        {
+            Item = item;
+            Gallery = gallery;
+        }
+
+        public GalleryItem Item { get; }
+        public BaseGallery Gallery { get; }
+    }
+}

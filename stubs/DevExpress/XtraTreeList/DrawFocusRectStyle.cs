@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraTreeList.DrawFocusRectStyle.
+namespace DevExpress.XtraTreeList
+{
+    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+}

@@ -1,0 +1,27 @@
+// Stands in for DevExpress.XtraTreeList.ViewInfo.TreeListViewInfo: where the rows of a TreeList are shown.
+using System.Drawing;
+
+namespace DevExpress.XtraTreeList.ViewInfo
+{
+    public class TreeListViewInfo
+    {
+        private readonly TreeList treeList;
+
+        public TreeListViewInfo(TreeList treeList)
+        {
+            this.treeList = treeList;
+        }
+
+        public TreeListViewRects ViewRects => new TreeListViewRects(treeList.ClientRectangle);
+
+        public TreeListRowsInfo RowsInfo => new TreeListRowsInfo(treeList);
+
+        public RowInfo GetRowInfoByPoint(Point pt)
+        {
+            foreach (var r in RowsInfo.Rows) if (r.Bounds.Contains(pt)) return r;
+            return null;
+        }
+
+        public void CalcViewInfo() { }
+    }
+}
