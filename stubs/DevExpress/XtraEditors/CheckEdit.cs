@@ -35,6 +35,8 @@ namespace DevExpress.XtraEditors
 
         public event EventHandler EditValueChanged;
 
+        public System.Drawing.Size CalcBestSize() => GetPreferredSize(System.Drawing.Size.Empty);
+
         protected override void OnClick(EventArgs e)
         {
             // A checked radio-style edit stays checked when clicked again.

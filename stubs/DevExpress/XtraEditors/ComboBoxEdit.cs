@@ -42,7 +42,17 @@ namespace DevExpress.XtraEditors
                 if (i < 0 && value != null) i = Properties.Items.ToList().FindIndex(o => Equals(o, value) || Equals(Convert.ToString(o), Convert.ToString(value)));
                 if (i >= 0 || DropDownStyle == ComboBoxStyle.DropDownList) SelectedIndex = i;
                 else Text = Convert.ToString(value);
+                OldEditValue = EditValue;
             }
+        }
+
+        /// <summary>The value as last validated (or set); DoValidate commits the current value.</summary>
+        public object OldEditValue { get; private set; }
+
+        public bool DoValidate()
+        {
+            OldEditValue = EditValue;
+            return true;
         }
 
         public event EventHandler EditValueChanged;
@@ -63,6 +73,12 @@ namespace DevExpress.XtraEditors
                 syncing = false;
                 if (selected != null && Items.Contains(selected)) SelectedItem = selected;
             }
+        }
+
+        protected override void OnValidated(EventArgs e)
+        {
+            base.OnValidated(e);
+            DoValidate();
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)

@@ -20,6 +20,8 @@ namespace DevExpress.XtraEditors
         public new AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool AllowFocus { get { return TabStop; } set { TabStop = value; } }
 
+        public System.Drawing.Size CalcBestSize() => GetPreferredSize(System.Drawing.Size.Empty);
+
         protected virtual BaseStyleControlViewInfo CreateViewInfo()
         {
             return new SimpleButtonViewInfo(this);
