@@ -8,11 +8,11 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Helpers;
 using telteZo.Styles;
-using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace telteZo.Modules.DesignChecker
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public class DesignChecker : Module
     {
         /// <summary>
