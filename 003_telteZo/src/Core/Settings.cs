@@ -14,7 +14,7 @@ namespace telteZo.Core
     /// policies, User.xml in the user folder holds the user's own values. Every access to the two
     /// documents goes through one lock.
     /// </summary>
-    public static class Settings
+    public static partial class Settings
     {
         /// <summary>
         /// Single lock shared by all readers and writers. Write calls Save and ResetUserSettings
