@@ -17,10 +17,8 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using NamedPipeWrapper;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
-using telteZo.Dialogs;
 using telteZo.Properties;
 using telteZo.Resources;
-using telteZo.Tasks;
 using System.Media;
 namespace telteZo.Helpers
 {
@@ -30,9 +28,6 @@ namespace telteZo.Helpers
     public static partial class PowerPointHelpers
     {
         #region Private Fields
-
-        // the localized resource manager
-        private static TorviNo resources = null;
 
         #endregion
         #region Public Methods

@@ -14,11 +14,9 @@ using DevExpress.XtraTreeList.ViewInfo;
 using telteZo.Core;
 using telteZo.Helpers;
 using telteZo.Modules.AIWizard.Findings;
-using telteZo.Modules.IOWizard;
 using telteZo.Resources;
 using telteZo.Resources.Core;
 using telteZo.Resources.Modules.ElementWizard;
-using telteZo.Resources.Modules.IOWizard;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Web.WebView2.Core;
@@ -224,8 +222,6 @@ namespace telteZo.Modules.AIWizard
         private LabelControl ModelDeploymentsSwitchSettingsLabel;
         private System.Windows.Forms.PictureBox ModelDeploymentsSwitchIcon;
         private LabelControl ModelDeploymentsSwitchDetailsLabel;
-
-        private static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.AIWizard.AIWizardForm));
 
         public AIWizardForm(AIProvider aiProvider, bool editEntirePresentation, bool includeTitles, bool includeSlideContent, bool includeNotesPages)
         {

@@ -20,6 +20,7 @@ using telteZo.Resources.Modules.AgendaWizard;
 using Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Modules.AgendaWizard {
+	using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 	public partial class AgendaWizardForm : XtraForm {
 		#region Private members
 
@@ -144,7 +145,7 @@ namespace telteZo.Modules.AgendaWizard {
 
 			this.Logo.Image = UiHelpers.GetLogo(this.Handle, false);
 
-			var showHints = Settings.Read("showCustomizationHints", false);
+			var showHints = telteZo.Core.Settings.Read("showCustomizationHints", false);
 			this.CustomizationHintImage.Visible = showHints;
 			this.CustomizationHintLabel.Visible = showHints;
 			this.CustomizationHintLabel.Text = string.Format(resources.GetString("CustomizationHintLabel_Text"), "https://www.help.example/powerpoint/customization");
@@ -378,7 +379,7 @@ namespace telteZo.Modules.AgendaWizard {
 			// Layout definitions come from the style-specific wizard file, not from the
 			// presentation. Each layout element becomes one entry in the collection.
 			this.xXml = FileHelpers.LoadXmlDocumentInCurrentStyle("AgendaWizard.xml");
-			var xLayouts = (XmlElement)xXml.SelectSingleNode("/ee4p/layouts");
+			var xLayouts = (XmlElement)xXml.SelectSingleNode("/rendavo/layouts");
 			this.layouts = new Layouts(xLayouts);
 			foreach (XmlElement xLayout in xLayouts.SelectNodes("./layout")) {
 				var layout = new Layout(xLayout);
@@ -389,8 +390,8 @@ namespace telteZo.Modules.AgendaWizard {
 			var tags = this.ppt.Tags;
 			// The current agenda state and the legacy format are stored under separate
 			// presentation tags. Both are read before the decision below about which one to load.
-			var xml = (string)tags["ee4p_AgendaWizard"];
-			var oldXml = (string)tags["ee4p_AgendaWizardXml"];
+			var xml = (string)tags["rendavo_AgendaWizard"];
+			var oldXml = (string)tags["rendavo_AgendaWizardXml"];
 			// The Tags collection is a COM object obtained only to read the two values, so it is
 			// released here rather than left for the finalizer.
 			Marshal.ReleaseComObject(tags);
@@ -427,7 +428,7 @@ namespace telteZo.Modules.AgendaWizard {
 			}
 
 			// Add tabs for each agenda
-			foreach (XmlElement xAgenda in xPpt.SelectNodes("/ee4p/contents/agenda")) {
+			foreach (XmlElement xAgenda in xPpt.SelectNodes("/rendavo/contents/agenda")) {
 				this.AddTab(this.CreateAgenda(xAgenda));
 			}
 
@@ -446,13 +447,13 @@ namespace telteZo.Modules.AgendaWizard {
 				}
 
 				// Show hint for drag & drop
-				else if (!Settings.Read("noDragAndDropHint", false)) {
+				else if (!telteZo.Core.Settings.Read("noDragAndDropHint", false)) {
 					var dontShowAgain = false;
 					UiHelpers.ShowMessageBoxWithCheck(resources.GetString("Initialize_DragAndDropHint"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, resources.GetString("Initialize_DoNotShowAgain"), ref dontShowAgain);
 					// The choice is saved only when the box was ticked. Leaving it unticked keeps
 					// the hint for the next opening.
 					if (dontShowAgain) {
-						Settings.Write("noDragAndDropHint", true);
+						telteZo.Core.Settings.Write("noDragAndDropHint", true);
 					}
 				}
 			}

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using telteZo.Helpers;
-using telteZo.Globals;
 using telteZo.Modules.SmartElements;
 using telteZo.Modules.SmartElements.Elements;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
@@ -25,6 +24,7 @@ using telteZo.Styles;
 
 namespace telteZo.Modules.AlignPosition
 {
+	using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 	public class AlignPosition : Module
 {
 		private MultiplyAndDistributeInfo multiplyAndDistributeInfo;

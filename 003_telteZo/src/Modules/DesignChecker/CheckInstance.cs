@@ -13,6 +13,7 @@ using System.Xml;
 
 namespace telteZo.Modules.DesignChecker
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     /// <summary>
     /// Design check state for one PowerPoint window, which is identified by its handle so that COM
     /// references are not held.
@@ -116,7 +117,7 @@ namespace telteZo.Modules.DesignChecker
             }
 
             Rules = new BindingList<Rule>();
-            foreach (XmlElement xCategory in doc.SelectNodes("/ee4p/category"))
+            foreach (XmlElement xCategory in doc.SelectNodes("/rendavo/category"))
             {
                 foreach (XmlElement xRule in xCategory.SelectNodes("rule"))
                 {

@@ -10,27 +10,14 @@ using System.Xml;
 using Microsoft.Web.WebView2.Core;
 using PdfSharp.Drawing;
 using telteZo;
-using telteZo.Flags;
-using telteZo.GlobalVariables;
 using telteZo.Helpers;
 using static telteZo.Helpers.DpiHelpers;
-using telteZo.Modules.ForecastWizard;
 using telteZo.Properties;
-using telteZo.Validators;
-using eeOGHAM;
 using static telteZo.Modules.WaterfallWizard.Waterfall;
 using System.Runtime.InteropServices;
 
 namespace telteZo.Modules.WaterfallWizard {
     public partial class WaterfallOverlay : Form {
-        /// <summary>
-        /// Declares the Win32 cursor call so a cursor handle can be set directly. The managed
-        /// SetCursor(Cursor) overload below shares the name but takes a Cursor, so calls with a
-        /// Cursors value resolve to that one.
-        /// </summary>
-        [DllImport("user32.dll")]
-        public static extern int SetCursor(IntPtr cursor);
-
         private void ColorPicker_Click(object sender, EventArgs e) {
             Color currentColor, color;
             LegendPosition legendePosition;
@@ -159,7 +146,7 @@ namespace telteZo.Modules.WaterfallWizard {
             Layout.SetColorScheme(selectedItem);
             // The scheme id is stored on the root settings node so the choice persists with the
             // chart.
-            var rootNode = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/ee4p/waterfall");
+            var rootNode = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
             rootNode.SetAttribute("colorschemeId", selectedItem);
             var seriesNode = rootNode.SelectNodes("data/series");
             int totalSeries = seriesNode.Count;
@@ -196,7 +183,7 @@ namespace telteZo.Modules.WaterfallWizard {
             // dragging per move: a label first, then the legend, and so on.
             if (selectedLabel != null && CanDrag(e)) {
                 // permitir arrastrar si el label no es de total o de tipo header
-                if (!selectedLabel.Name.StartsWith("ee4p_wf_lbl_total_") && !selectedLabel.Name.StartsWith("ee4p_wf_lbl_header_")) {
+                if (!selectedLabel.Name.StartsWith("rendavo_wf_lbl_total_") && !selectedLabel.Name.StartsWith("rendavo_wf_lbl_header_")) {
                     SetCursor(Cursors.SizeAll);
                     dragType = DragType.Move;
                     overlay.Refresh();

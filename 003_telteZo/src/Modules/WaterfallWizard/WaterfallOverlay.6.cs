@@ -1,11 +1,8 @@
 #region using
 
 using DevExpress.Utils;
-using telteZo.Dialogs;
 using telteZo.Helpers;
-using telteZo.Modules.WaterfallWizard.Configuration;
 using telteZo.Resources;
-using telteZo.Writers;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.Collections.Generic;
@@ -40,6 +37,7 @@ using XlChartType = Microsoft.Office.Core.XlChartType;
 
 namespace telteZo.Modules.WaterfallWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class WaterfallOverlay : Form
     {
         private void Gridlines_Click(object sender, EventArgs e)
