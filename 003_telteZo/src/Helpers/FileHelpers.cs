@@ -37,12 +37,12 @@ namespace telteZo.Helpers
         [DllImport("kernel32.dll")]
         private static extern int GetSystemDefaultLCID();
 
-        public static decimal ParseDecimal(string value)
+        public static decimal ParseDecimal(this string value)
         {
             return decimal.Parse(value.Trim(), CultureInfo.InvariantCulture.NumberFormat);
         }
 
-        public static decimal ParseDecimal(string value, decimal defaultValue)
+        public static decimal ParseDecimal(this string value, decimal defaultValue)
         {
             if (string.IsNullOrEmpty(value))
                 return defaultValue;
@@ -55,12 +55,12 @@ namespace telteZo.Helpers
             return defaultValue;
         }
 
-        public static float ParseFloat(string value)
+        public static float ParseFloat(this string value)
         {
             return float.Parse(value.Trim(), CultureInfo.InvariantCulture.NumberFormat);
         }
 
-        public static float ParseFloat(string value, float defaultValue)
+        public static float ParseFloat(this string value, float defaultValue)
         {
             if (string.IsNullOrEmpty(value))
                 return defaultValue;
@@ -90,12 +90,12 @@ namespace telteZo.Helpers
             return result;
         }
 
-        public static int ParseInt(string value)
+        public static int ParseInt(this string value)
         {
             return int.Parse(value.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture.NumberFormat);
         }
 
-        public static int ParseInt(string value, int defaultValue)
+        public static int ParseInt(this string value, int defaultValue)
         {
             if (string.IsNullOrEmpty(value))
                 return defaultValue;
@@ -106,14 +106,14 @@ namespace telteZo.Helpers
             return defaultValue;
         }
 
-        public static bool ParseBool(string value)
+        public static bool ParseBool(this string value)
         {
             // Both "1" and "-1" count as true; anything else, including "true", is false. A null
             // value throws.
             return value.Equals("1") || value.Equals("-1");
         }
 
-        public static bool ParseBool(string value, bool defaultValue)
+        public static bool ParseBool(this string value, bool defaultValue)
         {
             // "0" is false, "1" and "-1" are true, and any other text yields the default. A null
             // value throws.
@@ -126,7 +126,7 @@ namespace telteZo.Helpers
             return defaultValue;
         }
 
-        public static Microsoft.Office.Core.MsoTriState ParseMsoTriState(string value)
+        public static Microsoft.Office.Core.MsoTriState ParseMsoTriState(this string value)
         {
             // Blank text maps to mixed, so an unset attribute stays distinct from an explicit "0".
             if (value.Equals("1") || value.Equals("-1"))
@@ -138,7 +138,7 @@ namespace telteZo.Helpers
             return Microsoft.Office.Core.MsoTriState.msoFalse;
         }
 
-        public static TEnum ParseEnum<TEnum>(string value, TEnum defaultValue) where TEnum : struct, Enum
+        public static TEnum ParseEnum<TEnum>(this string value, TEnum defaultValue) where TEnum : struct, Enum
         {
             if (string.IsNullOrWhiteSpace(value))
                 return defaultValue;
@@ -157,7 +157,7 @@ namespace telteZo.Helpers
             return value.ToString("yyyy-MM-dd");
         }
 
-        public static DateTime ToDateTime(string value)
+        public static DateTime ToDateTime(this string value)
         {
             // RoundtripKind keeps a trailing "Z" or offset as Utc or Local; other text is parsed
             // with the current culture. Unparseable text returns DateTime.MinValue rather than

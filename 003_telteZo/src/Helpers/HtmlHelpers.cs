@@ -108,7 +108,7 @@ namespace telteZo.Helpers
             }
             return textPropertyList;
         }
-        public static string HtmlToPlainText(string source)
+        public static string HtmlToPlainText(this string source)
         {
             try
             {

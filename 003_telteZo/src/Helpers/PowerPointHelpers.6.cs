@@ -843,7 +843,7 @@ namespace telteZo.Helpers
 
         #region "Math"
 
-        public static decimal FloatToDecimal(float f)
+        public static decimal FloatToDecimal(this float f)
         {
             // don't let them round up on decimal place 5, truncate all after 4 decimals
             //https://github.com/OfficeDev/office-js/issues/237#issuecomment-491154055

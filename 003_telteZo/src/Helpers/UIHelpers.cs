@@ -66,7 +66,7 @@ namespace telteZo.Helpers
             }
         }
 
-        public static DialogResult ShowInformation(string information, FormLocation location = FormLocation.NearCursor, bool copyButton = false)
+        public static DialogResult ShowInformation(this string information, FormLocation location = FormLocation.NearCursor, bool copyButton = false)
         {
             return ShowMessageBox(information, button: MessageBoxButtons.OK, icon: MessageBoxIcon.Information,
                 location: location, copyButton: copyButton);
@@ -86,7 +86,7 @@ namespace telteZo.Helpers
                 MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
-        public static DialogResult AskQuestion(string question, MessageBoxButtons button,
+        public static DialogResult AskQuestion(this string question, MessageBoxButtons button,
             MessageBoxDefaultButton defaultButton, FormLocation location = FormLocation.NearCursor, MessageBoxIcon icon = MessageBoxIcon.Question)
         {
             return ShowMessageBox(question, button: button, icon: icon, defaultButton: defaultButton, location: location);
@@ -383,7 +383,7 @@ namespace telteZo.Helpers
             }
         }
 
-        public static void LogError(Exception e)
+        public static void LogError(this Exception e)
         {
             var comException = e as COMException;
 

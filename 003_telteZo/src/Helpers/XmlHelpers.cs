@@ -99,7 +99,7 @@ namespace telteZo.Helpers
         /// code&gt; (name_de), then plain name, then the first name_&lt;suffix&gt; attribute in
         /// document order. Returns an empty string when nothing matches.
         /// </summary>
-        public static string GetAttributeInCulture(XmlElement xElement, string name, CultureInfo culture)
+        public static string GetAttributeInCulture(this XmlElement xElement, string name, CultureInfo culture)
         {
             if (culture == null && xElement.HasAttribute(name))
             {
@@ -137,7 +137,7 @@ namespace telteZo.Helpers
             return "";
         }
 
-        public static void RenameAttribute(XmlElement xElement, string oldName, string newName)
+        public static void RenameAttribute(this XmlElement xElement, string oldName, string newName)
         {
             if (!xElement.HasAttribute(oldName))
             {
@@ -153,7 +153,7 @@ namespace telteZo.Helpers
             xElement.RemoveAttributeNode(original);
         }
 
-        public static string GetAttributeInCurrentCulture(XmlElement xElement, string name)
+        public static string GetAttributeInCurrentCulture(this XmlElement xElement, string name)
         {
             return GetAttributeInCulture(xElement, name, UiHelpers.CurrentCulture);
         }
@@ -252,7 +252,7 @@ namespace telteZo.Helpers
             }
         }
 
-        public static void SetAttributeInCurrentCulture(XmlElement xElement, string name, string value)
+        public static void SetAttributeInCurrentCulture(this XmlElement xElement, string name, string value)
         {
             SetAttributeInCulture(xElement, name, value, UiHelpers.CurrentCulture);
         }
@@ -366,7 +366,7 @@ namespace telteZo.Helpers
             }
         }
 
-        public static SortedDictionary<int, string> GetIndexedAttributes(XmlElement xMenu, string name)
+        public static SortedDictionary<int, string> GetIndexedAttributes(this XmlElement xMenu, string name)
         {
             var result = new SortedDictionary<int, string>();
             foreach (XmlAttribute attr in xMenu.Attributes)

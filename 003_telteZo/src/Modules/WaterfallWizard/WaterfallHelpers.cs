@@ -235,7 +235,7 @@ namespace telteZo.Modules.WaterfallWizard
         /// ignored, and blank input gives white. A brightness of 0 uses the theme color unchanged.
         /// A non-numeric theme index makes int.Parse throw.
         /// </summary>
-        public static Color ToColor(string fromValue)
+        public static Color ToColor(this string fromValue)
         {
             if (string.IsNullOrWhiteSpace(fromValue))
                 return Color.White;
