@@ -498,7 +498,7 @@ namespace telteZo.Modules.SmartElements.Forms
 
         private void SmartElementsForm_Load(object sender, EventArgs e)
         {
-            if (LicenseManager.UsageMode == LicenseUsageMode.Designtime)
+            if (System.ComponentModel.LicenseManager.UsageMode == LicenseUsageMode.Designtime)
             {
                 return;
             }
