@@ -6,7 +6,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using static telteZo.Helpers.FormatHelpers;
-using static telteZo.Helpers.HyperlinkHelpers;
 using static telteZo.Helpers.PowerPointHelpers;
 using static telteZo.Helpers.UiHelpers;
 
@@ -97,7 +96,7 @@ namespace telteZo.Styles
             try
             {
                 // The editor that raised the event picks the slide type: agenda or chapter.
-                activeSlide = GetSlide(pge == AgendaLayoutEdit ? SlideType.Agenda : SlideType.Chapter);
+                activeSlide = GetSlide(pge == AgendaLayoutEdit ? SlideType.Agenda : SlideType.Content);
                 DesignLayout dlayout = GetDesignLayout(pge.EditValue);
                 if (dlayout != null)
                 {
