@@ -164,7 +164,9 @@ namespace telteZo.Core
                 return null;
             }
 
-            // The first line is the verdict; the lines after it carry its data.
+            // The first line is the verdict; the lines after it carry its data: the activation
+            // record (valid), the start date (pending), a link (outdated), or the edition and a
+            // link (restricted).
             var lines = reply.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
             var data = lines.Skip(1).ToArray();
             switch (lines[0])
