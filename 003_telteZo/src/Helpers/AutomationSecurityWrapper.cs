@@ -1,31 +1,33 @@
 using System;
 using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
 
 namespace telteZo.Helpers
 {
     /// <summary>
-    /// While it lives, PowerPoint opens files with macros disabled (so installing an add-in file
-    /// runs none of its code); disposing restores the previous setting. Does nothing without a
-    /// PowerPoint instance.
+    /// While it lives, PowerPoint (the add-in's host, or else the running instance) opens and
+    /// loads files with macros disabled, so installing an add-in file runs none of its code;
+    /// disposing restores the previous setting. Does nothing when PowerPoint is not running.
     /// </summary>
     public class AutomationSecurityWrapper : IDisposable
     {
-        private readonly MsoAutomationSecurity? previous;
+        private readonly Application app;
+        private readonly MsoAutomationSecurity previous;
 
         public AutomationSecurityWrapper()
         {
             try
             {
-                var app = PowerPointHelpers.PptApp;
-                if (app != null)
-                {
-                    previous = app.AutomationSecurity;
-                    app.AutomationSecurity = MsoAutomationSecurity.msoAutomationSecurityForceDisable;
-                }
+                app = PowerPointHelpers.PptApp
+                    ?? (Application)System.Runtime.InteropServices.Marshal.GetActiveObject("PowerPoint.Application");
+                previous = app.AutomationSecurity;
+                app.AutomationSecurity = MsoAutomationSecurity.msoAutomationSecurityForceDisable;
             }
             catch (Exception ex)
             {
+                // PowerPoint is not running (or refuses): there is nothing to protect.
                 UiHelpers.LogError(ex);
+                app = null;
             }
         }
 
@@ -33,9 +35,9 @@ namespace telteZo.Helpers
         {
             try
             {
-                if (previous.HasValue && PowerPointHelpers.PptApp != null)
+                if (app != null)
                 {
-                    PowerPointHelpers.PptApp.AutomationSecurity = previous.Value;
+                    app.AutomationSecurity = previous;
                 }
             }
             catch (Exception ex)
