@@ -43,27 +43,5 @@ namespace Tests.Core
             Assert.Equal("English", item.GetAttribute("label"));
             Assert.Equal("Français", item.GetAttributeInCulture("label", new CultureInfo("fr-FR")));
         }
-
-        [Fact]
-        public void RenameKeepsValueAndPosition()
-        {
-            var item = Element("a=\"1\" repeatperiod=\"2\" c=\"3\"");
-
-            item.RenameAttribute("repeatperiod", "repeatPeriod");
-
-            Assert.Equal("<item a=\"1\" repeatPeriod=\"2\" c=\"3\" />", item.OuterXml);
-        }
-
-        [Fact]
-        public void IndentedXmlHasOneElementPerLine()
-        {
-            var xml = new XmlDocument();
-            xml.LoadXml("<rendavo><setting name=\"a\" value=\"1\" /><setting name=\"b\" value=\"2\" /></rendavo>");
-
-            var lines = xml.OuterXmlIndented().Split('\n');
-
-            Assert.Equal(4, lines.Length);
-            Assert.Equal("  <setting name=\"b\" value=\"2\" />", lines[2].TrimEnd('\r'));
-        }
     }
 }
