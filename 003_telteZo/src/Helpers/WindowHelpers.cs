@@ -19,6 +19,7 @@ namespace telteZo.Helpers
         public delegate bool EnumThreadWindowsProc(IntPtr hWnd, IntPtr lParam);
 
         private const uint GW_HWNDPREV = 3;
+        private const int SW_SHOWMINIMIZED = 2;
         private const int SW_SHOW = 5;
         private const int SW_RESTORE = 9;
         private const uint SWP_NOSIZE = 0x0001;
@@ -69,9 +70,6 @@ namespace telteZo.Helpers
         [DllImport("user32.dll", EntryPoint = "IsWindow")]
         private static extern bool NativeIsWindow(IntPtr hWnd);
 
-        [DllImport("user32.dll", EntryPoint = "IsIconic")]
-        private static extern bool IsIconic(IntPtr hWnd);
-
         [DllImport("user32.dll", EntryPoint = "GetWindowThreadProcessId")]
         private static extern uint NativeGetWindowThreadProcessId(IntPtr hWnd, IntPtr lpdwProcessId);
 
@@ -114,7 +112,7 @@ namespace telteZo.Helpers
         /// </summary>
         public static void FocusWindow(IntPtr hWnd)
         {
-            if (IsIconic(hWnd)) NativeShowWindow(hWnd, SW_RESTORE);
+            if (IsMinimized(hWnd)) NativeShowWindow(hWnd, SW_RESTORE);
             NativeSetForegroundWindow(hWnd);
             NativeSetFocus(hWnd);
         }
@@ -151,8 +149,10 @@ namespace telteZo.Helpers
         /// </summary>
         public static bool ShowWindow(IntPtr hWnd)
         {
-            return NativeShowWindow(hWnd, IsIconic(hWnd) ? SW_RESTORE : SW_SHOW);
+            return NativeShowWindow(hWnd, IsMinimized(hWnd) ? SW_RESTORE : SW_SHOW);
         }
+
+        private static bool IsMinimized(IntPtr hWnd) => GetPlacement(hWnd).showCmd == SW_SHOWMINIMIZED;
 
         public static bool IsWindow(IntPtr hWnd) => NativeIsWindow(hWnd);
 
