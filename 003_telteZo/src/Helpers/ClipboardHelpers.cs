@@ -46,8 +46,10 @@ namespace telteZo.Helpers
             }
             catch (Exception ex)
             {
+                // unreadable: it is left as the action leaves it
                 UiHelpers.LogError(ex);
-                saved = null;
+                action();
+                return;
             }
 
             try
@@ -59,7 +61,7 @@ namespace telteZo.Helpers
                 try
                 {
                     if (saved != null && saved.GetFormats(false).Length > 0) Clipboard.SetDataObject(saved, true, 5, 100);
-                    else Clipboard.Clear();
+                    else Clipboard.Clear(); // it was empty before
                 }
                 catch (Exception ex)
                 {

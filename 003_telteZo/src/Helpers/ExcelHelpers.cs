@@ -1,8 +1,8 @@
-using Microsoft.Office.Interop.Excel;
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace telteZo.Helpers
 {
@@ -12,7 +12,7 @@ namespace telteZo.Helpers
         /// Whether Excel is in cell edit mode. Excel refuses to change Interactive while a cell is
         /// being edited, so writing the value it already has fails exactly then.
         /// </summary>
-        public static bool IsEditing(Application xlApp)
+        public static bool IsEditing(Excel.Application xlApp)
         {
             try
             {
@@ -30,7 +30,7 @@ namespace telteZo.Helpers
         /// ("Excel\0[Book]Sheet\0R1C1:R2C3\0"); null when the clipboard holds no Excel range or
         /// Excel is not running.
         /// </summary>
-        public static Range GetRangeFromClipboard()
+        public static Excel.Range GetRangeFromClipboard()
         {
             try
             {
@@ -45,11 +45,11 @@ namespace telteZo.Helpers
                 string book = topic.Substring(open + 1, close - open - 1);
                 string sheet = topic.Substring(close + 1);
 
-                Application xlApp = (Application)System.Runtime.InteropServices.Marshal.GetActiveObject("Excel.Application");
-                Workbook workbook = xlApp.Workbooks[book];
-                Worksheet worksheet = (Worksheet)workbook.Worksheets[sheet];
-                string address = (string)xlApp.ConvertFormula(parts[2], XlReferenceStyle.xlR1C1, XlReferenceStyle.xlA1);
-                Range range = worksheet.Range[address];
+                Excel.Application xlApp = (Excel.Application)System.Runtime.InteropServices.Marshal.GetActiveObject("Excel.Application");
+                Excel.Workbook workbook = xlApp.Workbooks[book];
+                Excel.Worksheet worksheet = (Excel.Worksheet)workbook.Worksheets[sheet];
+                string address = (string)xlApp.ConvertFormula(parts[2], Excel.XlReferenceStyle.xlR1C1, Excel.XlReferenceStyle.xlA1);
+                Excel.Range range = worksheet.Range[address];
 
                 Marshal.ReleaseComObject(worksheet);
                 Marshal.ReleaseComObject(workbook);
