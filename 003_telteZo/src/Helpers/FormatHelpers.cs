@@ -332,7 +332,7 @@ namespace telteZo.Helpers
         {
             if (shp == null || xReflection == null) return;
 
-            ReflectionFormat reflection = shp.Reflection;
+            Office.ReflectionFormat reflection = shp.Reflection;
             try
             {
                 if (xReflection.HasAttribute("type")) reflection.Type = (Office.MsoReflectionType)FileHelpers.ParseInt(xReflection.GetAttribute("type"), 0);
