@@ -26,7 +26,7 @@ namespace telteZo.Helpers
         public static Bitmap Resize(Image image, int width, int height)
         {
             Bitmap result = new Bitmap(width, height);
-            result.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            if (image.HorizontalResolution > 0 && image.VerticalResolution > 0) result.SetResolution(image.HorizontalResolution, image.VerticalResolution);
             using (Graphics g = Graphics.FromImage(result))
             using (ImageAttributes attributes = new ImageAttributes())
             {
@@ -62,9 +62,7 @@ namespace telteZo.Helpers
             if (right < 0) return null;
 
             Rectangle area = new Rectangle(left, top, right - left + 1, bottom - top + 1);
-            Bitmap result = source.Clone(area, PixelFormat.Format32bppArgb);
-            result.SetResolution(source.HorizontalResolution, source.VerticalResolution);
-            return result;
+            return source.Clone(area, PixelFormat.Format32bppArgb);
         }
 
         /// <summary>
