@@ -21,7 +21,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Presentations Presentations { get; }
         public DocumentWindows Windows { get; }
         public CommandBars CommandBars { get; }
-        public int HWND { get; }
+        /// <summary>The main window handle; the host sets it to its own window.</summary>
+        public int HWND { get; set; }
         public string Version { get; set; } = "16.0";
         public string Build { get; set; } = "0";
         public string Name => "Microsoft PowerPoint";
@@ -60,6 +61,11 @@ namespace Microsoft.Office.Interop.PowerPoint
                 throw new System.Runtime.InteropServices.COMException("Application.ActivePresentation : Invalid request.  There is no active presentation.");
             }
         }
+
+        public FileDialog get_FileDialog(MsoFileDialogType Type) => new FileDialog(Type);
+
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
+        public FileDialog this[MsoFileDialogType Type] => get_FileDialog(Type);
 
         public void StartNewUndoEntry() => UndoEntries++;
 

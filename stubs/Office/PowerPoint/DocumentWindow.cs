@@ -18,7 +18,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Presentation Presentation { get; }
         public Application Application => Presentation.Application;
         public dynamic Parent => Application;
-        public int HWND { get; }
+        /// <summary>The window handle; the host sets it to the window it shows this one in.</summary>
+        public int HWND { get; set; }
         public View View { get; }
         public Selection Selection { get; }
         public Panes Panes { get; }
@@ -42,7 +43,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public int PointsToScreenPixelsY(float Points) => SlideScreenTop + (int)Math.Round(Points * View.Zoom / 100f * 96f / 72f);
 
-        public object RangeFromPoint(int X, int Y)
+        public dynamic RangeFromPoint(int X, int Y)
         {
             var slide = View.Slide as Slide;
             if (slide == null)
