@@ -39,6 +39,21 @@ namespace telteZo
             }
         }
 
+        /// <summary>
+        /// Takes the host's task pane factory and follows the windows and slide shows of PowerPoint.
+        /// </summary>
+        public static void Initialize(ICTPFactory ctpFactory)
+        {
+            factory = ctpFactory;
+            var app = PowerPointHelpers.PptApp;
+            app.WindowActivate += PptApp_WindowActivate;
+            app.WindowDeactivate += PptApp_WindowDeactivate;
+            app.SlideShowBegin += PptApp_SlideShowBegin;
+            app.SlideShowEnd += PptApp_SlideShowEnd;
+            app.PresentationCloseFinal += PptApp_PresentationCloseFinal;
+            IsInitialized = true;
+        }
+
         // check for slideshow
         private static bool slideShow;
 

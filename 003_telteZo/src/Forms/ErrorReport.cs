@@ -225,7 +225,7 @@ namespace telteZo.Forms
                 }
 
                 addins = PowerPointHelpers.PptApp.AddIns;
-                foreach (AddIn addin in addins)
+                foreach (Microsoft.Office.Interop.PowerPoint.AddIn addin in addins)
                 {
                     try
                     {
