@@ -97,6 +97,16 @@ namespace Microsoft.Office.Core
             return r;
         }
 
+        /// <summary>Selects this text in the window showing its shape.</summary>
+        public void Select() => Store.Select?.Invoke(start, length);
+
+        /// <summary>Replaces the text with the clipboard's text.</summary>
+        public TextRange2 Paste()
+        {
+            Text = System.Windows.Forms.Clipboard.GetText();
+            return this;
+        }
+
         public void Delete()
         {
             Store.Replace(start, length, "");

@@ -17,6 +17,9 @@ namespace Microsoft.Office.Core
 
         /// <summary>Left and top of the owning shape, for text bounds.</summary>
         internal Func<float[]> Origin;
+
+        /// <summary>Selects a range of this text in the window (set by the owning shape).</summary>
+        internal Action<int, int> Select;
         public float MarginLeft = 7.2f, MarginRight = 7.2f, MarginTop = 3.6f, MarginBottom = 3.6f;
         public MsoTriState WordWrap = MsoTriState.msoTrue;
         public MsoAutoSize AutoSize = MsoAutoSize.msoAutoSizeNone;

@@ -14,6 +14,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public bool Selected { get; set; }
         public Borders Borders { get; } = new Borders();
 
+        public void Select() => Shape.TextFrame.TextRange.Select();
+
         public void Merge(Cell MergeTo)
         {
             Shape.TextStore.Replace(Shape.TextStore.Length, 0, MergeTo.Shape.TextStore.Text.ToString());

@@ -3,9 +3,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public class CustomLayout
     {
+        internal Design design_;
+
         internal CustomLayout(Master master, string name, PpSlideLayout type)
         {
-            Master = master;
+            master_ = master;
             Name = name;
             LayoutType = type;
             Shapes = new Shapes(this);
@@ -13,9 +15,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal PpSlideLayout LayoutType;
 
-        public Master Master { get; }
+        private readonly Master master_;
+
+        public Master Master => master_ ?? (Master)this;
         public dynamic Parent => Master;
-        public Design Design => Master.Design;
+        public Design Design => design_ ?? Master.Design;
         public string Name { get; set; }
         public Shapes Shapes { get; }
         public Tags Tags { get; } = new Tags();
@@ -24,7 +28,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Microsoft.Office.Core.MsoTriState Preserved { get; set; }
         public Microsoft.Office.Core.ThemeColorScheme ThemeColorScheme => Design.Theme.ThemeColorScheme;
         public ColorScheme ColorScheme => new ColorScheme(Design.Theme.ThemeColorScheme);
-        public int Index => Master.CustomLayouts.Items.IndexOf(this) + 1;
+        public int Index => Master == this ? 1 : Master.CustomLayouts.Items.IndexOf(this) + 1;
 
         public void Delete() => Master.CustomLayouts.Items.Remove(this);
     }

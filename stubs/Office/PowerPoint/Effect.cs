@@ -12,6 +12,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public Shape Shape { get; }
+        public MsoAnimEffect EffectType { get; set; } = MsoAnimEffect.msoAnimEffectAppear;
+        public string DisplayName => Shape.Name + ": " + EffectType.ToString().Replace("msoAnimEffect", "");
 
         public void Delete() => sequence.Effects.Remove(this);
     }

@@ -1,14 +1,14 @@
 // Stand-in for Microsoft.Office.Interop.PowerPoint.Master: the slide master with its shapes, layouts and theme.
+// It derives from CustomLayout only so that the code's casts from a layout to a master compile; they fail at run time as in PowerPoint.
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public class Master
+    public class Master : CustomLayout
     {
-        internal Master(Design design)
+        internal Master(Design design) : base(null, design.Name, PpSlideLayout.ppLayoutCustom)
         {
-            Design = design;
-            Shapes = new Shapes(this);
+            design_ = design;
             CustomLayouts = new CustomLayouts(this);
             CustomLayouts.Add(1, "Title Slide", PpSlideLayout.ppLayoutTitle);
             CustomLayouts.Add(2, "Title and Content", PpSlideLayout.ppLayoutText);
@@ -16,15 +16,11 @@ namespace Microsoft.Office.Interop.PowerPoint
             CustomLayouts.Add(4, "Blank", PpSlideLayout.ppLayoutBlank);
         }
 
-        public Design Design { get; }
-        public dynamic Parent => Design;
-        public string Name { get => Design.Name; set => Design.Name = value; }
-        public Shapes Shapes { get; }
+        public new dynamic Parent => Design;
+        public new string Name { get => Design.Name; set => Design.Name = value; }
         public CustomLayouts CustomLayouts { get; }
         public OfficeTheme Theme => Design.Theme;
-        public ColorScheme ColorScheme => new ColorScheme(Design.Theme.ThemeColorScheme);
         public TextStyles TextStyles { get; } = new TextStyles();
-        public Tags Tags { get; } = new Tags();
         public float Width => Design.Presentation.PageSetup.SlideWidth;
         public float Height => Design.Presentation.PageSetup.SlideHeight;
     }

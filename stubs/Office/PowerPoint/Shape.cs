@@ -18,7 +18,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             this.width = width;
             this.height = height;
             Tags = new Tags { Parent = this };
-            TextStore = new TextStore(this) { Origin = () => new[] { Left, Top } };
+            TextStore = new TextStore(this) { Origin = () => new[] { Left, Top }, Select = (s, l) => WindowOf(Slide)?.Selection.SelectText(this, s, l) };
         }
 
         internal Shapes Owner;
@@ -405,7 +405,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             if (Table != null)
                 c.Table = Table.CloneFor(c);
             if (Chart != null)
-                c.Chart = new Chart(c, Chart.ChartType);
+                c.Chart = new Chart(c, Chart.ChartType) { Data = Chart.Data.Clone() };
             if (Children != null)
             {
                 c.Children = new List<Shape>();

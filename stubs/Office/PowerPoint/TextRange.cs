@@ -44,14 +44,9 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float BoundWidth => r.BoundWidth;
         public float BoundHeight => r.BoundHeight;
 
-        public void Select()
-        {
-            if (r.Store.Owner is Shape s)
-            {
-                var wnd = Shape.WindowOf(s.Slide);
-                wnd?.Selection.SelectText(s, r.Start - 1, r.Length);
-            }
-        }
+        public void Select() => r.Select();
+
+        public ActionSettings ActionSettings { get; } = new ActionSettings();
 
         public IEnumerator GetEnumerator() => r.Cast<TextRange2>().Select(x => new TextRange(x)).GetEnumerator();
     }

@@ -1,0 +1,36 @@
+// Stand-in for Microsoft.Office.Interop.Excel.Application: Excel as the chart data's host, in memory (no window).
+using System;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.Excel
+{
+    public class Application
+    {
+        public Application() { Workbooks = new Workbooks(this); }
+
+        public Workbooks Workbooks { get; }
+        public bool Visible { get; set; }
+        public bool ScreenUpdating { get; set; } = true;
+        public bool DisplayAlerts { get; set; } = true;
+        public XlCalculation Calculation { get; set; } = XlCalculation.xlCalculationAutomatic;
+        public XlMousePointer Cursor { get; set; } = XlMousePointer.xlDefault;
+        public MsoAutomationSecurity AutomationSecurity { get; set; } = MsoAutomationSecurity.msoAutomationSecurityByUI;
+        public Window ActiveWindow { get; } = new Window();
+        public double Left { get; set; }
+        public double Top { get; set; }
+        public double Width { get; set; } = 800;
+        public double Height { get; set; } = 600;
+
+        /// <summary>Runs a macro; the stand-in's workbooks hold none.</summary>
+        public object Run(object Macro, params object[] Args)
+        {
+            throw new System.Runtime.InteropServices.COMException("Cannot run the macro '" + Macro + "'. The macro may not be available in this workbook.", unchecked((int)0x800A03EC));
+        }
+
+        public void Quit()
+        {
+            foreach (Workbook wb in Workbooks)
+                wb.Close(false);
+        }
+    }
+}

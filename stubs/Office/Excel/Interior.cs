@@ -1,0 +1,10 @@
+// Stand-in for Microsoft.Office.Interop.Excel.Interior.
+namespace Microsoft.Office.Interop.Excel
+{
+    public class Interior
+    {
+        public object Color { get; set; } = 0xFFFFFF;
+        public object ColorIndex { get; set; } = -4142;
+        public object Pattern { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Microsoft.Office.Interop.Excel.XlTickMark (values the code uses).
+namespace Microsoft.Office.Interop.Excel
+{
+    public enum XlTickMark
+    {
+        xlTickMarkCross = 4,
+        xlTickMarkInside = 2,
+        xlTickMarkNone = -4142,
+        xlTickMarkOutside = 3
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for Microsoft.Office.Interop.PowerPoint.Point (named ChartPoint: System.Drawing.Point is used beside this namespace without alias): one value of a series with its own format, marker and label.
+using System;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class ChartPoint
+    {
+        private readonly Series series;
+        private readonly int index;
+
+        internal ChartPoint(Series series, int index)
+        {
+            this.series = series;
+            this.index = index;
+            DataLabel = new DataLabel(this);
+        }
+
+        public dynamic Parent => series;
+        public string Name => series.Name + " Point \"" + Convert.ToString(((Array)series.XValues).GetValue(index)) + "\"";
+        public object Value => ((Array)series.Values).GetValue(index);
+        public ChartFormat Format { get; } = new ChartFormat();
+        public ChartBorder Border { get; } = new ChartBorder();
+        public DataLabel DataLabel { get; }
+        public bool HasDataLabel { get; set; }
+        public XlMarkerStyle MarkerStyle { get; set; } = XlMarkerStyle.xlMarkerStyleAutomatic;
+        public int MarkerSize { get; set; } = 5;
+        public int MarkerBackgroundColor { get; set; }
+        public int MarkerForegroundColor { get; set; }
+        public double Left { get; set; }
+        public double Top { get; set; }
+        public double Width { get; set; }
+        public double Height { get; set; }
+
+        public void ApplyDataLabels(XlDataLabelsType Type = XlDataLabelsType.xlDataLabelsShowValue, object LegendKey = null, object AutoText = null, object HasLeaderLines = null, object ShowSeriesName = null, object ShowCategoryName = null, object ShowValue = null, object ShowPercentage = null, object ShowBubbleSize = null, object Separator = null)
+        {
+            HasDataLabel = Type != XlDataLabelsType.xlDataLabelsShowNone;
+        }
+    }
+}
