@@ -1,4 +1,4 @@
-/* Stand-in for the Windows API functions the code imports from user32, gdi32, kernel32, dwmapi and secur32.
+/* Stand-in for the Windows API functions the code imports from user32, gdi32, kernel32, dwmapi, shcore, rstrtmgr and secur32.
    Plain behaviour: window calls act on nothing (windows the host registers are found by FindWindow/EnumWindows),
    GetDpiForSystem is 96, and keyboard hooks are kept and fed the key presses the host passes to Win32Stub_KeyEvent. */
 #include <stdint.h>
@@ -189,6 +189,18 @@ intptr_t GetWindowLong(intptr_t hwnd, int index) { return (int32_t)*Long(hwnd, i
 intptr_t SetWindowLongPtr(intptr_t hwnd, int index, intptr_t value) { intptr_t *v = Long(hwnd, index), old = *v; *v = value; return old; }
 int32_t SetWindowLong(intptr_t hwnd, int index, int32_t value) { return (int32_t)SetWindowLongPtr(hwnd, index, value); }
 
+int DeleteMenu(intptr_t menu, unsigned pos, unsigned flags) { return 0; }
+int DrawMenuBar(intptr_t hwnd) { return Find(hwnd) >= 0; }
+uint32_t GetGuiResources(intptr_t process, uint32_t flags) { return 0; }
+
+/* one monitor at 96 dpi */
+intptr_t MonitorFromPoint(POINT pt, uint32_t flags) { return 1; }
+int GetDpiForMonitor(intptr_t monitor, int type, uint32_t *dpiX, uint32_t *dpiY) { *dpiX = 96; *dpiY = 96; return 0; }
+
+/* the thread's DPI awareness context is kept; it starts system aware (-2) */
+static __thread intptr_t dpiContext = -2;
+intptr_t SetThreadDpiAwarenessContext(intptr_t context) { intptr_t old = dpiContext; dpiContext = context; return old; }
+
 intptr_t SetCursor(intptr_t cursor) { return 0; }
 intptr_t LoadCursor(intptr_t instance, uintptr_t name) { return 0; }
 uint32_t GetDpiForSystem(void) { return 96; }
@@ -207,6 +219,12 @@ intptr_t LoadLibrary(const char *name) { return 0; }
 int GetSystemDefaultLCID(void) { return 1033; }
 int AttachConsole(int pid) { return 0; }
 intptr_t GetConsoleWindow(void) { return 0; }
+
+/* ---- rstrtmgr: sessions work, and no process holds a file (there are no Windows processes here) ---- */
+int RmStartSession(uint32_t *handle, int flags, const uint16_t *key) { *handle = 1; return 0; }
+int RmEndSession(uint32_t handle) { return 0; }
+int RmRegisterResources(uint32_t handle, uint32_t nFiles, void *files, uint32_t nApps, void *apps, uint32_t nServices, void *services) { return 0; }
+int RmGetList(uint32_t handle, uint32_t *needed, uint32_t *count, void *infos, uint32_t *reasons) { *needed = 0; *count = 0; *reasons = 0; return 0; }
 
 /* ---- dwmapi / secur32 ---- */
 int DwmIsCompositionEnabled(int32_t *enabled) { *enabled = 0; return 0; }

@@ -8,7 +8,7 @@ namespace Microsoft.Office.Core
         public bool Bold, Italic, Underline, Superscript, Subscript;
         public ColorState Color = new ColorState(0);
         public float Transparency;
-        public float Spacing, BaselineOffset;
+        public float Spacing, BaselineOffset, Kerning;
         public bool AllCaps;
         public ColorState Highlight = new ColorState(0xFFFFFF);
         public string NameAscii = "", NameOther = "";

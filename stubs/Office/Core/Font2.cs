@@ -40,6 +40,7 @@ namespace Microsoft.Office.Core
         public float Spacing { get => chars[0].Spacing; set { foreach (var c in chars) c.Spacing = value; } }
         public MsoTextCaps Caps { get => chars[0].Caps; set { foreach (var c in chars) c.Caps = value; } }
         public MsoTriState Allcaps { get => Tri(c => c.AllCaps); set { foreach (var c in chars) c.AllCaps = value == MsoTriState.msoTrue; } }
+        public float Kerning { get => chars[0].Kerning; set { foreach (var c in chars) c.Kerning = value; } }
         public float BaselineOffset { get => chars[0].BaselineOffset; set { foreach (var c in chars) c.BaselineOffset = value; } }
         public string NameAscii { get => chars[0].NameAscii; set { foreach (var c in chars) c.NameAscii = value; } }
         public string NameOther { get => chars[0].NameOther; set { foreach (var c in chars) c.NameOther = value; } }

@@ -12,6 +12,18 @@ namespace Microsoft.Office.Interop.Excel
         public bool Visible { get; set; }
         public bool ScreenUpdating { get; set; } = true;
         public bool DisplayAlerts { get; set; } = true;
+        public bool Interactive { get; set; } = true;
+
+        /// <summary>Converts cell references between R1C1 and A1 style (absolute references, as in "R1C2:R5C3").</summary>
+        public object ConvertFormula(object Formula, XlReferenceStyle FromReferenceStyle, object ToReferenceStyle = null, object ToAbsolute = null, object RelativeTo = null)
+        {
+            string f = (string)Formula;
+            if (FromReferenceStyle == XlReferenceStyle.xlR1C1 && (ToReferenceStyle == null || (XlReferenceStyle)ToReferenceStyle == XlReferenceStyle.xlA1))
+                return System.Text.RegularExpressions.Regex.Replace(f, @"R(\d+)C(\d+)", m => "$" + Column(int.Parse(m.Groups[2].Value)) + "$" + m.Groups[1].Value);
+            return f;
+        }
+
+        private static string Column(int c) => c <= 0 ? "" : Column((c - 1) / 26) + (char)('A' + (c - 1) % 26);
         public XlCalculation Calculation { get; set; } = XlCalculation.xlCalculationAutomatic;
         public XlMousePointer Cursor { get; set; } = XlMousePointer.xlDefault;
         public MsoAutomationSecurity AutomationSecurity { get; set; } = MsoAutomationSecurity.msoAutomationSecurityByUI;

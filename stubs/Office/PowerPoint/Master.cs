@@ -21,6 +21,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public CustomLayouts CustomLayouts { get; }
         public OfficeTheme Theme => Design.Theme;
         public TextStyles TextStyles { get; } = new TextStyles();
+        public HeadersFooters HeadersFooters { get; } = new HeadersFooters();
         public float Width => Design.Presentation.PageSetup.SlideWidth;
         public float Height => Design.Presentation.PageSetup.SlideHeight;
     }

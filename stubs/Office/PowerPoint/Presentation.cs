@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Office.Interop.PowerPoint.Presentation: slides, masters, tags, windows and file state in memory.
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -51,6 +52,14 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
         }
         internal NamedSlideShows NamedSlideShows = new NamedSlideShows();
+        public ExtraColors ExtraColors { get; } = new ExtraColors();
+
+        /// <summary>Writes the slides (those not hidden unless PrintHiddenSlides) as a PDF (see PdfWriter).</summary>
+        public void ExportAsFixedFormat(string Path, PpFixedFormatType FixedFormatType, PpFixedFormatIntent Intent = PpFixedFormatIntent.ppFixedFormatIntentScreen, MsoTriState FrameSlides = MsoTriState.msoFalse, PpPrintHandoutOrder HandoutOrder = PpPrintHandoutOrder.ppPrintHandoutVerticalFirst, PpPrintOutputType OutputType = PpPrintOutputType.ppPrintOutputSlides, MsoTriState PrintHiddenSlides = MsoTriState.msoFalse, object PrintRange = null, PpPrintRangeType RangeType = PpPrintRangeType.ppPrintAll, string SlideShowName = "", bool IncludeDocProperties = false, bool KeepIRMSettings = true, bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false, object ExternalExporter = null)
+        {
+            PdfWriter.Write(this, Slides.Items.Where(s => PrintHiddenSlides == MsoTriState.msoTrue || s.SlideShowTransition.Hidden != MsoTriState.msoTrue), Path);
+        }
+
         public Permission Permission { get; } = new Permission();
         public bool InMergeMode => false;
         public MsoLanguageID DefaultLanguageID { get; set; } = MsoLanguageID.msoLanguageIDEnglishUS;

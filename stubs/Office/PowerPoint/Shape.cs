@@ -49,6 +49,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public ReflectionFormat Reflection { get; } = new ReflectionFormat();
         public ThreeDFormat ThreeD { get; } = new ThreeDFormat();
         public ActionSettings ActionSettings { get; } = new ActionSettings();
+        public PictureFormat PictureFormat => pictureFormat ?? (pictureFormat = new PictureFormat(this));
+        private PictureFormat pictureFormat;
         public MsoBlackWhiteMode BlackWhiteMode { get; set; } = MsoBlackWhiteMode.msoBlackWhiteAutomatic;
         public MsoShapeStyleIndex ShapeStyle { get; set; } = MsoShapeStyleIndex.msoShapeStylePreset1;
         public ConnectorFormat ConnectorFormat => new ConnectorFormat(this);

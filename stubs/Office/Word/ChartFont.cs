@@ -1,15 +1,15 @@
-// Stand-in for Microsoft.Office.Interop.Word.ChartFont.
+// Stand-in for Microsoft.Office.Interop.Word.ChartFont (its values are variants, as the chart object model gives them).
 namespace Microsoft.Office.Interop.Word
 {
     public class ChartFont
     {
-        public string Name { get; set; } = "Calibri";
-        public double Size { get; set; } = 10;
-        public bool Bold { get; set; }
-        public bool Italic { get; set; }
-        public object Underline { get; set; } = -4142;
-        public int Color { get; set; }
-        public bool Subscript { get; set; }
-        public bool Superscript { get; set; }
+        public dynamic Name { get; set; } = "Calibri";
+        public dynamic Size { get; set; } = 10.0;
+        public dynamic Bold { get; set; } = false;
+        public dynamic Italic { get; set; } = false;
+        public dynamic Underline { get; set; } = -4142;
+        public dynamic Color { get; set; } = 0;
+        public dynamic Subscript { get; set; } = false;
+        public dynamic Superscript { get; set; } = false;
     }
 }
