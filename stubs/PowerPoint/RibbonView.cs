@@ -94,6 +94,7 @@ namespace PowerPoint
                 switch (e.Name.LocalName)
                 {
                     case "button":
+                    case "control":
                         c = new Button { AutoSize = true };
                         c.Click += (s, a) => Act(e);
                         break;
@@ -138,6 +139,8 @@ namespace PowerPoint
             string name = A(e, "onAction") ?? A(e, "onChange");
             if (name != null)
                 run(Label(e), () => loader.Invoke(name, new object[] { ControlOf(e) }.Concat(more).ToArray()), false);
+            else if (A(e, "idMso") != null && context() is Microsoft.Office.Interop.PowerPoint.DocumentWindow wnd)
+                run(Label(e), () => wnd.Application.CommandBars.ExecuteMso(A(e, "idMso")), false);
             Refresh(null);
         }
 

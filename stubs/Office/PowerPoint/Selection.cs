@@ -163,6 +163,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                     Slides.Add(s);
             if (Slides.Count > 0)
                 wnd.View.Slide = Slides[0];
+            wnd.Application.RaiseSlideSelectionChanged(new SlideRange(Slides));
             wnd.Application.RaiseWindowSelectionChange(this);
         }
     }

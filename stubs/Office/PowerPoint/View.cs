@@ -32,8 +32,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void GotoSlide(int Index)
         {
+            var old = slide;
             slide = wnd.Presentation.Slides.Item(Index);
             wnd.Selection.Unselect();
+            if (old != slide)
+                wnd.Application.RaiseSlideSelectionChanged(new SlideRange(new[] { slide }));
         }
 
         public void Paste()
