@@ -126,7 +126,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 pres.Slides.Items.Add(slide);
                 ReadTags(se, slide.Tags);
                 foreach (var sh in se.Elements("shape"))
-                    slide.Shapes.Add(ReadShape(sh, null));
+                    slide.Shapes.Add(ReadShape(sh, null), -1, true);
                 slide.Shapes.NextId = slide.Shapes.Items.SelectMany(s => s.Children ?? Enumerable.Repeat(s, 1).ToList()).Select(s => s.Id).DefaultIfEmpty(1).Max() + 1;
             }
             pres.Saved = MsoTriState.msoTrue;

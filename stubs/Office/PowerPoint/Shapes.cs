@@ -16,10 +16,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal override string NameOf(Shape item) => item.Name;
 
-        internal Shape Add(Shape s, int index = -1)
+        internal Shape Add(Shape s, int index = -1, bool keepId = false)
         {
             s.Owner = this;
-            s.Id = NextId++;
+            if (!keepId || s.Id <= 0)
+                s.Id = NextId++;
             if (string.IsNullOrEmpty(s.Name))
                 s.Name = s.DefaultName() + " " + (s.Id - 1);
             if (index < 0 || index > Items.Count)
