@@ -130,6 +130,16 @@ namespace Microsoft.Office.Interop.Excel
 
         public object ClearContents() => Clear();
 
+        /// <summary>Column width in characters, kept per sheet column (8.43 until set).</summary>
+        public dynamic ColumnWidth
+        {
+            get => sheet.ColumnWidths.TryGetValue(c1, out var w) ? w : 8.43;
+            set { for (int c = c1; c <= c2 && c <= c1 + 1000; c++) sheet.ColumnWidths[c] = System.Convert.ToDouble(value); }
+        }
+
+        /// <summary>Turns the sheet's filter buttons on or off.</summary>
+        public object AutoFilter() => sheet.AutoFilter();
+
         public object AutoFit() => true;
 
         public IEnumerator GetEnumerator()

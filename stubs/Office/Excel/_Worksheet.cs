@@ -17,6 +17,7 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic Parent { get; }
         public string Name { get; set; }
         public bool AutoFilterMode { get; set; }
+        internal readonly System.Collections.Generic.Dictionary<int, double> ColumnWidths = new System.Collections.Generic.Dictionary<int, double>();
 
         /// <summary>All cells; index it with [row, column].</summary>
         public Range Cells => new Range(this, 1, 1, 1048576, 16384);

@@ -34,6 +34,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public ChartArea ChartArea { get; } = new ChartArea();
         public ChartFormat Format { get; } = new ChartFormat();
         public int ChartStyle { get; set; } = 201;
+        internal int GapWidth = 219, Overlap = -27, DoughnutHoleSize = 75, FirstSliceAngle;
 
         /// <summary>The data block the series come from: first row names, first column categories (null: all the data).</summary>
         internal int[] Region;

@@ -80,6 +80,11 @@ namespace Microsoft.Office.Interop.PowerPoint
             return Add(s);
         }
 
+        public Shape AddPicture2(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width = -1, float Height = -1, int compress = -1)
+        {
+            return AddPicture(FileName, LinkToFile, SaveWithDocument, Left, Top, Width, Height);
+        }
+
         public Shape AddTable(int NumRows, int NumColumns, float Left = -1, float Top = -1, float Width = -1, float Height = -1)
         {
             if (Width < 0) Width = 100 * NumColumns;
