@@ -66,6 +66,10 @@ namespace Microsoft.Office.Interop.Excel
             get
             {
                 int r = Convert.ToInt32(RowIndex);
+                if (ColumnIndex == null && byColumns)
+                    return new Range(sheet, r1, c1 + r - 1, r2, c1 + r - 1);
+                if (ColumnIndex == null && byRows)
+                    return new Range(sheet, r1 + r - 1, c1, r1 + r - 1, c2);
                 if (ColumnIndex == null)
                 {
                     // a single index counts along the rows of the range
