@@ -47,7 +47,14 @@ namespace PowerPoint
             }
         }
 
-        private string Label(XElement e) => Get(e, "getLabel", A(e, "label") ?? A(e, "id") ?? A(e, "idMso") ?? "");
+        private string Label(XElement e)
+        {
+            // a split button is labelled by the button it holds
+            var main = e.Name.LocalName == "splitButton" ? e.Elements().FirstOrDefault(x => x.Name.LocalName == "button" || x.Name.LocalName == "toggleButton") : null;
+            if (main != null)
+                return Label(main);
+            return Get(e, "getLabel", A(e, "label") ?? A(e, "id") ?? A(e, "idMso") ?? "");
+        }
 
         private bool Flag(XElement e, string attr, string callback, bool fallback)
         {
@@ -168,6 +175,14 @@ namespace PowerPoint
                 foreach (var b in e.Elements().Where(x => x.Name.LocalName == "button"))
                     menu.Items.Add(Label(b), null, (s, a) => Act(b));
             }
+            else if (kind == "splitButton")
+                foreach (var part in e.Elements())
+                {
+                    if (part.Name.LocalName == "menu")
+                        AddItems(part, menu.Items);
+                    else
+                        AddItems(new XElement("split", part), menu.Items);
+                }
             else
                 AddItems(e, menu.Items);
             menu.Show(at, new Point(0, at.Height));
@@ -219,7 +234,10 @@ namespace PowerPoint
                 var c = pair.Value;
                 if (id != null && A(e, "id") != id)
                     continue;
-                c.Text = e.Name.LocalName == "menu" || e.Name.LocalName == "dynamicMenu" || e.Name.LocalName == "splitButton" ? Label(e) + " ▾" : Label(e);
+                if (c is TextBox)
+                    c.Text = Get(e, "getText", c.Text);
+                else
+                    c.Text = e.Name.LocalName == "menu" || e.Name.LocalName == "dynamicMenu" || e.Name.LocalName == "splitButton" ? Label(e) + " ▾" : Label(e);
                 c.Enabled = Flag(e, "enabled", "getEnabled", true);
                 c.Visible = Flag(e, "visible", "getVisible", true);
                 if (c is CheckBox cb)
