@@ -124,6 +124,8 @@ namespace Microsoft.Office.Core
 
         public TextRange2 Find(string FindWhat, int After = 0, MsoTriState MatchCase = MsoTriState.msoFalse, MsoTriState WholeWords = MsoTriState.msoFalse)
         {
+            if (After < 0 || After > length || string.IsNullOrEmpty(FindWhat))
+                return null;
             int i = Text.IndexOf(FindWhat, After, MatchCase == MsoTriState.msoTrue ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
             return i < 0 ? null : new TextRange2(Store, start + i, FindWhat.Length, TextUnit.None);
         }
