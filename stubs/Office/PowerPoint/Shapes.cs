@@ -16,10 +16,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal override string NameOf(Shape item) => item.Name;
 
-        internal Shape Add(Shape s, int index = -1)
+        internal Shape Add(Shape s, int index = -1, bool keepId = false)
         {
             s.Owner = this;
-            s.Id = NextId++;
+            if (!keepId || s.Id <= 0)
+                s.Id = NextId++;
             if (string.IsNullOrEmpty(s.Name))
                 s.Name = s.DefaultName() + " " + (s.Id - 1);
             if (index < 0 || index > Items.Count)
@@ -77,6 +78,11 @@ namespace Microsoft.Office.Interop.PowerPoint
             var s = new Shape(MsoShapeType.msoPicture, Left, Top, Width, Height) { PictureFile = FileName };
             s.LockAspectRatio = MsoTriState.msoTrue;
             return Add(s);
+        }
+
+        public Shape AddPicture2(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width = -1, float Height = -1, int compress = -1)
+        {
+            return AddPicture(FileName, LinkToFile, SaveWithDocument, Left, Top, Width, Height);
         }
 
         public Shape AddTable(int NumRows, int NumColumns, float Left = -1, float Top = -1, float Width = -1, float Height = -1)
