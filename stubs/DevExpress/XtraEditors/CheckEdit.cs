@@ -33,6 +33,12 @@ namespace DevExpress.XtraEditors
             set { Checked = value != null && value != DBNull.Value && (Equals(value, Properties.ValueChecked) || value is bool b && b); }
         }
 
+        private ToolTipBinding toolTipBinding;
+        private ToolTipBinding ToolTipBinding => toolTipBinding ?? (toolTipBinding = new ToolTipBinding(this));
+        public string ToolTip { get { return ToolTipBinding.Text; } set { ToolTipBinding.Text = value; } }
+        public string ToolTipTitle { get { return ToolTipBinding.Title; } set { ToolTipBinding.Title = value; } }
+        public ToolTipController ToolTipController { get { return ToolTipBinding.Controller; } set { ToolTipBinding.Controller = value; } }
+
         public event EventHandler EditValueChanged;
 
         public System.Drawing.Size CalcBestSize() => GetPreferredSize(System.Drawing.Size.Empty);

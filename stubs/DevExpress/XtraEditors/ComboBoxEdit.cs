@@ -33,7 +33,7 @@ namespace DevExpress.XtraEditors
 
         public AppearanceObject Appearance => properties.Appearance;
 
-        public object EditValue
+        public virtual object EditValue
         {
             get { return SelectedItem ?? (DropDownStyle == ComboBoxStyle.DropDownList || Text.Length == 0 ? null : Text); }
             set
@@ -54,6 +54,12 @@ namespace DevExpress.XtraEditors
             OldEditValue = EditValue;
             return true;
         }
+
+        private ToolTipBinding toolTipBinding;
+        private ToolTipBinding ToolTipBinding => toolTipBinding ?? (toolTipBinding = new ToolTipBinding(this));
+        public string ToolTip { get { return ToolTipBinding.Text; } set { ToolTipBinding.Text = value; } }
+        public string ToolTipTitle { get { return ToolTipBinding.Title; } set { ToolTipBinding.Title = value; } }
+        public ToolTipController ToolTipController { get { return ToolTipBinding.Controller; } set { ToolTipBinding.Controller = value; } }
 
         public event EventHandler EditValueChanged;
 

@@ -21,20 +21,11 @@ namespace DevExpress.XtraEditors
         public bool AllowHtmlString { get; set; }
         public bool LineVisible { get; set; }
 
-        private string toolTip;
-        private ToolTipController toolTipController;
-
-        public string ToolTip
-        {
-            get { return toolTip; }
-            set { toolTip = value; (toolTipController ?? ToolTipController.DefaultController).SetToolTip(this, value); }
-        }
-
-        public ToolTipController ToolTipController
-        {
-            get { return toolTipController; }
-            set { (toolTipController ?? ToolTipController.DefaultController).SetToolTip(this, null); toolTipController = value; ToolTip = toolTip; }
-        }
+        private ToolTipBinding toolTipBinding;
+        private ToolTipBinding ToolTipBinding => toolTipBinding ?? (toolTipBinding = new ToolTipBinding(this));
+        public string ToolTip { get { return ToolTipBinding.Text; } set { ToolTipBinding.Text = value; } }
+        public string ToolTipTitle { get { return ToolTipBinding.Title; } set { ToolTipBinding.Title = value; } }
+        public ToolTipController ToolTipController { get { return ToolTipBinding.Controller; } set { ToolTipBinding.Controller = value; } }
 
         public LabelAutoSizeMode AutoSizeMode
         {

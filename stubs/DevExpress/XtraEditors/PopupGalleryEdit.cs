@@ -45,6 +45,12 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        private ToolTipBinding toolTipBinding;
+        private ToolTipBinding ToolTipBinding => toolTipBinding ?? (toolTipBinding = new ToolTipBinding(this));
+        public string ToolTip { get { return ToolTipBinding.Text; } set { ToolTipBinding.Text = value; } }
+        public string ToolTipTitle { get { return ToolTipBinding.Title; } set { ToolTipBinding.Title = value; } }
+        public ToolTipController ToolTipController { get { return ToolTipBinding.Controller; } set { ToolTipBinding.Controller = value; } }
+
         public event EventHandler EditValueChanged;
 
         public System.Drawing.Size CalcBestSize() => GetPreferredSize(System.Drawing.Size.Empty);

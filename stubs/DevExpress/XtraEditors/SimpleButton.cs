@@ -14,10 +14,18 @@ namespace DevExpress.XtraEditors
 
         public SimpleButton()
         {
+            ImageOptions = new SimpleButtonImageOptions(this);
             Appearance.Changed += (s, e) => Appearance.ApplyTo(this);
         }
 
         public new AppearanceObject Appearance { get; } = new AppearanceObject();
+        public SimpleButtonImageOptions ImageOptions { get; }
+        private ToolTipBinding toolTipBinding;
+        private ToolTipBinding ToolTipBinding => toolTipBinding ?? (toolTipBinding = new ToolTipBinding(this));
+        public string ToolTip { get { return ToolTipBinding.Text; } set { ToolTipBinding.Text = value; } }
+        public string ToolTipTitle { get { return ToolTipBinding.Title; } set { ToolTipBinding.Title = value; } }
+        public ToolTipController ToolTipController { get { return ToolTipBinding.Controller; } set { ToolTipBinding.Controller = value; } }
+
         public bool AllowFocus { get { return TabStop; } set { TabStop = value; } }
 
         public System.Drawing.Size CalcBestSize() => GetPreferredSize(System.Drawing.Size.Empty);

@@ -29,6 +29,12 @@ namespace DevExpress.XtraEditors
             set { Value = value == null || value == DBNull.Value ? 0 : Clamp(Convert.ToDecimal(value)); }
         }
 
+        private ToolTipBinding toolTipBinding;
+        private ToolTipBinding ToolTipBinding => toolTipBinding ?? (toolTipBinding = new ToolTipBinding(this));
+        public string ToolTip { get { return ToolTipBinding.Text; } set { ToolTipBinding.Text = value; } }
+        public string ToolTipTitle { get { return ToolTipBinding.Title; } set { ToolTipBinding.Title = value; } }
+        public ToolTipController ToolTipController { get { return ToolTipBinding.Controller; } set { ToolTipBinding.Controller = value; } }
+
         public event EventHandler EditValueChanged;
 
         private decimal Clamp(decimal v) => Math.Max(Minimum, Math.Min(Maximum, v));

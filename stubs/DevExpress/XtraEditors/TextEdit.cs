@@ -37,6 +37,12 @@ namespace DevExpress.XtraEditors
             set { Text = value == null || value == DBNull.Value ? "" : Convert.ToString(value); }
         }
 
+        private ToolTipBinding toolTipBinding;
+        private ToolTipBinding ToolTipBinding => toolTipBinding ?? (toolTipBinding = new ToolTipBinding(this));
+        public string ToolTip { get { return ToolTipBinding.Text; } set { ToolTipBinding.Text = value; } }
+        public string ToolTipTitle { get { return ToolTipBinding.Title; } set { ToolTipBinding.Title = value; } }
+        public ToolTipController ToolTipController { get { return ToolTipBinding.Controller; } set { ToolTipBinding.Controller = value; } }
+
         public bool IsModified { get; set; }
 
         public event EventHandler EditValueChanged;

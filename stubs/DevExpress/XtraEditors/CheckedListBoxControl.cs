@@ -1,0 +1,16 @@
+// Stands in for DevExpress.XtraEditors.CheckedListBoxControl, built on a WinForms CheckedListBox.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public class CheckedListBoxControl : CheckedListBox
+    {
+        public CheckedListBoxControl()
+        {
+            CheckOnClick = true;
+        }
+
+        public int ItemCount => Items.Count;
+        public int CheckedItemsCount => CheckedItems.Count;
+    }
+}

@@ -1,0 +1,29 @@
+// Stands in for DevExpress.XtraEditors.Controls.ImageComboBoxItem: a choice with a text, a value and an image index.
+namespace DevExpress.XtraEditors.Controls
+{
+    public class ImageComboBoxItem
+    {
+        public ImageComboBoxItem() { }
+
+        public ImageComboBoxItem(string description) : this(description, description, -1) { }
+
+        public ImageComboBoxItem(object value) : this(System.Convert.ToString(value), value, -1) { }
+
+        public ImageComboBoxItem(string description, int imageIndex) : this(description, description, imageIndex) { }
+
+        public ImageComboBoxItem(string description, object value) : this(description, value, -1) { }
+
+        public ImageComboBoxItem(string description, object value, int imageIndex)
+        {
+            Description = description;
+            Value = value;
+            ImageIndex = imageIndex;
+        }
+
+        public string Description { get; set; } = "";
+        public object Value { get; set; }
+        public int ImageIndex { get; set; } = -1;
+
+        public override string ToString() => Description;
+    }
+}

@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraEditors.CustomItemDisplayTextEventHandler.
+namespace DevExpress.XtraEditors
+{
+    public delegate void CustomItemDisplayTextEventHandler(object sender, CustomItemDisplayTextEventArgs e);
+}

@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraEditors.DropDownArrowStyle.
+namespace DevExpress.XtraEditors
+{
+    public enum DropDownArrowStyle { Default, SplitButton, Show, Hide }
+}

@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraEditors.SplitFixedPanel.
+namespace DevExpress.XtraEditors
+{
+    public enum SplitFixedPanel { None, Panel1, Panel2 }
+}

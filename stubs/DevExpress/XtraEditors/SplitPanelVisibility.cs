@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraEditors.SplitPanelVisibility.
+namespace DevExpress.XtraEditors
+{
+    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
+}
