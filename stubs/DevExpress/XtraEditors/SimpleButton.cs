@@ -20,6 +20,15 @@ namespace DevExpress.XtraEditors
 
         public new AppearanceObject Appearance { get; } = new AppearanceObject();
         public SimpleButtonImageOptions ImageOptions { get; }
+
+        private SuperToolTip superTip;
+
+        /// <summary>A tooltip of several items, shown as their joined text.</summary>
+        public SuperToolTip SuperTip
+        {
+            get { return superTip; }
+            set { superTip = value; ToolTip = value?.ToString(); }
+        }
         private ToolTipBinding toolTipBinding;
         private ToolTipBinding ToolTipBinding => toolTipBinding ?? (toolTipBinding = new ToolTipBinding(this));
         public string ToolTip { get { return ToolTipBinding.Text; } set { ToolTipBinding.Text = value; } }

@@ -1,0 +1,5 @@
+// Stands in for DevExpress.Utils.ToolTipAnchor.
+namespace DevExpress.Utils
+{
+    public enum ToolTipAnchor { Default, Cursor, Object, BarItemLink }
+}
