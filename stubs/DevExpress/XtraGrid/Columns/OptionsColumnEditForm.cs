@@ -1,0 +1,8 @@
+// Stands in for the OptionsEditForm object of DevExpress.XtraGrid.Columns.GridColumn (plain state).
+namespace DevExpress.XtraGrid.Columns
+{
+    public class OptionsColumnEditForm
+    {
+        public bool Visible { get; set; } = true;
+    }
+}

@@ -1,0 +1,11 @@
+// Stands in for DevExpress.XtraGrid.Columns.OptionsColumnFilter (plain state).
+namespace DevExpress.XtraGrid.Columns
+{
+    public class OptionsColumnFilter
+    {
+        public bool AllowFilter { get; set; } = true;
+        public bool AllowAutoFilter { get; set; } = true;
+        public bool AllowFilterModeChanging { get; set; }
+        public bool FilterBySortField { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+// Stands in for DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventArgs: a cell about to be drawn; a handler may draw it itself.
+using System;
+using System.Drawing;
+using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public class RowCellCustomDrawEventArgs : EventArgs
+    {
+        public RowCellCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, int rowHandle, GridColumn column, object cellValue, string displayText)
+        {
+            Cache = cache;
+            Bounds = bounds;
+            RowHandle = rowHandle;
+            Column = column;
+            CellValue = cellValue;
+            DisplayText = displayText;
+        }
+
+        public GraphicsCache Cache { get; }
+        public Graphics Graphics => Cache.Graphics;
+        public Rectangle Bounds { get; }
+        public int RowHandle { get; }
+        public GridColumn Column { get; }
+        public object CellValue { get; }
+        public string DisplayText { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool Handled { get; set; }
+    }
+}

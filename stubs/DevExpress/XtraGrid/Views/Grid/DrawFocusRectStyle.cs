@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraGrid.Views.Grid.DrawFocusRectStyle.
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+}

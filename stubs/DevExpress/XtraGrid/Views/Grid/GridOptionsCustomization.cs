@@ -1,0 +1,13 @@
+// Stands in for DevExpress.XtraGrid.Views.Grid.GridOptionsCustomization (plain state).
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public class GridOptionsCustomization
+    {
+        public bool AllowColumnMoving { get; set; } = true;
+        public bool AllowColumnResizing { get; set; } = true;
+        public bool AllowFilter { get; set; } = true;
+        public bool AllowGroup { get; set; } = true;
+        public bool AllowSort { get; set; } = true;
+        public bool AllowQuickHideColumns { get; set; } = true;
+    }
+}

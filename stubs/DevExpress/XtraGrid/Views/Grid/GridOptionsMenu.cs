@@ -1,0 +1,10 @@
+// Stands in for DevExpress.XtraGrid.Views.Grid.GridOptionsMenu (plain state).
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public class GridOptionsMenu
+    {
+        public bool EnableColumnMenu { get; set; } = true;
+        public bool EnableFooterMenu { get; set; } = true;
+        public bool EnableGroupPanelMenu { get; set; } = true;
+    }
+}

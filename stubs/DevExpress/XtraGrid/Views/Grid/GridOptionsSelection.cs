@@ -1,0 +1,12 @@
+// Stands in for DevExpress.XtraGrid.Views.Grid.GridOptionsSelection: how rows of a GridView are selected.
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public class GridOptionsSelection
+    {
+        public bool MultiSelect { get; set; }
+        public bool EnableAppearanceFocusedCell { get; set; } = true;
+        public bool EnableAppearanceFocusedRow { get; set; } = true;
+        public bool EnableAppearanceHideSelection { get; set; } = true;
+        public bool UseIndicatorForSelection { get; set; } = true;
+    }
+}

@@ -1,0 +1,15 @@
+// Stands in for DevExpress.XtraGrid.Views.Grid.InitNewRowEventArgs: a row just added, to be given its first values.
+using System;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public class InitNewRowEventArgs : EventArgs
+    {
+        public InitNewRowEventArgs(int rowHandle)
+        {
+            RowHandle = rowHandle;
+        }
+
+        public int RowHandle { get; }
+    }
+}
