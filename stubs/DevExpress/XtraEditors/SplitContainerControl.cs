@@ -74,10 +74,11 @@ namespace DevExpress.XtraEditors
         {
             base.OnLayout(levent);
             var r = ClientRectangle;
-            Panel1.Visible = panelVisibility != SplitPanelVisibility.Panel2;
-            Panel2.Visible = panelVisibility != SplitPanelVisibility.Panel1;
-            if (!Panel1.Visible) { Panel2.Bounds = r; return; }
-            if (!Panel2.Visible) { Panel1.Bounds = r; return; }
+            bool show1 = panelVisibility != SplitPanelVisibility.Panel2, show2 = panelVisibility != SplitPanelVisibility.Panel1;
+            Panel1.Visible = show1;
+            Panel2.Visible = show2;
+            if (!show1) { Panel2.Bounds = r; return; }
+            if (!show2) { Panel1.Bounds = r; return; }
             int s = Split;
             if (horizontal)
             {

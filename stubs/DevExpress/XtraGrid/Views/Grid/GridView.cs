@@ -75,7 +75,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var g = GridControl;
             if (g == null || rowHandle < 0 || rowHandle >= g.Rows.Count || g.Rows[rowHandle].IsNewRow) return;
-            g.Rows.RemoveAt(rowHandle);
+            if (g.BaseBindingSource() is System.Collections.IList rows) rows.RemoveAt(rowHandle);
+            else g.Rows.RemoveAt(rowHandle);
         }
 
         public void DeleteSelectedRows()
