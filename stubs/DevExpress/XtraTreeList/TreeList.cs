@@ -38,6 +38,38 @@ namespace DevExpress.XtraTreeList
         public TreeListViewInfo ViewInfo { get; }
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
+        public event CellValueChangedEventHandler CellValueChanged;
+        public event GetNodeDisplayValueEventHandler GetNodeDisplayValue;
+        public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
+        public event FilterNodeEventHandler FilterNode;
+        public event CalcNodeDragImageIndexEventHandler CalcNodeDragImageIndex;
+        public event GetSelectImageEventHandler GetSelectImage;
+        public event NodeEventHandler AfterCheckNode;
+        public event DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler ValidatingEditor;
+        public event CancelEventHandler ShowingEditor;
+        public event EventHandler ShownEditor;
+        public event EventHandler HiddenEditor;
+        public event EventHandler SelectionChanged;
+
+        private CustomDrawNodeCellEventHandler customDrawNodeCell;
+
+        /// <summary>Handlers draw the node text themselves; while any is attached the tree draws its text through them.</summary>
+        public event CustomDrawNodeCellEventHandler CustomDrawNodeCell
+        {
+            add { customDrawNodeCell += value; DrawMode = TreeViewDrawMode.OwnerDrawText; }
+            remove { customDrawNodeCell -= value; if (customDrawNodeCell == null) DrawMode = TreeViewDrawMode.Normal; }
+        }
+
+        public List<DevExpress.XtraEditors.Repository.RepositoryItem> RepositoryItems { get; } = new List<DevExpress.XtraEditors.Repository.RepositoryItem>();
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        public TreeListColumn FocusedColumn { get; set; }
+        public int AllNodesCount => AllNodes().Count();
+
+        public int TopVisibleNodeIndex
+        {
+            get { int i = 0; for (var t = base.Nodes.Count > 0 ? base.Nodes[0] : null; t != null && t != TopNode; t = t.NextVisibleNode) i++; return i; }
+            set { var t = base.Nodes.Count > 0 ? base.Nodes[0] : null; for (int i = 0; i < value && t?.NextVisibleNode != null; i++) t = t.NextVisibleNode; if (t != null) TopNode = t; }
+        }
 
         public object StateImageList
         {
@@ -91,6 +123,60 @@ namespace DevExpress.XtraTreeList
         {
             return id < 0 ? null : AllNodes().FirstOrDefault(n => n.Id == id);
         }
+
+        public TreeListHitInfo CalcHitInfo(System.Drawing.Point pt)
+        {
+            var h = HitTest(pt);
+            var node = h.Node?.Tag as TreeListNode;
+            var type = node == null ? HitInfoType.Empty
+                : h.Location == TreeViewHitTestLocations.PlusMinus ? HitInfoType.Button
+                : h.Location == TreeViewHitTestLocations.StateImage ? HitInfoType.StateImage
+                : h.Location == TreeViewHitTestLocations.Image ? HitInfoType.SelectImage
+                : h.Location == TreeViewHitTestLocations.Label ? HitInfoType.Cell : HitInfoType.Row;
+            return new TreeListHitInfo(pt, node, type == HitInfoType.Cell ? Columns.FirstOrDefault(c => c.Visible) : null, type);
+        }
+
+        public int GetNodeIndex(TreeListNode node) => node?.OwnerCollection?.IndexOf(node) ?? -1;
+
+        public void SetNodeIndex(TreeListNode node, int index) => Place(node, node.ParentNode, index);
+
+        public bool MoveNode(TreeListNode node, TreeListNode destinationNode) => MoveNode(node, destinationNode, false);
+
+        public bool MoveNode(TreeListNode node, TreeListNode destinationNode, bool moveChildren) => MoveNode(node, destinationNode, moveChildren, -1);
+
+        /// <summary>Makes the node a child of the destination (null: a top node) at the index (-1: last).</summary>
+        public bool MoveNode(TreeListNode node, TreeListNode destinationNode, bool moveChildren, int index)
+        {
+            if (node == null || node == destinationNode || (destinationNode != null && destinationNode.HasAsParent(node))) return false;
+            Place(node, destinationNode, index);
+            return true;
+        }
+
+        private void Place(TreeListNode node, TreeListNode parent, int index)
+        {
+            var focus = FocusedNode;
+            node.OwnerCollection.Detach(node);
+            node.View.Remove();
+            node.ParentNode = parent;
+            var owner = parent?.Nodes ?? Nodes;
+            owner.Insert(index, node);
+            RefreshNode(node);
+            if (focus != null) FocusedNode = focus;
+        }
+
+        public void ShowEditor()
+        {
+            var e = new CancelEventArgs();
+            ShowingEditor?.Invoke(this, e);
+            if (e.Cancel || SelectedNode == null || !OptionsBehavior.Editable) return;
+            LabelEdit = true;
+            SelectedNode.BeginEdit();
+            ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void CloseEditor() { SelectedNode?.EndEdit(false); }
+
+        public void PostEditor() { SelectedNode?.EndEdit(false); }
 
         public void ClearNodes()
         {
@@ -154,8 +240,17 @@ namespace DevExpress.XtraTreeList
         internal string DisplayTextOf(TreeListNode node)
         {
             var shown = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
-            if (shown.Count == 0) return node.GetDisplayText(0);
-            return string.Join("    ", shown.Select(c => node.GetDisplayText(c)));
+            if (shown.Count == 0) return Convert.ToString(DisplayValue(node, null));
+            return string.Join("    ", shown.Select(c => Convert.ToString(DisplayValue(node, c))));
+        }
+
+        private object DisplayValue(TreeListNode node, TreeListColumn column)
+        {
+            object value = column == null ? node.GetValue(0) : node.GetValue(column);
+            if (GetNodeDisplayValue == null) return value;
+            var e = new GetNodeDisplayValueEventArgs(node, column, value);
+            GetNodeDisplayValue(this, e);
+            return e.Value;
         }
 
         internal void RefreshTexts()
@@ -166,6 +261,40 @@ namespace DevExpress.XtraTreeList
         internal void OnNodeValueChanged(TreeListNode node, TreeListColumn column, object value, object oldValue)
         {
             node.UpdateView();
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column, value, oldValue));
+        }
+
+        protected override void OnDrawNode(DrawTreeNodeEventArgs e)
+        {
+            base.OnDrawNode(e);
+            var node = e.Node.Tag as TreeListNode;
+            if (customDrawNodeCell == null || node == null || e.Bounds.IsEmpty) { e.DrawDefault = true; return; }
+            var column = Columns.FirstOrDefault(c => c.Visible);
+            var a = new CustomDrawNodeCellEventArgs(new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics), e.Bounds, node, column, column == null ? node.GetValue(0) : node.GetValue(column), e.Node.Text);
+            NodeCellStyle?.Invoke(this, new GetCustomNodeCellStyleEventArgs(node, column));
+            customDrawNodeCell(this, a);
+            e.DrawDefault = !a.Handled;
+        }
+
+        protected override void OnAfterCheck(TreeViewEventArgs e)
+        {
+            base.OnAfterCheck(e);
+            if (e.Node.Tag is TreeListNode node) AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
+        }
+
+        protected override void OnAfterLabelEdit(NodeLabelEditEventArgs e)
+        {
+            base.OnAfterLabelEdit(e);
+            LabelEdit = false;
+            var node = e.Node.Tag as TreeListNode;
+            if (node != null && e.Label != null)
+            {
+                var v = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(e.Label);
+                ValidatingEditor?.Invoke(this, v);
+                if (!v.Valid) e.CancelEdit = true;
+                else { e.CancelEdit = true; node.SetValue(Columns.Count > 0 ? (object)Columns.First(c => c.Visible) : 0, v.Value); }
+            }
+            HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
 
         internal void OnNodeRemoved(TreeListNode node)
@@ -187,7 +316,7 @@ namespace DevExpress.XtraTreeList
             if (now == focused) return;
             var old = focused;
             focused = now;
-            if (!OptionsSelection.MultiSelect) { Selection.Clear(); if (now != null) Selection.Add(now); }
+            if (!OptionsSelection.MultiSelect) { Selection.Clear(); if (now != null) Selection.Add(now); SelectionChanged?.Invoke(this, EventArgs.Empty); }
             OnFocusedNodeChanged(new FocusedNodeChangedEventArgs(old, now));
         }
 

@@ -29,6 +29,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public object Tag { get; set; }
 
         public TreeListNodes OwnerCollection => ParentNode?.Nodes ?? TreeList?.Nodes;
+        public TreeListNode RootNode => ParentNode == null ? this : ParentNode.RootNode;
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
         public bool HasChildren => Nodes.Count > 0;
         public TreeListNode FirstNode => Nodes.FirstNode;
