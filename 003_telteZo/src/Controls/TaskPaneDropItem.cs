@@ -4,6 +4,7 @@ using telteZo.Helpers;
 using telteZo.Core;
 using telteZo.Modules;
 using telteZo.Shortcuts;
+using Shortcut = telteZo.Shortcuts.Shortcut;
 using TaskPaneButton_Text = telteZo.Resources.Controls.TaskPaneButton;
 
 namespace telteZo.Controls

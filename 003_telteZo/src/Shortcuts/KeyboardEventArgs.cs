@@ -16,6 +16,8 @@ namespace telteZo.Shortcuts
 
         public bool Shift { get; private set; }
 
+        public bool Handled { get; set; }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="KeyboardEventArgs"/> class.
         /// </summary>

@@ -312,14 +312,14 @@ namespace telteZo.Styles
             // twice.
             this.LayoutEdit.Properties.Gallery.Destroy();
             this.AgendaLayoutEdit.Properties.Gallery.Destroy();
-            Designs designs = null;
+            Microsoft.Office.Interop.PowerPoint.Designs designs = null;
             try
             {
                 designs = this.pptx.Designs;
 
                 // Each design becomes one group in both galleries, with the content and agenda
                 // galleries given separate group objects but the same DesignLayout values.
-                foreach (Design design in designs)
+                foreach (Microsoft.Office.Interop.PowerPoint.Design design in designs)
                 {
                     var layoutInGr = new GalleryItemGroup() { Caption = design.Name };
                     this.LayoutEdit.Properties.Gallery.Groups.Add(layoutInGr);

@@ -375,7 +375,7 @@ namespace telteZo.Styles
         private static void RemoveInvalidLayouts(Presentation pptx)
         {
             Tags tags = null;
-            Designs dss = null;
+            Microsoft.Office.Interop.PowerPoint.Designs dss = null;
 
             try
             {
@@ -470,7 +470,7 @@ namespace telteZo.Styles
         public static bool CheckMaster(Presentation pptx, Style style, bool ignoreGracePeriod = false)
         {
             Tags tags = null;
-            Designs dss = null;
+            Microsoft.Office.Interop.PowerPoint.Designs dss = null;
 
             try
             {
@@ -626,7 +626,7 @@ namespace telteZo.Styles
             PageSetup ps = null;
             Slides newSlds = null;
             SlideRange sldl = null;
-            Designs dss = null;
+            Microsoft.Office.Interop.PowerPoint.Designs dss = null;
             Tags newTags = null;
             SectionProperties newSctns = null;
             Progress progress = null;
@@ -1078,7 +1078,7 @@ namespace telteZo.Styles
             Presentations psps = null;
             Presentation newPptx = null;
             Presentation pptx = null;
-            Designs dss = null;
+            Microsoft.Office.Interop.PowerPoint.Designs dss = null;
             Tags tags = null;
             Slides slds = null;
             PageSetup ps = null;
@@ -2338,7 +2338,7 @@ namespace telteZo.Styles
                         {
                             Presentations psps = null;
                             Presentation pptx = null;
-                            Designs dss = null;
+                            Microsoft.Office.Interop.PowerPoint.Designs dss = null;
                             PageSetup pageSetup = null;
 
                             try
