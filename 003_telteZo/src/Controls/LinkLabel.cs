@@ -1,0 +1,39 @@
+using System;
+using System.Diagnostics;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using telteZo.Helpers;
+
+namespace telteZo.Controls
+{
+    /// <summary>
+    /// Label whose text may hold a link as &lt;href=address&gt;caption&lt;/href&gt;; a click opens
+    /// the address.
+    /// </summary>
+    public class LinkLabel : LabelControl
+    {
+        public LinkLabel()
+        {
+            AllowHtmlString = true;
+            Cursor = Cursors.Hand;
+            Click += LinkLabel_Click;
+        }
+
+        private void LinkLabel_Click(object sender, EventArgs e)
+        {
+            var match = Regex.Match(Text ?? "", "<href=([^>]+)>");
+            if (!match.Success)
+                return;
+
+            try
+            {
+                Process.Start(match.Groups[1].Value.Trim('"', '\''));
+            }
+            catch (Exception ex)
+            {
+                UiHelpers.LogError(ex);
+            }
+        }
+    }
+}
