@@ -321,6 +321,7 @@ namespace telteZo.Styles
                 // galleries given separate group objects but the same DesignLayout values.
                 foreach (Microsoft.Office.Interop.PowerPoint.Design design in designs)
                 {
+                    if (restrictLayouts && design.Index > 1) { Marshal.ReleaseComObject(design); continue; }
                     var layoutInGr = new GalleryItemGroup() { Caption = design.Name };
                     this.LayoutEdit.Properties.Gallery.Groups.Add(layoutInGr);
                     var layoutAgendaGr = new GalleryItemGroup() { Caption = design.Name };
