@@ -1,13 +1,10 @@
-using eeNETskin.VisualStyles;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Core;
 using telteZo.Forms;
 using telteZo.Modules.ElementWizard.TeamElements;
-using telteZo.Providers.ApiClients;
 using telteZo.Styles;
 using telteZo.Usage;
-using telteZo.Web;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
@@ -24,6 +21,7 @@ using System.Runtime.InteropServices;
 
 namespace telteZo.Modules.ElementWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class ElementWizard : Module
     {
         #region Paste Elements
@@ -188,7 +186,7 @@ namespace telteZo.Modules.ElementWizard
                         if (xElement.HasAttribute("layoutId"))
                         {
                             string layoutIdOfElement = xElement.GetAttribute("layoutId").Trim();
-                            string layoutIdForActiveSlide = telteZo.Styles.StyleManager.GetLayoutId(cache: false).Trim();
+                            string layoutIdForActiveSlide = telteZo.Styles.StyleManager.GetLayoutId().Trim();
 
                             // In auto-style mode an element is skipped only when both layout ids
                             // are present and differ; an empty id on either side means it fits any
@@ -214,7 +212,7 @@ namespace telteZo.Modules.ElementWizard
 
                     bool isCommon = FileHelpers.ParseBool(xGroup.GetAttribute("common"), false);
 
-                    var style = StyleManager.GetStyle(cache: false);
+                    var style = StyleManager.GetStyle();
 
                     // Element zOrder overrides the group value; Int32.MaxValue means none was
                     // given on either.

@@ -5,12 +5,10 @@ using DevExpress.XtraBars.Ribbon.Gallery;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using telteZo.Dictionary;
 using telteZo.Helpers;
 using telteZo.Modules.ElementWizard.TeamElements.Exceptions;
 using telteZo.Styles;
 using telteZo.Sync;
-using telteZo.Updates;
 using talraNex;
 using talraNex.Exceptions;
 using Microsoft.Office.Core;
@@ -28,6 +26,7 @@ using System.Xml;
 
 namespace telteZo.Modules.ElementWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class ElementWizardForm : XtraForm
     {
         /// <summary>
@@ -585,7 +584,7 @@ namespace telteZo.Modules.ElementWizard
                 string temp = Path.Combine(Core.Paths.Temp, Path.GetRandomFileName());
 
                 DocumentWindow documentWindow = null;
-                Selection selection = null;
+                Microsoft.Office.Interop.PowerPoint.Selection selection = null;
                 SlideRange slideRange = null;
                 Slide slide = null;
                 Presentation presentation = null;

@@ -17,11 +17,8 @@ using telteZo.Resources.Core;
 using telteZo.Resources.Modules.ElementWizard;
 using telteZo.Styles;
 using telteZo.Sync;
-using telteZo.Themes;
 using talraNex;
-using talraNex.Filesystem;
 using talraNex.SharePoint;
-using talraNex.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
@@ -43,8 +40,6 @@ namespace telteZo.Modules.ElementWizard
     public partial class ElementWizardForm : XtraForm
     {
         public ElementWizardForm() : this(null, null, null, null, false) { }
-
-        public static telteZo.Resources.TorviNo Resources;
 
         private int sync = 0;
         private bool adminMode = false;

@@ -3,8 +3,6 @@ using telteZo.Ribbon;
 using telteZo.Styles;
 using telteZo.Helpers;
 using System.Drawing;
-using telteZo.Modules.Settings;
-using TalraNex;
 using System;
 using System.Data;
 using Microsoft.Office.Interop.PowerPoint;
@@ -167,7 +165,7 @@ namespace telteZo.Modules.Ribbon
 
                     presentation = window.Presentation;
                     tags = presentation.Tags;
-                    string styleName = tags["EE4P_STYLE_NAME"];
+                    string styleName = tags["RENDAVO_STYLE_NAME"];
 
                     if (!String.IsNullOrWhiteSpace(styleName))
                     {

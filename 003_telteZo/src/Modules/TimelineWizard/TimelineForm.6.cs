@@ -7,19 +7,12 @@ using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Helpers;
-using telteZo.Modules.TimelineWizard.EventArguments;
-using telteZo.Modules.TimelineWizard.Properties;
 using PPShape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace telteZo.Modules.TimelineWizard
 {
     public partial class TimelineForm : Form
     {
-        private delegate IntPtr HookProc(int nCode, IntPtr wParam, IntPtr lParam);
-
-        [DllImport("user32.dll", EntryPoint = "SetCursor")]
-        public static extern int SetCursor(IntPtr cursor);
-
         private bool IsSelectedCurrentTypeObjects()
         {
             // Items and shades count as the same type here because both are dynamic objects.

@@ -1,6 +1,5 @@
 using telteZo.Helpers;
 using telteZo.Modules.TimelineWizard.Exceptions;
-using telteZo.Settings;
 using Microsoft.Office.Core;
 using System;
 using Microsoft.Office.Interop.PowerPoint;
@@ -15,6 +14,7 @@ using GroupShapes = Microsoft.Office.Interop.PowerPoint.GroupShapes;
 
 namespace telteZo.Modules.TimelineWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class TimelineWizard : Module
     {
         /// <summary>
@@ -70,7 +70,7 @@ namespace telteZo.Modules.TimelineWizard
                                     shpGrps = shp.GroupItems;
                                     // The indexer throws when the group has no shape of this name;
                                     // the outer empty catch then lets the command go ahead.
-                                    shpData = shpGrps["ee4p_timeline_data"];
+                                    shpData = shpGrps["rendavo_timeline_data"];
 
                                     // Reached only when the lookup succeeded, so only timeline
                                     // groups block the command.
@@ -162,7 +162,7 @@ namespace telteZo.Modules.TimelineWizard
             if (!PowerPointHelpers.IsView(false, true, false, false, false, false, false, true, false, false, true))
                 return;
 
-            if (!PowerPointHelpers.HasActivePresentation(onlyWindow: true, errorMessage: true))
+            if (!PowerPointHelpers.HasActivePresentation(showInfo: true))
                 return;
 
             Presentation pres = null;
@@ -312,12 +312,12 @@ namespace telteZo.Modules.TimelineWizard
                             if (shp.Type == MsoShapeType.msoGroup)
                             {
                                 shpGrps = shp.GroupItems;
-                                shpTimeline = shpGrps["ee4p_timeline_data"];
+                                shpTimeline = shpGrps["rendavo_timeline_data"];
                                 timTags = shpTimeline.Tags;
 
                                 // Only groups whose data shape has a non-empty timeline tag count
                                 // as timelines.
-                                if (timTags["ee4p_timeline"].Length > 0)
+                                if (timTags["rendavo_timeline"].Length > 0)
                                 {
                                     // Unselecting here raises another selection change, which
                                     // opens the form through the pending timeline.
@@ -393,7 +393,7 @@ namespace telteZo.Modules.TimelineWizard
                         tags = TimelineForm.Timeline.Data.Tags;
                         // A tag that differs from the one the editor holds means the slide was
                         // changed outside the editor, for example by undo.
-                        if (TimelineForm.Timeline.Tag != null && tags["ee4p_timeline"] != TimelineForm.Timeline.Tag)
+                        if (TimelineForm.Timeline.Tag != null && tags["rendavo_timeline"] != TimelineForm.Timeline.Tag)
                         {
                             TimelineSaved = false;
                             TimelineForm.Close();
@@ -433,13 +433,13 @@ namespace telteZo.Modules.TimelineWizard
                                 if (shp.Type == MsoShapeType.msoGroup)
                                 {
                                     shpGrps = shp.GroupItems;
-                                    shpData = shpGrps["ee4p_timeline_data"];
+                                    shpData = shpGrps["rendavo_timeline_data"];
                                     tags = shpData.Tags;
 
-                                    if (tags["ee4p_timeline"].Length > 0)
+                                    if (tags["rendavo_timeline"].Length > 0)
                                     {
-                                        float width = FileHelpers.ParseFloat(tags["ee4p_timeline_width"], float.MinValue);
-                                        float height = FileHelpers.ParseFloat(tags["ee4p_timeline_height"], float.MinValue);
+                                        float width = FileHelpers.ParseFloat(tags["rendavo_timeline_width"], float.MinValue);
+                                        float height = FileHelpers.ParseFloat(tags["rendavo_timeline_height"], float.MinValue);
 
                                         // float.MinValue marks a missing or unparsable stored
                                         // size; such timelines are never rebuilt.
@@ -452,7 +452,7 @@ namespace telteZo.Modules.TimelineWizard
                                             {
                                                 Timeline newTimeline = new Timeline(shp);
                                                 newTimeline.Update();
-                                                newTimeline.Save(readjustLeft: true);
+                                                newTimeline.Save();
                                                 // The rebuilt timeline is a new shape, so it
                                                 // replaces the old one in the reselection list.
                                                 sel2add = newTimeline.Shape;

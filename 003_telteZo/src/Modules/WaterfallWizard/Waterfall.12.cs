@@ -7,11 +7,8 @@ using System.Xml;
 using System.Runtime.InteropServices;
 using telteZo.Helpers;
 using telteZo.Modules.WaterfallWizard;
-using PowerPointPlus.Helpers;
 using Microsoft.Office.Core;
-using static telteZo.Helpers.WaterfallHelpers;
 using static telteZo.Modules.WaterfallWizard.WaterfallWizard;
-using static telteZo.Midelor_Settings.Midelor_SettingsMenu;
 using System.Windows.Forms;
 using DevExpress.Utils;
 
@@ -606,7 +603,7 @@ namespace telteZo.Modules.WaterfallWizard
                     Microsoft.Office.Interop.PowerPoint.LineFormat line1Format = line1.Line;
 
                     // Apply layout
-                    XmlElement xLineLayout = (XmlElement)Layout.GetLayoutDiff(WaterfallWizard.LayoutDiffArrow.Level).SelectSingleNode("line");
+                    XmlElement xLineLayout = (XmlElement)Layout.GetLayoutDiff(LayoutDiffArrow.Level).SelectSingleNode("line");
                     if (xLineLayout == null)
                     {
                         line1Format.EndArrowheadStyle = Microsoft.Office.Core.MsoArrowheadStyle.msoArrowheadTriangle;
@@ -654,7 +651,7 @@ namespace telteZo.Modules.WaterfallWizard
 
                 // Positioning
                 float xLine = GetLevelDiffArrowPos(diffName);
-                int oMargin = Zoom(4);
+                int oMargin = WaterfallHelpers.Zoom(4);
                 if (this.chartType == ChartType.Column)
                 {
                     line1.SetLeft(xLine);

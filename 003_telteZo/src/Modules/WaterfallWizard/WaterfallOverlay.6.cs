@@ -1,11 +1,8 @@
 #region using
 
 using DevExpress.Utils;
-using telteZo.Dialogs;
 using telteZo.Helpers;
-using telteZo.Modules.WaterfallWizard.Configuration;
 using telteZo.Resources;
-using telteZo.Writers;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.Collections.Generic;
@@ -40,6 +37,7 @@ using XlChartType = Microsoft.Office.Core.XlChartType;
 
 namespace telteZo.Modules.WaterfallWizard
 {
+    using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class WaterfallOverlay : Form
     {
         private void Gridlines_Click(object sender, EventArgs e)
@@ -280,7 +278,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 
             // Update Waterfall
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
 
         }
         /// <summary>
@@ -306,7 +304,7 @@ namespace telteZo.Modules.WaterfallWizard
             }
 
             selectedTotalLabels = new List<int>();
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
             overlay.Refresh();
         }
         private void TotalLabelsAdd_Click()
@@ -318,7 +316,7 @@ namespace telteZo.Modules.WaterfallWizard
             }
             
             Waterfall.Save();
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
             contextMenu.Close();
         }
 
@@ -414,7 +412,7 @@ namespace telteZo.Modules.WaterfallWizard
             selectedLabel = null;
 
             // Update Waterfall
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
 
             // Update overlay display
             overlay.Refresh();
@@ -426,7 +424,7 @@ namespace telteZo.Modules.WaterfallWizard
         private void DeleteLegend_Click(object sender, EventArgs e)
         {
             Waterfall.DeleteLegend();
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
             this.NoHighlights();
         }
 
@@ -522,7 +520,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 
             // Update Waterfall
-            Waterfall.UpdateWaterfall(CategoryScaleChange: false, MagnitudeChange: false);
+            Waterfall.UpdateWaterfall();
             Presentation pres = PowerPointHelpers.PptApp.ActivePresentation;
             // Slide update information is removed from the active presentation after the redraw.
             pres.RemoveDocumentInformation(PpRemoveDocInfoType.ppRDISlideUpdateInformation);
@@ -552,7 +550,7 @@ namespace telteZo.Modules.WaterfallWizard
                 var colorIndex = (currentSerie - 1) % Waterfall.Layout.dicColors.Count;
                 rgb = ColorHelpers.ToRgb(WaterfallHelpers.ToColor(Waterfall.Layout.dicColors[colorIndex].GetAttribute("value")));
 
-                WaterfallColor resultColor = Waterfall.GetResultColorFromXml(serieNumber: currentSerie, filledPerson: false);
+                WaterfallColor resultColor = Waterfall.GetResultColorFromXml(currentSerie);
                 String currentSerieColorValue = resultColor != null ? resultColor.Value : "";
                 if (!string.IsNullOrEmpty(currentSerieColorValue))
                 {

@@ -15,7 +15,7 @@ namespace telteZo.Modules.DesignChecker.Findings
         /// Passes a null slide to the base, so Slide is null and Slides holds one null entry;
         /// highlighting and slide pane activation do nothing for this finding.
         /// </summary>
-        public CopyrightTextFinding(Rule rule, Shape shp, string label, string description)
+        public CopyrightTextFinding(Rule rule, Shape shp, string label, string description = null)
             : base(rule, null, label, description)
         {
             Shape = new PowerPointShape(shp, false);
@@ -35,7 +35,7 @@ namespace telteZo.Modules.DesignChecker.Findings
                     tags = Shape.Shape.Tags;
                     // The tag marks the shape as handled by this check; Undo restores the text but
                     // leaves the tag in place.
-                    tags.Add("EE4P_CHECK_COPYRIGHTTEXT", "1");
+                    tags.Add("RENDAVO_CHECK_COPYRIGHTTEXT", "1");
                 }
                 finally
                 {

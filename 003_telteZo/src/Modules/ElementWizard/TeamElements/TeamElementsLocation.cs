@@ -25,7 +25,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
 {
     public class TeamElementsLocation
     {
-        public const string PNG_KEYWORD = "ee4p_ew";
+        public const string PNG_KEYWORD = "rendavo_ew";
 
         private string logPath;
         private NamedPipeClient<string> client;
@@ -234,7 +234,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
 
             // The mutex name includes the Id so that every process editing this location shares
             // it.
-            Mutex = new Mutex(false, "ee4p_TeamElements_" + Id);
+            Mutex = new Mutex(false, "rendavo_TeamElements_" + Id);
         }
 
         ~TeamElementsLocation()
@@ -393,8 +393,8 @@ namespace telteZo.Modules.ElementWizard.TeamElements
             List<string> localFolders = GetLocalFolders(relativePath);
             List<string> localFiles = GetLocalFiles(relativePath).Keys.ToList();
             List<Item> serverItems = Provider.Client.GetItems(relativePath, true);
-            List<string> serverFolders = serverItems.Where(i => i.ItemType == ItemType.folder).Select(i => i.RelativePath).ToList();
-            List<string> serverFiles = serverItems.Where(i => i.ItemType == ItemType.file).Select(i => i.RelativePath).ToList();
+            List<string> serverFolders = serverItems.Where(i => i.ItemType == ItemType.Folder).Select(i => i.RelativePath).ToList();
+            List<string> serverFiles = serverItems.Where(i => i.ItemType == ItemType.File).Select(i => i.RelativePath).ToList();
 
             if (!serverFolders.OrderBy(f => f).SequenceEqual(localFolders.OrderBy(f => f)) ||
                 !serverFiles.OrderBy(f => f).SequenceEqual(localFiles.OrderBy(f => f)))
