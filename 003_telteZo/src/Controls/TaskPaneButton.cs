@@ -5,7 +5,6 @@ using telteZo.Core;
 using telteZo.Helpers;
 using telteZo.Modules;
 using telteZo.Shortcuts;
-using Shortcut = telteZo.Shortcuts.Shortcut;
 using TaskPaneButton_Text = telteZo.Resources.Controls.TaskPaneButton;
 
 namespace telteZo.Controls

@@ -4,7 +4,6 @@ using telteZo.Helpers;
 using telteZo.Core;
 using telteZo.Modules;
 using telteZo.Shortcuts;
-using Shortcut = telteZo.Shortcuts.Shortcut;
 using TaskPaneButton_Text = telteZo.Resources.Controls.TaskPaneButton;
 
 namespace telteZo.Controls
