@@ -67,7 +67,7 @@ namespace telteZo.Controls
             }
         }
 
-        public void CheckSelected(ColorFormat selectedColor)
+        public void CheckSelected(Microsoft.Office.Interop.PowerPoint.ColorFormat selectedColor)
         {
             // Reset first, so a mismatch or a failure reading the COM color leaves the field
             // unselected.

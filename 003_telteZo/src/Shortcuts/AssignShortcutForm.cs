@@ -28,7 +28,7 @@ namespace telteZo.Shortcuts
 		private SimpleButton OkButton;
 		private PictureBox Logo;
 		private LabelControl Heading;
-		private Controls.ComboBoxAutoWidth KeyEdit;
+		private telteZo.Controls.ComboBoxAutoWidth KeyEdit;
 		private FlowLayoutPanel ShortcutPanel;
 		private CheckEdit CtrlEdit;
 		private CheckEdit AltEdit;

@@ -595,6 +595,7 @@ namespace telteZo.Styles
             this.LayoutEdit.Size = new System.Drawing.Size(240, 20);
             this.LayoutEdit.TabIndex = 31;
             this.LayoutEdit.EditValueChanged += new System.EventHandler(this.LayoutEdit_EditValueChanged);
+            this.LayoutEdit.Properties.QueryDisplayText += new DevExpress.XtraEditors.Controls.QueryDisplayTextEventHandler(this.LayoutEdit_Properties_QueryDisplayText);
             // 
             // FontLabel
             // 
@@ -783,6 +784,7 @@ namespace telteZo.Styles
             this.AgendaLayoutEdit.Size = new System.Drawing.Size(240, 20);
             this.AgendaLayoutEdit.TabIndex = 52;
             this.AgendaLayoutEdit.EditValueChanged += new System.EventHandler(this.LayoutEdit_EditValueChanged);
+            this.AgendaLayoutEdit.Properties.QueryDisplayText += new DevExpress.XtraEditors.Controls.QueryDisplayTextEventHandler(this.LayoutEdit_Properties_QueryDisplayText);
             // 
             // AgendaAreaLabel
             // 
