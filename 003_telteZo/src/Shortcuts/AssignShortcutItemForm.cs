@@ -29,7 +29,7 @@ namespace telteZo.Shortcuts {
         public AssignShortcutItemForm(ShortcutItem item, BindingList<ShortcutItem> shortcutItems) {
             InitializeComponent();
             // Reading Handle forces the window handle to be created before the form is shown.
-            Logo.Image = this.Handle.GetLogo();
+            Logo.Image = UiHelpers.GetLogo(this.Handle);
             this.item = item;
             this.shortcutItems = shortcutItems;
 

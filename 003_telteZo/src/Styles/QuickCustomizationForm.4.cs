@@ -135,7 +135,7 @@ namespace telteZo.Styles
                     }
                 }
             }
-            catch (Exception x) { LogError(x); }
+            catch (Exception x) { UiHelpers.LogError(x); }
 
             finally
             {

@@ -154,19 +154,13 @@ namespace telteZo.Styles
             // 
             // QuickCustomizationWizard
             // 
-            this.QuickCustomizationWizard.Controls.Add(this.WelcomePage);
-            this.QuickCustomizationWizard.Controls.Add(this.SelectTemplatePage);
-            this.QuickCustomizationWizard.Controls.Add(this.CustomizeStylePage);
-            this.QuickCustomizationWizard.Controls.Add(this.CustomizeAgendaPage);
-            this.QuickCustomizationWizard.Controls.Add(this.ThankYouPage);
             this.QuickCustomizationWizard.Dock = System.Windows.Forms.DockStyle.Fill;
             this.QuickCustomizationWizard.Name = "QuickCustomizationWizard";
-            this.QuickCustomizationWizard.Pages.AddRange(new DevExpress.XtraWizard.BaseWizardPage[] {
-            this.WelcomePage,
-            this.SelectTemplatePage,
-            this.CustomizeStylePage,
-            this.CustomizeAgendaPage,
-            this.ThankYouPage});
+            this.QuickCustomizationWizard.Pages.Add(this.WelcomePage);
+            this.QuickCustomizationWizard.Pages.Add(this.SelectTemplatePage);
+            this.QuickCustomizationWizard.Pages.Add(this.CustomizeStylePage);
+            this.QuickCustomizationWizard.Pages.Add(this.CustomizeAgendaPage);
+            this.QuickCustomizationWizard.Pages.Add(this.ThankYouPage);
             this.QuickCustomizationWizard.Size = new System.Drawing.Size(500, 640);
             this.QuickCustomizationWizard.TabIndex = 0;
             this.QuickCustomizationWizard.SelectedPageChanging += new DevExpress.XtraWizard.WizardPageChangingEventHandler(this.QuickCustomizationWizard_SelectedPageChanging);

@@ -735,11 +735,11 @@ namespace telteZo.Styles
                     for (int i = 1; i <= sctns.Count; i++)
                     {
                         string name = sctns.Name(i);
-                        int firstSlide = sctns.FirstSlide(i);
+                        int sectionFirstSlide = sctns.FirstSlide(i);
                         // Sections are recreated at their original first-slide positions. This
                         // assumes slide numbering matches after the insert. Errors only skip
                         // section copying.
-                        newSctns.AddBeforeSlide(firstSlide, name);
+                        newSctns.AddBeforeSlide(sectionFirstSlide, name);
                     }
                 }
                 catch (Exception ex)
