@@ -261,7 +261,7 @@ namespace telteZo.Styles
             {
                 if (tc.TryGetValue(tci, out int color))
                 {
-                    ColorTools.PaletteColor pc = new ColorTools.PaletteColor(tci, color);
+                    Modules.ColorTools.PaletteColor pc = new Modules.ColorTools.PaletteColor(tci, color);
 
                     ColorPaletteColorField fillField = new ColorPaletteColorField(pc, 17, ColorHelpers.ColorFormatType.Fill);
                     ColorPaletteColorField fontField = new ColorPaletteColorField(pc, 17, ColorHelpers.ColorFormatType.Font);
