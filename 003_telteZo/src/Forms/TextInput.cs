@@ -33,6 +33,11 @@ namespace telteZo.Forms
             OkButton.Width = OkButton.CalcBestSize().Width + 10;
             CloseButton.Width = CloseButton.CalcBestSize().Width + 10;
 
+            // A prompt of several lines pushes the edit and the buttons down.
+            InputEdit.Top = PromptLabel.Bottom + 10;
+            ButtonPanel.Top = InputEdit.Bottom + 10;
+            ClientSize = new System.Drawing.Size(ClientSize.Width, ButtonPanel.Bottom + Padding.Bottom);
+
             UpdateEnabledState();
         }
 
