@@ -8,8 +8,8 @@ using telteZo.Helpers;
 namespace telteZo.Controls
 {
     /// <summary>
-    /// Label whose text may hold a link as &lt;href=address&gt;caption&lt;/href&gt;; a click opens
-    /// the address.
+    /// Label whose text may hold a link as &lt;link=address&gt;caption&lt;/link&gt; (or with href);
+    /// a click opens the address.
     /// </summary>
     public class LinkLabel : LabelControl
     {
@@ -22,7 +22,7 @@ namespace telteZo.Controls
 
         private void LinkLabel_Click(object sender, EventArgs e)
         {
-            var match = Regex.Match(Text ?? "", "<href=([^>]+)>");
+            var match = Regex.Match(Text ?? "", "<(?:link|href)=([^>]+)>");
             if (!match.Success)
                 return;
 
