@@ -18,7 +18,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             this.width = width;
             this.height = height;
             Tags = new Tags { Parent = this };
-            TextStore = new TextStore(this) { Origin = () => new[] { Left, Top } };
+            TextStore = new TextStore(this) { Origin = () => new[] { Left, Top }, Select = (s, l) => WindowOf(Slide)?.Selection.SelectText(this, s, l) };
         }
 
         internal Shapes Owner;
@@ -49,6 +49,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public ReflectionFormat Reflection { get; } = new ReflectionFormat();
         public ThreeDFormat ThreeD { get; } = new ThreeDFormat();
         public ActionSettings ActionSettings { get; } = new ActionSettings();
+        public PictureFormat PictureFormat => pictureFormat ?? (pictureFormat = new PictureFormat(this));
+        private PictureFormat pictureFormat;
         public MsoBlackWhiteMode BlackWhiteMode { get; set; } = MsoBlackWhiteMode.msoBlackWhiteAutomatic;
         public MsoShapeStyleIndex ShapeStyle { get; set; } = MsoShapeStyleIndex.msoShapeStylePreset1;
         public ConnectorFormat ConnectorFormat => new ConnectorFormat(this);
@@ -405,7 +407,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             if (Table != null)
                 c.Table = Table.CloneFor(c);
             if (Chart != null)
-                c.Chart = new Chart(c, Chart.ChartType);
+                c.Chart = new Chart(c, Chart.ChartType) { Data = Chart.Data.Clone() };
             if (Children != null)
             {
                 c.Children = new List<Shape>();
