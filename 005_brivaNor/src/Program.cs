@@ -140,7 +140,7 @@ namespace brivaNor
 
             Utilities.Log(nameof(Application_ThreadException), exception);
             StatusHelpers.SendError(
-                nameof(Customizations.Customizations.Sync),
+                nameof(Customizations.Sync),
                 "ThreadException",
                 exception?.Message,
                 exception);
@@ -152,7 +152,7 @@ namespace brivaNor
 
             Utilities.Log(nameof(CurrentDomain_UnhandledException), exception);
             StatusHelpers.SendError(
-                nameof(Customizations.Customizations.Sync),
+                nameof(Customizations.Sync),
                 "UnhandledException",
                 exception?.Message,
                 exception);

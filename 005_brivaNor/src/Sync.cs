@@ -482,7 +482,7 @@ namespace brivaNor
                     {
                         try
                         {
-                            lockers.AddRange(LockHelpers.FindLockers(fileInfo.FullName));
+                            lockers.AddRange(Helpers.LockHelpers.FindLockers(fileInfo.FullName));
                         }
                         catch (Exception ex)
                         {
@@ -567,7 +567,7 @@ namespace brivaNor
                 {
                     try
                     {
-                        lockers.AddRange(LockHelpers.FindLockers(Path.Combine(tempPath, file)));
+                        lockers.AddRange(Helpers.LockHelpers.FindLockers(Path.Combine(tempPath, file)));
                     }
                     catch (Exception ex)
                     {
@@ -576,7 +576,7 @@ namespace brivaNor
 
                     try
                     {
-                        lockers.AddRange(LockHelpers.FindLockers(Path.Combine(localPath, file)));
+                        lockers.AddRange(Helpers.LockHelpers.FindLockers(Path.Combine(localPath, file)));
                     }
                     catch (Exception ex)
                     {
