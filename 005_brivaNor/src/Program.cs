@@ -99,7 +99,9 @@ namespace brivaNor
                         isMutex = true;
                     }
 
-                    if (Environment.UserInteractive && isService == false)
+                    // The installed service is always started with /service (ProjectInstaller), so
+                    // that switch alone tells the modes apart; Mono reports no process as interactive.
+                    if (isService == false)
                     {
                         Application.ThreadException += Application_ThreadException;
                         Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);

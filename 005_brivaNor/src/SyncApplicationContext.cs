@@ -553,8 +553,8 @@ namespace brivaNor
 			Type notifyIcon = typeof(NotifyIcon);
 			BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
 			notifyIcon.GetField("text", flags).SetValue(trayIcon, text);
-			// The shell is refreshed only once the icon has been added to the tray.
-			if ((bool)notifyIcon.GetField("added", flags).GetValue(trayIcon))
+			// The shell is refreshed only once the icon has been added to the tray (Mono has no such field).
+			if (notifyIcon.GetField("added", flags)?.GetValue(trayIcon) is true)
 			{
 				notifyIcon.GetMethod("UpdateIcon", flags).Invoke(trayIcon, new object[] { true });
 			}
