@@ -86,6 +86,10 @@ namespace NamedPipeWrapper
                     ReceiveMessage?.Invoke(this, (TRead)formatter.Deserialize(new MemoryStream(body)));
                 }
             }
+            catch (IOException)
+            {
+                // The other end went away without closing the pipe: a disconnection like any other.
+            }
             catch (Exception ex) when (!closed)
             {
                 Error?.Invoke(ex);
