@@ -133,12 +133,12 @@ namespace telteZo.Sync
         }
 
         /// <summary>
-        /// Hiding rather than closing ends the modal loop; DialogResult is not set to OK, so the
-        /// caller treats this as no success.
+        /// Closing the dialog through its result (not OK, so the caller treats this as no
+        /// success) raises FormClosed, which unsubscribes from the pipe client; hiding does not.
         /// </summary>
         private void CloseButton_Click(object sender, EventArgs e)
         {
-            Hide();
+            DialogResult = DialogResult.Cancel;
         }
 
         /// <summary>
