@@ -12,6 +12,9 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Shape Shape { get; }
         public bool Selected { get; set; }
+        public Borders Borders { get; } = new Borders();
+
+        public void Select() => Shape.TextFrame.TextRange.Select();
 
         public void Merge(Cell MergeTo)
         {
