@@ -13,6 +13,12 @@ namespace DevExpress.Utils.Drawing
 
         public Graphics Graphics { get; }
 
+        public System.Drawing.Text.TextRenderingHint TextRenderingHint
+        {
+            get { return Graphics.TextRenderingHint; }
+            set { Graphics.TextRenderingHint = value; }
+        }
+
         public void Dispose() { }
     }
 }

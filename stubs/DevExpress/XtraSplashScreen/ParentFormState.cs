@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraSplashScreen.ParentFormState.
+namespace DevExpress.XtraSplashScreen
+{
+    public enum ParentFormState { Locked, Unlocked }
+}

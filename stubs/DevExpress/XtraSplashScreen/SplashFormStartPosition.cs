@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraSplashScreen.SplashFormStartPosition.
+namespace DevExpress.XtraSplashScreen
+{
+    public enum SplashFormStartPosition { Default, Manual }
+}
