@@ -1,0 +1,15 @@
+// Stands in for DevExpress.XtraRichEdit.API.Native.DocumentPosition: a character offset in a document.
+namespace DevExpress.XtraRichEdit.API.Native
+{
+    public class DocumentPosition
+    {
+        public DocumentPosition(int offset)
+        {
+            Offset = offset;
+        }
+
+        public int Offset { get; }
+
+        public int ToInt() => Offset;
+    }
+}

@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraRichEdit.RichEditScrollbarVisibility.
+namespace DevExpress.XtraRichEdit
+{
+    public enum RichEditScrollbarVisibility { Auto, Visible, Hidden }
+}
