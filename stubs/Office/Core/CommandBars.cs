@@ -33,6 +33,11 @@ namespace Microsoft.Office.Core
             }
         }
 
+        /// <summary>Raised by the host whenever the state of commands may have changed (selection, window, ...).</summary>
+        public event _CommandBarsEvents_OnUpdateEventHandler OnUpdate;
+
+        public void RaiseOnUpdate() => OnUpdate?.Invoke();
+
         public void ExecuteMso(string idMso)
         {
             if (!Commands.TryGetValue(idMso, out var action) || Disabled.Contains(idMso))

@@ -69,7 +69,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void StartNewUndoEntry() => UndoEntries++;
 
-        public object Run(string MacroName, params object[] safeArrayOfParams)
+        public object Run(string MacroName, ref object[] safeArrayOfParams)
         {
             if (Macros.TryGetValue(MacroName, out var macro))
                 return macro(safeArrayOfParams);
@@ -121,7 +121,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         public event EApplication_SlideShowEndEventHandler SlideShowEnd;
         public event EApplication_SlideSelectionChangedEventHandler SlideSelectionChanged;
 
-        public void RaiseWindowSelectionChange(Selection sel) => WindowSelectionChange?.Invoke(sel);
+        public void RaiseWindowSelectionChange(Selection sel)
+        {
+            WindowSelectionChange?.Invoke(sel);
+            CommandBars.RaiseOnUpdate();
+        }
         public void RaiseSlideSelectionChanged(SlideRange range) => SlideSelectionChanged?.Invoke(range);
         public void RaiseSlideShowBegin(SlideShowWindow wnd) => SlideShowBegin?.Invoke(wnd);
         public void RaiseSlideShowEnd(Presentation pres) => SlideShowEnd?.Invoke(pres);

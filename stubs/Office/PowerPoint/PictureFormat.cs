@@ -5,7 +5,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public class PictureFormat
     {
-        internal PictureFormat(Shape shape) { Crop = new Crop(() => new[] { shape.Left, shape.Top, shape.Width, shape.Height }); }
+        internal PictureFormat(Shape shape) { Crop = new Crop(() => new[] { shape.Left, shape.Top, shape.Width, shape.Height }, (i, v) =>
+            {
+                if (i == 0) shape.Left = v; else if (i == 1) shape.Top = v; else if (i == 2) shape.Width = v; else shape.Height = v;
+            });
+        }
 
         public Crop Crop { get; }
         public float CropLeft { get; set; }
