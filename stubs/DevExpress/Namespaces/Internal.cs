@@ -1,0 +1,5 @@
+// Stands in for the DevExpress.Internal namespace, which the code imports but takes nothing from.
+namespace DevExpress.Internal
+{
+    internal static class NamespaceMarker { }
+}

@@ -1,0 +1,5 @@
+// Stands in for the DevExpress.XtraTreeList.Menu namespace, which the code imports but takes nothing from.
+namespace DevExpress.XtraTreeList.Menu
+{
+    internal static class NamespaceMarker { }
+}
