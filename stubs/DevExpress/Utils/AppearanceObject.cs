@@ -48,6 +48,17 @@ namespace DevExpress.Utils
             if (!foreColor.IsEmpty) control.ForeColor = foreColor;
         }
 
+        public void DrawBackground(DevExpress.Utils.Drawing.GraphicsCache cache, Rectangle bounds)
+        {
+            using (var b = new SolidBrush(backColor.IsEmpty ? SystemColors.Window : backColor)) cache.Graphics.FillRectangle(b, bounds);
+        }
+
+        /// <summary>A brush of the fore color (the cache's graphics own no brushes here, so the caller's brush lives until collected).</summary>
+        public Brush GetForeBrush(DevExpress.Utils.Drawing.GraphicsCache cache)
+        {
+            return new SolidBrush(foreColor.IsEmpty ? SystemColors.WindowText : foreColor);
+        }
+
         protected void OnChanged()
         {
             Changed?.Invoke(this, EventArgs.Empty);

@@ -19,10 +19,30 @@ namespace DevExpress.XtraEditors
             properties = CreateRepositoryItem();
             properties.PropertiesChanged += (s, e) => ApplyProperties();
             properties.Appearance.Changed += (s, e) => properties.Appearance.ApplyTo(this);
+            if (properties.DrawsItems) DrawMode = DrawMode.OwnerDrawFixed;
         }
 
+        private object lastValue;
+        private bool confirming;
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            base.OnDrawItem(e);
+            if (e.Index < 0 || DrawMode == DrawMode.Normal) return;
+            var state = (e.State & System.Windows.Forms.DrawItemState.Selected) != 0 ? DevExpress.XtraEditors.DrawItemState.Selected : DevExpress.XtraEditors.DrawItemState.None;
+            var a = new ListBoxDrawItemEventArgs(new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics), properties.AppearanceDropDown, e.Bounds, Items[e.Index], e.Index, state);
+            properties.RaiseDropDownCustomDrawItem(a);
+            if (a.Handled) return;
+            e.DrawBackground();
+            TextRenderer.DrawText(e.Graphics, Convert.ToString(Items[e.Index]), e.Font, e.Bounds, e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+        }
+
+        /// <summary>The settings object: of the type registered under EditorTypeName, else a plain combo box item.</summary>
         protected virtual RepositoryItemComboBox CreateRepositoryItem()
         {
+            var info = DevExpress.XtraEditors.Registrator.EditorRegistrationInfo.Default.Editors[EditorTypeName];
+            if (info != null && typeof(RepositoryItemComboBox).IsAssignableFrom(info.PropertiesType))
+                return (RepositoryItemComboBox)Activator.CreateInstance(info.PropertiesType);
             return new RepositoryItemComboBox();
         }
 
@@ -90,6 +110,7 @@ namespace DevExpress.XtraEditors
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             if (syncing) return;
+            if (!ConfirmChange()) return;
             base.OnSelectedIndexChanged(e);
             RaiseEditValueChanged();
         }
@@ -98,6 +119,26 @@ namespace DevExpress.XtraEditors
         {
             base.OnTextChanged(e);
             if (!syncing && DropDownStyle != ComboBoxStyle.DropDownList && SelectedIndex < 0) RaiseEditValueChanged();
+        }
+
+        /// <summary>Asks the settings' EditValueChanging handlers; they may refuse the new value or put another.</summary>
+        private bool ConfirmChange()
+        {
+            object now = SelectedItem;
+            if (confirming || Equals(now, lastValue)) return true;
+            var a = new ChangingEventArgs(lastValue, now);
+            properties.RaiseEditValueChanging(a);
+            object target = a.Cancel ? lastValue : a.NewValue;
+            if (!Equals(target, now))
+            {
+                confirming = true;
+                if (target != null && !Items.Contains(target)) properties.Items.Add(target);
+                SelectedIndex = target == null ? -1 : Items.IndexOf(target);
+                confirming = false;
+                if (a.Cancel) return false;
+            }
+            lastValue = SelectedItem;
+            return true;
         }
 
         private void RaiseEditValueChanged()

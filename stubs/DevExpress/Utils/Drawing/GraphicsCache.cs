@@ -19,6 +19,11 @@ namespace DevExpress.Utils.Drawing
             set { Graphics.TextRenderingHint = value; }
         }
 
+        public void FillRectangle(Brush brush, Rectangle rect) { Graphics.FillRectangle(brush, rect); }
+        public void DrawRectangle(Pen pen, Rectangle rect) { Graphics.DrawRectangle(pen, rect); }
+        public void DrawLine(Pen pen, Point from, Point to) { Graphics.DrawLine(pen, from, to); }
+        public void DrawString(string text, Font font, Brush brush, float x, float y) { Graphics.DrawString(text, font, brush, x, y); }
+
         public void Dispose() { }
     }
 }

@@ -28,12 +28,29 @@ namespace DevExpress.XtraEditors.Repository
 
         public event EventHandler EditValueChanged;
 
+        private int updating;
+
+        public void BeginUpdate() { updating++; }
+
+        public void EndUpdate() { if (--updating <= 0) { updating = 0; OnPropertiesChanged(); } }
+
+        /// <summary>Copies the settings of another item of the same kind.</summary>
+        public virtual void Assign(RepositoryItem item)
+        {
+            if (item == null) return;
+            readOnly = item.readOnly;
+            AutoHeight = item.AutoHeight;
+            AllowFocused = item.AllowFocused;
+            OnPropertiesChanged();
+        }
+
         public void BeginInit() { }
 
         public void EndInit() { OnPropertiesChanged(); }
 
         protected void OnPropertiesChanged()
         {
+            if (updating > 0) return;
             PropertiesChanged?.Invoke(this, EventArgs.Empty);
         }
 

@@ -1,5 +1,6 @@
 // Stands in for DevExpress.XtraEditors.Repository.RepositoryItemComboBox: the settings of a ComboBoxEdit.
 using DevExpress.Utils;
+using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Repository
@@ -26,5 +27,34 @@ namespace DevExpress.XtraEditors.Repository
         public bool ImmediatePopup { get; set; }
 
         public virtual string EditorTypeName => "ComboBoxEdit";
+
+        public event ListBoxDrawItemEventHandler DropDownCustomDrawItem;
+        public event ChangingEventHandler EditValueChanging;
+
+        /// <summary>Whether items are drawn by handlers or an override rather than by the list.</summary>
+        internal bool DrawsItems => DropDownCustomDrawItem != null
+            || GetType().GetMethod(nameof(RaiseDropDownCustomDrawItem), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).DeclaringType != typeof(RepositoryItemComboBox);
+
+        protected internal virtual void RaiseDropDownCustomDrawItem(ListBoxDrawItemEventArgs e)
+        {
+            DropDownCustomDrawItem?.Invoke(this, e);
+        }
+
+        protected internal virtual void RaiseEditValueChanging(ChangingEventArgs e)
+        {
+            EditValueChanging?.Invoke(this, e);
+        }
+
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (!(item is RepositoryItemComboBox source)) return;
+            Items.BeginUpdate();
+            Items.Clear();
+            foreach (var i in source.Items) Items.Add(i);
+            Items.EndUpdate();
+            DropDownRows = source.DropDownRows;
+            TextEditStyle = source.TextEditStyle;
+        }
     }
 }

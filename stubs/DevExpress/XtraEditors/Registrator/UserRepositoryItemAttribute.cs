@@ -1,0 +1,16 @@
+// Stands in for DevExpress.XtraEditors.Registrator.UserRepositoryItemAttribute: names the method that registers a custom editor.
+using System;
+
+namespace DevExpress.XtraEditors.Registrator
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class UserRepositoryItemAttribute : Attribute
+    {
+        public UserRepositoryItemAttribute(string registerMethodName)
+        {
+            RegisterMethodName = registerMethodName;
+        }
+
+        public string RegisterMethodName { get; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stands in for DevExpress.XtraEditors.ViewInfo.ComboBoxViewInfo.
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors.ViewInfo
+{
+    public class ComboBoxViewInfo : ButtonEditViewInfo
+    {
+        public ComboBoxViewInfo(RepositoryItem item) : base(item) { }
+    }
+}
