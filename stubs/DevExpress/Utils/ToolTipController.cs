@@ -29,10 +29,32 @@ namespace DevExpress.Utils
 
         private static int Limit(int ms) => ms < 0 ? 0 : ms > 32767 ? 32767 : ms;
 
-        /// <summary>Sets the text shown while the pointer rests on the control.</summary>
+        public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+
+        private readonly System.Collections.Generic.HashSet<Control> asking = new System.Collections.Generic.HashSet<Control>();
+        private object shownObject;
+
+        /// <summary>Sets the text shown while the pointer rests on the control; the control is also asked about per object.</summary>
         public void SetToolTip(Control control, string text)
         {
             tip.SetToolTip(control, text);
+            if (!asking.Add(control)) return;
+            control.MouseMove += (s, e) => AskObjectInfo(control, e.Location);
+            control.MouseLeave += (s, e) => { shownObject = null; tip.Hide(control); };
+        }
+
+        /// <summary>Asks the GetActiveObjectInfo handlers what lies under the pointer and shows its text.</summary>
+        private void AskObjectInfo(Control control, Point location)
+        {
+            if (GetActiveObjectInfo == null) return;
+            var e = new ToolTipControllerGetActiveObjectInfoEventArgs(control, location);
+            GetActiveObjectInfo(this, e);
+            var info = e.Info;
+            if (info == null) { if (shownObject != null) { shownObject = null; tip.Hide(control); } return; }
+            if (Equals(info.Object, shownObject)) return;
+            shownObject = info.Object;
+            string text = string.IsNullOrEmpty(info.Title) ? info.Text : info.Title + "\n" + info.Text;
+            tip.Show(text ?? info.SuperTip?.ToString() ?? "", control, location.X + 12, location.Y + 18);
         }
 
         public void ShowHint(string text, Control control, ToolTipLocation location)

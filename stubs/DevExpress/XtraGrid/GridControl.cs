@@ -38,7 +38,13 @@ namespace DevExpress.XtraGrid
         public List<BaseView> ViewCollection { get; } = new List<BaseView>();
         public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
         public GridLevelNode LevelTree { get; } = new GridLevelNode();
-        public ToolTipController ToolTipController { get; set; }
+        private ToolTipController toolTipController;
+
+        public ToolTipController ToolTipController
+        {
+            get { return toolTipController; }
+            set { toolTipController = value; value?.SetToolTip(this, null); }
+        }
 
         /// <summary>The rows: a list or a binding list (a plain list is wrapped so rows can be added and removed).</summary>
         public new object DataSource

@@ -61,7 +61,13 @@ namespace DevExpress.XtraTreeList
         }
 
         public List<DevExpress.XtraEditors.Repository.RepositoryItem> RepositoryItems { get; } = new List<DevExpress.XtraEditors.Repository.RepositoryItem>();
-        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        private DevExpress.Utils.ToolTipController toolTipController;
+
+        public DevExpress.Utils.ToolTipController ToolTipController
+        {
+            get { return toolTipController; }
+            set { toolTipController = value; value?.SetToolTip(this, null); }
+        }
         public TreeListColumn FocusedColumn { get; set; }
         public int AllNodesCount => AllNodes().Count();
 

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Menu;
@@ -44,6 +45,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event RowCellStyleEventHandler RowCellStyle;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event SelectionChangedEventHandler SelectionChanged;
+        public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
 
         public int[] GetSelectedRows()
         {
@@ -159,6 +161,14 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var a = new PopupMenuShowingEventArgs(menu, hit);
                 PopupMenuShowing(this, a);
                 if (a.Allow && menu.Items.Count > 0) menu.ShowPopup(g, e.Location);
+            };
+            g.CellPainting += (s, e) =>
+            {
+                if (CustomDrawColumnHeader == null || e.RowIndex != -1 || e.ColumnIndex < 0) return;
+                var info = new HeaderObjectInfoArgs { Cache = new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics), Bounds = e.CellBounds, Caption = Convert.ToString(e.Value), CaptionRect = Rectangle.Inflate(e.CellBounds, -3, 0) };
+                var a = new ColumnHeaderCustomDrawEventArgs(info.Cache, g.Columns[e.ColumnIndex].Tag as GridColumn, info);
+                CustomDrawColumnHeader(this, a);
+                e.Handled = a.Handled;
             };
             g.UserAddedRow += (s, e) => InitNewRow?.Invoke(this, new InitNewRowEventArgs(e.Row.Index - 1));
             g.SelectionChanged += (s, e) => SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Refresh, FocusedRowHandle));

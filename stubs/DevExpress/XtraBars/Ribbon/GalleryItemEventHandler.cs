@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraBars.Ribbon.GalleryItemEventHandler.
+namespace DevExpress.XtraBars.Ribbon
+{
+    public delegate void GalleryItemEventHandler(object sender, GalleryItemEventArgs e);
+}

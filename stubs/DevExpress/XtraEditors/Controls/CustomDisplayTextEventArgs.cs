@@ -1,0 +1,16 @@
+// Stands in for DevExpress.XtraEditors.Controls.CustomDisplayTextEventArgs: lets a handler choose the text shown for a value.
+using System;
+namespace DevExpress.XtraEditors.Controls
+{
+    public class CustomDisplayTextEventArgs : EventArgs
+    {
+        public CustomDisplayTextEventArgs(object value, string displayText)
+        {
+            Value = value;
+            DisplayText = displayText;
+        }
+
+        public object Value { get; }
+        public string DisplayText { get; set; }
+    }
+}
