@@ -83,10 +83,16 @@ namespace DevExpress.XtraBars
             shown.Show(screenPoint);
         }
 
-        public void ShowPopup(BarManager manager, Point screenPoint)
+        public virtual void ShowPopup(BarManager manager, Point screenPoint)
         {
             Manager = manager ?? Manager;
             ShowPopup(screenPoint);
+        }
+
+        /// <summary>The form a bar menu would be shown in (this menu shows as a context strip instead).</summary>
+        protected virtual DevExpress.XtraBars.Forms.SubMenuControlForm CreateForm(BarManager manager, DevExpress.XtraBars.Controls.PopupMenuBarControl pc)
+        {
+            return new DevExpress.XtraBars.Forms.SubMenuControlForm(manager, pc, DevExpress.XtraBars.Forms.FormBehavior.SubMenu);
         }
 
         public void HidePopup()

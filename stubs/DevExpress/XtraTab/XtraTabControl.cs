@@ -7,7 +7,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraTab
 {
-    public class XtraTabControl : TabControl, ISupportInitialize
+    public class XtraTabControl : TabControl, ISupportInitialize, IXtraTab
     {
         private bool syncing;
 
@@ -20,7 +20,34 @@ namespace DevExpress.XtraTab
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearancePage { get; } = new AppearanceObject();
         public DefaultBoolean ShowTabHeader { get; set; }
-        public TabHeaderLocation HeaderLocation { get; set; }
+        public TabHeaderLocation HeaderLocation
+        {
+            get { return headerLocation; }
+            set { headerLocation = value; Alignment = value == TabHeaderLocation.Bottom ? TabAlignment.Bottom : value == TabHeaderLocation.Left ? TabAlignment.Left : value == TabHeaderLocation.Right ? TabAlignment.Right : TabAlignment.Top; }
+        }
+        private TabHeaderLocation headerLocation;
+
+        public Buttons.CustomHeaderButtonCollection CustomHeaderButtons { get; } = new Buttons.CustomHeaderButtonCollection();
+        public TabButtons HeaderButtons { get; set; }
+        public TabButtonShowMode HeaderButtonsShowMode { get; set; }
+        public ClosePageButtonShowMode ClosePageButtonShowMode { get; set; }
+        public string PaintStyleName { get; set; } = "";
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+        Control IXtraTab.OwnerControl => this;
+
+        public event CustomHeaderButtonEventHandler CustomHeaderButtonClick;
+
+        public void PerformCustomHeaderButtonClick(Buttons.CustomHeaderButton button)
+        {
+            CustomHeaderButtonClick?.Invoke(this, new CustomHeaderButtonEventArgs(button, SelectedTabPage));
+        }
+
+        public ViewInfo.XtraTabHitInfo CalcHitInfo(System.Drawing.Point p)
+        {
+            for (int i = 0; i < TabCount; i++)
+                if (GetTabRect(i).Contains(p)) return new ViewInfo.XtraTabHitInfo(p, base.TabPages[i] as XtraTabPage, ViewInfo.XtraTabHitTest.PageHeader);
+            return new ViewInfo.XtraTabHitInfo(p, DisplayRectangle.Contains(p) ? SelectedTabPage : null, DisplayRectangle.Contains(p) ? ViewInfo.XtraTabHitTest.PageClient : ViewInfo.XtraTabHitTest.None);
+        }
 
         public XtraTabPage SelectedTabPage
         {

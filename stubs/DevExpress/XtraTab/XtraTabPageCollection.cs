@@ -19,6 +19,16 @@ namespace DevExpress.XtraTab
             owner.SyncPages();
         }
 
+        /// <summary>Moves the page to the index.</summary>
+        public void Move(int newIndex, XtraTabPage page)
+        {
+            int old = IndexOf(page);
+            if (old < 0) return;
+            Items.RemoveAt(old);
+            Items.Insert(newIndex > old ? newIndex - 1 : newIndex, page);
+            owner.SyncPages();
+        }
+
         public XtraTabPage Add(string text)
         {
             var p = new XtraTabPage { Text = text };

@@ -36,6 +36,7 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public TreeListViewInfo ViewInfo { get; }
+        public TreeListNodesIterator NodesIterator => new TreeListNodesIterator(this);
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event CellValueChangedEventHandler CellValueChanged;

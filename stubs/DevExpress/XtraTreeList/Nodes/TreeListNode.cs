@@ -39,7 +39,11 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode NextVisibleNode => (View.NextVisibleNode?.Tag) as TreeListNode;
         public TreeListNode PrevVisibleNode => (View.PrevVisibleNode?.Tag) as TreeListNode;
         public bool Focused => TreeList != null && TreeList.FocusedNode == this;
-        public bool Selected => TreeList != null && TreeList.Selection.Contains(this);
+        public bool Selected
+        {
+            get { return TreeList != null && TreeList.Selection.Contains(this); }
+            set { if (TreeList == null) return; if (value) TreeList.Selection.Add(this); else TreeList.Selection.Remove(this); }
+        }
 
         public bool Expanded
         {

@@ -20,5 +20,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
 
         public List<RowInfo> Rows { get; } = new List<RowInfo>();
         public int Count => Rows.Count;
+
+        public RowInfo this[TreeListNode node] => Rows.Find(r => r.Node == node);
     }
 }

@@ -1,5 +1,0 @@
-// Stands in for the DevExpress.XtraTab.ViewInfo namespace, which the code imports but takes nothing from.
-namespace DevExpress.XtraTab.ViewInfo
-{
-    internal static class NamespaceMarker { }
-}

@@ -1,0 +1,18 @@
+// Stands in for DevExpress.XtraTab.CustomHeaderButtonEventArgs: the header button that was clicked.
+using System;
+using DevExpress.XtraTab.Buttons;
+
+namespace DevExpress.XtraTab
+{
+    public class CustomHeaderButtonEventArgs : EventArgs
+    {
+        public CustomHeaderButtonEventArgs(CustomHeaderButton button, XtraTabPage activePage)
+        {
+            Button = button;
+            ActivePage = activePage;
+        }
+
+        public CustomHeaderButton Button { get; }
+        public XtraTabPage ActivePage { get; }
+    }
+}

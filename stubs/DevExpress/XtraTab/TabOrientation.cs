@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraTab.TabOrientation.
+namespace DevExpress.XtraTab
+{
+    public enum TabOrientation { Default, Horizontal, Vertical }
+}
