@@ -97,6 +97,16 @@ namespace Microsoft.Office.Core
             return r;
         }
 
+        /// <summary>Selects this text in the window showing its shape.</summary>
+        public void Select() => Store.Select?.Invoke(start, length);
+
+        /// <summary>Replaces the text with the clipboard's text.</summary>
+        public TextRange2 Paste()
+        {
+            Text = System.Windows.Forms.Clipboard.GetText();
+            return this;
+        }
+
         public void Delete()
         {
             Store.Replace(start, length, "");
@@ -114,6 +124,8 @@ namespace Microsoft.Office.Core
 
         public TextRange2 Find(string FindWhat, int After = 0, MsoTriState MatchCase = MsoTriState.msoFalse, MsoTriState WholeWords = MsoTriState.msoFalse)
         {
+            if (After < 0 || After > length || string.IsNullOrEmpty(FindWhat))
+                return null;
             int i = Text.IndexOf(FindWhat, After, MatchCase == MsoTriState.msoTrue ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
             return i < 0 ? null : new TextRange2(Store, start + i, FindWhat.Length, TextUnit.None);
         }
