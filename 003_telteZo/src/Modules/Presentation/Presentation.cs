@@ -1,6 +1,7 @@
 using rendavo.Modules.Presentation;
 using telteZo.Helpers;
 using telteZo.Styles;
+using telteZo.Shortcuts;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -24,6 +25,14 @@ namespace telteZo.Modules.Presentation
         /// slide-show end handler uses it to decide when to deactivate the shortcut manager.
         /// </summary>
         private static List<string> gridPresentations;
+
+        static Presentation()
+        {
+            shortcutManager = new GridSlideShowShortcutManager();
+            shortcutManager.Keyboard += ShortcutManager_Keyboard;
+            gridPresentations = new List<string>();
+            PowerPointHelpers.PptApp.SlideShowEnd += PptApp_SlideShowEnd;
+        }
         #endregion
 
         #region Executions

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using rendavo.Util;
+using telteZo.Shortcuts;
 
 namespace rendavo.Modules.Presentation
 {
