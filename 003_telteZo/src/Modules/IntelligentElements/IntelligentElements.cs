@@ -18,6 +18,18 @@ namespace telteZo.Modules.IntelligentElements
 
         public static bool DisableEvents { get; set; }
 
+        /// <summary>
+        /// Hooks the PowerPoint events that fill the fields; one instance is created at start-up.
+        /// </summary>
+        public IntelligentElements()
+        {
+            lastFileNames = new Dictionary<Presentation, string>();
+            PowerPointHelpers.PptApp.AfterNewPresentation += PptApp_AfterNewPresentation;
+            PowerPointHelpers.PptApp.AfterPresentationOpen += PptApp_AfterPresentationOpen;
+            PowerPointHelpers.PptApp.PresentationBeforeSave += PptApp_PresentationBeforeSave;
+            PowerPointHelpers.PptApp.PresentationSave += PptApp_PresentationSave;
+        }
+
         private void PptApp_AfterNewPresentation(Presentation Pres)
         {
             if (DisableEvents) return;

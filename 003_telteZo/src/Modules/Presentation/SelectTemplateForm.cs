@@ -32,6 +32,8 @@ namespace telteZo.Modules.Presentation
     using DocumentProperties = Microsoft.Office.Core.DocumentProperties;
     using Image = System.Drawing.Image;
     using PptPresentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using Design = Microsoft.Office.Interop.PowerPoint.Design;
+    using Designs = Microsoft.Office.Interop.PowerPoint.Designs;
 
     public class SelectTemplateForm : XtraForm
     {
