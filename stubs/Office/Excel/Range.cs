@@ -66,6 +66,10 @@ namespace Microsoft.Office.Interop.Excel
             get
             {
                 int r = Convert.ToInt32(RowIndex);
+                if (ColumnIndex == null && byColumns)
+                    return new Range(sheet, r1, c1 + r - 1, r2, c1 + r - 1);
+                if (ColumnIndex == null && byRows)
+                    return new Range(sheet, r1 + r - 1, c1, r1 + r - 1, c2);
                 if (ColumnIndex == null)
                 {
                     // a single index counts along the rows of the range
@@ -129,6 +133,16 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public object ClearContents() => Clear();
+
+        /// <summary>Column width in characters, kept per sheet column (8.43 until set).</summary>
+        public dynamic ColumnWidth
+        {
+            get => sheet.ColumnWidths.TryGetValue(c1, out var w) ? w : 8.43;
+            set { for (int c = c1; c <= c2 && c <= c1 + 1000; c++) sheet.ColumnWidths[c] = System.Convert.ToDouble(value); }
+        }
+
+        /// <summary>Turns the sheet's filter buttons on or off.</summary>
+        public object AutoFilter() => sheet.AutoFilter();
 
         public object AutoFit() => true;
 
