@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraEditors.CheckedComboBoxEdit: a ComboBoxEdit (one item checked at a time here).
+namespace DevExpress.XtraEditors
+{
+    public class CheckedComboBoxEdit : ComboBoxEdit { }
+}
