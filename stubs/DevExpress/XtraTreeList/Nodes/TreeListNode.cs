@@ -29,6 +29,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public object Tag { get; set; }
 
         public TreeListNodes OwnerCollection => ParentNode?.Nodes ?? TreeList?.Nodes;
+        public TreeListNode RootNode => ParentNode == null ? this : ParentNode.RootNode;
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
         public bool HasChildren => Nodes.Count > 0;
         public TreeListNode FirstNode => Nodes.FirstNode;
@@ -38,7 +39,11 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode NextVisibleNode => (View.NextVisibleNode?.Tag) as TreeListNode;
         public TreeListNode PrevVisibleNode => (View.PrevVisibleNode?.Tag) as TreeListNode;
         public bool Focused => TreeList != null && TreeList.FocusedNode == this;
-        public bool Selected => TreeList != null && TreeList.Selection.Contains(this);
+        public bool Selected
+        {
+            get { return TreeList != null && TreeList.Selection.Contains(this); }
+            set { if (TreeList == null) return; if (value) TreeList.Selection.Add(this); else TreeList.Selection.Remove(this); }
+        }
 
         public bool Expanded
         {
