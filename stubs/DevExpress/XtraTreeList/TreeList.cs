@@ -337,5 +337,15 @@ namespace DevExpress.XtraTreeList
             base.OnAfterSelect(e);
             UpdateFocus();
         }
+
+        public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+
+        /// <summary>The auto-filter row is the node with id -100000.</summary>
+        public bool IsAutoFilterNode(TreeListNode node) => node != null && node.Id == -100000;
+
+        /// <summary>The filter of the auto-filter row values, e.g. "Contains([Name], 'ab')"; empty when nothing is typed.</summary>
+        public string FilterPanelText => string.Join(" And ", Columns
+            .Where(c => !string.IsNullOrEmpty(Convert.ToString(c.FilterInfo.AutoFilterRowValue)))
+            .Select(c => string.Format("{0}([{1}], '{2}')", c.OptionsFilter.AutoFilterCondition == AutoFilterCondition.Contains ? "Contains" : "StartsWith", c.Caption, c.FilterInfo.AutoFilterRowValue)));
     }
 }

@@ -25,5 +25,6 @@ namespace DevExpress.Utils.Drawing
         public void DrawString(string text, Font font, Brush brush, float x, float y) { Graphics.DrawString(text, font, brush, x, y); }
 
         public void Dispose() { }
+        public void DrawImage(Image image, Rectangle rect) { Graphics.DrawImage(image, rect); }
     }
 }

@@ -12,7 +12,10 @@ namespace DevExpress.XtraTreeList.ViewInfo
             this.treeList = treeList;
         }
 
-        public TreeListViewRects ViewRects => new TreeListViewRects(treeList.ClientRectangle);
+        public TreeListViewRects ViewRects => new TreeListViewRects(treeList.ClientRectangle)
+        {
+            BeyondScrollSquare = new Rectangle(treeList.ClientRectangle.Right, 0, treeList.Width - treeList.ClientRectangle.Width, treeList.ClientRectangle.Height)
+        };
 
         public TreeListRowsInfo RowsInfo => new TreeListRowsInfo(treeList);
 
