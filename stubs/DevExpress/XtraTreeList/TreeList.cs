@@ -36,6 +36,7 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public TreeListViewInfo ViewInfo { get; }
+        public TreeListNodesIterator NodesIterator => new TreeListNodesIterator(this);
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event CellValueChangedEventHandler CellValueChanged;
@@ -61,7 +62,13 @@ namespace DevExpress.XtraTreeList
         }
 
         public List<DevExpress.XtraEditors.Repository.RepositoryItem> RepositoryItems { get; } = new List<DevExpress.XtraEditors.Repository.RepositoryItem>();
-        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        private DevExpress.Utils.ToolTipController toolTipController;
+
+        public DevExpress.Utils.ToolTipController ToolTipController
+        {
+            get { return toolTipController; }
+            set { toolTipController = value; value?.SetToolTip(this, null); }
+        }
         public TreeListColumn FocusedColumn { get; set; }
         public int AllNodesCount => AllNodes().Count();
 
@@ -330,5 +337,15 @@ namespace DevExpress.XtraTreeList
             base.OnAfterSelect(e);
             UpdateFocus();
         }
+
+        public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+
+        /// <summary>The auto-filter row is the node with id -100000.</summary>
+        public bool IsAutoFilterNode(TreeListNode node) => node != null && node.Id == -100000;
+
+        /// <summary>The filter of the auto-filter row values, e.g. "Contains([Name], 'ab')"; empty when nothing is typed.</summary>
+        public string FilterPanelText => string.Join(" And ", Columns
+            .Where(c => !string.IsNullOrEmpty(Convert.ToString(c.FilterInfo.AutoFilterRowValue)))
+            .Select(c => string.Format("{0}([{1}], '{2}')", c.OptionsFilter.AutoFilterCondition == AutoFilterCondition.Contains ? "Contains" : "StartsWith", c.Caption, c.FilterInfo.AutoFilterRowValue)));
     }
 }
