@@ -65,6 +65,7 @@ namespace telteZo
                 StyleManager.Initialize();
                 UiLayout.Load();
                 Globals.ShortcutManager = new ShortcutManager();
+                new Modules.IntelligentElements.IntelligentElements();
                 UsageTracker.Initialize();
                 Paths.PurgeTransient();
             }
