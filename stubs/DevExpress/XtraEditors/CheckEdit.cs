@@ -18,6 +18,7 @@ namespace DevExpress.XtraEditors
                 Text = Properties.Caption;
                 TabStop = Properties.AllowFocused;
                 AutoCheck = !Properties.ReadOnly;
+                ThreeState = Properties.AllowGrayed;
             };
             Properties.Appearance.Changed += (s, e) => Properties.Appearance.ApplyTo(this);
         }

@@ -615,11 +615,11 @@ namespace telteZo.Modules.FormatWizard
                             int level = paragraphFormat.IndentLevel;
                             float left = paragraphFormat.LeftIndent;
 
-                            Core.TextRange2 rFirstChar = rParagraph.Characters[1];
-                            Core.Font2 fChar = rFirstChar.Font;
+                            Core.TextRange2 rParFirstChar = rParagraph.Characters[1];
+                            Core.Font2 fParChar = rParFirstChar.Font;
                             // Indents are stored relative to this paragraph's first character font
                             // size, so the preset scales with the text size.
-                            float fontSize = fChar.Size;
+                            float fontSize = fParChar.Size;
 
                             switch (paragraphFormat.Bullet.Type)
                             {
@@ -745,8 +745,8 @@ namespace telteZo.Modules.FormatWizard
                             }
                             // The per-paragraph COM objects are released on every pass so that
                             // they do not build up over long text.
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(fChar);
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(rFirstChar);
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(fParChar);
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(rParFirstChar);
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(bulletFont);
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(bulletFormat);
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(paragraphFormat);

@@ -26,6 +26,8 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 namespace telteZo.Modules.MasterWizard
 {
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using Design = Microsoft.Office.Interop.PowerPoint.Design;
+    using Designs = Microsoft.Office.Interop.PowerPoint.Designs;
     public class MasterWizard : Module
     {
         private const string EE4P_MASTERWIZARD = "RENDAVO_MASTERWIZARD";
@@ -127,7 +129,7 @@ namespace telteZo.Modules.MasterWizard
 
             IterateMasterWizardMenu(masterWizardXml.DocumentElement, dropdown, dropButton);
 
-            if (templates.Count > 0 && Core.Settings.Read("masterWizardShowEditTemplate") && Paths.IsCustomizationWritable)
+            if (templates.Count > 0 && Core.Settings.Read("masterWizardShowEditTemplate", false) && Paths.IsCustomizationWritable)
             {
                 var separator = new ToolStripSeparator();
                 dropdown.Items.Add(separator);
@@ -569,12 +571,12 @@ namespace telteZo.Modules.MasterWizard
             MsoTriState displayMasterShapes = MsoTriState.msoFalse;
             switch (customLayout)
             {
+                case Master m:
+                    layoutName = m.Name;
+                    break;
                 case CustomLayout c:
                     layoutName = c.Name;
                     displayMasterShapes = c.DisplayMasterShapes;
-                    break;
-                case Master m:
-                    layoutName = m.Name;
                     break;
             }
 

@@ -26,5 +26,14 @@ namespace DevExpress.XtraEditors.Repository
         public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();
         public object ValueChecked { get; set; } = true;
         public object ValueUnchecked { get; set; } = false;
+
+        private bool allowGrayed;
+
+        /// <summary>The edit also takes the grayed (indeterminate) state.</summary>
+        public bool AllowGrayed
+        {
+            get { return allowGrayed; }
+            set { allowGrayed = value; OnPropertiesChanged(); }
+        }
     }
 }
