@@ -337,5 +337,41 @@ namespace DevExpress.XtraTreeList
             base.OnAfterSelect(e);
             UpdateFocus();
         }
+
+        public void ClearSorting()
+        {
+            foreach (var c in Columns) c.SortOrder = SortOrder.None;
+        }
+
+        /// <summary>Orders the shown nodes by the text of the sorted column; with none, they follow the node collections again.</summary>
+        internal void ApplySorting()
+        {
+            var column = Columns.FirstOrDefault(c => c.SortOrder != SortOrder.None);
+            var focus = FocusedNode;
+            BeginUpdate();
+            Sorted = false;
+            TreeViewNodeSorter = null;
+            Reshow(base.Nodes, Nodes);
+            if (column != null)
+            {
+                int sign = column.SortOrder == SortOrder.Descending ? -1 : 1;
+                TreeViewNodeSorter = Comparer<TreeNode>.Create((a, b) => sign * string.Compare(((TreeListNode)a.Tag).GetDisplayText(column), ((TreeListNode)b.Tag).GetDisplayText(column), StringComparison.CurrentCulture));
+                Sorted = true;
+                Sort();
+            }
+            EndUpdate();
+            if (focus != null) FocusedNode = focus;
+        }
+
+        private static void Reshow(TreeNodeCollection views, TreeListNodes nodes)
+        {
+            views.Clear();
+            foreach (var n in nodes)
+            {
+                if (!n.Visible) continue;
+                views.Add(n.View);
+                Reshow(n.View.Nodes, n.Nodes);
+            }
+        }
     }
 }

@@ -20,5 +20,9 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Microsoft.Office.Core.MsoTriState Preserved { get; set; }
 
         public void Delete() => Presentation.Designs.Items.Remove(this);
+
+        // Designs here have no title master, as new designs in PowerPoint have none.
+        public Microsoft.Office.Core.MsoTriState HasTitleMaster => Microsoft.Office.Core.MsoTriState.msoFalse;
+        public Master TitleMaster => throw new System.Runtime.InteropServices.COMException("Design.TitleMaster : This design does not have a title master.");
     }
 }

@@ -35,5 +35,14 @@ namespace DevExpress.XtraTreeList.Columns
             get { return visible; }
             set { visible = value; if (value && visibleIndex < 0) visibleIndex = 0; TreeList?.RefreshTexts(); }
         }
+
+        private System.Windows.Forms.SortOrder sortOrder;
+
+        /// <summary>While not None, the tree shows its nodes ordered by this column's text.</summary>
+        public System.Windows.Forms.SortOrder SortOrder
+        {
+            get { return sortOrder; }
+            set { sortOrder = value; TreeList?.ApplySorting(); }
+        }
     }
 }
