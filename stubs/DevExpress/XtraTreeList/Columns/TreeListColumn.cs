@@ -36,7 +36,6 @@ namespace DevExpress.XtraTreeList.Columns
             set { visible = value; if (value && visibleIndex < 0) visibleIndex = 0; TreeList?.RefreshTexts(); }
         }
 
-<<<<<<< HEAD
         public TreeListColumnFilterInfo FilterInfo { get; } = new TreeListColumnFilterInfo();
         public XtraTreeList.ShowButtonModeEnum ShowButtonMode { get; set; }
         public string ToolTip { get; set; } = "";
@@ -49,7 +48,8 @@ namespace DevExpress.XtraTreeList.Columns
             foreach (var node in TreeList.AllNodes())
                 width = System.Math.Max(width, System.Windows.Forms.TextRenderer.MeasureText(node.GetDisplayText(this), TreeList.Font).Width);
             Width = System.Math.Max(MinWidth, width + 10);
-=======
+        }
+
         private System.Windows.Forms.SortOrder sortOrder;
 
         /// <summary>While not None, the tree shows its nodes ordered by this column's text.</summary>
@@ -57,7 +57,6 @@ namespace DevExpress.XtraTreeList.Columns
         {
             get { return sortOrder; }
             set { sortOrder = value; TreeList?.ApplySorting(); }
->>>>>>> fm
         }
     }
 }
