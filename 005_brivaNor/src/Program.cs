@@ -99,7 +99,9 @@ namespace brivaNor
                         isMutex = true;
                     }
 
-                    if (Environment.UserInteractive && isService == false)
+                    // The installed service is always started with /service (ProjectInstaller), so
+                    // that switch alone tells the modes apart; Mono reports no process as interactive.
+                    if (isService == false)
                     {
                         Application.ThreadException += Application_ThreadException;
                         Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
@@ -140,7 +142,7 @@ namespace brivaNor
 
             Utilities.Log(nameof(Application_ThreadException), exception);
             StatusHelpers.SendError(
-                nameof(Customizations.Customizations.Sync),
+                nameof(Customizations.Sync),
                 "ThreadException",
                 exception?.Message,
                 exception);
@@ -152,7 +154,7 @@ namespace brivaNor
 
             Utilities.Log(nameof(CurrentDomain_UnhandledException), exception);
             StatusHelpers.SendError(
-                nameof(Customizations.Customizations.Sync),
+                nameof(Customizations.Sync),
                 "UnhandledException",
                 exception?.Message,
                 exception);
