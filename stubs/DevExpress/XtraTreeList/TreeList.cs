@@ -36,6 +36,7 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public TreeListViewInfo ViewInfo { get; }
+        public TreeListNodesIterator NodesIterator => new TreeListNodesIterator(this);
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event CellValueChangedEventHandler CellValueChanged;
@@ -61,7 +62,13 @@ namespace DevExpress.XtraTreeList
         }
 
         public List<DevExpress.XtraEditors.Repository.RepositoryItem> RepositoryItems { get; } = new List<DevExpress.XtraEditors.Repository.RepositoryItem>();
-        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        private DevExpress.Utils.ToolTipController toolTipController;
+
+        public DevExpress.Utils.ToolTipController ToolTipController
+        {
+            get { return toolTipController; }
+            set { toolTipController = value; value?.SetToolTip(this, null); }
+        }
         public TreeListColumn FocusedColumn { get; set; }
         public int AllNodesCount => AllNodes().Count();
 
