@@ -13,6 +13,8 @@ using telteZo.Styles;
 namespace telteZo.Modules.ElementWizard
 {
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using Design = Microsoft.Office.Interop.PowerPoint.Design;
+    using Designs = Microsoft.Office.Interop.PowerPoint.Designs;
     public partial class ElementWizard : Module
     {
         /// <summary>

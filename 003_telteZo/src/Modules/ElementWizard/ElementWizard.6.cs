@@ -431,7 +431,7 @@ namespace telteZo.Modules.ElementWizard
                         }
                         else
                         {
-                            bf.Font.Fill.ForeColor.AssignColor(bullet.Color);
+                            FormatHelpers.AssignColor(bf.Font.Fill.ForeColor, bullet.Color);
                         }
                         if (bullet.UseTextFont)
                         {
@@ -460,7 +460,7 @@ namespace telteZo.Modules.ElementWizard
                         }
                         else
                         {
-                            bf.Font.Fill.ForeColor.AssignColor(num.Color);
+                            FormatHelpers.AssignColor(bf.Font.Fill.ForeColor, num.Color);
                         }
                         bf.RelativeSize = num.RelativeSize;
                         pf.FirstLineIndent = firstIndent;

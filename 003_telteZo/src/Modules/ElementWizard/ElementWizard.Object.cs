@@ -161,7 +161,7 @@ public partial class ElementWizard : Module
 						PowerPointShapes shapes = slide2.Shapes;
 						ShapeRange range = shapes.Range();
 						PageSetup pageSetup = presentation.PageSetup;
-						PowerPointHelpers.CreateThumbnail(slide2, range, pageSetup, text2);
+						PowerPointHelpers.CreateThumbnail(slide2, range, pageSetup, text2, System.Drawing.Color.White);
 						Marshal.ReleaseComObject(pageSetup);
 						Marshal.ReleaseComObject(range);
 						Marshal.ReleaseComObject(shapes);

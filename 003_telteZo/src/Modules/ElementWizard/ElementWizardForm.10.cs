@@ -263,7 +263,7 @@ namespace telteZo.Modules.ElementWizard
                     // rethrown here so that the catch below handles it.
                     progress.ShowDialog(this, () =>
                     {
-                        location.Sync();
+                        location.Sync(false);
                     })?.Throw();
                     // Rebuilding the tree creates new nodes, so the location's node is found again
                     // by Id. If it is missing, the Team Elements root gets focus instead.

@@ -285,7 +285,7 @@ namespace telteZo.Modules.ElementWizard
 										}
 										else
 											xElement.SetAttributeInCurrentCulture("name", newName);
-										i.Caption = newName.TrimEllipsis(ElementsGalleryControl.Gallery.Appearance.ItemCaptionAppearance.Normal.Font, i.Image.Width);
+										i.Caption = UiHelpers.TrimEllipsis(newName, ElementsGalleryControl.Gallery.Appearance.ItemCaptionAppearance.Normal.Font, i.Image.Width);
 									}
 								}
 								if (renamedElements.Count > 0)

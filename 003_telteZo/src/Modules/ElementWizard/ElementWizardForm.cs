@@ -499,7 +499,7 @@ namespace telteZo.Modules.ElementWizard
             }
             else
             {
-                bool hasTeamElementsLocations = Alphaleonis.Win32.Filesystem.File.Exists(Alphaleonis.Win32.Filesystem.Path.Combine(Paths.Customization, "TeamElements.xml"));
+                bool hasTeamElementsLocations = Alphaleonis.Win32.Filesystem.File.Exists(Alphaleonis.Win32.Filesystem.Path.Combine(Core.Paths.Customization, "TeamElements.xml"));
                 if (hasTeamElementsLocations)
                 {
                     nTeamElements = ElementsTree.AppendNode(new object[] { new ElementWizardTreeItem(Resources.GetString("TeamElements_Label"), ItemType.TeamElements) }, null);
