@@ -49,5 +49,10 @@ namespace DevExpress.Utils
 
         public void BeginInit() { }
         public void EndInit() { }
+
+        public void Clear()
+        {
+            ImageList.Images.Clear();
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace DevExpress.Utils
 {
     public class SuperToolTip
     {
-        public List<ToolTipItem> Items { get; } = new List<ToolTipItem>();
+        public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();
 
         public override string ToString() => string.Join("\n", Items.Select(i => i.Text).Where(t => !string.IsNullOrEmpty(t)));
     }

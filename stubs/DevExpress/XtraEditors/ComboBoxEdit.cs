@@ -146,5 +146,7 @@ namespace DevExpress.XtraEditors
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             properties.RaiseEditValueChanged(this);
         }
+
+        public System.Drawing.Size CalcBestSize() => GetPreferredSize(System.Drawing.Size.Empty);
     }
 }

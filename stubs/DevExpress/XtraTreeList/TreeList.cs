@@ -110,7 +110,7 @@ namespace DevExpress.XtraTreeList
         public void EndInit() { RefreshTexts(); }
 
         public void BeginUnboundLoad() { BeginUpdate(); }
-        public void EndUnboundLoad() { EndUpdate(); }
+        public void EndUnboundLoad() { EndUpdate(); EndSort(); }
 
         public TreeListNode AppendNode(object nodeData, int parentNodeId) => AppendNode(nodeData, FindNodeByID(parentNodeId), null);
         public TreeListNode AppendNode(object nodeData, int parentNodeId, object tag) => AppendNode(nodeData, FindNodeByID(parentNodeId), tag);
@@ -336,6 +336,65 @@ namespace DevExpress.XtraTreeList
         {
             base.OnAfterSelect(e);
             UpdateFocus();
+        }
+
+        // Sorting by the column that has a sort order (through CustomColumnSort when handled), the in-place
+        // editor, drag images and scrolling to a node.
+        private int sortLock;
+        private DevExpress.XtraEditors.TextEdit activeEditor;
+
+        public event CustomColumnSortEventHandler CustomColumnSort;
+
+        public DevExpress.XtraTreeList.Painter.TreeListPainter Painter { get; } = new DevExpress.XtraTreeList.Painter.TreeListPainter();
+
+        /// <summary>The editor of the node text while it is being edited, otherwise null.</summary>
+        public DevExpress.XtraEditors.TextEdit ActiveEditor => SelectedNode != null && SelectedNode.IsEditing ? activeEditor ?? (activeEditor = new DevExpress.XtraEditors.TextEdit()) : null;
+
+        public void BeginSort() { sortLock++; }
+
+        public void EndSort()
+        {
+            if (sortLock > 0 && --sortLock > 0) return;
+            var column = Columns.FirstOrDefault(c => c.SortOrder != SortOrder.None);
+            if (column != null) SortChildren(Nodes, column);
+        }
+
+        private void SortChildren(TreeListNodes nodes, TreeListColumn column)
+        {
+            var sorted = nodes.OrderBy(n => n, Comparer<TreeListNode>.Create((a, b) => CompareNodes(a, b, column))).ToList();
+            for (int i = 0; i < sorted.Count; i++)
+                if (nodes.IndexOf(sorted[i]) != i) SetNodeIndex(sorted[i], i);
+            foreach (var n in sorted) SortChildren(n.Nodes, column);
+        }
+
+        private int CompareNodes(TreeListNode a, TreeListNode b, TreeListColumn column)
+        {
+            object v1 = a.GetValue(column), v2 = b.GetValue(column);
+            if (CustomColumnSort == null)
+            {
+                int r = string.Compare(Convert.ToString(v1), Convert.ToString(v2), StringComparison.CurrentCulture);
+                return column.SortOrder == SortOrder.Descending ? -r : r;
+            }
+            var e = new CustomColumnSortEventArgs(a, b, v1, v2, column) { SortOrder = column.SortOrder };
+            CustomColumnSort(this, e);
+            return e.Result;
+        }
+
+        public void ClearSelection()
+        {
+            Selection.Clear();
+            SelectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void MakeNodeVisible(TreeListNode node)
+        {
+            node?.View.EnsureVisible();
+        }
+
+        /// <summary>Redraws the tree after the drag arrow (ViewInfo's drag state) changed.</summary>
+        private void InvalidateDragArrow()
+        {
+            Invalidate();
         }
     }
 }

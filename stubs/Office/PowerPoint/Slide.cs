@@ -29,7 +29,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int SlideNumber => SlideIndex + Presentation.PageSetup.FirstSlideNumber - 1;
         public CustomLayout CustomLayout { get; set; }
         public PpSlideLayout Layout { get => CustomLayout?.LayoutType ?? PpSlideLayout.ppLayoutBlank; set => CustomLayout = Presentation.SlideMaster.CustomLayouts.Items.FirstOrDefault(l => l.LayoutType == value) ?? CustomLayout; }
-        public Design Design => CustomLayout?.Design ?? Presentation.Designs.Item(1);
+        /// <summary>Setting it moves the slide to the same-named layout of that design, or its first layout.</summary>
+        public Design Design { get => CustomLayout?.Design ?? Presentation.Designs.Item(1); set => CustomLayout = value.SlideMaster.CustomLayouts.Items.FirstOrDefault(l => l.Name == CustomLayout?.Name) ?? value.SlideMaster.CustomLayouts.Items.FirstOrDefault() ?? CustomLayout; }
         public Master Master => Design.SlideMaster;
         public ThemeColorScheme ThemeColorScheme => Design.Theme.ThemeColorScheme;
         public ColorScheme ColorScheme => new ColorScheme(Design.Theme.ThemeColorScheme);

@@ -86,5 +86,24 @@ namespace DevExpress.XtraBars.Ribbon
         {
             if (updating == 0) Changed?.Invoke(this, EventArgs.Empty);
         }
+
+        public event GalleryItemClickEventHandler ItemDoubleClick;
+        public event GalleryThumbnailImageEventHandler GetThumbnailImage;
+
+        internal void DoubleClickItem(GalleryItem item)
+        {
+            ItemDoubleClick?.Invoke(this, new GalleryItemClickEventArgs(item, this));
+        }
+
+        /// <summary>Asks the handlers for the image of an item that has none; true when one was given.</summary>
+        internal bool RequestThumbnail(GalleryItem item)
+        {
+            if (GetThumbnailImage == null) return false;
+            var e = new GalleryThumbnailImageEventArgs(item, ImageSize);
+            GetThumbnailImage(this, e);
+            if (e.ThumbnailImage == null) return false;
+            item.Image = e.ThumbnailImage;
+            return true;
+        }
     }
 }

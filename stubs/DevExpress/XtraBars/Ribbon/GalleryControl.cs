@@ -73,5 +73,32 @@ namespace DevExpress.XtraBars.Ribbon
             var item = Gallery.ViewInfo.HitTest(e.Location).GalleryItem;
             if (item != null && e.Button == MouseButtons.Left) Gallery.ClickItem(item);
         }
+
+        private readonly System.Collections.Generic.HashSet<GalleryItem> thumbnailsAsked = new System.Collections.Generic.HashSet<GalleryItem>();
+
+        internal void MakeItemVisible(GalleryItem item)
+        {
+            LayoutGallery();
+            foreach (var g in Gallery.ViewInfo.Groups)
+                foreach (var i in g.Items)
+                    if (i.Item == item && (i.Bounds.Top < 0 || i.Bounds.Bottom > ClientSize.Height))
+                        AutoScrollPosition = new Point(0, i.Bounds.Top - AutoScrollPosition.Y);
+            Invalidate();
+        }
+
+        /// <summary>Items without an image get it from the gallery's GetThumbnailImage handlers once, before they are drawn.</summary>
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            base.OnPaintBackground(e);
+            foreach (var item in Gallery.GetAllItems())
+                if (item.Image == null && thumbnailsAsked.Add(item)) Gallery.RequestThumbnail(item);
+        }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            var item = Gallery.ViewInfo.HitTest(e.Location).GalleryItem;
+            if (item != null && e.Button == MouseButtons.Left) Gallery.DoubleClickItem(item);
+        }
     }
 }

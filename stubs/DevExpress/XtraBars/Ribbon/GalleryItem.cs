@@ -37,5 +37,13 @@ namespace DevExpress.XtraBars.Ribbon
                 Gallery?.OnItemCheckedChanged(this);
             }
         }
+
+        public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
+
+        /// <summary>Scrolls the gallery control that shows the item so the item is in view.</summary>
+        public void MakeVisible()
+        {
+            Gallery?.GalleryControl?.MakeItemVisible(this);
+        }
     }
 }

@@ -3,9 +3,9 @@ using System;
 
 namespace DevExpress.XtraBars.Ribbon
 {
-    public class GalleryItemClickEventArgs : EventArgs
+    public class GalleryItemClickEventArgs : GalleryItemEventArgs
     {
-        public GalleryItemClickEventArgs(GalleryItem item, BaseGallery gallery)
+        public GalleryItemClickEventArgs(GalleryItem item, BaseGallery gallery) : base(gallery, item)
         {
             Item = item;
             Gallery = gallery;

@@ -35,5 +35,8 @@ namespace DevExpress.XtraTreeList.Columns
             get { return visible; }
             set { visible = value; if (value && visibleIndex < 0) visibleIndex = 0; TreeList?.RefreshTexts(); }
         }
+
+        /// <summary>The tree keeps its nodes sorted by the column that has a sort order.</summary>
+        public System.Windows.Forms.SortOrder SortOrder { get; set; }
     }
 }

@@ -54,5 +54,10 @@ namespace DevExpress.XtraTreeList.Nodes
 
         public IEnumerator<TreeListNode> GetEnumerator() => list.ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public TreeListNode Add(object nodeData)
+        {
+            return TreeList.AppendNode(nodeData, ParentNode);
+        }
     }
 }

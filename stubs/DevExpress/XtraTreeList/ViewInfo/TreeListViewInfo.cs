@@ -23,5 +23,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
         }
 
         public void CalcViewInfo() { }
+
+        private DragScrollInfo dragInfo = new DragScrollInfo();
     }
 }
