@@ -228,7 +228,6 @@ namespace telteZo.Modules.ElementWizard
             this.AdminModeTimer.Tick += new System.EventHandler(this.AdminModeTimer_Tick);
 
             // ElementWizardForm
-            this.AcceptButton = this.OkButton;
             this.CancelButton = this.CloseButton;
             this.ClientSize = new Size(1000, 640);
             this.MinimizeBox = false;
