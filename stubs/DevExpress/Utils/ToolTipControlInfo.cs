@@ -22,5 +22,6 @@ namespace DevExpress.Utils
         public Image ToolTipImage { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public ToolTipType ToolTipType { get; set; }
+        public bool HideHintOnMouseMove { get; set; } = true;
     }
 }

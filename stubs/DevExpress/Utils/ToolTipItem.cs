@@ -6,5 +6,6 @@ namespace DevExpress.Utils
         public string Text { get; set; } = "";
         public ToolTipItemImageOptions ImageOptions { get; } = new ToolTipItemImageOptions();
         public bool AllowHtmlText { get; set; }
+        public System.Drawing.Font Font { get; set; }
     }
 }

@@ -41,6 +41,10 @@ namespace DevExpress.XtraEditors
 
         public event EventHandler EditValueChanged;
 
+        public bool AutoSizeInLayoutControl { get; set; }
+
+        public void Toggle() { Checked = !Checked; }
+
         public System.Drawing.Size CalcBestSize() => GetPreferredSize(System.Drawing.Size.Empty);
 
         protected override void OnClick(EventArgs e)

@@ -82,6 +82,32 @@ namespace DevExpress.XtraEditors
         public ToolTipController ToolTipController { get { return ToolTipBinding.Controller; } set { ToolTipBinding.Controller = value; } }
 
         public event EventHandler EditValueChanged;
+        public event EventHandler Popup;
+        public event CloseUpEventHandler CloseUp;
+        public event System.ComponentModel.CancelEventHandler QueryPopUp;
+
+        public System.Drawing.Size CalcBestSize() => GetPreferredSize(System.Drawing.Size.Empty);
+
+        public bool IsPopupOpen => DroppedDown;
+
+        public void ShowPopup() { DroppedDown = true; }
+
+        public void ClosePopup() { DroppedDown = false; }
+
+        protected override void OnDropDown(EventArgs e)
+        {
+            var q = new System.ComponentModel.CancelEventArgs();
+            QueryPopUp?.Invoke(this, q);
+            if (q.Cancel) { BeginInvoke((Action)(() => DroppedDown = false)); return; }
+            base.OnDropDown(e);
+            Popup?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnDropDownClosed(EventArgs e)
+        {
+            base.OnDropDownClosed(e);
+            CloseUp?.Invoke(this, new CloseUpEventArgs(EditValue, true, PopupCloseMode.Normal));
+        }
 
         private void ApplyProperties()
         {

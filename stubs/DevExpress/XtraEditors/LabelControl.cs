@@ -21,6 +21,8 @@ namespace DevExpress.XtraEditors
         public bool AllowHtmlString { get; set; }
         public bool LineVisible { get; set; }
 
+        public Size CalcBestSize() => GetPreferredSize(Size.Empty);
+
         private ToolTipBinding toolTipBinding;
         private ToolTipBinding ToolTipBinding => toolTipBinding ?? (toolTipBinding = new ToolTipBinding(this));
         public string ToolTip { get { return ToolTipBinding.Text; } set { ToolTipBinding.Text = value; } }

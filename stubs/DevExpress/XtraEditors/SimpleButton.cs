@@ -20,6 +20,13 @@ namespace DevExpress.XtraEditors
 
         public new AppearanceObject Appearance { get; } = new AppearanceObject();
         public SimpleButtonImageOptions ImageOptions { get; }
+        public DefaultBoolean ShowFocusRectangle { get; set; }
+
+        public ImageLocation ImageLocation
+        {
+            get { return ImageOptions.Location; }
+            set { ImageOptions.Location = value; }
+        }
 
         private SuperToolTip superTip;
 

@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
@@ -36,6 +37,10 @@ namespace DevExpress.XtraEditors
         public ToolTipController ToolTipController { get { return ToolTipBinding.Controller; } set { ToolTipBinding.Controller = value; } }
 
         public event EventHandler EditValueChanged;
+        public event ChangingEventHandler EditValueChanging;
+
+        private decimal lastValue;
+        private bool reverting;
 
         private decimal Clamp(decimal v) => Math.Max(Minimum, Math.Min(Maximum, v));
 
@@ -56,6 +61,14 @@ namespace DevExpress.XtraEditors
 
         protected override void OnValueChanged(EventArgs e)
         {
+            if (reverting) return;
+            if (EditValueChanging != null)
+            {
+                var a = new ChangingEventArgs(lastValue, Value);
+                EditValueChanging(this, a);
+                if (a.Cancel) { reverting = true; Value = lastValue; reverting = false; return; }
+            }
+            lastValue = Value;
             base.OnValueChanged(e);
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             Properties.RaiseEditValueChanged(this);

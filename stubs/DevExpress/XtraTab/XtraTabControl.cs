@@ -32,6 +32,14 @@ namespace DevExpress.XtraTab
         public TabButtonShowMode HeaderButtonsShowMode { get; set; }
         public ClosePageButtonShowMode ClosePageButtonShowMode { get; set; }
         public string PaintStyleName { get; set; } = "";
+        public DefaultBoolean HeaderAutoFill { get; set; }
+        public TabOrientation HeaderOrientation { get; set; }
+
+        public DefaultBoolean MultiLine
+        {
+            get { return Multiline ? DefaultBoolean.True : DefaultBoolean.False; }
+            set { Multiline = value == DefaultBoolean.True; }
+        }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         Control IXtraTab.OwnerControl => this;
 

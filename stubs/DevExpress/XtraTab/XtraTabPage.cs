@@ -15,6 +15,7 @@ namespace DevExpress.XtraTab
         }
 
         public XtraTabPageAppearance Appearance { get; } = new XtraTabPageAppearance();
+        public DefaultBoolean ShowCloseButton { get; set; }
         public bool PageEnabled { get { return Enabled; } set { Enabled = value; } }
 
         /// <summary>A hidden page stays in TabPages but is taken out of the WinForms tab control.</summary>

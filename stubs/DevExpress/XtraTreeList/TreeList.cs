@@ -34,12 +34,16 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsView OptionsView { get; }
         public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
+        public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+        public TreeListOptionsCustomization OptionsCustomization { get; } = new TreeListOptionsCustomization();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public TreeListViewInfo ViewInfo { get; }
         public TreeListNodesIterator NodesIterator => new TreeListNodesIterator(this);
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event CellValueChangedEventHandler CellValueChanged;
+        public event CellValueChangedEventHandler CellValueChanging;
+        public event DevExpress.XtraEditors.Controls.InvalidValueExceptionEventHandler InvalidValueException;
         public event GetNodeDisplayValueEventHandler GetNodeDisplayValue;
         public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
         public event FilterNodeEventHandler FilterNode;
@@ -195,6 +199,20 @@ namespace DevExpress.XtraTreeList
         {
             node?.Remove();
         }
+
+        public TreeListNode GetNodeByVisibleIndex(int index)
+        {
+            var t = base.Nodes.Count > 0 ? base.Nodes[0] : null;
+            for (int i = 0; i < index && t != null; i++) t = t.NextVisibleNode;
+            return t?.Tag as TreeListNode;
+        }
+
+        public void MakeNodeVisible(TreeListNode node)
+        {
+            node?.View.EnsureVisible();
+        }
+
+        public bool IsAutoFilterNode(TreeListNode node) => false;
 
         public void SelectNode(TreeListNode node)
         {

@@ -41,6 +41,14 @@ namespace DevExpress.XtraBars.Ribbon
             return new GalleryControlGallery(this);
         }
 
+        internal void ScrollTo(GalleryItem item)
+        {
+            foreach (var g in Gallery.ViewInfo.Groups)
+                foreach (var i in g.Items)
+                    if (i.Item == item && !ClientRectangle.Contains(i.Bounds))
+                        AutoScrollPosition = new Point(0, i.Bounds.Top - AutoScrollPosition.Y);
+        }
+
         public BarAndDockingController GetController() => BarAndDockingController.Default;
 
         public void BeginInit() { }

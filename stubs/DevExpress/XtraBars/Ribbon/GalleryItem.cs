@@ -20,6 +20,13 @@ namespace DevExpress.XtraBars.Ribbon
         public string Caption { get; set; } = "";
         public string Description { get; set; } = "";
         public string Hint { get; set; }
+        public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
+
+        /// <summary>Scrolls the gallery control so the item shows.</summary>
+        public void MakeVisible()
+        {
+            Gallery?.GalleryControl?.ScrollTo(this);
+        }
         public object Value { get; set; }
         public object Tag { get; set; }
         public bool Visible { get; set; } = true;

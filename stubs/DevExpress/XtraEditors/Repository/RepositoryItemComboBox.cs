@@ -24,6 +24,7 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         public bool Sorted { get; set; }
+        public bool HideSelection { get; set; } = true;
         public bool ImmediatePopup { get; set; }
 
         public virtual string EditorTypeName => "ComboBoxEdit";

@@ -21,6 +21,7 @@ namespace DevExpress.XtraEditors.Repository
         public object SmallImages { get; set; }
         public object LargeImages { get; set; }
         public bool AutoComplete { get; set; } = true;
+        public ShowDropDown ShowDropDown { get; set; } = ShowDropDown.SingleClick;
 
         public event CustomItemDisplayTextEventHandler CustomItemDisplayText;
 

@@ -5,7 +5,7 @@ namespace DevExpress.XtraGrid.Columns
     {
         public bool AllowFilter { get; set; } = true;
         public bool AllowAutoFilter { get; set; } = true;
-        public bool AllowFilterModeChanging { get; set; }
-        public bool FilterBySortField { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowFilterModeChanging { get; set; }
+        public DevExpress.Utils.DefaultBoolean FilterBySortField { get; set; }
     }
 }

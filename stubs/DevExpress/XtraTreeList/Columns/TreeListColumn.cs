@@ -16,6 +16,13 @@ namespace DevExpress.XtraTreeList.Columns
         public int Width { get; set; } = 75;
         public int MinWidth { get; set; } = 20;
         public object ColumnEdit { get; set; }
+        public string ToolTip { get; set; }
+        public FormatInfo Format { get; } = new FormatInfo();
+        public ShowButtonModeEnum ShowButtonMode { get; set; }
+        public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; }
+        public System.Windows.Forms.SortOrder SortOrder { get; set; }
+
+        public void BestFit() { Width = MinWidth; }
         public object Tag { get; set; }
         public System.Type UnboundType { get; set; }
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();

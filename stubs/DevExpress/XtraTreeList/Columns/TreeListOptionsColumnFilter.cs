@@ -5,5 +5,6 @@ namespace DevExpress.XtraTreeList.Columns
     {
         public bool AllowFilter { get; set; } = true;
         public bool AllowAutoFilter { get; set; } = true;
+        public AutoFilterCondition AutoFilterCondition { get; set; }
     }
 }

@@ -96,6 +96,27 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public void SetFocusedRowCellValue(GridColumn column, object value) => SetRowCellValue(FocusedRowHandle, column, value);
 
+        public int[] GetSelectedRows()
+        {
+            var g = GridControl;
+            if (g == null) return new int[0];
+            var rows = g.SelectedRows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Index).OrderBy(i => i).ToArray();
+            return rows.Length > 0 || g.CurrentRow == null ? rows : new[] { g.CurrentRow.Index };
+        }
+
+        public bool IsRowSelected(int rowHandle) => GetSelectedRows().Contains(rowHandle);
+
+        public void CloseEditor() { GridControl?.EndEdit(); }
+
+        public bool PostEditor() { return GridControl == null || GridControl.CommitEdit(DataGridViewDataErrorContexts.Commit); }
+
+        public bool UpdateCurrentRow()
+        {
+            CloseEditor();
+            (GridControl?.BaseBindingSource() as BindingSource)?.EndEdit();
+            return true;
+        }
+
         public void BeginUpdate() { GridControl?.SuspendLayout(); }
         public void EndUpdate() { GridControl?.ResumeLayout(); GridControl?.Invalidate(); }
 

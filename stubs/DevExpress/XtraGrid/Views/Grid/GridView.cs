@@ -47,17 +47,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event SelectionChangedEventHandler SelectionChanged;
         public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
 
-        public int[] GetSelectedRows()
-        {
-            var g = GridControl;
-            if (g == null) return new int[0];
-            var rows = g.SelectedRows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Index).OrderBy(i => i).ToArray();
-            return rows.Length > 0 || g.CurrentRow == null ? rows : new[] { g.CurrentRow.Index };
-        }
-
         public int SelectedRowsCount => GetSelectedRows().Length;
-
-        public bool IsRowSelected(int rowHandle) => GetSelectedRows().Contains(rowHandle);
 
         public void SelectRow(int rowHandle)
         {
@@ -98,17 +88,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public void ShowEditor() { GridControl?.BeginEdit(true); }
-
-        public void CloseEditor() { GridControl?.EndEdit(); }
-
-        public bool PostEditor() { return GridControl == null || GridControl.CommitEdit(DataGridViewDataErrorContexts.Commit); }
-
-        public bool UpdateCurrentRow()
-        {
-            CloseEditor();
-            (GridControl?.BaseBindingSource() as BindingSource)?.EndEdit();
-            return true;
-        }
 
         public void MakeRowVisible(int rowHandle)
         {

@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraEditors.FilterEditorViewMode.
+namespace DevExpress.XtraEditors
+{
+    public enum FilterEditorViewMode { Visual, Text, VisualAndText, TextAndVisual }
+}

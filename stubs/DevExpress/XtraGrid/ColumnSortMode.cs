@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraGrid.ColumnSortMode.
+namespace DevExpress.XtraGrid
+{
+    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+}

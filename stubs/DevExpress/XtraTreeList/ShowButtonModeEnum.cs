@@ -1,0 +1,5 @@
+// Stands in for DevExpress.XtraTreeList.ShowButtonModeEnum.
+namespace DevExpress.XtraTreeList
+{
+    public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
+}
