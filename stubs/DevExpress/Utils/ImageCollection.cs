@@ -47,6 +47,8 @@ namespace DevExpress.Utils
             ImageList.Images.Add(key, image);
         }
 
+        public void Clear() { ImageList.Images.Clear(); }
+
         public void BeginInit() { }
         public void EndInit() { }
     }

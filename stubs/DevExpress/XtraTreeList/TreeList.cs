@@ -38,6 +38,7 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsCustomization OptionsCustomization { get; } = new TreeListOptionsCustomization();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public TreeListViewInfo ViewInfo { get; }
+        public DevExpress.XtraTreeList.Painter.TreeListPainter Painter { get; } = new DevExpress.XtraTreeList.Painter.TreeListPainter();
         public TreeListNodesIterator NodesIterator => new TreeListNodesIterator(this);
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;

@@ -3,6 +3,6 @@ namespace DevExpress.XtraGrid.Columns
 {
     public class OptionsColumnEditForm
     {
-        public bool Visible { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean Visible { get; set; }
     }
 }

@@ -17,6 +17,7 @@ namespace DevExpress.XtraTreeList.Columns
         public int MinWidth { get; set; } = 20;
         public object ColumnEdit { get; set; }
         public string ToolTip { get; set; }
+        public TreeListColumnFilterInfo FilterInfo { get; } = new TreeListColumnFilterInfo();
         public FormatInfo Format { get; } = new FormatInfo();
         public ShowButtonModeEnum ShowButtonMode { get; set; }
         public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; }

@@ -28,5 +28,10 @@ namespace DevExpress.XtraGrid.Views.Base
         public string DisplayText { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool Handled { get; set; }
+
+        /// <summary>The cell and, for a button editor, the view info of its buttons.</summary>
+        public object Cell => cell ?? (cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(RowHandle, Column,
+            Column?.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit b ? new DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo(b) { EditValue = CellValue } : null));
+        private object cell;
     }
 }

@@ -32,6 +32,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
         public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
         public GridOptionsNavigation OptionsNavigation { get; } = new GridOptionsNavigation();
+        public GridOptionsEditForm OptionsEditForm { get; } = new GridOptionsEditForm();
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
         public BorderStyles BorderStyle { get; set; }
         public DrawFocusRectStyle FocusRectStyle { get; set; }
