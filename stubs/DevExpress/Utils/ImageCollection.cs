@@ -47,12 +47,9 @@ namespace DevExpress.Utils
             ImageList.Images.Add(key, image);
         }
 
+        public void Clear() { ImageList.Images.Clear(); }
+
         public void BeginInit() { }
         public void EndInit() { }
-
-        public void Clear()
-        {
-            ImageList.Images.Clear();
-        }
     }
 }

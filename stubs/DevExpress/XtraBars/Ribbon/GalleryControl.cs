@@ -41,6 +41,14 @@ namespace DevExpress.XtraBars.Ribbon
             return new GalleryControlGallery(this);
         }
 
+        internal void ScrollTo(GalleryItem item)
+        {
+            foreach (var g in Gallery.ViewInfo.Groups)
+                foreach (var i in g.Items)
+                    if (i.Item == item && !ClientRectangle.Contains(i.Bounds))
+                        AutoScrollPosition = new Point(0, i.Bounds.Top - AutoScrollPosition.Y);
+        }
+
         public BarAndDockingController GetController() => BarAndDockingController.Default;
 
         public void BeginInit() { }
@@ -75,16 +83,6 @@ namespace DevExpress.XtraBars.Ribbon
         }
 
         private readonly System.Collections.Generic.HashSet<GalleryItem> thumbnailsAsked = new System.Collections.Generic.HashSet<GalleryItem>();
-
-        internal void MakeItemVisible(GalleryItem item)
-        {
-            LayoutGallery();
-            foreach (var g in Gallery.ViewInfo.Groups)
-                foreach (var i in g.Items)
-                    if (i.Item == item && (i.Bounds.Top < 0 || i.Bounds.Bottom > ClientSize.Height))
-                        AutoScrollPosition = new Point(0, i.Bounds.Top - AutoScrollPosition.Y);
-            Invalidate();
-        }
 
         /// <summary>Items without an image get it from the gallery's GetThumbnailImage handlers once, before they are drawn.</summary>
         protected override void OnPaintBackground(PaintEventArgs e)
