@@ -1,5 +1,5 @@
 // Stands in for DevExpress.XtraEditors.FilterEditorViewMode.
 namespace DevExpress.XtraEditors
 {
-    public enum FilterEditorViewMode { Visual, Text }
+    public enum FilterEditorViewMode { Visual, Text, VisualAndText, TextAndVisual }
 }

@@ -34,12 +34,17 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsView OptionsView { get; }
         public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
+        public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+        public TreeListOptionsCustomization OptionsCustomization { get; } = new TreeListOptionsCustomization();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public TreeListViewInfo ViewInfo { get; }
+        public DevExpress.XtraTreeList.Painter.TreeListPainter Painter { get; } = new DevExpress.XtraTreeList.Painter.TreeListPainter();
         public TreeListNodesIterator NodesIterator => new TreeListNodesIterator(this);
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event CellValueChangedEventHandler CellValueChanged;
+        public event CellValueChangedEventHandler CellValueChanging;
+        public event DevExpress.XtraEditors.Controls.InvalidValueExceptionEventHandler InvalidValueException;
         public event GetNodeDisplayValueEventHandler GetNodeDisplayValue;
         public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
         public event FilterNodeEventHandler FilterNode;
@@ -110,7 +115,7 @@ namespace DevExpress.XtraTreeList
         public void EndInit() { RefreshTexts(); }
 
         public void BeginUnboundLoad() { BeginUpdate(); }
-        public void EndUnboundLoad() { EndUpdate(); }
+        public void EndUnboundLoad() { EndUpdate(); EndSort(); }
 
         public TreeListNode AppendNode(object nodeData, int parentNodeId) => AppendNode(nodeData, FindNodeByID(parentNodeId), null);
         public TreeListNode AppendNode(object nodeData, int parentNodeId, object tag) => AppendNode(nodeData, FindNodeByID(parentNodeId), tag);
@@ -195,6 +200,20 @@ namespace DevExpress.XtraTreeList
         {
             node?.Remove();
         }
+
+        public TreeListNode GetNodeByVisibleIndex(int index)
+        {
+            var t = base.Nodes.Count > 0 ? base.Nodes[0] : null;
+            for (int i = 0; i < index && t != null; i++) t = t.NextVisibleNode;
+            return t?.Tag as TreeListNode;
+        }
+
+        public void MakeNodeVisible(TreeListNode node)
+        {
+            node?.View.EnsureVisible();
+        }
+
+        public bool IsAutoFilterNode(TreeListNode node) => false;
 
         public void SelectNode(TreeListNode node)
         {
@@ -338,50 +357,56 @@ namespace DevExpress.XtraTreeList
             UpdateFocus();
         }
 
-        public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+        // Sorting by the column that has a sort order (through CustomColumnSort when handled), the in-place
+        // editor, drag images and scrolling to a node.
+        private int sortLock;
+        private DevExpress.XtraEditors.TextEdit activeEditor;
 
-        /// <summary>The auto-filter row is the node with id -100000.</summary>
-        public bool IsAutoFilterNode(TreeListNode node) => node != null && node.Id == -100000;
+        public event CustomColumnSortEventHandler CustomColumnSort;
 
-        /// <summary>The filter of the auto-filter row values, e.g. "Contains([Name], 'ab')"; empty when nothing is typed.</summary>
-        public string FilterPanelText => string.Join(" And ", Columns
-            .Where(c => !string.IsNullOrEmpty(Convert.ToString(c.FilterInfo.AutoFilterRowValue)))
-            .Select(c => string.Format("{0}([{1}], '{2}')", c.OptionsFilter.AutoFilterCondition == AutoFilterCondition.Contains ? "Contains" : "StartsWith", c.Caption, c.FilterInfo.AutoFilterRowValue)));
+        /// <summary>The editor of the node text while it is being edited, otherwise null.</summary>
+        public DevExpress.XtraEditors.TextEdit ActiveEditor => SelectedNode != null && SelectedNode.IsEditing ? activeEditor ?? (activeEditor = new DevExpress.XtraEditors.TextEdit()) : null;
 
-        public void ClearSorting()
+        public void BeginSort() { sortLock++; }
+
+        public void EndSort()
         {
-            foreach (var c in Columns) c.SortOrder = SortOrder.None;
-        }
-
-        /// <summary>Orders the shown nodes by the text of the sorted column; with none, they follow the node collections again.</summary>
-        internal void ApplySorting()
-        {
+            if (sortLock > 0 && --sortLock > 0) return;
             var column = Columns.FirstOrDefault(c => c.SortOrder != SortOrder.None);
-            var focus = FocusedNode;
-            BeginUpdate();
-            Sorted = false;
-            TreeViewNodeSorter = null;
-            Reshow(base.Nodes, Nodes);
-            if (column != null)
-            {
-                int sign = column.SortOrder == SortOrder.Descending ? -1 : 1;
-                TreeViewNodeSorter = Comparer<TreeNode>.Create((a, b) => sign * string.Compare(((TreeListNode)a.Tag).GetDisplayText(column), ((TreeListNode)b.Tag).GetDisplayText(column), StringComparison.CurrentCulture));
-                Sorted = true;
-                Sort();
-            }
-            EndUpdate();
-            if (focus != null) FocusedNode = focus;
+            if (column != null) SortChildren(Nodes, column);
         }
 
-        private static void Reshow(TreeNodeCollection views, TreeListNodes nodes)
+        private void SortChildren(TreeListNodes nodes, TreeListColumn column)
         {
-            views.Clear();
-            foreach (var n in nodes)
+            var sorted = nodes.OrderBy(n => n, Comparer<TreeListNode>.Create((a, b) => CompareNodes(a, b, column))).ToList();
+            for (int i = 0; i < sorted.Count; i++)
+                if (nodes.IndexOf(sorted[i]) != i) SetNodeIndex(sorted[i], i);
+            foreach (var n in sorted) SortChildren(n.Nodes, column);
+        }
+
+        private int CompareNodes(TreeListNode a, TreeListNode b, TreeListColumn column)
+        {
+            object v1 = a.GetValue(column), v2 = b.GetValue(column);
+            if (CustomColumnSort == null)
             {
-                if (!n.Visible) continue;
-                views.Add(n.View);
-                Reshow(n.View.Nodes, n.Nodes);
+                int r = string.Compare(Convert.ToString(v1), Convert.ToString(v2), StringComparison.CurrentCulture);
+                return column.SortOrder == SortOrder.Descending ? -r : r;
             }
+            var e = new CustomColumnSortEventArgs(a, b, v1, v2, column) { SortOrder = column.SortOrder };
+            CustomColumnSort(this, e);
+            return e.Result;
+        }
+
+        public void ClearSelection()
+        {
+            Selection.Clear();
+            SelectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Redraws the tree after the drag arrow (ViewInfo's drag state) changed.</summary>
+        private void InvalidateDragArrow()
+        {
+            Invalidate();
         }
     }
 }

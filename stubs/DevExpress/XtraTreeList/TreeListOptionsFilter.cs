@@ -6,7 +6,9 @@ namespace DevExpress.XtraTreeList
 {
     public class TreeListOptionsFilter
     {
-        public DefaultBoolean AllowAutoFilterConditionChange { get; set; } = DefaultBoolean.Default;
-        public FilterEditorViewMode DefaultFilterEditorView { get; set; } = FilterEditorViewMode.Visual;
+        public bool AllowFilterEditor { get; set; } = true;
+        public bool ShowAllValuesInFilterPopup { get; set; }
+        public DefaultBoolean AllowAutoFilterConditionChange { get; set; }
+        public FilterEditorViewMode DefaultFilterEditorView { get; set; }
     }
 }

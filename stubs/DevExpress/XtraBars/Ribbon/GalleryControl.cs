@@ -41,6 +41,14 @@ namespace DevExpress.XtraBars.Ribbon
             return new GalleryControlGallery(this);
         }
 
+        internal void ScrollTo(GalleryItem item)
+        {
+            foreach (var g in Gallery.ViewInfo.Groups)
+                foreach (var i in g.Items)
+                    if (i.Item == item && !ClientRectangle.Contains(i.Bounds))
+                        AutoScrollPosition = new Point(0, i.Bounds.Top - AutoScrollPosition.Y);
+        }
+
         public BarAndDockingController GetController() => BarAndDockingController.Default;
 
         public void BeginInit() { }
@@ -72,6 +80,23 @@ namespace DevExpress.XtraBars.Ribbon
             base.OnMouseClick(e);
             var item = Gallery.ViewInfo.HitTest(e.Location).GalleryItem;
             if (item != null && e.Button == MouseButtons.Left) Gallery.ClickItem(item);
+        }
+
+        private readonly System.Collections.Generic.HashSet<GalleryItem> thumbnailsAsked = new System.Collections.Generic.HashSet<GalleryItem>();
+
+        /// <summary>Items without an image get it from the gallery's GetThumbnailImage handlers once, before they are drawn.</summary>
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            base.OnPaintBackground(e);
+            foreach (var item in Gallery.GetAllItems())
+                if (item.Image == null && thumbnailsAsked.Add(item)) Gallery.RequestThumbnail(item);
+        }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            var item = Gallery.ViewInfo.HitTest(e.Location).GalleryItem;
+            if (item != null && e.Button == MouseButtons.Left) Gallery.DoubleClickItem(item);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for the FilterInfo object of DevExpress.XtraTreeList.Columns.TreeListColumn: the value typed in the auto-filter row.
+// Stands in for the FilterInfo object of DevExpress.XtraTreeList.Columns.TreeListColumn: the text typed in its filter row.
 namespace DevExpress.XtraTreeList.Columns
 {
     public class TreeListColumnFilterInfo

@@ -26,5 +26,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
         }
 
         public void CalcViewInfo() { }
+
+        private DragScrollInfo dragInfo = new DragScrollInfo();
     }
 }
