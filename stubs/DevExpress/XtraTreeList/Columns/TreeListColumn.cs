@@ -43,28 +43,5 @@ namespace DevExpress.XtraTreeList.Columns
             get { return visible; }
             set { visible = value; if (value && visibleIndex < 0) visibleIndex = 0; TreeList?.RefreshTexts(); }
         }
-
-        public TreeListColumnFilterInfo FilterInfo { get; } = new TreeListColumnFilterInfo();
-        public XtraTreeList.ShowButtonModeEnum ShowButtonMode { get; set; }
-        public string ToolTip { get; set; } = "";
-
-        /// <summary>Widens or narrows the column to its widest text (caption or cell).</summary>
-        public void BestFit()
-        {
-            if (TreeList == null) return;
-            int width = System.Windows.Forms.TextRenderer.MeasureText(Caption, TreeList.Font).Width;
-            foreach (var node in TreeList.AllNodes())
-                width = System.Math.Max(width, System.Windows.Forms.TextRenderer.MeasureText(node.GetDisplayText(this), TreeList.Font).Width);
-            Width = System.Math.Max(MinWidth, width + 10);
-        }
-
-        private System.Windows.Forms.SortOrder sortOrder;
-
-        /// <summary>While not None, the tree shows its nodes ordered by this column's text.</summary>
-        public System.Windows.Forms.SortOrder SortOrder
-        {
-            get { return sortOrder; }
-            set { sortOrder = value; TreeList?.ApplySorting(); }
-        }
     }
 }
