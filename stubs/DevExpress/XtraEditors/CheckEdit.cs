@@ -18,6 +18,8 @@ namespace DevExpress.XtraEditors
                 Text = Properties.Caption;
                 TabStop = Properties.AllowFocused;
                 AutoCheck = !Properties.ReadOnly;
+                ThreeState = Properties.AllowGrayed;
+                AutoSize = Properties.AutoWidth;
             };
             Properties.Appearance.Changed += (s, e) => Properties.Appearance.ApplyTo(this);
         }

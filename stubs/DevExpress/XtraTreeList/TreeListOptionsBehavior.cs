@@ -5,6 +5,7 @@ namespace DevExpress.XtraTreeList
     {
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
+        public bool DragNodes { get; set; }
         public bool AllowExpandOnDblClick { get; set; } = true;
     }
 }

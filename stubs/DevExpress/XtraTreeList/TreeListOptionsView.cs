@@ -28,6 +28,7 @@ namespace DevExpress.XtraTreeList
         public bool ShowVertLines { get; set; } = true;
         public bool AutoWidth { get; set; } = true;
         public bool ShowAutoFilterRow { get; set; }
+        public bool ShowPreview { get; set; }
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
     }

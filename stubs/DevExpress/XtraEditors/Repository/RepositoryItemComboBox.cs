@@ -30,15 +30,17 @@ namespace DevExpress.XtraEditors.Repository
         public virtual string EditorTypeName => "ComboBoxEdit";
 
         public event ListBoxDrawItemEventHandler DropDownCustomDrawItem;
+        public event ListBoxDrawItemEventHandler DrawItem;
         public event ChangingEventHandler EditValueChanging;
 
         /// <summary>Whether items are drawn by handlers or an override rather than by the list.</summary>
-        internal bool DrawsItems => DropDownCustomDrawItem != null
+        internal bool DrawsItems => DropDownCustomDrawItem != null || DrawItem != null
             || GetType().GetMethod(nameof(RaiseDropDownCustomDrawItem), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).DeclaringType != typeof(RepositoryItemComboBox);
 
         protected internal virtual void RaiseDropDownCustomDrawItem(ListBoxDrawItemEventArgs e)
         {
             DropDownCustomDrawItem?.Invoke(this, e);
+            if (!e.Handled) DrawItem?.Invoke(this, e);
         }
 
         protected internal virtual void RaiseEditValueChanging(ChangingEventArgs e)

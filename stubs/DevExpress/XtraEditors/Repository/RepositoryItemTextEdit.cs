@@ -10,6 +10,11 @@ namespace DevExpress.XtraEditors.Repository
         private char passwordChar;
 
         public MaskProperties Mask { get; } = new MaskProperties();
+        public DevExpress.Utils.DefaultBoolean AllowNullInput { get; set; }
+        public DevExpress.Utils.FormatInfo DisplayFormat { get; } = new DevExpress.Utils.FormatInfo();
+        public DevExpress.Utils.FormatInfo EditFormat { get; } = new DevExpress.Utils.FormatInfo();
+        public int EditValueChangedDelay { get; set; }
+        public DevExpress.XtraEditors.Controls.EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
         public string NullValuePrompt { get; set; }
         public bool NullValuePromptShowForEmptyValue { get; set; }
 

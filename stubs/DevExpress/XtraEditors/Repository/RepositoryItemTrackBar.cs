@@ -15,6 +15,7 @@ namespace DevExpress.XtraEditors.Repository
         public int SmallChange { get { return smallChange; } set { smallChange = value; OnPropertiesChanged(); } }
         public int TickFrequency { get { return tickFrequency; } set { tickFrequency = value; OnPropertiesChanged(); } }
         public bool ShowLabels { get; set; }
+        public bool AutoSize { get; set; } = true;
         public List<TrackBarLabel> Labels { get; } = new List<TrackBarLabel>();
         public AppearanceObject LabelAppearance { get; } = new AppearanceObject();
         public int EditValueChangedDelay { get; set; }

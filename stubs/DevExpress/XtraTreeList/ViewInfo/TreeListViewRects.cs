@@ -11,5 +11,8 @@ namespace DevExpress.XtraTreeList.ViewInfo
         }
 
         public Rectangle Client { get; }
+
+        /// <summary>The square where the scroll bars meet (none here: the tree's scroll bars are its own).</summary>
+        public Rectangle BeyondScrollSquare => Rectangle.Empty;
     }
 }
