@@ -26,5 +26,15 @@ namespace DevExpress.XtraEditors
         public int Index { get; }
         public DrawItemState State { get; }
         public bool Handled { get; set; }
+
+        /// <summary>Draws the item the usual way (background and text) and marks it drawn.</summary>
+        public void DefaultDraw()
+        {
+            var selected = (State & DrawItemState.Selected) != 0;
+            using (var b = new SolidBrush(selected ? SystemColors.Highlight : SystemColors.Window)) Graphics.FillRectangle(b, Bounds);
+            System.Windows.Forms.TextRenderer.DrawText(Graphics, Convert.ToString(Item), Appearance.Font, Bounds, selected ? SystemColors.HighlightText : SystemColors.WindowText,
+                System.Windows.Forms.TextFormatFlags.VerticalCenter | System.Windows.Forms.TextFormatFlags.Left);
+            Handled = true;
+        }
     }
 }

@@ -21,5 +21,6 @@ namespace DevExpress.XtraTreeList
         public object NodeValue2 { get; }
         public TreeListColumn Column { get; }
         public int Result { get; set; }
+        public System.Windows.Forms.SortOrder SortOrder { get; set; } = System.Windows.Forms.SortOrder.Ascending;
     }
 }

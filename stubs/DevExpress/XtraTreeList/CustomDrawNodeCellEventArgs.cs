@@ -28,5 +28,9 @@ namespace DevExpress.XtraTreeList
         public string CellText { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool Handled { get; set; }
+
+        /// <summary>The view info of the cell's text editor.</summary>
+        public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo EditViewInfo => editViewInfo ?? (editViewInfo = new DevExpress.XtraEditors.ViewInfo.TextEditViewInfo(null) { EditValue = CellValue });
+        private DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo editViewInfo;
     }
 }

@@ -29,6 +29,15 @@ namespace DevExpress.XtraGrid.Views.Base
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool Handled { get; set; }
 
+        /// <summary>Draws the cell the usual way (background and text) and marks it drawn.</summary>
+        public void DefaultDraw()
+        {
+            using (var b = new SolidBrush(Appearance.BackColor.IsEmpty ? SystemColors.Window : Appearance.BackColor)) Graphics.FillRectangle(b, Bounds);
+            System.Windows.Forms.TextRenderer.DrawText(Graphics, DisplayText, Appearance.Font, Bounds, Appearance.ForeColor.IsEmpty ? SystemColors.WindowText : Appearance.ForeColor,
+                System.Windows.Forms.TextFormatFlags.VerticalCenter | System.Windows.Forms.TextFormatFlags.Left);
+            Handled = true;
+        }
+
         /// <summary>The cell and, for a button editor, the view info of its buttons.</summary>
         public object Cell => cell ?? (cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(RowHandle, Column,
             Column?.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit b ? new DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo(b) { EditValue = CellValue } : null));

@@ -17,5 +17,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int RowHandle { get; }
         public GridColumn Column { get; }
         public RepositoryItem RepositoryItem { get; set; }
+        public object CellValue { get; set; }
     }
 }
