@@ -19,6 +19,7 @@ namespace DevExpress.XtraEditors
                 TabStop = Properties.AllowFocused;
                 AutoCheck = !Properties.ReadOnly;
                 ThreeState = Properties.AllowGrayed;
+                AutoSize = Properties.AutoWidth;
             };
             Properties.Appearance.Changed += (s, e) => Properties.Appearance.ApplyTo(this);
         }
