@@ -23,7 +23,6 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>Check edits of one parent with the same index (not -1) act as one radio group.</summary>
         public int RadioGroupIndex { get; set; } = -1;
 
-        public bool AllowGrayed { get; set; }
         public bool AutoWidth { get; set; }
         public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();
         public object ValueChecked { get; set; } = true;
