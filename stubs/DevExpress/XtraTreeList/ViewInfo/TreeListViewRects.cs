@@ -12,7 +12,11 @@ namespace DevExpress.XtraTreeList.ViewInfo
 
         public Rectangle Client { get; }
 
-        /// <summary>The square where the scroll bars meet (none here: the tree's scroll bars are its own).</summary>
-        public Rectangle BeyondScrollSquare => Rectangle.Empty;
+        /// <summary>The stand-in draws no auto-filter row, so it and its separator take no space.</summary>
+        public Rectangle AutoFilterRow => Rectangle.Empty;
+        public Rectangle TopRowSeparator => Rectangle.Empty;
+
+        /// <summary>The strip beside the rows taken by the vertical scroll bar.</summary>
+        public Rectangle BeyondScrollSquare { get; internal set; }
     }
 }
