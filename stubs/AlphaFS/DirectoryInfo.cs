@@ -33,6 +33,8 @@ namespace Alphaleonis.Win32.Filesystem
 
         public FileInfo[] GetFiles() => EnumerateFiles("*", SearchOption.TopDirectoryOnly).ToArray();
 
+        public FileInfo[] GetFiles(string searchPattern) => EnumerateFiles(searchPattern, SearchOption.TopDirectoryOnly).ToArray();
+
         public FileInfo[] GetFiles(string searchPattern, SearchOption searchOption) => EnumerateFiles(searchPattern, searchOption).ToArray();
     }
 }

@@ -19,9 +19,10 @@ namespace telteZo.Helpers
 
         /// <summary>
         /// Runs the action and afterwards puts back what the clipboard held before, every format
-        /// that could be read. The action's exceptions pass on after the clipboard is restored.
+        /// that could be read, trying the restore retryTimes times, retryDelay ms apart. The
+        /// action's exceptions pass on after the clipboard is restored.
         /// </summary>
-        public static void PreserveClipboard(Action action)
+        public static void PreserveClipboard(Action action, int retryTimes = 5, int retryDelay = 100)
         {
             DataObject saved = null;
             try
@@ -60,7 +61,7 @@ namespace telteZo.Helpers
             {
                 try
                 {
-                    if (saved != null && saved.GetFormats(false).Length > 0) Clipboard.SetDataObject(saved, true, 5, 100);
+                    if (saved != null && saved.GetFormats(false).Length > 0) Clipboard.SetDataObject(saved, true, retryTimes, retryDelay);
                     else Clipboard.Clear(); // it was empty before
                 }
                 catch (Exception ex)

@@ -114,6 +114,7 @@ namespace DevExpress.XtraEditors
             var p = properties;
             DropDownStyle = p.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
             MaxDropDownItems = Math.Max(1, Math.Min(100, p.DropDownRows));
+            DropDownWidth = Math.Max(Width, p.PopupFormMinSize.Width);
             if (!Items.Cast<object>().SequenceEqual(p.Items))
             {
                 object selected = SelectedItem;

@@ -35,6 +35,7 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
         public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+        public TreeListOptionsFind OptionsFind { get; } = new TreeListOptionsFind();
         public TreeListOptionsCustomization OptionsCustomization { get; } = new TreeListOptionsCustomization();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public TreeListViewInfo ViewInfo { get; }
@@ -407,6 +408,16 @@ namespace DevExpress.XtraTreeList
         private void InvalidateDragArrow()
         {
             Invalidate();
+        }
+
+        /// <summary>The filter of the auto-filter row values, e.g. "Contains([Name], 'ab')"; empty when nothing is typed.</summary>
+        public string FilterPanelText => string.Join(" And ", Columns
+            .Where(c => !string.IsNullOrEmpty(Convert.ToString(c.FilterInfo.AutoFilterRowValue)))
+            .Select(c => string.Format("{0}([{1}], '{2}')", c.OptionsFilter.AutoFilterCondition == AutoFilterCondition.Contains ? "Contains" : "StartsWith", c.Caption, c.FilterInfo.AutoFilterRowValue)));
+
+        public void ClearSorting()
+        {
+            foreach (var c in Columns) c.SortOrder = SortOrder.None;
         }
     }
 }

@@ -11,6 +11,7 @@ namespace DevExpress.XtraWizard
         private readonly Button back = new Button { Text = "< Back" }, next = new Button { Text = "Next >" }, cancel = new Button { Text = "Cancel" };
         private readonly Panel host = new Panel { Dock = DockStyle.Fill };
         private WizardPage selected;
+        private string nextText = "Next >", finishText = "Finish";
 
         public WizardControl()
         {
@@ -25,6 +26,11 @@ namespace DevExpress.XtraWizard
         }
 
         public List<WizardPage> Pages { get; } = new List<WizardPage>();
+
+        public string PreviousText { get { return back.Text; } set { back.Text = value; } }
+        public string CancelText { get { return cancel.Text; } set { cancel.Text = value; } }
+        public string NextText { get { return nextText; } set { nextText = value; Show(selected); } }
+        public string FinishText { get { return finishText; } set { finishText = value; Show(selected); } }
 
         public WizardPage SelectedPage
         {
@@ -60,7 +66,7 @@ namespace DevExpress.XtraWizard
             if (page != null) host.Controls.Add(page);
             int i = Pages.IndexOf(page);
             back.Enabled = i > 0;
-            next.Text = i == Pages.Count - 1 ? "Finish" : "Next >";
+            next.Text = i == Pages.Count - 1 ? finishText : nextText;
             SelectedPageChanged?.Invoke(this, EventArgs.Empty);
         }
     }

@@ -11,6 +11,13 @@ namespace DevExpress.XtraEditors.Controls
 
         public event EventHandler Changed;
 
+        /// <summary>Adds the item and returns its index.</summary>
+        public new int Add(object item)
+        {
+            base.Add(item);
+            return Count - 1;
+        }
+
         public void AddRange(IEnumerable<object> items)
         {
             foreach (var i in items) Items.Add(i);

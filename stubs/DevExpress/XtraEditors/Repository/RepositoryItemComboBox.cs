@@ -23,6 +23,15 @@ namespace DevExpress.XtraEditors.Repository
             set { dropDownRows = value; OnPropertiesChanged(); }
         }
 
+        private System.Drawing.Size popupFormMinSize;
+
+        /// <summary>The smallest size of the drop-down list; its width widens the list.</summary>
+        public System.Drawing.Size PopupFormMinSize
+        {
+            get { return popupFormMinSize; }
+            set { popupFormMinSize = value; OnPropertiesChanged(); }
+        }
+
         public bool Sorted { get; set; }
         public bool HideSelection { get; set; } = true;
         public bool ImmediatePopup { get; set; }

@@ -16,5 +16,8 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public TreeListNode Node { get; }
         public TreeListColumn Column { get; }
         public object Object { get; }
+
+        public override bool Equals(object obj) => obj is TreeListCellToolTipInfo o && o.Node == Node && o.Column == Column;
+        public override int GetHashCode() => (Node?.GetHashCode() ?? 0) ^ (Column?.GetHashCode() ?? 0);
     }
 }
