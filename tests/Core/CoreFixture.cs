@@ -11,13 +11,10 @@ namespace Tests.Core
     /// </summary>
     public class CoreFixture : IDisposable
     {
-        public string UserFolder { get; } = Path.Combine(Path.GetTempPath(), "telteZoTests_" + Guid.NewGuid().ToString("N"));
-
-        private static string ProgramXml => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Program.xml");
+        public string UserFolder { get; } = Path.Combine(ProgramFolder.Root, "User");
 
         public CoreFixture()
         {
-            Directory.CreateDirectory(UserFolder);
             WriteProgramXml("");
         }
 
@@ -27,15 +24,12 @@ namespace Tests.Core
         /// </summary>
         public void WriteProgramXml(string settings)
         {
-            File.WriteAllText(ProgramXml,
-                $"<rendavo><setting name=\"userPath\" value=\"{UserFolder}/\"/>{settings}</rendavo>");
-            Settings.Initialize(true);
+            ProgramFolder.Write(settings);
         }
 
         public void Dispose()
         {
-            File.Delete(ProgramXml);
-            Directory.Delete(UserFolder, true);
+            ProgramFolder.Write("");
         }
     }
 

@@ -7,20 +7,19 @@ using Extensibility;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo;
+using AddIn = telteZo.AddIn;
 using telteZo.Core;
 using Xunit;
 
 namespace Tests.Start
 {
     /// <summary>
-    /// Does PowerPoint's part in code, once for all add-in tests: Program.xml beside the tests points
-    /// the user, temp and log folders at a fresh folder; then the stand-in Application, the add-in's
+    /// Does PowerPoint's part in code, once for all add-in tests: the program folder with the
+    /// layout (UI.xml) in its customization, then the stand-in Application, the add-in's
     /// connection, its ribbon, the task pane factory and the start-up completion.
     /// </summary>
     public class AddInHost : IDisposable
     {
-        public string Folder { get; } = Path.Combine(Path.GetTempPath(), "telteZoHost_" + Guid.NewGuid().ToString("N"));
-
         public Application App { get; } = new Application();
 
         public AddIn AddIn { get; } = new AddIn();
@@ -29,10 +28,9 @@ namespace Tests.Start
 
         public AddInHost()
         {
-            Directory.CreateDirectory(Folder);
-            var folder = Folder.Replace('/', '\\');
-            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Program.xml"),
-                $"<rendavo><setting name=\"userPath\" value=\"{folder}\\User\\\"/><setting name=\"tempPath\" value=\"{folder}\\Temp\\\"/><setting name=\"logsPath\" value=\"{folder}\\Logs\\\"/></rendavo>");
+            ProgramFolder.Write("");
+            Directory.CreateDirectory(ProgramFolder.Customization);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "Customization", "UI.xml"), Path.Combine(ProgramFolder.Customization, "UI.xml"), true);
             // A built-in command of the host, run by idMso.
             App.CommandBars.Commands["ObjectsGroup"] = () => App.ActiveWindow.Selection.ShapeRange.Group().Select();
             Array custom = null;
@@ -64,8 +62,6 @@ namespace Tests.Start
             Array custom = null;
             AddIn.OnBeginShutdown(ref custom);
             AddIn.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
-            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Program.xml"));
-            try { Directory.Delete(Folder, true); } catch { }
         }
 
         private class TaskPaneFactory : ICTPFactory

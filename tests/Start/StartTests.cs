@@ -38,7 +38,7 @@ namespace Tests.Start
             AddInHost.SetLicenseStatus(LicenseManager.Status.TrialInstallation);
             Assert.Contains("Presentation", pane.Modules.Keys);
             Assert.Contains("Repeat", pane.Modules.Keys);
-            Assert.Contains(pane.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()), c => c is telteZo.Controls.TaskPaneButton);
+            Assert.Contains(pane.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>()), c => c is telteZo.Controls.TaskPaneButton);
             Assert.True(host.AddIn.GetVisible(new AddInHost.RibbonControl("telteZo.Repeat.RepeatCommand-1", "", null)));
             Assert.Contains("id=\"telteZo.Presentation.NewPresentation-", host.RibbonXml);
             Assert.Equal("RepeatCommand_Label", host.AddIn.GetLabel(new AddInHost.RibbonControl("telteZo.Repeat.RepeatCommand-1", "", null)));
@@ -60,11 +60,16 @@ namespace Tests.Start
             host.Click("ee_1001");
             Assert.True(secondPane.CustomTaskPane.Visible);
 
-            // A show that starts without the window being deactivated first is reading view: the
-            // pane hides and comes back with the next activation.
-            host.App.RaiseSlideShowBegin(null);
+            // A slide show leaves the pane as it is; one that starts without the window being
+            // deactivated first is reading view: the pane hides and comes back with the next
+            // activation.
+            var show = second.SlideShowSettings.Run();
+            show.View.Exit();
+            Assert.Same(secondPane, TaskPaneManager.GetCurrentTaskPane());
+            Assert.True(secondPane.CustomTaskPane.Visible);
+            host.App.RaiseSlideShowBegin(show);
             Assert.False(secondPane.CustomTaskPane.Visible);
-            first.Windows[1].Activate();
+            host.App.Activate(null);
             second.Windows[1].Activate();
             Assert.True(secondPane.CustomTaskPane.Visible);
 

@@ -16,9 +16,9 @@ namespace Tests.Sync
     /// </summary>
     public sealed class SyncFixture : IDisposable
     {
-        public string Root { get; } = Path.Combine(Path.GetTempPath(), "brivaNor_" + Guid.NewGuid().ToString("N"));
-        public string Server => Path.Combine(Root, "Server");
-        public string Customization => Path.Combine(Root, "Customization");
+        public string Root => ProgramFolder.Root;
+        public string Server => ProgramFolder.Server;
+        public string Customization => ProgramFolder.Customization;
 
         /// <summary>
         /// A fresh marker of the last sync in the customization keeps the tray program from
@@ -26,18 +26,9 @@ namespace Tests.Sync
         /// </summary>
         public const string LastSync = "lastSync";
 
-        private static string ProgramXml => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Program.xml");
-
         public SyncFixture()
         {
-            File.WriteAllText(ProgramXml, "<rendavo>" +
-                $"<setting name=\"userPath\" value=\"{Windows(Root)}\\User\"/>" +
-                $"<setting name=\"tempPath\" value=\"{Windows(Root)}\\Temp\"/>" +
-                $"<setting name=\"customizationPath\" value=\"{Windows(Customization)}\"/>" +
-                "<setting name=\"sync\" value=\"2\"/>" +
-                $"<setting name=\"syncAddress\" value=\"{Server}\"/>" +
-                "</rendavo>");
-            Settings.Initialize(true);
+            ProgramFolder.Write("");
 
             // Paths keeps the first folder it read: a sync into another one would delete its files.
             if (Paths.Customization.TrimEnd('\\') != Windows(Customization))
@@ -46,7 +37,7 @@ namespace Tests.Sync
             }
         }
 
-        private static string Windows(string path) => path.Replace('/', '\\');
+        private static string Windows(string path) => ProgramFolder.Windows(path);
 
         /// <summary>
         /// Empties the server folder and the customization and lays out their entries: a relative
@@ -103,8 +94,6 @@ namespace Tests.Sync
 
         public void Dispose()
         {
-            File.Delete(ProgramXml);
-            try { Directory.Delete(Root, true); } catch (IOException) { }
         }
     }
 
