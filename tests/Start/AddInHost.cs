@@ -3,9 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using Extensibility;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Application = Microsoft.Office.Interop.PowerPoint.Application;
 using telteZo;
 using AddIn = telteZo.AddIn;
 using telteZo.Core;
@@ -55,6 +57,26 @@ namespace Tests.Start
         public void Click(string id, string tag = "")
         {
             AddIn.OnAction(new RibbonControl(id, tag, App.ActiveWindow));
+        }
+
+        /// <summary>
+        /// Hands the next form that opens (a dialog the command shows modally) to the action,
+        /// which fills it in and closes it, e.g. by setting its DialogResult.
+        /// </summary>
+        public static void WhenFormOpens<T>(Action<T> action) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null)
+                {
+                    return;
+                }
+                timer.Dispose();
+                action(form);
+            };
+            timer.Start();
         }
 
         public void Dispose()
