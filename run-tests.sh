@@ -5,7 +5,7 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build telteZo.sln -nologo -v:q -clp:ErrorsOnly || exit 1
 RUNNER=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472" -name xunit.console.exe | head -1)
-xvfb-run -a mono "$RUNNER" out/Tests/Tests.dll -noshadow -xml out/Tests/results.xml "$@" | tee out/Tests/run.log
+timeout 2400 xvfb-run -a mono "$RUNNER" out/Tests/Tests.dll -noshadow -xml out/Tests/results.xml "$@" | tee out/Tests/run.log
 status=$?
 awk -F'[:,] *' '/Tests  Total:/ {print $2-$4-$6-$8 " passed, " $6+$4 " failed"}' out/Tests/run.log
 exit $status

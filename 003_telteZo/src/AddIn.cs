@@ -243,7 +243,7 @@ namespace telteZo
             {
                 return false;
             }
-            command = new Command(control.Id, string.IsNullOrEmpty(control.Tag) ? null : control.Tag);
+            command = new Command(control.Id, control.Tag ?? "");
             return Globals.AllModules.TryGetValue(command.Class, out module);
         }
 

@@ -125,7 +125,7 @@ namespace telteZo
         {
             var module = GetModule(UiLayout.GetModuleName(element));
             var id = element.GetAttribute("id");
-            var tag = element.HasAttribute("tag") ? element.GetAttribute("tag") : null;
+            var tag = element.GetAttribute("tag");
             var showLabel = element.GetAttribute("showLabel") == "1";
             var showImage = element.GetAttribute("showImage") != "0";
             switch (element.LocalName)
@@ -153,7 +153,7 @@ namespace telteZo
             foreach (XmlElement item in element.SelectNodes("item"))
             {
                 var module = GetModule(UiLayout.GetModuleName(item));
-                menu.Items.Add(module.CreateDropItem(item.GetAttribute("id"), "", "", "", item.HasAttribute("tag") ? item.GetAttribute("tag") : null));
+                menu.Items.Add(module.CreateDropItem(item.GetAttribute("id"), "", "", "", item.GetAttribute("tag")));
             }
         }
 

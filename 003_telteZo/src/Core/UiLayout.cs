@@ -42,7 +42,7 @@ namespace telteZo.Core
                     module = CreateModule(name, null);
                     Globals.AllModules.Add(name, module);
                 }
-                Globals.AllCommands.Add(new Command(name, element.GetAttribute("id"), NullIfEmpty(element.GetAttribute("tag"))) { Module = module });
+                Globals.AllCommands.Add(new Command(name, element.GetAttribute("id"), element.GetAttribute("tag")) { Module = module });
             }
         }
 
@@ -130,11 +130,6 @@ namespace telteZo.Core
                     ribbon.Append($"<dynamicMenu {common} getImage=\"GetImage\" getContent=\"GetContent\"/>");
                     break;
             }
-        }
-
-        private static string NullIfEmpty(string value)
-        {
-            return string.IsNullOrEmpty(value) ? null : value;
         }
     }
 }
