@@ -10,6 +10,9 @@ namespace DevExpress.LookAndFeel
         public bool UseDefaultLookAndFeel { get; set; } = true;
         public bool UseWindowsXPTheme { get; set; }
 
+        /// <summary>The look and feel in effect (this one: no parent chain here).</summary>
+        public UserLookAndFeel ActiveLookAndFeel => this;
+
         public void SetSkinStyle(string skinName)
         {
             SkinName = skinName;

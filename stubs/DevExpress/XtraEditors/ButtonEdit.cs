@@ -35,7 +35,7 @@ namespace DevExpress.XtraEditors
             foreach (var eb in Properties.Buttons)
             {
                 if (!eb.Visible) continue;
-                var button = new Button { Dock = DockStyle.Right, Width = eb.Width > 0 ? eb.Width : 18, Text = eb.Caption, Image = eb.Image, Enabled = eb.Enabled, TabStop = false };
+                var button = new Button { Width = eb.Width > 0 ? eb.Width : 18, Text = eb.Caption, Image = eb.Image, Dock = eb.IsLeft ? DockStyle.Left : DockStyle.Right, Enabled = eb.Enabled, TabStop = false };
                 button.Click += (s, e) => PerformClick(eb);
                 shown.Add(button);
                 Controls.Add(button);

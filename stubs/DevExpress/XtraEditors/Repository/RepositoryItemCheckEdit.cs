@@ -24,6 +24,7 @@ namespace DevExpress.XtraEditors.Repository
         public int RadioGroupIndex { get; set; } = -1;
 
         public bool AllowGrayed { get; set; }
+        public StyleIndeterminate NullStyle { get; set; }
         public bool AutoWidth { get; set; }
         public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();
         public object ValueChecked { get; set; } = true;

@@ -8,5 +8,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowDeleteRows { get; set; } = true;
         public bool AllowAddRows { get; set; } = true;
         public bool AutoExpandAllGroups { get; set; }
+        public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
     }
 }
