@@ -16,7 +16,7 @@ namespace DevExpress.XtraEditors
 
         public DateEdit()
         {
-            Format = DateTimePickerFormat.Short;
+            ValueFormat = DateTimePickerFormat.Short;
             Properties.Appearance.Changed += (s, e) => Properties.Appearance.ApplyTo(this);
         }
 
@@ -38,6 +38,7 @@ namespace DevExpress.XtraEditors
                 setting = true;
                 if (editValue != null) Value = Clamp(Convert.ToDateTime(editValue));
                 setting = false;
+                ShowValue();
                 EditValueChanged?.Invoke(this, EventArgs.Empty);
                 Properties.RaiseEditValueChanged(this);
             }
@@ -47,6 +48,21 @@ namespace DevExpress.XtraEditors
         {
             get { return editValue == null ? DateTime.MinValue : Convert.ToDateTime(editValue); }
             set { EditValue = value; }
+        }
+
+        private DateTimePickerFormat valueFormat;
+
+        /// <summary>How a value is shown; an empty value shows blank.</summary>
+        protected DateTimePickerFormat ValueFormat
+        {
+            get { return valueFormat; }
+            set { valueFormat = value; ShowValue(); }
+        }
+
+        private void ShowValue()
+        {
+            if (editValue == null) { Format = DateTimePickerFormat.Custom; CustomFormat = " "; }
+            else Format = valueFormat;
         }
 
         public event EventHandler EditValueChanged;

@@ -10,7 +10,7 @@ namespace DevExpress.XtraEditors
     {
         public TimeEdit()
         {
-            Format = DateTimePickerFormat.Time;
+            ValueFormat = DateTimePickerFormat.Time;
             ShowUpDown = true;
         }
 
