@@ -1,5 +1,0 @@
-// Stands in for the DevExpress.XtraEditors.Registrator namespace, which the code imports but takes nothing from.
-namespace DevExpress.XtraEditors.Registrator
-{
-    internal static class NamespaceMarker { }
-}
