@@ -61,14 +61,15 @@ namespace Tests.Start
 
         /// <summary>
         /// Hands the next form that opens (a dialog the command shows modally) to the action,
-        /// which fills it in and closes it, e.g. by setting its DialogResult.
+        /// which fills it in and closes it, e.g. by setting its DialogResult; which, if given,
+        /// picks the form among those of that type.
         /// </summary>
-        public static void WhenFormOpens<T>(Action<T> action) where T : Form
+        public static void WhenFormOpens<T>(Action<T> action, Func<T, bool> which = null) where T : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                var form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (form == null)
                 {
                     return;
