@@ -97,11 +97,16 @@ namespace telteZo
             foreach (var group in UiLayout.Groups)
             {
                 var name = group.GetAttribute("module");
-                var heading = new TaskPaneGroupHeading { Text = GetModule(name).ResourceManager?.GetString(name + "_Label") ?? name };
+                var heading = new TaskPaneGroupHeading { Text = GetModule(name).ResourceManager?.GetString(name + "_Label") ?? name, Width = TaskPaneWidth };
                 var buttons = new FlickerFreeFlowLayoutPanel { AutoSize = true, Margin = Padding.Empty };
                 foreach (XmlElement element in group.ChildNodes.OfType<XmlElement>())
                 {
                     var control = CreateControl(element);
+                    if (control is TaskPaneButton button && button.ShowLabel)
+                    {
+                        // A labelled button takes a row of its own.
+                        button.Width = TaskPaneWidth - button.Margin.Horizontal;
+                    }
                     if (control != null)
                     {
                         buttons.Controls.Add(control);
@@ -126,7 +131,7 @@ namespace telteZo
             var module = GetModule(UiLayout.GetModuleName(element));
             var id = element.GetAttribute("id");
             var tag = element.GetAttribute("tag");
-            var showLabel = element.GetAttribute("showLabel") == "1";
+            var showLabel = element.GetAttribute("showLabel") != "0";
             var showImage = element.GetAttribute("showImage") != "0";
             switch (element.LocalName)
             {
