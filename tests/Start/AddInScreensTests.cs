@@ -103,6 +103,22 @@ namespace Tests.Start
             Assert.Empty(telteZo.TaskPaneManager.GetCurrentTaskPane().Modules);
         }
 
+        [Fact]
+        public void AboutShowsTheVersionAndTheLicence()
+        {
+            host.App.Presentations.Add();
+            string copyright = null, licence = null;
+            AddInHost.WhenFormOpens<Splash>(form =>
+            {
+                copyright = Find<DevExpress.XtraEditors.LabelControl>(form, "Copyright").Text;
+                licence = Find<DevExpress.XtraEditors.LabelControl>(form, "LicenseInfo").Text;
+                Find<DevExpress.XtraEditors.SimpleButton>(form, "CloseButton").PerformClick();
+            });
+            host.Click("ee_1005");
+            Assert.StartsWith(string.Format("Copyright_Version", LicenseManager.ProductVersion), copyright);
+            Assert.False(string.IsNullOrEmpty(licence));
+        }
+
         private static bool TryStart(HttpListener listener, int port)
         {
             try

@@ -36,14 +36,22 @@ namespace Tests.Start
             }
             var server = new Thread(() =>
             {
-                for (int i = 0; i < 2; i++)
+                try
                 {
-                    var context = listener.GetContext();
-                    var reply = context.Request.Url.AbsolutePath == "/update"
-                        ? System.Text.Encoding.UTF8.GetBytes($"http://127.0.0.1:{port}/files/setup.msi")
-                        : msi;
-                    context.Response.OutputStream.Write(reply, 0, reply.Length);
-                    context.Response.Close();
+                    while (true)
+                    {
+                        var context = listener.GetContext();
+                        var reply = context.Request.Url.AbsolutePath == "/update"
+                            ? System.Text.Encoding.UTF8.GetBytes($"http://127.0.0.1:{port}/files/setup.msi")
+                            : msi;
+                        context.Response.ContentLength64 = reply.Length;
+                        context.Response.OutputStream.Write(reply, 0, reply.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    // the listener was closed
                 }
             });
             server.Start();
@@ -55,8 +63,13 @@ namespace Tests.Start
                     var button = form.Controls.Find("Button", true).OfType<DevExpress.XtraEditors.SimpleButton>().Single();
                     button.PerformClick();
                     var wait = new System.Windows.Forms.Timer { Interval = 50 };
+                    var started = DateTime.Now;
                     wait.Tick += (s, e) =>
                     {
+                        if (DateTime.Now - started > TimeSpan.FromSeconds(20))
+                        {
+                            form.Close();
+                        }
                         if (File.Exists(UpdateManager.TempFolder + "setup.msi") && !form.Controls.Find("Progress", true).Single().Visible || form.IsDisposed)
                         {
                             wait.Dispose();
@@ -70,7 +83,6 @@ namespace Tests.Start
                     wait.Start();
                 });
                 UpdateManager.CheckForUpdate(false);
-                server.Join(5000);
             }
             finally
             {
