@@ -61,7 +61,7 @@ namespace Tests.Start
             host.App.Presentations.Add();
             var port = 0;
             var listener = new HttpListener();
-            for (port = 18500; !TryStart(listener, port); port++) { listener = new HttpListener(); }
+            for (port = 16500 + new System.Random().Next(2000); !TryStart(listener, port); port++) { listener = new HttpListener(); }
             string request = null;
             var server = new Thread(() =>
             {

@@ -28,7 +28,7 @@ namespace Tests.Start
         {
             var msi = new byte[] { 1, 2, 3, 4, 5 };
             var listener = new HttpListener();
-            int port = 18600;
+            int port = 18600 + new Random().Next(2000);
             while (true)
             {
                 try { listener.Prefixes.Add($"http://127.0.0.1:{port}/"); listener.Start(); break; }
@@ -82,6 +82,8 @@ namespace Tests.Start
                     };
                     wait.Start();
                 });
+                // As in PowerPoint, the download reports back on the thread of the dialog.
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 UpdateManager.CheckForUpdate(false);
             }
             finally
@@ -91,7 +93,11 @@ namespace Tests.Start
             }
 
             var target = UpdateManager.TempFolder + "setup.msi";
-            Assert.Equal(msi, File.ReadAllBytes(target));
+            using (var file = new FileStream(target, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
+            {
+                var bytes = new byte[16];
+                Assert.Equal(msi, bytes.Take(file.Read(bytes, 0, bytes.Length)).ToArray());
+            }
             Assert.Equal(target, File.ReadAllText(UpdateManager.SettingsPath));
             Assert.True(UpdateManager.UpdatePending);
         }
