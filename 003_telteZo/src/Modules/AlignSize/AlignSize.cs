@@ -14,6 +14,13 @@ namespace telteZo.Modules.AlignSize
     {
         private static bool initialized = false;
 
+        public AlignSize()
+        {
+            if (initialized) return;
+            initialized = true;
+            PptApp.WindowSelectionChange += PptApp_WindowSelectionChange;
+        }
+
         public override void Execute(string id, object sender, string tag)
         {
             if (Helpers.PowerPointHelpers.HasSmartArtSelection()) return;

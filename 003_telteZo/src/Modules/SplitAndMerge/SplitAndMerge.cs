@@ -18,7 +18,11 @@ namespace telteZo.Modules.SplitAndMerge {
         /// Shapes merged into another box. They are hidden right away and deleted only just before
         /// the presentation is saved, and removed from the list whether or not deletion works.
         /// </summary>
-        private List<PowerPoint.Shape> shapesToDelete;
+        private List<PowerPoint.Shape> shapesToDelete = new List<PowerPoint.Shape>();
+
+        public SplitAndMerge() {
+            PptApp.PresentationBeforeSave += PptApp_PresentationBeforeSave;
+        }
 
         #region Events
 
