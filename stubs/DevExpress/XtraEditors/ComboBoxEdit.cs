@@ -112,6 +112,8 @@ namespace DevExpress.XtraEditors
         private void ApplyProperties()
         {
             var p = properties;
+            // A value set as text before its item was there is selected once the item comes.
+            object typed = SelectedIndex < 0 && DropDownStyle != ComboBoxStyle.DropDownList && Text.Length > 0 ? Text : null;
             DropDownStyle = p.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
             MaxDropDownItems = Math.Max(1, Math.Min(100, p.DropDownRows));
             DropDownWidth = Math.Max(Width, p.PopupFormMinSize.Width);
@@ -125,6 +127,12 @@ namespace DevExpress.XtraEditors
                 EndUpdate();
                 syncing = false;
                 if (selected != null && Items.Contains(selected)) SelectedItem = selected;
+            }
+            if (typed != null && SelectedIndex < 0 && Items.Contains(typed))
+            {
+                syncing = true;
+                SelectedItem = lastValue = OldEditValue = typed;
+                syncing = false;
             }
         }
 
