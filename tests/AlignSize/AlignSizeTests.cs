@@ -43,5 +43,64 @@ namespace Tests.AlignSize
             Assert.Equal(50, s[0].Height, 2);
             Assert.Equal(50, s[1].Width, 2);
         }
+
+        [Fact]
+        public void StretchMovesTheEdgeOntoTheMastersEdge()
+        {
+            var s = Shapes(new float[] { 0, 0, 100, 50 }, new float[] { 200, 0, 50, 80 });
+            host.Click("telteZo.AlignSize.StretchRight-1");
+            Assert.Equal(250, s[0].Width, 2);
+            Assert.Equal(0, s[0].Left, 2);
+        }
+
+        [Fact]
+        public void FillReachesUpToTheMaster()
+        {
+            var s = Shapes(new float[] { 0, 0, 100, 50 }, new float[] { 200, 0, 50, 80 });
+            host.Click("telteZo.AlignSize.FillRight-1");
+            Assert.Equal(200, s[0].Width, 2);
+            Assert.Equal(200, s[1].Left, 2);
+        }
+
+        [Fact]
+        public void FillOfOneShapeStretchesToTheSlide()
+        {
+            var s = Shapes(new float[] { 100, 0, 100, 50 });
+            host.Click("telteZo.AlignSize.FillRight-1");
+            Assert.Equal(host.App.ActivePresentation.PageSetup.SlideWidth - 100, s[0].Width, 2);
+        }
+
+        [Fact]
+        public void SetWidthToHeightSquaresAroundTheCentre()
+        {
+            var s = Shapes(new float[] { 0, 0, 100, 50 }, new float[] { 200, 0, 50, 80 });
+            host.Click("telteZo.AlignSize.SetWidthToHeight-1");
+            Assert.Equal(50, s[0].Width, 2);
+            Assert.Equal(25, s[0].Left, 2);
+            // Set acts on every selected shape, the last one too.
+            Assert.Equal(80, s[1].Width, 2);
+            Assert.Equal(185, s[1].Left, 2);
+        }
+
+        [Fact]
+        public void IncreaseAndDecreaseStepByAMillimetre()
+        {
+            var s = Shapes(new float[] { 0, 0, 100, 50 });
+            host.Click("telteZo.AlignSize.IncreaseWidth-1");
+            Assert.Equal(102.835, s[0].Width, 1);
+            host.Click("telteZo.AlignSize.DecreaseHeight-1");
+            Assert.Equal(47.165, s[0].Height, 1);
+        }
+
+        [Fact]
+        public void LockAspectRatioToggles()
+        {
+            var s = Shapes(new float[] { 0, 0, 100, 50 }, new float[] { 200, 0, 50, 80 });
+            host.Click("telteZo.AlignSize.LockAspectRatio-1");
+            Assert.Equal(MsoTriState.msoTrue, s[0].LockAspectRatio);
+            Assert.Equal(MsoTriState.msoTrue, s[1].LockAspectRatio);
+            host.Click("telteZo.AlignSize.LockAspectRatio-1");
+            Assert.Equal(MsoTriState.msoFalse, s[0].LockAspectRatio);
+        }
     }
 }
