@@ -19,6 +19,17 @@ namespace Microsoft.Office.Core
             this.start = start;
             this.length = length;
             this.unit = unit;
+            store.Track(this);
+        }
+
+        /// <summary>Follows an edit of the text at pos (removed characters, inserted ones); always true (stay tracked).</summary>
+        internal bool Shift(int pos, int removed, int inserted)
+        {
+            int end = start + length;
+            start = start < pos ? start : start >= pos + removed ? start - removed + inserted : pos;
+            end = end <= pos ? end : end >= pos + removed ? end - removed + inserted : pos;
+            length = Math.Max(0, end - start);
+            return true;
         }
 
         private List<int[]> Parts => Store.Split(start, length, unit);
@@ -33,7 +44,7 @@ namespace Microsoft.Office.Core
             get => Store.Text.ToString(start, length);
             set
             {
-                Store.Replace(start, length, value);
+                Store.Replace(start, length, value, this);
                 length = (value ?? "").Length;
             }
         }
@@ -85,13 +96,15 @@ namespace Microsoft.Office.Core
 
         public TextRange2 InsertAfter(string NewText = "")
         {
-            Store.Replace(start + length, 0, NewText);
-            return new TextRange2(Store, start + length, (NewText ?? "").Length, TextUnit.None);
+            Store.Replace(start + length, 0, NewText, this);
+            // The range grows by the new text, so further insertions follow it.
+            length += (NewText ?? "").Length;
+            return new TextRange2(Store, start + length - (NewText ?? "").Length, (NewText ?? "").Length, TextUnit.None);
         }
 
         public TextRange2 InsertBefore(string NewText = "")
         {
-            Store.Replace(start, 0, NewText);
+            Store.Replace(start, 0, NewText, this);
             var r = new TextRange2(Store, start, (NewText ?? "").Length, TextUnit.None);
             start += r.length;
             return r;
@@ -109,7 +122,7 @@ namespace Microsoft.Office.Core
 
         public void Delete()
         {
-            Store.Replace(start, length, "");
+            Store.Replace(start, length, "", this);
             length = 0;
         }
 
@@ -136,7 +149,6 @@ namespace Microsoft.Office.Core
             if (r == null)
                 return null;
             r.Text = ReplaceWhat;
-            length += (ReplaceWhat ?? "").Length - FindWhat.Length;
             return r;
         }
 

@@ -32,9 +32,14 @@ namespace Microsoft.Office.Core
         public void SetText(string text) => Replace(0, Text.Length, text);
 
         /// <summary>Replaces text; new characters take the format of the character they follow (or of the first replaced one).</summary>
-        public void Replace(int start, int length, string text)
+        public void Replace(int start, int length, string text) => Replace(start, length, text, null);
+
+        /// <summary>Replaces text and keeps the other ranges on this text in step, as PowerPoint's ranges are;
+        /// the editing range sets its own bounds.</summary>
+        internal void Replace(int start, int length, string text, TextRange2 editor)
         {
             text = text ?? "";
+            ranges.RemoveAll(w => !w.TryGetTarget(out var r) || (r != editor && !r.Shift(start, length, text.Length)));
             CharFormat proto = start < Formats.Count ? Formats[start] : start > 0 ? Formats[start - 1] : Default;
             Text.Remove(start, length);
             Formats.RemoveRange(start, length);
@@ -106,6 +111,10 @@ namespace Microsoft.Office.Core
             }
             return parts;
         }
+
+        private readonly List<WeakReference<TextRange2>> ranges = new List<WeakReference<TextRange2>>();
+
+        internal void Track(TextRange2 range) => ranges.Add(new WeakReference<TextRange2>(range));
 
         public void CopyFrom(TextStore o)
         {
