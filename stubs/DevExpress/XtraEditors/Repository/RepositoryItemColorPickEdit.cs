@@ -1,7 +1,7 @@
-// Stands in for DevExpress.XtraEditors.Repository.RepositoryItemColorPickEdit: the settings of a colour picker.
+// Stands in for DevExpress.XtraEditors.Repository.RepositoryItemColorPickEdit: the settings of a color picker.
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItemColorPickEdit : RepositoryItem
+    public class RepositoryItemColorPickEdit : RepositoryItemButtonEdit
     {
         public ColorDialogOptions ColorDialogOptions { get; } = new ColorDialogOptions();
     }
