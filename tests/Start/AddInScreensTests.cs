@@ -119,6 +119,62 @@ namespace Tests.Start
             Assert.False(string.IsNullOrEmpty(licence));
         }
 
+        [Fact]
+        public void ErrorReportIsComposedAndSent()
+        {
+            System.Exception error = null;
+            try
+            {
+                new Command("not a command id", "");
+            }
+            catch (System.ArgumentException ex)
+            {
+                error = ex;
+            }
+            var port = 0;
+            var listener = new HttpListener();
+            for (port = 16500 + new System.Random().Next(2000); !TryStart(listener, port); port++) { listener = new HttpListener(); }
+            string body = null;
+            var server = new Thread(() =>
+            {
+                var context = listener.GetContext();
+                using (var reader = new StreamReader(context.Request.InputStream))
+                {
+                    body = reader.ReadToEnd();
+                }
+                var reply = System.Text.Encoding.UTF8.GetBytes("0");
+                context.Response.OutputStream.Write(reply, 0, reply.Length);
+                context.Response.Close();
+            });
+            server.Start();
+            ProgramFolder.Write($"<setting name=\"serviceUrl\" value=\"http://127.0.0.1:{port}/\"/>");
+            string shown = null, thanks = null;
+            try
+            {
+                AddInHost.WhenFormOpens<ErrorReport>(form =>
+                {
+                    shown = Find<DevExpress.XtraEditors.MemoEdit>(form, "ErrorMessage").Text;
+                    Find<DevExpress.XtraEditors.MemoEdit>(form, "ErrorDescription").Text = "what I did";
+                    AddInHost.WhenFormOpens<telteZo.Forms.Message>(message =>
+                    {
+                        thanks = message.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text).FirstOrDefault(t => t == "ErrorReport_ThankYou");
+                        message.Close();
+                    });
+                    Find<DevExpress.XtraEditors.SimpleButton>(form, "SendButton").PerformClick();
+                });
+                telteZo.Helpers.UiHelpers.ReportError(error);
+                server.Join(5000);
+            }
+            finally
+            {
+                listener.Close();
+                ProgramFolder.Write("");
+            }
+            Assert.Contains("not a command id", shown);
+            Assert.Contains("&report=what+I+did&exception=System.ArgumentException", body);
+            Assert.Equal("ErrorReport_ThankYou", thanks);
+        }
+
         private static bool TryStart(HttpListener listener, int port)
         {
             try
