@@ -175,6 +175,41 @@ namespace Tests.Start
             Assert.Equal("ErrorReport_ThankYou", thanks);
         }
 
+        [Fact]
+        public void NewsFromTheInfoServiceAreShown()
+        {
+            host.App.Presentations.Add();
+            var port = 0;
+            var listener = new HttpListener();
+            for (port = 16500 + new System.Random().Next(2000); !TryStart(listener, port); port++) { listener = new HttpListener(); }
+            var server = new Thread(() =>
+            {
+                var context = listener.GetContext();
+                var reply = System.Text.Encoding.UTF8.GetBytes("<p>news</p>");
+                context.Response.OutputStream.Write(reply, 0, reply.Length);
+                context.Response.Close();
+            });
+            server.Start();
+            ProgramFolder.Write($"<setting name=\"serviceUrl\" value=\"http://127.0.0.1:{port}/\"/>");
+            bool shown = false;
+            try
+            {
+                AddInHost.WhenFormOpens<Info>(form =>
+                {
+                    shown = true;
+                    form.Close();
+                });
+                host.Click("ee_1004");
+                server.Join(5000);
+            }
+            finally
+            {
+                listener.Close();
+                ProgramFolder.Write("");
+            }
+            Assert.True(shown);
+        }
+
         private static bool TryStart(HttpListener listener, int port)
         {
             try
