@@ -68,5 +68,8 @@ namespace DevExpress.XtraEditors
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             properties.RaiseEditValueChanged(this);
         }
+    
+        /// <summary>The value the editor held when editing began.</summary>
+        public object OldEditValue { get; set; }
     }
 }

@@ -184,6 +184,7 @@ namespace DevExpress.XtraTreeList
             if (e.Cancel || SelectedNode == null || !OptionsBehavior.Editable) return;
             LabelEdit = true;
             SelectedNode.BeginEdit();
+            (activeEditor ?? (activeEditor = new DevExpress.XtraEditors.TextEdit())).OldEditValue = (SelectedNode.Tag as TreeListNode)?.GetValue(FocusedColumn ?? Columns.FirstOrDefault(c => c.Visible));
             ShownEditor?.Invoke(this, EventArgs.Empty);
         }
 

@@ -551,7 +551,7 @@ namespace telteZo.Modules.Admin
         /// Copies one field in invariant format so the pasted value always uses a dot as the
         /// decimal separator. Unlike CopyButton_Click, it shows no success message.
         /// </summary>
-        private void CopyValue(DevExpress.XtraEditors.TextEdit edit)
+        private void CopyValue(Control edit)
         {
             string s = float.Parse(edit.Text).ToString(CultureInfo.InvariantCulture);
 

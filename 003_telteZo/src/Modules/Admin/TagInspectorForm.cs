@@ -406,7 +406,7 @@ namespace telteZo.Modules.Admin
                                     || activePane.ViewType == PpViewType.ppViewTitleMaster)
                                 {
                                     // Master views
-                                    View view = dw.View;
+                                    Microsoft.Office.Interop.PowerPoint.View view = dw.View;
                                     // In master views View.Slide is taken here as a Master. Its
                                     // shapes are placed under a CustomLayout node that uses the
                                     // master's name.

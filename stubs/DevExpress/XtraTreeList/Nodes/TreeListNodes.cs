@@ -59,5 +59,10 @@ namespace DevExpress.XtraTreeList.Nodes
         {
             return TreeList.AppendNode(nodeData, ParentNode);
         }
+    
+        private TreeListNode autoFilterNode;
+
+        /// <summary>The auto filter row: a node that is never in the list, so it is focused never.</summary>
+        public TreeListNode AutoFilterNode => autoFilterNode ?? (autoFilterNode = new TreeListNode(TreeList, -1, new object[0], null));
     }
 }
