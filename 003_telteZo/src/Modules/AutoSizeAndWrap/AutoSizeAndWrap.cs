@@ -19,6 +19,13 @@ namespace telteZo.Modules.AutoSizeAndWrap
 
 		#endregion
 
+		public AutoSizeAndWrap()
+		{
+			if (initialized) return;
+			initialized = true;
+			PowerPointHelpers.PptApp.WindowSelectionChange += PptApp_WindowSelectionChange;
+		}
+
 		#region Override Methods
 
 		public override void Execute(string id, object sender, string tag)

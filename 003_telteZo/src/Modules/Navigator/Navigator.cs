@@ -45,6 +45,18 @@ namespace telteZo.Modules.Navigator
 
         #endregion
 
+        private static bool initialized;
+
+        public Navigator()
+        {
+            PptApp.SlideSelectionChanged += PptApp_SlideSelectionChanged;
+            PptApp.WindowActivate += PptApp_WindowActivate;
+            if (initialized) return;
+            initialized = true;
+            PptApp.AfterNewPresentation += PptApp_AfterNewPresentation;
+            PptApp.PresentationBeforeSave += Navigator_PresentationBeforeSave;
+        }
+
         #region Event Handlers
 
         private void PptApp_AfterNewPresentation(Presentation Pres)
