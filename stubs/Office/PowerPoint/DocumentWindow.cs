@@ -23,7 +23,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public View View { get; }
         public Selection Selection { get; }
         public Panes Panes { get; }
-        public Pane ActivePane => Panes.Item(Panes.ActiveIndex);
+        /// <summary>In normal view the active one of the three panes; in other views the one pane of that view.</summary>
+        public Pane ActivePane => ViewType == PpViewType.ppViewNormal ? Panes.Item(Panes.ActiveIndex) : new Pane(Panes, ViewType);
         public PpViewType ViewType { get; set; } = PpViewType.ppViewNormal;
         public string Caption => Presentation.Name;
         public float Left { get; set; }
