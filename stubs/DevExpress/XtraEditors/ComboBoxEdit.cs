@@ -112,6 +112,8 @@ namespace DevExpress.XtraEditors
         private void ApplyProperties()
         {
             var p = properties;
+            // A value set before its items were there (as designers do) is kept once they come.
+            object value = EditValue;
             DropDownStyle = p.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
             MaxDropDownItems = Math.Max(1, Math.Min(100, p.DropDownRows));
             DropDownWidth = Math.Max(Width, p.PopupFormMinSize.Width);
@@ -126,6 +128,7 @@ namespace DevExpress.XtraEditors
                 syncing = false;
                 if (selected != null && Items.Contains(selected)) SelectedItem = selected;
             }
+            if (SelectedIndex < 0 && value != null && Items.Contains(value)) SelectedItem = value;
         }
 
         protected override void OnValidated(EventArgs e)
