@@ -51,6 +51,9 @@ namespace DevExpress.XtraEditors
 
         protected override void OnClick(EventArgs e)
         {
+            var changing = new DevExpress.XtraEditors.Controls.ChangingEventArgs(Checked, !Checked);
+            EditValueChanging?.Invoke(this, changing);
+            if (changing.Cancel) return;
             // A checked radio-style edit stays checked when clicked again.
             if (Properties.CheckStyle == CheckStyles.Radio && Checked) { AutoCheck = false; base.OnClick(e); AutoCheck = !Properties.ReadOnly; return; }
             base.OnClick(e);
@@ -66,5 +69,8 @@ namespace DevExpress.XtraEditors
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             Properties.RaiseEditValueChanged(this);
         }
+    
+        /// <summary>Raised before a click changes the value; a handler may cancel the change.</summary>
+        public event DevExpress.XtraEditors.Controls.ChangingEventHandler EditValueChanging;
     }
 }

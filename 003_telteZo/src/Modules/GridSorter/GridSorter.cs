@@ -29,6 +29,13 @@ namespace telteZo.Modules.GridSorter
 
 		private GridSorterForm form;
 
+		public GridSorter()
+		{
+			if (initialized) return;
+			initialized = true;
+			PptApp.PresentationBeforeSave += PptApp_PresentationBeforeSave;
+		}
+
 		/// <summary>
 		/// Syncs the slides just before saving, so the stored file always matches the current mode
 		/// tags.

@@ -120,7 +120,7 @@ namespace telteZo.Modules.GridSorter
                 WindowHelpers.EnableWindow(this.Handle, false);
                 this.Refresh();
                 // Pumps messages so the wait labels paint before the long blocking load.
-                Application.DoEvents();
+                System.Windows.Forms.Application.DoEvents();
 
                 // Get Style
                 style = StyleManager.GetOrSelectStyle();
@@ -199,7 +199,7 @@ namespace telteZo.Modules.GridSorter
                 this.StatusLabel.Visible = true;
                 this.Refresh();
                 // Without this the wait screen would not paint before ApplyChanges blocks.
-                Application.DoEvents();
+                System.Windows.Forms.Application.DoEvents();
 
                 this.GridSorter.ApplyChanges();
 

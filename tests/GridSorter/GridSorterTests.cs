@@ -1,0 +1,91 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using telteZo.Core;
+using telteZo.Modules.GridSorter;
+using telteZo.Modules.GridSorter.Controls;
+using Tests.Start;
+using Xunit;
+
+namespace Tests.GridSorter
+{
+    /// <summary>
+    /// The grid sorter: its cap on the number of slides, and reordering slides by dragging.
+    /// </summary>
+    [Collection("AddIn")]
+    public class GridSorterTests
+    {
+        private readonly AddInHost host;
+
+        public GridSorterTests(AddInHost host)
+        {
+            this.host = host;
+            AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
+        }
+
+        private Presentation NewPresentation(int slides)
+        {
+            var pres = host.App.Presentations.Add();
+            for (int i = 1; i <= slides; i++)
+            {
+                pres.Slides.AddSlide(i, pres.SlideMaster.CustomLayouts[4]).Name = "S" + i;
+            }
+            return pres;
+        }
+
+        [Fact]
+        public void ADeckOverTheCapGetsAMessageInsteadOfTheSorter()
+        {
+            NewPresentation(12);
+            Settings.Write("capGridSorter", 10);
+            try
+            {
+                bool told = false;
+                AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { told = true; form.DialogResult = DialogResult.OK; });
+                host.Click("telteZo.GridSorter.ShowGridSorter-1");
+                Assert.True(told);
+                Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<GridSorterForm>());
+            }
+            finally
+            {
+                Settings.Write("capGridSorter", 0);
+            }
+        }
+
+        private static void Mouse(Control control, string method, MouseButtons button, int x, int y)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+        }
+
+        [Fact]
+        public void DraggingTheFirstSlideBehindTheLastReordersTheDeck()
+        {
+            var pres = NewPresentation(3);
+            AddInHost.WhenFormOpens<telteZo.Styles.SelectStyleForm>(form => form.DialogResult = DialogResult.Cancel);
+            host.Click("telteZo.GridSorter.ShowGridSorter-1");
+            var sorterForm = System.Windows.Forms.Application.OpenForms.OfType<GridSorterForm>().Single();
+            var grid = (GridSorterControl)sorterForm.Controls.Find("GridSorter", true).Single();
+            var watch = Stopwatch.StartNew();
+            while (!grid.Visible && watch.Elapsed < TimeSpan.FromSeconds(20))
+            {
+                System.Windows.Forms.Application.DoEvents();
+            }
+            Assert.True(grid.Visible);
+
+            // Thumbnails of 240 x 135 in cells 260 wide: the first slide's centre, then the right
+            // half of the third.
+            Mouse(grid, "OnMouseDown", MouseButtons.Left, 140, 87);
+            Mouse(grid, "OnMouseMove", MouseButtons.Left, 740, 87);
+            Mouse(grid, "OnMouseUp", MouseButtons.Left, 740, 87);
+            sorterForm.Controls.Find("OkButton", true).OfType<SimpleButton>().Single().PerformClick();
+
+            Assert.Equal(new[] { "S2", "S3", "S1" }, pres.Slides.Cast<Slide>().Select(s => s.Name));
+            Assert.True(sorterForm.IsDisposed);
+        }
+    }
+}
