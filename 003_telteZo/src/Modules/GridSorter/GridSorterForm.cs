@@ -88,14 +88,11 @@ namespace telteZo.Modules.GridSorter
                 }
             }
 
-            if (parent != IntPtr.Zero)
+            // Mono takes only a control of its own as the owner of a modeless form.
+            if (Control.FromHandle(parent) is Control owner)
             {
-                // The PowerPoint window handle becomes the owner, so the dialog stays in front of
-                // it.
-                NativeWindow nativeParent = new NativeWindow();
-                nativeParent.AssignHandle(parent);
-
-                this.Show(nativeParent);
+                // The PowerPoint window becomes the owner, so the dialog stays in front of it.
+                this.Show(owner);
             }
             else
             {
