@@ -41,6 +41,7 @@ namespace Tests.Start
             Assert.True(shown);
             Assert.False(Settings.Read("taskPaneAutoShow", true));
             Assert.Contains("name=\"taskPaneAutoShow\" value=\"0\"", System.IO.File.ReadAllText(Paths.User + "User.xml"));
+            Settings.Write("taskPaneAutoShow", true);
         }
     }
 }
