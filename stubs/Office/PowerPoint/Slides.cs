@@ -38,7 +38,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public SlideRange Range(object Index = null)
         {
-            if (Index == null)
+            if (Index == null || Index is System.Reflection.Missing)
                 return new SlideRange(Items);
             if (Index is System.Array arr)
                 return new SlideRange(arr.Cast<object>().Select(Item));
