@@ -88,14 +88,11 @@ namespace telteZo.Modules.GridSorter
                 }
             }
 
-            if (parent != IntPtr.Zero)
+            // Mono takes only a control of its own as the owner of a modeless form.
+            if (Control.FromHandle(parent) is Control owner)
             {
-                // The PowerPoint window handle becomes the owner, so the dialog stays in front of
-                // it.
-                NativeWindow nativeParent = new NativeWindow();
-                nativeParent.AssignHandle(parent);
-
-                this.Show(nativeParent);
+                // The PowerPoint window becomes the owner, so the dialog stays in front of it.
+                this.Show(owner);
             }
             else
             {
@@ -120,7 +117,7 @@ namespace telteZo.Modules.GridSorter
                 WindowHelpers.EnableWindow(this.Handle, false);
                 this.Refresh();
                 // Pumps messages so the wait labels paint before the long blocking load.
-                Application.DoEvents();
+                System.Windows.Forms.Application.DoEvents();
 
                 // Get Style
                 style = StyleManager.GetOrSelectStyle();
@@ -199,7 +196,7 @@ namespace telteZo.Modules.GridSorter
                 this.StatusLabel.Visible = true;
                 this.Refresh();
                 // Without this the wait screen would not paint before ApplyChanges blocks.
-                Application.DoEvents();
+                System.Windows.Forms.Application.DoEvents();
 
                 this.GridSorter.ApplyChanges();
 
