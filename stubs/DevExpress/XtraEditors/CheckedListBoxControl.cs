@@ -12,5 +12,7 @@ namespace DevExpress.XtraEditors
 
         public int ItemCount => Items.Count;
         public int CheckedItemsCount => CheckedItems.Count;
+
+        public new Controls.CheckedListBoxItemCollection Items => new Controls.CheckedListBoxItemCollection(this);
     }
 }

@@ -31,5 +31,8 @@ namespace DevExpress.XtraTab
         }
 
         internal XtraTabControl Owner { get; set; }
+
+        public string Tooltip { get { return ToolTipText; } set { ToolTipText = value; } }
+        public string TooltipTitle { get; set; }
     }
 }

@@ -419,5 +419,7 @@ namespace DevExpress.XtraTreeList
         {
             foreach (var c in Columns) c.SortOrder = SortOrder.None;
         }
+
+        public void SetFocusedNode(TreeListNode node) { FocusedNode = node; }
     }
 }

@@ -47,7 +47,7 @@ namespace Microsoft.Office.Core
         public ColorFormat Highlight => new ColorFormat(chars.Select(c => c.Highlight).ToList());
         public GlowFormat Glow { get; } = new GlowFormat();
         public ReflectionFormat Reflection { get; } = new ReflectionFormat();
-        public Microsoft.Office.Interop.PowerPoint.ShadowFormat Shadow { get; } = new Microsoft.Office.Interop.PowerPoint.ShadowFormat();
+        public ShadowFormat Shadow { get; } = new ShadowFormat();
         public Microsoft.Office.Interop.PowerPoint.LineFormat Line { get; } = new Microsoft.Office.Interop.PowerPoint.LineFormat { Visible = MsoTriState.msoFalse };
         public FillFormat Fill => new FillFormat(chars, bullet);
     }

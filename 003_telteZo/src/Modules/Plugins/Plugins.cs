@@ -68,7 +68,7 @@ namespace telteZo.Modules.Plugins
             Plugin plugin = GetPlugin(id);
             if (plugin == null)
             {
-                UiHelpers.ShowError(string.Format(Helpers.ResourceManager.GetString("PluginNotFound"), id), FormLocation.NearCursor);
+                UiHelpers.ShowError(string.Format(ResourceManager.GetString("PluginNotFound"), id), FormLocation.NearCursor);
                 return;
             }
 

@@ -25,7 +25,7 @@ namespace DevExpress.XtraTreeList.Columns
 
         public void BestFit() { Width = MinWidth; }
         public object Tag { get; set; }
-        public System.Type UnboundType { get; set; }
+        public DevExpress.XtraTreeList.Data.UnboundColumnType UnboundType { get; set; }
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();

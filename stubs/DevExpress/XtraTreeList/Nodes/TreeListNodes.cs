@@ -59,5 +59,10 @@ namespace DevExpress.XtraTreeList.Nodes
         {
             return TreeList.AppendNode(nodeData, ParentNode);
         }
+
+        public TreeListNode Add()
+        {
+            return TreeList.AppendNode(null, ParentNode);
+        }
     }
 }

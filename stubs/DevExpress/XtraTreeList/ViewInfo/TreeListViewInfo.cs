@@ -28,5 +28,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public void CalcViewInfo() { }
 
         private DragScrollInfo dragInfo = new DragScrollInfo();
+
+        public ColumnsInfo ColumnsInfo => new ColumnsInfo(treeList);
     }
 }
