@@ -67,6 +67,7 @@ namespace telteZo
                 Globals.ShortcutManager = new ShortcutManager();
                 new Modules.IntelligentElements.IntelligentElements();
                 UsageTracker.Initialize();
+                Modules.Backup.AutoBackup.Initialize();
                 Paths.PurgeTransient();
             }
             catch (Exception ex)

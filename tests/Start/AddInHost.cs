@@ -30,7 +30,8 @@ namespace Tests.Start
 
         public AddInHost()
         {
-            ProgramFolder.Write("");
+            // Automatic backups go into the test folder; the fresh start asks nothing.
+            ProgramFolder.Write($"<setting name=\"autoBackupPath\" value=\"{ProgramFolder.Windows(ProgramFolder.Root)}\\Backup\"/><setting name=\"autoBackupReviewSettings\" value=\"false\"/>");
             Directory.CreateDirectory(ProgramFolder.Customization);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "Customization", "UI.xml"), Path.Combine(ProgramFolder.Customization, "UI.xml"), true);
             // A built-in command of the host, run by idMso.

@@ -41,6 +41,8 @@ namespace Tests.Start
             Assert.True(shown);
             Assert.False(Settings.Read("taskPaneAutoShow", true));
             Assert.Contains("name=\"taskPaneAutoShow\" value=\"0\"", System.IO.File.ReadAllText(Paths.User + "User.xml"));
+            // The other tests of the host expect the pane to open with each window.
+            Settings.Delete("taskPaneAutoShow");
         }
     }
 }
