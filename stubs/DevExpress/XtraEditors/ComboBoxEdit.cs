@@ -112,6 +112,7 @@ namespace DevExpress.XtraEditors
         private void ApplyProperties()
         {
             var p = properties;
+            object value = EditValue;
             DropDownStyle = p.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
             MaxDropDownItems = Math.Max(1, Math.Min(100, p.DropDownRows));
             DropDownWidth = Math.Max(Width, p.PopupFormMinSize.Width);
@@ -126,6 +127,8 @@ namespace DevExpress.XtraEditors
                 syncing = false;
                 if (selected != null && Items.Contains(selected)) SelectedItem = selected;
             }
+            // A value set before its items came keeps standing once they are there.
+            if (SelectedItem == null && value != null && Items.Contains(value)) { syncing = true; SelectedItem = value; syncing = false; }
         }
 
         protected override void OnValidated(EventArgs e)
