@@ -1,0 +1,51 @@
+using System.IO;
+using System.Linq;
+using System.Xml;
+using DevExpress.XtraEditors;
+using Microsoft.Office.Core;
+using telteZo.Core;
+using telteZo.Modules.TextWizard;
+using Tests.Start;
+using Xunit;
+
+namespace Tests.TextWizard
+{
+    /// <summary>
+    /// My Texts: the selected text saved as a snippet of a new set.
+    /// </summary>
+    [Collection("AddIn")]
+    public class TextWizardTests
+    {
+        private readonly AddInHost host;
+
+        public TextWizardTests(AddInHost host)
+        {
+            this.host = host;
+            AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
+        }
+
+        [Fact]
+        public void AddTheSelectedTextToMyTexts()
+        {
+            var pres = host.App.Presentations.Add();
+            var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
+            var box = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50);
+            box.TextFrame.TextRange.Text = "Hello world";
+            box.TextFrame.TextRange.Characters(1, 5).Select();
+            AddInHost.WhenFormOpens<AddToMyTextsForm>(form =>
+            {
+                form.Controls.Find("NameEdit", true).OfType<TextEdit>().Single().Text = "N";
+                form.Controls.Find("GroupEdit", true).OfType<ComboBoxEdit>().Single().Text = "G";
+                form.Controls.Find("OkButton", true).OfType<SimpleButton>().Single().PerformClick();
+            });
+            host.Click("telteZo.TextWizard.AddToMyTexts-1");
+            var doc = new XmlDocument();
+            doc.Load(telteZo.Modules.TextWizard.TextWizard.MyTextsXmlPath);
+            var snippet = (XmlElement)doc.SelectSingleNode("/rendavo/set/snippet[last()]");
+            Assert.Equal("Hello", snippet.InnerText);
+            Assert.NotEmpty(snippet.GetAttribute("id"));
+            Assert.Contains("N", snippet.Attributes.Cast<XmlAttribute>().Where(a => a.Name.StartsWith("name")).Select(a => a.Value));
+            Assert.Contains("G", ((XmlElement)snippet.ParentNode).Attributes.Cast<XmlAttribute>().Where(a => a.Name.StartsWith("name")).Select(a => a.Value));
+        }
+    }
+}
