@@ -36,7 +36,7 @@ namespace DevExpress.XtraEditors
         public object EditValue
         {
             get { return Position; }
-            set { Position = value == null || value == DBNull.Value ? Minimum : Convert.ToInt32(value); }
+            set { Position = value == null || value == DBNull.Value || (value as string) == "" ? Minimum : Convert.ToInt32(value); }
         }
 
         public event EventHandler EditValueChanged;

@@ -69,11 +69,22 @@ namespace Microsoft.Office.Interop.PowerPoint
                 throw new System.Runtime.InteropServices.COMException("Shapes.AddPicture : The specified file wasn't found.");
             if (Width < 0 || Height < 0)
             {
-                using (var img = System.Drawing.Image.FromFile(FileName))
+                // The size of the image itself (an SVG's from its root element), in pixels at 96 dpi.
+                System.Drawing.SizeF size;
+                if (FileName.EndsWith(".svg", System.StringComparison.OrdinalIgnoreCase))
                 {
-                    if (Width < 0) Width = img.Width * 72f / 96f;
-                    if (Height < 0) Height = img.Height * 72f / 96f;
+                    var svg = new System.Xml.XmlDocument();
+                    svg.Load(FileName);
+                    size = new System.Drawing.SizeF(float.Parse(svg.DocumentElement.GetAttribute("width").Replace("px", ""), System.Globalization.CultureInfo.InvariantCulture), float.Parse(svg.DocumentElement.GetAttribute("height").Replace("px", ""), System.Globalization.CultureInfo.InvariantCulture));
                 }
+                else
+                {
+                    using (var stream = System.IO.File.OpenRead(FileName))
+                    using (var img = System.Drawing.Image.FromStream(stream))
+                        size = img.Size;
+                }
+                if (Width < 0) Width = size.Width * 72f / 96f;
+                if (Height < 0) Height = size.Height * 72f / 96f;
             }
             var s = new Shape(MsoShapeType.msoPicture, Left, Top, Width, Height) { PictureFile = FileName };
             s.LockAspectRatio = MsoTriState.msoTrue;
