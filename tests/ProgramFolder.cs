@@ -43,6 +43,9 @@ namespace Tests
                 $"<setting name=\"customizationPath\" value=\"{Windows(Customization)}\"/>" +
                 "<setting name=\"sync\" value=\"2\"/>" +
                 $"<setting name=\"syncAddress\" value=\"{Server}\"/>" +
+                // Automatic backups go into the test folder; the fresh start asks nothing.
+                $"<setting name=\"autoBackupPath\" value=\"{Windows(Root)}\\Backup\"/>" +
+                "<setting name=\"autoBackupReviewSettings\" value=\"false\"/>" +
                 settings + "</rendavo>");
             Settings.Initialize(true);
         }

@@ -68,6 +68,7 @@ namespace telteZo
                 new Modules.IntelligentElements.IntelligentElements();
                 UsageTracker.Initialize();
                 Modules.ElementWizard.TeamElements.TeamElementsCore.Initialize();
+                Modules.Backup.AutoBackup.Initialize();
                 Paths.PurgeTransient();
             }
             catch (Exception ex)

@@ -64,5 +64,10 @@ namespace DevExpress.XtraTreeList.Nodes
 
         /// <summary>The auto filter row: a node that is never in the list, so it is focused never.</summary>
         public TreeListNode AutoFilterNode => autoFilterNode ?? (autoFilterNode = new TreeListNode(TreeList, -1, new object[0], null));
+
+        public TreeListNode Add()
+        {
+            return TreeList.AppendNode(null, ParentNode);
+        }
     }
 }
