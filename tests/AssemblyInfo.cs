@@ -2,3 +2,6 @@ using Xunit;
 
 // The add-in keeps its state in statics (settings, paths, the host application), so the tests run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Before each test, dialogs an earlier test waited for in vain are no longer waited for.
+[assembly: Tests.Start.AddInHost.ForgetPendingForms]

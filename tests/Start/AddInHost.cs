@@ -67,6 +67,7 @@ namespace Tests.Start
         public static void WhenFormOpens<T>(Action<T> action, Func<T, bool> which = null) where T : Form
         {
             var timer = new Timer { Interval = 50 };
+            pending.Add(timer);
             timer.Tick += (s, e) =>
             {
                 var form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
@@ -75,9 +76,27 @@ namespace Tests.Start
                     return;
                 }
                 timer.Dispose();
+                pending.Remove(timer);
                 action(form);
             };
             timer.Start();
+        }
+
+        private static readonly System.Collections.Generic.List<Timer> pending = new System.Collections.Generic.List<Timer>();
+
+        /// <summary>
+        /// Before each test: forms a previous test waited for and never saw are no longer waited for.
+        /// </summary>
+        public class ForgetPendingFormsAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+        {
+            public override void Before(MethodInfo methodUnderTest)
+            {
+                foreach (var timer in pending)
+                {
+                    timer.Dispose();
+                }
+                pending.Clear();
+            }
         }
 
         public void Dispose()
