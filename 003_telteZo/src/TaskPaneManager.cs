@@ -8,6 +8,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Runtime.InteropServices;
 using telteZo.Core;
 

@@ -35,7 +35,7 @@ namespace telteZo.Helpers
             return Math.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1));
         }
 
-        public static double LineLength(PointF p1, PointF p2) => LineLength(p1.X, p1.Y, p2.X, p2.Y);
+        public static float LineLength(PointF p1, PointF p2) => (float)LineLength(p1.X, p1.Y, p2.X, p2.Y);
 
         /// <summary>
         /// Whether segment 1 (x1,y1)-(x2,y2) and segment 2 (x3,y3)-(x4,y4) cross, ends included.

@@ -1124,7 +1124,7 @@ namespace telteZo.Helpers
            return PowerPointHelpers.GetPressedMso("ViewRulerPowerPoint");
         }
 
-        public static bool IsPositionInRuler(Point position)
+        public static bool IsPositionInRuler(System.Drawing.Point position)
         {
             if (!PowerPointHelpers.IsRulerVisible())
             {

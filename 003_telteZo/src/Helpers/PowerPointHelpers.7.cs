@@ -140,7 +140,7 @@ namespace telteZo.Helpers
         /// <summary>
         /// Whether the screen position lies on a scroll bar of the active window's slide pane.
         /// </summary>
-        public static bool IsPositionInScrollBar(Point position)
+        public static bool IsPositionInScrollBar(System.Drawing.Point position)
         {
             DocumentWindow docWindow = null;
             var isInScrollBar = false;

@@ -3,7 +3,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class Border
     {
-        public object Color { get; set; } = 0;
+        public dynamic Color { get; set; } = 0;
         public object LineStyle { get; set; } = 1;
         public object Weight { get; set; } = 2;
     }

@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.Office.Interop.PowerPoint.Point (named ChartPoint: System.Drawing.Point is used beside this namespace without alias): one value of a series with its own format, marker and label.
+// Stand-in for Microsoft.Office.Interop.PowerPoint.Point (its state; Point is the type the code names): one value of a series with its own format, marker and label.
 using System;
 
 namespace Microsoft.Office.Interop.PowerPoint

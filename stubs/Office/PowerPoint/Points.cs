@@ -16,10 +16,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public int Count { get; }
 
-        public ChartPoint Item(int Index) => series.PointAt(Index);
+        public Point Item(int Index) => series.PointAt(Index);
 
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public ChartPoint this[int Index] => Item(Index);
+        public Point this[int Index] => Item(Index);
 
         public IEnumerator GetEnumerator() => Enumerable.Range(1, Count).Select(Item).ToList().GetEnumerator();
     }

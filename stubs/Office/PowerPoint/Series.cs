@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         private readonly Chart chart;
         internal readonly int Column;
-        private readonly Dictionary<int, ChartPoint> points = new Dictionary<int, ChartPoint>();
+        private readonly Dictionary<int, Point> points = new Dictionary<int, Point>();
         private Microsoft.Office.Core.XlChartType? chartType;
 
         internal Series(Chart chart, int column)
@@ -84,12 +84,12 @@ namespace Microsoft.Office.Interop.PowerPoint
             return PointAt(Convert.ToInt32(Index));
         }
 
-        internal ChartPoint PointAt(int i)
+        internal Point PointAt(int i)
         {
             if (i < 1 || i > Rows.Count())
                 throw new System.Runtime.InteropServices.COMException("Series.Points: no point " + i);
             if (!points.TryGetValue(i, out var p))
-                points[i] = p = new ChartPoint(this, i);
+                points[i] = p = new Point(this, i);
             return p;
         }
 

@@ -16,11 +16,11 @@ namespace telteZo.Modules.ChartWizard
     /// ------------------------------------------------------------------------------------
     public dynamic GetActiveChart()
     {
-      dynamic window = null;
+      dynamic windows = null;
       try
       {
-        window = AddIn.OfficeApp.Windows;
-        if (window.Count == 0)
+        windows = AddIn.OfficeApp.Windows;
+        if (windows.Count == 0)
         {
           Helpers.UiHelpers.ShowInformation(
             ResourceManager.GetString(IsWD ? "GetActiveChart_NoActiveDocument" :
@@ -35,8 +35,8 @@ namespace telteZo.Modules.ChartWizard
       {
         // The Windows collection is only needed for the count, so it is released whether or not
         // the method continues.
-        if (window != null)
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(window);
+        if (windows != null)
+          System.Runtime.InteropServices.Marshal.ReleaseComObject(windows);
       }
 
       if (IsWD)

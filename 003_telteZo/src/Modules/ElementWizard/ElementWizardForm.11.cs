@@ -259,7 +259,7 @@ namespace telteZo.Modules.ElementWizard
             public string OkButtonText;
             public string CloseButtonText;
             public Size FormSize;
-            public Point FormPosition;
+            public System.Drawing.Point FormPosition;
             public int ScalingTrackBarValue;
             public int SplitPanel1MinSize;
             public int SplitPanelSplitterPosition;

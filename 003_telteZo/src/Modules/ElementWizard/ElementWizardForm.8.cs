@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Windows.Forms;
 using System.Xml;
 using IO = Alphaleonis.Win32.Filesystem;

@@ -27,6 +27,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.IO;
 using System.Linq;
 using System.Net.Http;

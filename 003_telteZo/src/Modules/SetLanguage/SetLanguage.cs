@@ -74,7 +74,7 @@ namespace telteZo.Modules.SetLanguage
             if (!PowerPointHelpers.HasTextFrame(shp))
                 return;
 
-            TextFrame2 textFrame = shp.TextFrame2;
+            Microsoft.Office.Interop.PowerPoint.TextFrame2 textFrame = shp.TextFrame2;
             TextRange2 textRange = textFrame.TextRange;
             textRange.LanguageID = (MsoLanguageID)languageId;
             Marshal.ReleaseComObject(textRange);

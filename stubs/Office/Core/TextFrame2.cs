@@ -1,7 +1,6 @@
-// Stand-in for Microsoft.Office.Interop.Word.TextFrame2 (the text of a chart element).
-using Microsoft.Office.Core;
+// Stand-in for Microsoft.Office.Core.TextFrame2 (the text of a chart element in Word).
 
-namespace Microsoft.Office.Interop.Word
+namespace Microsoft.Office.Core
 {
     public class TextFrame2
     {
