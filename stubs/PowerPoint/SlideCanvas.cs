@@ -2,6 +2,7 @@
 // (click, Ctrl+click to add, double-click to select the shape's text).
 using System;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;

@@ -1,5 +1,6 @@
 // Stand-in COM release, second half: the code also calls System.Runtime.InteropServices.Marshal.ReleaseComObject by its full
-// name, which telteZo.Marshal cannot catch; this tool rewrites those calls in the built assembly to telteZo.Marshal (Office.dll).
+// name, which telteZo.Marshal cannot catch; this tool rewrites those calls (and the class token of such calls with a dynamic
+// argument) in the built assembly to telteZo.Marshal (Office.dll).
 // Usage: ComRelease.exe <assembly to rewrite> <Office.dll>
 using System;
 using System.IO;
@@ -30,6 +31,13 @@ namespace ComRelease
                     foreach (var method in type.Methods.Where(m => m.HasBody))
                         foreach (var ins in method.Body.Instructions)
                         {
+                            // A call with a dynamic argument names the class by its token: that binds to telteZo.Marshal too.
+                            if (ins.OpCode == OpCodes.Ldtoken && ins.Operand is TypeReference token && token.FullName == "System.Runtime.InteropServices.Marshal")
+                            {
+                                ins.Operand = module.ImportReference(stand);
+                                count++;
+                                continue;
+                            }
                             if (ins.OpCode != OpCodes.Call || !(ins.Operand is MethodReference called))
                                 continue;
                             if (called.DeclaringType.FullName != "System.Runtime.InteropServices.Marshal" || (called.Name != "ReleaseComObject" && called.Name != "FinalReleaseComObject"))
