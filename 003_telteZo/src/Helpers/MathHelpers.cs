@@ -38,8 +38,8 @@ namespace telteZo.Helpers
         public static float LineLength(PointF p1, PointF p2) => (float)LineLength(p1.X, p1.Y, p2.X, p2.Y);
 
         /// <summary>
-        /// Whether segment 1 (x1,y1)-(x2,y2) and segment 2 (x3,y3)-(x4,y4) cross, ends included.
-        /// Parallel segments never count as crossing.
+        /// Whether segment 1 (x1,y1)-(x2,y2) and segment 2 (x3,y3)-(x4,y4) cross. Segments that only
+        /// touch at an end (a zoom line ending on a corner) and parallel segments do not count.
         /// </summary>
         public static bool LineIntersectsLine(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4)
         {
@@ -48,7 +48,8 @@ namespace telteZo.Helpers
 
             double r = ((y1 - y3) * (x4 - x3) - (x1 - x3) * (y4 - y3)) / d;
             double s = ((y1 - y3) * (x2 - x1) - (x1 - x3) * (y2 - y1)) / d;
-            return r >= 0 && r <= 1 && s >= 0 && s <= 1;
+            const double e = 1e-9;
+            return r > e && r < 1 - e && s > e && s < 1 - e;
         }
 
         /// <summary>

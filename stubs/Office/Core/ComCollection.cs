@@ -33,8 +33,9 @@ namespace Microsoft.Office.Core
 
         internal virtual string NameOf(T item) => null;
 
-        public IEnumerator<T> GetEnumerator() => Items.GetEnumerator();
+        /// <summary>Walks a copy, as a COM enumeration survives items deleted on the way.</summary>
+        public IEnumerator<T> GetEnumerator() => new List<T>(Items).GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator() => Items.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }
