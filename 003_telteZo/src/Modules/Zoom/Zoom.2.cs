@@ -33,22 +33,28 @@ namespace telteZo.Modules.Zoom
                 return;
             }
 
-            var window = PowerPointHelpers.PptApp.ActiveWindow;
-            var sel = window.Selection;
-            if (sel.Type != PpSelectionType.ppSelectionShapes)
+            try
             {
-                return;
-            }
-
-            foreach (Shape shp in sel.ShapeRange)
-            {
-                var id = shp.Id.ToString();
-                var conf = new ShapeConf(shp.Left, shp.Top, shp.Width, shp.Height, shp.Rotation);
-                if (dicShapeConf.TryGetValue(id, out var old) && !EqualityComparer<ShapeConf>.Default.Equals(old, conf))
+                var sel = PowerPointHelpers.PptApp.ActiveWindow.Selection;
+                if (sel.Type != PpSelectionType.ppSelectionShapes)
                 {
-                    dicShapeConf[id] = conf;
-                    UpdateCommonTangentsTo2Forms(shp);
+                    return;
                 }
+
+                foreach (Shape shp in sel.ShapeRange)
+                {
+                    var id = shp.Id.ToString();
+                    var conf = new ShapeConf(shp.Left, shp.Top, shp.Width, shp.Height, shp.Rotation);
+                    if (dicShapeConf.TryGetValue(id, out var old) && !EqualityComparer<ShapeConf>.Default.Equals(old, conf))
+                    {
+                        dicShapeConf[id] = conf;
+                        UpdateCommonTangentsTo2Forms(shp);
+                    }
+                }
+            }
+            catch (System.Exception ex)
+            {
+                UiHelpers.LogError(ex);
             }
         }
     }
