@@ -1,28 +1,26 @@
-// Stands in for DevExpress.XtraEditors.ColorPick.Picker.FrmColorPicker: the colour dialog, here the WinForms ColorDialog.
+// Stands in for DevExpress.XtraEditors.ColorPick.Picker.FrmColorPicker: a color dialog, shown here as the WinForms ColorDialog.
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors.ColorPick.Picker
 {
-    public class FrmColorPicker : XtraForm
+    public class FrmColorPicker : Form
     {
-        private readonly RepositoryItemColorPickEdit properties;
-
         public FrmColorPicker(RepositoryItemColorPickEdit properties)
         {
-            this.properties = properties;
+            Properties = properties;
         }
 
+        public RepositoryItemColorPickEdit Properties { get; }
         public Color SelectedColor { get; set; }
 
         public new DialogResult ShowDialog(IWin32Window owner)
         {
-            using (var dialog = new ColorDialog { Color = SelectedColor, FullOpen = true, AnyColor = properties.ColorDialogOptions.AllowTransparency })
+            using (var dialog = new ColorDialog { Color = SelectedColor, FullOpen = true })
             {
                 var result = dialog.ShowDialog(owner);
-                if (result == DialogResult.OK)
-                    SelectedColor = dialog.Color;
+                if (result == DialogResult.OK) SelectedColor = dialog.Color;
                 return result;
             }
         }
