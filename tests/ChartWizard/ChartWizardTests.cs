@@ -135,6 +135,32 @@ namespace Tests.ChartWizard
         }
 
         [Fact]
+        public void InWordTheSelectedInlineChartGetsTheSchemeAndPreset()
+        {
+            host.App.Presentations.Add();
+            var word = new Microsoft.Office.Interop.Word.Application();
+            word.Windows.Add();
+            var inline = new Microsoft.Office.Interop.Word.InlineShape(XlChartType.xlColumnClustered);
+            word.Selection.InlineShapes.Add(inline);
+            var officeApp = typeof(telteZo.AddIn).GetProperty("OfficeApp");
+            var powerPoint = officeApp.GetValue(null);
+            officeApp.SetValue(null, word);
+            try
+            {
+                host.Click("telteZo.ChartWizard.Color-1", "Blue");
+                host.Click("telteZo.ChartWizard.Preset-1002", "p1");
+            }
+            finally
+            {
+                officeApp.SetValue(null, powerPoint);
+            }
+
+            var chart = inline.Chart;
+            Assert.Equal(0x605040, (int)chart.SeriesCollection(2).Format.Fill.ForeColor.RGB);
+            Assert.Equal(new[] { 300f, 200f }, new[] { inline.Width, inline.Height });
+        }
+
+        [Fact]
         public void PieChartGetsAPlainLegend()
         {
             var chart = SelectedChart(XlChartType.xlPie);

@@ -13,5 +13,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Chart Chart { get; }
         public MsoTriState HasChart => Chart != null ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+        public float Width { get; set; } = 360;
+        public float Height { get; set; } = 216;
     }
 }
