@@ -161,6 +161,32 @@ namespace Tests.ChartWizard
         }
 
         [Fact]
+        public void InExcelTheActiveChartGetsTheSchemeAndPreset()
+        {
+            host.App.Presentations.Add();
+            var excel = new Microsoft.Office.Interop.Excel.Application();
+            excel.Workbooks.Add();
+            var chartObject = new Microsoft.Office.Interop.Excel.ChartObject();
+            excel.ActiveChart = chartObject.Chart;
+            var officeApp = typeof(telteZo.AddIn).GetProperty("OfficeApp");
+            var powerPoint = officeApp.GetValue(null);
+            officeApp.SetValue(null, excel);
+            try
+            {
+                host.Click("telteZo.ChartWizard.Color-1", "Blue");
+                host.Click("telteZo.ChartWizard.Preset-1002", "p1");
+            }
+            finally
+            {
+                officeApp.SetValue(null, powerPoint);
+            }
+
+            Assert.Equal(0x605040, (int)chartObject.Chart.SeriesCollection(2).Format.Fill.ForeColor.RGB);
+            // In Excel a preset sizes the chart object but leaves it where it is.
+            Assert.Equal(new[] { 0.0, 0.0, 300.0, 200.0 }, new[] { chartObject.Left, chartObject.Top, chartObject.Width, chartObject.Height });
+        }
+
+        [Fact]
         public void PieChartGetsAPlainLegend()
         {
             var chart = SelectedChart(XlChartType.xlPie);

@@ -28,6 +28,10 @@ namespace Microsoft.Office.Interop.Excel
         public XlMousePointer Cursor { get; set; } = XlMousePointer.xlDefault;
         public MsoAutomationSecurity AutomationSecurity { get; set; } = MsoAutomationSecurity.msoAutomationSecurityByUI;
         public Window ActiveWindow { get; } = new Window();
+        public Windows Windows => new Windows(this);
+
+        /// <summary>The chart the user activated (the host sets it).</summary>
+        public Chart ActiveChart { get; set; }
         public double Left { get; set; }
         public double Top { get; set; }
         public double Width { get; set; } = 800;
