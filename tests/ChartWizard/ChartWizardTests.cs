@@ -132,6 +132,7 @@ namespace Tests.ChartWizard
             Assert.True(host.AddIn.GetVisible(new AddInHost.RibbonControl("telteZo.ChartWizard.Presets-1", "", null)));
             Assert.Contains("id=\"telteZo.ChartWizard.Preset-1002\" label=\"Preset one\" tag=\"p1\"", menu);
             Assert.DoesNotContain("tag=\"h\"", menu);
+            Assert.Equal("Presets_Label", host.AddIn.GetLabel(new AddInHost.RibbonControl("telteZo.ChartWizard.Presets-1", "", null)));
         }
 
         [Fact]
