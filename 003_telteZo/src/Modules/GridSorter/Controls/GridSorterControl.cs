@@ -8,6 +8,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Point = System.Drawing.Point;
 
 namespace telteZo.Modules.GridSorter.Controls
 {
