@@ -24,8 +24,12 @@ namespace Tests.Zoom
             Settings.Write("disableSmartZoom", false);
         }
 
+        // Without a style, formatting the zoom asks for one: each time, no style is chosen.
+        private static void CancelStyleSelection() => AddInHost.WhenFormOpens<telteZo.Styles.SelectStyleForm>(form => { form.DialogResult = DialogResult.Cancel; CancelStyleSelection(); });
+
         private Slide NewSlide()
         {
+            CancelStyleSelection();
             var pres = host.App.Presentations.Add();
             return pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
         }
