@@ -28,8 +28,11 @@ namespace Tests.Start
 
         public string RibbonXml { get; }
 
+        private static Application openApp;
+
         public AddInHost()
         {
+            openApp = App;
             ProgramFolder.Write("");
             Directory.CreateDirectory(ProgramFolder.Customization);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "Customization", "UI.xml"), Path.Combine(ProgramFolder.Customization, "UI.xml"), true);
@@ -47,6 +50,10 @@ namespace Tests.Start
         /// </summary>
         public static void SetLicenseStatus(LicenseManager.Status status)
         {
+            if (LicenseManager.LicenseStatus == status)
+            {
+                return;
+            }
             typeof(LicenseManager).GetProperty(nameof(LicenseManager.LicenseStatus)).SetValue(null, status);
             TaskPaneManager.Invalidate();
         }
@@ -96,6 +103,15 @@ namespace Tests.Start
                     timer.Dispose();
                 }
                 pending.Clear();
+            }
+
+            /// <summary>After each test: the presentations it opened are closed, with their panes.</summary>
+            public override void After(MethodInfo methodUnderTest)
+            {
+                foreach (var pres in openApp?.Presentations.Cast<Presentation>().ToList() ?? new System.Collections.Generic.List<Presentation>())
+                {
+                    pres.Close();
+                }
             }
         }
 

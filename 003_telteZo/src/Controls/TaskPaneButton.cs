@@ -380,6 +380,8 @@ namespace telteZo.Controls
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
+            if (disposing)
+                ContextMenu.Dispose();
             // The button owns its Image and frees it on dispose, so callers must not share one
             // Image between buttons.
             if (Image != null)

@@ -121,5 +121,12 @@ namespace telteZo.Controls
                 UiHelpers.LogError(ex);
             }
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                DropMenu.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

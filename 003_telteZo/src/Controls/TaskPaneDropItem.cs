@@ -123,5 +123,12 @@ namespace telteZo.Controls
         }
 
         #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                contextMenuStrip.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

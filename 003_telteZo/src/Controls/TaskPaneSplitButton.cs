@@ -312,5 +312,12 @@ namespace telteZo.Controls
             }
         }
         #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                DropMenu.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

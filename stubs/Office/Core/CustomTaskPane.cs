@@ -41,6 +41,7 @@ namespace Microsoft.Office.Core
             Deleted = true;
             visible = false;
             Changed?.Invoke(this, EventArgs.Empty);
+            (ContentControl as IDisposable)?.Dispose();
         }
     }
 }
