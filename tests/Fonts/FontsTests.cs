@@ -61,5 +61,28 @@ namespace Tests.Fonts
             Assert.Equal(replacement, calibri.TextFrame2.TextRange.Font.Name);
             Assert.Equal("Arial", arial.TextFrame2.TextRange.Font.Name);
         }
+
+        [Fact]
+        public void TheStylesFontPresetFormatsTheSelectedShape()
+        {
+            TestStyle.Install(host.App, ("Fonts.xml", System.Text.Encoding.UTF8.GetBytes("<rendavo><fonts><font name=\"Arial\" bold=\"1\"/></fonts></rendavo>")));
+            try
+            {
+                var pres = host.App.Presentations.Add();
+                var box = Box(pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[4]), "Calibri");
+                box.Select();
+                var module = telteZo.TaskPaneManager.GetCurrentTaskPane().Modules["Fonts"];
+                var button = (telteZo.Controls.TaskPaneDropButton)module.FindControl("ApplyFont");
+                module.Execute("ApplyFont", button, "");
+                button.DropMenu.Close();
+                button.DropMenu.Items[0].PerformClick();
+                Assert.Equal("Arial", box.TextFrame2.TextRange.Font.Name);
+                Assert.Equal(MsoTriState.msoTrue, box.TextFrame2.TextRange.Font.Bold);
+            }
+            finally
+            {
+                TestStyle.Remove();
+            }
+        }
     }
 }
