@@ -47,5 +47,29 @@ namespace Tests.TextWizard
             Assert.Contains("N", snippet.Attributes.Cast<XmlAttribute>().Where(a => a.Name.StartsWith("name")).Select(a => a.Value));
             Assert.Contains("G", ((XmlElement)snippet.ParentNode).Attributes.Cast<XmlAttribute>().Where(a => a.Name.StartsWith("name")).Select(a => a.Value));
         }
+
+        [Fact]
+        public void ASnippetOfTheStyleGoesInAtTheCaret()
+        {
+            TestStyle.Install(host.App, ("TextWizard.xml", System.Text.Encoding.UTF8.GetBytes("<rendavo><snippet name=\"Abc\">ABC</snippet></rendavo>")));
+            try
+            {
+                var pres = host.App.Presentations.Add();
+                var box = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]).Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50);
+                box.TextFrame.TextRange.Text = "Hello world";
+                box.TextFrame.TextRange.Characters(7, 0).Select();
+                var module = telteZo.TaskPaneManager.GetCurrentTaskPane().Modules["TextWizard"];
+                var button = (telteZo.Controls.TaskPaneDropButton)module.FindControl("ShowTextWizard");
+                module.Execute("ShowTextWizard", button, "");
+                button.DropMenu.Close();
+                button.DropMenu.Items.Cast<System.Windows.Forms.ToolStripItem>().Single(i => i.Text == "Abc").PerformClick();
+                Assert.Equal("Hello ABCworld", box.TextFrame.TextRange.Text);
+                Assert.Equal(10, host.App.ActiveWindow.Selection.TextRange.Start);
+            }
+            finally
+            {
+                TestStyle.Remove();
+            }
+        }
     }
 }
