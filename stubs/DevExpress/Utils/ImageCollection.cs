@@ -14,7 +14,7 @@ namespace DevExpress.Utils
         /// <summary>The WinForms image list holding the images (what controls are given to show them).</summary>
         public ImageList ImageList { get; } = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
 
-        public ImageList.ImageCollection Images => ImageList.Images;
+        public Images Images => new Images(ImageList.Images);
 
         public Size ImageSize
         {
@@ -51,5 +51,6 @@ namespace DevExpress.Utils
 
         public void BeginInit() { }
         public void EndInit() { }
+        public DefaultBoolean IsDpiAware { get; set; }
     }
 }

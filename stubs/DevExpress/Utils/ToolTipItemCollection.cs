@@ -18,5 +18,11 @@ namespace DevExpress.Utils
             Add(item);
             return item;
         }
+        public ToolTipSeparatorItem AddSeparator()
+        {
+            var item = new ToolTipSeparatorItem();
+            Add(item);
+            return item;
+        }
     }
 }

@@ -69,5 +69,6 @@ namespace DevExpress.XtraEditors
         protected override void OnMouseDown(MouseEventArgs e) { pressed = true; UpdateState(); base.OnMouseDown(e); }
         protected override void OnMouseUp(MouseEventArgs e) { pressed = false; UpdateState(); base.OnMouseUp(e); }
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); UpdateState(); }
+        public ToolTipIconType ToolTipIconType { get; set; }
     }
 }

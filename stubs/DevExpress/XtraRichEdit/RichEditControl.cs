@@ -69,5 +69,7 @@ namespace DevExpress.XtraRichEdit
             bool v = Options.VerticalScrollbar.Visibility != RichEditScrollbarVisibility.Hidden;
             ScrollBars = h && v ? RichTextBoxScrollBars.Both : h ? RichTextBoxScrollBars.Horizontal : v ? RichTextBoxScrollBars.Vertical : RichTextBoxScrollBars.None;
         }
+        /// <summary>Scrolls the caret into view (where in the view it comes to stand is left to the text box).</summary>
+        public void ScrollToCaret(float relativeVerticalPosition) { ScrollToCaret(); }
     }
 }

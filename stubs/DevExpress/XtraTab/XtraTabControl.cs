@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.XtraTab.ViewInfo;
 
 namespace DevExpress.XtraTab
 {
@@ -100,5 +101,7 @@ namespace DevExpress.XtraTab
             lastPage = page;
             SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(prev, page));
         }
+        /// <summary>Raised when the close button of a page header is clicked.</summary>
+        public event EventHandler CloseButtonClick;
     }
 }

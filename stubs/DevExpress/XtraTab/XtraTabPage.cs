@@ -34,5 +34,6 @@ namespace DevExpress.XtraTab
 
         public string Tooltip { get { return ToolTipText; } set { ToolTipText = value; } }
         public string TooltipTitle { get; set; }
+        public System.Drawing.Image Image { get; set; }
     }
 }

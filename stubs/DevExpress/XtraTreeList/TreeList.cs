@@ -422,5 +422,6 @@ namespace DevExpress.XtraTreeList
         }
 
         public void SetFocusedNode(TreeListNode node) { FocusedNode = node; }
+        public TreeListColumn TreeViewColumn { get; set; }
     }
 }

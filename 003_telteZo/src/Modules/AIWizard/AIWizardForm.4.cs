@@ -16,7 +16,6 @@ using DevExpress.XtraTreeList.Nodes;
 using telteZo.Core;
 using telteZo.Helpers;
 using telteZo.Modules.AIWizard.Findings;
-using telteZo.Modules.DesignChecker;
 using telteZo.Resources;
 using telteZo.Resources.Modules.AIWizard;
 using Microsoft.Office.Interop.PowerPoint;

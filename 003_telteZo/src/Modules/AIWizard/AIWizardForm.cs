@@ -31,6 +31,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Color = System.Drawing.Color;
 using Point = System.Drawing.Point;
+using Paths = telteZo.Core.Paths;
 
 namespace telteZo.Modules.AIWizard
 {

@@ -159,7 +159,7 @@ namespace telteZo.Modules.AIWizard
             set 
             { 
                 name = value;
-                if (this.xPromptElement != null) Helpers.XmlHelpers.SetAttributeInCurrentCulture(this.xPromptElement, "name", value);
+                if (this.xPromptElement != null) telteZo.Helpers.XmlHelpers.SetAttributeInCurrentCulture(this.xPromptElement, "name", value);
             }
         }
 
@@ -173,7 +173,7 @@ namespace telteZo.Modules.AIWizard
             set 
             { 
                 prompt = value;
-                if (this.xPromptElement != null) Helpers.XmlHelpers.SetAttributeInCurrentCulture(this.xPromptElement, "prompt", value);
+                if (this.xPromptElement != null) telteZo.Helpers.XmlHelpers.SetAttributeInCurrentCulture(this.xPromptElement, "prompt", value);
             }
         }
 
@@ -206,10 +206,10 @@ namespace telteZo.Modules.AIWizard
         public PromptTreeItem(System.Xml.XmlElement xPromptElement, PromptTreeItemType type)
         {
             this.xPromptElement = xPromptElement;
-            this.name = Helpers.XmlHelpers.GetAttributeInCurrentCulture(xPromptElement, "name");
+            this.name = telteZo.Helpers.XmlHelpers.GetAttributeInCurrentCulture(xPromptElement, "name");
 
             promptTreeItemType = type;
-            if (type == PromptTreeItemType.Prompt) prompt = Helpers.XmlHelpers.GetAttributeInCurrentCulture(xPromptElement, "prompt");
+            if (type == PromptTreeItemType.Prompt) prompt = telteZo.Helpers.XmlHelpers.GetAttributeInCurrentCulture(xPromptElement, "prompt");
         }
 
         /// <summary>

@@ -17,5 +17,6 @@ namespace DevExpress.XtraEditors.Repository
         public DevExpress.XtraEditors.Controls.ProgressViewStyle ProgressViewStyle { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         public bool PercentView { get; set; } = true;
+        public DevExpress.Utils.FormatInfo DisplayFormat { get; } = new DevExpress.Utils.FormatInfo();
     }
 }

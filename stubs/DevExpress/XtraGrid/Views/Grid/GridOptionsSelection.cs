@@ -8,5 +8,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableAppearanceFocusedRow { get; set; } = true;
         public bool EnableAppearanceHideSelection { get; set; } = true;
         public bool UseIndicatorForSelection { get; set; } = true;
+        public GridMultiSelectMode MultiSelectMode { get; set; }
     }
 }

@@ -112,8 +112,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             g.RowHeadersVisible = OptionsView.ShowIndicator;
             g.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
             g.MultiSelect = OptionsSelection.MultiSelect;
+            if (OptionsSelection.MultiSelectMode == GridMultiSelectMode.RowSelect) g.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             g.ReadOnly = !OptionsBehavior.Editable || OptionsBehavior.ReadOnly;
-            g.AllowUserToDeleteRows = OptionsBehavior.AllowDeleteRows && !g.ReadOnly;
+            g.AllowUserToDeleteRows = OptionsBehavior.AllowDeleteRows != DefaultBoolean.False && !g.ReadOnly;
             g.AllowUserToAddRows = OptionsView.NewItemRowPosition != NewItemRowPosition.None && !g.ReadOnly;
             g.AllowUserToOrderColumns = OptionsCustomization.AllowColumnMoving;
             g.AutoSizeRowsMode = OptionsView.RowAutoHeight ? DataGridViewAutoSizeRowsMode.AllCells : DataGridViewAutoSizeRowsMode.None;
@@ -171,5 +172,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!a.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = a.Appearance.ForeColor;
             if (a.Appearance.Options.UseFont) e.CellStyle.Font = a.Appearance.Font;
         }
+        public object DataSource => GridControl?.DataSource;
     }
 }

@@ -1,8 +1,8 @@
-// Stands in for DevExpress.XtraTab.CustomHeaderButtonEventArgs: the header button that was clicked.
+// Stands in for DevExpress.XtraTab.ViewInfo.CustomHeaderButtonEventArgs: the header button that was clicked.
 using System;
 using DevExpress.XtraTab.Buttons;
 
-namespace DevExpress.XtraTab
+namespace DevExpress.XtraTab.ViewInfo
 {
     public class CustomHeaderButtonEventArgs : EventArgs
     {
