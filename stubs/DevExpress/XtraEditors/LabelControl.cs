@@ -47,7 +47,8 @@ namespace DevExpress.XtraEditors
         {
             if (autoSizeMode != LabelAutoSizeMode.Vertical || Width <= 0) return;
             int h = TextRenderer.MeasureText(Text, Font, new Size(Width - Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical;
-            if (Height != h) Height = h;
+            // A layout panel that sets the height back is not fought: the same height is asked for once per width.
+            if (Height != h && (Width != fittedWidth || h != fittedHeight)) { fittedWidth = Width; fittedHeight = h; Height = h; }
         }
 
         protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); FitHeight(); }
@@ -66,5 +67,7 @@ namespace DevExpress.XtraEditors
             if (o.VAlignment == VertAlignment.Bottom) flags |= TextFormatFlags.Bottom;
             TextRenderer.DrawText(e.Graphics, Regex.Replace(Text, "<[^>]*>", ""), Font, ClientRectangle, ForeColor, flags);
         }
+
+        private int fittedWidth, fittedHeight;
     }
 }

@@ -5,7 +5,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
-    public class PanelControl : Panel
+    public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
     {
         private BorderStyles borderStyle;
 
@@ -24,5 +24,7 @@ namespace DevExpress.XtraEditors
         }
 
         public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }
