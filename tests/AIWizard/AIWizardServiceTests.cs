@@ -3,11 +3,15 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
 using DevExpress.XtraEditors;
 using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using talraNex.Graph;
 using talraNex.Authenticators;
 using telteZo.Core;
 using telteZo.Modules.AIWizard;
@@ -41,7 +45,7 @@ namespace Tests.AIWizard
             box.TextFrame.TextRange.Text = "hello world";
             box.TextFrame.TextRange.Select();
 
-            using (var server = new ChatServer("<p>Hello World</p>"))
+            using (var server = new Server(body => "{\"choices\":[{\"index\":0,\"message\":{\"role\":\"assistant\",\"content\":\"<p>Hello World</p>\"}}]}"))
             {
                 var provider = new SignedInProvider(server.Port);
                 AddInHost.WhenFormOpens<AIWizardForm>(form =>
@@ -87,12 +91,42 @@ namespace Tests.AIWizard
                     form.ShowDialog();
                 }
 
-                Assert.Equal("/openai/deployments/dep/chat/completions?api-version=2024-10-21", server.PathAndQuery);
-                Assert.Equal("Bearer token", server.Authorization);
-                Assert.Contains("Capitalize", server.Body);
-                Assert.Contains("hello world", server.Body);
+                Assert.Equal("/openai/deployments/dep/chat/completions?api-version=2024-10-21", server.Requests.Single().PathAndQuery);
+                Assert.Equal("Bearer token", server.Requests.Single().Authorization);
+                Assert.Contains("Capitalize", server.Requests.Single().Body);
+                Assert.Contains("hello world", server.Requests.Single().Body);
             }
             Assert.Equal("Hello World", box.TextFrame.TextRange.Text);
+        }
+
+        [Fact]
+        public void TheDeckIsTranslatedIntoSlideCopiesBeforeTheirSources()
+        {
+            var pres = host.App.Presentations.Add();
+            foreach (var text in new[] { "hello one", "hello two" })
+            {
+                pres.Slides.AddSlide(pres.Slides.Count + 1, pres.SlideMaster.CustomLayouts[1]).Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50).TextFrame.TextRange.Text = text;
+            }
+            pres.Slides[1].Select();
+            // The translator service's answer: each text sent, with "hello" translated.
+            using (var server = new Server(body => "[" + string.Join(",", Regex.Matches(body, "\"Text\":(\"(?:[^\"\\\\]|\\\\.)*\")").Cast<Match>()
+                .Select(m => "{\"translations\":[{\"text\":" + m.Groups[1].Value.Replace("hello", "hallo") + ",\"to\":\"de\"}]}")) + "]"))
+            {
+                var provider = new SignedInProvider(server.Port);
+                var guard = new System.Windows.Forms.Timer { Interval = 20000 };
+                guard.Tick += (s, e) => { guard.Dispose(); foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f is AITranslationProgressForm || f.GetType().Name == "MessageBoxForm").ToList()) f.Close(); };
+                guard.Start();
+                using (var form = new AITranslationProgressForm(provider, new TranslationSettings(null), provider.Translators[0], "en", "de", EScope.EntirePresentation, ETarget.SlideCopy, PpViewType.ppViewNormal, false, true))
+                {
+                    form.ShowDialog();
+                }
+                guard.Dispose();
+                Assert.NotEmpty(server.Requests);
+                Assert.All(server.Requests, r => Assert.Equal("/translate?api-version=3.0&from=en&to=de", r.PathAndQuery));
+            }
+            var slides = pres.Slides.Cast<Slide>().ToList();
+            Assert.Equal(new[] { "hello one", "hallo one", "hello two", "hallo two" }, slides.Select(s => s.Shapes[s.Shapes.Count].TextFrame.TextRange.Text));
+            Assert.Equal(new[] { "source", "de", "source", "de" }, slides.Select(s => s.Tags["RENDAVO_TRANSLATION_LANGUAGE"]));
         }
 
         /// <summary>
@@ -110,7 +144,29 @@ namespace Tests.AIWizard
                 WizardClients.Add(client);
                 CurrentWizardClient = client;
                 IsWizardInitialized = true;
+
+                // A translator entry of AI.xml; the provider calls it through its REST client.
+                doc.LoadXml("<translator name=\"t\" type=\"Azure\" region=\"westeurope\" resourceId=\"r\" />");
+                Translators.Add(new Translator(doc.DocumentElement));
+                IsTranslationInitialized = true;
+                typeof(AIAzureProvider).GetField("graphClient", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, new GraphClient(new SignedIn(), "test"));
+                Loopback.Port = port;
             }
+        }
+
+        /// <summary>
+        /// Sends the REST client's requests for the translator service to 127.0.0.1 instead.
+        /// </summary>
+        private class Loopback : IWebRequestCreate
+        {
+            public static int Port;
+
+            static Loopback()
+            {
+                WebRequest.RegisterPrefix("https://api.cognitive.microsofttranslator.com/", new Loopback());
+            }
+
+            public WebRequest Create(Uri uri) => WebRequest.Create($"http://127.0.0.1:{Port}{uri.PathAndQuery}");
         }
 
         private class SignedIn : Authenticator
@@ -137,19 +193,17 @@ namespace Tests.AIWizard
         }
 
         /// <summary>
-        /// Answers one chat completions request with one choice holding the given content.
+        /// Answers every request on 127.0.0.1 with what the given function makes of its body.
         /// </summary>
-        internal class ChatServer : IDisposable
+        internal class Server : IDisposable
         {
             private readonly HttpListener listener = new HttpListener();
             private readonly Thread thread;
 
             public int Port { get; }
-            public string PathAndQuery { get; private set; }
-            public string Authorization { get; private set; }
-            public string Body { get; private set; }
+            public System.Collections.Concurrent.ConcurrentQueue<(string PathAndQuery, string Authorization, string Body)> Requests { get; } = new System.Collections.Concurrent.ConcurrentQueue<(string, string, string)>();
 
-            public ChatServer(string content)
+            public Server(Func<string, string> answer)
             {
                 for (Port = 17000 + new Random().Next(2000); ; Port++)
                 {
@@ -168,20 +222,24 @@ namespace Tests.AIWizard
                 {
                     try
                     {
-                        var context = listener.GetContext();
-                        PathAndQuery = context.Request.Url.PathAndQuery;
-                        Authorization = context.Request.Headers["Authorization"];
-                        using (var reader = new StreamReader(context.Request.InputStream))
+                        while (true)
                         {
-                            Body = reader.ReadToEnd();
+                            var context = listener.GetContext();
+                            string body;
+                            using (var reader = new StreamReader(context.Request.InputStream))
+                            {
+                                body = reader.ReadToEnd();
+                            }
+                            Requests.Enqueue((context.Request.Url.PathAndQuery, context.Request.Headers["Authorization"], body));
+                            var reply = System.Text.Encoding.UTF8.GetBytes(answer(body));
+                            context.Response.ContentType = "application/json";
+                            context.Response.OutputStream.Write(reply, 0, reply.Length);
+                            context.Response.Close();
                         }
-                        var reply = System.Text.Encoding.UTF8.GetBytes("{\"choices\":[{\"index\":0,\"message\":{\"role\":\"assistant\",\"content\":\"" + content.Replace("\"", "\\\"") + "\"}}]}");
-                        context.Response.ContentType = "application/json";
-                        context.Response.OutputStream.Write(reply, 0, reply.Length);
-                        context.Response.Close();
                     }
                     catch (HttpListenerException) { }
                     catch (ObjectDisposedException) { }
+                    catch (InvalidOperationException) { }
                 });
                 thread.Start();
             }
