@@ -129,6 +129,37 @@ namespace Tests.AIWizard
             Assert.Equal(new[] { "source", "de", "source", "de" }, slides.Select(s => s.Tags["RENDAVO_TRANSLATION_LANGUAGE"]));
         }
 
+        [Fact]
+        public void ATermAddedToTheDictionaryIsSavedAsAPredefinedTranslationOfTheUser()
+        {
+            host.App.Presentations.Add();
+            // The translator's language list, read to offer the languages of the terms.
+            using (var server = new Server(body => "{\"translation\":{\"de\":{\"name\":\"German\",\"nativeName\":\"Deutsch\",\"dir\":\"ltr\"}}}"))
+            {
+                var provider = new SignedInProvider(server.Port);
+                AddInHost.WhenFormOpens<AITranslationDictionaryForm>(form =>
+                {
+                    var grid = form.Controls.Find("TranslationDictionaryGrid", true).OfType<DevExpress.XtraGrid.GridControl>().Single();
+                    // Mono's DataGridView fails on a row added to its bound list under its new-item row.
+                    grid.AllowUserToAddRows = false;
+                    form.Controls.Find("AddButton", true).OfType<SimpleButton>().Single().PerformClick();
+                    var terms = (System.ComponentModel.BindingList<PredefinedTranslation>)grid.DataSource;
+                    terms[0].SourceText = "deck";
+                    terms[0].TargetText = "Foliensatz";
+                    form.Controls.Find("OkButton", true).OfType<SimpleButton>().Single().PerformClick();
+                });
+                using (var form = new AITranslationDictionaryForm(new TranslationSettings(provider)))
+                {
+                    form.ShowDialog();
+                }
+                Assert.Equal("/languages?api-version=3.0", server.Requests.Single().PathAndQuery);
+            }
+            var doc = new XmlDocument();
+            doc.Load(Path.Combine(telteZo.Core.Paths.User, "AI.xml"));
+            var term = (XmlElement)doc.SelectSingleNode("/rendavo/translations/translation[@sourceText='deck']");
+            Assert.Equal("Foliensatz", term.GetAttribute("targetText"));
+        }
+
         /// <summary>
         /// The Azure provider with the chat client that one &lt;wizard&gt; entry of AI.xml gives
         /// (as InitProvider builds it), with an HttpClient that sends to 127.0.0.1.

@@ -801,7 +801,8 @@ namespace telteZo.Modules.AIWizard
 
         public override List<TranslationLanguage> GetTranslationTargetLanguages(Translator translator, string outputLanguage)
         {
-            return this.GetTranslationTargetLanguagesAsync(translator, outputLanguage).Result;
+            // Run off the caller's thread: blocking a UI thread on a task that resumes on it never ends.
+            return Task.Run(() => this.GetTranslationTargetLanguagesAsync(translator, outputLanguage)).Result;
         }
 
         public override async Task<List<TranslationLanguage>> GetTranslationTargetLanguagesAsync(Translator translator, string outputLanguage)
