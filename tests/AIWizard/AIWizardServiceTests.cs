@@ -160,14 +160,34 @@ namespace Tests.AIWizard
             Assert.Equal("Foliensatz", term.GetAttribute("targetText"));
         }
 
+        [Fact]
+        public void TextsAreSentInChunksOfTheChunkSizeWithPredefinedTermsAsDictionaryEntries()
+        {
+            var pres = host.App.Presentations.Add();
+            var box = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]).Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50);
+            box.TextFrame.TextRange.Text = "x";
+            var findings = Enumerable.Range(1, 5).Select(i => new telteZo.Modules.AIWizard.Findings.TextRangeFinding(1, new telteZo.Modules.AIWizard.Model.OfficeTextRange(box.TextFrame2.TextRange)) { SourceTextHtml = $"<p>hello deck {i}</p>" }).ToList();
+            var deck = new PredefinedTranslation("deck", "*", "Foliensatz", "de", true, PredefinedTranslation.TrafficLightState.Off);
+            using (var server = new Server(body => "[" + string.Join(",", Regex.Matches(body, "\"Text\":(\"(?:[^\"\\\\]|\\\\.)*\")").Cast<Match>()
+                .Select(m => "{\"translations\":[{\"text\":" + m.Groups[1].Value.Replace("hello", "hallo") + ",\"to\":\"de\"}]}")) + "]"))
+            {
+                var provider = new SignedInProvider(server.Port, 2);
+                var results = Task.Run(() => provider.TranslationAsync(CancellationToken.None, provider.Translators[0], findings, "en", new[] { "de" }, ETextFormat.Html, new[] { deck })).Result;
+
+                Assert.Equal(new[] { 2, 2, 1 }, server.Requests.Select(r => Regex.Matches(r.Body, "\"Text\":").Count).OrderByDescending(n => n));
+                Assert.All(server.Requests, r => Assert.Contains("mstrans:dictionary translation=", Regex.Unescape(r.Body)));
+                Assert.Equal(Enumerable.Range(1, 5).Select(i => $"<p>hallo <mstrans:dictionary translation=\"Foliensatz\">deck</mstrans:dictionary> {i}</p>"), results.Select(r => r.Translations.Single().Text));
+            }
+        }
+
         /// <summary>
         /// The Azure provider with the chat client that one &lt;wizard&gt; entry of AI.xml gives
         /// (as InitProvider builds it), with an HttpClient that sends to 127.0.0.1.
         /// </summary>
         private class SignedInProvider : AIAzureProvider
         {
-            public SignedInProvider(int port)
-                : base(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()))
+            public SignedInProvider(int port, int chunkSize = 1)
+                : base(1, chunkSize, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()))
             {
                 var doc = new XmlDocument();
                 doc.LoadXml("<wizard resourceName=\"res\" modelDeploymentName=\"dep\" api=\"chat\" apiVersion=\"2024-10-21\" client=\"http\" />");

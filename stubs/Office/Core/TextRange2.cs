@@ -74,14 +74,14 @@ namespace Microsoft.Office.Core
         public TextRange2 get_Paragraphs(int Start = -1, int Length = -1) => Sub(TextUnit.Paragraph)[Start, Length];
         public TextRange2 get_Lines(int Start = -1, int Length = -1) => Sub(TextUnit.Line)[Start, Length];
 
-        /// <summary>Units Start..Start+Length-1 of this range as one range (Start -1: the whole range; Length -1: one unit).</summary>
+        /// <summary>Units Start..Start+Length-1 of this range as one range (Start -1: the whole range, still enumerated by its units; Length -1: one unit).</summary>
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public TextRange2 this[int Start, int Length = -1]
         {
             get
             {
                 if (Start < 0)
-                    return new TextRange2(Store, start, length, TextUnit.None);
+                    return new TextRange2(Store, start, length, unit);
                 var parts = unit == TextUnit.None ? Store.Split(start, length, TextUnit.Character) : Parts;
                 if (Length < 0) Length = 1;
                 if (Start > parts.Count || parts.Count == 0)
