@@ -27,7 +27,7 @@ namespace Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
                 File.WriteAllBytes(path, file.Content);
             }
-            File.WriteAllText(StylesXml, "<rendavo><styles><style id=\"Test\" name=\"Test\" folder=\"Test\" layoutIndex=\"1\"><drawingarea left=\"30\" top=\"100\" width=\"900\" height=\"400\"/><template name=\"Test\" file=\"Test.pptx\"/></style></styles></rendavo>");
+            File.WriteAllText(StylesXml, "<rendavo><styles><style id=\"Test\" name=\"Test\" folder=\"Test\" layoutIndex=\"1\"><drawingarea left=\"30\" top=\"100\" width=\"900\" height=\"400\"/><layouts usePatterns=\"1\"><layout id=\"S\" pattern=\"^Title Slide$\"/><layout id=\"D\" pattern=\"^Title and Content$\"/></layouts><template name=\"Test\" file=\"Test.pptx\"/></style></styles></rendavo>");
             StyleManager.Initialize();
         }
 

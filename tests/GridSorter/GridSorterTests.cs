@@ -87,5 +87,35 @@ namespace Tests.GridSorter
             Assert.Equal(new[] { "S2", "S3", "S1" }, pres.Slides.Cast<Slide>().Select(s => s.Name));
             Assert.True(sorterForm.IsDisposed);
         }
+
+        [Fact]
+        public void ClientFriendlyPushesTheDetailSlidesInHiddenAndTurnsBack()
+        {
+            TestStyle.Install(host.App);
+            try
+            {
+                var pres = host.App.Presentations.Add();
+                foreach (var layout in new[] { 1, 2, 2 })
+                {
+                    pres.Slides.AddSlide(pres.Slides.Count + 1, pres.SlideMaster.CustomLayouts[layout]);
+                }
+                telteZo.Styles.StyleManager.GetOrSelectStyle();
+                var toggle = new AddInHost.RibbonControl("telteZo.GridSorter.ClientFriendly-1", "", host.App.ActiveWindow);
+                host.AddIn.OnActionToggle(toggle, true);
+                Assert.True(host.AddIn.GetPressed(toggle));
+                var transitions = pres.Slides.Cast<Slide>().Select(s => s.SlideShowTransition).ToArray();
+                Assert.Equal(new[] { PpEntryEffect.ppEffectPushLeft, PpEntryEffect.ppEffectPushUp, PpEntryEffect.ppEffectPushUp }.Select(e => (int)e), transitions.Select(t => (int)t.EntryEffect));
+                Assert.Equal(new[] { 0.5f, 0.75f, 0.75f }, transitions.Select(t => t.Duration));
+                Assert.Equal(new[] { MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoTrue }, transitions.Select(t => t.Hidden).ToArray());
+                host.AddIn.OnActionToggle(toggle, false);
+                Assert.False(host.AddIn.GetPressed(toggle));
+                Assert.All(transitions, t => Assert.Equal(MsoTriState.msoFalse, t.Hidden));
+                Assert.DoesNotContain((int)PpEntryEffect.ppEffectPushUp, transitions.Select(t => (int)t.EntryEffect));
+            }
+            finally
+            {
+                TestStyle.Remove();
+            }
+        }
     }
 }
