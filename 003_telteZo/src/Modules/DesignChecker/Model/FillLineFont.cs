@@ -1,6 +1,5 @@
 using telteZo.Modules.DesignChecker.Findings;
 using telteZo.Modules.DesignChecker.Model;
-using telteZo.Modules.ExtractSlides;
 using System;
 
 

@@ -2,6 +2,7 @@ using System;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Runtime.InteropServices;
+using ShadowFormat = Microsoft.Office.Interop.PowerPoint.ShadowFormat;
 
 namespace telteZo.Modules.DesignChecker.Model {
     /// <summary>
