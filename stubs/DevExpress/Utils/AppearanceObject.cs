@@ -63,5 +63,40 @@ namespace DevExpress.Utils
         {
             Changed?.Invoke(this, EventArgs.Empty);
         }
+
+        public void FillRectangle(DevExpress.Utils.Drawing.GraphicsCache cache, Rectangle bounds)
+        {
+            DrawBackground(cache, bounds);
+        }
+
+        public StringFormat GetStringFormat()
+        {
+            return new StringFormat(StringFormat.GenericDefault);
+        }
+
+        public void DrawString(DevExpress.Utils.Drawing.GraphicsCache cache, string text, Rectangle bounds) => DrawString(cache, text, bounds, Font, GetForeBrush(cache), GetStringFormat());
+
+        public void DrawString(DevExpress.Utils.Drawing.GraphicsCache cache, string text, Rectangle bounds, Brush brush) => DrawString(cache, text, bounds, Font, brush, GetStringFormat());
+
+        public void DrawString(DevExpress.Utils.Drawing.GraphicsCache cache, string text, Rectangle bounds, StringFormat format) => DrawString(cache, text, bounds, Font, GetForeBrush(cache), format);
+
+        public void DrawString(DevExpress.Utils.Drawing.GraphicsCache cache, string text, Rectangle bounds, Brush brush, StringFormat format) => DrawString(cache, text, bounds, Font, brush, format);
+
+        public void DrawString(DevExpress.Utils.Drawing.GraphicsCache cache, string text, Rectangle bounds, Font font, StringFormat format) => DrawString(cache, text, bounds, font, GetForeBrush(cache), format);
+
+        public void DrawString(DevExpress.Utils.Drawing.GraphicsCache cache, string text, Rectangle bounds, Font font, Brush brush, StringFormat format)
+        {
+            cache.Graphics.DrawString(text, font, brush, bounds, format);
+        }
+
+        public SizeF CalcTextSize(DevExpress.Utils.Drawing.GraphicsCache cache, string text, int width)
+        {
+            return cache.Graphics.MeasureString(text, Font, width);
+        }
+
+        public Size CalcTextSizeInt(Graphics graphics, string text, int width)
+        {
+            return Size.Ceiling(graphics.MeasureString(text, Font, width));
+        }
     }
 }

@@ -39,5 +39,7 @@ namespace DevExpress.XtraEditors
             int x = Width - ArrowWidth + 3, y = Height / 2 - 2;
             e.Graphics.FillPolygon(SystemBrushes.ControlText, new[] { new Point(x, y), new Point(x + 7, y), new Point(x + 3, y + 4) });
         }
+
+        public bool IsArrowButtonContainsPoint(Point p) => OnArrow(p);
     }
 }

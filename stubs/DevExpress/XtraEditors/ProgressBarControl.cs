@@ -51,5 +51,7 @@ namespace DevExpress.XtraEditors
             Maximum = Math.Max(properties.Minimum, properties.Maximum);
             Step = properties.Step;
         }
+
+        public event DevExpress.XtraEditors.Controls.CustomDisplayTextEventHandler CustomDisplayText;
     }
 }

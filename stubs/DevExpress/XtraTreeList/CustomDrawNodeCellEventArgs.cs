@@ -30,7 +30,7 @@ namespace DevExpress.XtraTreeList
         public bool Handled { get; set; }
 
         /// <summary>The view info of the cell's text editor.</summary>
-        public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo EditViewInfo => editViewInfo ?? (editViewInfo = new DevExpress.XtraEditors.ViewInfo.TextEditViewInfo(null) { EditValue = CellValue });
+        public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo EditViewInfo => editViewInfo ?? (editViewInfo = new DevExpress.XtraEditors.ViewInfo.TextEditViewInfo(null) { EditValue = CellValue, Bounds = Bounds });
         private DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo editViewInfo;
     }
 }

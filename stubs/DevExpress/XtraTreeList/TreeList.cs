@@ -422,5 +422,26 @@ namespace DevExpress.XtraTreeList
         }
 
         public void SetFocusedNode(TreeListNode node) { FocusedNode = node; }
+
+        public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit;
+        public List<FilterCondition> FilterConditions { get; } = new List<FilterCondition>();
+        public ScrollVisibility HorzScrollVisibility { get; set; }
+        public int RowHeight { get { return ItemHeight; } set { if (value > 0) ItemHeight = value; } }
+        public int TreeLevelWidth { get { return Indent; } set { Indent = value; } }
+
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
+        {
+            get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? DevExpress.XtraEditors.Controls.BorderStyles.NoBorder : DevExpress.XtraEditors.Controls.BorderStyles.Default; }
+            set { base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.Fixed3D; }
+        }
+
+        /// <summary>Shows the nodes that meet every filter condition and hides the others.</summary>
+        public void FilterNodes()
+        {
+            foreach (var node in AllNodes().ToList()) node.Visible = FilterConditions.All(c => c.Fits(node));
+        }
+
+        /// <summary>Creates the handle so the tree's layout exists before it is first shown.</summary>
+        public void ForceInitialize() { CreateControl(); }
     }
 }

@@ -27,6 +27,7 @@ using DevExpress.XtraTab;
 namespace telteZo.Modules.DesignChecker
 {
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using Point = System.Drawing.Point;
     [System.Runtime.InteropServices.Guid("EE000006-3B34-41A2-8EF5-A4FF4E95EBF5")]
     [System.Runtime.InteropServices.ProgId("telteZo.CheckTaskPane")]
     [System.Runtime.InteropServices.ComVisible(true)]

@@ -13,6 +13,7 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 namespace telteZo.Modules.DesignChecker
 {
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using Design = Microsoft.Office.Interop.PowerPoint.Design;
     public class DesignChecker : Module
     {
         /// <summary>

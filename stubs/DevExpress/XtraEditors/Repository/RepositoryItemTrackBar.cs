@@ -20,5 +20,7 @@ namespace DevExpress.XtraEditors.Repository
         public AppearanceObject LabelAppearance { get; } = new AppearanceObject();
         public int EditValueChangedDelay { get; set; }
         public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
+
+        public event System.Windows.Forms.MouseEventHandler MouseUp;
     }
 }

@@ -13,11 +13,16 @@ namespace DevExpress.XtraEditors.ViewInfo
             return content;
         }
 
-        /// <summary>The text box area inside the given content bounds.</summary>
-        public Rectangle MaskBoxRect(Rectangle content)
+        public Rectangle Bounds { get; set; }
+
+        /// <summary>The text box area inside the editor's bounds.</summary>
+        public Rectangle MaskBoxRect
         {
-            var image = Rectangle.Empty;
-            return CalcMaskBoxRect(content, ref image);
+            get
+            {
+                var image = Rectangle.Empty;
+                return CalcMaskBoxRect(Bounds, ref image);
+            }
         }
     }
 }

@@ -14,7 +14,8 @@ namespace DevExpress.XtraTreeList.ViewInfo
 
         public TreeListViewRects ViewRects => new TreeListViewRects(treeList.ClientRectangle)
         {
-            BeyondScrollSquare = new Rectangle(treeList.ClientRectangle.Right, 0, treeList.Width - treeList.ClientRectangle.Width, treeList.ClientRectangle.Height)
+            BeyondScrollSquare = new Rectangle(treeList.ClientRectangle.Right, 0, treeList.Width - treeList.ClientRectangle.Width, treeList.ClientRectangle.Height),
+            RowsTotalHeight = treeList.VisibleNodesCount * treeList.ItemHeight
         };
 
         public TreeListRowsInfo RowsInfo => new TreeListRowsInfo(treeList);

@@ -18,5 +18,8 @@ namespace DevExpress.XtraTreeList.ViewInfo
 
         /// <summary>The strip beside the rows taken by the vertical scroll bar.</summary>
         public Rectangle BeyondScrollSquare { get; internal set; }
+
+        /// <summary>The height of all shown rows.</summary>
+        public int RowsTotalHeight { get; internal set; }
     }
 }

@@ -4,6 +4,7 @@ using telteZo.Modules.DesignChecker.Model;
 using telteZo.Modules.DesignChecker.Rules;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 
 namespace telteZo.Modules.DesignChecker.Findings
 {

@@ -121,7 +121,7 @@ namespace telteZo.Modules.DesignChecker.Rules
                 // Insert theme colors
                 for (int i = 0; i < PowerPointHelpers.SchemeColors.Length; i++)
                 {
-                    OfficeColorFormat ocf = new OfficeColorFormat(PowerPointHelpers.SchemeColors[i], FillLineFont.All);
+                    OfficeColorFormat ocf = new OfficeColorFormat(PowerPointHelpers.SchemeColors[i], FillLineFont.All, false);
                     // Inserting at index i keeps the theme colors first, in scheme order, ahead of
                     // the palette colors in the fix options.
                     allowedColors.Insert(i, ocf);
@@ -280,7 +280,7 @@ namespace telteZo.Modules.DesignChecker.Rules
                                 {
                                     AddOrInsert(invalidColors, ocp.RGB, FillLineFont.Font)
                                         .Add(new ColorFinding(this, msld,
-                                            new OfficeTextRange(mshp.TextRange.TextRange.Characters(start, end - start), false, null, true),
+                                            new OfficeTextRange(mshp.TextRange.TextRange.get_Characters(start, end - start), false, null, true),
                                             ocp, FillLineFont.Font, modelResources.GetString("Text"), "", true));
                                 }
                                 ocp = ocpNew;
@@ -295,7 +295,7 @@ namespace telteZo.Modules.DesignChecker.Rules
                 {
                     AddOrInsert(invalidColors, ocp.RGB, FillLineFont.Font)
                         .Add(new ColorFinding(this, msld,
-                        new OfficeTextRange(mshp.TextRange.TextRange.Characters(start, mshp.TextRange.TextRange.Length - start + 1), false, null, true),
+                        new OfficeTextRange(mshp.TextRange.TextRange.get_Characters(start, mshp.TextRange.TextRange.Length - start + 1), false, null, true),
                         ocp, FillLineFont.Font, modelResources.GetString("Text"), "", true));
                 }
             }

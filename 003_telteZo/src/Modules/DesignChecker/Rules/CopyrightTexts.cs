@@ -18,6 +18,7 @@ using telteZo.Resources.Modules.DesignChecker;
 namespace telteZo.Modules.DesignChecker.Rules
 {
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
     public class CopyrightTexts : Rule
     {
         private static TorviNo modelResources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Model));

@@ -86,7 +86,7 @@ namespace telteZo.Modules.DesignChecker.Rules
                                 // The run covers from its own start up to the start of the
                                 // paragraph that broke it; for example, a start of 1 and a next
                                 // start of 40 give 39 characters.
-                                var to = new OfficeTextRange(textFrame.TextRange.TextRange.Characters(currentStart, paragraphStart - currentStart), textFrame.IsTitle, textFrame.TableShape, true);
+                                var to = new OfficeTextRange(textFrame.TextRange.TextRange.get_Characters(currentStart, paragraphStart - currentStart), textFrame.IsTitle, textFrame.TableShape, true);
                                 var finding = new LineSpacingFinding(this, slide, to, currentFormat, string.Format("{0}: {1}", currentFormat, currentText));
                                 finding.FixOptions = options;
                                 findingsOccurrences.Add(new FixOptionOccurrence(finding, -1, currentFormat));
@@ -107,7 +107,7 @@ namespace telteZo.Modules.DesignChecker.Rules
                         // The final run has no following paragraph, so it extends to the end of
                         // the frame's text; for example, a start of 10 and a length of 50 give 41
                         // characters.
-                        var to = new OfficeTextRange(textFrame.TextRange.TextRange.Characters(currentStart, textFrame.TextRange.TextRange.Length - currentStart + 1), textFrame.IsTitle, textFrame.TableShape, true);
+                        var to = new OfficeTextRange(textFrame.TextRange.TextRange.get_Characters(currentStart, textFrame.TextRange.TextRange.Length - currentStart + 1), textFrame.IsTitle, textFrame.TableShape, true);
                         var finding = new LineSpacingFinding(this, slide, to, currentFormat, string.Format("{0}: {1}", currentFormat, currentText));
                         finding.FixOptions = options;
                         findingsOccurrences.Add(new FixOptionOccurrence(finding, -1, currentFormat));

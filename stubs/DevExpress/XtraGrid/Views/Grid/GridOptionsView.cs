@@ -18,5 +18,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DefaultBoolean ShowVerticalLines { get; set; }
         public NewItemRowPosition NewItemRowPosition { get; set; }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+        public bool ShowDetailButtons { get; set; } = true;
     }
 }

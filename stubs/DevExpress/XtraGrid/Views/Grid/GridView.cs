@@ -37,7 +37,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public BorderStyles BorderStyle { get; set; }
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public string GroupFormat { get; set; } = "";
-        public int GroupCount => 0;
+        public int GroupCount { get; set; }
         public int RowHeight { get; set; } = -1;
 
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
@@ -171,5 +171,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!a.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = a.Appearance.ForeColor;
             if (a.Appearance.Options.UseFont) e.CellStyle.Font = a.Appearance.Font;
         }
+
+        /// <summary>Lays the grid out again and repaints it.</summary>
+        public void LayoutChanged() { GridControl?.PerformLayout(); GridControl?.Invalidate(); }
+
+        public void Invalidate() { GridControl?.Invalidate(); }
+
+        /// <summary>The stand-in keeps no separate layout information; the grid is laid out.</summary>
+        public object GetViewInfo() { GridControl?.PerformLayout(); return null; }
     }
 }
