@@ -3,8 +3,11 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-    public class PopupContainerControl : Panel
+    public class PopupContainerControl : Panel, System.ComponentModel.ISupportInitialize
     {
         public PopupContainerEdit OwnerEdit { get; internal set; }
+
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for DevExpress.XtraTreeList.FilterCondition: a node is shown when its value in the column compares to the value as the condition says.
+// Stands in for DevExpress.XtraTreeList.FilterCondition: a node is hidden when its value in the column compares to the value as the condition says.
 using System;
 using System.Collections;
 

@@ -435,10 +435,10 @@ namespace DevExpress.XtraTreeList
             set { base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.Fixed3D; }
         }
 
-        /// <summary>Shows the nodes that meet every filter condition and hides the others.</summary>
+        /// <summary>Hides the nodes that meet a filter condition and shows the others.</summary>
         public void FilterNodes()
         {
-            foreach (var node in AllNodes().ToList()) node.Visible = FilterConditions.All(c => c.Fits(node));
+            foreach (var node in AllNodes().ToList()) node.Visible = !FilterConditions.Any(c => c.Fits(node));
         }
 
         /// <summary>Creates the handle so the tree's layout exists before it is first shown.</summary>

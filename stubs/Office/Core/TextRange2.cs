@@ -52,7 +52,7 @@ namespace Microsoft.Office.Core
         public MsoLanguageID LanguageID { get => Store.FormatsOf(start, length)[0].LanguageID; set { foreach (var f in Store.FormatsOf(start, length)) f.LanguageID = value; } }
 
         /// <summary>Equation zones; the stand-in keeps no equations, so this is an empty range.</summary>
-        public TextRange2 get_MathZones(int Start = -1, int Length = -1) => new TextRange2(Store, start, 0, TextUnit.None);
+        public TextRange2 get_MathZones(int Start = -1, int Length = -1) => new TextRange2(Store, start, 0, TextUnit.Character);
 
         /// <summary>Copies the text to the Windows clipboard.</summary>
         public void Copy() => System.Windows.Forms.Clipboard.SetText(Text);
@@ -74,14 +74,14 @@ namespace Microsoft.Office.Core
         public TextRange2 get_Paragraphs(int Start = -1, int Length = -1) => Sub(TextUnit.Paragraph)[Start, Length];
         public TextRange2 get_Lines(int Start = -1, int Length = -1) => Sub(TextUnit.Line)[Start, Length];
 
-        /// <summary>Units Start..Start+Length-1 of this range as one range (Start -1: the whole range; Length -1: one unit).</summary>
+        /// <summary>Units Start..Start+Length-1 of this range as one range (Start -1: the whole range, still counted and enumerated by its units; Length -1: one unit).</summary>
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public TextRange2 this[int Start, int Length = -1]
         {
             get
             {
                 if (Start < 0)
-                    return new TextRange2(Store, start, length, TextUnit.None);
+                    return new TextRange2(Store, start, length, unit);
                 var parts = unit == TextUnit.None ? Store.Split(start, length, TextUnit.Character) : Parts;
                 if (Length < 0) Length = 1;
                 if (Start > parts.Count || parts.Count == 0)

@@ -122,6 +122,31 @@ namespace telteZo.Modules.DesignChecker
         private DevExpress.XtraEditors.SimpleButton CheckCompletePresentationButton;
         private DevExpress.XtraEditors.CheckEdit AllCheck;
 
+        public CheckTaskPane()
+        {
+            InitializeComponent();
+            highlights = new List<Highlight>();
+            AddProfileButton = new DXMenuItem("", AddProfileButton_Click);
+            DuplicateProfileButton = new DXMenuItem("", DuplicateProfileButton_Click);
+            RenameProfileButton = new DXMenuItem("", RenameProfileButton_Click);
+            DeleteProfileButton = new DXMenuItem("", DeleteProfileButton_Click);
+            ImportProfileButton = new DXMenuItem("", ImportProfileButton_Click);
+            ExportProfileButton = new DXMenuItem("", ExportProfileButton_Click);
+            ProfileSettingsMenu = new DXPopupMenu();
+            ProfileSettingsMenu.Items.AddRange(new[] { AddProfileButton, DuplicateProfileButton, RenameProfileButton, DeleteProfileButton, ImportProfileButton, ExportProfileButton });
+            ProfileSettingsButton.DropDownControl = ProfileSettingsMenu;
+            SelectedSlidesButton = new DXMenuItem("", SelectedSlidesButton_Click);
+            CompletePresentationButton = new DXMenuItem("", CompletePresentationButton_Click);
+            CheckMenu = new DXPopupMenu();
+            CheckMenu.Items.AddRange(new[] { SelectedSlidesButton, CompletePresentationButton });
+            CheckButton.DropDownControl = CheckMenu;
+            Localize();
+            focusMonitor = new TaskPaneFocusMonitor(this);
+            focusMonitor.GotFocus += FocusMonitor_GotFocus;
+            focusMonitor.LostFocus += FocusMonitor_LostFocus;
+            PowerPointHelpers.PptApp.WindowActivate += PptApp_WindowActivate;
+        }
+
         #region Event Handling
 
         private void PptApp_WindowActivate(Presentation Pres, DocumentWindow Wn)

@@ -27,6 +27,18 @@ namespace telteZo.Modules.DesignChecker
         private static bool showAfterReadingView;
         private static int activeHwnd;
 
+        public DesignChecker()
+        {
+            dict = dict ?? new ConcurrentDictionary<int, CustomTaskPane>();
+            checkInstances = checkInstances ?? new ConcurrentDictionary<int, CheckInstance>();
+            PptApp.PresentationBeforeClose += PptApp_PresentationBeforeClose;
+            PptApp.PresentationCloseFinal += PptApp_PresentationCloseFinal;
+            PptApp.WindowActivate += PptApp_WindowActivate;
+            PptApp.WindowDeactivate += PptApp_WindowDeactivate;
+            PptApp.SlideShowBegin += PptApp_SlideShowBegin;
+            PptApp.SlideShowEnd += PptApp_SlideShowEnd;
+        }
+
         private static void PptApp_PresentationBeforeClose(Presentation Pres, ref bool Cancel)
         {
             // Preview and hidden presentations, a switched-off "checkBeforeClosing" setting, and a
