@@ -40,6 +40,11 @@ namespace Tests.DesignChecker
         /// </summary>
         private void Run(string id, DialogResult answer = DialogResult.None)
         {
+            Run(() => host.Click("telteZo.DesignChecker." + id + "-1"), answer, true);
+        }
+
+        private void Run(Action action, DialogResult answer, bool info)
+        {
             var file = Path.Combine(Paths.Customization, "Check.xml");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "Customization", "Check.xml"), file, true);
             var timer = new Timer { Interval = 50 };
@@ -49,13 +54,13 @@ namespace Tests.DesignChecker
             {
                 AddInHost.WhenFormOpens<telteZo.Forms.Message>(question =>
                 {
-                    AddInHost.WhenFormOpens<telteZo.Forms.Message>(info => info.DialogResult = DialogResult.OK, f => f != question);
+                    if (info) AddInHost.WhenFormOpens<telteZo.Forms.Message>(f => f.DialogResult = DialogResult.OK, f => f != question);
                     question.DialogResult = answer;
                 });
             }
             try
             {
-                host.Click("telteZo.DesignChecker." + id + "-1");
+                action();
             }
             finally
             {
@@ -66,7 +71,9 @@ namespace Tests.DesignChecker
 
         private static Control Find(Control parent, string name) => parent.Controls.Find(name, true)[0];
 
-        private CheckPane Pane => new CheckPane((Control)telteZo.Modules.DesignChecker.DesignChecker.GetCurrentTaskPane().ContentControl);
+        private Control PaneControl => (Control)telteZo.Modules.DesignChecker.DesignChecker.GetCurrentTaskPane().ContentControl;
+
+        private CheckPane Pane => new CheckPane(PaneControl);
 
         /// <summary>
         /// The findings tree of the check pane, and its buttons as the user clicks them.
@@ -119,6 +126,55 @@ namespace Tests.DesignChecker
             Assert.Equal(MsoTextUnderlineType.msoNoUnderline, box.TextFrame2.TextRange.get_Characters(7, 10).Font.UnderlineStyle);
             Pane.Click(finding, "UndoEdit_Button_Caption");
             Assert.Equal(MsoTextUnderlineType.msoUnderlineSingleLine, box.TextFrame2.TextRange.get_Characters(7, 10).Font.UnderlineStyle);
+        }
+
+        [Fact]
+        public void AddProfileStoresItWithEveryRuleInTheUsersCheckXml()
+        {
+            Run("ShowDesignChecker");
+            var menu = (DevExpress.Utils.Menu.DXPopupMenu)((DevExpress.XtraEditors.DropDownButton)Find(PaneControl, "ProfileSettingsButton")).DropDownControl;
+            AddInHost.WhenFormOpens<telteZo.Forms.TextInput>(form =>
+            {
+                Find(form, "InputEdit").Text = "P1";
+                form.DialogResult = DialogResult.OK;
+            });
+            var user = Path.Combine(Paths.User, "Check.xml");
+            try
+            {
+                menu.Items.Cast<DevExpress.Utils.Menu.DXMenuItem>().First(i => i.Caption == "AddProfileButton_Caption").GenerateClickEvent();
+                var profile = System.Xml.Linq.XDocument.Load(user).Root.Element("profile");
+                Assert.Equal("P1", (string)profile.Attribute("name"));
+                Assert.Equal(new[] { "Ovals", "FontUnderline" }, profile.Elements("rule").Select(r => (string)r.Attribute("id")));
+                Assert.Equal("P1", Find(PaneControl, "ProfileCombo").Text);
+            }
+            finally
+            {
+                File.Delete(user);
+            }
+        }
+
+        [Fact]
+        public void ClosingAPresentationOfAStyleWithChecksOffersTheCheckAndStaysOpen()
+        {
+            slide.Shapes.AddShape(MsoAutoShapeType.msoShapeOval, 10, 10, 100, 80);
+            var xStyle = new System.Xml.XmlDocument().CreateElement("style");
+            xStyle.SetAttribute("id", "dc");
+            xStyle.SetAttribute("name", "dc");
+            xStyle.SetAttribute("layoutIndex", "1");
+            telteZo.Styles.StyleManager.Styles["dc"] = new telteZo.Styles.Style(xStyle, false);
+            pres.Tags.Add(telteZo.Styles.StyleManager.STYLE_TAG, "dc");
+            Settings.Write("checkBeforeClosing", true);
+            try
+            {
+                Run(() => pres.Close(), DialogResult.Yes, false);
+            }
+            finally
+            {
+                Settings.Write("checkBeforeClosing", false);
+                telteZo.Styles.StyleManager.Styles.Remove("dc");
+            }
+            Assert.Contains(pres, host.App.Presentations.Cast<Presentation>());
+            Assert.IsType<OvalFinding>(Assert.Single(Pane.Findings));
         }
 
         [Fact]
