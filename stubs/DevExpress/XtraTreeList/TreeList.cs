@@ -423,5 +423,26 @@ namespace DevExpress.XtraTreeList
 
         public void SetFocusedNode(TreeListNode node) { FocusedNode = node; }
         public TreeListColumn TreeViewColumn { get; set; }
+
+        public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit;
+        public List<FilterCondition> FilterConditions { get; } = new List<FilterCondition>();
+        public ScrollVisibility HorzScrollVisibility { get; set; }
+        public int RowHeight { get { return ItemHeight; } set { if (value > 0) ItemHeight = value; } }
+        public int TreeLevelWidth { get { return Indent; } set { Indent = value; } }
+
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
+        {
+            get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? DevExpress.XtraEditors.Controls.BorderStyles.NoBorder : DevExpress.XtraEditors.Controls.BorderStyles.Default; }
+            set { base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.Fixed3D; }
+        }
+
+        /// <summary>Hides the nodes that meet a filter condition and shows the others.</summary>
+        public void FilterNodes()
+        {
+            foreach (var node in AllNodes().ToList()) node.Visible = !FilterConditions.Any(c => c.Fits(node));
+        }
+
+        /// <summary>Creates the handle so the tree's layout exists before it is first shown.</summary>
+        public void ForceInitialize() { CreateControl(); }
     }
 }

@@ -13,6 +13,7 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 namespace telteZo.Modules.DesignChecker
 {
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using Design = Microsoft.Office.Interop.PowerPoint.Design;
     public class DesignChecker : Module
     {
         /// <summary>
@@ -25,6 +26,18 @@ namespace telteZo.Modules.DesignChecker
         private static bool slideShow;
         private static bool showAfterReadingView;
         private static int activeHwnd;
+
+        public DesignChecker()
+        {
+            dict = dict ?? new ConcurrentDictionary<int, CustomTaskPane>();
+            checkInstances = checkInstances ?? new ConcurrentDictionary<int, CheckInstance>();
+            PptApp.PresentationBeforeClose += PptApp_PresentationBeforeClose;
+            PptApp.PresentationCloseFinal += PptApp_PresentationCloseFinal;
+            PptApp.WindowActivate += PptApp_WindowActivate;
+            PptApp.WindowDeactivate += PptApp_WindowDeactivate;
+            PptApp.SlideShowBegin += PptApp_SlideShowBegin;
+            PptApp.SlideShowEnd += PptApp_SlideShowEnd;
+        }
 
         private static void PptApp_PresentationBeforeClose(Presentation Pres, ref bool Cancel)
         {
