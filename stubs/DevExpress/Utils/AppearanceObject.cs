@@ -63,5 +63,12 @@ namespace DevExpress.Utils
         {
             Changed?.Invoke(this, EventArgs.Empty);
         }
+
+        public Font GetFont() => font ?? DefaultFont;
+
+        public Size CalcTextSizeInt(DevExpress.Utils.Drawing.GraphicsCache cache, string s, int width)
+        {
+            return Size.Ceiling(cache.Graphics.MeasureString(s ?? "", GetFont(), width));
+        }
     }
 }

@@ -102,5 +102,7 @@ namespace DevExpress.XtraBars
         }
 
         void IDropDownMenu.ShowDropDown(Control owner, Point location) => ShowPopup(owner.PointToScreen(location));
+
+        public MenuAppearance MenuAppearance { get; } = new MenuAppearance();
     }
 }

@@ -29,7 +29,7 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance => properties.Appearance;
 
         /// <summary>The inner text box; here the editor is the text box itself.</summary>
-        public TextBox MaskBox => this;
+        public TextEdit MaskBox => this;
 
         public virtual object EditValue
         {
@@ -58,6 +58,11 @@ namespace DevExpress.XtraEditors
 
         protected override void OnTextChanged(EventArgs e)
         {
+            var a = new DevExpress.XtraEditors.Controls.ChangingEventArgs(lastText, Text);
+            EditValueChanging?.Invoke(this, a);
+            properties.RaiseEditValueChanging(this, a);
+            if (a.Cancel) { Text = lastText; return; }
+            lastText = Text;
             base.OnTextChanged(e);
             IsModified = true;
             OnEditValueChanged();
@@ -71,5 +76,15 @@ namespace DevExpress.XtraEditors
     
         /// <summary>The value the editor held when editing began.</summary>
         public object OldEditValue { get; set; }
+
+        private string lastText = "";
+
+        public event DevExpress.XtraEditors.Controls.ChangingEventHandler EditValueChanging;
+
+        public int MaskBoxSelectionStart => SelectionStart;
+
+        protected override void OnKeyDown(KeyEventArgs e) { base.OnKeyDown(e); properties.RaiseKeyDown(this, e); }
+        protected override void OnKeyUp(KeyEventArgs e) { base.OnKeyUp(e); properties.RaiseKeyUp(this, e); }
+        protected override void OnLeave(EventArgs e) { base.OnLeave(e); properties.RaiseLeave(this); }
     }
 }

@@ -80,5 +80,7 @@ namespace DevExpress.XtraGrid
             ProcessGridKey?.Invoke(this, e);
             if (!e.Handled) base.OnKeyDown(e);
         }
+
+        public object MenuManager { get; set; }
     }
 }

@@ -139,5 +139,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             BuiltInDocumentProperties.Clear();
             CustomDocumentProperties.Clear();
         }
+
+        /// <summary>The shape whose fill and line new auto shapes get (set by Shape.SetShapesDefaultProperties).</summary>
+        internal Shape DefaultShape;
     }
 }

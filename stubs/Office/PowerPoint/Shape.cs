@@ -421,5 +421,12 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             return c;
         }
+
+        /// <summary>Makes this shape's fill and line the ones the presentation's new shapes get.</summary>
+        public void SetShapesDefaultProperties()
+        {
+            if (Slide != null)
+                Slide.Presentation.DefaultShape = CloneDetached();
+        }
     }
 }

@@ -34,7 +34,13 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Shape AddShape(MsoAutoShapeType Type, float Left, float Top, float Width, float Height)
         {
-            return Add(new Shape(MsoShapeType.msoAutoShape, Left, Top, Width, Height) { AutoShapeType = Type });
+            var s = new Shape(MsoShapeType.msoAutoShape, Left, Top, Width, Height) { AutoShapeType = Type };
+            if (Slide?.Presentation.DefaultShape != null)
+            {
+                s.Fill.CopyFrom(Slide.Presentation.DefaultShape.Fill);
+                s.Line.CopyFrom(Slide.Presentation.DefaultShape.Line);
+            }
+            return Add(s);
         }
 
         public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height)

@@ -21,6 +21,8 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using Shapes = Microsoft.Office.Interop.PowerPoint.Shapes;
 using FillFormat = Microsoft.Office.Interop.PowerPoint.FillFormat;
 using LineFormat = Microsoft.Office.Interop.PowerPoint.LineFormat;
+using Design = Microsoft.Office.Interop.PowerPoint.Design;
+using Designs = Microsoft.Office.Interop.PowerPoint.Designs;
 using ColorFormat = Microsoft.Office.Interop.PowerPoint.ColorFormat;
 using TextFrame = Microsoft.Office.Interop.PowerPoint.TextFrame;
 using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
@@ -1938,7 +1940,7 @@ namespace telteZo.Modules.AgendaWizard
                         Microsoft.Office.Core.TextRange2 shpTextRange = shpTextFrame.TextRange;
                         Microsoft.Office.Core.Font2 shpFont = shpTextRange.Font;
                         Microsoft.Office.Core.FillFormat shpFillFormat = shpFont.Fill;
-                        Microsoft.Office.Core.LineFormat shpLineFormat = shpFont.Line;
+                        LineFormat shpLineFormat = shpFont.Line;
                         if (element.Font.HasAttribute("name"))
                         {
                             string fN = element.Font.GetAttribute("name");

@@ -428,7 +428,7 @@ namespace telteZo.Modules.AgendaWizard
         {
             get
             {
-                switch (field)
+                switch (this.field)
                 {
                     case Field.FreeColumn:
                         return item.FreeColumn;

@@ -10,6 +10,7 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using DevExpress.XtraEditors;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;

@@ -124,6 +124,7 @@ namespace telteZo.Modules.AgendaWizard
     public enum LinkMode
     {
         Delete = 0,
-        Keep = 1
+        Keep = 1,
+        ForceDisplay = 2
     }
 }

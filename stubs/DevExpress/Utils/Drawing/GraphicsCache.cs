@@ -26,5 +26,6 @@ namespace DevExpress.Utils.Drawing
 
         public void Dispose() { }
         public void DrawImage(Image image, Rectangle rect) { Graphics.DrawImage(image, rect); }
+        public void DrawString(string text, Font font, Brush brush, Rectangle rect, StringFormat format) { Graphics.DrawString(text, font, brush, rect, format); }
     }
 }

@@ -59,5 +59,16 @@ namespace DevExpress.XtraEditors.Repository
         {
             EditValueChanged?.Invoke(sender, EventArgs.Empty);
         }
+
+        public event System.Windows.Forms.KeyEventHandler KeyDown;
+        public event System.Windows.Forms.KeyEventHandler KeyUp;
+        public event EventHandler Leave;
+        public event DevExpress.XtraEditors.Controls.ChangingEventHandler EditValueChanging;
+
+        /// <summary>Called by an editor using this item: passes its key, leave and changing events on.</summary>
+        internal void RaiseKeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(sender, e);
+        internal void RaiseKeyUp(object sender, System.Windows.Forms.KeyEventArgs e) => KeyUp?.Invoke(sender, e);
+        internal void RaiseLeave(object sender) => Leave?.Invoke(sender, EventArgs.Empty);
+        internal void RaiseEditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e) => EditValueChanging?.Invoke(sender, e);
     }
 }

@@ -29,5 +29,9 @@ namespace DevExpress.XtraEditors.Repository
         public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();
         public object ValueChecked { get; set; } = true;
         public object ValueUnchecked { get; set; } = false;
+
+        public event System.EventHandler CheckedChanged;
+
+        internal void RaiseCheckedChanged(object sender) => CheckedChanged?.Invoke(sender, System.EventArgs.Empty);
     }
 }

@@ -53,5 +53,8 @@ namespace DevExpress.XtraGrid.Columns
         }
 
         public override string ToString() => GetCaption();
+
+        /// <summary>The editor the column's cells use: its own, else a text editor.</summary>
+        public RepositoryItem RealColumnEdit => ColumnEdit ?? new RepositoryItemTextEdit();
     }
 }

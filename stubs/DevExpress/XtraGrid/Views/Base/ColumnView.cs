@@ -26,7 +26,15 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumnCollection Columns { get; }
         public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
         public Control ActiveEditor => GridControl?.EditingControl;
-        public GridColumn FocusedColumn => GridControl?.CurrentCell == null ? null : GridControl.Columns[GridControl.CurrentCell.ColumnIndex].Tag as GridColumn;
+        public GridColumn FocusedColumn
+        {
+            get { return GridControl?.CurrentCell == null ? null : GridControl.Columns[GridControl.CurrentCell.ColumnIndex].Tag as GridColumn; }
+            set
+            {
+                var c = ColumnOf(value);
+                if (c != null && GridControl.Rows.Count > 0) GridControl.CurrentCell = GridControl.Rows[Math.Max(0, FocusedRowHandle)].Cells[c.Index];
+            }
+        }
 
         public int RowCount => GridControl == null ? 0 : GridControl.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow);
 
@@ -146,7 +154,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 dc.HeaderText = c.OptionsColumn.ShowCaption ? c.GetCaption() : "";
                 dc.Width = Math.Max(c.MinWidth, c.Width);
                 dc.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly;
-                dc.SortMode = c.OptionsColumn.AllowSort ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
+                dc.SortMode = c.OptionsColumn.AllowSort != DefaultBoolean.False ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
                 dc.Resizable = c.OptionsColumn.AllowSize && !c.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
                 dc.ToolTipText = c.ToolTip;
                 dc.Tag = c;
@@ -192,6 +200,12 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (!a.Valid) { e.Cancel = true; g.Rows[e.RowIndex].ErrorText = a.ErrorText; }
                 else g.Rows[e.RowIndex].ErrorText = "";
             };
+            g.CurrentCellDirtyStateChanged += (s, e) =>
+            {
+                if (!g.IsCurrentCellDirty || !((g.Columns[g.CurrentCell.ColumnIndex].Tag as GridColumn)?.ColumnEdit is RepositoryItemCheckEdit ce)) return;
+                g.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                ce.RaiseCheckedChanged(g);
+            };
             g.EditingControlShowing += (s, e) => ShownEditor?.Invoke(this, EventArgs.Empty);
             g.CellEndEdit += (s, e) => HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
@@ -206,5 +220,7 @@ namespace DevExpress.XtraGrid.Views.Base
             focused = now;
             FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, now));
         }
+
+        public int DataRowCount => RowCount;
     }
 }

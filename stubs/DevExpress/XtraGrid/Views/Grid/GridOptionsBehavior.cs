@@ -9,5 +9,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowAddRows { get; set; } = true;
         public bool AutoExpandAllGroups { get; set; }
         public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
+        public bool AutoPopulateColumns { get; set; } = true;
     }
 }

@@ -171,5 +171,15 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!a.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = a.Appearance.ForeColor;
             if (a.Appearance.Options.UseFont) e.CellStyle.Font = a.Appearance.Font;
         }
+
+        public bool IsEditing => GridControl != null && GridControl.IsCurrentCellInEditMode;
+
+        public void LayoutChanged() { GridControl?.Invalidate(); }
+
+        public int CalcColumnBestWidth(GridColumn column)
+        {
+            var shown = ColumnOf(column);
+            return shown == null ? column.Width : shown.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true);
+        }
     }
 }
