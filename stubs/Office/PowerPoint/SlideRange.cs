@@ -52,8 +52,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void MoveTo(int toPos)
         {
-            foreach (var s in Items.AsEnumerable().Reverse())
-                s.MoveTo(toPos);
+            // The slides keep their order and start at toPos, as far as the deck's end allows.
+            int count = First.Presentation.Slides.Items.Count;
+            for (int i = 0; i < Items.Count; i++)
+                Items[i].MoveTo(System.Math.Min(toPos + i, count));
         }
 
         public void Copy() => Clipboard.SetSlides(Items);

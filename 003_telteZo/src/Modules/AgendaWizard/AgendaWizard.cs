@@ -19,6 +19,13 @@ namespace telteZo.Modules.AgendaWizard
     public class AgendaWizard : Module
     {
         private static bool initialized;
+
+        public AgendaWizard()
+        {
+            if (initialized) return;
+            initialized = true;
+            PowerPointHelpers.PptApp.PresentationBeforeSave += AgendaWizard_PresentationBeforeSave;
+        }
         /// <summary>
         /// Unknown ids are ignored.
         /// </summary>
