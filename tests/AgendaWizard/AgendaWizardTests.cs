@@ -1,7 +1,14 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Core;
+using telteZo.Modules.AgendaWizard;
 using Tests.Start;
 using Xunit;
 
@@ -89,6 +96,71 @@ namespace Tests.AgendaWizard
             pres.Slides[2].Shapes.Title.TextFrame.TextRange.Text = "Topic";
             host.Click("telteZo.AgendaWizard.UpdateIndicators-1");
             Assert.Equal("1 | Topic", pres.Slides[2].Shapes.Title.TextFrame.TextRange.Text);
+        }
+
+        /// <summary>The style's agenda layout: item number and topic columns, one case per level.</summary>
+        private const string Layouts = "<rendavo><layouts><layout id=\"L\" name=\"Standard\">"
+            + "<agenda name=\"Agenda\" title=\"Agenda\" createBackupSlide=\"0\"/>"
+            + "<position left=\"50\" top=\"100\" width=\"600\" height=\"350\"/>"
+            + "<settings customLayoutIndex=\"3\" itemNoFormats=\"{1}¦{1}.{2}\"/>"
+            + "<standard><font name=\"Arial\" size=\"14\"/></standard>"
+            + "<columns><column field=\"itemno\" fixedWidth=\"30\"/><column field=\"topic\" minWidth=\"200\"/>"
+            + "<column field=\"responsible\" checked=\"0\"/><column field=\"freecolumn\" checked=\"0\"/>"
+            + "<column field=\"timeslot\" checked=\"0\"/><column field=\"pageno\" checked=\"0\"/></columns>"
+            + "<cases><case level=\"1\"><element field=\"itemno\" type=\"textbox\"/><element field=\"topic\" type=\"textbox\"/></case>"
+            + "<case level=\"1\" selected=\"1\"><element field=\"itemno\" type=\"textbox\"/><element field=\"topic\" type=\"textbox\"><font bold=\"1\"/></element></case></cases>"
+            + "</layout></layouts></rendavo>";
+
+        private static T Find<T>(Control form, string name) where T : Control => form.Controls.Find(name, true).OfType<T>().Single();
+
+        /// <summary>
+        /// Runs the command with AgendaWizard.xml in the customization folder; the style choices
+        /// (no style is set) are cancelled, and the wizard is filled in by the action.
+        /// </summary>
+        private void RunWizard(string id, Action<AgendaWizardForm> fill)
+        {
+            var file = Path.Combine(Paths.Customization, "AgendaWizard.xml");
+            File.WriteAllText(file, Layouts);
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) => System.Windows.Forms.Application.OpenForms.OfType<telteZo.Styles.SelectStyleForm>().FirstOrDefault(f => f.Visible)?.Close();
+            timer.Start();
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => form.DialogResult = DialogResult.OK);
+            AddInHost.WhenFormOpens(fill);
+            try
+            {
+                host.Click("telteZo.AgendaWizard." + id + "-1");
+            }
+            finally
+            {
+                timer.Dispose();
+                File.Delete(file);
+            }
+        }
+
+        private static TextRange[] Topics(Slide slide) => slide.Shapes.Cast<Shape>().Where(s => s.Tags["rendavo_agendaWizard"].EndsWith("_Topic")).OrderBy(s => s.Top).Select(s => s.TextFrame.TextRange).ToArray();
+
+        [Fact]
+        public void TheWizardCreatesAnAgendaSlidePerItem()
+        {
+            var pres = NewPresentation(2);
+            pres.Slides[1].Select();
+            RunWizard("ShowAgendaWizard", form =>
+            {
+                var view = (GridView)Find<GridControl>(form, "Contents").MainView;
+                foreach (var topic in new[] { "Intro", "Plan" })
+                {
+                    view.AddNewRow();
+                    view.SetRowCellValue(view.FocusedRowHandle, "Topic", topic);
+                }
+                Find<SimpleButton>(form, "OkButton").PerformClick();
+            });
+            // One agenda slide per item at the end; each lists both topics and shows its own in bold.
+            var agendaSlides = pres.Slides.Cast<Slide>().Where(s => s.Tags["rendavo_slideID"] != "").ToList();
+            Assert.Equal(new[] { 3, 4 }, agendaSlides.Select(s => s.SlideIndex));
+            Assert.Equal(new[] { "Intro", "Plan" }, Topics(agendaSlides[1]).Select(t => t.Text));
+            Assert.Equal(new[] { "Intro" }, Topics(agendaSlides[0]).Where(t => t.Font.Bold == MsoTriState.msoTrue).Select(t => t.Text));
+            Assert.Equal(new[] { "Plan" }, Topics(agendaSlides[1]).Where(t => t.Font.Bold == MsoTriState.msoTrue).Select(t => t.Text));
+            Assert.Contains("topic=\"Plan\"", pres.Tags["rendavo_AgendaWizard"]);
         }
     }
 }

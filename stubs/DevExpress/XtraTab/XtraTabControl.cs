@@ -60,7 +60,8 @@ namespace DevExpress.XtraTab
         public XtraTabPage SelectedTabPage
         {
             get { return SelectedTab as XtraTabPage; }
-            set { SelectedTab = value; }
+            // Before the handle exists the WinForms control raises no change, so the page change is raised here too.
+            set { SelectedTab = value; RaisePageChanged(); }
         }
 
         public int SelectedTabPageIndex
@@ -94,6 +95,11 @@ namespace DevExpress.XtraTab
         {
             if (syncing) return;
             base.OnSelectedIndexChanged(e);
+            RaisePageChanged();
+        }
+
+        private void RaisePageChanged()
+        {
             var page = SelectedTabPage;
             if (page == lastPage) return;
             var prev = lastPage;

@@ -146,10 +146,14 @@ namespace DevExpress.XtraGrid.Views.Base
             var g = GridControl;
             if (g == null || syncing) return;
             syncing = true;
-            g.Columns.Clear();
-            foreach (var c in Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex))
+            var shown = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+            // The same columns in the same order are updated in place, so the rows and the current cell stay.
+            bool same = g.Columns.Count == shown.Count && shown.Select((c, i) => g.Columns[i].Tag == c).All(x => x);
+            if (!same) g.Columns.Clear();
+            for (int i = 0; i < shown.Count; i++)
             {
-                DataGridViewColumn dc = c.ColumnEdit is RepositoryItemCheckEdit ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+                var c = shown[i];
+                DataGridViewColumn dc = same ? g.Columns[i] : c.ColumnEdit is RepositoryItemCheckEdit ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
                 dc.DataPropertyName = c.FieldName;
                 dc.HeaderText = c.OptionsColumn.ShowCaption ? c.GetCaption() : "";
                 dc.Width = Math.Max(c.MinWidth, c.Width);
@@ -158,7 +162,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 dc.Resizable = c.OptionsColumn.AllowSize && !c.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
                 dc.ToolTipText = c.ToolTip;
                 dc.Tag = c;
-                g.Columns.Add(dc);
+                if (!same) g.Columns.Add(dc);
             }
             syncing = false;
         }

@@ -79,10 +79,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void AddNewRow()
         {
-            if (GridControl?.DataSource is System.Collections.IList && GridControl.BaseBindingSource() is BindingSource b)
+            if (GridControl?.BaseBindingSource() is IBindingList b)
             {
+                // Mono's grid fails to add a bound row while it shows its own new-item row, so that row is hidden meanwhile.
+                bool newItemRow = GridControl.AllowUserToAddRows;
+                GridControl.AllowUserToAddRows = false;
                 b.AddNew();
-                int h = GridControl.Rows.Count - 1;
+                GridControl.AllowUserToAddRows = newItemRow;
+                int h = b.Count - 1;
                 FocusedRowHandle = h;
                 InitNewRow?.Invoke(this, new InitNewRowEventArgs(h));
             }
