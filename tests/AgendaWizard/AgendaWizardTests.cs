@@ -61,6 +61,19 @@ namespace Tests.AgendaWizard
             Assert.Equal("1,3,5,6,2,4", Order(pres));
         }
 
+        [Fact]
+        public void HiddenSlidesBehindTheBackupSlideStay()
+        {
+            var pres = NewPresentation(6);
+            pres.Tags.Add("RENDAVO_AGENDAWIZARD", "<rendavo><contents><agenda backupSlideId=\"B\"/></contents></rendavo>");
+            pres.Slides[5].Tags.Add("rendavo_slideId", "B");
+            pres.Slides[2].SlideShowTransition.Hidden = MsoTriState.msoTrue;
+            pres.Slides[6].SlideShowTransition.Hidden = MsoTriState.msoTrue;
+            pres.Slides[1].Select();
+            host.Click("telteZo.AgendaWizard.MoveAllHiddenSlidesToEndOfPresentation-1");
+            Assert.Equal("1,3,4,5,6,2", Order(pres));
+        }
+
         private const string Id1 = "11111111-1111-1111-1111-111111111111";
 
         /// <summary>Four slides; slide 1 is the agenda slide of the one item "Intro".</summary>
@@ -161,6 +174,64 @@ namespace Tests.AgendaWizard
             Assert.Equal(new[] { "Intro" }, Topics(agendaSlides[0]).Where(t => t.Font.Bold == MsoTriState.msoTrue).Select(t => t.Text));
             Assert.Equal(new[] { "Plan" }, Topics(agendaSlides[1]).Where(t => t.Font.Bold == MsoTriState.msoTrue).Select(t => t.Text));
             Assert.Contains("topic=\"Plan\"", pres.Tags["rendavo_AgendaWizard"]);
+        }
+
+        [Fact]
+        public void IndicatorsAreNotUpdatedWithoutTheirTag()
+        {
+            var pres = AgendaDeck("<indicators><indicator type=\"4\" layoutPattern=\".*\"/></indicators>", "createIndicators=\"1\"");
+            pres.Slides[2].Shapes.Title.TextFrame.TextRange.Text = "Topic";
+            bool told = false;
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { told = true; form.DialogResult = DialogResult.OK; });
+            host.Click("telteZo.AgendaWizard.UpdateIndicators-1");
+            Assert.True(told);
+            Assert.Equal("Topic", pres.Slides[2].Shapes.Title.TextFrame.TextRange.Text);
+        }
+
+        [Fact]
+        public void AnAgendaOfThisAddInIsNotConverted()
+        {
+            var pres = AgendaDeck("", "");
+            pres.Slides[2].Tags.Add("VCTAGENDAPAGE", "1");
+            bool told = false;
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { told = true; form.DialogResult = DialogResult.OK; });
+            host.Click("telteZo.AgendaWizard.Convert3rdPartyAgenda-1");
+            Assert.True(told);
+            Assert.Equal("1", pres.Slides[2].Tags["VCTAGENDAPAGE"]);
+        }
+
+        [Fact]
+        public void AThirdPartyAgendaIsConvertedWithLevelsFromItsIndents()
+        {
+            var pres = NewPresentation(3);
+            foreach (int page in new[] { 1, 3 })
+            {
+                var slide = pres.Slides[page];
+                slide.Tags.Add("VCTAGENDAPAGE", page.ToString());
+                slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Name = "VctAgFrame";
+                int item = 0;
+                foreach (var indent in new[] { 0f, 18f, 0f })
+                {
+                    var box = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 50, 100 + 30 * item, 300, 20);
+                    box.Tags.Add("VCTAGENDAITEM", (++item).ToString());
+                    box.Tags.Add("VCTAGENDATEXTPOS", "Topic " + item);
+                    box.TextFrame2.TextRange.Text = "Topic " + item;
+                    box.TextFrame2.TextRange.ParagraphFormat.LeftIndent = indent;
+                }
+            }
+            pres.Slides[1].Select();
+            RunWizard("Convert3rdPartyAgenda", form => form.DialogResult = DialogResult.Cancel);
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml(pres.Tags["rendavo_AgendaWizard"]);
+            var items = xml.SelectNodes("//items/item").Cast<System.Xml.XmlElement>().ToList();
+            Assert.Equal("Topic 1,Topic 2,Topic 3", string.Join(",", items.Select(i => i.GetAttribute("topic"))));
+            Assert.Equal("1,2,1", string.Join(",", items.Select(i => i.GetAttribute("level"))));
+            Assert.Equal(items[0].GetAttribute("id"), items[1].GetAttribute("parentId"));
+            Assert.Equal("1,0,1", string.Join(",", items.Select(i => i.GetAttribute("generateAgendaSlide"))));
+            // The agenda pages are tagged with their items' slide ids and lose the third-party shapes.
+            Assert.Equal(items[2].GetAttribute("agendaSlideId"), pres.Slides[3].Tags["RENDAVO_SLIDEID"]);
+            Assert.DoesNotContain(pres.Slides[1].Shapes.Cast<Shape>(), s => s.Name == "VctAgFrame" || s.Tags["VCTAGENDAITEM"] != "");
+            Assert.Equal("", pres.Slides[1].Tags["VCTAGENDAPAGE"]);
         }
     }
 }
