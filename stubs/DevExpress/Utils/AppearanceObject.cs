@@ -98,5 +98,12 @@ namespace DevExpress.Utils
         {
             return Size.Ceiling(graphics.MeasureString(text, Font, width));
         }
+
+        public Font GetFont() => font ?? DefaultFont;
+
+        public Size CalcTextSizeInt(DevExpress.Utils.Drawing.GraphicsCache cache, string s, int width)
+        {
+            return Size.Ceiling(cache.Graphics.MeasureString(s ?? "", GetFont(), width));
+        }
     }
 }

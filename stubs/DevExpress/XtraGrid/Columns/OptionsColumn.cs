@@ -9,7 +9,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowSize { get; set; } = true;
         public DevExpress.Utils.DefaultBoolean AllowGroup { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public bool AllowMove { get; set; } = true;
-        public bool AllowMerge { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowMerge { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public bool AllowShowHide { get; set; } = true;
         public bool AllowIncrementalSearch { get; set; } = true;
         public bool FixedWidth { get; set; }

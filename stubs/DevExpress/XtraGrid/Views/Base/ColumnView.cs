@@ -29,7 +29,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumn FocusedColumn
         {
             get { return GridControl?.CurrentCell == null ? null : GridControl.Columns[GridControl.CurrentCell.ColumnIndex].Tag as GridColumn; }
-            set { var dc = GridControl?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == value); if (GridControl?.CurrentRow != null && dc != null && dc.Visible) GridControl.CurrentCell = GridControl.CurrentRow.Cells[dc.Index]; }
+            set
+            {
+                var c = ColumnOf(value);
+                if (c != null && GridControl.Rows.Count > 0) GridControl.CurrentCell = GridControl.Rows[Math.Max(0, FocusedRowHandle)].Cells[c.Index];
+            }
         }
 
         public int RowCount => GridControl == null ? 0 : GridControl.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow);
@@ -142,10 +146,14 @@ namespace DevExpress.XtraGrid.Views.Base
             var g = GridControl;
             if (g == null || syncing) return;
             syncing = true;
-            g.Columns.Clear();
-            foreach (var c in Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex))
+            var shown = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+            // The same columns in the same order are updated in place, so the rows and the current cell stay.
+            bool same = g.Columns.Count == shown.Count && shown.Select((c, i) => g.Columns[i].Tag == c).All(x => x);
+            if (!same) g.Columns.Clear();
+            for (int i = 0; i < shown.Count; i++)
             {
-                DataGridViewColumn dc = c.ColumnEdit is RepositoryItemCheckEdit ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+                var c = shown[i];
+                DataGridViewColumn dc = same ? g.Columns[i] : c.ColumnEdit is RepositoryItemCheckEdit ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
                 dc.DataPropertyName = c.FieldName;
                 dc.HeaderText = c.OptionsColumn.ShowCaption ? c.GetCaption() : "";
                 dc.Width = Math.Max(c.MinWidth, c.Width);
@@ -154,7 +162,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 dc.Resizable = c.OptionsColumn.AllowSize && !c.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
                 dc.ToolTipText = c.ToolTip;
                 dc.Tag = c;
-                g.Columns.Add(dc);
+                if (!same) g.Columns.Add(dc);
             }
             syncing = false;
         }
@@ -196,6 +204,12 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (!a.Valid) { e.Cancel = true; g.Rows[e.RowIndex].ErrorText = a.ErrorText; }
                 else g.Rows[e.RowIndex].ErrorText = "";
             };
+            g.CurrentCellDirtyStateChanged += (s, e) =>
+            {
+                if (!g.IsCurrentCellDirty || !((g.Columns[g.CurrentCell.ColumnIndex].Tag as GridColumn)?.ColumnEdit is RepositoryItemCheckEdit ce)) return;
+                g.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                ce.RaiseCheckedChanged(g);
+            };
             g.EditingControlShowing += (s, e) => ShownEditor?.Invoke(this, EventArgs.Empty);
             g.CellEndEdit += (s, e) => HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
@@ -210,5 +224,7 @@ namespace DevExpress.XtraGrid.Views.Base
             focused = now;
             FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, now));
         }
+
+        public int DataRowCount => RowCount;
     }
 }
