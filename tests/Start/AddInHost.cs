@@ -43,6 +43,33 @@ namespace Tests.Start
             RibbonXml = AddIn.GetCustomUI("Microsoft.PowerPoint.Presentation");
             AddIn.CTPFactoryAvailable(new TaskPaneFactory());
             AddIn.OnStartupComplete(ref custom);
+            watchdog.Tick += (s, e) => CloseStrayDialogs();
+            watchdog.Start();
+        }
+
+        private readonly Timer watchdog = new Timer { Interval = 1000 };
+
+        private static readonly System.Collections.Generic.Dictionary<Form, DateTime> dialogsSeen = new System.Collections.Generic.Dictionary<Form, DateTime>();
+
+        /// <summary>
+        /// A dialog that a test left open for a minute is closed (and named on the console), so a
+        /// test that misses its dialog fails instead of holding up the run.
+        /// </summary>
+        private static void CloseStrayDialogs()
+        {
+            foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+            {
+                if (!dialogsSeen.TryGetValue(form, out var seen))
+                {
+                    dialogsSeen[form] = DateTime.Now;
+                }
+                else if (DateTime.Now - seen > TimeSpan.FromSeconds(60))
+                {
+                    Console.WriteLine("Stray dialog closed: " + form.GetType().FullName);
+                    dialogsSeen.Remove(form);
+                    form.DialogResult = DialogResult.Cancel;
+                }
+            }
         }
 
         /// <summary>
