@@ -181,5 +181,8 @@ namespace DevExpress.XtraEditors
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             properties.RaiseEditValueChanged(this);
         }
+
+        /// <summary>The dropdown's window: below the editor, as wide as it and DropDownHeight high.</summary>
+        public Form GetPopupEditForm() => new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Bounds = new System.Drawing.Rectangle(PointToScreen(new System.Drawing.Point(0, Height)), new System.Drawing.Size(Width, DropDownHeight)) };
     }
 }

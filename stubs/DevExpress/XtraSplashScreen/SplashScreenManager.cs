@@ -24,7 +24,7 @@ namespace DevExpress.XtraSplashScreen
         /// <summary>The manager whose form is shown now.</summary>
         public static SplashScreenManager Default { get; private set; }
 
-        public static int ClosingDelay { get; set; }
+        public int ClosingDelay { get; set; }
 
         public Form ActiveSplashForm { get; private set; }
         public bool IsSplashFormVisible => ActiveSplashForm != null && ActiveSplashForm.Visible;

@@ -6,13 +6,13 @@ namespace Microsoft.Office.Interop.Excel
         internal Font(object parent) { Parent = parent; }
 
         public dynamic Parent { get; }
-        public object Name { get; set; } = "Calibri";
-        public object Size { get; set; } = 11.0;
-        public object Bold { get; set; } = false;
-        public object Italic { get; set; } = false;
-        public object Underline { get; set; } = -4142;
-        public object Subscript { get; set; } = false;
-        public object Superscript { get; set; } = false;
-        public object Color { get; set; } = 0;
+        public dynamic Name { get; set; } = "Calibri";
+        public dynamic Size { get; set; } = 11.0;
+        public dynamic Bold { get; set; } = false;
+        public dynamic Italic { get; set; } = false;
+        public dynamic Underline { get; set; } = -4142;
+        public dynamic Subscript { get; set; } = false;
+        public dynamic Superscript { get; set; } = false;
+        public dynamic Color { get; set; } = 0;
     }
 }

@@ -123,7 +123,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Text => Convert.ToString(sheet.Grid[r1, c1], System.Globalization.CultureInfo.CurrentCulture) ?? "";
 
-        public Characters Characters(object Start = null, object Length = null) => new Characters(this);
+        public Characters Characters => new Characters(this);
 
         public object Clear()
         {

@@ -30,7 +30,7 @@ namespace Microsoft.Office.Interop.Excel
             Saved = true;
         }
 
-        public void Close(object SaveChanges = null, object Filename = null)
+        public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
         {
             IsClosed = true;
             Application.Workbooks.Items.Remove((Workbook)this);

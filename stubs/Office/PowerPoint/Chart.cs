@@ -49,6 +49,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             var address = Source.Split('!')[Source.Split('!').Length - 1].Replace("$", "").Split(':');
             int[] a = CellOf(address[0]), b = address.Length > 1 ? CellOf(address[1]) : a;
             Region = new[] { a[0], a[1], b[0], b[1] };
+            ByRows = PlotBy is Microsoft.Office.Interop.Excel.XlRowCol by && by == Microsoft.Office.Interop.Excel.XlRowCol.xlRows;
+            SeriesCollectionItems = new SeriesCollection(this);
         }
 
         private static int[] CellOf(string s)
@@ -76,6 +78,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public dynamic Axes(object Type = null, XlAxisGroup AxisGroup = XlAxisGroup.xlPrimary)
         {
+            if (Type == null || Type == System.Type.Missing)
+                return new Axes(this);
             var type = Type is XlAxisType t ? t : XlAxisType.xlValue;
             string key = type + "/" + AxisGroup;
             if (!axes.TryGetValue(key, out var axis))
@@ -96,5 +100,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             foreach (Series s in SeriesCollectionItems)
                 s.ApplyDataLabels(Type);
         }
+
+        /// <summary>Whether each series is a row of the data block (SetSourceData by xlRows) rather than a column.</summary>
+        internal bool ByRows;
     }
 }

@@ -20,7 +20,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public dynamic Parent => chart;
-        public string Name { get => Convert.ToString(chart.Data[chart.FirstRow, Column]); set => chart.Data[chart.FirstRow, Column] = value; }
+        public string Name { get => Convert.ToString(At(chart.ByRows ? chart.FirstColumn : chart.FirstRow)); set => SetAt(chart.ByRows ? chart.FirstColumn : chart.FirstRow, value); }
         public Microsoft.Office.Core.XlChartType ChartType { get => chartType ?? chart.ChartType; set => chartType = value; }
         /// <summary>The gallery type of the series (xlColumn, xlPie, ...), from its chart type unless set.</summary>
         public int Type { get => type ?? GalleryOf(ChartType); set => type = value; }
@@ -49,23 +49,23 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
         }
 
-        private IEnumerable<int> Rows => Enumerable.Range(chart.FirstRow + 1, Math.Max(0, chart.LastRow - chart.FirstRow));
+        private IEnumerable<int> Rows => chart.ByRows ? Enumerable.Range(chart.FirstColumn + 1, Math.Max(0, chart.LastColumn - chart.FirstColumn)) : Enumerable.Range(chart.FirstRow + 1, Math.Max(0, chart.LastRow - chart.FirstRow));
 
         /// <summary>The values, 1-based, as a chart gives them.</summary>
         public dynamic Values
         {
-            get => ToArray(Rows.Select(r => chart.Data[r, Column]).ToArray());
+            get => ToArray(Rows.Select(At).ToArray());
             set
             {
-                int r = chart.FirstRow + 1;
+                int r = (chart.ByRows ? chart.FirstColumn : chart.FirstRow) + 1;
                 foreach (var v in (System.Collections.IEnumerable)value)
-                    chart.Data[r++, Column] = v;
+                    SetAt(r++, v);
             }
         }
 
         public dynamic XValues
         {
-            get => ToArray(Rows.Select(r => chart.Data[r, chart.FirstColumn]).ToArray());
+            get => ToArray(Rows.Select(r => chart.ByRows ? chart.Data[chart.FirstRow, r] : chart.Data[r, chart.FirstColumn]).ToArray());
             set
             {
                 int r = chart.FirstRow + 1;
@@ -125,6 +125,17 @@ namespace Microsoft.Office.Interop.PowerPoint
             int[] types = { -4100, -4099, -4102, -4098, -4101, 3, 2, 4, 5, -4120, 1, -4169, -4151, 15 };
             var i = System.Array.FindIndex(prefixes, name.StartsWith);
             return i < 0 ? (int)chartType : types[i];
+        }
+
+        /// <summary>The cell at position p along this series (a row of a column series, a column of a row series).</summary>
+        private object At(int p) => chart.ByRows ? chart.Data[Column, p] : chart.Data[p, Column];
+
+        private void SetAt(int p, object value)
+        {
+            if (chart.ByRows)
+                chart.Data[Column, p] = value;
+            else
+                chart.Data[p, Column] = value;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal SeriesCollection(Chart chart) { this.chart = chart; }
 
-        private List<int> Columns => Enumerable.Range(chart.FirstColumn + 1, Math.Max(0, chart.LastColumn - chart.FirstColumn)).Where(c => !Deleted.Contains(c)).ToList();
+        private List<int> Columns => (chart.ByRows ? Enumerable.Range(chart.FirstRow + 1, Math.Max(0, chart.LastRow - chart.FirstRow)) : Enumerable.Range(chart.FirstColumn + 1, Math.Max(0, chart.LastColumn - chart.FirstColumn))).Where(c => !Deleted.Contains(c)).ToList();
 
         public int Count => Columns.Count;
 
@@ -24,7 +24,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             var cols = Columns;
             int col;
             if (Index is string name)
-                col = cols.FirstOrDefault(c => Convert.ToString(chart.Data[chart.FirstRow, c]) == name);
+                col = cols.FirstOrDefault(c => Convert.ToString(chart.ByRows ? chart.Data[c, chart.FirstColumn] : chart.Data[chart.FirstRow, c]) == name);
             else
             {
                 int i = Convert.ToInt32(Index);

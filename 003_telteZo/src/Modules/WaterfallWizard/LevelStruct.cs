@@ -1,6 +1,7 @@
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using static System.Windows.Forms.AxHost;

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
+using Point = System.Drawing.Point;
 
 
 namespace telteZo.Modules.WaterfallWizard

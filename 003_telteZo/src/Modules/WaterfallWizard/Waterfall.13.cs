@@ -17,6 +17,7 @@ using System.Diagnostics.Eventing;
 using System.Security.Policy;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Point = System.Drawing.Point;
 
 namespace telteZo.Modules.WaterfallWizard {
 	public partial class Waterfall {

@@ -842,14 +842,14 @@ namespace telteZo.Modules.WaterfallWizard
                 case LegendPosition.LeftBottom:
                 case LegendPosition.TopLeft:
                 case LegendPosition.BottomLeft:
-                    res.X = cArea.Left;
+                    res.X = (float)cArea.Left;
                     break;
                 case LegendPosition.Right:
                 case LegendPosition.RightTop:
                 case LegendPosition.RightBottom:
                 case LegendPosition.TopRight:
                 case LegendPosition.BottomRight:
-                    res.X = cArea.Left + cArea.Width - res.Width;
+                    res.X = (float)(cArea.Left + cArea.Width) - res.Width;
                     break;
                 case LegendPosition.Top:
                 case LegendPosition.Bottom:
@@ -864,7 +864,7 @@ namespace telteZo.Modules.WaterfallWizard
                 case LegendPosition.TopRight:
                 case LegendPosition.LeftTop:
                 case LegendPosition.RightTop:
-                    res.Y = cArea.Top;
+                    res.Y = (float)cArea.Top;
                     break;
                 case LegendPosition.Bottom:
                 case LegendPosition.BottomLeft:
@@ -873,7 +873,7 @@ namespace telteZo.Modules.WaterfallWizard
                 case LegendPosition.RightBottom:
                     // Bottom positions are raised by a zoom-scaled offset of 4 so the legend does
                     // not sit flush on the chart area edge.
-                    res.Y = cArea.Top + cArea.Height - res.Height - offset;
+                    res.Y = (float)(cArea.Top + cArea.Height) - res.Height - offset;
                     break;
                 case LegendPosition.Left:
                 case LegendPosition.Right:

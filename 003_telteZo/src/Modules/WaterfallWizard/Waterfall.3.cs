@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Xml;
 using telteZo.Helpers;
 using Point = System.Drawing.Point;
+using FillFormat = Microsoft.Office.Interop.PowerPoint.FillFormat;
 
 namespace telteZo.Modules.WaterfallWizard
 {

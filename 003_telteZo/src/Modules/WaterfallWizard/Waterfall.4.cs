@@ -71,7 +71,7 @@ namespace telteZo.Modules.WaterfallWizard
 				{
 					var dis = (chartType == ChartType.Column) ? shape.Top - area.Top :
 						(area.Left + area.Width) - (shape.Left + shape.Width);
-					if (dis > 0 && dis < distMin) distMin = dis;
+					if (dis > 0 && dis < distMin) distMin = (float)dis;
 				}
 				Marshal.ReleaseComObject(shape);
 			}
@@ -118,7 +118,7 @@ namespace telteZo.Modules.WaterfallWizard
 					var dis = (chartType == ChartType.Column)
 						? (area.InsideTop + area.InsideHeight) - (shape.Top + shape.Height)
 						: shape.Left - area.InsideLeft;
-					if (dis > 0 && dis < distMin) distMin = dis;
+					if (dis > 0 && dis < distMin) distMin = (float)dis;
 				}
 				Marshal.ReleaseComObject(shape);
 			}
@@ -148,7 +148,7 @@ namespace telteZo.Modules.WaterfallWizard
 						(area.Left + area.Width) - (shape.Left + shape.Width);
 					if (dis > 0 && dis < distMin)
 					{
-						distMin = dis;
+						distMin = (float)dis;
 						// isCagr is never reset, so a CAGR shape that was the closest at some
 						// point keeps the result true even if a nearer non-CAGR shape is found
 						// later.

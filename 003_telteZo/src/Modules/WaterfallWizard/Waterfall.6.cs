@@ -12,6 +12,7 @@ using telteZo.Helpers;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using TextFrame = Microsoft.Office.Interop.PowerPoint.TextFrame;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 
 #endregion
 

@@ -15,6 +15,7 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using LineFormat = Microsoft.Office.Interop.PowerPoint.LineFormat;
 using ColorFormat = Microsoft.Office.Interop.PowerPoint.ColorFormat;
+using _Slide = Microsoft.Office.Interop.PowerPoint.Slide;
 
 namespace telteZo.Modules.WaterfallWizard
 {

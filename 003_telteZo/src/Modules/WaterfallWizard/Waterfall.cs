@@ -23,7 +23,7 @@ namespace telteZo.Modules.WaterfallWizard
 			object[,] items = null;
 			WaterfallHelpers.TryInvokeExcel(delegate
 			{
-				chtRng = Globals.ThisAddIn.Application.Selection;
+				chtRng = telteZo.AddIn.OfficeApp.Selection;
 			}, true);
 			Range rowRng = null;
 			Range colRng = null;

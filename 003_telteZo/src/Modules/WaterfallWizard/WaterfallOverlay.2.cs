@@ -15,6 +15,7 @@ using static telteZo.Helpers.DpiHelpers;
 using telteZo.Properties;
 using static telteZo.Modules.WaterfallWizard.Waterfall;
 using System.Runtime.InteropServices;
+using Point = System.Drawing.Point;
 
 namespace telteZo.Modules.WaterfallWizard {
     public partial class WaterfallOverlay : Form {
@@ -33,8 +34,8 @@ namespace telteZo.Modules.WaterfallWizard {
                     // Series numbers start at 1 while the colour list is indexed from 0; the
                     // modulo makes the list repeat, e.g. with 5 colours series 7 gets index (7 -
                     // 1) % 5 = 1.
-                    int index = (currentSerie - 1) % Layout.dicColors.Count;
-                    int intColor = ColorHelpers.ToRgb(WaterfallHelpers.ToColor(Layout.dicColors[index].GetAttribute("value")));
+                    int index = (currentSerie - 1) % Waterfall.Layout.dicColors.Count;
+                    int intColor = ColorHelpers.ToRgb(WaterfallHelpers.ToColor(Waterfall.Layout.dicColors[index].GetAttribute("value")));
                     // A colour stored for this series in the chart settings replaces the scheme
                     // colour, but only when it parses as an integer; otherwise the scheme colour
                     // is kept.
@@ -143,7 +144,7 @@ namespace telteZo.Modules.WaterfallWizard {
 
         private void ColorSchemes_Click(object sender, EventArgs e) {
             string selectedItem = ((ToolStripMenuItem)sender).Tag as string;
-            Layout.SetColorScheme(selectedItem);
+            Waterfall.Layout.SetColorScheme(selectedItem);
             // The scheme id is stored on the root settings node so the choice persists with the
             // chart.
             var rootNode = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");

@@ -46,7 +46,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// mssDataMenu
 			ToolStripMenuItem mssDataMenu = new ToolStripMenuItem();
-			mssDataMenu.Text = this.resources.GetString("CM_EditData");
+			mssDataMenu.Text = resources.GetString("CM_EditData");
 			mssDataMenu.Name = "EditDataMenu";
 			mssDataMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.EditData_Image;
 			mssDataMenu.Click += EditDataMenu_Click;
@@ -71,7 +71,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// colorSchemes
 			ToolStripMenuItem colorSchemes = new ToolStripMenuItem();
-			colorSchemes.Text = this.resources.GetString("CM_SetColorSchemes");
+			colorSchemes.Text = resources.GetString("CM_SetColorSchemes");
 			colorSchemes.Name = "ColorSchemesMenu";
 			colorSchemes.DropDownOpening += ColorSchemesMenu_DropDownOpening;
 			// This is a placeholder so the submenu opens and ColorSchemesMenu_DropDownOpening can
@@ -82,7 +82,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// bar (Chart Type)
 			ToolStripMenuItem barChartTypeMenu = new ToolStripMenuItem();
-			barChartTypeMenu.Text = this.resources.GetString("CM_ChangeChartToBar");
+			barChartTypeMenu.Text = resources.GetString("CM_ChangeChartToBar");
 			barChartTypeMenu.Name = "ChangeTypeToBar";
 
 			barChartTypeMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.ConvertBarColumn_Image;
@@ -91,7 +91,7 @@ namespace telteZo.Modules.WaterfallWizard
 			contextMenu.Items.Add(barChartTypeMenu);
 
 			ToolStripMenuItem columnChartTypeMenu = new ToolStripMenuItem();
-			columnChartTypeMenu.Text = this.resources.GetString("CM_ChangeChartToColumn");
+			columnChartTypeMenu.Text = resources.GetString("CM_ChangeChartToColumn");
 			columnChartTypeMenu.Name = "ChangeTypeToColumn";
 
 			columnChartTypeMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.ConvertBarColumn_Image;
@@ -101,7 +101,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// labelsGeneralMenu (Data Labels)
 			ToolStripMenuItem labelsGeneralMenu = new ToolStripMenuItem();
-			labelsGeneralMenu.Text = this.resources.GetString("CM_Labels");
+			labelsGeneralMenu.Text = resources.GetString("CM_Labels");
 			labelsGeneralMenu.Name = "LabelsGeneral";
 			labelsGeneralMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Labels_Image;
 			labelsGeneralMenu.DropDownOpening += this.LabelsGeneralMenu_DropDownOpening;
@@ -113,7 +113,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// totalLabelsGeneralMenu (Total Labels)
 			ToolStripMenuItem totalLabelsGeneralMenu = new ToolStripMenuItem();
-			totalLabelsGeneralMenu.Text = this.resources.GetString("CM_TotalLabels");
+			totalLabelsGeneralMenu.Text = resources.GetString("CM_TotalLabels");
 			totalLabelsGeneralMenu.Name = "TotalLabelsGeneral";
 			totalLabelsGeneralMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.TotalLabels_Image;
 			totalLabelsGeneralMenu.DropDownOpening += this.TotalLabelsGeneralMenu_DropDownOpening;
@@ -126,7 +126,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// LineValueArrowMenu
 			ToolStripMenuItem lineValueArrowMenu = new ToolStripMenuItem();
 			lineValueArrowMenu.Name = "LineValueArrowMenu";
-			lineValueArrowMenu.Text = this.resources.GetString("CM_LineValueArrow");
+			lineValueArrowMenu.Text = resources.GetString("CM_LineValueArrow");
 			lineValueArrowMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.ValueLine_Image;
 			lineValueArrowMenu.Click += LineValueArrowMenu_Click;
 			lineValueArrowMenu.DropDownOpening += GlobalMenu_DropDownOpening;
@@ -134,7 +134,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// add legend menu
 			ToolStripMenuItem addLegendMenu = new ToolStripMenuItem();
-			addLegendMenu.Text = this.resources.GetString("CM_AddLegend");
+			addLegendMenu.Text = resources.GetString("CM_AddLegend");
 			addLegendMenu.Name = "AddLegend";
 			addLegendMenu.DropDownOpening += GlobalMenu_DropDownOpening;
 			contextMenu.Items.Add(addLegendMenu);
@@ -160,7 +160,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// axis menu (primary axis)
 			ToolStripMenuItem axisMenu;
 			axisMenu = new ToolStripMenuItem();
-			axisMenu.Text = this.resources.GetString("CM_Axes");
+			axisMenu.Text = resources.GetString("CM_Axes");
 			axisMenu.Name = "Axis";
 			axisMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Axes_Image;
 			axisMenu.DropDownOpening += AxisMenu_DropDownOpening;
@@ -170,7 +170,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// axis title menu
 			ToolStripMenuItem axisTitleMenu = new ToolStripMenuItem();
-			axisTitleMenu.Text = this.resources.GetString("CM_AxisAxisTitle");
+			axisTitleMenu.Text = resources.GetString("CM_AxisAxisTitle");
 			axisTitleMenu.Name = "AxisTitle";
 			axisTitleMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Axes_Image;
 			axisTitleMenu.DropDownOpening += AxisTitleMenu_DropDownOpening;
@@ -191,7 +191,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// color
 			ToolStripMenuItem colorSeriesMenu = new ToolStripMenuItem();
-			colorSeriesMenu.Text = this.resources.GetString("CM_SetSeriesColor");
+			colorSeriesMenu.Text = resources.GetString("CM_SetSeriesColor");
 			colorSeriesMenu.Name = "Color";
 			// The custom drop-down is assigned before the separator is added, so the placeholder
 			// lands in colorDropDown and ColorMenu_Opening fills that same drop-down.
@@ -206,7 +206,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// set labels
 			ToolStripMenuItem setLabelsSeriesMenu = new ToolStripMenuItem();
-			setLabelsSeriesMenu.Text = this.resources.GetString("CM_Edit");
+			setLabelsSeriesMenu.Text = resources.GetString("CM_Edit");
 			setLabelsSeriesMenu.Name = "Labels_Set";
 			setLabelsSeriesMenu.Click += LabelsEditMenu_Click;
 			seriesContextMenu.Items.Add(setLabelsSeriesMenu);
@@ -214,7 +214,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// delete labels
 			ToolStripMenuItem deleteLabelsSeriesMenu = new ToolStripMenuItem();
 			deleteLabelsSeriesMenu.Name = "Labels_Delete";
-			deleteLabelsSeriesMenu.Text = this.resources.GetString("CM_Delete");
+			deleteLabelsSeriesMenu.Text = resources.GetString("CM_Delete");
 			deleteLabelsSeriesMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
 			deleteLabelsSeriesMenu.Click += LabelsDeleteMenu_Click;
 			seriesContextMenu.Items.Add(deleteLabelsSeriesMenu);
@@ -222,7 +222,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// add labels
 			ToolStripMenuItem addLabelsSeriesMenu = new ToolStripMenuItem();
 			addLabelsSeriesMenu.Name = "Labels_Add";
-			addLabelsSeriesMenu.Text = this.resources.GetString("CM_LabelsAdd");
+			addLabelsSeriesMenu.Text = resources.GetString("CM_LabelsAdd");
 			addLabelsSeriesMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Labels_Image;
 			addLabelsSeriesMenu.Click += LabelsAddMenu_Click;
 			seriesContextMenu.Items.Add(addLabelsSeriesMenu);
@@ -230,7 +230,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// "Total Difference Arrow"
 			ToolStripMenuItem totalArrowDiffMenu = new ToolStripMenuItem();
 			totalArrowDiffMenu.Name = "TotalDifferenceArrowMenu";
-			totalArrowDiffMenu.Text = this.resources.GetString("CM_TotalDifferenceArrow");
+			totalArrowDiffMenu.Text = resources.GetString("CM_TotalDifferenceArrow");
 			totalArrowDiffMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.AddTotalDifferenceArrow_Image;
 			totalArrowDiffMenu.Click += TotalDifferenceArrowMenu_Click;
 			seriesContextMenu.Items.Add(totalArrowDiffMenu);
@@ -238,7 +238,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// "Level Difference Arrow"
 			ToolStripMenuItem levelArrowDiffMenu = new ToolStripMenuItem();
 			levelArrowDiffMenu.Name = "LevelDifferenceArrowMenu";
-			levelArrowDiffMenu.Text = this.resources.GetString("CM_LevelDifferenceArrow");
+			levelArrowDiffMenu.Text = resources.GetString("CM_LevelDifferenceArrow");
 			levelArrowDiffMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.AddLevelDifferenceArrow_Image;
 			levelArrowDiffMenu.Click += LevelDifferenceArrowMenu_Click;
 			seriesContextMenu.Items.Add(levelArrowDiffMenu);
@@ -246,7 +246,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// "CAGR Difference Arrow"
 			ToolStripMenuItem cagrArrowDiffMenu = new ToolStripMenuItem();
 			cagrArrowDiffMenu.Name = "CagrDifferenceArrowMenu";
-			cagrArrowDiffMenu.Text = this.resources.GetString("CM_CagrDifferenceArrow");
+			cagrArrowDiffMenu.Text = resources.GetString("CM_CagrDifferenceArrow");
 			cagrArrowDiffMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.AddCAGR_Image;
 			cagrArrowDiffMenu.Click += CagrDifferenceArrowMenu_Click;
 			seriesContextMenu.Items.Add(cagrArrowDiffMenu);
@@ -254,7 +254,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// add total labels
 			ToolStripMenuItem totalLabelsSeriesMenu = new ToolStripMenuItem();
 			totalLabelsSeriesMenu.Name = "TotalLabelsAdd";
-			totalLabelsSeriesMenu.Text = this.resources.GetString("CM_TotalLabelsAdd");
+			totalLabelsSeriesMenu.Text = resources.GetString("CM_TotalLabelsAdd");
 			totalLabelsSeriesMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.TotalLabels_Image;
 			totalLabelsSeriesMenu.Click += TotalLabelsAddMenu_Click;
 			seriesContextMenu.Items.Add(totalLabelsSeriesMenu);
@@ -269,14 +269,14 @@ namespace telteZo.Modules.WaterfallWizard
 			totalLabelsContextMenu.Items.Add(formatBarItemTotalLabels);
 
 			ToolStripMenuItem totalLabelsSetMenu = new ToolStripMenuItem();
-			totalLabelsSetMenu.Text = this.resources.GetString("CM_Edit");
+			totalLabelsSetMenu.Text = resources.GetString("CM_Edit");
 			totalLabelsSetMenu.Name = "TotalLabelsSet";
 			totalLabelsSetMenu.Click += TotalLabelsEditMenu_Click;
 			totalLabelsContextMenu.Items.Add(totalLabelsSetMenu);
 
 			ToolStripMenuItem totalLabelsDeleteMenu = new ToolStripMenuItem();
 			totalLabelsDeleteMenu.Name = "TotalLabelsDelete";
-			totalLabelsDeleteMenu.Text = this.resources.GetString("CM_Delete");
+			totalLabelsDeleteMenu.Text = resources.GetString("CM_Delete");
 			totalLabelsDeleteMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
 			totalLabelsDeleteMenu.Click += TotalLabelsDeleteMenu_Click;
 			totalLabelsContextMenu.Items.Add(totalLabelsDeleteMenu);
@@ -292,14 +292,14 @@ namespace telteZo.Modules.WaterfallWizard
 			
 			ToolStripMenuItem diffArrowsReverseMenu = new ToolStripMenuItem();
 			diffArrowsReverseMenu = new ToolStripMenuItem();
-			diffArrowsReverseMenu.Text = this.resources.GetString("CM_Reverse");
+			diffArrowsReverseMenu.Text = resources.GetString("CM_Reverse");
 			diffArrowsReverseMenu.Name = "ArrowDifferenceReverse";
 			diffArrowsReverseMenu.Click += ArrowDifferenceReverseMenu_Click;
 			diffArrowsContextMenu.Items.Add(diffArrowsReverseMenu);
 			
 			ToolStripMenuItem diffArrowsDeleteMenu = new ToolStripMenuItem();
 			diffArrowsDeleteMenu = new ToolStripMenuItem();
-			diffArrowsDeleteMenu.Text = this.resources.GetString("CM_Delete");
+			diffArrowsDeleteMenu.Text = resources.GetString("CM_Delete");
 			diffArrowsDeleteMenu.Name = "ArrowDifferenceDelete";
 			diffArrowsDeleteMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
 			diffArrowsDeleteMenu.Click += ArrowDifferenceDeleteMenu_Click;
@@ -312,7 +312,7 @@ namespace telteZo.Modules.WaterfallWizard
 			legendContextMenu.Closing += ToolStripLegendDropDown_Closing;
 
 			ToolStripMenuItem setSeriesColorMenu = new ToolStripMenuItem();
-			setSeriesColorMenu.Text = this.resources.GetString("CM_SetSeriesColor");
+			setSeriesColorMenu.Text = resources.GetString("CM_SetSeriesColor");
 			// submenu with colors is created with handler SeriesColorMenu_DropDownOpening()
 			setSeriesColorMenu.Name = "SeriesColor";
 
@@ -332,7 +332,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// text
 			ToolStripMenuItem seriesTextMenu = new ToolStripMenuItem();
-			seriesTextMenu.Text = this.resources.GetString("CM_SetSeriesText");
+			seriesTextMenu.Text = resources.GetString("CM_SetSeriesText");
 			seriesTextMenu.Name = "SeriesText";
 			seriesTextMenu.Click += SetSeriesText_Click;
 			legendContextMenu.Items.Add(seriesTextMenu);
@@ -343,7 +343,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// delete legend
 			ToolStripMenuItem legendDeleteMenu = new ToolStripMenuItem();
-			legendDeleteMenu.Text = this.resources.GetString("CM_DeleteLegend");
+			legendDeleteMenu.Text = resources.GetString("CM_DeleteLegend");
 			legendDeleteMenu.Name = "LegendDeleteMenu";
 			legendDeleteMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
 			legendDeleteMenu.Click += DeleteLegend_Click;
@@ -360,7 +360,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// Set Title
 			// !!! keep axisTitleMenu.Text synchronized with SetAxisTitleMenu_Click() !!!
 			ToolStripMenuItem setAxisTitleMenu = new ToolStripMenuItem();
-			setAxisTitleMenu.Text = this.resources.GetString("CM_Edit");
+			setAxisTitleMenu.Text = resources.GetString("CM_Edit");
 			setAxisTitleMenu.Name = "SetAxisTitle";
 			setAxisTitleMenu.Click += SetAxisTitleMenu_Click;
 			axisTitleContextMenu.Items.Add(setAxisTitleMenu);
@@ -368,7 +368,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// Axis Title Orientation
 			// !!! keep Axis Title Orientation synchronized with AxisTitleOrientationMenu_Click() !!!
 			ToolStripMenuItem axisTitleOrientationMenu = new ToolStripMenuItem();
-			axisTitleOrientationMenu.Text = this.resources.GetString("CM_AxisTitleOrientation");
+			axisTitleOrientationMenu.Text = resources.GetString("CM_AxisTitleOrientation");
 			axisTitleOrientationMenu.Name = "AxisTitleOrientation";
 			axisTitleOrientationMenu.Click += AxisTitleOrientationMenu_Click;
 			axisTitleContextMenu.Items.Add(axisTitleOrientationMenu);
@@ -376,7 +376,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// Delete Title
 			// !!! keep axisTitleDeleteMenu.Text synchronized with AxisTitleDeleteMenu_Click() !!!
 			ToolStripMenuItem axisTitleDeleteMenu = new ToolStripMenuItem();
-			axisTitleDeleteMenu.Text = this.resources.GetString("CM_Delete");
+			axisTitleDeleteMenu.Text = resources.GetString("CM_Delete");
 			axisTitleDeleteMenu.Name = "AxisTitleDelete";
 			axisTitleDeleteMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
 			axisTitleDeleteMenu.Click += AxisTitleDeleteMenu_Click;
@@ -393,7 +393,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// Set Label
 			ToolStripMenuItem setAxisLabelMenu = new ToolStripMenuItem();
-			setAxisLabelMenu.Text = this.resources.GetString("CM_Edit");
+			setAxisLabelMenu.Text = resources.GetString("CM_Edit");
 			setAxisLabelMenu.Name = "SetAxisLabel";
 			setAxisLabelMenu.Click += SetAxisLabelMenu_Click;
 			axisLabelsContextMenu.Items.Add(setAxisLabelMenu);
@@ -402,7 +402,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// !!! keep axisLabelDeleteMenu.Text synchronized with AxisLabelDeleteMenu_Click() !!!
 			ToolStripMenuItem axisLabelDeleteMenu = new ToolStripMenuItem();
 			axisLabelDeleteMenu.Name = "AxisLabelDelete";
-			axisLabelDeleteMenu.Text = this.resources.GetString("CM_Delete");
+			axisLabelDeleteMenu.Text = resources.GetString("CM_Delete");
 			axisLabelDeleteMenu.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
 			axisLabelDeleteMenu.Click += AxisLabelDeleteMenu_Click;
 			axisLabelsContextMenu.Items.Add(axisLabelDeleteMenu);
@@ -450,7 +450,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// TickMarkMenu_DropDownOpening reads this Tag to decide whether it builds the Major or
 			// the Minor tick mark submenu.
 			axisMenuMajorTickMark.Tag = TickMark.Major;
-			axisMenuMajorTickMark.Text = this.resources.GetString("CM_AxisMajorTickMark");
+			axisMenuMajorTickMark.Text = resources.GetString("CM_AxisMajorTickMark");
 			axisMenuMajorTickMark.Name = "AxisMenuMajorTickMark";
 			// TickMarkMenu_DropDownOpening sets menu for the Major or Minor tick mark according item.Tag value
 			axisMenuMajorTickMark.DropDownOpening += TickMarkMenu_DropDownOpening;
@@ -462,7 +462,7 @@ namespace telteZo.Modules.WaterfallWizard
 			// Minor Tick Mark
 			ToolStripMenuItem axisMenuMinorTickMark = new ToolStripMenuItem();
 			axisMenuMinorTickMark.Tag = TickMark.Minor;
-			axisMenuMinorTickMark.Text = this.resources.GetString("CM_AxisMinorTickMark");
+			axisMenuMinorTickMark.Text = resources.GetString("CM_AxisMinorTickMark");
 			axisMenuMinorTickMark.Name = "AxisMenuMinorTickMark";
 			// TickMarkMenu_DropDownOpening sets menu for the Major or Minor tick mark according item.Tag value
 			axisMenuMinorTickMark.DropDownOpening += TickMarkMenu_DropDownOpening;
@@ -479,7 +479,7 @@ namespace telteZo.Modules.WaterfallWizard
 
 			// Delete Axis
 			ToolStripMenuItem axisMenuDeleteAxis = new ToolStripMenuItem();
-			axisMenuDeleteAxis.Text = this.resources.GetString("CM_Delete");
+			axisMenuDeleteAxis.Text = resources.GetString("CM_Delete");
 			axisMenuDeleteAxis.Name = "AxisDeleteMenu";
 			axisMenuDeleteAxis.Image = global::telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
 			axisMenuDeleteAxis.Click += AxisDeleteMenu_Click;

@@ -11,6 +11,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using static telteZo.Modules.WaterfallWizard.WaterfallWizard;
+using Point = System.Drawing.Point;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 
 namespace telteZo.Modules.WaterfallWizard
 {

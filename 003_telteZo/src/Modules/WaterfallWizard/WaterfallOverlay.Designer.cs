@@ -501,7 +501,7 @@ namespace telteZo.Modules.WaterfallWizard
                                 var valueStep = WaterfallHelpers.GetValueStep(Waterfall.chartType);
 
                                 int num = (int)Math.Round(value / valueStep);
-                                value = valueStep * num;
+                                value = (float)(valueStep * num);
 
                                 var xmlMag = (System.Xml.XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
 

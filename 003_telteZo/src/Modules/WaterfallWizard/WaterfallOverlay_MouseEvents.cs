@@ -17,6 +17,7 @@ using Color = System.Drawing.Color;
 using Font = System.Drawing.Font;
 using Point = System.Drawing.Point;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 
 namespace telteZo.Modules.WaterfallWizard
 {
@@ -38,7 +39,7 @@ namespace telteZo.Modules.WaterfallWizard
             // dead reference.
             try {
                 // ReSharper disable once UnusedVariable
-                int type = Waterfall.Shape.Type;
+                int type = (int)Waterfall.Shape.Type;
             }
             catch {
                 Visible = false;
@@ -1414,7 +1415,7 @@ namespace telteZo.Modules.WaterfallWizard
                     ((ToolStripMenuItem)axisContextMenu.Items["AxisMenuTitle"]).CheckState = visibleTitle ? CheckState.Checked : CheckState.Unchecked;
                     formatBarItemInAxisLabels.Visible = visibleTickLabels;
                     formatBarItemInAxisTitle.Visible = visibleTitle;
-                    if (visibleTickLabels) ((FormatBar)formatBarItemInAxisLabels.Control).Initialize(GetAxisTextProperty(), posInCategoryAxis ? LabelType.SecondaryCategoryScale : LabelType.SecondaryValueScale);
+                    if (visibleTickLabels) ((FormatBar)formatBarItemInAxisLabels.Control).Initialize(GetAxisTextProperty(), posInCategoryAxis ? LabelType.AxisCategory : LabelType.AxisValue);
                     if (visibleTitle) ((FormatBar)formatBarItemInAxisTitle.Control).Initialize(GetAxisTitleTextProperty(), LabelType.AxisTitle);
                     if (HasGridLines(axisType)) SetGridlinesItems(axisContextMenu);
                     axisContextMenu.Show(Cursor.Position.X, Cursor.Position.Y);

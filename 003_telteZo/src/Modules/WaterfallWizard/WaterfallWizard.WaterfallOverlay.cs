@@ -5,10 +5,12 @@ using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using DevExpress.XtraSplashScreen;
 using Color = System.Drawing.Color;
+using Font = System.Drawing.Font;
 
 namespace telteZo.Modules.WaterfallWizard
 {
