@@ -5,7 +5,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
-    public class PanelControl : Panel
+    public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
     {
         private BorderStyles borderStyle;
 
@@ -24,5 +24,10 @@ namespace DevExpress.XtraEditors
         }
 
         public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
+
+        /// <summary>Designer code brackets its settings with these; layout waits until EndInit.</summary>
+        public void BeginInit() => SuspendLayout();
+
+        public void EndInit() => ResumeLayout();
     }
 }

@@ -1,0 +1,92 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using telteZo.Core;
+using telteZo.Styles;
+using telteZo.Modules.WaterfallWizard;
+using Tests.Start;
+using Xunit;
+
+namespace Tests.WaterfallWizard
+{
+    /// <summary>
+    /// WaterfallWizard on the stand-in PowerPoint: a waterfall built from Waterfall.xml, then edited
+    /// through its overlay's commands.
+    /// </summary>
+    [Collection("AddIn")]
+    public class WaterfallWizardTests : System.IDisposable
+    {
+        private const string Config = "<rendavo>" +
+            "<waterfall layoutId=\"l1\" colorschemeId=\"c1\">" +
+            "<columns><column label=\"Start\"/><column label=\"Up\"/><column label=\"Down\"/><column label=\"End\"/></columns>" +
+            "<data><series label=\"S1\"><point value=\"100\"/><point value=\"20\"/><point value=\"-30\"/><point value=\"e\"/></series></data>" +
+            "</waterfall>" +
+            "<layouts><layout id=\"l1\" name=\"One\">" +
+            "<standard><font name=\"Arial\" size=\"10\" color=\"#000000\"/></standard>" +
+            "<axes><axis type=\"1\"><gridlinesMajor visible=\"0\"/><gridlinesMinor visible=\"0\"/></axis>" +
+            "<axis type=\"2\"><gridlinesMajor visible=\"0\"/><gridlinesMinor visible=\"0\"/></axis></axes>" +
+            "<legend visible=\"0\" position=\"3\"/><chartlabels><line/></chartlabels><totallabels/><labelsformat/>" +
+            "<colorschemes><colorscheme id=\"c1\"><color value=\"#4472C4\"/><color value=\"#ED7D31\"/><color auto=\"total\" value=\"#808080\"/></colorscheme></colorschemes>" +
+            "</layout></layouts></rendavo>";
+
+        private readonly AddInHost host;
+
+        public WaterfallWizardTests(AddInHost host)
+        {
+            this.host = host;
+            AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
+            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "Waterfall.xml"), Config);
+            var xStyle = new XmlDocument();
+            xStyle.LoadXml("<style id=\"wf\" name=\"Waterfall\" layoutIndex=\"0\"/>");
+            StyleManager.Styles["wf"] = new Style(xStyle.DocumentElement, false);
+        }
+
+        public void Dispose()
+        {
+            telteZo.Modules.WaterfallWizard.WaterfallWizard.Overlay?.Waterfall.CloseExcelFromPP(false);
+            telteZo.Modules.WaterfallWizard.WaterfallWizard.CloseOverlay();
+            File.Delete(Path.Combine(ProgramFolder.Customization, "Waterfall.xml"));
+            StyleManager.Styles.Remove("wf");
+        }
+
+        private Slide NewSlide()
+        {
+            var pres = host.App.Presentations.Add();
+            pres.Tags.Add(StyleManager.STYLE_TAG, "wf");
+            var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
+            slide.Select();
+            return slide;
+        }
+
+        private static Shape Waterfall(Slide slide) => slide.Shapes.Cast<Shape>().Single(s => s.Name == "rendavo_waterfall");
+
+        private static object[] Values(Series series)
+        {
+            var values = (System.Array)series.Values;
+            return Enumerable.Range(1, values.Length).Select(i => values.GetValue(i)).ToArray();
+        }
+
+        [Fact]
+        public void BuildUpDrawsTheWaterfallFromTheStyleData()
+        {
+            var slide = NewSlide();
+            host.Click("telteZo.WaterfallWizard.BuildUp-1", "");
+
+            var shape = Waterfall(slide);
+            Assert.Equal(new[] { 30f, 100f, 400f, 350f }, new[] { shape.Left, shape.Top, shape.Width, shape.Height });
+            var chart = shape.Chart;
+            Assert.Equal(XlChartType.xlColumnStacked, chart.ChartType);
+            var xml = new XmlDocument();
+            xml.LoadXml(shape.Tags["rendavo_waterfall"]);
+            Assert.Equal("1", ((XmlElement)xml.SelectSingleNode("/rendavo/waterfall")).GetAttribute("chartBuild"));
+            // stacked: the base under the fall and the end total, the rises and falls above it
+            SeriesCollection series = chart.SeriesCollection();
+            Assert.Equal(2, series.Count);
+            Assert.Equal(new object[] { 100d, 100d, 90d, 90d }, Values(series.Item(1)));
+            Assert.Equal(new object[] { 0d, 20d, 30d, 0d }, Values(series.Item(2)));
+        }
+    }
+}
