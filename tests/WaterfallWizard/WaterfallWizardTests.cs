@@ -20,9 +20,9 @@ namespace Tests.WaterfallWizard
     public class WaterfallWizardTests : System.IDisposable
     {
         private const string Config = "<rendavo>" +
-            "<waterfall layoutId=\"l1\" colorschemeId=\"c1\">" +
+            "<waterfall layoutId=\"l1\" colorschemeId=\"c1\" magnitude=\"0\">" +
             "<columns><column label=\"Start\"/><column label=\"Up\"/><column label=\"Down\"/><column label=\"End\"/></columns>" +
-            "<data><series label=\"S1\"><point value=\"100\"/><point value=\"20\"/><point value=\"-30\"/><point value=\"e\"/></series></data>" +
+            "<data><series label=\"S1\"><point value=\"100\"/><point value=\"20\" labelPosition=\"1\"/><point value=\"-30\"/><point value=\"e\"/></series></data>" +
             "</waterfall>" +
             "<layouts><layout id=\"l1\" name=\"One\">" +
             "<standard><font name=\"Arial\" size=\"10\" color=\"#000000\"/></standard>" +
@@ -46,7 +46,10 @@ namespace Tests.WaterfallWizard
 
         public void Dispose()
         {
-            telteZo.Modules.WaterfallWizard.WaterfallWizard.Overlay?.Waterfall.CloseExcelFromPP(false);
+            // the chart's workbook closes once no redraw of an edit is pending
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (Overlay != null && !Overlay.Waterfall.CloseExcelFromPP(false) && watch.Elapsed < System.TimeSpan.FromSeconds(5))
+                System.Windows.Forms.Application.DoEvents();
             telteZo.Modules.WaterfallWizard.WaterfallWizard.CloseOverlay();
             File.Delete(Path.Combine(ProgramFolder.Customization, "Waterfall.xml"));
             StyleManager.Styles.Remove("wf");
@@ -87,6 +90,70 @@ namespace Tests.WaterfallWizard
             Assert.Equal(2, series.Count);
             Assert.Equal(new object[] { 100d, 100d, 90d, 90d }, Values(series.Item(1)));
             Assert.Equal(new object[] { 0d, 20d, 30d, 0d }, Values(series.Item(2)));
+        }
+
+        private static WaterfallOverlay Overlay => telteZo.Modules.WaterfallWizard.WaterfallWizard.Overlay;
+
+        /// <summary>Clicks an item of one of the overlay's context menus, as the user does.</summary>
+        private static void ClickMenu(string menu, string item)
+        {
+            var strip = (ContextMenuStrip)typeof(WaterfallOverlay).GetField(menu, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Overlay);
+            strip.Items[item].PerformClick();
+        }
+
+        private static XmlElement WaterfallXml(Shape shape)
+        {
+            var xml = new XmlDocument();
+            xml.LoadXml(shape.Tags["rendavo_waterfall"]);
+            return (XmlElement)xml.SelectSingleNode("/rendavo/waterfall");
+        }
+
+        private Shape Build(string id = "BuildUp")
+        {
+            var slide = NewSlide();
+            host.Click("telteZo.WaterfallWizard." + id + "-1", "");
+            return Waterfall(slide);
+        }
+
+        [Fact]
+        public void SelectingAWaterfallOpensItsOverlay()
+        {
+            var shape = Build();
+            telteZo.Modules.WaterfallWizard.WaterfallWizard.CloseOverlay();
+
+            shape.Select();
+
+            Assert.NotNull(Overlay);
+            Assert.Equal("rendavo_waterfall", Overlay.Waterfall.Shape.Name);
+        }
+
+        [Fact]
+        public void EditingTheDataSheetRedrawsTheChart()
+        {
+            var shape = Build();
+            ClickMenu("contextMenu", "EditDataMenu");
+            Microsoft.Office.Interop.Excel.Workbook book = shape.Chart.ChartData.Workbook;
+            Assert.True(book.Application.Visible);
+            var input = book.Worksheets.Cast<Microsoft.Office.Interop.Excel.Worksheet>().Single(w => w.Name == "rendavo_waterfall_input");
+            Assert.Equal("Up", input.Cells[1, 3].Value2);
+
+            input.Cells[2, 2].Value2 = 200d;
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!Equals(Values(shape.Chart.SeriesCollection(1))[0], 200d) && watch.Elapsed < System.TimeSpan.FromSeconds(10))
+                System.Windows.Forms.Application.DoEvents();
+
+            Assert.Equal(new object[] { 200d, 200d, 190d, 190d }, Values(shape.Chart.SeriesCollection(1)));
+            Assert.Equal("200", WaterfallXml(shape).SelectSingleNode("data/series/point/@value").Value);
+        }
+
+        [Fact]
+        public void ChangeTypeTurnsColumnsIntoBarsAndDropsLabelPositions()
+        {
+            var shape = Build();
+            ClickMenu("contextMenu", "ChangeTypeToBar");
+
+            Assert.Equal(XlChartType.xlBarStacked, shape.Chart.ChartType);
+            Assert.Null(WaterfallXml(shape).SelectSingleNode("data/series/point/@labelPosition"));
         }
     }
 }

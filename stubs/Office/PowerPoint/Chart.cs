@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Office.Interop.PowerPoint.Chart: chart type, series (read from its data sheet), axes, title, legend and areas in memory.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -103,5 +104,72 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         /// <summary>Whether each series is a row of the data block (SetSourceData by xlRows) rather than a column.</summary>
         internal bool ByRows;
+
+        private bool Stacked => ChartType.ToString().Contains("Stacked");
+
+        /// <summary>The values of every series, one array each; what is no number counts as 0.</summary>
+        private List<double[]> SeriesValues()
+        {
+            var list = new List<double[]>();
+            foreach (Series s in SeriesCollectionItems)
+            {
+                var a = (Array)s.Values;
+                var v = new double[a.Length];
+                for (int i = 0; i < a.Length; i++)
+                    double.TryParse(Convert.ToString(a.GetValue(a.GetLowerBound(0) + i), System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v[i]);
+                list.Add(v);
+            }
+            return list;
+        }
+
+        /// <summary>The lowest and highest value drawn (of the stacks when stacked), 0 included.</summary>
+        internal double[] DataRange()
+        {
+            double lo = 0, hi = 0;
+            var values = SeriesValues();
+            for (int i = 0; i < (values.Count == 0 ? 0 : values.Max(v => v.Length)); i++)
+            {
+                double pos = 0, neg = 0;
+                foreach (var v in values)
+                {
+                    double x = i < v.Length ? v[i] : 0;
+                    if (Stacked) { if (x >= 0) pos += x; else neg += x; }
+                    else { pos = Math.Max(pos, x); neg = Math.Min(neg, x); }
+                }
+                hi = Math.Max(hi, pos);
+                lo = Math.Min(lo, neg);
+            }
+            return new[] { lo, hi };
+        }
+
+        /// <summary>
+        /// Left, top, width and height of point index (1-based) of a series in the plot area: one
+        /// slot per category with the gap width around the bars, values along the value axis scale;
+        /// stacked bars start where the earlier series of the same sign end. Bars (xlBar*) lie
+        /// across, the first category at the bottom.
+        /// </summary>
+        internal double[] PointBounds(Series series, int index)
+        {
+            var all = SeriesCollectionItems.Cast<Series>().ToList();
+            var values = SeriesValues();
+            int si = all.IndexOf(series), n = values[si].Length;
+            var axis = (Axis)Axes(XlAxisType.xlValue);
+            double min = axis.MinimumScale, max = axis.MaximumScale;
+            bool across = ChartType.ToString().StartsWith("xlBar");
+            double left = PlotArea.InsideWidth > 0 ? PlotArea.InsideLeft : PlotArea.Left, top = PlotArea.InsideHeight > 0 ? PlotArea.InsideTop : PlotArea.Top;
+            double w = PlotArea.InsideWidth > 0 ? PlotArea.InsideWidth : PlotArea.Width, h = PlotArea.InsideHeight > 0 ? PlotArea.InsideHeight : PlotArea.Height;
+            double length = across ? w : h, slot = (across ? h : w) / n;
+            int bars = Stacked ? 1 : values.Count;
+            double thick = slot * 100 / (100 + GapWidth) / bars;
+            double x = values[si][index - 1], from = 0;
+            if (Stacked)
+                for (int j = 0; j < si; j++)
+                    if (values[j][index - 1] >= 0 == x >= 0) from += values[j][index - 1];
+            double a = (Math.Min(from, from + x) - min) / (max - min) * length, b = (Math.Max(from, from + x) - min) / (max - min) * length;
+            double start = (index - 1) * slot + (slot - thick * bars) / 2 + (Stacked ? 0 : si * thick);
+            return across
+                ? new[] { left + a, top + h - start - thick, b - a, thick }
+                : new[] { left + start, top + h - b, thick, b - a };
+        }
     }
 }

@@ -26,14 +26,18 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int MarkerSize { get; set; } = 5;
         public int MarkerBackgroundColor { get; set; }
         public int MarkerForegroundColor { get; set; }
-        public double Left { get; set; }
-        public double Top { get; set; }
-        public double Width { get; set; }
-        public double Height { get; set; }
+        /// <summary>Where the point is drawn in the chart, in points (laid out from the values unless set).</summary>
+        public double Left { get => left ?? Bounds()[0]; set => left = value; }
+        public double Top { get => top ?? Bounds()[1]; set => top = value; }
+        public double Width { get => width ?? Bounds()[2]; set => width = value; }
+        public double Height { get => height ?? Bounds()[3]; set => height = value; }
+        private double? left, top, width, height;
 
         public void ApplyDataLabels(XlDataLabelsType Type = XlDataLabelsType.xlDataLabelsShowValue, object LegendKey = null, object AutoText = null, object HasLeaderLines = null, object ShowSeriesName = null, object ShowCategoryName = null, object ShowValue = null, object ShowPercentage = null, object ShowBubbleSize = null, object Separator = null)
         {
             HasDataLabel = Type != XlDataLabelsType.xlDataLabelsShowNone;
         }
+
+        private double[] Bounds() => ((Chart)series.Parent).PointBounds(series, index);
     }
 }
