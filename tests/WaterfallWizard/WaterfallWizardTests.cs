@@ -29,8 +29,11 @@ namespace Tests.WaterfallWizard
             "<axes><axis type=\"1\"><gridlinesMajor visible=\"0\"/><gridlinesMinor visible=\"0\"/></axis>" +
             "<axis type=\"2\"><gridlinesMajor visible=\"0\"/><gridlinesMinor visible=\"0\"/></axis></axes>" +
             "<legend visible=\"0\" position=\"3\"/><chartlabels><line/></chartlabels><totallabels/><labelsformat/>" +
-            "<colorschemes><colorscheme id=\"c1\"><color value=\"#4472C4\"/><color value=\"#ED7D31\"/><color auto=\"total\" value=\"#808080\"/></colorscheme></colorschemes>" +
-            "</layout></layouts></rendavo>";
+            "<colorschemes><colorscheme id=\"c1\"><color value=\"#4472C4\"/><color value=\"#ED7D31\"/><color auto=\"total\" value=\"#808080\"/></colorscheme>" +
+            "<colorscheme id=\"c2\" name=\"Red\"><color value=\"#FF0000\"/></colorscheme></colorschemes>" +
+            "</layout>" +
+            "<layout id=\"l2\" name=\"Two\"><standard><font name=\"Arial\" size=\"12\"/></standard><axes/><chartlabels><line/></chartlabels>" +
+            "<colorschemes><colorscheme id=\"c3\"><color value=\"#00FF00\"/></colorscheme></colorschemes></layout></layouts></rendavo>";
 
         private readonly AddInHost host;
 
@@ -42,6 +45,8 @@ namespace Tests.WaterfallWizard
             var xStyle = new XmlDocument();
             xStyle.LoadXml("<style id=\"wf\" name=\"Waterfall\" layoutIndex=\"0\"/>");
             StyleManager.Styles["wf"] = new Style(xStyle.DocumentElement, false);
+            xStyle.DocumentElement.SetAttribute("id", "wf2");
+            StyleManager.Styles["wf2"] = new Style(xStyle.DocumentElement, false);
         }
 
         public void Dispose()
@@ -53,6 +58,7 @@ namespace Tests.WaterfallWizard
             telteZo.Modules.WaterfallWizard.WaterfallWizard.CloseOverlay();
             File.Delete(Path.Combine(ProgramFolder.Customization, "Waterfall.xml"));
             StyleManager.Styles.Remove("wf");
+            StyleManager.Styles.Remove("wf2");
         }
 
         private Slide NewSlide()
@@ -101,6 +107,17 @@ namespace Tests.WaterfallWizard
             strip.Items[item].PerformClick();
         }
 
+        /// <summary>Opens a submenu of the overlay's context menu and clicks its item with this tag.</summary>
+        private static void ClickSubmenu(string item, string tag)
+        {
+            var strip = (ContextMenuStrip)typeof(WaterfallOverlay).GetField("contextMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Overlay);
+            var menu = (ToolStripMenuItem)strip.Items[item];
+            typeof(ToolStripDropDownItem).GetMethod("OnDropDownShow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, new object[] { System.EventArgs.Empty });
+            menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => Equals(i.Tag, tag)).PerformClick();
+        }
+
+        private static int Fill(Shape shape, int series, int point) => shape.Chart.SeriesCollection(series).Points(point).Format.Fill.ForeColor.RGB;
+
         private static XmlElement WaterfallXml(Shape shape)
         {
             var xml = new XmlDocument();
@@ -113,6 +130,59 @@ namespace Tests.WaterfallWizard
             var slide = NewSlide();
             host.Click("telteZo.WaterfallWizard." + id + "-1", "");
             return Waterfall(slide);
+        }
+
+        [Fact]
+        public void BuildDownIsRecordedOnTheChart()
+        {
+            var shape = Build("BuildDown");
+            Assert.Equal("2", WaterfallXml(shape).GetAttribute("chartBuild"));
+        }
+
+        [Fact]
+        public void WithoutWaterfallXmlTheUserIsTold()
+        {
+            File.Delete(Path.Combine(ProgramFolder.Customization, "Waterfall.xml"));
+            var slide = NewSlide();
+            var shown = false;
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { shown = true; form.DialogResult = DialogResult.OK; });
+            host.Click("telteZo.WaterfallWizard.BuildUp-1", "");
+            Assert.True(shown);
+            Assert.Empty(slide.Shapes.Cast<Shape>().Where(s => s.Name == "rendavo_waterfall"));
+        }
+
+        [Fact]
+        public void AColourSchemeRecoloursTheColumns()
+        {
+            var shape = Build();
+            ClickSubmenu("ColorSchemesMenu", "c2");
+            Assert.Equal("c2", WaterfallXml(shape).GetAttribute("colorschemeId"));
+            Assert.Equal(0x0000FF, Fill(shape, 1, 1));
+        }
+
+        [Fact]
+        public void ALayoutReplacesTheChartsLayout()
+        {
+            var shape = Build();
+            ClickSubmenu("Layouts", "l2");
+            var xml = WaterfallXml(shape);
+            Assert.Equal("l2", xml.GetAttribute("layoutId"));
+            Assert.Equal("Two", ((XmlElement)xml.OwnerDocument.SelectSingleNode("/rendavo/layouts/layout")).GetAttribute("name"));
+        }
+
+        [Fact]
+        public void AChartOfAnotherStyleTakesThePresentationsStyleWhenChosen()
+        {
+            var shape = Build();
+            telteZo.Modules.WaterfallWizard.WaterfallWizard.CloseOverlay();
+            host.App.ActivePresentation.Tags.Add(StyleManager.STYLE_TAG, "wf2");
+            AddInHost.WhenFormOpens<StyleSelector>(form =>
+            {
+                ((DevExpress.XtraEditors.CheckEdit)form.Controls.Find("NewStyleCheck", true)[0]).Checked = true;
+                ((DevExpress.XtraEditors.SimpleButton)form.Controls.Find("ApplyButton", true)[0]).PerformClick();
+            });
+            shape.Select();
+            Assert.Equal("wf2", shape.Tags["rendavo_waterfall_style_id"]);
         }
 
         [Fact]
