@@ -42,6 +42,7 @@ namespace Tests.WaterfallWizard
             this.host = host;
             AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
             File.WriteAllText(Path.Combine(ProgramFolder.Customization, "Waterfall.xml"), Config);
+            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "ColorPalette.xml"), "<rendavo><palette columns=\"10\"><group rows=\"1\" columns=\"1\" name=\"g\"><color rgb=\"#00FF00\" name=\"Green\"/></group></palette></rendavo>");
             var xStyle = new XmlDocument();
             xStyle.LoadXml("<style id=\"wf\" name=\"Waterfall\" layoutIndex=\"0\"/>");
             StyleManager.Styles["wf"] = new Style(xStyle.DocumentElement, false);
@@ -53,10 +54,12 @@ namespace Tests.WaterfallWizard
         {
             // the chart's workbook closes once no redraw of an edit is pending
             var watch = System.Diagnostics.Stopwatch.StartNew();
+            Overlay?.CloseContextMenu();
             while (Overlay != null && !Overlay.Waterfall.CloseExcelFromPP(false) && watch.Elapsed < System.TimeSpan.FromSeconds(5))
                 System.Windows.Forms.Application.DoEvents();
             telteZo.Modules.WaterfallWizard.WaterfallWizard.CloseOverlay();
             File.Delete(Path.Combine(ProgramFolder.Customization, "Waterfall.xml"));
+            File.Delete(Path.Combine(ProgramFolder.Customization, "ColorPalette.xml"));
             StyleManager.Styles.Remove("wf");
             StyleManager.Styles.Remove("wf2");
         }
@@ -67,6 +70,8 @@ namespace Tests.WaterfallWizard
             pres.Tags.Add(StyleManager.STYLE_TAG, "wf");
             var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
             slide.Select();
+            // the whole slide on the (virtual) screen, for clicks on the chart
+            host.App.ActiveWindow.View.Zoom = 40;
             return slide;
         }
 
@@ -114,6 +119,38 @@ namespace Tests.WaterfallWizard
             var menu = (ToolStripMenuItem)strip.Items[item];
             typeof(ToolStripDropDownItem).GetMethod("OnDropDownShow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, new object[] { System.EventArgs.Empty });
             menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => Equals(i.Tag, tag)).PerformClick();
+        }
+
+        /// <summary>
+        /// A click of the mouse on the overlay at a place of the chart (in points from its top-left
+        /// corner): the pointer moves there, then the button goes down and up.
+        /// </summary>
+        private void ClickChart(Shape shape, double x, double y, MouseButtons button = MouseButtons.Left)
+        {
+            // WinForms reports the format bars of closed menus as hidden; Mono only once a menu was shown
+            foreach (var field in typeof(WaterfallOverlay).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Where(f => f.FieldType == typeof(ToolStripControlHost)))
+                if (field.GetValue(Overlay) is ToolStripControlHost bar && bar.Owner?.Visible != true)
+                    bar.Control.Visible = false;
+            var wnd = host.App.ActiveWindow;
+            Cursor.Position = new System.Drawing.Point(wnd.PointsToScreenPixelsX(shape.Left + (float)x), wnd.PointsToScreenPixelsY(shape.Top + (float)y));
+            foreach (var method in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Overlay, new object[] { new MouseEventArgs(button, 1, 0, 0, 0) });
+        }
+
+        /// <summary>A click on the middle of point index of a chart series.</summary>
+        private void ClickPoint(Shape shape, int series, int index, MouseButtons button = MouseButtons.Left)
+        {
+            var point = shape.Chart.SeriesCollection(series).Points(index);
+            ClickChart(shape, point.Left + point.Width / 2, point.Top + point.Height / 2, button);
+        }
+
+        /// <summary>Opens the dropdown of an item of one of the overlay's context menus and clicks its entry that matches.</summary>
+        private static void ClickDropDown(string menu, string item, System.Func<ToolStripItem, bool> entry)
+        {
+            var strip = (ContextMenuStrip)typeof(WaterfallOverlay).GetField(menu, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Overlay);
+            var dropDown = ((ToolStripMenuItem)strip.Items[item]).DropDown;
+            typeof(ToolStripDropDown).GetMethod("OnOpening", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dropDown, new object[] { new System.ComponentModel.CancelEventArgs() });
+            dropDown.Items.Cast<ToolStripItem>().First(entry).PerformClick();
         }
 
         private static int Fill(Shape shape, int series, int point) => shape.Chart.SeriesCollection(series).Points(point).Format.Fill.ForeColor.RGB;
@@ -183,6 +220,18 @@ namespace Tests.WaterfallWizard
             });
             shape.Select();
             Assert.Equal("wf2", shape.Tags["rendavo_waterfall_style_id"]);
+        }
+
+        [Fact]
+        public void APaletteColourRecoloursTheClickedSeries()
+        {
+            var shape = Build();
+            ClickPoint(shape, 1, 1, MouseButtons.Right);
+            ClickDropDown("seriesContextMenu", "Color", i => (i.Tag as WaterfallColor)?.Value == "#00FF00");
+
+            // the first click takes the whole data series: its rise and fall too, not the total
+            Assert.Equal(new[] { 0x00FF00, 0x00FF00, 0x00FF00 }, new[] { Fill(shape, 1, 1), Fill(shape, 2, 2), Fill(shape, 2, 3) });
+            Assert.NotEqual(0x00FF00, Fill(shape, 1, 4));
         }
 
         [Fact]

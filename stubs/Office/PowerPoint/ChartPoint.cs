@@ -16,7 +16,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public dynamic Parent => series;
-        public string Name => series.Name + " Point \"" + Convert.ToString(((Array)series.XValues).GetValue(index)) + "\"";
+        /// <summary>"S{series}P{point}", both 1-based, as the chart names its points.</summary>
+        public string Name => "S" + (System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<Series>(((Chart)series.Parent).SeriesCollectionItems)).IndexOf(series) + 1) + "P" + index;
         public object Value => ((Array)series.Values).GetValue(index);
         public ChartFormat Format { get; } = new ChartFormat();
         public ChartBorder Border { get; } = new ChartBorder();
