@@ -153,6 +153,18 @@ namespace Tests.WaterfallWizard
             dropDown.Items.Cast<ToolStripItem>().First(entry).PerformClick();
         }
 
+        /// <summary>Opens a submenu of the overlay's context menu and presses the mouse on its entry with this tag.</summary>
+        private static void PressSubmenu(string item, string tag)
+        {
+            var strip = (ContextMenuStrip)typeof(WaterfallOverlay).GetField("contextMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Overlay);
+            var menu = (ToolStripMenuItem)strip.Items[item];
+            typeof(ToolStripDropDownItem).GetMethod("OnDropDownShow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, new object[] { System.EventArgs.Empty });
+            var entry = menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => Equals(i.Tag, tag));
+            typeof(ToolStripItem).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(entry, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+        }
+
+        private static string[] Labels(Shape shape, string prefix) => shape.Chart.Shapes.Cast<Shape>().Where(s => s.Name.StartsWith(prefix)).Select(s => s.TextFrame2.TextRange.Text).ToArray();
+
         private static int Fill(Shape shape, int series, int point) => shape.Chart.SeriesCollection(series).Points(point).Format.Fill.ForeColor.RGB;
 
         private static XmlElement WaterfallXml(Shape shape)
@@ -232,6 +244,31 @@ namespace Tests.WaterfallWizard
             // the first click takes the whole data series: its rise and fall too, not the total
             Assert.Equal(new[] { 0x00FF00, 0x00FF00, 0x00FF00 }, new[] { Fill(shape, 1, 1), Fill(shape, 2, 2), Fill(shape, 2, 3) });
             Assert.NotEqual(0x00FF00, Fill(shape, 1, 4));
+        }
+
+        [Fact]
+        public void PointLabelsAreDeletedAndAddedAll()
+        {
+            var shape = Build();
+            Assert.Equal(3, Labels(shape, "rendavo_wf_lbl_S").Length);
+
+            PressSubmenu("LabelsGeneral", "DeleteAll");
+            Assert.Empty(Labels(shape, "rendavo_wf_lbl_S"));
+            Assert.Equal("0", WaterfallXml(shape).SelectSingleNode("data/@chartLabelsVisible").Value);
+
+            PressSubmenu("LabelsGeneral", "AddAll");
+            Assert.Equal(new[] { "100", "20", "30" }, Labels(shape, "rendavo_wf_lbl_S").OrderByDescending(t => t.Length).ThenBy(t => t).ToArray());
+        }
+
+        [Fact]
+        public void TotalLabelsShowEachColumnsSumAndAreDeletedAll()
+        {
+            var shape = Build();
+            Assert.Equal(new[] { "100.0", "20.0", "-30.0", "90.0" }, Labels(shape, "rendavo_wf_lbl_total_"));
+
+            PressSubmenu("TotalLabelsGeneral", "DeleteAll");
+            Assert.Empty(Labels(shape, "rendavo_wf_lbl_total_"));
+            Assert.Equal("0", WaterfallXml(shape).SelectSingleNode("columns/@totalLabelsVisible").Value);
         }
 
         [Fact]

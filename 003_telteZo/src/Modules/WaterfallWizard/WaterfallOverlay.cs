@@ -748,9 +748,22 @@ namespace telteZo.Modules.WaterfallWizard
             overlay.Refresh();
         }
 
+        /// <summary>
+        /// The Delete key and the delete entries of the menus remove what is selected: total labels
+        /// (entries named TotalLabels*), a header label or point labels. With nothing selected the
+        /// chart itself goes, so the overlay closes.
+        /// </summary>
         private void Waterfall_Delete(object sender, EventArgs e)
         {
-            Close();
+            var item = sender as ToolStripItem;
+            if (item != null ? item.Name.StartsWith("TotalLabels") : selectedTotalLabels.Count > 0)
+                DeleteTotalLabels();
+            else if (selectedLabel != null && selectedLabel.Name.StartsWith("rendavo_wf_lbl_header_"))
+                DeleteAxisLabels();
+            else if (selectedPoints.Count > 0)
+                DeleteLabels();
+            else
+                Close();
         }
 
         /// <summary>
