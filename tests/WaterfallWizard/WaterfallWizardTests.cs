@@ -22,13 +22,13 @@ namespace Tests.WaterfallWizard
         private const string Config = "<rendavo>" +
             "<waterfall layoutId=\"l1\" colorschemeId=\"c1\" magnitude=\"0\">" +
             "<columns><column label=\"Start\"/><column label=\"Up\"/><column label=\"Down\"/><column label=\"End\"/></columns>" +
-            "<data><series label=\"S1\"><point value=\"100\"/><point value=\"20\" labelPosition=\"1\"/><point value=\"-30\"/><point value=\"e\"/></series></data>" +
+            "<data><series label=\"S1\"><point value=\"100\"/><point value=\"20\" labelPosition=\"1\"/><point value=\"-30\"/><point value=\"e\"/></series></data><diffArrows/>" +
             "</waterfall>" +
             "<layouts><layout id=\"l1\" name=\"One\">" +
             "<standard><font name=\"Arial\" size=\"10\" color=\"#000000\"/></standard>" +
             "<axes><axis type=\"1\"><gridlinesMajor visible=\"0\"/><gridlinesMinor visible=\"0\"/></axis>" +
             "<axis type=\"2\"><gridlinesMajor visible=\"0\"/><gridlinesMinor visible=\"0\"/></axis></axes>" +
-            "<legend visible=\"0\" position=\"3\"/><chartlabels><line/></chartlabels><totallabels/><labelsformat/>" +
+            "<legend visible=\"0\" position=\"3\"/><chartlabels><line/></chartlabels><totallabels/><labelsformat/><totaldiff><label><line/></label></totaldiff><leveldiff><label><line/></label></leveldiff><cagr><label><line/></label></cagr><valueline><line/><arrow><line/></arrow><label><line/></label></valueline>" +
             "<colorschemes><colorscheme id=\"c1\"><color value=\"#4472C4\"/><color value=\"#ED7D31\"/><color auto=\"total\" value=\"#808080\"/></colorscheme>" +
             "<colorscheme id=\"c2\" name=\"Red\"><color value=\"#FF0000\"/></colorscheme></colorschemes>" +
             "</layout>" +
@@ -269,6 +269,29 @@ namespace Tests.WaterfallWizard
             PressSubmenu("TotalLabelsGeneral", "DeleteAll");
             Assert.Empty(Labels(shape, "rendavo_wf_lbl_total_"));
             Assert.Equal("0", WaterfallXml(shape).SelectSingleNode("columns/@totalLabelsVisible").Value);
+        }
+
+        [Fact]
+        public void DifferenceArrowsJoinTheTotalsAndTheValueLineSnapsToTheScale()
+        {
+            var shape = Build();
+            ClickPoint(shape, 1, 1, MouseButtons.Right);
+            ClickMenu("seriesContextMenu", "TotalDifferenceArrowMenu");
+            ClickPoint(shape, 1, 1, MouseButtons.Right);
+            ClickMenu("seriesContextMenu", "CagrDifferenceArrowMenu");
+            ClickPoint(shape, 2, 2, MouseButtons.Right);
+            ClickMenu("seriesContextMenu", "LevelDifferenceArrowMenu");
+            ClickChart(shape, 300, 25, MouseButtons.Right);
+            ClickMenu("contextMenu", "LineValueArrowMenu");
+
+            // Start 100 to End 90: -10 and -10 %; over the two steps between them -5.13 % a year;
+            // the rise of 20 on its own; the value line where the click was, on the axis step (5)
+            string Diff(string name, string attribute) => WaterfallXml(shape).SelectSingleNode("diffArrows/diff[@name='" + name + "']/@" + attribute)?.Value;
+            Assert.Equal(new[] { "-10.0000", "-10.0000" }, new[] { Diff("1_4", "value"), Diff("1_4", "procent") });
+            Assert.Equal("-5.1317", Diff("cagr_1_4", "procent"));
+            Assert.Equal("20.0000", Diff("S2P2_Bottom_S2P2_Top_N4_RM", "value"));
+            Assert.Equal(new[] { "75" }, Labels(shape, "rendavo_wf_range_value_lbl_"));
+            Assert.NotEmpty(Labels(shape, "rendavo_wf_total_diff_lbl_"));
         }
 
         [Fact]

@@ -156,8 +156,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             var axis = (Axis)Axes(XlAxisType.xlValue);
             double min = axis.MinimumScale, max = axis.MaximumScale;
             bool across = ChartType.ToString().StartsWith("xlBar");
-            double left = PlotArea.InsideWidth > 0 ? PlotArea.InsideLeft : PlotArea.Left, top = PlotArea.InsideHeight > 0 ? PlotArea.InsideTop : PlotArea.Top;
-            double w = PlotArea.InsideWidth > 0 ? PlotArea.InsideWidth : PlotArea.Width, h = PlotArea.InsideHeight > 0 ? PlotArea.InsideHeight : PlotArea.Height;
+            var plot = PlotBounds();
+            double left = plot[0], top = plot[1], w = plot[2], h = plot[3];
             double length = across ? w : h, slot = (across ? h : w) / n;
             int bars = Stacked ? 1 : values.Count;
             double thick = slot * 100 / (100 + GapWidth) / bars;
@@ -171,5 +171,10 @@ namespace Microsoft.Office.Interop.PowerPoint
                 ? new[] { left + a, top + h - start - thick, b - a, thick }
                 : new[] { left + start, top + h - b, thick, b - a };
         }
+
+        /// <summary>The inner plot area (the outer one while no inner size is set): left, top, width, height.</summary>
+        internal double[] PlotBounds() => PlotArea.InsideWidth > 0 && PlotArea.InsideHeight > 0
+            ? new[] { PlotArea.InsideLeft, PlotArea.InsideTop, PlotArea.InsideWidth, PlotArea.InsideHeight }
+            : new[] { PlotArea.Left, PlotArea.Top, PlotArea.Width, PlotArea.Height };
     }
 }
