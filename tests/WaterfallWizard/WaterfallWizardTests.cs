@@ -27,7 +27,7 @@ namespace Tests.WaterfallWizard
             "<layouts><layout id=\"l1\" name=\"One\">" +
             "<standard><font name=\"Arial\" size=\"10\" color=\"#000000\"/></standard>" +
             "<axes><axis type=\"1\"><gridlinesMajor visible=\"0\"/><gridlinesMinor visible=\"0\"/></axis>" +
-            "<axis type=\"2\"><gridlinesMajor visible=\"0\"/><gridlinesMinor visible=\"0\"/></axis></axes>" +
+            "<axis type=\"2\"><gridlinesMajor visible=\"0\"/><gridlinesMinor visible=\"0\"/><title text=\"EUR\"/></axis></axes>" +
             "<legend visible=\"0\" position=\"3\"/><chartlabels><line/></chartlabels><totallabels/><labelsformat/><totaldiff><label><line/></label></totaldiff><leveldiff><label><line/></label></leveldiff><cagr><label><line/></label></cagr><valueline><line/><arrow><line/></arrow><label><line/></label></valueline>" +
             "<colorschemes><colorscheme id=\"c1\"><color value=\"#4472C4\"/><color value=\"#ED7D31\"/><color auto=\"total\" value=\"#808080\"/></colorscheme>" +
             "<colorscheme id=\"c2\" name=\"Red\"><color value=\"#FF0000\"/></colorscheme></colorschemes>" +
@@ -292,6 +292,36 @@ namespace Tests.WaterfallWizard
             Assert.Equal("20.0000", Diff("S2P2_Bottom_S2P2_Top_N4_RM", "value"));
             Assert.Equal(new[] { "75" }, Labels(shape, "rendavo_wf_range_value_lbl_"));
             Assert.NotEmpty(Labels(shape, "rendavo_wf_total_diff_lbl_"));
+        }
+
+        [Fact]
+        public void ALegendIsAddedBelowAndDeleted()
+        {
+            var shape = Build();
+            ClickSubmenu("AddLegend", "Bottom");
+            Assert.Equal(new[] { "S1" }, Labels(shape, "rendavo_waterfall_legend_Text_"));
+            Assert.Single(shape.Chart.Shapes.Cast<Shape>().Where(x => x.Name == "rendavo_waterfall_legend_pos_Bottom"));
+
+            ClickMenu("legendContextMenu", "LegendDeleteMenu");
+            Assert.Empty(Labels(shape, "rendavo_waterfall_legend_Text_"));
+        }
+
+        [Fact]
+        public void AxisTitleAndCategoryAxisAreHidden()
+        {
+            var shape = Build();
+            Axis Axis(XlAxisType type) => shape.Chart.Axes(type);
+            // the layout's title is shown from the start; the menu toggles it
+            Assert.True(Axis(XlAxisType.xlValue).HasTitle);
+            Assert.Equal("EUR", Axis(XlAxisType.xlValue).AxisTitle.Text);
+            ClickSubmenu("AxisTitle", "Values");
+            Assert.False(Axis(XlAxisType.xlValue).HasTitle);
+
+            Assert.Equal(4, Labels(shape, "rendavo_wf_lbl_header_").Length);
+            ClickSubmenu("Axis", "Category");
+            Assert.Equal(MsoTriState.msoFalse, Axis(XlAxisType.xlCategory).Format.Line.Visible);
+            Assert.Empty(Labels(shape, "rendavo_wf_lbl_header_"));
+            Assert.Equal("0", WaterfallXml(shape).SelectSingleNode("axes/axis[@type='1']/@tickLabels").Value);
         }
 
         [Fact]
