@@ -58,6 +58,8 @@ namespace Tests.WaterfallWizard
             while (Overlay != null && !Overlay.Waterfall.CloseExcelFromPP(false) && watch.Elapsed < System.TimeSpan.FromSeconds(5))
                 System.Windows.Forms.Application.DoEvents();
             telteZo.Modules.WaterfallWizard.WaterfallWizard.CloseOverlay();
+            // set when a selection opens the overlay, cleared by the click it replays (which the stand-in does not deliver)
+            telteZo.Modules.WaterfallWizard.WaterfallWizard.ppMouseClick = false;
             File.Delete(Path.Combine(ProgramFolder.Customization, "Waterfall.xml"));
             File.Delete(Path.Combine(ProgramFolder.Customization, "ColorPalette.xml"));
             StyleManager.Styles.Remove("wf");
@@ -127,14 +129,22 @@ namespace Tests.WaterfallWizard
         /// </summary>
         private void ClickChart(Shape shape, double x, double y, MouseButtons button = MouseButtons.Left)
         {
+            var wnd = host.App.ActiveWindow;
+            var at = new System.Drawing.Point(wnd.PointsToScreenPixelsX(shape.Left + (float)x), wnd.PointsToScreenPixelsY(shape.Top + (float)y));
+            Mouse("OnMouseDown", at, button);
+            Mouse("OnMouseUp", at, button);
+        }
+
+        /// <summary>The pointer moves to a screen position and the overlay gets the mouse event there.</summary>
+        private static void Mouse(string method, System.Drawing.Point at, MouseButtons button)
+        {
             // WinForms reports the format bars of closed menus as hidden; Mono only once a menu was shown
             foreach (var field in typeof(WaterfallOverlay).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Where(f => f.FieldType == typeof(ToolStripControlHost)))
                 if (field.GetValue(Overlay) is ToolStripControlHost bar && bar.Owner?.Visible != true)
                     bar.Control.Visible = false;
-            var wnd = host.App.ActiveWindow;
-            Cursor.Position = new System.Drawing.Point(wnd.PointsToScreenPixelsX(shape.Left + (float)x), wnd.PointsToScreenPixelsY(shape.Top + (float)y));
-            foreach (var method in new[] { "OnMouseDown", "OnMouseUp" })
-                typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Overlay, new object[] { new MouseEventArgs(button, 1, 0, 0, 0) });
+            Cursor.Position = at;
+            var client = Overlay.PointToClient(at);
+            typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Overlay, new object[] { new MouseEventArgs(button, 1, client.X, client.Y, 0) });
         }
 
         /// <summary>A click on the middle of point index of a chart series.</summary>
@@ -285,12 +295,12 @@ namespace Tests.WaterfallWizard
             ClickMenu("contextMenu", "LineValueArrowMenu");
 
             // Start 100 to End 90: -10 and -10 %; over the two steps between them -5.13 % a year;
-            // the rise of 20 on its own; the value line where the click was, on the axis step (5)
+            // the rise of 20 on its own; the value line where the click was (about 137), on a step of 5
             string Diff(string name, string attribute) => WaterfallXml(shape).SelectSingleNode("diffArrows/diff[@name='" + name + "']/@" + attribute)?.Value;
             Assert.Equal(new[] { "-10.0000", "-10.0000" }, new[] { Diff("1_4", "value"), Diff("1_4", "procent") });
             Assert.Equal("-5.1317", Diff("cagr_1_4", "procent"));
             Assert.Equal("20.0000", Diff("S2P2_Bottom_S2P2_Top_N4_RM", "value"));
-            Assert.Equal(new[] { "75" }, Labels(shape, "rendavo_wf_range_value_lbl_"));
+            Assert.Equal(new[] { "135" }, Labels(shape, "rendavo_wf_range_value_lbl_"));
             Assert.NotEmpty(Labels(shape, "rendavo_wf_total_diff_lbl_"));
         }
 
@@ -322,6 +332,26 @@ namespace Tests.WaterfallWizard
             Assert.Equal(MsoTriState.msoFalse, Axis(XlAxisType.xlCategory).Format.Line.Visible);
             Assert.Empty(Labels(shape, "rendavo_wf_lbl_header_"));
             Assert.Equal("0", WaterfallXml(shape).SelectSingleNode("axes/axis[@type='1']/@tickLabels").Value);
+        }
+
+        [Fact]
+        public void DraggingTheOverlaysLeftHandleNarrowsTheChartAndTheOverlayFollows()
+        {
+            var shape = Build();
+            float left = shape.Left, width = shape.Width;
+            int overlayLeft = Overlay.Left;
+            var handle = Overlay.PointToScreen(new System.Drawing.Point(WaterfallHelpers.Zoom(10), Overlay.overlay.Mitte));
+            var to = new System.Drawing.Point(handle.X + 40, handle.Y);
+
+            Mouse("OnMouseMove", handle, MouseButtons.None);
+            Mouse("OnMouseDown", handle, MouseButtons.Left);
+            Mouse("OnMouseMove", to, MouseButtons.Left);
+            Mouse("OnMouseUp", to, MouseButtons.Left);
+
+            // 40 pixels at a zoom of 40 % are 75 points
+            Assert.InRange(shape.Left - left, 73f, 77f);
+            Assert.InRange(width - shape.Width, 73f, 77f);
+            Assert.True(Overlay.Left > overlayLeft);
         }
 
         [Fact]

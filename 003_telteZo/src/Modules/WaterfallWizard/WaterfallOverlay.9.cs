@@ -47,7 +47,8 @@ namespace telteZo.Modules.WaterfallWizard
 
         /// <summary>
         /// Lays both forms over the chart shape with a zoomed 20-pixel border, clipped to the slide
-        /// canvas, and takes the window's pixels-per-point scale.
+        /// canvas (the screen when it cannot be measured), and takes the window's pixels-per-point
+        /// scale.
         /// </summary>
         private void UpdateSizeAndPosition()
         {
@@ -58,7 +59,15 @@ namespace telteZo.Modules.WaterfallWizard
             try
             {
                 docWindow = PowerPointHelpers.PptApp.ActiveWindow;
-                limits = PowerPointHelpers.GetSlideCanvas(docWindow);
+                try
+                {
+                    limits = PowerPointHelpers.GetSlideCanvas(docWindow);
+                }
+                catch
+                {
+                    // Without a measurable slide canvas the overlay is clipped to the screen.
+                    limits = Screen.FromHandle(Handle).Bounds;
+                }
                 scaleX = (docWindow.PointsToScreenPixelsX(1000f) - docWindow.PointsToScreenPixelsX(0f)) / 1000f;
                 scaleY = (docWindow.PointsToScreenPixelsY(1000f) - docWindow.PointsToScreenPixelsY(0f)) / 1000f;
                 if (scaleX <= 0) scaleX = 1;
@@ -106,31 +115,30 @@ namespace telteZo.Modules.WaterfallWizard
             else if (Math.Abs(p.Y - mitte) <= radius && Math.Abs(ClientSize.Width - border - p.X) <= radius) dragType = DragType.Right;
             else if (Math.Abs(p.X - center) <= radius && Math.Abs(p.Y - border) <= radius) dragType = DragType.Up;
             else if (Math.Abs(p.X - center) <= radius && Math.Abs(ClientSize.Height - border - p.Y) <= radius) dragType = DragType.Down;
-            dragFormSelected = dragType != DragType.None;
             SetCursor(dragType == DragType.Left || dragType == DragType.Right ? Cursors.SizeWE
                 : dragType == DragType.Up || dragType == DragType.Down ? Cursors.SizeNS : Cursors.Default);
         }
 
         /// <summary>
-        /// Moves or resizes the chart shape by the drag offset (pixels to points) from where the drag
-        /// began, then realigns the overlay.
+        /// Follows the drag from where it began (pixels to points): a move takes the chart shape
+        /// along; a resize only tracks the new rectangle (waterfallShapeRect), which the shape takes
+        /// on mouse up. The overlay is realigned either way.
         /// </summary>
         private void DragForm()
         {
             float dx = PixelsToPointsX(offset.X), dy = PixelsToPointsY(offset.Y);
-            var r = waterfallShapeRect;
+            float x = startPositionShape.X, y = startPositionShape.Y, w = Waterfall.Shape.Width, h = Waterfall.Shape.Height;
             switch (dragType)
             {
-                case DragType.Left: r = new RectangleF(r.X + dx, r.Y, Math.Max(1, r.Width - dx), r.Height); break;
-                case DragType.Right: r = new RectangleF(r.X, r.Y, Math.Max(1, r.Width + dx), r.Height); break;
-                case DragType.Up: r = new RectangleF(r.X, r.Y + dy, r.Width, Math.Max(1, r.Height - dy)); break;
-                case DragType.Down: r = new RectangleF(r.X, r.Y, r.Width, Math.Max(1, r.Height + dy)); break;
-                default: r = new RectangleF(r.X + dx, r.Y + dy, r.Width, r.Height); break;
+                case DragType.Left: waterfallShapeRect = new RectangleF(x + dx, y, Math.Max(1, w - dx), h); break;
+                case DragType.Right: waterfallShapeRect = new RectangleF(x, y, Math.Max(1, w + dx), h); break;
+                case DragType.Up: waterfallShapeRect = new RectangleF(x, y + dy, w, Math.Max(1, h - dy)); break;
+                case DragType.Down: waterfallShapeRect = new RectangleF(x, y, w, Math.Max(1, h + dy)); break;
+                default:
+                    Waterfall.Shape.Left = x + dx;
+                    Waterfall.Shape.Top = y + dy;
+                    break;
             }
-            Waterfall.Shape.Left = r.Left;
-            Waterfall.Shape.Top = r.Top;
-            Waterfall.Shape.Width = r.Width;
-            Waterfall.Shape.Height = r.Height;
             UpdateSizeAndPosition();
         }
 
