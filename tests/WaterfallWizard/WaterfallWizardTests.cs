@@ -271,6 +271,22 @@ namespace Tests.WaterfallWizard
         }
 
         [Fact]
+        public void TheFormatBarOfAllLabelsMakesThemBold()
+        {
+            var shape = Build();
+            var strip = (ContextMenuStrip)typeof(WaterfallOverlay).GetField("contextMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Overlay);
+            var menu = (ToolStripMenuItem)strip.Items["LabelsGeneral"];
+            typeof(ToolStripDropDownItem).GetMethod("OnDropDownShow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, new object[] { System.EventArgs.Empty });
+            var bar = (FormatBar)menu.DropDownItems.OfType<ToolStripControlHost>().Single().Control;
+            ((DevExpress.XtraEditors.CheckButton)bar.Controls.Find("Bold", true)[0]).PerformClick();
+
+            var labels = shape.Chart.Shapes.Cast<Shape>().Where(x => x.Name.StartsWith("rendavo_wf_lbl_S")).ToList();
+            Assert.Equal(3, labels.Count);
+            Assert.All(labels, l => Assert.Equal(MsoTriState.msoTrue, l.TextFrame2.TextRange.Font.Bold));
+            Assert.All(WaterfallXml(shape).SelectNodes("data/series/point[@label]").Cast<XmlElement>(), p => Assert.Contains("<b>", p.GetAttribute("label")));
+        }
+
+        [Fact]
         public void TotalLabelsShowEachColumnsSumAndAreDeletedAll()
         {
             var shape = Build();
