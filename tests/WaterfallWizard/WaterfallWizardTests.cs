@@ -115,9 +115,9 @@ namespace Tests.WaterfallWizard
         }
 
         /// <summary>Opens a submenu of the overlay's context menu and clicks its item with this tag.</summary>
-        private static void ClickSubmenu(string item, string tag)
+        private static void ClickSubmenu(string item, string tag, string menuField = "contextMenu")
         {
-            var strip = (ContextMenuStrip)typeof(WaterfallOverlay).GetField("contextMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Overlay);
+            var strip = (ContextMenuStrip)typeof(WaterfallOverlay).GetField(menuField, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Overlay);
             var menu = (ToolStripMenuItem)strip.Items[item];
             typeof(ToolStripDropDownItem).GetMethod("OnDropDownShow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, new object[] { System.EventArgs.Empty });
             menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => Equals(i.Tag, tag)).PerformClick();
@@ -368,6 +368,16 @@ namespace Tests.WaterfallWizard
             Assert.InRange(shape.Left - left, 73f, 77f);
             Assert.InRange(width - shape.Width, 73f, 77f);
             Assert.True(Overlay.Left > overlayLeft);
+        }
+
+        [Fact]
+        public void TheCategoryAxisMenuSetsItsTickMarks()
+        {
+            var shape = Build();
+            Axis axis = shape.Chart.Axes(XlAxisType.xlCategory);
+            ClickChart(shape, shape.Chart.ChartArea.Left + axis.Left + axis.Width / 2, Overlay.Waterfall.GetAxisTop(), MouseButtons.Right);
+            ClickSubmenu("AxisMenuMajorTickMark", "Cross", "axisContextMenu");
+            Assert.Equal(XlTickMark.xlTickMarkCross, axis.MajorTickMark);
         }
 
         [Fact]
