@@ -412,6 +412,15 @@ namespace Tests.WaterfallWizard
         }
 
         [Fact]
+        public void NoNewWaterfallWhileTheDataSheetIsOpen()
+        {
+            var shape = Build();
+            ClickMenu("contextMenu", "EditDataMenu");
+            host.Click("telteZo.WaterfallWizard.BuildDown-1", "");
+            Assert.Single(((Slide)shape.Parent).Shapes.Cast<Shape>().Where(s => s.Name == "rendavo_waterfall"));
+        }
+
+        [Fact]
         public void ChangeTypeTurnsColumnsIntoBarsAndDropsLabelPositions()
         {
             var shape = Build();
