@@ -333,6 +333,25 @@ namespace Tests.WaterfallWizard
         }
 
         [Fact]
+        public void TheLegendDraggedToTheTopMovesThere()
+        {
+            var shape = Build();
+            ClickSubmenu("AddLegend", "Bottom");
+            var text = shape.Chart.Shapes.Cast<Shape>().Single(x => x.Name == "rendavo_waterfall_legend_Text_1");
+            var wnd = host.App.ActiveWindow;
+            var from = new System.Drawing.Point(wnd.PointsToScreenPixelsX(shape.Left + text.Left + text.Width / 2), wnd.PointsToScreenPixelsY(shape.Top + text.Top + text.Height / 2));
+
+            Mouse("OnMouseDown", from, MouseButtons.Left);
+            var target = WaterfallOverlay.GetScreenRect(wnd, Overlay.RectLegendTopCenter);
+            var to = new System.Drawing.Point(target.Left + target.Width / 2, target.Top + target.Height / 2);
+            Mouse("OnMouseMove", to, MouseButtons.Left);
+            Mouse("OnMouseUp", to, MouseButtons.Left);
+
+            Assert.Single(shape.Chart.Shapes.Cast<Shape>().Where(x => x.Name == "rendavo_waterfall_legend_pos_Top"));
+            Assert.Empty(shape.Chart.Shapes.Cast<Shape>().Where(x => x.Name == "rendavo_waterfall_legend_pos_Bottom"));
+        }
+
+        [Fact]
         public void AxisTitleAndCategoryAxisAreHidden()
         {
             var shape = Build();
