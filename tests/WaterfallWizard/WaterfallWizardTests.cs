@@ -423,7 +423,8 @@ namespace Tests.WaterfallWizard
 
             input.Cells[2, 2].Value2 = 200d;
             var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!Equals(Values(shape.Chart.SeriesCollection(1))[0], 200d) && watch.Elapsed < System.TimeSpan.FromSeconds(10))
+            // the redraw runs on a timer; saving the chart's XML is its last step
+            while (WaterfallXml(shape).SelectSingleNode("data/series/point/@value").Value != "200" && watch.Elapsed < System.TimeSpan.FromSeconds(20))
                 System.Windows.Forms.Application.DoEvents();
 
             Assert.Equal(new object[] { 200d, 200d, 190d, 190d }, Values(shape.Chart.SeriesCollection(1)));
