@@ -98,6 +98,10 @@ namespace Tests.WaterfallWizard
             var xml = new XmlDocument();
             xml.LoadXml(shape.Tags["rendavo_waterfall"]);
             Assert.Equal("1", ((XmlElement)xml.SelectSingleNode("/rendavo/waterfall")).GetAttribute("chartBuild"));
+            Assert.Equal(new[] { 1, 0 }, new[] { chart.ChartStyle, chart.HasLegend ? 1 : 0 });
+            // only the chosen layout is kept; the value axis' automatic scale (0 to 150 by 50) is recorded
+            Assert.Equal(1, xml.SelectNodes("/rendavo/layouts/layout").Count);
+            Assert.Equal(new[] { "0", "50" }, new[] { xml.SelectSingleNode("//axes/axis[@type='2']/@minimumScaleAuto").Value, xml.SelectSingleNode("//axes/axis[@type='2']/@majorUnitAuto").Value });
             // stacked: the base under the fall and the end total, the rises and falls above it
             SeriesCollection series = chart.SeriesCollection();
             Assert.Equal(2, series.Count);
