@@ -24,7 +24,10 @@ namespace DevExpress.XtraEditors
         }
 
         public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
-        public void BeginInit() { }
-        public void EndInit() { }
+
+        /// <summary>Designer code brackets its settings with these; layout waits until EndInit.</summary>
+        public void BeginInit() => SuspendLayout();
+
+        public void EndInit() => ResumeLayout();
     }
 }
