@@ -49,5 +49,18 @@ namespace Tests
                 settings + "</rendavo>");
             Settings.Initialize(true);
         }
+
+        /// <summary>Written when the tests are loaded, before any test reads a folder.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void WriteAtLoad() => Write("");
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>The compiler's marker of a module initializer, which net48 does not hold.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }
