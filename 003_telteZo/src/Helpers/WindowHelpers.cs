@@ -139,6 +139,8 @@ namespace telteZo.Helpers
             return placement;
         }
 
+        public static bool SetPlacement(IntPtr hWnd, WINDOWPLACEMENT placement) => SetWindowPlacement(hWnd, ref placement);
+
         /// <summary>
         /// The window just above the given one in the z-order.
         /// </summary>

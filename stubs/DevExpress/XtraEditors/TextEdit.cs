@@ -58,6 +58,7 @@ namespace DevExpress.XtraEditors
 
         protected override void OnTextChanged(EventArgs e)
         {
+            if (!ConfirmTextChange()) return;
             base.OnTextChanged(e);
             IsModified = true;
             OnEditValueChanged();
@@ -71,5 +72,28 @@ namespace DevExpress.XtraEditors
     
         /// <summary>The value the editor held when editing began.</summary>
         public object OldEditValue { get; set; }
+
+        public event DevExpress.XtraEditors.Controls.ChangingEventHandler EditValueChanging;
+
+        private string acceptedText = "";
+        private bool reverting;
+
+        /// <summary>Asks the EditValueChanging handlers (the editor's and its settings'); a refused text is put back.</summary>
+        private bool ConfirmTextChange()
+        {
+            if (reverting) return false;
+            var a = new DevExpress.XtraEditors.Controls.ChangingEventArgs(acceptedText, Text);
+            EditValueChanging?.Invoke(this, a);
+            (properties as RepositoryItemTextEdit)?.RaiseTextChanging(a);
+            if (a.Cancel)
+            {
+                reverting = true;
+                Text = acceptedText;
+                reverting = false;
+                return false;
+            }
+            acceptedText = Text;
+            return true;
+        }
     }
 }

@@ -34,5 +34,9 @@ namespace DevExpress.XtraTab
 
         public string Tooltip { get { return ToolTipText; } set { ToolTipText = value; } }
         public string TooltipTitle { get; set; }
+
+        public XtraTabPageImageOptions ImageOptions { get; } = new XtraTabPageImageOptions();
+
+        public System.Drawing.Image Image { get { return ImageOptions.Image; } set { ImageOptions.Image = value; } }
     }
 }

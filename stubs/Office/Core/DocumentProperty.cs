@@ -6,7 +6,7 @@ namespace Microsoft.Office.Core
         internal DocumentProperty(string name, object value) { Name = name; Value = value; }
 
         public string Name { get; }
-        public object Value { get; set; }
+        public dynamic Value { get; set; }
 
         public void Delete() { Value = null; }
     }

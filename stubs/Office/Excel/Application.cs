@@ -48,5 +48,8 @@ namespace Microsoft.Office.Interop.Excel
             foreach (Workbook wb in Workbooks)
                 wb.Close(false);
         }
+
+        /// <summary>The main window's handle, numbered like the host's windows.</summary>
+        public int Hwnd { get; } = Microsoft.Office.Interop.PowerPoint.Application.NewHwnd();
     }
 }

@@ -139,5 +139,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             BuiltInDocumentProperties.Clear();
             CustomDocumentProperties.Clear();
         }
+
+        /// <summary>Fill and line visibility that new auto shapes take (set by Shape.SetShapesDefaultProperties), or null.</summary>
+        internal MsoTriState[] DefaultShape;
     }
 }

@@ -421,5 +421,12 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             return c;
         }
+
+        /// <summary>New auto shapes of this presentation take this shape's fill and line visibility (the host's "set as default shape").</summary>
+        public void SetShapesDefaultProperties()
+        {
+            var pres = Slide?.Presentation;
+            if (pres != null) pres.DefaultShape = new[] { Fill.Visible, Line.Visible };
+        }
     }
 }

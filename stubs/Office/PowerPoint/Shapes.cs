@@ -34,7 +34,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Shape AddShape(MsoAutoShapeType Type, float Left, float Top, float Width, float Height)
         {
-            return Add(new Shape(MsoShapeType.msoAutoShape, Left, Top, Width, Height) { AutoShapeType = Type });
+            var s = new Shape(MsoShapeType.msoAutoShape, Left, Top, Width, Height) { AutoShapeType = Type };
+            var d = Slide?.Presentation?.DefaultShape;
+            if (d != null) { s.Fill.Visible = d[0]; s.Line.Visible = d[1]; }
+            return Add(s);
         }
 
         public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height)

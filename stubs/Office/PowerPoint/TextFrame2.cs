@@ -23,5 +23,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTextOrientation Orientation { get => store.Orientation; set => store.Orientation = value; }
 
         public void DeleteText() => store.SetText("");
+
+        /// <summary>The same text frame as the Office type (the host's TextFrame2 is Office's).</summary>
+        public static implicit operator Microsoft.Office.Core.TextFrame2(TextFrame2 frame) => frame == null ? null : new Microsoft.Office.Core.TextFrame2(frame.store);
     }
 }

@@ -3,8 +3,10 @@ using DevExpress.XtraEditors;
 using telteZo.Controls;
 using telteZo.Core;
 using telteZo.Helpers;
+#if false // AgendaWizard and DesignChecker are not built yet
 using telteZo.Modules.AgendaWizard;
 using telteZo.Modules.DesignChecker;
+#endif
 using telteZo.Modules.IntelligentElements;
 using telteZo.Modules.Navigator;
 using telteZo.Styles;
@@ -31,6 +33,11 @@ namespace telteZo.Modules.ExtractSlides
     using Settings = telteZo.Core.Settings;
     public class ExtractSlides : Module
     {
+        public ExtractSlides()
+        {
+            PptApp.PresentationBeforeSave += PptApp_PresentationBeforeSave;
+        }
+
         private void PptApp_PresentationBeforeSave(Presentation Pres, ref bool Cancel)
         {
             DocumentProperties props = null;
@@ -170,11 +177,11 @@ namespace telteZo.Modules.ExtractSlides
                                         StyleManager.FixInvalidMaster(actPres, invalidMasterForm.Template);
                                         return;
 
-                                    case 1:
+                                    case InvalidMasterResult.NoSave:
                                         tags.Delete("RENDAVO_INVALID_MASTER_TIMESTAMP");
                                         return;
 
-                                    case 2:
+                                    case InvalidMasterResult.KeepSaving:
                                         tags.Add("RENDAVO_INVALID_MASTER_TIMESTAMP", DateTime.Now.ToString("o"));
                                         break;
                                 }
@@ -638,7 +645,9 @@ namespace telteZo.Modules.ExtractSlides
                         {
                             if (options.DeleteSpeakerNotes)
                             {
+#if false // DesignChecker is not built yet
                                 DesignChecker.DesignChecker.RemoveSpeechNotes(extract);
+#endif
                             }
 
                             if (options.DeleteSections != DeleteSections.None)
@@ -660,7 +669,9 @@ namespace telteZo.Modules.ExtractSlides
 
                             if (options.DeleteAgenda)
                             {
+#if false // AgendaWizard is not built yet
                                 AgendaWizardHelpers.CleanAgendas(extract);
+#endif
                             }
                         }
 
@@ -987,7 +998,7 @@ namespace telteZo.Modules.ExtractSlides
                     secSettings.OwnerPassword = Membership.GeneratePassword(10, 5);
                 }
 
-                secSettings.PermitAccessibilityExtractContent = accessibilityExtraContent;
+                // PDFsharp 6 has no separate accessibility-extraction permission (PDF 2.0 always grants it): accessibilityExtraContent is not written.
                 secSettings.PermitAnnotations = annotations;
                 secSettings.PermitAssembleDocument = assembleDocument;
                 secSettings.PermitExtractContent = extractContent;

@@ -1,9 +1,12 @@
 // Stands in for DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection: the items of a CheckedListBoxControl.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public class CheckedListBoxItemCollection
+    public class CheckedListBoxItemCollection : IEnumerable
     {
         private readonly CheckedListBox owner;
 
@@ -17,5 +20,13 @@ namespace DevExpress.XtraEditors.Controls
         public CheckedListBoxItem this[int index] => new CheckedListBoxItem(owner, index);
 
         public int Add(object value) => owner.Items.Add(value);
+
+        public int Add(object value, bool isChecked) => owner.Items.Add(value, isChecked);
+
+        public void Clear() { owner.Items.Clear(); }
+
+        public List<object> GetCheckedValues() => owner.CheckedItems.Cast<object>().ToList();
+
+        public IEnumerator GetEnumerator() => Enumerable.Range(0, Count).Select(i => this[i]).GetEnumerator();
     }
 }

@@ -26,5 +26,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             ButtonClick?.Invoke(sender, e);
         }
+
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
     }
 }

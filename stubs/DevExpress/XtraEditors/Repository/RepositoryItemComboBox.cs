@@ -40,7 +40,7 @@ namespace DevExpress.XtraEditors.Repository
 
         public event ListBoxDrawItemEventHandler DropDownCustomDrawItem;
         public event ListBoxDrawItemEventHandler DrawItem;
-        public event ChangingEventHandler EditValueChanging;
+        public new event ChangingEventHandler EditValueChanging;
 
         /// <summary>Whether items are drawn by handlers or an override rather than by the list.</summary>
         internal bool DrawsItems => DropDownCustomDrawItem != null || DrawItem != null

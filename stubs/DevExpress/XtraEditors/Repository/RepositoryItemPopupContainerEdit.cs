@@ -13,7 +13,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool PopupSizeable { get; set; } = true;
         public bool ShowPopupCloseButton { get; set; } = true;
         public int ActionButtonIndex { get; set; }
-        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 
         public event CancelEventHandler QueryPopUp;
 

@@ -35,5 +35,9 @@ namespace DevExpress.XtraEditors.Repository
             get { return passwordChar; }
             set { passwordChar = value; OnPropertiesChanged(); }
         }
+
+        public event DevExpress.XtraEditors.Controls.ChangingEventHandler EditValueChanging;
+
+        internal void RaiseTextChanging(DevExpress.XtraEditors.Controls.ChangingEventArgs e) { EditValueChanging?.Invoke(this, e); }
     }
 }

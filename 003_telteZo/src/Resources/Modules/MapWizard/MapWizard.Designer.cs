@@ -57,6 +57,15 @@ namespace telteZo.Resources.Modules.MapWizard {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to EditMap_Label.
+        /// </summary>
+        internal static string EditMap_Label {
+            get {
+                return ResourceManager.GetString("EditMap_Label", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to FillColor.
         /// </summary>
         internal static string FillColor {
@@ -80,6 +89,15 @@ namespace telteZo.Resources.Modules.MapWizard {
         internal static string LineColor {
             get {
                 return ResourceManager.GetString("LineColor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ShowMapWizard_Label.
+        /// </summary>
+        internal static string ShowMapWizard_Label {
+            get {
+                return ResourceManager.GetString("ShowMapWizard_Label", resourceCulture);
             }
         }
     }

@@ -37,7 +37,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public BorderStyles BorderStyle { get; set; }
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public string GroupFormat { get; set; } = "";
-        public int GroupCount => 0;
+        public int GroupCount { get; set; }
         public int RowHeight { get; set; } = -1;
 
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
