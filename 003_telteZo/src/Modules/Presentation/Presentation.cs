@@ -216,14 +216,14 @@ namespace telteZo.Modules.Presentation
             if (!PowerPointHelpers.HasActivePresentation(true, true))
                 return;
 
-            using (SelectTemplateForm form = new SelectTemplateForm(true, TaskPane, sender is Controls.TaskPaneButton))
+            using (SelectTemplateForm form = new SelectTemplateForm(true, TaskPane ?? TaskPaneManager.GetCurrentTaskPane(), sender is Controls.TaskPaneButton))
             {
                 form.ShowDialog();
             }
         }
         private void NewPresentation(object sender)
         {
-            using (SelectTemplateForm form = new SelectTemplateForm(false, TaskPane, sender is Controls.TaskPaneButton))
+            using (SelectTemplateForm form = new SelectTemplateForm(false, TaskPane ?? TaskPaneManager.GetCurrentTaskPane(), sender is Controls.TaskPaneButton))
             {
                 form.ShowDialog();
 

@@ -1,0 +1,260 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Microsoft.Office.Core;
+using telteZo;
+using telteZo.Controls;
+using telteZo.Core;
+using Message = telteZo.Forms.Message;
+using telteZo.Modules.Presentation;
+using telteZo.Styles;
+using Tests.Start;
+using Win32;
+using Xunit;
+using PPT = Microsoft.Office.Interop.PowerPoint;
+
+namespace Tests.PresentationCommands
+{
+    /// <summary>
+    /// Presentation's commands on the stand-in PowerPoint: a new deck from a template of the
+    /// customization, a template applied to the open deck, the deck's style, the quick
+    /// customization wizard, the host's open and save, the file manager and the grid slide show.
+    /// </summary>
+    [Collection("AddIn")]
+    public class PresentationTests
+    {
+        private readonly AddInHost host;
+
+        public PresentationTests(AddInHost host)
+        {
+            this.host = host;
+            AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
+        }
+
+        internal static T Find<T>(Control form, string name) where T : Control => form.Controls.Find(name, true).OfType<T>().Single();
+
+        private System.Exception failed;
+
+        /// <summary>Focuses the template of that name in the dialog and clicks its OK button; the dialog is closed whatever happens.</summary>
+        private void Choose(SelectTemplateForm form, string template)
+        {
+            try
+            {
+                var tree = Find<TreeList>(form, "TemplatesTree");
+                TreeListNode[] all(TreeListNodes nodes) => nodes.Cast<TreeListNode>().SelectMany(n => new[] { n }.Concat(all(n.Nodes))).ToArray();
+                tree.FocusedNode = all(tree.Nodes).Single(n => (n.Tag as Template)?.Name == template);
+                Find<SimpleButton>(form, "OkButton").PerformClick();
+            }
+            catch (System.Exception ex)
+            {
+                failed = ex;
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void NewPresentationOpensTheChosenTemplateUntitled()
+        {
+            host.App.Presentations.Add();
+            using (new StyleFolder(host.App, "A", "B"))
+            {
+                int raised = 0;
+                System.EventHandler<PresentationEventArgs> count = (s, e) => raised++;
+                Presentation.AfterNewPresentation += count;
+                AddInHost.WhenFormOpens<SelectTemplateForm>(form => Choose(form, "Deck B"));
+                host.Click("telteZo.Presentation.NewPresentation-1");
+                Assert.Null(failed);
+                Presentation.AfterNewPresentation -= count;
+
+                var deck = host.App.ActivePresentation;
+                Assert.Equal("B", deck.Name);
+                Assert.Equal("B", deck.Tags["RENDAVO_STYLE_ID"]);
+                Assert.Equal("", deck.Path);
+                Assert.Equal(new System.DateTime(2000, 1, 1), (System.DateTime)deck.BuiltInDocumentProperties["Last print date"].Value);
+                Assert.Equal(MsoTriState.msoTrue, deck.Saved);
+                Assert.Equal(1, raised);
+            }
+        }
+
+        [Fact]
+        public void ApplyTemplateTakesItsDesignAndStyleAndClearsTheMaster()
+        {
+            var deck = host.App.Presentations.Add();
+            deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]);
+            deck.SlideMaster.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 10, 10, 50, 50);
+            using (new StyleFolder(host.App, "A", "B"))
+            {
+                string message = null;
+                AddInHost.WhenFormOpens<SelectTemplateForm>(form =>
+                {
+                    AddInHost.WhenFormOpens<Message>(m => { message = Find<LabelControl>(m, "TextLabel").Text; m.DialogResult = DialogResult.OK; });
+                    Choose(form, "Deck A");
+                });
+                host.Click("telteZo.Presentation.ApplyTemplate-1");
+                Assert.Null(failed);
+
+                Assert.Equal("ApplyTemplate_Success", message);
+                Assert.Equal("A", deck.Tags["RENDAVO_STYLE_ID"]);
+                Assert.Equal(0, deck.SlideMaster.Shapes.Cast<PPT.Shape>().Count(s => s.Type != MsoShapeType.msoPlaceholder));
+                Assert.DoesNotContain(host.App.Presentations.Cast<PPT.Presentation>(), p => p.FullName == StyleFolder.Template("A"));
+            }
+        }
+
+        /// <summary>The pane's style menu (an item of the template button), filled as it opens.</summary>
+        private static ToolStripItem[] StyleMenu()
+        {
+            var setStyle = PaneItems("ApplyTemplate").OfType<ToolStripMenuItem>().Single(i => i.Text == "SetStyle_Label");
+            typeof(ToolStripDropDownItem).GetMethod("OnDropDownShow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(setStyle, new object[] { System.EventArgs.Empty });
+            return setStyle.DropDownItems.Cast<ToolStripItem>().ToArray();
+        }
+
+        [Fact]
+        public void SetStyleMarksTheDeckWithTheChosenStyle()
+        {
+            var deck = host.App.Presentations.Add();
+            using (new StyleFolder(host.App, "A", "B"))
+            {
+                var items = StyleMenu();
+                Assert.Equal(new[] { "Style A", "Style B", "", "SetStyle_NotSet" }, items.Select(i => i.Text));
+                items[1].PerformClick();
+                Assert.Equal("B", deck.Tags["RENDAVO_STYLE_ID"]);
+            }
+        }
+
+        [Fact]
+        public void WithoutAStyleThePaneAsksForOneInTheStyleDialog()
+        {
+            var deck = host.App.Presentations.Add();
+            using (new StyleFolder(host.App, "A", "B"))
+            {
+                deck.Tags.Add("RENDAVO_STYLE_ID", "B");
+                string[] offered = null;
+                AddInHost.WhenFormOpens<SelectStyleForm>(form =>
+                {
+                    try
+                    {
+                        var tree = Find<TreeList>(form, "StylesTree");
+                        offered = tree.Nodes.Cast<TreeListNode>().Select(n => ((Style)n.Tag).Name).ToArray();
+                        tree.FocusedNode = tree.Nodes[0];
+                        Find<SimpleButton>(form, "OkButton").PerformClick();
+                    }
+                    catch
+                    {
+                        form.Close();
+                        throw;
+                    }
+                });
+                // Not set: the style is removed, and the colour bar asks for one.
+                StyleMenu().Last().PerformClick();
+
+                Assert.Equal(new[] { "Style A", "Style B" }, offered);
+                Assert.Equal("A", deck.Tags["RENDAVO_STYLE_ID"]);
+            }
+        }
+
+        private static ToolStripItem[] PaneItems(string splitButton)
+        {
+            Control[] all(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x))).ToArray();
+            var button = all(TaskPaneManager.GetCurrentTaskPane()).OfType<TaskPaneSplitButton>().Single(b => b.Id == splitButton);
+            return button.DropMenu.Items.Cast<ToolStripItem>().ToArray();
+        }
+
+        [Fact]
+        public void QuickCustomizationWizardOffersTheGenericStyles()
+        {
+            host.App.Presentations.Add();
+            int hwnd = host.App.HWND;
+            // The wizard is owned by the host's main window, a real window here.
+            using (var window = new Form())
+            using (new StyleFolder(host.App, "A", "G"))
+            {
+                host.App.HWND = (int)window.Handle;
+                try
+                {
+                    host.Click("telteZo.Presentation.ShowQuickCustomizationWizard-1");
+                    var wizard = System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Single();
+                    Assert.True(wizard.Visible);
+                    Assert.Equal(new[] { "Style G" }, Find<ComboBoxEdit>(wizard, "StyleEdit").Properties.Items.Cast<Style>().Select(s => s.Name));
+                }
+                finally
+                {
+                    host.App.HWND = hwnd;
+                    foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().ToArray())
+                        form.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void OpenAndSaveRunTheHostsCommands()
+        {
+            var pres = host.App.Presentations.Add();
+            var path = Path.Combine(ProgramFolder.Root, "Saved.pptx");
+            var opened = false;
+            host.App.CommandBars.Commands["FileOpen"] = () => opened = true;
+            host.App.CommandBars.Commands["FileSave"] = () => pres.SaveAs(path);
+            try
+            {
+                host.Click("telteZo.Presentation.OpenPresentation-1");
+                host.Click("telteZo.Presentation.SavePresentation-1");
+            }
+            finally
+            {
+                host.App.CommandBars.Commands.Remove("FileOpen");
+                host.App.CommandBars.Commands.Remove("FileSave");
+            }
+            Assert.True(opened);
+            Assert.True(File.Exists(path));
+        }
+
+        [Fact]
+        public void UnsavedDeckCannotBeShownInTheFileManager()
+        {
+            host.App.Presentations.Add();
+            string text = null;
+            AddInHost.WhenFormOpens<Message>(form =>
+            {
+                text = Find<LabelControl>(form, "TextLabel").Text;
+                form.DialogResult = DialogResult.OK;
+            });
+            host.Click("telteZo.Presentation.FindInWindowsExplorer-1");
+
+            Assert.Equal("FindInWindowsExplorer_NotSavedToDisk", text);
+        }
+
+        [Fact]
+        public void GridSlideShowArrowsSkipHiddenSlides()
+        {
+            const int VK_LEFT = 0x25, VK_RIGHT = 0x27;
+            var pres = host.App.Presentations.Add();
+            for (int i = 1; i <= 4; i++)
+                pres.Slides.AddSlide(i, pres.SlideMaster.CustomLayouts[1]);
+            pres.Slides[2].SlideShowTransition.Hidden = MsoTriState.msoTrue;
+            host.App.CommandBars.Commands["SlideShowFromBeginning"] = () => pres.SlideShowSettings.Run();
+            try
+            {
+                host.Click("telteZo.Presentation.GridSlideShowFromBeginning-1");
+                var view = pres.SlideShowWindow.View;
+                Win32Stub.KeyEvent(VK_RIGHT, true);
+                Win32Stub.KeyEvent(VK_RIGHT, false);
+                Assert.Equal(3, view.CurrentShowPosition);
+                Win32Stub.KeyEvent(VK_LEFT, true);
+                Win32Stub.KeyEvent(VK_LEFT, false);
+                Assert.Equal(1, view.CurrentShowPosition);
+                view.Exit();
+                // The show is over: the keys no longer reach it.
+                Assert.Equal(0, host.App.SlideShowWindows.Count);
+            }
+            finally
+            {
+                host.App.CommandBars.Commands.Remove("SlideShowFromBeginning");
+            }
+        }
+    }
+}
