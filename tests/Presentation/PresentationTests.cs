@@ -149,7 +149,7 @@ namespace Tests.PresentationCommands
                         form.Close();
                         throw;
                     }
-                });
+                }, form => Find<TreeList>(form, "StylesTree").Nodes.Count > 0);
                 // Not set: the style is removed, and the colour bar asks for one.
                 StyleMenu().Last().PerformClick();
 
@@ -180,7 +180,8 @@ namespace Tests.PresentationCommands
                     host.Click("telteZo.Presentation.ShowQuickCustomizationWizard-1");
                     var wizard = System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Single();
                     Assert.True(wizard.Visible);
-                    Assert.Equal(new[] { "Style G" }, Find<ComboBoxEdit>(wizard, "StyleEdit").Properties.Items.Cast<Style>().Select(s => s.Name));
+                    var styles = (ComboBoxEdit)typeof(QuickCustomizationForm).GetField("StyleEdit", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(wizard);
+                    Assert.Equal(new[] { "Style G" }, styles.Properties.Items.Cast<Style>().Select(s => s.Name));
                 }
                 finally
                 {

@@ -98,7 +98,8 @@ namespace DevExpress.XtraTreeList
 
         public TreeListNode FocusedNode
         {
-            get { return SelectedNode?.Tag as TreeListNode; }
+            // A tree whose window is gone (a dialog after it closed) still knows its focused node.
+            get { return SelectedNode?.Tag as TreeListNode ?? (!IsHandleCreated && focused?.OwnerCollection?.IndexOf(focused) >= 0 ? focused : null); }
             set { SelectedNode = value?.View; UpdateFocus(); }
         }
 
