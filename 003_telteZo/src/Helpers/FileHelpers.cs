@@ -360,9 +360,9 @@ namespace telteZo.Helpers
             for (var i = 0; i < paths.Length; i++)
             {
                 if (paths[i].Contains("/")) hasLink = true;
-                // A leading "\\" on the first part is kept so UNC paths stay rooted; all other
-                // parts lose leading and trailing slashes.
-                paths[i] = i == 0 && paths[i].StartsWith(@"\\", StringComparison.Ordinal) ? paths[i].TrimEnd('/', '\\') : paths[i].Trim('/', '\\');
+                // A leading "\\" or "\" (or "/") on the first part is kept so UNC and rooted
+                // paths stay rooted; all other parts lose leading and trailing slashes.
+                paths[i] = i == 0 && (paths[i].StartsWith(@"\", StringComparison.Ordinal) || paths[i].StartsWith("/", StringComparison.Ordinal)) ? paths[i].TrimEnd('/', '\\') : paths[i].Trim('/', '\\');
             }
 
             // Any "/" in any part switches the whole result to URL-style joining.

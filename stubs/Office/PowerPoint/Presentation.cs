@@ -88,7 +88,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void SaveCopyAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
         {
-            PresentationFile.Save(this, FileName);
+            if (FileFormat == PpSaveAsFileType.ppSaveAsPDF)
+                PdfWriter.Write(this, Slides.Items.Where(s => s.SlideShowTransition.Hidden != MsoTriState.msoTrue), FileName);
+            else
+                PresentationFile.Save(this, FileName);
         }
 
         private void SaveTo(string fileName, bool rename)

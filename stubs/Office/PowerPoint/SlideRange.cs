@@ -63,5 +63,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             Copy();
             Delete();
         }
+
+        /// <summary>The presentation of the slides.</summary>
+        public dynamic Parent => Items.Count > 0 ? Items[0].Presentation : null;
     }
 }
