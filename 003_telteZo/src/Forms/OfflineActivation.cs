@@ -50,7 +50,7 @@ namespace telteZo.Forms
       {
         UiHelpers.ShowInformation(resources.GetString("ActivateButton_ActivationKeyIsLicenseKey"), FormLocation.NearCursor, false);
         return;
-      } else if (activationKey.Equals(licenseInfo))
+      } else if (activationKey.Equals(Regex.Replace(licenseInfo, @"\s", "")))
       {
         UiHelpers.ShowInformation(resources.GetString("ActivateButton_ActivationKeyIsLicenseInfo"), FormLocation.NearCursor, false);
         return;
