@@ -12,7 +12,7 @@ namespace Microsoft.Office.Interop.Excel
         public Workbook Add(object Template = null)
         {
             var wb = new Workbook(app, new CellGrid());
-            Items.Add(wb);
+            if (!Items.Contains(wb)) Items.Add(wb);
             return wb;
         }
 
@@ -22,7 +22,7 @@ namespace Microsoft.Office.Interop.Excel
             if (!System.IO.File.Exists(Filename))
                 throw new System.Runtime.InteropServices.COMException("Sorry, we couldn't find " + Filename, unchecked((int)0x800A03EC));
             var wb = new Workbook(app, new CellGrid()) { FullName = System.IO.Path.GetFullPath(Filename) };
-            Items.Add(wb);
+            if (!Items.Contains(wb)) Items.Add(wb);
             return wb;
         }
     }
