@@ -423,5 +423,6 @@ namespace DevExpress.XtraTreeList
         }
 
         public void SetFocusedNode(TreeListNode node) { FocusedNode = node; }
+        public TreeListColumn TreeViewColumn { get; set; }
     }
 }
