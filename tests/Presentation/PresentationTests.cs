@@ -193,6 +193,42 @@ namespace Tests.PresentationCommands
         }
 
         [Fact]
+        public void QuickCustomizationDeclinedForGoodIsNotOfferedAgain()
+        {
+            host.App.Presentations.Add();
+            int hwnd = host.App.HWND;
+            using (var window = new Form())
+            using (new StyleFolder(host.App, "A", "G"))
+            {
+                host.App.HWND = (int)window.Handle;
+                try
+                {
+                    host.Click("telteZo.Presentation.ShowQuickCustomizationWizard-1");
+                    var wizard = System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Single();
+                    Find<CheckEdit>(wizard, "DoNotAskAgainRadio").Checked = true;
+                    var steps = Find<DevExpress.XtraWizard.WizardControl>(wizard, "QuickCustomizationWizard");
+                    Button next() => all(steps).OfType<Button>().First(b => b.Text == steps.NextText || b.Text == steps.FinishText);
+                    next().PerformClick();
+                    Assert.Equal("ThankYouPage_Text", steps.SelectedPage.Text);
+                    next().PerformClick();
+
+                    Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>());
+                    Assert.Equal(1, Settings.Read("quickCustomizationDoNotAsk", 0));
+                    Assert.False(File.Exists(Paths.User + "Templates.xml") && File.ReadAllText(Paths.User + "Templates.xml").Contains("<style"));
+                }
+                finally
+                {
+                    host.App.HWND = hwnd;
+                    Settings.Delete("quickCustomizationDoNotAsk");
+                    foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().ToArray())
+                        form.Close();
+                }
+            }
+        }
+
+        private static Control[] all(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x))).ToArray();
+
+        [Fact]
         public void OpenAndSaveRunTheHostsCommands()
         {
             var pres = host.App.Presentations.Add();
