@@ -226,6 +226,47 @@ namespace Tests.PresentationCommands
             }
         }
 
+        [Fact]
+        public void QuickCustomizationMakesAUserStyleFromTheCurrentDeck()
+        {
+            var deck = host.App.Presentations.Add();
+            deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]);
+            deck.SaveAs(Path.Combine(ProgramFolder.Root, "Own.pptx"));
+            int hwnd = host.App.HWND;
+            using (var window = new Form())
+            using (new StyleFolder(host.App, "A", "G"))
+            {
+                host.App.HWND = (int)window.Handle;
+                try
+                {
+                    host.Click("telteZo.Presentation.ShowQuickCustomizationWizard-1");
+                    var wizard = System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Single();
+                    var steps = Find<DevExpress.XtraWizard.WizardControl>(wizard, "QuickCustomizationWizard");
+                    Button next() => all(steps).OfType<Button>().First(b => b.Text == steps.NextText || b.Text == steps.FinishText);
+                    next().PerformClick();
+                    Assert.True(Find<CheckEdit>(wizard, "UseCurrentRadio").Checked);
+                    next().PerformClick();
+                    Assert.Equal("CustomizeStylePage_Text", steps.SelectedPage.Text);
+                    Find<TextEdit>(wizard, "NameEdit").Text = "Mine";
+                    while (System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Any())
+                        next().PerformClick();
+
+                    var mine = StyleManager.Styles.Values.Single(s => s.Name == "Mine");
+                    Assert.Equal("G", mine.ParentId);
+                    Assert.True(mine.User);
+                    Assert.True(File.Exists(mine.Templates.Single().Path));
+                }
+                finally
+                {
+                    host.App.HWND = hwnd;
+                    Settings.Delete("quickCustomizationDoNotAsk");
+                    File.Delete(Paths.User + "Templates.xml");
+                    foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().ToArray())
+                        form.Close();
+                }
+            }
+        }
+
         private static Control[] all(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x))).ToArray();
 
         [Fact]

@@ -24,6 +24,14 @@ namespace Tests.PresentationCommands
                 deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]);
                 deck.Tags.Add("RENDAVO_STYLE_ID", id);
                 PresentationFile.Save(deck, Path.Combine(ProgramFolder.Customization, id, id + ".pptx"));
+                if (id == "G")
+                {
+                    // The generic style's sample deck, among its elements: a slide of two shapes.
+                    deck.Slides[1].Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeRectangle, 10, 10, 50, 50);
+                    deck.Slides[1].Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeOval, 70, 10, 50, 50);
+                    Directory.CreateDirectory(Path.Combine(ProgramFolder.Customization, id, "ElementWizard"));
+                    PresentationFile.Save(deck, Path.Combine(ProgramFolder.Customization, id, "ElementWizard", id + ".pptx"));
+                }
                 deck.Close();
                 xml += $"<style id=\"{id}\" name=\"Style {id}\" layoutIndex=\"1\"" + (id == "G" ? " generic=\"G.pptx:1\"" : "") + $"><template name=\"Deck {id}\" file=\"{id}.pptx\"/></style>";
             }

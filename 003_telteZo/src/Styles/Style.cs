@@ -176,7 +176,7 @@ namespace telteZo.Styles
                 }
             }
 
-            QCWLayoutIndex = FileHelpers.ParseInt(xStyle.GetAttribute("layoutIndex"));
+            QCWLayoutIndex = FileHelpers.ParseInt(xStyle.GetAttribute("layoutIndex"), 0);
             QCWDesign = xStyle.GetAttribute("design");
             QCWLayout = xStyle.GetAttribute("layout");
 
@@ -219,7 +219,7 @@ namespace telteZo.Styles
             XmlElement xAgenda = (XmlElement)xStyle.SelectSingleNode("agenda");
             if (xAgenda != null)
             {
-                QCWAgendaLayoutIndex = FileHelpers.ParseInt(xAgenda.GetAttribute("layoutIndex"));
+                QCWAgendaLayoutIndex = FileHelpers.ParseInt(xAgenda.GetAttribute("layoutIndex"), 0);
                 QCWAgendaDesign = xAgenda.GetAttribute("design");
                 QCWAgendaLayout = xAgenda.GetAttribute("layout");
 

@@ -24,6 +24,7 @@ namespace DevExpress.XtraEditors
 
         private object lastValue;
         private bool confirming;
+        private object pendingValue;
 
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
@@ -55,11 +56,13 @@ namespace DevExpress.XtraEditors
 
         public virtual object EditValue
         {
-            get { return SelectedItem ?? (DropDownStyle == ComboBoxStyle.DropDownList || Text.Length == 0 ? null : Text); }
+            get { return SelectedItem ?? pendingValue ?? (DropDownStyle == ComboBoxStyle.DropDownList || Text.Length == 0 ? null : Text); }
             set
             {
                 int i = value == null ? -1 : Items.IndexOf(value);
                 if (i < 0 && value != null) i = Properties.Items.ToList().FindIndex(o => Equals(o, value) || Equals(Convert.ToString(o), Convert.ToString(value)));
+                // A value set before its item is there is kept and selected once the item comes.
+                pendingValue = i < 0 && DropDownStyle == ComboBoxStyle.DropDownList ? value : null;
                 if (i >= 0 || DropDownStyle == ComboBoxStyle.DropDownList) SelectedIndex = i;
                 else Text = Convert.ToString(value);
                 OldEditValue = EditValue;
@@ -127,6 +130,13 @@ namespace DevExpress.XtraEditors
                 EndUpdate();
                 syncing = false;
                 if (selected != null && Items.Contains(selected)) SelectedItem = selected;
+            }
+            if (pendingValue != null && SelectedIndex < 0 && Items.Contains(pendingValue))
+            {
+                syncing = true;
+                SelectedItem = lastValue = OldEditValue = pendingValue;
+                syncing = false;
+                pendingValue = null;
             }
             if (typed != null && SelectedIndex < 0 && Items.Contains(typed))
             {
