@@ -160,8 +160,7 @@ namespace Tests.PresentationCommands
 
         private static ToolStripItem[] PaneItems(string splitButton)
         {
-            Control[] all(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x))).ToArray();
-            var button = all(TaskPaneManager.GetCurrentTaskPane()).OfType<TaskPaneSplitButton>().Single(b => b.Id == splitButton);
+            var button = All(TaskPaneManager.GetCurrentTaskPane()).OfType<TaskPaneSplitButton>().Single(b => b.Id == splitButton);
             return button.DropMenu.Items.Cast<ToolStripItem>().ToArray();
         }
 
@@ -207,7 +206,7 @@ namespace Tests.PresentationCommands
                     var wizard = System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Single();
                     Find<CheckEdit>(wizard, "DoNotAskAgainRadio").Checked = true;
                     var steps = Find<DevExpress.XtraWizard.WizardControl>(wizard, "QuickCustomizationWizard");
-                    Button next() => all(steps).OfType<Button>().First(b => b.Text == steps.NextText || b.Text == steps.FinishText);
+                    Button next() => All(steps).OfType<Button>().First(b => b.Text == steps.NextText || b.Text == steps.FinishText);
                     next().PerformClick();
                     Assert.Equal("ThankYouPage_Text", steps.SelectedPage.Text);
                     next().PerformClick();
@@ -242,7 +241,7 @@ namespace Tests.PresentationCommands
                     host.Click("telteZo.Presentation.ShowQuickCustomizationWizard-1");
                     var wizard = System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Single();
                     var steps = Find<DevExpress.XtraWizard.WizardControl>(wizard, "QuickCustomizationWizard");
-                    Button next() => all(steps).OfType<Button>().First(b => b.Text == steps.NextText || b.Text == steps.FinishText);
+                    Button next() => All(steps).OfType<Button>().First(b => b.Text == steps.NextText || b.Text == steps.FinishText);
                     next().PerformClick();
                     Assert.True(Find<CheckEdit>(wizard, "UseCurrentRadio").Checked);
                     next().PerformClick();
@@ -267,7 +266,7 @@ namespace Tests.PresentationCommands
             }
         }
 
-        private static Control[] all(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x))).ToArray();
+        private static Control[] All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x))).ToArray();
 
         [Fact]
         public void OpenAndSaveRunTheHostsCommands()
