@@ -29,7 +29,7 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance => properties.Appearance;
 
         /// <summary>The inner text box; here the editor is the text box itself.</summary>
-        public TextBox MaskBox => this;
+        public TextEdit MaskBox => this;
 
         public virtual object EditValue
         {
@@ -58,7 +58,11 @@ namespace DevExpress.XtraEditors
 
         protected override void OnTextChanged(EventArgs e)
         {
-            if (!ConfirmTextChange()) return;
+            var a = new DevExpress.XtraEditors.Controls.ChangingEventArgs(lastText, Text);
+            EditValueChanging?.Invoke(this, a);
+            properties.RaiseEditValueChanging(this, a);
+            if (a.Cancel) { Text = lastText; return; }
+            lastText = Text;
             base.OnTextChanged(e);
             IsModified = true;
             OnEditValueChanged();
@@ -73,27 +77,14 @@ namespace DevExpress.XtraEditors
         /// <summary>The value the editor held when editing began.</summary>
         public object OldEditValue { get; set; }
 
+        private string lastText = "";
+
         public event DevExpress.XtraEditors.Controls.ChangingEventHandler EditValueChanging;
 
-        private string acceptedText = "";
-        private bool reverting;
+        public int MaskBoxSelectionStart => SelectionStart;
 
-        /// <summary>Asks the EditValueChanging handlers (the editor's and its settings'); a refused text is put back.</summary>
-        private bool ConfirmTextChange()
-        {
-            if (reverting) return false;
-            var a = new DevExpress.XtraEditors.Controls.ChangingEventArgs(acceptedText, Text);
-            EditValueChanging?.Invoke(this, a);
-            (properties as RepositoryItemTextEdit)?.RaiseTextChanging(a);
-            if (a.Cancel)
-            {
-                reverting = true;
-                Text = acceptedText;
-                reverting = false;
-                return false;
-            }
-            acceptedText = Text;
-            return true;
-        }
+        protected override void OnKeyDown(KeyEventArgs e) { base.OnKeyDown(e); properties.RaiseKeyDown(this, e); }
+        protected override void OnKeyUp(KeyEventArgs e) { base.OnKeyUp(e); properties.RaiseKeyUp(this, e); }
+        protected override void OnLeave(EventArgs e) { base.OnLeave(e); properties.RaiseLeave(this); }
     }
 }

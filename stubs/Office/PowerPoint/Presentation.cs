@@ -143,7 +143,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             CustomDocumentProperties.Clear();
         }
 
-        /// <summary>Fill and line visibility that new auto shapes take (set by Shape.SetShapesDefaultProperties), or null.</summary>
-        internal MsoTriState[] DefaultShape;
+        /// <summary>The shape whose fill and line new auto shapes get (set by Shape.SetShapesDefaultProperties).</summary>
+        internal Shape DefaultShape;
     }
 }

@@ -422,11 +422,11 @@ namespace Microsoft.Office.Interop.PowerPoint
             return c;
         }
 
-        /// <summary>New auto shapes of this presentation take this shape's fill and line visibility (the host's "set as default shape").</summary>
+        /// <summary>Makes this shape's fill and line the ones the presentation's new shapes get.</summary>
         public void SetShapesDefaultProperties()
         {
-            var pres = Slide?.Presentation;
-            if (pres != null) pres.DefaultShape = new[] { Fill.Visible, Line.Visible };
+            if (Slide != null)
+                Slide.Presentation.DefaultShape = CloneDetached();
         }
     }
 }

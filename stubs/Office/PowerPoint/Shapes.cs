@@ -35,8 +35,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Shape AddShape(MsoAutoShapeType Type, float Left, float Top, float Width, float Height)
         {
             var s = new Shape(MsoShapeType.msoAutoShape, Left, Top, Width, Height) { AutoShapeType = Type };
-            var d = Slide?.Presentation?.DefaultShape;
-            if (d != null) { s.Fill.Visible = d[0]; s.Line.Visible = d[1]; }
+            if (Slide?.Presentation.DefaultShape != null)
+            {
+                s.Fill.CopyFrom(Slide.Presentation.DefaultShape.Fill);
+                s.Line.CopyFrom(Slide.Presentation.DefaultShape.Line);
+            }
             return Add(s);
         }
 

@@ -27,6 +27,7 @@ using DevExpress.XtraTab;
 namespace telteZo.Modules.DesignChecker
 {
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+    using Point = System.Drawing.Point;
     [System.Runtime.InteropServices.Guid("EE000006-3B34-41A2-8EF5-A4FF4E95EBF5")]
     [System.Runtime.InteropServices.ProgId("telteZo.CheckTaskPane")]
     [System.Runtime.InteropServices.ComVisible(true)]
@@ -120,6 +121,31 @@ namespace telteZo.Modules.DesignChecker
         private DevExpress.XtraEditors.SimpleButton CheckSelectedSlidesButton;
         private DevExpress.XtraEditors.SimpleButton CheckCompletePresentationButton;
         private DevExpress.XtraEditors.CheckEdit AllCheck;
+
+        public CheckTaskPane()
+        {
+            InitializeComponent();
+            highlights = new List<Highlight>();
+            AddProfileButton = new DXMenuItem("", AddProfileButton_Click);
+            DuplicateProfileButton = new DXMenuItem("", DuplicateProfileButton_Click);
+            RenameProfileButton = new DXMenuItem("", RenameProfileButton_Click);
+            DeleteProfileButton = new DXMenuItem("", DeleteProfileButton_Click);
+            ImportProfileButton = new DXMenuItem("", ImportProfileButton_Click);
+            ExportProfileButton = new DXMenuItem("", ExportProfileButton_Click);
+            ProfileSettingsMenu = new DXPopupMenu();
+            ProfileSettingsMenu.Items.AddRange(new[] { AddProfileButton, DuplicateProfileButton, RenameProfileButton, DeleteProfileButton, ImportProfileButton, ExportProfileButton });
+            ProfileSettingsButton.DropDownControl = ProfileSettingsMenu;
+            SelectedSlidesButton = new DXMenuItem("", SelectedSlidesButton_Click);
+            CompletePresentationButton = new DXMenuItem("", CompletePresentationButton_Click);
+            CheckMenu = new DXPopupMenu();
+            CheckMenu.Items.AddRange(new[] { SelectedSlidesButton, CompletePresentationButton });
+            CheckButton.DropDownControl = CheckMenu;
+            Localize();
+            focusMonitor = new TaskPaneFocusMonitor(this);
+            focusMonitor.GotFocus += FocusMonitor_GotFocus;
+            focusMonitor.LostFocus += FocusMonitor_LostFocus;
+            PowerPointHelpers.PptApp.WindowActivate += PptApp_WindowActivate;
+        }
 
         #region Event Handling
 

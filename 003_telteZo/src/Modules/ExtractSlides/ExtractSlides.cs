@@ -3,10 +3,8 @@ using DevExpress.XtraEditors;
 using telteZo.Controls;
 using telteZo.Core;
 using telteZo.Helpers;
-#if false // AgendaWizard and DesignChecker are not built yet
 using telteZo.Modules.AgendaWizard;
 using telteZo.Modules.DesignChecker;
-#endif
 using telteZo.Modules.IntelligentElements;
 using telteZo.Modules.Navigator;
 using telteZo.Styles;
@@ -31,6 +29,7 @@ namespace telteZo.Modules.ExtractSlides
 {
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     using Settings = telteZo.Core.Settings;
+    using Layout = telteZo.Styles.Layout;
     public class ExtractSlides : Module
     {
         public ExtractSlides()
@@ -645,9 +644,7 @@ namespace telteZo.Modules.ExtractSlides
                         {
                             if (options.DeleteSpeakerNotes)
                             {
-#if false // DesignChecker is not built yet
                                 DesignChecker.DesignChecker.RemoveSpeechNotes(extract);
-#endif
                             }
 
                             if (options.DeleteSections != DeleteSections.None)
@@ -669,9 +666,7 @@ namespace telteZo.Modules.ExtractSlides
 
                             if (options.DeleteAgenda)
                             {
-#if false // AgendaWizard is not built yet
                                 AgendaWizardHelpers.CleanAgendas(extract);
-#endif
                             }
                         }
 
