@@ -29,8 +29,14 @@ namespace telteZo.Modules.ExtractSlides
 {
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     using Settings = telteZo.Core.Settings;
+    using Layout = telteZo.Styles.Layout;
     public class ExtractSlides : Module
     {
+        public ExtractSlides()
+        {
+            PptApp.PresentationBeforeSave += PptApp_PresentationBeforeSave;
+        }
+
         private void PptApp_PresentationBeforeSave(Presentation Pres, ref bool Cancel)
         {
             DocumentProperties props = null;
@@ -170,11 +176,11 @@ namespace telteZo.Modules.ExtractSlides
                                         StyleManager.FixInvalidMaster(actPres, invalidMasterForm.Template);
                                         return;
 
-                                    case 1:
+                                    case InvalidMasterResult.NoSave:
                                         tags.Delete("RENDAVO_INVALID_MASTER_TIMESTAMP");
                                         return;
 
-                                    case 2:
+                                    case InvalidMasterResult.KeepSaving:
                                         tags.Add("RENDAVO_INVALID_MASTER_TIMESTAMP", DateTime.Now.ToString("o"));
                                         break;
                                 }
@@ -987,7 +993,7 @@ namespace telteZo.Modules.ExtractSlides
                     secSettings.OwnerPassword = Membership.GeneratePassword(10, 5);
                 }
 
-                secSettings.PermitAccessibilityExtractContent = accessibilityExtraContent;
+                // PDFsharp 6 has no separate accessibility-extraction permission (PDF 2.0 always grants it): accessibilityExtraContent is not written.
                 secSettings.PermitAnnotations = annotations;
                 secSettings.PermitAssembleDocument = assembleDocument;
                 secSettings.PermitExtractContent = extractContent;
