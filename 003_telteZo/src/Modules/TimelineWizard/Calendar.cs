@@ -273,7 +273,7 @@ namespace telteZo.Modules.TimelineWizard
         public void UpdateBorders()
         {
             // Left border
-            XmlElement xLeftBorder = (!Timeline.Settings.Rtl) ? Timeline.Layout.GetCalendarBorder(BorderType.Left, PeriodType.None, SeparatorsType.Auto) : Timeline.Layout.GetCalendarBorder(BorderType.Right, PeriodType.None, SeparatorsType.Auto);
+            XmlElement xLeftBorder = (!Timeline.Settings.Rtl) ? Timeline.Layout.GetCalendarBorder(BorderType.Left, (PeriodType)0, SeparatorsType.Auto) : Timeline.Layout.GetCalendarBorder(BorderType.Right, (PeriodType)0, SeparatorsType.Auto);
             if (xLeftBorder != null)
             {
                 float offsetStart = Timeline.Layout.GetOffset(xLeftBorder, 1);
@@ -284,7 +284,7 @@ namespace telteZo.Modules.TimelineWizard
             }
 
             // Right border
-            XmlElement xRightBorder = (!Timeline.Settings.Rtl) ? Timeline.Layout.GetCalendarBorder(BorderType.Right, PeriodType.None, SeparatorsType.Auto) : Timeline.Layout.GetCalendarBorder(BorderType.Left, PeriodType.None, SeparatorsType.Auto);
+            XmlElement xRightBorder = (!Timeline.Settings.Rtl) ? Timeline.Layout.GetCalendarBorder(BorderType.Right, (PeriodType)0, SeparatorsType.Auto) : Timeline.Layout.GetCalendarBorder(BorderType.Left, (PeriodType)0, SeparatorsType.Auto);
             if (xRightBorder != null)
             {
                 float offsetStart = Timeline.Layout.GetOffset(xRightBorder, 1);
@@ -364,7 +364,7 @@ namespace telteZo.Modules.TimelineWizard
         /// </summary>
         public void UpdateBottomBorder()
         {
-            XmlElement xBottomBorder = Timeline.Layout.GetCalendarBorder(BorderType.Bottom, PeriodType.None, SeparatorsType.Auto);
+            XmlElement xBottomBorder = Timeline.Layout.GetCalendarBorder(BorderType.Bottom, (PeriodType)0, SeparatorsType.Auto);
 
             // Calendar rows
             foreach (var row in VisibleCalendarRows)
@@ -574,7 +574,7 @@ namespace telteZo.Modules.TimelineWizard
             {
                 // Tries each auto format in turn, from the first, until the label fits. Every
                 // attempt can grow the row height.
-                if (settings.Calendar.Rows[this.PeriodType].Format == FormatOption.Auto && period.AutoFormats.Length > 0)
+                if (settings.Calendar.Rows[this.PeriodType].Format == FormatType.Auto && period.AutoFormats.Length > 0)
                 {
                     bool overflow = true;
                     foreach (FormatType formatType in period.AutoFormats)

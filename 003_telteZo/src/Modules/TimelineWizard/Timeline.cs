@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;

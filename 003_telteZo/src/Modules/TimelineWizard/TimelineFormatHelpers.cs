@@ -4,6 +4,7 @@ using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.Runtime.InteropServices;
 using System.Xml;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 
 namespace telteZo.Modules.TimelineWizard
 {

@@ -3,7 +3,6 @@ using Microsoft.Office.Core;
 using OfficeOpenXml;
 using OfficeOpenXml.DataValidation;
 using OfficeOpenXml.DataValidation.Contracts;
-using OfficeOpenXml.Drawing.Theme;
 using OfficeOpenXml.Style;
 using System;
 using System.Collections;
@@ -379,31 +378,8 @@ namespace telteZo.Modules.TimelineWizard
             XmlElement xIntervalshades = (XmlElement)xPlan.SelectSingleNode("intervalshades");
 
             // export project plan
-            ExcelPackage.LicenseContext = LicenseContext.NonCommercial;
             using (ExcelPackage excelPackage = new ExcelPackage())
             {
-                // Get the theme colors from the slide
-                var themeColors = PowerPointHelpers.GetThemeColors((PowerPoint.Slide)null)
-                    .ToDictionary(kvp => kvp.Key, kvp => ColorHelpers.FromRgb(kvp.Value));
-                // Get the theme colors from the Densign workbook
-                excelPackage.Workbook.ThemeManager.CreateDefaultTheme();
-                ExcelColorScheme colorScheme = excelPackage.Workbook.ThemeManager.CurrentTheme.ColorScheme;
-                // Apply the theme colors from the slide to the Excel workbook theme
-                colorScheme.Light1.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorLight1], false);
-                colorScheme.Dark1.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorDark1], false);
-                colorScheme.Light2.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorLight2], false);
-                colorScheme.Dark2.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorDark2], false);
-
-                colorScheme.Accent1.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorAccent1], false);
-                colorScheme.Accent2.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorAccent2], false);
-                colorScheme.Accent3.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorAccent3], false);
-                colorScheme.Accent4.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorAccent4], false);
-                colorScheme.Accent5.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorAccent5], false);
-                colorScheme.Accent6.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorAccent6], false);
-
-                colorScheme.Hyperlink.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorHyperlink], false);
-                colorScheme.FollowedHyperlink.SetRgbColor(themeColors[MsoThemeColorIndex.msoThemeColorFollowedHyperlink], false);
-
                 ExcelWorksheet worksheet = excelPackage.Workbook.Worksheets.Add(PROJECTPLAN_TAB);
                 // Freeze first column and first row
                 worksheet.View.FreezePanes(2, 2);
@@ -964,7 +940,6 @@ namespace telteZo.Modules.TimelineWizard
             XmlElement xIntervalshadesExternal = xmlDocExternal.CreateElement("intervalshades");
             xPlanExternal.AppendChild(xIntervalshadesExternal);
 
-            ExcelPackage.LicenseContext = LicenseContext.NonCommercial;
             using (var fs = File.Open(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
             {
                 using (ExcelPackage excelPackage = new ExcelPackage(fs))
@@ -972,10 +947,9 @@ namespace telteZo.Modules.TimelineWizard
                     // Sheets are taken by position: the first sheet is the project plan and the
                     // second the holidays, whatever they are named.
                     ExcelWorksheet worksheetProjectplan = excelPackage.Workbook.Worksheets[0];
-                    // The workbook theme is read so that fills given as theme colours can be
-                    // turned into RGB. The export wrote the slide's theme colours into it.
-                    var expTheme = excelPackage.Workbook.ThemeManager.CurrentTheme;
-                    var expthemeColors = expTheme?.ColorScheme;
+                    // Fills given as theme colours are turned into RGB with the slide's theme colours
+                    // (EPPlus 4.5 does not read the workbook theme).
+                    var expthemeColors = PowerPointHelpers.GetThemeColors((PowerPoint.Slide)null);
                     ExcelRowType rowType = ExcelRowType.Row;
                     string rowId = "";
                     // Project plan, begin with row 2 because of header
@@ -1411,7 +1385,7 @@ namespace telteZo.Modules.TimelineWizard
             return guid.ToString();
         }
 
-        private static string GetColor(ExcelRange colorCell, ExcelColorScheme cs)
+        private static string GetColor(ExcelRange colorCell, Dictionary<MsoThemeColorIndex, int> cs)
         {
             var excelColor = colorCell.Style.Fill.BackgroundColor;
             if (!string.IsNullOrEmpty(excelColor.Rgb))
@@ -1420,12 +1394,12 @@ namespace telteZo.Modules.TimelineWizard
                 // alpha and are dropped. For example, "FF4472C4" becomes "#4472c4".
                 return "#" + (excelColor.Rgb.Substring(2)).ToLowerInvariant(); // ARGB
             }
-            else if (excelColor.Theme.HasValue)
+            else if (int.TryParse(excelColor.Theme, out int theme))
             {
                 // Theme fills are resolved against the imported workbook's own colour scheme, and
                 // a non-zero tint is applied as a brightness change. With no theme present, cs is
                 // null here.
-                var rgb = GetThemeRgb(excelColor.Theme.Value, cs);
+                var rgb = GetThemeRgb((ThemeSchemeColor)theme, cs);
                 var tint = (float)excelColor.Tint;
                 if (tint != 0)
                 {
@@ -1559,52 +1533,52 @@ namespace telteZo.Modules.TimelineWizard
         }
 
         // Mapping Excel theme colors to RGB
-        private static int GetThemeRgb(OfficeOpenXml.Drawing.eThemeSchemeColor value, ExcelColorScheme cs)
+        private static int GetThemeRgb(ThemeSchemeColor value, Dictionary<MsoThemeColorIndex, int> cs)
         {
             // Dark1 is the fallback for any theme value not listed below.
-            var themeColor = cs.Dark1;
+            var themeColor = cs[MsoThemeColorIndex.msoThemeColorDark1];
 
             switch (value.ToString())
             {
                 case "Background1":
-                    themeColor = cs.Light1;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorLight1];
                     break;
                 case "Text1":
-                    themeColor = cs.Dark1;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorDark1];
                     break;
                 case "Background2":
-                    themeColor = cs.Light2;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorLight2];
                     break;
                 case "Text2":
-                    themeColor = cs.Dark2;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorDark2];
                     break;
                 case "Accent1":
-                    themeColor = cs.Accent1;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorAccent1];
                     break;
                 case "Accent2":
-                    themeColor = cs.Accent2;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorAccent2];
                     break;
                 case "Accent3":
-                    themeColor = cs.Accent3;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorAccent3];
                     break;
                 case "Accent4":
-                    themeColor = cs.Accent4;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorAccent4];
                     break;
                 case "Accent5":
-                    themeColor = cs.Accent5;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorAccent5];
                     break;
                 case "Accent6":
-                    themeColor = cs.Accent6;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorAccent6];
                     break;
                 case "Hyperlink":
-                    themeColor = cs.Hyperlink;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorHyperlink];
                     break;
                 case "FollowedHyperlink":
-                    themeColor = cs.FollowedHyperlink;
+                    themeColor = cs[MsoThemeColorIndex.msoThemeColorFollowedHyperlink];
                     break;
             }
 
-            return ColorHelpers.ToRgb(themeColor.RgbColor.Color);
+            return themeColor;
         }
 
         /// <summary>
@@ -1633,5 +1607,6 @@ namespace telteZo.Modules.TimelineWizard
         private enum LabelPositionMilestone { Left = 1, Right = 2, Top = 3, Bottom = 4 }
         private enum RowLine { LineAbove = 1, LineBelow = 2, LineAboveAndBelow = 3 }
         private enum YesNo { Yes = 1 }
+        private enum ThemeSchemeColor { Background1, Text1, Background2, Text2, Accent1, Accent2, Accent3, Accent4, Accent5, Accent6, Hyperlink, FollowedHyperlink }
     }
 }

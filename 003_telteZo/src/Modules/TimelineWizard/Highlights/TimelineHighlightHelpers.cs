@@ -4,6 +4,7 @@ using System;
 using System.Text;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Windows.Forms;
 using System.Linq;
 using telteZo.Resources.Modules.TimelineWizard;
