@@ -15,5 +15,6 @@ namespace DevExpress.XtraEditors
         public object Item { get; }
         public object Value { get; }
         public string DisplayText { get; set; }
+        public int Index { get; internal set; } = -1;
     }
 }

@@ -77,5 +77,12 @@ namespace DevExpress.XtraEditors
             base.OnValueChanged(e);
             if (!setting) EditValue = Value;
         }
+
+        /// <summary>Opens the calendar, as Alt+Down does.</summary>
+        public void ShowPopup()
+        {
+            Focus();
+            SendKeys.Send("%{DOWN}");
+        }
     }
 }

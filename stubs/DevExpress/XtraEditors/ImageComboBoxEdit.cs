@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class ImageComboBoxEdit : ComboBoxEdit
+    public class ImageComboBoxEdit : ComboBoxEdit, DevExpress.Utils.Win.IPopupControl
     {
         public ImageComboBoxEdit()
         {
@@ -42,6 +42,36 @@ namespace DevExpress.XtraEditors
             }
             TextRenderer.DrawText(e.Graphics, Properties.DisplayTextOf(item), e.Font, new Rectangle(x, e.Bounds.Top, e.Bounds.Right - x, e.Bounds.Height), e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
             e.DrawFocusRectangle();
+        }
+
+        private DevExpress.XtraEditors.Popup.PopupListBoxForm popupWindow;
+
+        /// <summary>The drop-down window: a list of the items' display texts, the selected one selected.</summary>
+        public Form PopupWindow
+        {
+            get
+            {
+                if (popupWindow == null) popupWindow = new DevExpress.XtraEditors.Popup.PopupListBoxForm();
+                var list = popupWindow.ListBox;
+                list.Items.Clear();
+                foreach (ImageComboBoxItem item in Properties.Items) list.Items.Add(Properties.DisplayTextOf(item));
+                list.SelectedIndex = SelectedIndex;
+                return popupWindow;
+            }
+        }
+
+        public event ClosedEventHandler Closed;
+
+        protected override void OnDropDownClosed(EventArgs e)
+        {
+            base.OnDropDownClosed(e);
+            Closed?.Invoke(this, new ClosedEventArgs(PopupCloseMode.Normal));
+        }
+
+        public new event ListBoxDrawItemEventHandler DrawItem
+        {
+            add { Properties.DrawItem += value; }
+            remove { Properties.DrawItem -= value; }
         }
     }
 }

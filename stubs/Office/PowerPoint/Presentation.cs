@@ -9,6 +9,8 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class Presentation
     {
         internal int NextSlideId = 256;
+        /// <summary>The shape whose fill and line new shapes take (SetShapesDefaultProperties).</summary>
+        internal Shape DefaultShape;
 
         public Presentation(Application app)
         {

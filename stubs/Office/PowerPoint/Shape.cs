@@ -421,5 +421,12 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             return c;
         }
+
+        /// <summary>Makes this shape's fill and line those of the shapes added later to the presentation.</summary>
+        public void SetShapesDefaultProperties()
+        {
+            if (Parent is Slide slide)
+                slide.Presentation.DefaultShape = CloneDetached();
+        }
     }
 }

@@ -34,7 +34,9 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Shape AddShape(MsoAutoShapeType Type, float Left, float Top, float Width, float Height)
         {
-            return Add(new Shape(MsoShapeType.msoAutoShape, Left, Top, Width, Height) { AutoShapeType = Type });
+            var s = new Shape(MsoShapeType.msoAutoShape, Left, Top, Width, Height) { AutoShapeType = Type };
+            if (Slide?.Presentation.DefaultShape is Shape d) { s.Fill.CopyFrom(d.Fill); s.Line.CopyFrom(d.Line); }
+            return Add(s);
         }
 
         public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height)

@@ -16,6 +16,10 @@ using telteZo.Modules.TimelineWizard.Settings;
 using telteZo.Styles;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using FillFormat = Microsoft.Office.Interop.PowerPoint.FillFormat;
+using ColorFormat = Microsoft.Office.Interop.PowerPoint.ColorFormat;
+using ShadowFormat = Microsoft.Office.Interop.PowerPoint.ShadowFormat;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using Timer = System.Timers.Timer;
 
 namespace telteZo.Modules.TimelineWizard
@@ -2489,7 +2493,7 @@ namespace telteZo.Modules.TimelineWizard
         /// </summary>
         public Shape AddShape(MsoAutoShapeType type, float left, float top, float width, float height, bool release)
         {
-            var slide = this.Shape.Parent as _Slide;
+            var slide = this.Shape.Parent as Slide;
             var shapes = slide.Shapes;
             Shape s = shapes.AddShape(type, left, top, width, height);
 
@@ -2514,7 +2518,7 @@ namespace telteZo.Modules.TimelineWizard
         /// </summary>
         public Shape AddFreeform(List<float[]> contour, float left, float top, float width, float height, bool release = false)
         {
-            var slide = this.Shape.Parent as _Slide;
+            var slide = this.Shape.Parent as Slide;
             var shapes = slide.Shapes;
             Shape s = PowerPointHelpers.CreateFreeForm(shapes, contour);
 
@@ -2570,7 +2574,7 @@ namespace telteZo.Modules.TimelineWizard
         /// </summary>
         public Shape AddLine(float beginX, float beginY, float endX, float endY, bool release = false)
         {
-            var slide = this.Shape.Parent as _Slide;
+            var slide = this.Shape.Parent as Slide;
             var shapes = slide.Shapes;
             Shape s = shapes.AddLine(beginX, beginY, endX, endY);
 

@@ -13,6 +13,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
+using DrawItemState = DevExpress.XtraEditors.DrawItemState;
 
 namespace telteZo.Modules.TimelineWizard
 {

@@ -9,6 +9,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using Point = System.Drawing.Point;
+using FileDialog = System.Windows.Forms.FileDialog;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;

@@ -7,6 +7,7 @@ namespace telteZo.Modules.TimelineWizard
     using System.CodeDom.Compiler;
     using System.Collections.Generic;
     using System.Drawing;
+    using Point = System.Drawing.Point;
     using System.Linq;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;

@@ -1,6 +1,9 @@
 using telteZo.Helpers;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using FillFormat = Microsoft.Office.Interop.PowerPoint.FillFormat;
+using ColorFormat = Microsoft.Office.Interop.PowerPoint.ColorFormat;
+using ShadowFormat = Microsoft.Office.Interop.PowerPoint.ShadowFormat;
 using System;
 using System.Runtime.InteropServices;
 using System.Xml;

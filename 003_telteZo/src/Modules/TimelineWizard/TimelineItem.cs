@@ -1,5 +1,8 @@
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using FillFormat = Microsoft.Office.Interop.PowerPoint.FillFormat;
+using ColorFormat = Microsoft.Office.Interop.PowerPoint.ColorFormat;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using telteZo.Helpers;
 using telteZo.Modules.TimelineWizard.Exceptions;
 using telteZo.Modules.TimelineWizard.Highlights;

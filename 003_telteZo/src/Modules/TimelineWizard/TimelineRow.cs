@@ -490,7 +490,7 @@ namespace telteZo.Modules.TimelineWizard
             // Labels are refreshed after all layers are positioned.
             for(int i=0; i< items.Count; i++)
             {
-                items[i].TimelineDynObjLabel.UpdateRects();
+                ((TimelineLabel)items[i].TimelineDynObjLabel).UpdateRects();
             }
         }
         public void UpdateMilestoneItemsTop()
@@ -500,7 +500,7 @@ namespace telteZo.Modules.TimelineWizard
             foreach (var item in Items.Where(i => i.Visible && i.Milestone))
             {
                 item.Shape.SetTop(milestonTop);
-                item.TimelineDynObjLabel.UpdateRects();
+                ((TimelineLabel)item.TimelineDynObjLabel).UpdateRects();
             }
         }
         private void UpdateBraceItemsTop()
@@ -510,7 +510,7 @@ namespace telteZo.Modules.TimelineWizard
             foreach (var item in Items.Where(i => i.Visible && i.ShapeType == ShapeType.Brace))
             {
                 item.Shape.SetTop(braceTop + item.ShapeTop);
-                item.TimelineDynObjLabel.UpdateRects();
+                ((TimelineLabel)item.TimelineDynObjLabel).UpdateRects();
             }
         }
 

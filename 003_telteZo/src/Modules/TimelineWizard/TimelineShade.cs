@@ -160,12 +160,12 @@ namespace telteZo.Modules.TimelineWizard {
                 if (empty && fillNode != null && fillNode.HasAttribute("foreColor")) {
                     string layoutFore = fillNode.GetAttribute("foreColor");
                     var tlColor = new TimelineColor(layoutFore);
-                    cf.AssignColor(layoutFore, null, onlyNone);
+                    FormatHelpers.AssignColor(cf, layoutFore, null, onlyNone);
                     // Storing the layout colour writes it back to the XML, so later updates find a
                     // non-empty colour.
                     Color = tlColor;
                 } else {
-                    cf.AssignColor(Color.Value);
+                    FormatHelpers.AssignColor(cf, Color.Value);
                 }
 
                 if (fillNode.HasAttribute("transparency")) {
@@ -429,7 +429,7 @@ namespace telteZo.Modules.TimelineWizard {
                 if (onlyNone)
                     fill.Solid();
                 PowerPoint.ColorFormat cf = fill.ForeColor;
-                cf.AssignColor(Color.Value, null, onlyNone);
+                FormatHelpers.AssignColor(cf, Color.Value, null, onlyNone);
                 Marshal.ReleaseComObject(cf);
                 Marshal.ReleaseComObject(fill);
             }

@@ -1,5 +1,6 @@
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using telteZo.Helpers;
 using telteZo.Modules.TimelineWizard.Highlights;
 using System;

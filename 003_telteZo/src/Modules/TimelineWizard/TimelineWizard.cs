@@ -146,12 +146,12 @@ namespace telteZo.Modules.TimelineWizard
 
         static void PptApp_WindowActivate(Presentation Pres, DocumentWindow Wn)
         {
-            CommandBarsOnUpdateEvent();
+            CommandBars_OnUpdate();
         }
 
         public static void PptApp_PresentationOpen(Presentation Pres)
         {
-            CommandBarsOnUpdateEvent();
+            CommandBars_OnUpdate();
         }
 
         /// <summary>

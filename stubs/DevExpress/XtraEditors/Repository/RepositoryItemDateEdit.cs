@@ -7,5 +7,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemDateEdit : RepositoryItemButtonEdit
     {
         public RepositoryItemButtonEdit CalendarTimeProperties { get; } = new RepositoryItemButtonEdit();
+        /// <summary>The date shown as empty.</summary>
+        public System.DateTime NullDate { get; set; }
     }
 }

@@ -27,7 +27,7 @@ namespace DevExpress.XtraEditors.Repository
 
         internal string DisplayTextOf(ImageComboBoxItem item)
         {
-            var e = new CustomItemDisplayTextEventArgs(item, item.Value, item.Description);
+            var e = new CustomItemDisplayTextEventArgs(item, item.Value, item.Description) { Index = Items.IndexOf(item) };
             CustomItemDisplayText?.Invoke(this, e);
             return e.DisplayText;
         }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using telteZo.Helpers;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Linq;
 
 #endregion

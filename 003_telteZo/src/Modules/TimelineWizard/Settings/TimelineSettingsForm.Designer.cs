@@ -1269,7 +1269,7 @@ namespace telteZo.Modules.TimelineWizard.Settings
             HolidayColumn.Caption = "Holiday";
             HolidayColumn.FieldName = "Holiday";
             HolidayColumn.Name = "HolidayColumn";
-            HolidayColumn.OptionsColumn.AllowSort = DevExpress.Utils.DefaultBoolean.False;
+            HolidayColumn.OptionsColumn.AllowSort = false;
             HolidayColumn.OptionsEditForm.Visible = DevExpress.Utils.DefaultBoolean.True;
             HolidayColumn.UnboundType = DevExpress.Data.UnboundColumnType.String;
             HolidayColumn.Visible = true;

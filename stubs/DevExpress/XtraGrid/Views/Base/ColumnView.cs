@@ -26,7 +26,16 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumnCollection Columns { get; }
         public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
         public Control ActiveEditor => GridControl?.EditingControl;
-        public GridColumn FocusedColumn => GridControl?.CurrentCell == null ? null : GridControl.Columns[GridControl.CurrentCell.ColumnIndex].Tag as GridColumn;
+        public GridColumn FocusedColumn
+        {
+            get { return GridControl?.CurrentCell == null ? null : GridControl.Columns[GridControl.CurrentCell.ColumnIndex].Tag as GridColumn; }
+            set
+            {
+                var g = GridControl;
+                var dc = g?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == value);
+                if (g?.CurrentRow != null && dc != null && dc.Visible) g.CurrentCell = g.CurrentRow.Cells[dc.Index];
+            }
+        }
 
         public int RowCount => GridControl == null ? 0 : GridControl.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow);
 
