@@ -41,6 +41,18 @@ namespace telteZo.Modules.TimelineWizard
         public static int LastTimelineZOrder;
         public static string Version;
 
+        public TimelineWizard()
+        {
+            PptApp.WindowSelectionChange += PptApp_WindowSelectionChange;
+            PptApp.SlideSelectionChanged += PptApp_SlideSelectionChanged;
+            PptApp.SlideShowBegin += PptApp_SlideShowBegin;
+            PptApp.PresentationBeforeClose += PptApp_PresentationBeforeClose;
+            PptApp.WindowActivate += PptApp_WindowActivate;
+            PptApp.PresentationOpen += PptApp_PresentationOpen;
+            cmdbars = PptApp.CommandBars;
+            cmdbars.OnUpdate += CommandBars_OnUpdate;
+        }
+
         /// <summary>
         /// Cancels group, ungroup and regroup when any selected group holds a timeline data shape.
         /// </summary>
