@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Office.Interop.PowerPoint;
@@ -49,10 +50,15 @@ namespace Tests.TimelineWizard
             return slide.Shapes.Cast<Shape>().Single(s => s.Name == "rendavo_timeline");
         }
 
-        private static XmlDocument Plan(Shape group)
+        /// <summary>
+        /// The plan stored on the data shape, inside the group or (while the editor has it
+        /// open) on the slide.
+        /// </summary>
+        private static XmlDocument Plan(Slide slide)
         {
+            var shapes = slide.Shapes.Cast<Shape>().SelectMany(s => s.Type == Microsoft.Office.Core.MsoShapeType.msoGroup ? s.GroupItems.Cast<Shape>() : new[] { s });
             var doc = new XmlDocument();
-            doc.LoadXml(group.GroupItems["rendavo_timeline_data"].Tags["rendavo_timeline"]);
+            doc.LoadXml(shapes.Single(s => s.Name == "rendavo_timeline_data").Tags["rendavo_timeline"]);
             return doc;
         }
 
@@ -67,7 +73,7 @@ namespace Tests.TimelineWizard
             var canvas = group.GroupItems["rendavo_timeline_canvas"];
             Assert.Equal(new[] { 50f, 120f }, new[] { canvas.Left, canvas.Top });
             Assert.Equal(Microsoft.Office.Core.MsoTriState.msoFalse, group.GroupItems["rendavo_timeline_data"].Fill.Visible);
-            var rows = Plan(group).SelectNodes("/rendavo/projectplan/rows/row").Cast<XmlElement>().ToList();
+            var rows = Plan(slide).SelectNodes("/rendavo/projectplan/rows/row").Cast<XmlElement>().ToList();
             Assert.Equal(3, rows.Count);
             Assert.All(rows, r => Assert.Equal(4, r.SelectNodes("text").Count));
         }
@@ -89,8 +95,8 @@ namespace Tests.TimelineWizard
         public void SelectingTheTimelineOpensTheEditorForItsSlide()
         {
             var slide = NewSlide();
-            var group = Create(slide);
-            Assert.Equal(group.Id, Editor.Timeline.Shape.Id);
+            Create(slide);
+            Assert.Equal(slide.SlideID, Editor.CurrentSlideId);
             Assert.Equal(3, Editor.Timeline.Rows.Count);
         }
 
@@ -101,8 +107,45 @@ namespace Tests.TimelineWizard
             var other = slide.Parent.Slides.AddSlide(2, slide.CustomLayout);
             Create(slide);
             Assert.NotNull(Editor);
-            other.Select();
+            host.App.ActiveWindow.View.GotoSlide(2);
             Assert.Null(Editor);
+        }
+
+        /// <summary>
+        /// A click on an entry of one of the editor's context menus (contextMenu,
+        /// contextMenuColumns, contextMenuNoObjectSelected).
+        /// </summary>
+        private static void ClickMenu(string menu, string item)
+        {
+            var strip = (ContextMenuStrip)typeof(TimelineForm).GetField(menu, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Editor);
+            strip.Items.Find(item, true).First().PerformClick();
+        }
+
+        private static int PlanRows(Slide slide) => Plan(slide).SelectNodes("/rendavo/projectplan/rows/row").Count;
+
+        [Fact]
+        public void AResizedTimelineIsRebuiltToItsNewSize()
+        {
+            var slide = NewSlide();
+            var group = Create(slide);
+            Editor.Close();
+            var box = slide.Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
+            group.Width = 700;
+            slide.Shapes.Range(new object[] { group.Name, box.Name }).Select();
+
+            var rebuilt = slide.Shapes.Cast<Shape>().Single(s => s.Name == "rendavo_timeline");
+            Assert.Equal(700f, float.Parse(rebuilt.GroupItems["rendavo_timeline_data"].Tags["rendavo_timeline_width"], System.Globalization.CultureInfo.InvariantCulture), 1);
+            Assert.Equal(700f, rebuilt.GroupItems["rendavo_timeline_canvas"].Width, 1);
+        }
+
+        [Fact]
+        public void AddRowAddsARowToThePlan()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            ClickMenu("contextMenuNoObjectSelected", "AddRow");
+            Assert.Equal(4, Editor.Timeline.Rows.Count);
+            Assert.Equal(4, PlanRows(slide));
         }
     }
 }

@@ -107,6 +107,9 @@ namespace Microsoft.Office.Interop.PowerPoint
             ChildShapes.Clear();
             Slides.Clear();
             TextShape = null;
+            // In normal view the slide being edited stays selected, as after a click on an empty spot.
+            if (wnd.ViewType == PpViewType.ppViewNormal && wnd.View.Slide is Slide slide)
+                Slides.Add(slide);
             if (had)
                 wnd.Application.RaiseWindowSelectionChange(this);
         }
