@@ -103,12 +103,13 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Unselect()
         {
             bool had = Shapes.Count > 0 || TextShape != null || Slides.Count > 0;
+            // Unselecting shapes in normal view leaves their slide selected, as a click on an empty spot does.
+            var slide = (Shapes.Count > 0 || TextShape != null) && wnd.ViewType == PpViewType.ppViewNormal ? wnd.View.Slide as Slide : null;
             Shapes.Clear();
             ChildShapes.Clear();
             Slides.Clear();
             TextShape = null;
-            // In normal view the slide being edited stays selected, as after a click on an empty spot.
-            if (wnd.ViewType == PpViewType.ppViewNormal && wnd.View.Slide is Slide slide)
+            if (slide != null)
                 Slides.Add(slide);
             if (had)
                 wnd.Application.RaiseWindowSelectionChange(this);
