@@ -32,6 +32,8 @@ namespace Tests.TimelineWizard
         {
             Editor?.Close();
             ProjectPlan.Uninstall();
+            foreach (var f in Directory.GetFiles(Path.Combine(ProgramFolder.Root, "Logs"))) File.Copy(f, "/tmp/tl-log.txt", true); // DBG
+
         }
 
         private Slide NewSlide()
@@ -43,6 +45,13 @@ namespace Tests.TimelineWizard
             slide.Select();
             return slide;
         }
+
+        /// <summary>
+        /// Mono cannot give a modal dialog an owner window that a NativeWindow listens to (its
+        /// Control.FromHandle casts the listener), so the editor's listener on the PowerPoint
+        /// window (which follows moves and the backstage) lets go before the editor opens dialogs.
+        /// </summary>
+        private static void LetDialogsOpen() => Field<telteZo.Monitors.PptMonitor>(Editor, "pptMonitor").ReleaseHandle();
 
         private Shape Create(Slide slide)
         {
@@ -146,6 +155,89 @@ namespace Tests.TimelineWizard
             ClickMenu("contextMenuNoObjectSelected", "AddRow");
             Assert.Equal(4, Editor.Timeline.Rows.Count);
             Assert.Equal(4, PlanRows(slide));
+        }
+
+        /// <summary>
+        /// Where the context menu was opened: the screen point of a day in a row.
+        /// </summary>
+        private void ContextMenuAt(TimelineRow row, DateTime day)
+        {
+            var timeline = Editor.Timeline;
+            float x = timeline.CalendarColumn.Left + ((float)(day - timeline.Settings.Start).TotalDays + 0.5f) * timeline.DayWidth;
+            var window = host.App.ActiveWindow;
+            var point = new System.Drawing.Point(window.PointsToScreenPixelsX(x), window.PointsToScreenPixelsY(row.Top + row.Height / 2));
+            typeof(TimelineForm).GetField("contextMenuPos", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Editor, point);
+        }
+
+        private static XmlElement PlanItem(Slide slide) => (XmlElement)Plan(slide).SelectSingleNode("/rendavo/projectplan/items/item");
+
+        [Fact]
+        public void InsertItemAddsABarOfFiveDaysOnTheRowAtTheClickedDay()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            var row = Editor.Timeline.Rows[1];
+            ContextMenuAt(row, new DateTime(2024, 3, 4));
+            var strip = (ContextMenuStrip)typeof(TimelineForm).GetField("contextMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Editor);
+            ((ToolStripMenuItem)strip.Items["InsertItem"]).DropDownItems[0].PerformClick();
+
+            var item = PlanItem(slide);
+            Assert.Equal(row.Id, item.GetAttribute("rowId"));
+            Assert.Equal("2024-03-04", item.GetAttribute("start"));
+            Assert.Equal("2024-03-09", item.GetAttribute("end"));
+            Assert.Single(Editor.Timeline.Items);
+            Assert.NotNull(Editor.Timeline.Items[0].Shape);
+        }
+
+        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        private static void Run(object owner, string method) => owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, null);
+
+        private TimelineItem InsertBar(Slide slide)
+        {
+            Create(slide);
+            ContextMenuAt(Editor.Timeline.Rows[0], new DateTime(2024, 3, 4));
+            ((ToolStripMenuItem)Field<ContextMenuStrip>(Editor, "contextMenu").Items["InsertItem"]).DropDownItems[0].PerformClick();
+            return Editor.Timeline.Items[0];
+        }
+
+        [Fact]
+        public void TheItemPropertiesSetTheEndOfTheItem()
+        {
+            var slide = NewSlide();
+            var item = InsertBar(slide);
+            typeof(TimelineForm).GetField("selectedTimelineItem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Editor, item);
+            LetDialogsOpen();
+            AddInHost.WhenFormOpens<TimelineDynamicObjectPropertyForm>(form =>
+            {
+                Field<DevExpress.XtraEditors.DateEdit>(form, "EndEdit").EditValue = new DateTime(2024, 3, 15);
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+            });
+            ClickMenu("contextMenu", "Property");
+            Assert.Equal("2024-03-15", PlanItem(slide).GetAttribute("end"));
+        }
+
+        [Fact]
+        public void ClickingACellEditsItsText()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            var text = Editor.Timeline.Rows[0].Texts[ColumnType.Activity];
+            var window = host.App.ActiveWindow;
+            Cursor.Position = new System.Drawing.Point(window.PointsToScreenPixelsX(text.Shape.Left + 5), window.PointsToScreenPixelsY(text.Shape.Top + text.Shape.Height / 2));
+            bool opened = false;
+            AddInHost.WhenFormOpens<TimelineSetTextForm>(form =>
+            {
+                opened = true;
+                Field<telteZo.Controls.RichTextBoxEx>(form, "TextEdit").Text = "Design";
+                // A click beside the box confirms it.
+                Win32.Win32Stub.MouseEvent(form.Right + 50, form.Bottom + 50, 0x201);
+            });
+            LetDialogsOpen();
+            Run(Editor, "SetText");
+            Assert.True(opened);
+            Assert.Contains("Design", text.Shape.TextFrame2.TextRange.Text);
+            Assert.Contains("Design", Plan(slide).SelectSingleNode("/rendavo/projectplan/rows/row/text[@type='1']").Attributes["text"].Value);
         }
     }
 }

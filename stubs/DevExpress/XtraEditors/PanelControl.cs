@@ -5,7 +5,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
-    public class PanelControl : Panel
+    public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
     {
         private BorderStyles borderStyle;
 
@@ -24,5 +24,10 @@ namespace DevExpress.XtraEditors
         }
 
         public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
+
+        /// <summary>Layout waits while the designer code sets the panel up.</summary>
+        public void BeginInit() => SuspendLayout();
+
+        public void EndInit() => ResumeLayout();
     }
 }

@@ -20,6 +20,18 @@ namespace Microsoft.Office.Core
 
         /// <summary>Selects a range of this text in the window (set by the owning shape).</summary>
         internal Action<int, int> Select;
+
+        /// <summary>Sets the owning shape's width (0: keep it) and height (set by the owning shape).</summary>
+        internal Action<float, float> Resize;
+
+        /// <summary>With "shape to fit text" on, fits the owning shape to the text: its height, and its width too when the text does not wrap.</summary>
+        internal void FitShape()
+        {
+            if (AutoSize != MsoAutoSize.msoAutoSizeShapeToFitText || Resize == null)
+                return;
+            var b = TextLayout.Bounds(this, 0, Length);
+            Resize(WordWrap == MsoTriState.msoFalse ? b[2] + MarginLeft + MarginRight : 0, b[3] + MarginTop + MarginBottom);
+        }
         public float MarginLeft = 7.2f, MarginRight = 7.2f, MarginTop = 3.6f, MarginBottom = 3.6f;
         public MsoTriState WordWrap = MsoTriState.msoTrue;
         public MsoAutoSize AutoSize = MsoAutoSize.msoAutoSizeNone;
@@ -46,6 +58,7 @@ namespace Microsoft.Office.Core
             Text.Insert(start, text);
             for (int i = 0; i < text.Length; i++)
                 Formats.Insert(start + i, proto.Clone());
+            FitShape();
         }
 
         /// <summary>The formats of the characters of a range; an empty range gives the format that typing there would get.</summary>

@@ -18,7 +18,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             this.width = width;
             this.height = height;
             Tags = new Tags { Parent = this };
-            TextStore = new TextStore(this) { Origin = () => new[] { Left, Top }, Select = (s, l) => WindowOf(Slide)?.Selection.SelectText(this, s, l) };
+            TextStore = new TextStore(this) { Origin = () => new[] { Left, Top }, Select = (s, l) => WindowOf(Slide)?.Selection.SelectText(this, s, l), Resize = (w, h) => { if (w > 0) Width = w; Height = h; } };
         }
 
         internal Shapes Owner;

@@ -17,7 +17,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float MarginTop { get => store.MarginTop; set => store.MarginTop = value; }
         public float MarginBottom { get => store.MarginBottom; set => store.MarginBottom = value; }
         public MsoTriState WordWrap { get => store.WordWrap; set => store.WordWrap = value; }
-        public PpAutoSize AutoSize { get => store.AutoSize == MsoAutoSize.msoAutoSizeShapeToFitText ? PpAutoSize.ppAutoSizeShapeToFitText : PpAutoSize.ppAutoSizeNone; set => store.AutoSize = value == PpAutoSize.ppAutoSizeShapeToFitText ? MsoAutoSize.msoAutoSizeShapeToFitText : MsoAutoSize.msoAutoSizeNone; }
+        public PpAutoSize AutoSize { get => store.AutoSize == MsoAutoSize.msoAutoSizeShapeToFitText ? PpAutoSize.ppAutoSizeShapeToFitText : PpAutoSize.ppAutoSizeNone; set { store.AutoSize = value == PpAutoSize.ppAutoSizeShapeToFitText ? MsoAutoSize.msoAutoSizeShapeToFitText : MsoAutoSize.msoAutoSizeNone; store.FitShape(); } }
         public MsoVerticalAnchor VerticalAnchor { get => store.VerticalAnchor; set => store.VerticalAnchor = value; }
 
         public void DeleteText() => store.SetText("");

@@ -17,7 +17,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float MarginTop { get => store.MarginTop; set => store.MarginTop = value; }
         public float MarginBottom { get => store.MarginBottom; set => store.MarginBottom = value; }
         public MsoTriState WordWrap { get => store.WordWrap; set => store.WordWrap = value; }
-        public MsoAutoSize AutoSize { get => store.AutoSize; set => store.AutoSize = value; }
+        public MsoAutoSize AutoSize { get => store.AutoSize; set { store.AutoSize = value; store.FitShape(); } }
         public MsoVerticalAnchor VerticalAnchor { get => store.VerticalAnchor; set => store.VerticalAnchor = value; }
         public MsoHorizontalAnchor HorizontalAnchor { get => store.HorizontalAnchor; set => store.HorizontalAnchor = value; }
         public MsoTextOrientation Orientation { get => store.Orientation; set => store.Orientation = value; }
