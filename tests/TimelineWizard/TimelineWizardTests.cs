@@ -239,5 +239,25 @@ namespace Tests.TimelineWizard
             Assert.Contains("Design", text.Shape.TextFrame2.TextRange.Text);
             Assert.Contains("Design", Plan(slide).SelectSingleNode("/rendavo/projectplan/rows/row/text[@type='1']").Attributes["text"].Value);
         }
+
+        private static XmlElement PlanSettings(Slide slide) => (XmlElement)Plan(slide).SelectSingleNode("/rendavo/projectplan/settings");
+
+        [Fact]
+        public void TheSettingsMoveTheProjectWithItsItems()
+        {
+            var slide = NewSlide();
+            InsertBar(slide);
+            LetDialogsOpen();
+            AddInHost.WhenFormOpens<telteZo.Modules.TimelineWizard.Settings.TimelineSettingsForm>(form =>
+            {
+                Field<DevExpress.XtraEditors.CheckButton>(form, "MoveProjectButton").Checked = true;
+                Field<DevExpress.XtraEditors.DateEdit>(form, "StartEdit").EditValue = new DateTime(2024, 3, 8);
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+            });
+            ClickMenu("contextMenuColumns", "Calendar");
+
+            Assert.Equal(new[] { "2024-03-08", "2024-06-07" }, new[] { PlanSettings(slide).GetAttribute("start"), PlanSettings(slide).GetAttribute("end") });
+            Assert.Equal(new[] { "2024-03-11", "2024-03-16" }, new[] { PlanItem(slide).GetAttribute("start"), PlanItem(slide).GetAttribute("end") });
+        }
     }
 }

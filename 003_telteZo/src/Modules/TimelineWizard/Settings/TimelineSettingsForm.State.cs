@@ -146,6 +146,18 @@ namespace telteZo.Modules.TimelineWizard.Settings
             PopulateSize(ElementSizeEdit, settings.ElementSizeRaw);
             PopulateSize(LabelFontSizeEdit, settings.LabelFontSizeRaw);
             PopulateSize(MilestoneSizeEdit, settings.MilestoneSizeRaw);
+
+            // The handlers that the designer part does not wire.
+            StartEdit.EditValueChanging += StartEdit_EditValueChanging;
+            StartEdit.EditValueChanged += StartEdit_EditValueChanged;
+            EndEdit.EditValueChanging += EndEdit_EditValueChanging;
+            EndEdit.EditValueChanged += EndEdit_EditValueChanged;
+            RtlEdit.CheckedChanged += RtlEdit_CheckedChanged;
+            OverlapTypeEdit.SelectedIndexChanged += OverlapTypeEdit_SelectedIndexChanged;
+            ElementSizeEdit.EditValueChanged += HeightEdit_EditValueChanged;
+            LabelFontSizeEdit.EditValueChanged += HeightEdit_EditLabelFontSize;
+            MilestoneSizeEdit.EditValueChanged += MilestoneHeightEdit_EditValueChanged;
+            CountryEdit.SelectedIndexChanged += CountryEdit_SelectedIndexChanged;
         }
 
         private void TimelineSettingsForm_Shown(object sender, EventArgs e)
