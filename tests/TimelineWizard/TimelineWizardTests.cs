@@ -259,5 +259,48 @@ namespace Tests.TimelineWizard
             Assert.Equal(new[] { "2024-03-08", "2024-06-07" }, new[] { PlanSettings(slide).GetAttribute("start"), PlanSettings(slide).GetAttribute("end") });
             Assert.Equal(new[] { "2024-03-11", "2024-03-16" }, new[] { PlanItem(slide).GetAttribute("start"), PlanItem(slide).GetAttribute("end") });
         }
+
+        [Fact]
+        public void AnExportedPlanImportedIntoAnotherTimelineAddsItsRowsAndItems()
+        {
+            InsertBar(NewSlide());
+            var file = Path.Combine(ProgramFolder.Root, "plan.xml");
+            TimelineImportExport.ExportToXml(Editor.Timeline, file);
+            Assert.Equal(3, XDocumentRows(file));
+            Editor.Close();
+
+            var slide = NewSlide();
+            Create(slide);
+            TimelineImportExport.ImportFromXml(Editor.Timeline, File.ReadAllText(file), rows: AddOrReplace.Add);
+            Assert.Equal(6, PlanRows(slide));
+            Assert.Equal("2024-03-04", PlanItem(slide).GetAttribute("start"));
+        }
+
+        private static int XDocumentRows(string file)
+        {
+            var doc = new XmlDocument();
+            doc.Load(file);
+            return doc.SelectNodes("/rendavo/projectplan/rows/row").Count;
+        }
+
+        [Fact]
+        public void TheExcelExportListsTheRowsAndItemsAndImportsBack()
+        {
+            var slide = NewSlide();
+            InsertBar(slide);
+            var file = Path.Combine(ProgramFolder.Root, "plan.xlsx");
+            TimelineImportExport.ExportToExcel(Editor.Timeline, file);
+            using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+            {
+                var plan = package.Workbook.Worksheets["Project Plan"];
+                Assert.Equal(new object[] { "Start", "End", "Item Type" }, new[] { plan.Cells[1, 2].Value, plan.Cells[1, 3].Value, plan.Cells[1, 4].Value });
+                Assert.Equal("ID", plan.Cells[1, 18].Value);
+                Assert.Equal("Date", package.Workbook.Worksheets["Holidays"].Cells[1, 1].Value);
+            }
+
+            TimelineImportExport.ImportFromExcel(Editor.Timeline, file, AddOrReplace.Replace, AddOrReplace.No);
+            Assert.Equal(3, PlanRows(slide));
+            Assert.Equal("2024-03-04", PlanItem(slide).GetAttribute("start"));
+        }
     }
 }

@@ -944,9 +944,9 @@ namespace telteZo.Modules.TimelineWizard
             {
                 using (ExcelPackage excelPackage = new ExcelPackage(fs))
                 {
-                    // Sheets are taken by position: the first sheet is the project plan and the
+                    // Sheets are taken by position (EPPlus 4 counts from 1): the first sheet is the project plan and the
                     // second the holidays, whatever they are named.
-                    ExcelWorksheet worksheetProjectplan = excelPackage.Workbook.Worksheets[0];
+                    ExcelWorksheet worksheetProjectplan = excelPackage.Workbook.Worksheets[1];
                     // Fills given as theme colours are turned into RGB with the slide's theme colours
                     // (EPPlus 4.5 does not read the workbook theme).
                     var expthemeColors = PowerPointHelpers.GetThemeColors((PowerPoint.Slide)null);
@@ -1340,7 +1340,7 @@ namespace telteZo.Modules.TimelineWizard
                     }
 
                     // Import holidays, begin with row 2 because of header
-                    ExcelWorksheet worksheetHolidays = excelPackage.Workbook.Worksheets[1];
+                    ExcelWorksheet worksheetHolidays = excelPackage.Workbook.Worksheets[2];
                     for (int iRow = 2; iRow <= worksheetHolidays.Dimension.Rows; iRow++)
                     {
                         DateTime dt;
