@@ -62,14 +62,14 @@ namespace Tests.TimelineWizard
         private static string Styles => System.IO.Path.Combine(ProgramFolder.Customization, "Styles.xml");
 
         /// <summary>
-        /// Installs the style "TL" (with a template file and this plan) and reloads the styles.
+        /// Installs the styles "TL" and "TL2" (one folder with a template file and this plan) and reloads the styles.
         /// </summary>
         public static void Install()
         {
             Directory.CreateDirectory(Folder);
             File.WriteAllText(System.IO.Path.Combine(Folder, "t.potx"), "");
             File.WriteAllText(System.IO.Path.Combine(Folder, "ProjectPlan.xml"), Xml);
-            File.WriteAllText(Styles, "<rendavo><styles><style id=\"TL\" name=\"Timeline\" layoutIndex=\"1\"><template name=\"T\" file=\"t.potx\" /></style></styles></rendavo>");
+            File.WriteAllText(Styles, "<rendavo><styles><style id=\"TL\" name=\"Timeline\" layoutIndex=\"1\"><template name=\"T\" file=\"t.potx\" /></style><style id=\"TL2\" name=\"Timeline 2\" folder=\"TL\" layoutIndex=\"1\"><template name=\"T\" file=\"t.potx\" /></style></styles></rendavo>");
             telteZo.Styles.StyleManager.Initialize();
         }
 

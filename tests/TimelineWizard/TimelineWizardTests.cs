@@ -302,5 +302,35 @@ namespace Tests.TimelineWizard
             Assert.Equal(3, PlanRows(slide));
             Assert.Equal("2024-03-04", PlanItem(slide).GetAttribute("start"));
         }
+
+        [Fact]
+        public void CutTakesTheTimelineToTheClipboard()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            ClickMenu("contextMenuNoObjectSelected", "Cut");
+            Assert.Null(Editor);
+            Assert.DoesNotContain(slide.Shapes.Cast<Shape>(), s => s.Name == "rendavo_timeline");
+
+            var pasted = slide.Shapes.Paste()[1];
+            Assert.Equal(3, Plan(slide).SelectNodes("/rendavo/projectplan/rows/row").Count);
+            Assert.Equal("rendavo_timeline", pasted.Name);
+        }
+
+        [Fact]
+        public void ATimelineOfAnotherStyleTakesTheNewStyleWhenChosen()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            LetDialogsOpen();
+            slide.Parent.Tags.Add("RENDAVO_STYLE_ID", "TL2");
+            AddInHost.WhenFormOpens<telteZo.Modules.TimelineWizard.StyleSelector>(form =>
+            {
+                Field<DevExpress.XtraEditors.CheckEdit>(form, "NewStyleCheck").Checked = true;
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "ApplyButton").PerformClick();
+            });
+            Editor.StyleSelectorInitialize();
+            Assert.Equal("TL2", Editor.Timeline.Data.Tags["rendavo_timeline_style_id"]);
+        }
     }
 }
