@@ -332,5 +332,30 @@ namespace Tests.TimelineWizard
             Editor.StyleSelectorInitialize();
             Assert.Equal("TL2", Editor.Timeline.Data.Tags["rendavo_timeline_style_id"]);
         }
+
+        private static void Press(System.Windows.Forms.Keys key)
+        {
+            Win32.Win32Stub.KeyEvent((int)key, true);
+            Win32.Win32Stub.KeyEvent((int)key, false);
+        }
+
+        [Fact]
+        public void DeleteRemovesTheSelectedRowAndInsertAddsOne()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            var row = Editor.Timeline.Rows[1];
+            typeof(TimelineForm).GetMethod("SelectedObjectsAdd", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Editor, new object[] { row });
+            LetDialogsOpen();
+            bool asked = false;
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { asked = true; form.DialogResult = DialogResult.OK; });
+            Press(Keys.Delete);
+            Assert.True(asked);
+            Assert.Equal(2, PlanRows(slide));
+            Assert.DoesNotContain(row, Editor.Timeline.Rows);
+
+            Press(Keys.Insert);
+            Assert.Equal(3, PlanRows(slide));
+        }
     }
 }
