@@ -32,8 +32,6 @@ namespace Tests.TimelineWizard
         {
             Editor?.Close();
             ProjectPlan.Uninstall();
-            foreach (var f in Directory.GetFiles(Path.Combine(ProgramFolder.Root, "Logs"))) File.Copy(f, "/tmp/tl-log.txt", true); // DBG
-
         }
 
         private Slide NewSlide()
@@ -356,6 +354,39 @@ namespace Tests.TimelineWizard
 
             Press(Keys.Insert);
             Assert.Equal(3, PlanRows(slide));
+        }
+
+        /// <summary>
+        /// The pointer at a point of the slide (in points), with the editor's mouse handler for
+        /// this kind of event (Move, Down, Up) getting it.
+        /// </summary>
+        private void Mouse(string kind, float x, float y)
+        {
+            var window = host.App.ActiveWindow;
+            var point = new System.Drawing.Point(window.PointsToScreenPixelsX(x), window.PointsToScreenPixelsY(y));
+            Cursor.Position = point;
+            typeof(TimelineForm).GetMethod("TimelineForm_Mouse" + kind, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Editor, new object[] { Editor, new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+        }
+
+        [Fact]
+        public void DraggingTheCalendarsLeftEdgeMovesTheStart()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            var timeline = Editor.Timeline;
+            // The editor takes the window's scale when it places itself over the slide; on the
+            // virtual display its screen capture of the panes fails before that, so it is taken here.
+            typeof(TimelineForm).GetMethod("SetScale", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Editor, new object[] { host.App.ActiveWindow });
+            float left = timeline.CalendarColumn.Left, y = timeline.Top + 5;
+            Mouse("Move", left + timeline.CalendarColumn.Width / 2, y);
+            Mouse("Down", left + timeline.CalendarColumn.Width / 2, y);
+            Mouse("Up", left + timeline.CalendarColumn.Width / 2, y);
+            Mouse("Move", left, y);
+            Mouse("Down", left, y);
+            Mouse("Move", left + 10.5f * timeline.DayWidth, y);
+            Mouse("Up", left + 10.5f * timeline.DayWidth, y);
+            Assert.Equal("2024-03-11", PlanSettings(slide).GetAttribute("start"));
         }
     }
 }
