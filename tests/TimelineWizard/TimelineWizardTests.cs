@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Office.Interop.PowerPoint;
@@ -189,7 +190,7 @@ namespace Tests.TimelineWizard
 
         private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
-        private static void Run(object owner, string method) => owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, null);
+        private static void Run(object owner, string method, params object[] args) => owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
 
         private TimelineItem InsertBar(Slide slide)
         {
@@ -387,6 +388,23 @@ namespace Tests.TimelineWizard
             Mouse("Move", left + 10.5f * timeline.DayWidth, y);
             Mouse("Up", left + 10.5f * timeline.DayWidth, y);
             Assert.Equal("2024-03-11", PlanSettings(slide).GetAttribute("start"));
+        }
+
+        [Fact]
+        public void TheColourMenuColoursTheClickedItemWithAPaletteColour()
+        {
+            var slide = NewSlide();
+            var item = InsertBar(slide);
+            float x = item.Shape.Left + item.Shape.Width / 2, y = item.Shape.Top + item.Shape.Height / 2;
+            Mouse("Move", x, y);
+            Mouse("Down", x, y);
+            Mouse("Up", x, y);
+            var colours = (ToolStripMenuItem)Field<ContextMenuStrip>(Editor, "contextMenu").Items["Color"];
+            Run(Editor, "ColorMenu_DropDownOpening", colours, EventArgs.Empty);
+            colours.DropDownItems.Cast<ToolStripItem>().Single(i => (i.Tag as TimelineColor)?.Value == "#ed7d31").PerformClick();
+
+            Assert.Equal("1", PlanItem(slide).GetAttribute("palette"));
+            Assert.Equal(ColorTranslator.ToOle(ColorTranslator.FromHtml("#ed7d31")), item.Shape.Fill.ForeColor.RGB);
         }
     }
 }

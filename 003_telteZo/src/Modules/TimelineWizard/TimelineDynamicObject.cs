@@ -116,7 +116,7 @@ namespace telteZo.Modules.TimelineWizard
                 // Only milestones repeat; time spans always report 0.
                 if (Milestone)
                 {
-                    return XmlElement.GetAttribute("repeat").ParseInt();
+                    return XmlElement.GetAttribute("repeat").ParseInt(0);
                 }
                 return 0;
             }
@@ -155,7 +155,7 @@ namespace telteZo.Modules.TimelineWizard
         }
         public int RepeatCount { get
             {
-                return XmlElement.GetAttribute("repeatCount").ParseInt();
+                return XmlElement.GetAttribute("repeatCount").ParseInt(0);
             }
             set
             {
