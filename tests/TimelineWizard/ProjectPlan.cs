@@ -59,25 +59,25 @@ namespace Tests.TimelineWizard
 
         private static string Folder => System.IO.Path.Combine(ProgramFolder.Customization, "TL");
 
-        private static string Styles => System.IO.Path.Combine(ProgramFolder.Customization, "Styles.xml");
-
         /// <summary>
-        /// Installs the styles "TL" and "TL2" (one folder with a template file and this plan) and reloads the styles.
+        /// Adds the styles "TL" and "TL2" (both in the folder TL, which holds this plan) to the
+        /// loaded styles.
         /// </summary>
         public static void Install()
         {
             Directory.CreateDirectory(Folder);
-            File.WriteAllText(System.IO.Path.Combine(Folder, "t.potx"), "");
             File.WriteAllText(System.IO.Path.Combine(Folder, "ProjectPlan.xml"), Xml);
-            File.WriteAllText(Styles, "<rendavo><styles><style id=\"TL\" name=\"Timeline\" layoutIndex=\"1\"><template name=\"T\" file=\"t.potx\" /></style><style id=\"TL2\" name=\"Timeline 2\" folder=\"TL\" layoutIndex=\"1\"><template name=\"T\" file=\"t.potx\" /></style></styles></rendavo>");
-            telteZo.Styles.StyleManager.Initialize();
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<styles><style id=\"TL\" name=\"Timeline\" folder=\"TL\" layoutIndex=\"1\" /><style id=\"TL2\" name=\"Timeline 2\" folder=\"TL\" layoutIndex=\"1\" /></styles>");
+            foreach (System.Xml.XmlElement xStyle in doc.DocumentElement.ChildNodes)
+                telteZo.Styles.StyleManager.Styles[xStyle.GetAttribute("id")] = new telteZo.Styles.Style(xStyle, false);
         }
 
         public static void Uninstall()
         {
-            File.Delete(Styles);
+            telteZo.Styles.StyleManager.Styles.Remove("TL");
+            telteZo.Styles.StyleManager.Styles.Remove("TL2");
             Directory.Delete(Folder, true);
-            telteZo.Styles.StyleManager.Initialize();
         }
     }
 }
