@@ -13,7 +13,7 @@ namespace DevExpress.Utils
 
         public int Count => images.Count;
 
-        public Image this[int index] => images[index];
+        public Image this[int index] { get { return images[index]; } set { images[index] = value; } }
 
         /// <summary>Adds the image and returns its index.</summary>
         public int Add(Image image)

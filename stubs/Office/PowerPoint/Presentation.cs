@@ -9,6 +9,8 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class Presentation
     {
         internal int NextSlideId = 256;
+        /// <summary>The shape whose fill and line new shapes take (SetShapesDefaultProperties).</summary>
+        internal Shape DefaultShape;
 
         public Presentation(Application app)
         {
@@ -142,8 +144,5 @@ namespace Microsoft.Office.Interop.PowerPoint
             BuiltInDocumentProperties.Clear();
             CustomDocumentProperties.Clear();
         }
-
-        /// <summary>The shape whose fill and line new auto shapes get (set by Shape.SetShapesDefaultProperties).</summary>
-        internal Shape DefaultShape;
     }
 }

@@ -103,10 +103,14 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Unselect()
         {
             bool had = Shapes.Count > 0 || TextShape != null || Slides.Count > 0;
+            // Unselecting shapes in normal view leaves their slide selected, as a click on an empty spot does.
+            var slide = (Shapes.Count > 0 || TextShape != null) && wnd.ViewType == PpViewType.ppViewNormal ? wnd.View.Slide as Slide : null;
             Shapes.Clear();
             ChildShapes.Clear();
             Slides.Clear();
             TextShape = null;
+            if (slide != null)
+                Slides.Add(slide);
             if (had)
                 wnd.Application.RaiseWindowSelectionChange(this);
         }

@@ -1,9 +1,13 @@
 using telteZo.Helpers;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using FillFormat = Microsoft.Office.Interop.PowerPoint.FillFormat;
+using ColorFormat = Microsoft.Office.Interop.PowerPoint.ColorFormat;
+using ShadowFormat = Microsoft.Office.Interop.PowerPoint.ShadowFormat;
 using System;
 using System.Runtime.InteropServices;
 using System.Xml;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 
 namespace telteZo.Modules.TimelineWizard
 {

@@ -41,6 +41,18 @@ namespace telteZo.Modules.TimelineWizard
         public static int LastTimelineZOrder;
         public static string Version;
 
+        public TimelineWizard()
+        {
+            PptApp.WindowSelectionChange += PptApp_WindowSelectionChange;
+            PptApp.SlideSelectionChanged += PptApp_SlideSelectionChanged;
+            PptApp.SlideShowBegin += PptApp_SlideShowBegin;
+            PptApp.PresentationBeforeClose += PptApp_PresentationBeforeClose;
+            PptApp.WindowActivate += PptApp_WindowActivate;
+            PptApp.PresentationOpen += PptApp_PresentationOpen;
+            cmdbars = PptApp.CommandBars;
+            cmdbars.OnUpdate += CommandBars_OnUpdate;
+        }
+
         /// <summary>
         /// Cancels group, ungroup and regroup when any selected group holds a timeline data shape.
         /// </summary>
@@ -146,12 +158,12 @@ namespace telteZo.Modules.TimelineWizard
 
         static void PptApp_WindowActivate(Presentation Pres, DocumentWindow Wn)
         {
-            CommandBarsOnUpdateEvent();
+            CommandBars_OnUpdate();
         }
 
         public static void PptApp_PresentationOpen(Presentation Pres)
         {
-            CommandBarsOnUpdateEvent();
+            CommandBars_OnUpdate();
         }
 
         /// <summary>

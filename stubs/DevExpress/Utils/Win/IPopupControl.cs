@@ -1,8 +1,10 @@
-// Stands in for DevExpress.Utils.Win.IPopupControl: an editor that opens a dropdown window.
+// Stands in for DevExpress.Utils.Win.IPopupControl: an editor with a drop-down window.
+using System.Windows.Forms;
+
 namespace DevExpress.Utils.Win
 {
     public interface IPopupControl
     {
-        System.Windows.Forms.Control PopupWindow { get; }
+        Form PopupWindow { get; }
     }
 }

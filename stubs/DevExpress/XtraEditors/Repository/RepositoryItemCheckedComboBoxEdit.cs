@@ -7,5 +7,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCheckedComboBoxEdit : RepositoryItemComboBox
     {
         public new CheckedListBoxItemCollection Items { get; } = new CheckedListBoxItemCollection(new CheckedListBox());
+
+        public bool SelectAllItemVisible { get; set; } = true;
     }
 }
