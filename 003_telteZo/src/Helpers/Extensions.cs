@@ -40,5 +40,9 @@ namespace telteZo.Helpers
         /// The members of a group shape; empty for any other shape.
         /// </summary>
         public static List<Shape> GetGroupItems(this Shape shape) => PowerPointHelpers.GetGroupItems(shape);
+
+        public static bool IsChart(this Shape shape) => PowerPointHelpers.IsChart(shape);
+
+        public static bool IsTable(this Shape shape) => PowerPointHelpers.IsTable(shape);
     }
 }

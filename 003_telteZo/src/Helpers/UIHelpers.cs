@@ -1008,5 +1008,12 @@ namespace telteZo.Helpers
         {
             return Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor == 1;
         }
+
+        /// <summary>Logs the exception and shows the error text.</summary>
+        public static DialogResult ShowError(Exception exception, string error)
+        {
+            LogError(exception);
+            return ShowError(error);
+        }
     }
 }

@@ -63,5 +63,7 @@ namespace DevExpress.Utils
         {
             Changed?.Invoke(this, EventArgs.Empty);
         }
+
+        public Font GetFont() => Font;
     }
 }

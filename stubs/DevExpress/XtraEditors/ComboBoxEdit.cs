@@ -181,5 +181,24 @@ namespace DevExpress.XtraEditors
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             properties.RaiseEditValueChanged(this);
         }
+
+        /// <summary>Lets handlers choose the text shown for an item.</summary>
+        public event CustomDisplayTextEventHandler CustomDisplayText;
+
+        protected override void OnFormat(ListControlConvertEventArgs e)
+        {
+            base.OnFormat(e);
+            if (CustomDisplayText == null) return;
+            var a = new CustomDisplayTextEventArgs(e.ListItem, Convert.ToString(e.Value));
+            CustomDisplayText(this, a);
+            e.Value = a.DisplayText;
+        }
+
+        /// <summary>The settings' DrawItem: items are then drawn by the handlers.</summary>
+        public new event ListBoxDrawItemEventHandler DrawItem
+        {
+            add { properties.DrawItem += value; DrawMode = DrawMode.OwnerDrawFixed; }
+            remove { properties.DrawItem -= value; }
+        }
     }
 }

@@ -3,7 +3,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class Interior
     {
-        public object Color { get; set; } = 0xFFFFFF;
+        public dynamic Color { get; set; } = 0xFFFFFF;
         public object ColorIndex { get; set; } = -4142;
         public object Pattern { get; set; }
     }

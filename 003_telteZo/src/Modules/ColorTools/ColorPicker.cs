@@ -10,6 +10,7 @@ using System.Xml;
 using System.ComponentModel;
 using System.Linq;
 using Microsoft.Office.Interop.PowerPoint;
+using Point = System.Drawing.Point;
 using ColorPicker_res = telteZo.Resources.Modules.ColorTools.ColorPicker;
 using ColorTools_res = telteZo.Resources.Modules.ColorTools.ColorTools;
 

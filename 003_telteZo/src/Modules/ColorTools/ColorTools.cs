@@ -17,6 +17,7 @@ using LineFormat = Microsoft.Office.Interop.PowerPoint.LineFormat;
 using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using Point = Microsoft.Office.Interop.PowerPoint.Point;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+using DataTable = Microsoft.Office.Interop.PowerPoint.ChartDataTable;
 
 namespace telteZo.Modules.ColorTools {
   /// <summary>

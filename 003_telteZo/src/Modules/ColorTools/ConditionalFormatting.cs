@@ -1,6 +1,7 @@
 using telteZo.Helpers;
 using telteZo.Styles;
 using Microsoft.Office.Interop.PowerPoint;
+using Point = System.Drawing.Point;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -19,7 +19,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
-using Color = Microsoft.Office.Interop.PowerPoint.Color;
 using ColorFormat = Microsoft.Office.Interop.PowerPoint.ColorFormat;
 using FillFormat = Microsoft.Office.Interop.PowerPoint.FillFormat;
 using Font = Microsoft.Office.Interop.PowerPoint.Font;

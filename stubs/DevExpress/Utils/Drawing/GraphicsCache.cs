@@ -26,5 +26,9 @@ namespace DevExpress.Utils.Drawing
 
         public void Dispose() { }
         public void DrawImage(Image image, Rectangle rect) { Graphics.DrawImage(image, rect); }
+
+        public void DrawImage(Image image, int x, int y) { Graphics.DrawImage(image, x, y); }
+
+        public void DrawString(string text, Font font, Brush brush, Rectangle bounds) { Graphics.DrawString(text, font, brush, bounds); }
     }
 }

@@ -5,11 +5,11 @@ namespace DevExpress.XtraGrid.Columns
     {
         public bool AllowEdit { get; set; } = true;
         public bool AllowFocus { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowSort { get; set; }
         public bool AllowSize { get; set; } = true;
-        public bool AllowGroup { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowGroup { get; set; }
         public bool AllowMove { get; set; } = true;
-        public bool AllowMerge { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowMerge { get; set; }
         public bool AllowShowHide { get; set; } = true;
         public bool AllowIncrementalSearch { get; set; } = true;
         public bool FixedWidth { get; set; }

@@ -146,7 +146,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 dc.HeaderText = c.OptionsColumn.ShowCaption ? c.GetCaption() : "";
                 dc.Width = Math.Max(c.MinWidth, c.Width);
                 dc.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly;
-                dc.SortMode = c.OptionsColumn.AllowSort ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
+                dc.SortMode = c.OptionsColumn.AllowSort != DevExpress.Utils.DefaultBoolean.False ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
                 dc.Resizable = c.OptionsColumn.AllowSize && !c.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
                 dc.ToolTipText = c.ToolTip;
                 dc.Tag = c;
@@ -206,5 +206,7 @@ namespace DevExpress.XtraGrid.Views.Base
             focused = now;
             FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, now));
         }
+
+        public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName) => GetRowCellValue(GetRowHandle(listSourceRowIndex), fieldName);
     }
 }

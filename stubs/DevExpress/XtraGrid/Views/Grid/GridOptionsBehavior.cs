@@ -5,7 +5,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool AllowDeleteRows { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowDeleteRows { get; set; }
         public bool AllowAddRows { get; set; } = true;
         public bool AutoExpandAllGroups { get; set; }
         public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }

@@ -113,7 +113,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             g.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
             g.MultiSelect = OptionsSelection.MultiSelect;
             g.ReadOnly = !OptionsBehavior.Editable || OptionsBehavior.ReadOnly;
-            g.AllowUserToDeleteRows = OptionsBehavior.AllowDeleteRows && !g.ReadOnly;
+            g.AllowUserToDeleteRows = OptionsBehavior.AllowDeleteRows != DevExpress.Utils.DefaultBoolean.False && !g.ReadOnly;
             g.AllowUserToAddRows = OptionsView.NewItemRowPosition != NewItemRowPosition.None && !g.ReadOnly;
             g.AllowUserToOrderColumns = OptionsCustomization.AllowColumnMoving;
             g.AutoSizeRowsMode = OptionsView.RowAutoHeight ? DataGridViewAutoSizeRowsMode.AllCells : DataGridViewAutoSizeRowsMode.None;
