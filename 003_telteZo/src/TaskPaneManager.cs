@@ -117,6 +117,7 @@ namespace telteZo
                     {
                         taskPane.ColorBar.Show();                        
                     }
+                    Modules.ColorTools.ColorTools.UpdateColorStrips(taskPane, wnd.HWND);
                 }
                 // Must be set before ShowTaskPane and before the reading-view check, since
                 // SlideShowBegin looks up the pane through this handle.

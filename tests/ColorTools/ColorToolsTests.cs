@@ -1,0 +1,152 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using telteZo.Controls;
+using telteZo.Core;
+using telteZo.Modules.ColorTools;
+using Tests.Start;
+using Xunit;
+
+namespace Tests.ColorTools
+{
+    /// <summary>
+    /// ColorTools on the stand-in PowerPoint: colours from a tag, the palette, the last colour and
+    /// the colour bar; theme colours to RGB and back; the background cycle.
+    /// </summary>
+    [Collection("AddIn")]
+    public class ColorToolsTests
+    {
+        private readonly AddInHost host;
+
+        public ColorToolsTests(AddInHost host)
+        {
+            this.host = host;
+            AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
+        }
+
+        private Slide NewSlide()
+        {
+            var pres = host.App.Presentations.Add();
+            return pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
+        }
+
+        private static Shape Selected(Slide slide)
+        {
+            var shape = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 100, 100, 100, 100);
+            shape.Select();
+            return shape;
+        }
+
+        /// <summary>A click on the button of the task pane (commands that work on their pane).</summary>
+        private static void PaneClick(string id, bool onButton = true)
+        {
+            var button = (Button)telteZo.TaskPaneManager.GetCurrentTaskPane().Modules["ColorTools"].FindControl(id);
+            // A split button runs its command when the pointer is on its left part, else opens its menu.
+            Invoke(button, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, onButton ? 1 : button.Width - 1, 1, 0));
+            button.PerformClick();
+        }
+
+        private static void Invoke(Control control, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+        }
+
+        /// <summary>The palette of the customization (no style is chosen): one red swatch.</summary>
+        private static string WritePalette()
+        {
+            var file = Path.Combine(ProgramFolder.Customization, "ColorPalette.xml");
+            File.WriteAllText(file, "<rendavo><palette columns=\"10\"><group name=\"G\" rows=\"1\" columns=\"10\"><color rgb=\"#FF0000\" name=\"Red\"/></group></palette></rendavo>");
+            AddInHost.WhenFormOpens<telteZo.Styles.SelectStyleForm>(form => form.DialogResult = DialogResult.Cancel);
+            return file;
+        }
+
+        [Fact]
+        public void SetColorPaintsTheSelectionFromItsTag()
+        {
+            var shape = Selected(NewSlide());
+            host.Click("telteZo.ColorTools.SetColor-1", "0|#FF0000");
+            Assert.Equal(0x0000FF, shape.Fill.ForeColor.RGB);
+            host.Click("telteZo.ColorTools.SetColor-1", "1|" + (int)MsoThemeColorIndex.msoThemeColorAccent2);
+            Assert.Equal(MsoThemeColorIndex.msoThemeColorAccent2, shape.Line.ForeColor.ObjectThemeColor);
+        }
+
+        [Fact]
+        public void ThePaletteColourIsSetAndThenTheLastColour()
+        {
+            var slide = NewSlide();
+            var first = Selected(slide);
+            slide.Parent.ExtraColors.Add(0x00FF00);
+            AddInHost.WhenFormOpens<telteZo.Styles.SelectStyleForm>(form => form.DialogResult = DialogResult.Cancel);
+            AddInHost.WhenFormOpens<ColorPalette>(form => Invoke(form.Controls.Find("GroupsPanel", true)[0].Controls[0].Controls.OfType<ColorPaletteColorField>().First(), "OnClick", EventArgs.Empty));
+            try
+            {
+                PaneClick("LastLineColor", false);
+                Assert.Equal(0x00FF00, first.Line.ForeColor.RGB);
+                var second = Selected(slide);
+                PaneClick("LastLineColor");
+                Assert.Equal(0x00FF00, second.Line.ForeColor.RGB);
+            }
+            finally
+            {
+                telteZo.Modules.ColorTools.ColorTools.LastLineColor.Clear();
+            }
+        }
+
+        [Fact]
+        public void TheColourBarShowsThePaletteAndAClickFillsTheSelection()
+        {
+            var shape = Selected(NewSlide());
+            var file = WritePalette();
+            var bar = telteZo.TaskPaneManager.GetCurrentTaskPane().ColorBar;
+            try
+            {
+                PaneClick("ToggleColorBar");
+                Assert.True(bar.Visible);
+                var field = bar.Controls.OfType<ColorPaletteColorField>().Single();
+                Invoke(field, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                Assert.Equal(0x0000FF, shape.Fill.ForeColor.RGB);
+            }
+            finally
+            {
+                bar.Visible = false;
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ThemeColoursBecomeRgbAndBack()
+        {
+            var shape = Selected(NewSlide());
+            var accent1 = telteZo.Helpers.PowerPointHelpers.GetThemeColors()[MsoThemeColorIndex.msoThemeColorAccent1];
+            shape.Fill.ForeColor.ObjectThemeColor = MsoThemeColorIndex.msoThemeColorAccent1;
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => form.DialogResult = DialogResult.OK);
+            host.Click("telteZo.ColorTools.ConvertToRGB-1");
+            Assert.Equal(MsoColorType.msoColorTypeRGB, shape.Fill.ForeColor.Type);
+            Assert.Equal(accent1, shape.Fill.ForeColor.RGB);
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => form.DialogResult = DialogResult.OK);
+            host.Click("telteZo.ColorTools.ConvertToSchemeColors-1");
+            Assert.Equal(MsoThemeColorIndex.msoThemeColorAccent1, shape.Fill.ForeColor.ObjectThemeColor);
+        }
+
+        [Fact]
+        public void TheBackgroundCyclesThroughTheAccentsAndBackToTheMaster()
+        {
+            var slide = NewSlide();
+            Selected(slide);
+            host.Click("telteZo.ColorTools.ToggleBackgroundColor-1");
+            Assert.Equal(MsoTriState.msoFalse, slide.FollowMasterBackground);
+            Assert.Equal(MsoThemeColorIndex.msoThemeColorAccent1, slide.Background.Fill.ForeColor.ObjectThemeColor);
+            host.Click("telteZo.ColorTools.ToggleBackgroundColor-1");
+            Assert.Equal(MsoThemeColorIndex.msoThemeColorAccent2, slide.Background.Fill.ForeColor.ObjectThemeColor);
+            for (int i = 0; i < 5; i++)
+            {
+                host.Click("telteZo.ColorTools.ToggleBackgroundColor-1");
+            }
+            Assert.Equal(MsoTriState.msoTrue, slide.FollowMasterBackground);
+        }
+    }
+}
