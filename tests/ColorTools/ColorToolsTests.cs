@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Controls;
@@ -148,5 +149,76 @@ namespace Tests.ColorTools
             }
             Assert.Equal(MsoTriState.msoTrue, slide.FollowMasterBackground);
         }
-    }
+    
+        private static T Field<T>(Form form, string name) => (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+        private static Shape Box(Slide slide, string text, int left)
+        {
+            var box = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, left, 100, 80, 40);
+            box.TextFrame.TextRange.Text = text;
+            return box;
+        }
+
+        [Fact]
+        public void ReplaceColorsOnTheSlideFollowsTheDefaultProfile()
+        {
+            var file = Path.Combine(ProgramFolder.Customization, "ReplaceColors.xml");
+            File.WriteAllText(file, "<rendavo><profiles><profile name=\"P\" default=\"1\"><color search=\"#FF0000\" replace=\"#00FF00\"/></profile></profiles></rendavo>");
+            var slide = NewSlide();
+            var other = slide.Parent.Slides.AddSlide(2, slide.Parent.SlideMaster.CustomLayouts[1]).Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
+            var unselected = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
+            var selected = Selected(slide);
+            foreach (var shape in new[] { other, unselected, selected })
+            {
+                shape.Fill.ForeColor.RGB = 0x0000FF;
+            }
+            AddInHost.WhenFormOpens<ReplaceColors>(form =>
+            {
+                Field<CheckEdit>(form, "SlideRadio").Checked = true;
+                Field<SimpleButton>(form, "OkButton").PerformClick();
+            });
+            try
+            {
+                host.Click("telteZo.ColorTools.ReplaceColors-1");
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+            Assert.Equal(0x00FF00, selected.Fill.ForeColor.RGB);
+            Assert.Equal(0x00FF00, unselected.Fill.ForeColor.RGB);
+            Assert.Equal(0x0000FF, other.Fill.ForeColor.RGB);
+        }
+
+        [Fact]
+        public void ColourByValueSpreadsAGradientOverTheNumbers()
+        {
+            var file = Path.Combine(ProgramFolder.Customization, "ColorPalette.xml");
+            File.WriteAllText(file, "<rendavo><palette columns=\"10\"><group name=\"G\" rows=\"1\" columns=\"10\"><color rgb=\"#000000\"/><color rgb=\"#FFFFFF\"/></group></palette></rendavo>");
+            var slide = NewSlide();
+            var boxes = new[] { Box(slide, "30", 300), Box(slide, "10", 100), Box(slide, "20", 200) };
+            boxes[0].Select();
+            boxes[1].Select(MsoTriState.msoFalse);
+            boxes[2].Select(MsoTriState.msoFalse);
+            AddInHost.WhenFormOpens<ConditionalFormatting>(form =>
+            {
+                Field<CheckEdit>(form, "AutomaticGradientRadio").Checked = true;
+                var start = Field<ColorComboBoxEdit>(form, "StartColorEdit");
+                start.EditValue = start.Properties.Items[0];
+                var end = Field<ColorComboBoxEdit>(form, "EndColorEdit");
+                end.EditValue = end.Properties.Items[1];
+                Field<SimpleButton>(form, "OkButton").PerformClick();
+                form.Close();
+            });
+            try
+            {
+                host.Click("telteZo.ColorTools.ConditionalFormatting-1");
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+            Assert.Equal(new[] { 0xFFFFFF, 0, 0x808080 }, boxes.Select(b => b.Fill.ForeColor.RGB));
+        }
+}
 }

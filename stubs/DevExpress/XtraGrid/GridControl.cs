@@ -80,5 +80,11 @@ namespace DevExpress.XtraGrid
             ProcessGridKey?.Invoke(this, e);
             if (!e.Handled) base.OnKeyDown(e);
         }
+
+        /// <summary>A row is added by the user typing in the focused grid; a list change made in code that moves the current cell onto the new-item row adds none.</summary>
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            if (ContainsFocus) base.OnUserAddedRow(e);
+        }
     }
 }
