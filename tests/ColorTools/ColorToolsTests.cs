@@ -220,5 +220,27 @@ namespace Tests.ColorTools
             }
             Assert.Equal(new[] { 0xFFFFFF, 0, 0x808080 }, boxes.Select(b => b.Fill.ForeColor.RGB));
         }
+
+        [Fact]
+        public void TheEyedropperFillsWithThePixelItReads()
+        {
+            var shape = Selected(NewSlide());
+            shape.Fill.ForeColor.RGB = 0x0000FF;
+            AddInHost.WhenFormOpens<ColorPicker>(form =>
+            {
+                // Activation (which the window manager gives) sets the mouse hook.
+                typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
+                // The pointer moves outside the picker, the magnifier reads the pixel there, a click picks it.
+                Win32.Win32Stub.MouseEvent(form.Right + 50, form.Bottom + 50, 0x0200);
+                typeof(ColorPicker).GetMethod("PaintMagnifier", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                Win32.Win32Stub.MouseEvent(form.Right + 50, form.Bottom + 50, 0x0201);
+                Field<SimpleButton>(form, "FillButton").PerformClick();
+                typeof(Form).GetMethod("OnDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
+                form.Close();
+            });
+            host.Click("telteZo.ColorTools.PickColor-1");
+            // The stand-in's GetPixel answers CLR_INVALID, whose low three bytes are white.
+            Assert.Equal(0xFFFFFF, shape.Fill.ForeColor.RGB);
+        }
 }
 }
