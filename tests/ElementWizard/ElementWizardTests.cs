@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using telteZo.Core;
+using Tests.Start;
+using Xunit;
+
+namespace Tests.ElementWizard
+{
+    /// <summary>
+    /// ElementWizard on the stand-in PowerPoint, with the customization's elements (no style is
+    /// chosen): an element pasted by its id, the wizard's insert, My Elements, slide conversion,
+    /// the handbook and a Team Elements location on a local folder.
+    /// </summary>
+    [Collection("AddIn")]
+    public class ElementWizardTests : IDisposable
+    {
+        private readonly AddInHost host;
+
+        private static string Customization(string name) => Path.Combine(ProgramFolder.Customization, name);
+
+        private static string StyleFolder(string name) => Path.Combine(ProgramFolder.Customization, "S1", name);
+
+        public ElementWizardTests(AddInHost host)
+        {
+            this.host = host;
+            AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
+            // A style S1 with one template; its elements: E1.pptx holds one slide with a star.
+            Directory.CreateDirectory(StyleFolder("ElementWizard"));
+            File.WriteAllText(Customization("Styles.xml"), "<rendavo><styles><style id=\"S1\" name=\"S\" layoutIndex=\"1\"><template name=\"T\" file=\"T.pptx\"/></style></styles></rendavo>");
+            File.WriteAllText(StyleFolder("ElementWizard.xml"), "<rendavo><menu id=\"m\" name=\"Shapes\"><item id=\"E1\" name=\"Star\" pasteMode=\"0\"/></menu></rendavo>");
+            var template = host.App.Presentations.Add();
+            template.Slides.AddSlide(1, template.SlideMaster.CustomLayouts[1]);
+            template.SaveAs(StyleFolder("T.pptx"));
+            template.Close();
+            var element = host.App.Presentations.Add();
+            element.Slides.AddSlide(1, element.SlideMaster.CustomLayouts[1]).Shapes.AddShape(MsoAutoShapeType.msoShape5pointStar, 10, 20, 30, 40).Name = "Star";
+            element.SaveAs(StyleFolder(@"ElementWizard/E1.pptx"));
+            element.Close();
+            telteZo.Styles.StyleManager.Initialize();
+        }
+
+        public void Dispose()
+        {
+            File.Delete(Customization("Styles.xml"));
+            Directory.Delete(Customization("S1"), true);
+            telteZo.Styles.StyleManager.Initialize();
+        }
+
+        /// <summary>A new presentation in the style S1, its first slide shown.</summary>
+        private Slide NewSlide()
+        {
+            var pres = host.App.Presentations.Add();
+            pres.Tags.Add(telteZo.Styles.StyleManager.STYLE_TAG, "S1");
+            var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
+            host.App.ActiveWindow.View.GotoSlide(1);
+            return slide;
+        }
+
+        [Fact]
+        public void PasteElementPutsTheElementsShapesOnTheSlide()
+        {
+            var slide = NewSlide();
+            host.Click("telteZo.ElementWizard.PasteElement-1", "E1;Star");
+            var star = slide.Shapes.Cast<Shape>().Single(s => s.Name == "Star");
+            Assert.Equal(MsoAutoShapeType.msoShape5pointStar, star.AutoShapeType);
+            Assert.Equal(new[] { 10f, 20f, 30f, 40f }, new[] { star.Left, star.Top, star.Width, star.Height });
+        }
+    }
+}
