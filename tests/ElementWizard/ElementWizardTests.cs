@@ -70,5 +70,39 @@ namespace Tests.ElementWizard
             Assert.Equal(MsoAutoShapeType.msoShape5pointStar, star.AutoShapeType);
             Assert.Equal(new[] { 10f, 20f, 30f, 40f }, new[] { star.Left, star.Top, star.Width, star.Height });
         }
-    }
+    
+        private static T Field<T>(Form form, string name) => (T)typeof(telteZo.Modules.ElementWizard.ElementWizardForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+        [Fact]
+        public void AddToMyElementsSavesTheSelectedShapesAsAnElement()
+        {
+            var slide = NewSlide();
+            var shape = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeOval, 50, 60, 70, 80);
+            shape.Select();
+            var myElements = Paths.MyElementsXml;
+            var before = File.Exists(myElements) ? File.ReadAllText(myElements) : null;
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                // The folder a new My Elements list starts with.
+                tree.FocusedNode = tree.Nodes[0].Nodes[0];
+                Field<DevExpress.XtraEditors.TextEdit>(form, "AddSelection_NameEdit").Text = "Mine";
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+                form.Close();
+            });
+            try
+            {
+                host.Click("telteZo.ElementWizard.AddToMyElements-1");
+                var element = (System.Xml.XmlElement)telteZo.Modules.ElementWizard.ElementWizard.GetMyElementsXml().SelectSingleNode("//element[@name='Mine']");
+                Assert.NotNull(element);
+                var saved = host.App.Presentations.Open(Path.Combine(Paths.MyElements, element.GetAttribute("id") + ".pptx"));
+                Assert.Equal(MsoAutoShapeType.msoShapeOval, saved.Slides[1].Shapes.Cast<Shape>().Single().AutoShapeType);
+                saved.Close();
+            }
+            finally
+            {
+                if (before == null) File.Delete(myElements); else File.WriteAllText(myElements, before);
+            }
+        }
+}
 }

@@ -137,7 +137,14 @@ namespace telteZo.Helpers
             item.Type = PropertyTagTypeASCII;
             item.Len = value.Length;
             item.Value = value;
-            image.SetPropertyItem(item);
+            try
+            {
+                image.SetPropertyItem(item);
+            }
+            catch (NotSupportedException)
+            {
+                // libgdiplus (Mono) sets no tags on an image in memory: the image goes without it.
+            }
         }
 
         /// <summary>

@@ -177,7 +177,7 @@ namespace telteZo.Helpers
                             // A Bitmap built from a file keeps that file locked until disposed. It
                             // must be disposed before the next Export or the final Save writes to
                             // the same filename.
-                            using (Bitmap b2 = new Bitmap(filename))
+                            using (Bitmap b2 = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(filename))))
                             {
                                 //set resolution
                                 b2.SetResolution(b.HorizontalResolution, b.VerticalResolution);
@@ -194,7 +194,7 @@ namespace telteZo.Helpers
                         }
 
                         ImageHelpers.SetPropertyTagImageDescription(b, string.Join("|", ratios));
-                        b.Save(filename, ImageFormat.Png);
+                        using (var stream = System.IO.File.Create(filename)) b.Save(stream, ImageFormat.Png);
                         return b;
                     }
                 }
@@ -317,7 +317,7 @@ namespace telteZo.Helpers
                             {
                                 g.FillRectangle(myBrush, new RectangleF(ThumbXCurrent, 0, ThumbWidth, ThumbHeight));
 
-                                using (Bitmap b2 = new Bitmap(filename))
+                                using (Bitmap b2 = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(filename))))
                                 {
                                     if (thumbMode == "1")
                                     {
@@ -371,7 +371,7 @@ namespace telteZo.Helpers
                         }
 
                         ImageHelpers.SetPropertyTagImageDescription(b, string.Join("|", ratios));
-                        b.Save(filename, ImageFormat.Png);
+                        using (var stream = System.IO.File.Create(filename)) b.Save(stream, ImageFormat.Png);
                         return true;
                     }
                 }

@@ -22,7 +22,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 g.ScaleTransform(width / ps.SlideWidth, height / ps.SlideHeight);
                 foreach (var s in shapes)
                     Draw(g, s, slide.ThemeColorScheme);
-                bmp.Save(fileName, ImageFormat.Png);
+                using (var stream = System.IO.File.Create(fileName)) bmp.Save(stream, ImageFormat.Png); // a stream: the path is mapped as any other file's
             }
         }
 
