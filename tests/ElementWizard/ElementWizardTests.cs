@@ -104,5 +104,25 @@ namespace Tests.ElementWizard
                 if (before == null) File.Delete(myElements); else File.WriteAllText(myElements, before);
             }
         }
+
+        [Fact]
+        public void TheWizardInsertsTheCheckedElement()
+        {
+            var slide = NewSlide();
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                // The style's menu "Shapes", its element checked, inserted as a new slide.
+                tree.FocusedNode = tree.Nodes[0].Nodes[0];
+                var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
+                gallery.SetItemCheck(gallery.GetAllItems().Single(), true, false);
+                Field<DevExpress.XtraEditors.CheckEdit>(form, "InsertSlideRadio").Checked = true;
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+            });
+            host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+            var pres = (Presentation)slide.Parent;
+            Assert.Equal(2, pres.Slides.Count);
+            Assert.Contains(pres.Slides[2].Shapes.Cast<Shape>(), s => s.Name == "Star");
+        }
 }
 }
