@@ -230,10 +230,15 @@ namespace Tests.ColorTools
             {
                 // Activation (which the window manager gives) sets the mouse hook.
                 typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
-                // The pointer moves outside the picker, the magnifier reads the pixel there, a click picks it.
-                Win32.Win32Stub.MouseEvent(form.Right + 50, form.Bottom + 50, 0x0200);
-                typeof(ColorPicker).GetMethod("PaintMagnifier", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
-                Win32.Win32Stub.MouseEvent(form.Right + 50, form.Bottom + 50, 0x0201);
+                // The pointer moves outside the picker (to the screen corner farthest from it), the
+                // picker's timer reads the pixel there, a click picks it.
+                var screen = Screen.FromControl(form).Bounds;
+                var x = form.Left - screen.Left > screen.Right - form.Right ? screen.Left : screen.Right - 1;
+                var y = form.Top - screen.Top > screen.Bottom - form.Bottom ? screen.Top : screen.Bottom - 1;
+                Cursor.Position = new System.Drawing.Point(x, y);
+                Win32.Win32Stub.MouseEvent(x, y, 0x0200);
+                typeof(ColorPicker).GetMethod("UpdateTimer_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                Win32.Win32Stub.MouseEvent(x, y, 0x0201);
                 Field<SimpleButton>(form, "FillButton").PerformClick();
                 typeof(Form).GetMethod("OnDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
                 form.Close();

@@ -32,13 +32,15 @@ namespace Tests.ElementWizard
             // A style S1 with one template; its elements: E1.pptx holds one slide with a star.
             Directory.CreateDirectory(StyleFolder("ElementWizard"));
             File.WriteAllText(Customization("Styles.xml"), "<rendavo><styles><style id=\"S1\" name=\"S\" layoutIndex=\"1\"><template name=\"T\" file=\"T.pptx\"/></style></styles></rendavo>");
-            File.WriteAllText(StyleFolder("ElementWizard.xml"), "<rendavo><menu id=\"m\" name=\"Shapes\"><item id=\"E1\" name=\"Star\" pasteMode=\"0\"/></menu></rendavo>");
+            File.WriteAllText(StyleFolder("ElementWizard.xml"), "<rendavo><menu id=\"m\" name=\"Shapes\" convert=\"1\"><item id=\"E1\" name=\"Star\" pasteMode=\"0\" convert=\"1\"/></menu></rendavo>");
             var template = host.App.Presentations.Add();
             template.Slides.AddSlide(1, template.SlideMaster.CustomLayouts[1]);
             template.SaveAs(StyleFolder("T.pptx"));
             template.Close();
             var element = host.App.Presentations.Add();
-            element.Slides.AddSlide(1, element.SlideMaster.CustomLayouts[1]).Shapes.AddShape(MsoAutoShapeType.msoShape5pointStar, 10, 20, 30, 40).Name = "Star";
+            var shapes = element.Slides.AddSlide(1, element.SlideMaster.CustomLayouts[1]).Shapes;
+            shapes.AddShape(MsoAutoShapeType.msoShape5pointStar, 10, 20, 30, 40).Name = "Star";
+            Heading(shapes, "Heading");
             element.SaveAs(StyleFolder(@"ElementWizard/E1.pptx"));
             element.Close();
             telteZo.Styles.StyleManager.Initialize();
@@ -49,6 +51,25 @@ namespace Tests.ElementWizard
             File.Delete(Customization("Styles.xml"));
             Directory.Delete(Customization("S1"), true);
             telteZo.Styles.StyleManager.Initialize();
+        }
+
+        /// <summary>A text box that slide conversion carries over: the first heading.</summary>
+        private static void Heading(Shapes shapes, string text)
+        {
+            var box = shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 100, 100, 200, 50);
+            box.Name = "rendavoHeader1";
+            box.TextFrame.TextRange.Text = text;
+        }
+
+        /// <summary>The element checked in the style's menu "Shapes" and the wizard's OK.</summary>
+        private static void InsertTheElement(telteZo.Modules.ElementWizard.ElementWizardForm form, bool newSlide)
+        {
+            var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+            tree.FocusedNode = tree.Nodes[0].Nodes[0];
+            var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
+            gallery.SetItemCheck(gallery.GetAllItems().Single(), true, false);
+            Field<DevExpress.XtraEditors.CheckEdit>(form, "InsertSlideRadio").Checked = newSlide;
+            Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
         }
 
         /// <summary>A new presentation in the style S1, its first slide shown.</summary>
@@ -109,20 +130,27 @@ namespace Tests.ElementWizard
         public void TheWizardInsertsTheCheckedElement()
         {
             var slide = NewSlide();
-            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
-            {
-                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
-                // The style's menu "Shapes", its element checked, inserted as a new slide.
-                tree.FocusedNode = tree.Nodes[0].Nodes[0];
-                var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
-                gallery.SetItemCheck(gallery.GetAllItems().Single(), true, false);
-                Field<DevExpress.XtraEditors.CheckEdit>(form, "InsertSlideRadio").Checked = true;
-                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
-            });
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form => InsertTheElement(form, true));
             host.Click("telteZo.ElementWizard.ShowElementWizard-1");
             var pres = (Presentation)slide.Parent;
             Assert.Equal(2, pres.Slides.Count);
             Assert.Contains(pres.Slides[2].Shapes.Cast<Shape>(), s => s.Name == "Star");
+        }
+
+        [Fact]
+        public void ConvertSlideCarriesTheHeadingOntoTheElementsSlide()
+        {
+            var slide = NewSlide();
+            Heading(slide.Shapes, "Old");
+            slide.Select();
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form => InsertTheElement(form, false));
+            host.Click("telteZo.ElementWizard.ConvertSlide-1");
+            var pres = (Presentation)slide.Parent;
+            // The element's slide comes after the converted one and takes over its heading.
+            Assert.Equal(2, pres.Slides.Count);
+            var shapes = pres.Slides[2].Shapes.Cast<Shape>().ToList();
+            Assert.Contains(shapes, s => s.Name == "Star");
+            Assert.Equal("Old", shapes.Single(s => s.Name == "rendavoHeader1").TextFrame.TextRange.Text);
         }
 }
 }

@@ -80,8 +80,9 @@ namespace Microsoft.Office.Core
         {
             get
             {
+                // All units: the range keeps its unit, so Count and the indexer go by it (e.g. Paragraphs[-1, -1][2] is the second paragraph).
                 if (Start < 0)
-                    return new TextRange2(Store, start, length, TextUnit.None);
+                    return new TextRange2(Store, start, length, unit);
                 var parts = unit == TextUnit.None ? Store.Split(start, length, TextUnit.Character) : Parts;
                 if (Length < 0) Length = 1;
                 if (Start > parts.Count || parts.Count == 0)

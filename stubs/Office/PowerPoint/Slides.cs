@@ -62,7 +62,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         public SlideRange Paste(int Index = -1)
         {
             var copies = Clipboard.Slides.Select((s, i) => s.CopyTo(pres, (Index < 0 ? Items.Count + 1 : Index) + i)).ToList();
-            return new SlideRange(copies);
+            var range = new SlideRange(copies);
+            // As in PowerPoint, the pasted slides become the selection.
+            if (copies.Count > 0)
+                range.Select();
+            return range;
         }
     }
 }
