@@ -31,7 +31,7 @@ namespace Tests.ElementWizard
             AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
             // A style S1 with one template; its elements: E1.pptx holds one slide with a star.
             Directory.CreateDirectory(StyleFolder("ElementWizard"));
-            File.WriteAllText(Customization("Styles.xml"), "<rendavo><styles><style id=\"S1\" name=\"S\" layoutIndex=\"1\"><template name=\"T\" file=\"T.pptx\"/></style></styles></rendavo>");
+            File.WriteAllText(Customization("Styles.xml"), "<rendavo><styles><style id=\"S1\" name=\"S\" layoutIndex=\"1\"><drawingarea left=\"20\" top=\"80\" width=\"900\" height=\"400\"/><template name=\"T\" file=\"T.pptx\"/></style></styles></rendavo>");
             File.WriteAllText(StyleFolder("ElementWizard.xml"), "<rendavo><menu id=\"m\" name=\"Shapes\" convert=\"1\"><item id=\"E1\" name=\"Star\" pasteMode=\"0\" convert=\"1\"/></menu></rendavo>");
             var template = host.App.Presentations.Add();
             template.Slides.AddSlide(1, template.SlideMaster.CustomLayouts[1]);
@@ -43,6 +43,11 @@ namespace Tests.ElementWizard
             Heading(shapes, "Heading");
             element.SaveAs(StyleFolder(@"ElementWizard/E1.pptx"));
             element.Close();
+            Directory.CreateDirectory(StyleFolder(@"ElementWizard/Thumbs"));
+            using (var thumb = new System.Drawing.Bitmap(160, 90))
+            {
+                thumb.Save(StyleFolder(@"ElementWizard/Thumbs/E1.png"), System.Drawing.Imaging.ImageFormat.Png);
+            }
             telteZo.Styles.StyleManager.Initialize();
         }
 
@@ -151,6 +156,22 @@ namespace Tests.ElementWizard
             var shapes = pres.Slides[2].Shapes.Cast<Shape>().ToList();
             Assert.Contains(shapes, s => s.Name == "Star");
             Assert.Equal("Old", shapes.Single(s => s.Name == "rendavoHeader1").TextFrame.TextRange.Text);
+        }
+
+        [Fact]
+        public void TheHandbookShowsEachMenusElementsOnTheStylesTemplate()
+        {
+            NewSlide();
+            host.Click("telteZo.ElementWizard.CreateHandbook-1");
+            // The template's own slide, then one slide for the menu "Shapes" with its element.
+            var handbook = host.App.ActivePresentation;
+            Assert.Equal(2, handbook.Slides.Count);
+            var shapes = handbook.Slides[2].Shapes.Cast<Shape>().ToList();
+            Assert.Equal("Shapes", handbook.Slides[2].Shapes.Title.TextFrame.TextRange.Text);
+            var picture = shapes.Single(s => s.Type == MsoShapeType.msoPicture);
+            Assert.Equal(new[] { 20f, 80f }, new[] { picture.Left, picture.Top });
+            Assert.Contains(shapes, s => s.HasTextFrame == MsoTriState.msoTrue && s.TextFrame.TextRange.Text == "Star");
+            handbook.Close();
         }
 }
 }

@@ -466,7 +466,7 @@ namespace telteZo.Modules.ElementWizard
 							string tmpthumb = null;
 							try
 							{
-								using (Bitmap bmp = new Bitmap(thumb))
+								using (Bitmap bmp = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(thumb))))
 								{
 									// Tag 0x10E is the image description. Here it is read as
 									// "percent:WxH|...". At 100 the region W x H is cropped from
