@@ -116,7 +116,7 @@ namespace DevExpress.XtraEditors
             object typed = SelectedIndex < 0 && DropDownStyle != ComboBoxStyle.DropDownList && Text.Length > 0 ? Text : null;
             DropDownStyle = p.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
             MaxDropDownItems = Math.Max(1, Math.Min(100, p.DropDownRows));
-            DropDownWidth = Math.Max(Width, p.PopupFormMinSize.Width);
+            DropDownWidth = Math.Max(1, Math.Max(Width, p.PopupFormMinSize.Width)); // WinForms takes no width below 1 (a combo not laid out yet is 0 wide)
             if (!Items.Cast<object>().SequenceEqual(p.Items))
             {
                 object selected = SelectedItem;
@@ -199,6 +199,13 @@ namespace DevExpress.XtraEditors
         {
             add { properties.DrawItem += value; DrawMode = DrawMode.OwnerDrawFixed; }
             remove { properties.DrawItem -= value; }
+        }
+
+        /// <summary>An index outside the list selects nothing (-1), where WinForms would throw.</summary>
+        public override int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set { base.SelectedIndex = value >= -1 && value < Items.Count ? value : -1; }
         }
     }
 }
