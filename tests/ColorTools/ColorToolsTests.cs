@@ -43,11 +43,11 @@ namespace Tests.ColorTools
         }
 
         /// <summary>A click on the button of the task pane (commands that work on their pane).</summary>
-        private static void PaneClick(string id, bool onButton = true)
+        private static void PaneClick(string id)
         {
             var button = (Button)telteZo.TaskPaneManager.GetCurrentTaskPane().Modules["ColorTools"].FindControl(id);
             // A split button runs its command when the pointer is on its left part, else opens its menu.
-            Invoke(button, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, onButton ? 1 : button.Width - 1, 1, 0));
+            Invoke(button, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0));
             button.PerformClick();
         }
 
@@ -85,7 +85,7 @@ namespace Tests.ColorTools
             AddInHost.WhenFormOpens<ColorPalette>(form => Invoke(form.Controls.Find("GroupsPanel", true)[0].Controls[0].Controls.OfType<ColorPaletteColorField>().First(), "OnClick", EventArgs.Empty));
             try
             {
-                PaneClick("LastLineColor", false);
+                host.Click("telteZo.ColorTools.SetLineColor-1");
                 Assert.Equal(0x00FF00, first.Line.ForeColor.RGB);
                 var second = Selected(slide);
                 PaneClick("LastLineColor");

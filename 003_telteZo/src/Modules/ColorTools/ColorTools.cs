@@ -573,7 +573,7 @@ namespace telteZo.Modules.ColorTools {
     }
 
     private void ToggleColorBar() {
-      TaskPane.ColorBar.Toggle();
+      (TaskPane ?? TaskPaneManager.GetCurrentTaskPane())?.ColorBar.Toggle();
     }
 
     private void SetLastColor(ColorHelpers.ColorFormatType colorPaletteType) {
@@ -777,9 +777,13 @@ namespace telteZo.Modules.ColorTools {
       TaskPaneSplitButton lineButton = null;
       TaskPaneSplitButton fontButton = null;
 
-      FillButtons.TryGetValue(TaskPane, out fillButton);
-      LineButtons.TryGetValue(TaskPane, out lineButton);
-      FontButtons.TryGetValue(TaskPane, out fontButton);
+      // A ribbon click reaches the module of no pane: the buttons of the current pane show the colour.
+      var taskPane = TaskPane ?? TaskPaneManager.GetCurrentTaskPane();
+      if (taskPane != null) {
+        FillButtons.TryGetValue(taskPane, out fillButton);
+        LineButtons.TryGetValue(taskPane, out lineButton);
+        FontButtons.TryGetValue(taskPane, out fontButton);
+      }
 
 
       // Set selected color
