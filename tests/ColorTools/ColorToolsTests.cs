@@ -247,5 +247,37 @@ namespace Tests.ColorTools
             // The stand-in's GetPixel answers CLR_INVALID, whose low three bytes are white.
             Assert.Equal(0xFFFFFF, shape.Fill.ForeColor.RGB);
         }
+
+        [Fact]
+        public void TheFillsOfCopiedExcelCellsGoOntoTheShapeMatrix()
+        {
+            var slide = NewSlide();
+            var shapes = new[] { 0, 1, 2, 3 }.Select(i => slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 100 + i % 2 * 100, 100 + i / 2 * 100, 80, 80)).ToArray();
+            shapes[0].Select();
+            foreach (var shape in shapes.Skip(1))
+            {
+                shape.Select(MsoTriState.msoFalse);
+            }
+            // A running Excel whose cells A1:B2 were copied: the clipboard's link names the book, the sheet and the cells.
+            var excel = new Microsoft.Office.Interop.Excel.Application();
+            var book = excel.Workbooks.Add();
+            var sheet = (Microsoft.Office.Interop.Excel.Worksheet)book.Worksheets[1];
+            var fills = new[] { 0x0000FF, 0x00FF00, 0xFF0000, 0x00FFFF };
+            for (int i = 0; i < 4; i++)
+            {
+                sheet.Cells[1 + i / 2, 1 + i % 2].Interior.Color = fills[i];
+            }
+            Clipboard.SetData("Link", new MemoryStream(System.Text.Encoding.Default.GetBytes($"Excel\0[{book.Name}]{sheet.Name}\0R1C1:R2C2\0")));
+            try
+            {
+                host.Click("telteZo.ColorTools.PasteFillColorsFromExcel-1");
+            }
+            finally
+            {
+                Clipboard.Clear();
+                excel.Quit();
+            }
+            Assert.Equal(fills, shapes.Select(s => s.Fill.ForeColor.RGB));
+        }
 }
 }

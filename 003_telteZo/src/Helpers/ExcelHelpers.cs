@@ -45,7 +45,7 @@ namespace telteZo.Helpers
                 string book = topic.Substring(open + 1, close - open - 1);
                 string sheet = topic.Substring(close + 1);
 
-                Excel.Application xlApp = (Excel.Application)System.Runtime.InteropServices.Marshal.GetActiveObject("Excel.Application");
+                Excel.Application xlApp = (Excel.Application)Marshal.GetActiveObject("Excel.Application");
                 Excel.Workbook workbook = xlApp.Workbooks[book];
                 Excel.Worksheet worksheet = (Excel.Worksheet)workbook.Worksheets[sheet];
                 string address = (string)xlApp.ConvertFormula(parts[2], Excel.XlReferenceStyle.xlR1C1, Excel.XlReferenceStyle.xlA1);

@@ -6,7 +6,10 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class Application
     {
-        public Application() { Workbooks = new Workbooks(this); }
+        public Application() { Workbooks = new Workbooks(this); Running = this; }
+
+        /// <summary>The Excel that runs (the last one started and not quit): what GetActiveObject finds.</summary>
+        internal static Application Running { get; private set; }
 
         public Workbooks Workbooks { get; }
         public bool Visible { get; set; }
@@ -47,6 +50,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             foreach (Workbook wb in Workbooks)
                 wb.Close(false);
+            if (Running == this) Running = null;
         }
     }
 }

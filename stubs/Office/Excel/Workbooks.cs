@@ -25,5 +25,7 @@ namespace Microsoft.Office.Interop.Excel
             Items.Add(wb);
             return wb;
         }
+
+        internal override string NameOf(Workbook item) => item.Name;
     }
 }

@@ -18,6 +18,8 @@ namespace Microsoft.Office.Interop.Excel
         public string Name { get; set; }
         public bool AutoFilterMode { get; set; }
         internal readonly System.Collections.Generic.Dictionary<int, double> ColumnWidths = new System.Collections.Generic.Dictionary<int, double>();
+        /// <summary>The cells' fills, by (row, column).</summary>
+        internal readonly System.Collections.Generic.Dictionary<(int, int), Interior> Interiors = new System.Collections.Generic.Dictionary<(int, int), Interior>();
 
         /// <summary>All cells; index it with [row, column].</summary>
         public Range Cells => new Range(this, 1, 1, 1048576, 16384);

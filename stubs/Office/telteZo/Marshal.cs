@@ -1,5 +1,5 @@
 // Stand-in for System.Runtime.InteropServices.Marshal inside the namespace telteZo (found there before the framework's class):
-// stand-in Office objects are not COM objects, so releasing one returns 0 instead of throwing; everything else hands on unchanged.
+// stand-in Office objects are not COM objects, so releasing one returns 0 instead of throwing, and GetActiveObject finds a running stand-in Excel; everything else hands on unchanged.
 using System;
 using SysMarshal = System.Runtime.InteropServices.Marshal;
 
@@ -26,5 +26,9 @@ namespace telteZo
         public static int SizeOf(Type t) => SysMarshal.SizeOf(t);
 
         public static int SizeOf<T>(T structure) => SysMarshal.SizeOf(structure);
+
+        /// <summary>A running stand-in Excel for "Excel.Application"; anything else hands on.</summary>
+        public static object GetActiveObject(string progID) => progID == "Excel.Application" && Microsoft.Office.Interop.Excel.Application.Running != null
+            ? Microsoft.Office.Interop.Excel.Application.Running : SysMarshal.GetActiveObject(progID);
     }
 }
