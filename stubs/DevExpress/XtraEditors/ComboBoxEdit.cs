@@ -119,7 +119,7 @@ namespace DevExpress.XtraEditors
             object typed = SelectedIndex < 0 && DropDownStyle != ComboBoxStyle.DropDownList && Text.Length > 0 ? Text : null;
             DropDownStyle = p.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
             MaxDropDownItems = Math.Max(1, Math.Min(100, p.DropDownRows));
-            DropDownWidth = Math.Max(Width, p.PopupFormMinSize.Width);
+            DropDownWidth = Math.Max(1, Math.Max(Width, p.PopupFormMinSize.Width)); // WinForms takes no width below 1 (a combo not laid out yet is 0 wide)
             if (!Items.Cast<object>().SequenceEqual(p.Items))
             {
                 object selected = SelectedItem;
@@ -194,5 +194,30 @@ namespace DevExpress.XtraEditors
 
         /// <summary>The dropdown's window: below the editor, as wide as it and DropDownHeight high.</summary>
         public Form GetPopupEditForm() => new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Bounds = new System.Drawing.Rectangle(PointToScreen(new System.Drawing.Point(0, Height)), new System.Drawing.Size(Width, DropDownHeight)) };
+        /// <summary>Lets handlers choose the text shown for an item.</summary>
+        public event CustomDisplayTextEventHandler CustomDisplayText;
+
+        protected override void OnFormat(ListControlConvertEventArgs e)
+        {
+            base.OnFormat(e);
+            if (CustomDisplayText == null) return;
+            var a = new CustomDisplayTextEventArgs(e.ListItem, Convert.ToString(e.Value));
+            CustomDisplayText(this, a);
+            e.Value = a.DisplayText;
+        }
+
+        /// <summary>The settings' DrawItem: items are then drawn by the handlers.</summary>
+        public new event ListBoxDrawItemEventHandler DrawItem
+        {
+            add { properties.DrawItem += value; DrawMode = DrawMode.OwnerDrawFixed; }
+            remove { properties.DrawItem -= value; }
+        }
+
+        /// <summary>An index outside the list selects nothing (-1), where WinForms would throw.</summary>
+        public override int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set { base.SelectedIndex = value >= -1 && value < Items.Count ? value : -1; }
+        }
     }
 }

@@ -82,5 +82,10 @@ namespace DevExpress.XtraGrid
         }
 
         public object MenuManager { get; set; }
+        /// <summary>A row is added by the user typing in the focused grid; a list change made in code that moves the current cell onto the new-item row adds none.</summary>
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            if (ContainsFocus) base.OnUserAddedRow(e);
+        }
     }
 }

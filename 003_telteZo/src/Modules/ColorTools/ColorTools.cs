@@ -17,6 +17,7 @@ using LineFormat = Microsoft.Office.Interop.PowerPoint.LineFormat;
 using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using Point = Microsoft.Office.Interop.PowerPoint.Point;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+using DataTable = Microsoft.Office.Interop.PowerPoint.ChartDataTable;
 
 namespace telteZo.Modules.ColorTools {
   /// <summary>
@@ -572,7 +573,7 @@ namespace telteZo.Modules.ColorTools {
     }
 
     private void ToggleColorBar() {
-      TaskPane.ColorBar.Toggle();
+      (TaskPane ?? TaskPaneManager.GetCurrentTaskPane())?.ColorBar.Toggle();
     }
 
     private void SetLastColor(ColorHelpers.ColorFormatType colorPaletteType) {
@@ -776,9 +777,13 @@ namespace telteZo.Modules.ColorTools {
       TaskPaneSplitButton lineButton = null;
       TaskPaneSplitButton fontButton = null;
 
-      FillButtons.TryGetValue(TaskPane, out fillButton);
-      LineButtons.TryGetValue(TaskPane, out lineButton);
-      FontButtons.TryGetValue(TaskPane, out fontButton);
+      // A ribbon click reaches the module of no pane: the buttons of the current pane show the colour.
+      var taskPane = TaskPane ?? TaskPaneManager.GetCurrentTaskPane();
+      if (taskPane != null) {
+        FillButtons.TryGetValue(taskPane, out fillButton);
+        LineButtons.TryGetValue(taskPane, out lineButton);
+        FontButtons.TryGetValue(taskPane, out fontButton);
+      }
 
 
       // Set selected color

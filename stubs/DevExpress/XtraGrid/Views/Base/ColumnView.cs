@@ -226,5 +226,6 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public int DataRowCount => RowCount;
+        public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName) => GetRowCellValue(GetRowHandle(listSourceRowIndex), fieldName);
     }
 }

@@ -1,0 +1,233 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using telteZo.Core;
+using Tests.Start;
+using Xunit;
+
+namespace Tests.ElementWizard
+{
+    /// <summary>
+    /// ElementWizard on the stand-in PowerPoint, with the customization's elements (no style is
+    /// chosen): an element pasted by its id, the wizard's insert, My Elements, slide conversion,
+    /// the handbook and a Team Elements location on a local folder.
+    /// </summary>
+    [Collection("AddIn")]
+    public class ElementWizardTests : IDisposable
+    {
+        private readonly AddInHost host;
+
+        private static string Customization(string name) => Path.Combine(ProgramFolder.Customization, name);
+
+        private static string StyleFolder(string name) => Path.Combine(ProgramFolder.Customization, "S1", name);
+
+        public ElementWizardTests(AddInHost host)
+        {
+            this.host = host;
+            AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
+            // A style S1 with one template; its elements: E1.pptx holds one slide with a star.
+            Directory.CreateDirectory(StyleFolder("ElementWizard"));
+            File.WriteAllText(Customization("Styles.xml"), "<rendavo><styles><style id=\"S1\" name=\"S\" layoutIndex=\"1\"><drawingarea left=\"20\" top=\"80\" width=\"900\" height=\"400\"/><template name=\"T\" file=\"T.pptx\"/></style></styles></rendavo>");
+            File.WriteAllText(StyleFolder("ElementWizard.xml"), "<rendavo><menu id=\"m\" name=\"Shapes\" convert=\"1\"><item id=\"E1\" name=\"Star\" pasteMode=\"0\" convert=\"1\"/></menu></rendavo>");
+            var template = host.App.Presentations.Add();
+            template.Slides.AddSlide(1, template.SlideMaster.CustomLayouts[1]);
+            template.SaveAs(StyleFolder("T.pptx"));
+            template.Close();
+            var element = host.App.Presentations.Add();
+            var shapes = element.Slides.AddSlide(1, element.SlideMaster.CustomLayouts[1]).Shapes;
+            shapes.AddShape(MsoAutoShapeType.msoShape5pointStar, 10, 20, 30, 40).Name = "Star";
+            Heading(shapes, "Heading");
+            element.SaveAs(StyleFolder(@"ElementWizard/E1.pptx"));
+            element.Close();
+            Directory.CreateDirectory(StyleFolder(@"ElementWizard/Thumbs"));
+            using (var thumb = new System.Drawing.Bitmap(160, 90))
+            {
+                thumb.Save(StyleFolder(@"ElementWizard/Thumbs/E1.png"), System.Drawing.Imaging.ImageFormat.Png);
+            }
+            telteZo.Styles.StyleManager.Initialize();
+        }
+
+        public void Dispose()
+        {
+            File.Delete(Customization("Styles.xml"));
+            Directory.Delete(Customization("S1"), true);
+            telteZo.Styles.StyleManager.Initialize();
+        }
+
+        /// <summary>A text box that slide conversion carries over: the first heading.</summary>
+        private static void Heading(Shapes shapes, string text)
+        {
+            var box = shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 100, 100, 200, 50);
+            box.Name = "rendavoHeader1";
+            box.TextFrame.TextRange.Text = text;
+        }
+
+        /// <summary>The element checked in the style's menu "Shapes" and the wizard's OK.</summary>
+        private static void InsertTheElement(telteZo.Modules.ElementWizard.ElementWizardForm form, bool newSlide)
+        {
+            var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+            tree.FocusedNode = tree.Nodes[0].Nodes[0];
+            var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
+            gallery.SetItemCheck(gallery.GetAllItems().Single(), true, false);
+            Field<DevExpress.XtraEditors.CheckEdit>(form, "InsertSlideRadio").Checked = newSlide;
+            Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+        }
+
+        /// <summary>A new presentation in the style S1, its first slide shown.</summary>
+        private Slide NewSlide()
+        {
+            var pres = host.App.Presentations.Add();
+            pres.Tags.Add(telteZo.Styles.StyleManager.STYLE_TAG, "S1");
+            var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
+            host.App.ActiveWindow.View.GotoSlide(1);
+            return slide;
+        }
+
+        [Fact]
+        public void PasteElementPutsTheElementsShapesOnTheSlide()
+        {
+            var slide = NewSlide();
+            host.Click("telteZo.ElementWizard.PasteElement-1", "E1;Star");
+            var star = slide.Shapes.Cast<Shape>().Single(s => s.Name == "Star");
+            Assert.Equal(MsoAutoShapeType.msoShape5pointStar, star.AutoShapeType);
+            Assert.Equal(new[] { 10f, 20f, 30f, 40f }, new[] { star.Left, star.Top, star.Width, star.Height });
+        }
+    
+        private static T Field<T>(Form form, string name) => (T)typeof(telteZo.Modules.ElementWizard.ElementWizardForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+        [Fact]
+        public void AddToMyElementsSavesTheSelectedShapesAsAnElement()
+        {
+            var slide = NewSlide();
+            var shape = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeOval, 50, 60, 70, 80);
+            shape.Select();
+            var myElements = Paths.MyElementsXml;
+            var before = File.Exists(myElements) ? File.ReadAllText(myElements) : null;
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                // The folder a new My Elements list starts with.
+                tree.FocusedNode = tree.Nodes[0].Nodes[0];
+                Field<DevExpress.XtraEditors.TextEdit>(form, "AddSelection_NameEdit").Text = "Mine";
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+                form.Close();
+            });
+            try
+            {
+                host.Click("telteZo.ElementWizard.AddToMyElements-1");
+                var element = (System.Xml.XmlElement)telteZo.Modules.ElementWizard.ElementWizard.GetMyElementsXml().SelectSingleNode("//element[@name='Mine']");
+                Assert.NotNull(element);
+                var saved = host.App.Presentations.Open(Path.Combine(Paths.MyElements, element.GetAttribute("id") + ".pptx"));
+                Assert.Equal(MsoAutoShapeType.msoShapeOval, saved.Slides[1].Shapes.Cast<Shape>().Single().AutoShapeType);
+                saved.Close();
+            }
+            finally
+            {
+                if (before == null) File.Delete(myElements); else File.WriteAllText(myElements, before);
+            }
+        }
+
+        [Fact]
+        public void TheWizardInsertsTheCheckedElement()
+        {
+            var slide = NewSlide();
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form => InsertTheElement(form, true));
+            host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+            var pres = (Presentation)slide.Parent;
+            Assert.Equal(2, pres.Slides.Count);
+            Assert.Contains(pres.Slides[2].Shapes.Cast<Shape>(), s => s.Name == "Star");
+        }
+
+        [Fact]
+        public void ConvertSlideCarriesTheHeadingOntoTheElementsSlide()
+        {
+            var slide = NewSlide();
+            Heading(slide.Shapes, "Old");
+            slide.Select();
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form => InsertTheElement(form, false));
+            host.Click("telteZo.ElementWizard.ConvertSlide-1");
+            var pres = (Presentation)slide.Parent;
+            // The element's slide comes after the converted one and takes over its heading.
+            Assert.Equal(2, pres.Slides.Count);
+            var shapes = pres.Slides[2].Shapes.Cast<Shape>().ToList();
+            Assert.Contains(shapes, s => s.Name == "Star");
+            Assert.Equal("Old", shapes.Single(s => s.Name == "rendavoHeader1").TextFrame.TextRange.Text);
+        }
+
+        [Fact]
+        public void TheHandbookShowsEachMenusElementsOnTheStylesTemplate()
+        {
+            NewSlide();
+            host.Click("telteZo.ElementWizard.CreateHandbook-1");
+            // The template's own slide, then one slide for the menu "Shapes" with its element.
+            var handbook = host.App.ActivePresentation;
+            Assert.Equal(2, handbook.Slides.Count);
+            var shapes = handbook.Slides[2].Shapes.Cast<Shape>().ToList();
+            Assert.Equal("Shapes", handbook.Slides[2].Shapes.Title.TextFrame.TextRange.Text);
+            var picture = shapes.Single(s => s.Type == MsoShapeType.msoPicture);
+            Assert.Equal(new[] { 20f, 80f }, new[] { picture.Left, picture.Top });
+            Assert.Contains(shapes, s => s.HasTextFrame == MsoTriState.msoTrue && s.TextFrame.TextRange.Text == "Star");
+            handbook.Close();
+        }
+
+        [Fact]
+        public void ATeamElementsLocationOnAFolderIsSetUpAndSynced()
+        {
+            // A template for network shares; the share is a local folder holding a folder with one
+            // presentation (files at the share's root are not elements).
+            var templates = Customization("TeamElements.xml");
+            File.WriteAllText(templates, "<rendavo><template id=\"T\" type=\"NetworkShare\"/></rendavo>");
+            var share = Path.Combine(ProgramFolder.Root, "TeamShare");
+            Directory.CreateDirectory(Path.Combine(share, "Folder"));
+            var deck = host.App.Presentations.Add();
+            deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]);
+            deck.SaveAs(Path.Combine(share, "Folder", "Deck.pptx"));
+            deck.Close();
+            NewSlide();
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                tree.FocusedNode = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.GetDisplayText(0) == "TeamElements_Label");
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "AddTeamElementsButton").PerformClick();
+            });
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.TeamElements.TeamElementsForm>(form =>
+            {
+                T Get<T>(string name) => (T)typeof(telteZo.Modules.ElementWizard.TeamElements.TeamElementsForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Get<DevExpress.XtraEditors.ComboBoxEdit>("ProviderEdit").SelectedIndex = 0;
+                Get<DevExpress.XtraEditors.TextEdit>("NameEdit").Text = "Team";
+                Get<DevExpress.XtraEditors.TextEdit>("LocationEdit").Text = ProgramFolder.Windows(share);
+                Get<DevExpress.XtraEditors.SimpleButton>("OkButton").PerformClick();
+            });
+            // The sync's message, then the wizard is closed.
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form =>
+            {
+                form.DialogResult = DialogResult.OK;
+                AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(wizard => wizard.Close());
+            });
+            var locations = telteZo.Modules.ElementWizard.TeamElements.TeamElementsCore.TeamElementsLocations;
+            try
+            {
+                host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+                var location = locations.Values.Single(l => l.Name == "Team");
+                // The location keeps the share's folder and its presentation, synced into the user folder.
+                Assert.Equal(ProgramFolder.Windows(share), location.Provider.Location);
+                Assert.True(location.LastSyncSuccess);
+                Assert.True(File.Exists(Path.Combine(location.TeamElementsUserPath.Replace('\\', '/'), "Folder", "Deck.pptx")));
+                Assert.NotNull(location.TeamElementsXml.SelectSingleNode("/teamelements/menu[@name='Folder']"));
+            }
+            finally
+            {
+                foreach (var location in locations.Values.Where(l => l.Name == "Team").ToList())
+                {
+                    telteZo.Modules.ElementWizard.TeamElements.TeamElementsCore.RemoveTeamElementsLocation(location);
+                }
+                File.Delete(templates);
+                Directory.Delete(share, true);
+            }
+        }
+}
+}
