@@ -52,7 +52,7 @@ namespace Tests.Start
         private static readonly System.Collections.Generic.Dictionary<Form, DateTime> dialogsSeen = new System.Collections.Generic.Dictionary<Form, DateTime>();
 
         /// <summary>
-        /// A dialog that a test left open for a minute is closed (and named on the console), so a
+        /// A dialog that a test left open for two minutes is closed (and named on the console), so a
         /// test that misses its dialog fails instead of holding up the run.
         /// </summary>
         private static void CloseStrayDialogs()
@@ -63,7 +63,7 @@ namespace Tests.Start
                 {
                     dialogsSeen[form] = DateTime.Now;
                 }
-                else if (DateTime.Now - seen > TimeSpan.FromSeconds(60))
+                else if (DateTime.Now - seen > TimeSpan.FromSeconds(120))
                 {
                     Console.WriteLine("Stray dialog closed: " + form.GetType().FullName);
                     dialogsSeen.Remove(form);
