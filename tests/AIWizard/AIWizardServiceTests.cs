@@ -37,6 +37,99 @@ namespace Tests.AIWizard
         }
 
         [Fact]
+        public void TheWizardSendsThePromptWithTheSelectedTextAndTheAcceptedAnswerReplacesIt()
+        {
+            var pres = host.App.Presentations.Add();
+            var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
+            var box = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50);
+            box.TextFrame.TextRange.Text = "hello world";
+            box.TextFrame.TextRange.Select();
+
+            using (var server = new Server(body => "{\"choices\":[{\"index\":0,\"message\":{\"role\":\"assistant\",\"content\":\"<p>Hello World</p>\"}}]}"))
+            {
+                var provider = new SignedInProvider(server.Port);
+                AddInHost.WhenFormOpens<AIWizardForm>(form =>
+                {
+                    var source = form.Controls.Find("SourceText", true).Single();
+                    var result = form.Controls.Find("ResultText", true).Single();
+                    bool sent = false;
+                    var deadline = DateTime.Now.AddSeconds(60);
+                    var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                    // Once the selected text is shown the prompt is sent; once the answer is shown it is accepted.
+                    timer.Tick += (s, e) =>
+                    {
+                        if (!sent && source.Text.Contains("hello world"))
+                        {
+                            sent = true;
+                            form.Controls.Find("PromptMemo", true).OfType<MemoEdit>().Single().Text = "Capitalize";
+                            form.Controls.Find("ProcessPromptButton", true).OfType<SimpleButton>().Single().PerformClick();
+                        }
+                        var accept = form.Controls.Find("AcceptButton", true).OfType<SimpleButton>().Single();
+                        bool answered = result.Text.Contains("Hello World") && accept.Enabled;
+                        if (answered || DateTime.Now > deadline)
+                        {
+                            timer.Dispose();
+                            try
+                            {
+                                if (answered)
+                                {
+                                    // Accepting asks for the style (for its indents) when none is chosen yet.
+                                    AddInHost.WhenFormOpens<telteZo.Styles.SelectStyleForm>(styles => styles.DialogResult = System.Windows.Forms.DialogResult.Cancel);
+                                    accept.PerformClick();
+                                }
+                            }
+                            finally
+                            {
+                                form.Close();
+                            }
+                        }
+                    };
+                    timer.Start();
+                });
+                using (var form = new AIWizardForm(provider, false, true, true, false))
+                {
+                    form.ShowDialog();
+                }
+
+                Assert.Equal("/openai/deployments/dep/chat/completions?api-version=2024-10-21", server.Requests.Single().PathAndQuery);
+                Assert.Equal("Bearer token", server.Requests.Single().Authorization);
+                Assert.Contains("Capitalize", server.Requests.Single().Body);
+                Assert.Contains("hello world", server.Requests.Single().Body);
+            }
+            Assert.Equal("Hello World", box.TextFrame.TextRange.Text);
+        }
+
+        [Fact]
+        public void TheDeckIsTranslatedIntoSlideCopiesBeforeTheirSources()
+        {
+            var pres = host.App.Presentations.Add();
+            foreach (var text in new[] { "hello one", "hello two" })
+            {
+                pres.Slides.AddSlide(pres.Slides.Count + 1, pres.SlideMaster.CustomLayouts[1]).Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50).TextFrame.TextRange.Text = text;
+            }
+            pres.Slides[1].Select();
+            // The translator service's answer: each text sent, with "hello" translated.
+            using (var server = new Server(body => "[" + string.Join(",", Regex.Matches(body, "\"Text\":(\"(?:[^\"\\\\]|\\\\.)*\")").Cast<Match>()
+                .Select(m => "{\"translations\":[{\"text\":" + m.Groups[1].Value.Replace("hello", "hallo") + ",\"to\":\"de\"}]}")) + "]"))
+            {
+                var provider = new SignedInProvider(server.Port);
+                var guard = new System.Windows.Forms.Timer { Interval = 60000 };
+                guard.Tick += (s, e) => { guard.Dispose(); foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f is AITranslationProgressForm || f.GetType().Name == "MessageBoxForm").ToList()) f.Close(); };
+                guard.Start();
+                using (var form = new AITranslationProgressForm(provider, new TranslationSettings(null), provider.Translators[0], "en", "de", EScope.EntirePresentation, ETarget.SlideCopy, PpViewType.ppViewNormal, false, true))
+                {
+                    form.ShowDialog();
+                }
+                guard.Dispose();
+                Assert.NotEmpty(server.Requests);
+                Assert.All(server.Requests, r => Assert.Equal("/translate?api-version=3.0&from=en&to=de", r.PathAndQuery));
+            }
+            var slides = pres.Slides.Cast<Slide>().ToList();
+            Assert.Equal(new[] { "hello one", "hallo one", "hello two", "hallo two" }, slides.Select(s => s.Shapes[s.Shapes.Count].TextFrame.TextRange.Text));
+            Assert.Equal(new[] { "source", "de", "source", "de" }, slides.Select(s => s.Tags["RENDAVO_TRANSLATION_LANGUAGE"]));
+        }
+
+        [Fact]
         public void ATermAddedToTheDictionaryIsSavedAsAPredefinedTranslationOfTheUser()
         {
             host.App.Presentations.Add();
