@@ -121,7 +121,7 @@ namespace telteZo.Helpers
         /// fill, line, reflection, shadow, textframe, font, bulletformat and paragraphformat
         /// children. color ("fill!font") stands in for colours the element leaves blank.
         /// </summary>
-        public static void FormatElement(Shape shp, XmlElement xElement, string color = null)
+        public static void FormatElement(this Shape shp, XmlElement xElement, string color = null)
         {
             if (shp == null || xElement == null) return;
 

@@ -230,7 +230,7 @@ namespace telteZo.Helpers
             return scheme;
         }
 
-        public static Dictionary<MsoThemeColorIndex, int> GetThemeColors(Shape shp)
+        public static Dictionary<MsoThemeColorIndex, int> GetThemeColors(this Shape shp)
         {
             Slide slideObj = null;
             try

@@ -103,6 +103,22 @@ namespace telteZo.Helpers
             }
         }
 
+        /// <summary>
+        /// Whether the shape is locked; null when this PowerPoint has no shape locks.
+        /// </summary>
+        public static bool? IsShapeLocked(this Shape shape)
+        {
+            try
+            {
+                object locked = shape.GetType().InvokeMember(LockedProperty, BindingFlags.GetProperty, null, shape, null);
+                return locked == null ? (bool?)null : Convert.ToInt32(locked) == (int)MsoTriState.msoTrue;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
         private static void SetLocked(Shape shape, MsoTriState value)
         {
             shape.GetType().InvokeMember(LockedProperty, BindingFlags.SetProperty, null, shape, new object[] { value });

@@ -63,5 +63,12 @@ namespace DevExpress.Utils
         {
             Changed?.Invoke(this, EventArgs.Empty);
         }
+
+        public void FillRectangle(DevExpress.Utils.Drawing.GraphicsCache cache, Rectangle bounds) => DrawBackground(cache, bounds);
+
+        public void DrawString(DevExpress.Utils.Drawing.GraphicsCache cache, string text, Rectangle bounds)
+        {
+            System.Windows.Forms.TextRenderer.DrawText(cache.Graphics, text, Font, bounds, foreColor.IsEmpty ? SystemColors.WindowText : foreColor, System.Windows.Forms.TextFormatFlags.VerticalCenter | System.Windows.Forms.TextFormatFlags.Left);
+        }
     }
 }

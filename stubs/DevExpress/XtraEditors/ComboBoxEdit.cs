@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class ComboBoxEdit : ComboBox
+    public class ComboBoxEdit : ComboBox, DevExpress.Utils.Win.IPopupControl
     {
         private readonly RepositoryItemComboBox properties;
         private bool syncing;
@@ -173,5 +173,20 @@ namespace DevExpress.XtraEditors
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             properties.RaiseEditValueChanged(this);
         }
+
+        /// <summary>Item drawing by handlers: the settings' DrawItem, and the list becomes owner-drawn.</summary>
+        public new event ListBoxDrawItemEventHandler DrawItem
+        {
+            add { properties.DrawItem += value; DrawMode = DrawMode.OwnerDrawFixed; }
+            remove { properties.DrawItem -= value; }
+        }
+
+        /// <summary>Where the text goes: the client area left of the drop-down button.</summary>
+        protected DevExpress.XtraEditors.ViewInfo.TextEditViewInfo ViewInfo
+            => new DevExpress.XtraEditors.ViewInfo.TextEditViewInfo(properties) { Bounds = new System.Drawing.Rectangle(0, 0, Math.Max(0, ClientSize.Width - SystemInformation.VerticalScrollBarWidth), ClientSize.Height) };
+
+        private DevExpress.XtraEditors.Popup.PopupListBoxForm popupWindow;
+
+        public Form PopupWindow => popupWindow ?? (popupWindow = new DevExpress.XtraEditors.Popup.PopupListBoxForm(this));
     }
 }

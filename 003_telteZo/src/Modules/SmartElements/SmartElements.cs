@@ -33,6 +33,27 @@ namespace telteZo.Modules.SmartElements
 
 		//--------------------------------------------------------------------------------------------------
 
+		public SmartElements()
+		{
+			Helpers.PowerPointHelpers.PptApp.WindowActivate        += PptApp_WindowActivate;
+			Helpers.PowerPointHelpers.PptApp.PresentationOpen      += PptApp_PresentationOpen;
+			Helpers.PowerPointHelpers.PptApp.WindowSelectionChange += PptApp_WindowSelectionChange;
+		}
+
+		/// <summary>
+		/// Subscribes CommandBars.OnUpdate once, when PowerPoint has a window.
+		/// </summary>
+		private static void CommandBarsOnUpdateEvent()
+		{
+			if (initialized) { return; }
+
+			cmdbars = Helpers.PowerPointHelpers.PptApp.CommandBars;
+			cmdbars.OnUpdate += CommandBars_OnUpdate;
+			initialized = true;
+		}
+
+		//--------------------------------------------------------------------------------------------------
+
 		private static void PptApp_WindowActivate(Presentation Pres, DocumentWindow Wn)
 		{
 			CommandBarsOnUpdateEvent();

@@ -68,5 +68,8 @@ namespace DevExpress.XtraEditors.Repository
             DropDownRows = source.DropDownRows;
             TextEditStyle = source.TextEditStyle;
         }
+
+        /// <summary>The size the drop-down list opens with; empty until set.</summary>
+        public System.Drawing.Size PopupFormSize { get; set; }
     }
 }

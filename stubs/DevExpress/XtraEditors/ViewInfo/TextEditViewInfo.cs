@@ -19,5 +19,9 @@ namespace DevExpress.XtraEditors.ViewInfo
             var image = Rectangle.Empty;
             return CalcMaskBoxRect(content, ref image);
         }
+
+        public Rectangle Bounds { get; set; }
+
+        public Rectangle GetTextBounds() => MaskBoxRect(Bounds);
     }
 }

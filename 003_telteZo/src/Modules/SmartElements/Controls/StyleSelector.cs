@@ -37,17 +37,17 @@ namespace telteZo.Modules.SmartElements.Controls
         /// </summary>
         public void Initialize(List<String> oldStyles, String newStyle, Boolean onlyToSelection = false)
         {
-            String oldStyle = oldStyles.Count == 1 ? oldStyles[0] : this.resources.GetString("MultipleStyles");
+            String oldStyle = oldStyles.Count == 1 ? oldStyles[0] : resources.GetString("MultipleStyles");
 
             if (oldStyles.Count > 1)
             {
                 this.OldStyleCheck.ToolTip = String.Join(", ", oldStyles);
             }
 
-            this.NewStyleCheck.Text = String.Format(this.resources.GetString("NewStyleCheck_Text"), newStyle);
-            this.OldStyleCheck.Text = String.Format(this.resources.GetString("OldStyleCheck_Text"), oldStyle);
-            this.Heading.Text = this.resources.GetString("Heading_Text");
-            this.ApplyButton.Text = this.resources.GetString("ApplyButton_Text");
+            this.NewStyleCheck.Text = String.Format(resources.GetString("NewStyleCheck_Text"), newStyle);
+            this.OldStyleCheck.Text = String.Format(resources.GetString("OldStyleCheck_Text"), oldStyle);
+            this.Heading.Text = resources.GetString("Heading_Text");
+            this.ApplyButton.Text = resources.GetString("ApplyButton_Text");
 
             // Widths are measured from the texts set above, so they must be resized after those
             // texts are assigned.
@@ -64,13 +64,13 @@ namespace telteZo.Modules.SmartElements.Controls
 
             this.Location = new System.Drawing.Point(1, 1);
 
-            this.ApplyToSelection = new DXMenuItem(this.resources.GetString("ApplyToSelection_Caption"));
+            this.ApplyToSelection = new DXMenuItem(resources.GetString("ApplyToSelection_Caption"));
             this.ApplyToSelection.Click += ApplyToSelection_Click;
 
-            this.ApplyToSlide = new DXMenuItem(this.resources.GetString("ApplyToSlide_Caption"));
+            this.ApplyToSlide = new DXMenuItem(resources.GetString("ApplyToSlide_Caption"));
             this.ApplyToSlide.Click += ApplyToSlide_Click;
 
-            this.ApplyToPresentation = new DXMenuItem(this.resources.GetString("ApplyToPresentation_Caption"));
+            this.ApplyToPresentation = new DXMenuItem(resources.GetString("ApplyToPresentation_Caption"));
             this.ApplyToPresentation.Click += ApplyToPresentation_Click;
 
             this.ApplyMenu = new DXPopupMenu();

@@ -7,6 +7,8 @@ using telteZo.Modules.SmartElements.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Marshal = System.Runtime.InteropServices.Marshal;
+using FillFormat = Microsoft.Office.Interop.PowerPoint.FillFormat;
+using ColorFormat = Microsoft.Office.Interop.PowerPoint.ColorFormat;
 
 namespace telteZo.Modules.SmartElements.Elements
 {

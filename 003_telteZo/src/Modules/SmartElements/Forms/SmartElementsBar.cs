@@ -55,6 +55,31 @@ namespace telteZo.Modules.SmartElements.Forms
 
         #endregion
 
+        public SmartElementsBar()
+        {
+            InitializeComponent();
+            Style = StyleManager.GetStyle();
+            sizes = new float[] { 12, 16, 20, 24, 28, 32, 36, 48 };
+            zoomedHeight = UiHelpers.Zoom(30, Handle);
+            zoomedPadding = UiHelpers.Zoom(5, Handle);
+
+            ApplyTo = new DXMenuItem(resources.GetString("ApplyTo_Caption")) { Enabled = false };
+            ApplyToSelection = new DXMenuItem(resources.GetString("ApplyToSelection_Caption"), ApplyToSelection_Click);
+            ApplyToSlide = new DXMenuItem(resources.GetString("ApplyToSlide_Caption"), ApplyToSlide_Click);
+            ApplyToPresentation = new DXMenuItem(resources.GetString("ApplyToPresentation_Caption"), ApplyToPresentation_Click);
+            ApplyMenu = new DXPopupMenu();
+            ApplyMenu.Items.AddRange(new[] { ApplyTo, ApplyToSelection, ApplyToSlide, ApplyToPresentation });
+            StyleWarningButton.DropDownControl = ApplyMenu;
+
+            cmdbars = PowerPointHelpers.PptApp.CommandBars;
+            cmdbars.OnUpdate += Cmdbars_OnUpdate;
+        }
+
+        private void SmartElementsBar_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            cmdbars.OnUpdate -= Cmdbars_OnUpdate;
+        }
+
         #region Common Rendering
 
         protected virtual void Cmdbars_OnUpdate()

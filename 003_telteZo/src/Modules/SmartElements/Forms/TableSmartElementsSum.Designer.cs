@@ -365,7 +365,7 @@ namespace telteZo.Modules.SmartElements.Forms {
         #endregion
 
         private DevExpress.XtraEditors.LabelControl NumberFormatLabel;
-        private Controls.ComboBoxAutoWidth NumberFormatEdit;
+        private telteZo.Controls.ComboBoxAutoWidth NumberFormatEdit;
         private System.Windows.Forms.PictureBox Logo;
         private DevExpress.XtraEditors.CheckEdit HorizontalRtlCheckEdit;
         private DevExpress.XtraEditors.SimpleButton CloseButton;

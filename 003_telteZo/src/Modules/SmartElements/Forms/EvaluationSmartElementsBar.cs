@@ -1,0 +1,10 @@
+namespace telteZo.Modules.SmartElements.Forms
+{
+    public partial class EvaluationSmartElementsBar
+    {
+        public EvaluationSmartElementsBar()
+        {
+            InitializeComponent();
+        }
+    }
+}
