@@ -19,7 +19,7 @@ namespace DevExpress.XtraGrid.Columns
         public string ToolTip { get; set; }
         public int MinWidth { get; set; } = 20;
         public int MaxWidth { get; set; }
-        public Type UnboundType { get; set; }
+        public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();

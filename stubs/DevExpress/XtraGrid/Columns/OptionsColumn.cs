@@ -5,7 +5,7 @@ namespace DevExpress.XtraGrid.Columns
     {
         public bool AllowEdit { get; set; } = true;
         public bool AllowFocus { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowSort { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public bool AllowSize { get; set; } = true;
         public bool AllowGroup { get; set; } = true;
         public bool AllowMove { get; set; } = true;

@@ -51,7 +51,9 @@ namespace telteZo.Modules.SmartElements.Elements
         Right,
         InnerHorizontal,
         InnerVertical,
-        Bord
+        Bord,
+        RowColumn,
+        ColumnRow
     }
 
     /// <summary>

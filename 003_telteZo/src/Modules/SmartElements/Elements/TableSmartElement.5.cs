@@ -252,7 +252,7 @@ namespace telteZo.Modules.SmartElements.Elements
 
                 // The new table takes the old z-order so it covers the same layer once the old one
                 // is removed.
-                SetZOrderPosition(newShape, oldShape.ZOrderPosition);
+                newShape.SetZOrderPosition(oldShape.ZOrderPosition);
 
                 newShape.Name = oldShape.Name;
                 newTbl = newShape.Table;

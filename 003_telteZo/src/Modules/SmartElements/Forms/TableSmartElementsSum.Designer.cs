@@ -32,7 +32,7 @@ namespace telteZo.Modules.SmartElements.Forms {
             ButtonPanel = new System.Windows.Forms.FlowLayoutPanel();
             HorizontalCheckEdit = new DevExpress.XtraEditors.CheckEdit();
             VerticalCheckEdit = new DevExpress.XtraEditors.CheckEdit();
-            NumberFormatEdit = new Controls.ComboBoxAutoWidth();
+            NumberFormatEdit = new telteZo.Controls.ComboBoxAutoWidth();
             TablePanel = new System.Windows.Forms.TableLayoutPanel();
             VerticalPanel = new System.Windows.Forms.TableLayoutPanel();
             HorizontalRtlPanel = new System.Windows.Forms.TableLayoutPanel();

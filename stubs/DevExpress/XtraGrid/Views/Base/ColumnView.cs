@@ -26,7 +26,16 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumnCollection Columns { get; }
         public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
         public Control ActiveEditor => GridControl?.EditingControl;
-        public GridColumn FocusedColumn => GridControl?.CurrentCell == null ? null : GridControl.Columns[GridControl.CurrentCell.ColumnIndex].Tag as GridColumn;
+        public GridColumn FocusedColumn
+        {
+            get { return GridControl?.CurrentCell == null ? null : GridControl.Columns[GridControl.CurrentCell.ColumnIndex].Tag as GridColumn; }
+            set
+            {
+                var g = GridControl;
+                var col = g?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == value);
+                if (col != null && g.CurrentRow != null) g.CurrentCell = g.CurrentRow.Cells[col.Index];
+            }
+        }
 
         public int RowCount => GridControl == null ? 0 : GridControl.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow);
 
@@ -146,7 +155,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 dc.HeaderText = c.OptionsColumn.ShowCaption ? c.GetCaption() : "";
                 dc.Width = Math.Max(c.MinWidth, c.Width);
                 dc.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly;
-                dc.SortMode = c.OptionsColumn.AllowSort ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
+                dc.SortMode = c.OptionsColumn.AllowSort != DevExpress.Utils.DefaultBoolean.False ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
                 dc.Resizable = c.OptionsColumn.AllowSize && !c.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
                 dc.ToolTipText = c.ToolTip;
                 dc.Tag = c;
