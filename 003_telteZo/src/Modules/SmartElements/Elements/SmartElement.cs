@@ -224,7 +224,7 @@ namespace telteZo.Modules.SmartElements.Elements
                 {
                     var win = PowerPointHelpers.PptApp.ActiveWindow;
                     var view = win.View;
-                    var slide = view.Slide;
+                    Slide slide = view.Slide;
 
                     slideShapes = slide.Shapes;
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(slide);

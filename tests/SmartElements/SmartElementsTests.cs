@@ -1,0 +1,122 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using telteZo.Core;
+using telteZo.Styles;
+using telteZo.Modules.SmartElements.Forms;
+using Tests.Start;
+using Xunit;
+
+namespace Tests.SmartElements
+{
+    /// <summary>
+    /// Smart elements: inserting one from SmartElements.xml and its edit bar on selection.
+    /// </summary>
+    [Collection("AddIn")]
+    public class SmartElementsTests : System.IDisposable
+    {
+        private readonly AddInHost host;
+
+        public SmartElementsTests(AddInHost host)
+        {
+            this.host = host;
+            // One selectable style (with a template), so the element files are read without asking.
+            var style = Path.Combine(ProgramFolder.Customization, "SE");
+            Directory.CreateDirectory(style);
+            Directory.CreateDirectory(Path.Combine(ProgramFolder.Root, "User"));
+            File.WriteAllText(Path.Combine(style, "t.pptx"), "");
+            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "Styles.xml"), "<rendavo><styles><style id=\"SE\" name=\"SE\" layoutIndex=\"1\"/></styles></rendavo>");
+            File.WriteAllText(Path.Combine(ProgramFolder.Root, "User", "Templates.xml"), "<rendavo><templates><template styleId=\"SE\" name=\"T\" file=\"t.pptx\"/></templates></rendavo>");
+            File.WriteAllText(Path.Combine(style, "SmartElements.xml"),
+                "<rendavo><smartelements>" +
+                "<smartelement id=\"HarveyBall\"><position left=\"100\" top=\"100\" width=\"24\" height=\"24\" alignment=\"1\"/></smartelement>" +
+                "<smartelement id=\"NumberBall\"><position left=\"200\" top=\"100\" width=\"30\" height=\"30\" alignment=\"5\"/></smartelement>" +
+                "</smartelements></rendavo>");
+            StyleManager.Initialize();
+        }
+
+        public void Dispose()
+        {
+            File.Delete(Path.Combine(ProgramFolder.Customization, "Styles.xml"));
+            File.Delete(Path.Combine(ProgramFolder.Root, "User", "Templates.xml"));
+            StyleManager.Initialize();
+        }
+
+        private Slide NewSlide()
+        {
+            AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
+            var pres = host.App.Presentations.Add();
+            var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
+            host.App.ActiveWindow.View.GotoSlide(1);
+            return slide;
+        }
+
+        [Fact]
+        public void InsertHarveyBallBuildsTheGroupAtTheConfiguredPlace()
+        {
+            var slide = NewSlide();
+
+            host.Click("telteZo.SmartElements.HarveyBall-1");
+
+            var group = slide.Shapes.Cast<Shape>().Single();
+            Assert.Equal(MsoShapeType.msoGroup, group.Type);
+            Assert.Equal("HarveyBall", group.Tags["rendavo_smart_element"]);
+            Assert.Equal(new[] { 100f, 100f, 24f, 24f }, new[] { group.Left, group.Top, group.Width, group.Height });
+            Assert.Equal(MsoTriState.msoTrue, group.LockAspectRatio);
+            var arc = group.GroupItems.Cast<Shape>().Single(s => s.Name == "arc");
+            Assert.Equal(0f, arc.Adjustments[2]);
+        }
+
+        [Fact]
+        public void InsertNumberBallCentresItOnThePosition()
+        {
+            var slide = NewSlide();
+
+            host.Click("telteZo.SmartElements.NumberBall-1");
+
+            var ball = slide.Shapes.Cast<Shape>().Single();
+            Assert.Equal("NumberBall", ball.Tags["rendavo_smart_element"]);
+            Assert.Equal(new[] { 185f, 85f }, new[] { ball.Left, ball.Top });
+            Assert.Equal("1", ball.TextFrame2.TextRange.Text);
+        }
+
+        [Fact]
+        public void UnknownElementShowsNotConfigured()
+        {
+            var slide = NewSlide();
+            var shown = false;
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { shown = true; form.DialogResult = DialogResult.OK; });
+
+            host.Click("telteZo.SmartElements.Map-1");
+
+            Assert.True(shown);
+            Assert.Empty(slide.Shapes.Cast<Shape>());
+        }
+
+        [Fact]
+        public void SelectingAHarveyBallOpensItsBarWhichSetsThePercent()
+        {
+            var slide = NewSlide();
+            host.Click("telteZo.SmartElements.HarveyBall-1");
+            var group = slide.Shapes.Cast<Shape>().Single();
+
+            group.Select();
+            host.App.RaiseWindowSelectionChange(host.App.ActiveWindow.Selection);
+
+            var bar = System.Windows.Forms.Application.OpenForms.OfType<HarveyBallSmartElementsBar>().Single();
+            var percent = (DevExpress.XtraEditors.SpinEdit)bar.Controls.Find("PercentEdit", true).Single();
+            Assert.Equal(25m, percent.Value);
+            percent.Value = 50;
+            var arc = group.GroupItems.Cast<Shape>().Single(s => s.Name == "arc");
+            Assert.Equal(90f, arc.Adjustments[2]);
+            percent.Value = 0;
+            Assert.Equal(MsoTriState.msoFalse, arc.Visible);
+
+            slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Select();
+            host.App.RaiseWindowSelectionChange(host.App.ActiveWindow.Selection);
+            Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<HarveyBallSmartElementsBar>());
+        }
+    }
+}
