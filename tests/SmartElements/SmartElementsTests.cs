@@ -57,10 +57,12 @@ namespace Tests.SmartElements
         public void InsertHarveyBallBuildsTheGroupAtTheConfiguredPlace()
         {
             var slide = NewSlide();
+            var before = slide.Shapes.Count;
 
             host.Click("telteZo.SmartElements.HarveyBall-1");
 
-            var group = slide.Shapes.Cast<Shape>().Single();
+            Assert.Equal(before + 1, slide.Shapes.Count);
+            var group = slide.Shapes[slide.Shapes.Count];
             Assert.Equal(MsoShapeType.msoGroup, group.Type);
             Assert.Equal("HarveyBall", group.Tags["rendavo_smart_element"]);
             Assert.Equal(new[] { 100f, 100f, 24f, 24f }, new[] { group.Left, group.Top, group.Width, group.Height });
@@ -73,10 +75,12 @@ namespace Tests.SmartElements
         public void InsertNumberBallCentresItOnThePosition()
         {
             var slide = NewSlide();
+            var before = slide.Shapes.Count;
 
             host.Click("telteZo.SmartElements.NumberBall-1");
 
-            var ball = slide.Shapes.Cast<Shape>().Single();
+            Assert.Equal(before + 1, slide.Shapes.Count);
+            var ball = slide.Shapes[slide.Shapes.Count];
             Assert.Equal("NumberBall", ball.Tags["rendavo_smart_element"]);
             Assert.Equal(new[] { 185f, 85f }, new[] { ball.Left, ball.Top });
             Assert.Equal("1", ball.TextFrame2.TextRange.Text);
@@ -86,13 +90,14 @@ namespace Tests.SmartElements
         public void UnknownElementShowsNotConfigured()
         {
             var slide = NewSlide();
+            var before = slide.Shapes.Count;
             var shown = false;
             AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { shown = true; form.DialogResult = DialogResult.OK; });
 
             host.Click("telteZo.SmartElements.Map-1");
 
             Assert.True(shown);
-            Assert.Empty(slide.Shapes.Cast<Shape>());
+            Assert.Equal(before, slide.Shapes.Count);
         }
 
         [Fact]
@@ -100,7 +105,7 @@ namespace Tests.SmartElements
         {
             var slide = NewSlide();
             host.Click("telteZo.SmartElements.HarveyBall-1");
-            var group = slide.Shapes.Cast<Shape>().Single();
+            var group = slide.Shapes[slide.Shapes.Count];
 
             group.Select();
             host.App.RaiseWindowSelectionChange(host.App.ActiveWindow.Selection);
