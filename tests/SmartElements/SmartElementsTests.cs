@@ -101,16 +101,20 @@ namespace Tests.SmartElements
         }
 
         [Fact]
-        public void SelectingAHarveyBallOpensItsBarWhichSetsThePercent()
+        public void AHarveyBallsBarSetsItsPercent()
         {
             var slide = NewSlide();
             host.Click("telteZo.SmartElements.HarveyBall-1");
             var group = slide.Shapes[slide.Shapes.Count];
 
-            group.Select();
-            host.App.RaiseWindowSelectionChange(host.App.ActiveWindow.Selection);
+            // What the selection change does, short of showing the bar over PowerPoint's window
+            // (Mono's Form.Show cannot take a host window as owner).
+            var element = telteZo.Modules.SmartElements.SmartElements.GetSmartElement(group);
+            Assert.IsType<telteZo.Modules.SmartElements.Elements.HarveyBallSmartElement>(element);
+            var bar = (SmartElementsBar)System.Activator.CreateInstance(element.FormType);
+            ((ISmartElementsForm)bar).SmartElements = new System.Collections.Generic.List<telteZo.Modules.SmartElements.Elements.SmartElement> { element };
+            bar.Initialize();
 
-            var bar = System.Windows.Forms.Application.OpenForms.OfType<HarveyBallSmartElementsBar>().Single();
             var percent = (DevExpress.XtraEditors.SpinEdit)bar.Controls.Find("PercentEdit", true).Single();
             Assert.Equal(25m, percent.Value);
             percent.Value = 50;
@@ -118,10 +122,19 @@ namespace Tests.SmartElements
             Assert.Equal(90f, arc.Adjustments[2]);
             percent.Value = 0;
             Assert.Equal(MsoTriState.msoFalse, arc.Visible);
+            bar.Dispose();
+        }
 
-            slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Select();
-            host.App.RaiseWindowSelectionChange(host.App.ActiveWindow.Selection);
-            Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<HarveyBallSmartElementsBar>());
+        [Fact]
+        public void AnUntaggedTableIsATableElementWithItsBar()
+        {
+            var slide = NewSlide();
+            var table = slide.Shapes.AddTable(3, 2, 10, 10, 200, 90);
+
+            var element = telteZo.Modules.SmartElements.SmartElements.GetSmartElement(table);
+
+            Assert.IsType<telteZo.Modules.SmartElements.Elements.TableSmartElement>(element);
+            Assert.Equal(typeof(TableSmartElementsBar), element.FormType);
         }
     }
 }
