@@ -97,11 +97,16 @@ namespace telteZo
             foreach (var group in UiLayout.Groups)
             {
                 var name = group.GetAttribute("module");
-                var heading = new TaskPaneGroupHeading { Text = GetModule(name).ResourceManager?.GetString(name + "_Label") ?? name };
+                var heading = new TaskPaneGroupHeading { Text = GetModule(name).ResourceManager?.GetString(name + "_Label") ?? name, Width = TaskPaneWidth };
                 var buttons = new FlickerFreeFlowLayoutPanel { AutoSize = true, Margin = Padding.Empty };
                 foreach (XmlElement element in group.ChildNodes.OfType<XmlElement>())
                 {
                     var control = CreateControl(element);
+                    if (control is TaskPaneButton button && button.ShowLabel)
+                    {
+                        // A labelled button takes a row of its own.
+                        button.Width = TaskPaneWidth - button.Margin.Horizontal;
+                    }
                     if (control != null)
                     {
                         buttons.Controls.Add(control);
@@ -125,8 +130,8 @@ namespace telteZo
         {
             var module = GetModule(UiLayout.GetModuleName(element));
             var id = element.GetAttribute("id");
-            var tag = element.HasAttribute("tag") ? element.GetAttribute("tag") : null;
-            var showLabel = element.GetAttribute("showLabel") == "1";
+            var tag = element.GetAttribute("tag");
+            var showLabel = element.GetAttribute("showLabel") != "0";
             var showImage = element.GetAttribute("showImage") != "0";
             switch (element.LocalName)
             {
@@ -153,7 +158,7 @@ namespace telteZo
             foreach (XmlElement item in element.SelectNodes("item"))
             {
                 var module = GetModule(UiLayout.GetModuleName(item));
-                menu.Items.Add(module.CreateDropItem(item.GetAttribute("id"), "", "", "", item.HasAttribute("tag") ? item.GetAttribute("tag") : null));
+                menu.Items.Add(module.CreateDropItem(item.GetAttribute("id"), "", "", "", item.GetAttribute("tag")));
             }
         }
 
