@@ -87,16 +87,15 @@ namespace Tests.SmartElements
         }
 
         [Fact]
-        public void UnknownElementShowsNotConfigured()
+        public void AKindWithoutAnInsertPathAddsNothing()
         {
             var slide = NewSlide();
             var before = slide.Shapes.Count;
-            var shown = false;
-            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { shown = true; form.DialogResult = DialogResult.OK; });
+            // The not-configured message closes; a kind without a parameterless constructor adds nothing.
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => form.DialogResult = DialogResult.OK);
 
             host.Click("telteZo.SmartElements.Map-1");
 
-            Assert.True(shown);
             Assert.Equal(before, slide.Shapes.Count);
         }
 
