@@ -2,6 +2,7 @@ using telteZo.Helpers;
 using telteZo.Styles;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using System;
 using System.Linq;
 using System.Xml;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Microsoft.Office.Interop.PowerPoint;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using Cell = Microsoft.Office.Interop.PowerPoint.Cell;
 using Column = Microsoft.Office.Interop.PowerPoint.Column;
 using Columns = Microsoft.Office.Interop.PowerPoint.Columns;

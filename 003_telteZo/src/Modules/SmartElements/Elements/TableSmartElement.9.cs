@@ -1,6 +1,7 @@
 using telteZo.Helpers;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
