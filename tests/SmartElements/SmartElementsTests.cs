@@ -39,6 +39,8 @@ namespace Tests.SmartElements
 
         public void Dispose()
         {
+            // An empty selection closes the bar the module opened for the test's element.
+            host.App.ActiveWindow.Selection.Unselect();
             File.Delete(Path.Combine(ProgramFolder.Customization, "Styles.xml"));
             File.Delete(Path.Combine(ProgramFolder.Root, "User", "Templates.xml"));
             StyleManager.Initialize();

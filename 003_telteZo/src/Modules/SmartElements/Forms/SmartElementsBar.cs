@@ -577,7 +577,8 @@ namespace telteZo.Modules.SmartElements.Forms
         protected override void Dispose(bool disposing)
         {
             // Handlers are removed before each monitor is disposed. Elements are disposed even
-            // when disposing is false.
+            // when disposing is false. A bar never shown gets no FormClosing, so it leaves OnUpdate here.
+            if (cmdbars != null) cmdbars.OnUpdate -= Cmdbars_OnUpdate;
             if (MdiClassMonitor != null)
             {
                 MdiClassMonitor.Scroll -= MdiClassMonitor_Scroll;
