@@ -18,6 +18,8 @@ namespace Tests.SmartElements
     public class SmartElementsTests : System.IDisposable
     {
         private readonly AddInHost host;
+        private readonly string[] files = { Path.Combine(ProgramFolder.Customization, "Styles.xml"), Path.Combine(ProgramFolder.Root, "User", "Templates.xml") };
+        private readonly string[] before;
 
         public SmartElementsTests(AddInHost host)
         {
@@ -26,6 +28,7 @@ namespace Tests.SmartElements
             var style = Path.Combine(ProgramFolder.Customization, "SE");
             Directory.CreateDirectory(style);
             Directory.CreateDirectory(Path.Combine(ProgramFolder.Root, "User"));
+            before = files.Select(f => File.Exists(f) ? File.ReadAllText(f) : null).ToArray();
             File.WriteAllText(Path.Combine(style, "t.pptx"), "");
             File.WriteAllText(Path.Combine(ProgramFolder.Customization, "Styles.xml"), "<rendavo><styles><style id=\"SE\" name=\"SE\" layoutIndex=\"1\"/></styles></rendavo>");
             File.WriteAllText(Path.Combine(ProgramFolder.Root, "User", "Templates.xml"), "<rendavo><templates><template styleId=\"SE\" name=\"T\" file=\"t.pptx\"/></templates></rendavo>");
@@ -41,8 +44,10 @@ namespace Tests.SmartElements
         {
             // An empty selection closes the bar the module opened for the test's element.
             host.App.ActiveWindow.Selection.Unselect();
-            File.Delete(Path.Combine(ProgramFolder.Customization, "Styles.xml"));
-            File.Delete(Path.Combine(ProgramFolder.Root, "User", "Templates.xml"));
+            for (int i = 0; i < files.Length; i++)
+            {
+                if (before[i] == null) File.Delete(files[i]); else File.WriteAllText(files[i], before[i]);
+            }
             StyleManager.Initialize();
         }
 
@@ -101,6 +106,19 @@ namespace Tests.SmartElements
             Assert.Equal(before, slide.Shapes.Count);
         }
 
+        /// <summary>
+        /// What the selection change does, short of showing the bar over PowerPoint's window
+        /// (Mono's Form.Show cannot take a host window as owner).
+        /// </summary>
+        private static SmartElementsBar Bar(Shape shape)
+        {
+            var element = telteZo.Modules.SmartElements.SmartElements.GetSmartElement(shape);
+            var bar = (SmartElementsBar)System.Activator.CreateInstance(element.FormType);
+            ((ISmartElementsForm)bar).SmartElements = new System.Collections.Generic.List<telteZo.Modules.SmartElements.Elements.SmartElement> { element };
+            bar.Initialize();
+            return bar;
+        }
+
         [Fact]
         public void AHarveyBallsBarSetsItsPercent()
         {
@@ -108,13 +126,8 @@ namespace Tests.SmartElements
             host.Click("telteZo.SmartElements.HarveyBall-1");
             var group = slide.Shapes[slide.Shapes.Count];
 
-            // What the selection change does, short of showing the bar over PowerPoint's window
-            // (Mono's Form.Show cannot take a host window as owner).
-            var element = telteZo.Modules.SmartElements.SmartElements.GetSmartElement(group);
-            Assert.IsType<telteZo.Modules.SmartElements.Elements.HarveyBallSmartElement>(element);
-            var bar = (SmartElementsBar)System.Activator.CreateInstance(element.FormType);
-            ((ISmartElementsForm)bar).SmartElements = new System.Collections.Generic.List<telteZo.Modules.SmartElements.Elements.SmartElement> { element };
-            bar.Initialize();
+            var bar = Bar(group);
+            Assert.IsType<HarveyBallSmartElementsBar>(bar);
 
             var percent = (DevExpress.XtraEditors.SpinEdit)bar.Controls.Find("PercentEdit", true).Single();
             Assert.Equal(25m, percent.Value);
@@ -126,16 +139,32 @@ namespace Tests.SmartElements
             bar.Dispose();
         }
 
+        private Shape TableOf6(Slide slide)
+        {
+            var shape = slide.Shapes.AddTable(2, 3, 10, 10, 300, 60);
+            for (int r = 1; r <= 2; r++)
+                for (int c = 1; c <= 3; c++)
+                    shape.Table.Cell(r, c).Shape.TextFrame.TextRange.Text = $"{r}{c}";
+            return shape;
+        }
+
         [Fact]
-        public void AnUntaggedTableIsATableElementWithItsBar()
+        public void TheTableBarTransposesAnUntaggedTable()
         {
             var slide = NewSlide();
-            var table = slide.Shapes.AddTable(3, 2, 10, 10, 200, 90);
+            var bar = Bar(TableOf6(slide));
 
-            var element = telteZo.Modules.SmartElements.SmartElements.GetSmartElement(table);
+            Assert.IsType<TableSmartElementsBar>(bar);
+            // A click (PerformClick needs a shown bar).
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(bar.Controls.Find("Table_Transpose_ToolTip", true).Single(), new object[] { System.EventArgs.Empty });
 
-            Assert.IsType<telteZo.Modules.SmartElements.Elements.TableSmartElement>(element);
-            Assert.Equal(typeof(TableSmartElementsBar), element.FormType);
+            // The transposed table replaces the old one.
+            var table = slide.Shapes.Cast<Shape>().Single(s => s.HasTable == MsoTriState.msoTrue).Table;
+            Assert.Equal((3, 2), (table.Rows.Count, table.Columns.Count));
+            Assert.Equal(new[] { "11", "21", "12", "22", "13", "23" },
+                new[] { (1, 1), (1, 2), (2, 1), (2, 2), (3, 1), (3, 2) }.Select(rc => table.Cell(rc.Item1, rc.Item2).Shape.TextFrame.TextRange.Text));
+            bar.Dispose();
         }
     }
 }

@@ -421,5 +421,14 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             return c;
         }
+
+        /// <summary>Sets the geometry a container gives this shape (a table cell's), without marking a change.</summary>
+        internal void Place(float l, float t, float w, float h)
+        {
+            left = l;
+            top = t;
+            width = w;
+            height = h;
+        }
     }
 }

@@ -42,7 +42,10 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             if (Row < 1 || Row > Grid.Count || Column < 1 || Column > ColumnWidths.Count)
                 throw new System.Runtime.InteropServices.COMException("Table.Cell : The specified value is out of range.");
-            return Grid[Row - 1][Column - 1];
+            // The cell's shape lies where its row and column are in the table.
+            var cell = Grid[Row - 1][Column - 1];
+            cell.Shape.Place(shape.Left + ColumnWidths.Take(Column - 1).Sum(), shape.Top + RowHeights.Take(Row - 1).Sum(), ColumnWidths[Column - 1], RowHeights[Row - 1]);
+            return cell;
         }
 
         internal void InsertRow(int index)
