@@ -148,6 +148,38 @@ namespace Tests.SmartElements
             return shape;
         }
 
+        private static void Click(Control bar, string name) =>
+            // A click (PerformClick needs a shown bar).
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(bar.Controls.Find(name, true).Single(), new object[] { System.EventArgs.Empty });
+
+        [Fact]
+        public void TheTableBarSumsTheSelectedCellsIntoTheNextRowAndColumn()
+        {
+            var shape = NewSlide().Shapes.AddTable(3, 3, 10, 10, 300, 90);
+            var table = shape.Table;
+            var numbers = new[,] { { "1", "2" }, { "3", "4.5" } };
+            for (int r = 1; r <= 2; r++)
+                for (int c = 1; c <= 2; c++)
+                {
+                    table.Cell(r, c).Shape.TextFrame.TextRange.Text = numbers[r - 1, c - 1];
+                    table.Cell(r, c).Selected = true;
+                }
+            var bar = Bar(shape);
+            AddInHost.WhenFormOpens<TableSmartElementsSum>(form =>
+            {
+                foreach (var box in new[] { "HorizontalCheckEdit", "VerticalCheckEdit", "GrandTotalCheckEdit" })
+                    ((DevExpress.XtraEditors.CheckEdit)form.Controls.Find(box, true).Single()).Checked = true;
+                ((Button)form.Controls.Find("OkButton", true).Single()).PerformClick();
+            });
+
+            Click(bar, "Table_Sum_ToolTip");
+
+            Assert.Equal(new[] { "3", "7.5", "4", "6.5", "10.5" },
+                new[] { (1, 3), (2, 3), (3, 1), (3, 2), (3, 3) }.Select(rc => table.Cell(rc.Item1, rc.Item2).Shape.TextFrame.TextRange.Text));
+            bar.Dispose();
+        }
+
         [Fact]
         public void TheTableBarTransposesAnUntaggedTable()
         {
@@ -155,9 +187,7 @@ namespace Tests.SmartElements
             var bar = Bar(TableOf6(slide));
 
             Assert.IsType<TableSmartElementsBar>(bar);
-            // A click (PerformClick needs a shown bar).
-            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(bar.Controls.Find("Table_Transpose_ToolTip", true).Single(), new object[] { System.EventArgs.Empty });
+            Click(bar, "Table_Transpose_ToolTip");
 
             // The transposed table replaces the old one.
             var table = slide.Shapes.Cast<Shape>().Single(s => s.HasTable == MsoTriState.msoTrue).Table;
