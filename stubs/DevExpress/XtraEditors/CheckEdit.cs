@@ -55,7 +55,7 @@ namespace DevExpress.XtraEditors
             EditValueChanging?.Invoke(this, changing);
             if (changing.Cancel) return;
             // A checked radio-style edit stays checked when clicked again.
-            if (Properties.CheckStyle == CheckStyles.Radio && Checked) { AutoCheck = false; base.OnClick(e); AutoCheck = !Properties.ReadOnly; return; }
+            if ((Properties.CheckStyle == CheckStyles.Radio || Properties.CheckStyle == CheckStyles.Radio5) && Checked) { AutoCheck = false; base.OnClick(e); AutoCheck = !Properties.ReadOnly; return; }
             base.OnClick(e);
         }
 

@@ -196,5 +196,12 @@ namespace DevExpress.XtraEditors
         private DevExpress.XtraEditors.Popup.PopupListBoxForm popupWindow;
 
         public Form PopupWindow => popupWindow ?? (popupWindow = new DevExpress.XtraEditors.Popup.PopupListBoxForm(this));
+
+        /// <summary>A read-only box keeps its value: no typing, no list.</summary>
+        public bool ReadOnly
+        {
+            get => Properties.ReadOnly;
+            set { Properties.ReadOnly = value; Enabled = !value; }
+        }
     }
 }

@@ -175,7 +175,7 @@ namespace telteZo.Modules.AlignPosition
                     PowerPointHelpers.GlueFormToTaskPane(form);
                     if (form.ShowDialog() == DialogResult.OK)
                     {
-                        MultiplyAndDistribute(shp, form.Info);
+                        MultiplyAndDistribute(shp, form.MultiplyAndDistributeInfo);
                     }
                 });
             }
@@ -239,7 +239,7 @@ namespace telteZo.Modules.AlignPosition
                 }
 
                 // get from style
-                else if (info.Layout == MultiplyAndDistributeLayout.KeepSpacing && style != null && style.DrawingArea != null)
+                else if (info.Layout == MultiplyAndDistributeLayout.DrawingArea && style != null && style.DrawingArea != null)
                 {
                     DrawingArea dr = style.DrawingArea;
                     left = dr.Left;
