@@ -139,11 +139,11 @@ namespace Tests.SmartElements
             bar.Dispose();
         }
 
-        private Shape TableOf6(Slide slide)
+        private Shape Table(Slide slide, int rows, int columns)
         {
-            var shape = slide.Shapes.AddTable(2, 3, 10, 10, 300, 60);
-            for (int r = 1; r <= 2; r++)
-                for (int c = 1; c <= 3; c++)
+            var shape = slide.Shapes.AddTable(rows, columns, 10, 10, 300, 60);
+            for (int r = 1; r <= rows; r++)
+                for (int c = 1; c <= columns; c++)
                     shape.Table.Cell(r, c).Shape.TextFrame.TextRange.Text = $"{r}{c}";
             return shape;
         }
@@ -184,7 +184,7 @@ namespace Tests.SmartElements
         public void TheTableBarTransposesAnUntaggedTable()
         {
             var slide = NewSlide();
-            var bar = Bar(TableOf6(slide));
+            var bar = Bar(Table(slide, 2, 3));
 
             Assert.IsType<TableSmartElementsBar>(bar);
             Click(bar, "Table_Transpose_ToolTip");
@@ -195,6 +195,33 @@ namespace Tests.SmartElements
             Assert.Equal(new[] { "11", "21", "12", "22", "13", "23" },
                 new[] { (1, 1), (1, 2), (2, 1), (2, 2), (3, 1), (3, 2) }.Select(rc => table.Cell(rc.Item1, rc.Item2).Shape.TextFrame.TextRange.Text));
             bar.Dispose();
+        }
+
+        private Shape[] MoveRowDown(int row)
+        {
+            var slide = NewSlide();
+            var shape = Table(slide, 3, 2);
+            for (int c = 1; c <= 2; c++) shape.Table.Cell(row, c).Selected = true;
+            var bar = Bar(shape);
+            Click(bar, "Table_MoveRowsDown_ToolTip");
+            bar.Dispose();
+            var table = slide.Shapes.Cast<Shape>().Single(s => s.HasTable == MsoTriState.msoTrue).Table;
+            return Enumerable.Range(1, 3).SelectMany(r => Enumerable.Range(1, 2).Select(c => table.Cell(r, c).Shape)).ToArray();
+        }
+
+        [Fact]
+        public void TheTableBarMovesTheSelectedRowDown()
+        {
+            var cells = MoveRowDown(2);
+            Assert.Equal(new[] { "11", "12", "31", "32", "21", "22" }, cells.Select(c => c.TextFrame.TextRange.Text));
+        }
+
+        [Fact]
+        public void TheHeaderRowStaysWithAWarning()
+        {
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => form.DialogResult = DialogResult.OK);
+            var cells = MoveRowDown(1);
+            Assert.Equal(new[] { "11", "12", "21", "22", "31", "32" }, cells.Select(c => c.TextFrame.TextRange.Text));
         }
     }
 }
