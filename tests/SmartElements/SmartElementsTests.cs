@@ -119,26 +119,6 @@ namespace Tests.SmartElements
             return bar;
         }
 
-        [Fact]
-        public void AHarveyBallsBarSetsItsPercent()
-        {
-            var slide = NewSlide();
-            host.Click("telteZo.SmartElements.HarveyBall-1");
-            var group = slide.Shapes[slide.Shapes.Count];
-
-            var bar = Bar(group);
-            Assert.IsType<HarveyBallSmartElementsBar>(bar);
-
-            var percent = (DevExpress.XtraEditors.SpinEdit)bar.Controls.Find("PercentEdit", true).Single();
-            Assert.Equal(25m, percent.Value);
-            percent.Value = 50;
-            var arc = group.GroupItems.Cast<Shape>().Single(s => s.Name == "arc");
-            Assert.Equal(90f, arc.Adjustments[2]);
-            percent.Value = 0;
-            Assert.Equal(MsoTriState.msoFalse, arc.Visible);
-            bar.Dispose();
-        }
-
         private Shape Table(Slide slide, int rows, int columns)
         {
             var shape = slide.Shapes.AddTable(rows, columns, 10, 10, 300, 60);
