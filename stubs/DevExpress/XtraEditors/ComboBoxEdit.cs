@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class ComboBoxEdit : ComboBox
+    public class ComboBoxEdit : ComboBox, DevExpress.Utils.Win.IPopupControl
     {
         private readonly RepositoryItemComboBox properties;
         private bool syncing;
@@ -218,6 +218,21 @@ namespace DevExpress.XtraEditors
         {
             get { return base.SelectedIndex; }
             set { base.SelectedIndex = value >= -1 && value < Items.Count ? value : -1; }
+        }
+
+        /// <summary>Where the text goes: the client area left of the drop-down button.</summary>
+        protected DevExpress.XtraEditors.ViewInfo.TextEditViewInfo ViewInfo
+            => new DevExpress.XtraEditors.ViewInfo.TextEditViewInfo(properties) { Bounds = new System.Drawing.Rectangle(0, 0, Math.Max(0, ClientSize.Width - SystemInformation.VerticalScrollBarWidth), ClientSize.Height) };
+
+        private DevExpress.XtraEditors.Popup.PopupListBoxForm popupWindow;
+
+        public Form PopupWindow => popupWindow ?? (popupWindow = new DevExpress.XtraEditors.Popup.PopupListBoxForm(this));
+
+        /// <summary>A read-only box keeps its value: no typing, no list.</summary>
+        public bool ReadOnly
+        {
+            get => Properties.ReadOnly;
+            set { Properties.ReadOnly = value; Enabled = !value; }
         }
     }
 }

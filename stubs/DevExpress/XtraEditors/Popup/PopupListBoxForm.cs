@@ -14,5 +14,19 @@ namespace DevExpress.XtraEditors.Popup
         }
 
         public PopupListBox ListBox { get; }
+
+        private readonly ComboBox owner;
+
+        /// <summary>The drop-down window of this combo box; its width is the list's width.</summary>
+        public PopupListBoxForm(ComboBox owner) : this()
+        {
+            this.owner = owner;
+        }
+
+        protected override void OnSizeChanged(System.EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            if (owner != null) owner.DropDownWidth = System.Math.Max(1, Width);
+        }
     }
 }

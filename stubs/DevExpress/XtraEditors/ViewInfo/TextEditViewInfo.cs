@@ -24,5 +24,7 @@ namespace DevExpress.XtraEditors.ViewInfo
                 return CalcMaskBoxRect(Bounds, ref image);
             }
         }
+
+        public Rectangle GetTextBounds() => MaskBoxRect;
     }
 }

@@ -2,6 +2,7 @@ using telteZo.Helpers;
 using telteZo.Styles;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
 using System;
 using System.Linq;
 using System.Xml;
@@ -224,7 +225,7 @@ namespace telteZo.Modules.SmartElements.Elements
                 {
                     var win = PowerPointHelpers.PptApp.ActiveWindow;
                     var view = win.View;
-                    var slide = view.Slide;
+                    Slide slide = view.Slide;
 
                     slideShapes = slide.Shapes;
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(slide);

@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -54,6 +55,31 @@ namespace telteZo.Modules.SmartElements.Forms
         public bool IsTable { get; set; }
 
         #endregion
+
+        public SmartElementsBar()
+        {
+            InitializeComponent();
+            Style = StyleManager.GetStyle();
+            sizes = new float[] { 12, 16, 20, 24, 28, 32, 36, 48 };
+            zoomedHeight = UiHelpers.Zoom(30, Handle);
+            zoomedPadding = UiHelpers.Zoom(5, Handle);
+
+            ApplyTo = new DXMenuItem(resources.GetString("ApplyTo_Caption")) { Enabled = false };
+            ApplyToSelection = new DXMenuItem(resources.GetString("ApplyToSelection_Caption"), ApplyToSelection_Click);
+            ApplyToSlide = new DXMenuItem(resources.GetString("ApplyToSlide_Caption"), ApplyToSlide_Click);
+            ApplyToPresentation = new DXMenuItem(resources.GetString("ApplyToPresentation_Caption"), ApplyToPresentation_Click);
+            ApplyMenu = new DXPopupMenu();
+            ApplyMenu.Items.AddRange(new[] { ApplyTo, ApplyToSelection, ApplyToSlide, ApplyToPresentation });
+            StyleWarningButton.DropDownControl = ApplyMenu;
+
+            cmdbars = PowerPointHelpers.PptApp.CommandBars;
+            cmdbars.OnUpdate += Cmdbars_OnUpdate;
+        }
+
+        private void SmartElementsBar_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            cmdbars.OnUpdate -= Cmdbars_OnUpdate;
+        }
 
         #region Common Rendering
 
@@ -551,7 +577,8 @@ namespace telteZo.Modules.SmartElements.Forms
         protected override void Dispose(bool disposing)
         {
             // Handlers are removed before each monitor is disposed. Elements are disposed even
-            // when disposing is false.
+            // when disposing is false. A bar never shown gets no FormClosing, so it leaves OnUpdate here.
+            if (cmdbars != null) cmdbars.OnUpdate -= Cmdbars_OnUpdate;
             if (MdiClassMonitor != null)
             {
                 MdiClassMonitor.Scroll -= MdiClassMonitor_Scroll;
