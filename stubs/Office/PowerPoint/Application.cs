@@ -120,6 +120,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public event EApplication_SlideShowBeginEventHandler SlideShowBegin;
         public event EApplication_SlideShowEndEventHandler SlideShowEnd;
         public event EApplication_SlideSelectionChangedEventHandler SlideSelectionChanged;
+        public event EApplication_ColorSchemeChangedEventHandler ColorSchemeChanged;
 
         public void RaiseWindowSelectionChange(Selection sel)
         {

@@ -12,6 +12,20 @@ namespace telteZo.Modules.Ribbon
 {
     public class Ribbon : Module
     {
+        private static bool initialized;
+
+        /// <summary>
+        /// The first instance hooks the PowerPoint events that refresh the style and layout
+        /// controls; the handlers are static, so later instances hook nothing.
+        /// </summary>
+        public Ribbon()
+        {
+            if (initialized) return;
+            initialized = true;
+            PowerPointHelpers.PptApp.ColorSchemeChanged += PptApp_ColorSchemeChanged;
+            PowerPointHelpers.PptApp.SlideSelectionChanged += PptApp_SlideSelectionChanged;
+        }
+
         /// <summary>
         /// Only the layout image is re-queried here. Exceptions are logged so they do not reach
         /// PowerPoint's event dispatch.
