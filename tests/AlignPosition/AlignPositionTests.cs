@@ -156,5 +156,96 @@ namespace Tests.AlignPosition
             var lefts = slide.Shapes.Cast<Shape>().Where(x => x.Type == MsoShapeType.msoAutoShape).Select(x => x.Left).OrderBy(x => x);
             Assert.Equal(new[] { 50f, 160f, 270f }, lefts);
         }
+
+        private static T Find<T>(System.Windows.Forms.Control form, string name) where T : System.Windows.Forms.Control
+        {
+            return form.Controls.Find(name, true).OfType<T>().Single();
+        }
+
+        [Fact]
+        public void DockLeftPutsTheOthersAgainstTheMastersRightEdge()
+        {
+            var s = ABC();
+            host.Click("telteZo.AlignPosition.DockLeft-1");
+            Assert.Equal(new[] { 480f, 480f, 400f }, s.Select(x => x.Left));
+            Assert.Equal(new[] { 0f, 100f, 200f }, s.Select(x => x.Top));
+        }
+
+        [Fact]
+        public void SwitchObjectsSwapsTheCentresOnTheChosenAxis()
+        {
+            var s = Shapes(new float[] { 0, 0, 100, 50 }, new float[] { 200, 100, 50, 50 });
+            AddInHost.WhenFormOpens<SwitchObjects>(form =>
+            {
+                Find<CheckEdit>(form, "RadioCenter").Checked = true;
+                Find<CheckEdit>(form, "CheckY").Checked = false;
+                Find<SimpleButton>(form, "OkButton").PerformClick();
+            });
+            host.Click("telteZo.AlignPosition.SwitchObjects-1");
+            Assert.Equal(new[] { 175f, 0f, 25f, 100f }, new[] { s[0].Left, s[0].Top, s[1].Left, s[1].Top });
+        }
+
+        [Fact]
+        public void AlignInMatrixFillsTheRowsWithSpacing()
+        {
+            var s = Shapes(new float[] { 0, 0, 40, 20 }, new float[] { 300, 10, 60, 30 }, new float[] { 50, 200, 20, 20 }, new float[] { 400, 300, 40, 40 });
+            AddInHost.WhenFormOpens<AlignInMatrixForm>(form =>
+            {
+                Find<CheckEdit>(form, "RowsRadio").Checked = true;
+                Find<SpinEdit>(form, "RowsEdit").Value = 2;
+                Find<ComboBoxEdit>(form, "ColumnSpacingUnit").EditValue = "pt";
+                Find<SpinEdit>(form, "ColumnSpacingEdit").Value = 10;
+                Find<CheckButton>(form, "OriginTopLeft").Checked = true;
+                Find<SimpleButton>(form, "OkButton").PerformClick();
+            });
+            host.Click("telteZo.AlignPosition.AlignInMatrix-1");
+            // Columns 40 and 60 wide, rows 30 and 40 high.
+            Assert.Equal(new[] { 0f, 50f, 0f, 50f }, s.Select(x => x.Left));
+            Assert.Equal(new[] { 0f, 0f, 30f, 30f }, s.Select(x => x.Top));
+        }
+
+        [Fact]
+        public void AlignInTablePutsTheShapeIntoTheCornerOfItsCell()
+        {
+            var s = Shapes(new float[] { 350, 250, 20, 20 });
+            var table = slide.Shapes.AddTable(2, 2, 100, 100, 400, 200);
+            table.Select(MsoTriState.msoFalse);
+            AddInHost.WhenFormOpens<AlignInTableForm>(form =>
+            {
+                Find<CheckButton>(form, "AlignmentTopLeft").Checked = true;
+                Find<ComboBoxEdit>(form, "HorizontalMarginUnit").EditValue = "pt";
+                Find<SpinEdit>(form, "HorizontalMarginEdit").Value = 10;
+                Find<ComboBoxEdit>(form, "VerticalMarginUnit").EditValue = "pt";
+                Find<SpinEdit>(form, "VerticalMarginEdit").Value = 5;
+                Find<SimpleButton>(form, "OkButton").PerformClick();
+            });
+            host.Click("telteZo.AlignPosition.AlignInTable-1");
+            Assert.Equal(new[] { 310f, 205f }, new[] { s[0].Left, s[0].Top });
+        }
+
+        [Fact]
+        public void ArrangeCircularPutsTheShapesRoundATaggedGuide()
+        {
+            var s = Shapes(new float[] { 0, 0, 20, 20 }, new float[] { 100, 0, 20, 20 }, new float[] { 100, 100, 20, 20 }, new float[] { 0, 100, 20, 20 });
+            AddInHost.WhenFormOpens<ArrangeCircularForm>(form => Find<SimpleButton>(form, "OkButton").PerformClick());
+            Settings.Write("unitOfMeasurement", "cm");
+            try
+            {
+                host.Click("telteZo.AlignPosition.ArrangeCircular-1");
+            }
+            finally
+            {
+                Settings.Delete("unitOfMeasurement");
+            }
+            // Radius (120 - 20 * 2 / 3) / 2 pt, rounded to 1.9 cm = 53.86 pt, round the centre
+            // (60, 60); the first shape at the top.
+            Assert.Equal(new[] { 50f, 103.86f, 50f, -3.86f }, s.Select(x => (float)System.Math.Round(x.Left, 2)));
+            Assert.Equal(new[] { -3.86f, 50f, 103.86f, 50f }, s.Select(x => (float)System.Math.Round(x.Top, 2)));
+            Assert.Equal(new[] { 0f, 90f, 180f, 270f }, s.Select(x => x.Rotation));
+            var group = host.App.ActiveWindow.Selection.ShapeRange[1];
+            var guide = group.GroupItems.Cast<Shape>().Single(x => x.AutoShapeType == MsoAutoShapeType.msoShapeOval);
+            Assert.Equal(107.72f, guide.Width, 2);
+            Assert.Contains("clockwise=\"1\"", guide.Tags[ArrangeCircularForm.TAG_NAME]);
+        }
     }
 }
