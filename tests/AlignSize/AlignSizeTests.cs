@@ -101,6 +101,12 @@ namespace Tests.AlignSize
             Assert.Equal(MsoTriState.msoTrue, s[1].LockAspectRatio);
             host.Click("telteZo.AlignSize.LockAspectRatio-1");
             Assert.Equal(MsoTriState.msoFalse, s[0].LockAspectRatio);
+            // The button follows the selection.
+            var button = (telteZo.Controls.TaskPaneButton)telteZo.TaskPaneManager.GetCurrentTaskPane().Modules["AlignSize"].FindControl("LockAspectRatio");
+            Assert.False(button.Pressed);
+            s[1].LockAspectRatio = MsoTriState.msoTrue;
+            s[1].Select();
+            Assert.True(button.Pressed);
         }
     }
 }

@@ -94,5 +94,19 @@ namespace Tests.Indents
             Assert.Equal(MsoTriState.msoTrue, Paragraph(1).Bullet.UseTextColor);
             Assert.Equal(MsoTriState.msoTrue, Paragraph(2).Bullet.UseTextColor);
         }
+
+        [Fact]
+        public void SetDefaultIndentsEachParagraphAsItsLevelSays()
+        {
+            box.TextFrame2.TextRange.Font.Size = 20;
+            Paragraph(1).LeftIndent = 50;
+            Paragraph(2).IndentLevel = 2;
+            Paragraph(2).Bullet.Visible = MsoTriState.msoTrue;
+            Run("SetDefault", "simple");
+            Assert.Equal(0f, Paragraph(1).LeftIndent);
+            // The bullet level's first-line indent is one font size.
+            Assert.Equal(new[] { 20f, -20f }, new[] { Paragraph(2).LeftIndent, Paragraph(2).FirstLineIndent });
+            Assert.Equal(8226, Paragraph(2).Bullet.Character);
+        }
     }
 }

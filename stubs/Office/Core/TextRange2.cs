@@ -34,7 +34,8 @@ namespace Microsoft.Office.Core
 
         private List<int[]> Parts => Store.Split(start, length, unit);
 
-        public dynamic Parent => Store.Owner;
+        /// <summary>The text frame the range belongs to (its shape's, in a presentation).</summary>
+        public dynamic Parent => Store.Owner is Microsoft.Office.Interop.PowerPoint.Shape ? new Microsoft.Office.Interop.PowerPoint.TextFrame2(Store) : Store.Owner;
         public int Start => start + 1;
         public int Length => length;
         public int Count => unit == TextUnit.None ? 1 : Parts.Count;
