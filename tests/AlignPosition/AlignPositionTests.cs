@@ -88,6 +88,15 @@ namespace Tests.AlignPosition
         }
 
         [Fact]
+        public void SwapOfARowPutsTheShapesInTheOrderOfSelection()
+        {
+            // Selected C, A, B of the row A B C.
+            var s = Shapes(new float[] { 200, 0, 50, 50 }, new float[] { 0, 0, 50, 50 }, new float[] { 100, 0, 50, 50 });
+            host.Click("telteZo.AlignPosition.Swap-1");
+            Assert.Equal(new[] { 0f, 100f, 200f }, s.Select(x => x.Left));
+        }
+
+        [Fact]
         public void StackHorizontallyLinesThemUpBeforeTheMaster()
         {
             var s = Shapes(new float[] { 0, 0, 100, 50 }, new float[] { 300, 0, 100, 50 }, new float[] { 600, 0, 100, 50 });

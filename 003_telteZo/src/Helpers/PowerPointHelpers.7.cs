@@ -746,9 +746,8 @@ namespace telteZo.Helpers
 
         /// <summary>
         /// The selected shapes as a grid [row, column], rows found by their vertical centres. Null
-        /// when fewer than two shapes are selected or the rows have unequal lengths. With sort,
-        /// rows run top to bottom and columns left to right; otherwise both keep the selection
-        /// order. The caller releases the shapes.
+        /// when fewer than two shapes are selected or the rows have unequal lengths. Rows run top
+        /// to bottom and columns left to right, with or without sort. The caller releases the shapes.
         /// </summary>
         public static Shape[,] GetSelectedShapeMatrix(bool sort)
         {
@@ -783,10 +782,8 @@ namespace telteZo.Helpers
                     return null;
                 }
 
-                if (sort)
-                {
-                    rows = rows.OrderBy(r => r.Min(s => s.Top)).Select(r => r.OrderBy(s => s.Left).ToList()).ToList();
-                }
+                // Always in place order: Swap moves the shapes, in selection order, onto these places.
+                rows = rows.OrderBy(r => r.Min(s => s.Top)).Select(r => r.OrderBy(s => s.Left).ToList()).ToList();
 
                 Shape[,] matrix = new Shape[rows.Count, rows[0].Count];
                 for (int r = 0; r < rows.Count; r++)
