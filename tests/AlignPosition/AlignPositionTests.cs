@@ -255,6 +255,14 @@ namespace Tests.AlignPosition
             var guide = group.GroupItems.Cast<Shape>().Single(x => x.AutoShapeType == MsoAutoShapeType.msoShapeOval);
             Assert.Equal(107.72f, guide.Width, 2);
             Assert.Contains("clockwise=\"1\"", guide.Tags[ArrangeCircularForm.TAG_NAME]);
+            AddInHost.WhenFormOpens<ArrangeCircularForm>(form =>
+            {
+                Find<SpinEdit>(form, "OffsetEdit").Value = 90;
+                Find<SimpleButton>(form, "OkButton").PerformClick();
+            });
+            host.Click("telteZo.AlignPosition.ArrangeCircular-1");
+            // Opened again on the group, the guide's circle stays and the first shape moves a quarter on.
+            Assert.Equal(new[] { 103.86f, 50f, 90f }, new[] { (float)System.Math.Round(s[0].Left, 2), s[0].Top, s[0].Rotation });
         }
     }
 }
