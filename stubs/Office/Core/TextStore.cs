@@ -74,6 +74,7 @@ namespace Microsoft.Office.Core
         {
             int s = start, e = start + Math.Max(length, 0);
             while (s > 0 && !IsBreak(Text[s - 1])) s--;
+            if (e > start && e <= Text.Length && IsBreak(Text[e - 1])) return FormatsOf(s, e - s);
             while (e < Text.Length && !IsBreak(Text[e])) e++;
             if (e < Text.Length) e++;
             return FormatsOf(s, e - s);
