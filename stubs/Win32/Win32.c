@@ -114,6 +114,14 @@ void Win32Stub_RegisterWindow(intptr_t hwnd, const char *cls, const char *title)
         }
 }
 
+/* Host entry: a host window is gone; it is no longer found, nor in front. */
+void Win32Stub_UnregisterWindow(intptr_t hwnd)
+{
+    for (int i = 0; i < MAX_WINDOWS; i++)
+        if (hwnd && windows[i].hwnd == hwnd) windows[i].hwnd = 0;
+    if (foreground == hwnd) foreground = 0;
+}
+
 static int Find(intptr_t hwnd)
 {
     for (int i = 0; i < MAX_WINDOWS; i++)

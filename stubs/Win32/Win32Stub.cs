@@ -22,5 +22,9 @@ namespace Win32
         /// <summary>Makes a host window known to FindWindow, EnumWindows and GetClassName.</summary>
         [DllImport(Lib, EntryPoint = "Win32Stub_RegisterWindow")]
         public static extern void RegisterWindow(IntPtr hwnd, string className, string title);
+
+        /// <summary>A host window is gone: FindWindow no longer finds it and it is no longer in front.</summary>
+        [DllImport(Lib, EntryPoint = "Win32Stub_UnregisterWindow")]
+        public static extern void UnregisterWindow(IntPtr hwnd);
     }
 }

@@ -35,6 +35,8 @@ namespace Tests.SmartElements
             File.WriteAllText(Path.Combine(style, "SmartElements.xml"),
                 "<rendavo><smartelements>" +
                 "<smartelement id=\"HarveyBall\"><position left=\"100\" top=\"100\" width=\"24\" height=\"24\" alignment=\"1\"/></smartelement>" +
+                "<smartelement id=\"PercentBar\"><position left=\"100\" top=\"200\" width=\"200\" height=\"20\" alignment=\"1\"/>" +
+                "<elements><element name=\"background\"><fill foreColor=\"#FFFFFF\"/></element><element name=\"bar\"/></elements></smartelement>" +
                 "<smartelement id=\"NumberBall\"><position left=\"200\" top=\"100\" width=\"30\" height=\"30\" alignment=\"5\"/></smartelement>" +
                 "</smartelements></rendavo>");
             StyleManager.Initialize();
@@ -42,8 +44,6 @@ namespace Tests.SmartElements
 
         public void Dispose()
         {
-            // An empty selection closes the bar the module opened for the test's element.
-            host.App.ActiveWindow.Selection.Unselect();
             for (int i = 0; i < files.Length; i++)
             {
                 if (before[i] == null) File.Delete(files[i]); else File.WriteAllText(files[i], before[i]);
@@ -104,6 +104,38 @@ namespace Tests.SmartElements
             host.Click("telteZo.SmartElements.Map-1");
 
             Assert.Equal(before, slide.Shapes.Count);
+        }
+
+        [Fact]
+        public void SelectingAPercentBarOpensItsBarWhichSetsThePercent()
+        {
+            var slide = NewSlide();
+            host.Click("telteZo.SmartElements.PercentBar-1");
+            var group = slide.Shapes[slide.Shapes.Count];
+            int hwnd = host.App.HWND;
+            // PowerPoint's main window, a real window in front here: the bar opens only over it.
+            using (var window = new Form())
+            {
+                host.App.HWND = (int)window.Handle;
+                Win32.Win32Stub.RegisterWindow(window.Handle, "PPTFrameClass", "PowerPoint");
+                telteZo.Helpers.WindowHelpers.SetForegroundWindow(window.Handle);
+                try
+                {
+                    group.Select();
+                    var bar = System.Windows.Forms.Application.OpenForms.OfType<PercentBarSmartElementsBar>().Single(f => f.Visible);
+                    ((DevExpress.XtraEditors.SpinEdit)bar.Controls.Find("ValueEdit", true).Single()).Value = 30;
+
+                    var items = group.GroupItems.Cast<Shape>().ToDictionary(s => s.Name);
+                    Assert.Equal(items["foreground"].Width * 0.3f, items["bar"].Width, 3);
+                }
+                finally
+                {
+                    // An empty selection closes the bar.
+                    host.App.ActiveWindow.Selection.Unselect();
+                    host.App.HWND = hwnd;
+                    Win32.Win32Stub.UnregisterWindow(window.Handle);
+                }
+            }
         }
 
         /// <summary>
