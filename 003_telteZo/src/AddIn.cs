@@ -37,6 +37,16 @@ namespace telteZo
         // update check and sync; the language menu follows them.
         private static readonly string[] AddInButtons = { "ee_1001", "ee_1002", "ee_1003", "ee_1004", "ee_1005", "ee_1006", "ee_1007", "ee_1008" };
 
+        // Built-in commands the ribbon repurposes, so that modules may refuse them (timelines).
+        private static readonly string[] MsoCommands = { "ObjectsGroup", "ObjectsUngroup", "ObjectsRegroup" };
+
+        public delegate void MsoCommandEventHandler(object sender, string id, ref bool cancel);
+
+        /// <summary>
+        /// Raised before the host runs one of <see cref="MsoCommands"/>; a handler cancels it.
+        /// </summary>
+        public static event MsoCommandEventHandler MsoCommand;
+
         /// <summary>
         /// The Office application the add-in runs in.
         /// </summary>
@@ -135,7 +145,12 @@ namespace telteZo
         {
             var controls = AddInButtons.Select(id => $"<button id=\"{id}\" getLabel=\"GetLabel\" getImage=\"GetImage\" getSupertip=\"GetSupertip\" onAction=\"OnAction\"/>")
                 .Concat(new[] { $"<dynamicMenu id=\"{LANGUAGE}\" getLabel=\"GetLabel\" getImage=\"GetImage\" getContent=\"GetContent\"/>" });
-            return UiLayout.GetRibbonXml(controls);
+            return UiLayout.GetRibbonXml(controls, MsoCommands.Select(id => $"<command idMso=\"{id}\" onAction=\"OnMsoCommand\"/>"));
+        }
+
+        public void OnMsoCommand(IRibbonControl control, ref bool cancelDefault)
+        {
+            MsoCommand?.Invoke(control, control.Id, ref cancelDefault);
         }
 
         public void OnLoad(IRibbonUI ribbonUI)

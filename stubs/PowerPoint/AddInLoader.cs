@@ -83,5 +83,7 @@ namespace PowerPoint
             Array.Copy(call, args, Math.Min(args.Length, call.Length));
             return result;
         }
+
+        public Microsoft.Office.Interop.PowerPoint.Application App => app;
     }
 }

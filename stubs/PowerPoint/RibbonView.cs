@@ -1,5 +1,6 @@
 // Stand-in for PowerPoint's ribbon: shows the add-in's custom UI XML as tabs of buttons and menus whose callbacks
-// (onAction, getLabel, getEnabled, getVisible, getPressed, getImage, getContent, ...) reach the add-in by name.
+// (onAction, getLabel, getEnabled, getVisible, getPressed, getImage, getContent, ...) reach the add-in by name; the onAction of a
+// repurposed built-in command (customUI commands) runs before that command, which it may cancel.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -85,10 +86,20 @@ namespace PowerPoint
                 page.Controls.Add(flow);
                 TabPages.Add(page);
             }
+            var commands = root.Descendants().Where(x => x.Name.LocalName == "command" && A(x, "onAction") != null).ToDictionary(x => A(x, "idMso"));
+            loader.App.CommandBars.Repurposed = id => commands.TryGetValue(id, out var command) && Cancelled(command);
             string onLoad = A(root, "onLoad");
             if (onLoad != null)
                 run("onLoad", () => loader.Invoke(onLoad, new RibbonUI(this)), false);
             Refresh(null);
+        }
+
+        /// <summary>A repurposed built-in command: its onAction gets the control and cancelDefault, which it may set.</summary>
+        private bool Cancelled(XElement command)
+        {
+            var args = new object[] { ControlOf(command), false };
+            loader.Invoke(A(command, "onAction"), args);
+            return (bool)args[1];
         }
 
         private void Track(XElement e, Control c) => shown.Add(new KeyValuePair<XElement, Control>(e, c));

@@ -41,6 +41,18 @@ namespace Tests.Start
             Array custom = null;
             AddIn.OnConnection(App, ext_ConnectMode.ext_cm_Startup, null, ref custom);
             RibbonXml = AddIn.GetCustomUI("Microsoft.PowerPoint.Presentation");
+            // The ribbon's repurposed built-in commands: their callback runs first and may cancel them.
+            var commands = System.Xml.Linq.XElement.Parse(RibbonXml).Descendants().Where(x => x.Name.LocalName == "command").ToDictionary(x => (string)x.Attribute("idMso"), x => (string)x.Attribute("onAction"));
+            App.CommandBars.Repurposed = id =>
+            {
+                if (!commands.TryGetValue(id, out var callback))
+                {
+                    return false;
+                }
+                var args = new object[] { new RibbonControl(id, null, App.ActiveWindow), false };
+                typeof(AddIn).GetMethod(callback).Invoke(AddIn, args);
+                return (bool)args[1];
+            };
             AddIn.CTPFactoryAvailable(new TaskPaneFactory());
             AddIn.OnStartupComplete(ref custom);
             watchdog.Tick += (s, e) => CloseStrayDialogs();

@@ -147,6 +147,23 @@ namespace Tests.TimelineWizard
         }
 
         [Fact]
+        public void GroupingATimelineWithAnotherShapeIsRefused()
+        {
+            var slide = NewSlide();
+            var group = Create(slide);
+            Editor.Close();
+            var box = slide.Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
+            slide.Shapes.Range(new object[] { group.Name, box.Name }).Select();
+            int shapes = slide.Shapes.Count;
+            bool told = false;
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { told = true; form.DialogResult = DialogResult.OK; });
+            host.Click("telteZo.Native.ObjectsGroup-1");
+            Assert.True(told);
+            Assert.Equal(shapes, slide.Shapes.Count);
+            Assert.Contains(slide.Shapes.Cast<Shape>(), s => s.Name == "rendavo_timeline");
+        }
+
+        [Fact]
         public void AddRowAddsARowToThePlan()
         {
             var slide = NewSlide();
@@ -257,6 +274,41 @@ namespace Tests.TimelineWizard
 
             Assert.Equal(new[] { "2024-03-08", "2024-06-07" }, new[] { PlanSettings(slide).GetAttribute("start"), PlanSettings(slide).GetAttribute("end") });
             Assert.Equal(new[] { "2024-03-11", "2024-03-16" }, new[] { PlanItem(slide).GetAttribute("start"), PlanItem(slide).GetAttribute("end") });
+        }
+
+        [Fact]
+        public void WithTheHolidayServiceOutOfReachTheHolidaysStayAsTheyWere()
+        {
+            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "TL", "ProjectPlan.xml"), ProjectPlan.Xml.Replace("<holidays />", "<holidays><holiday date=\"2024-04-01\" name=\"Easter Monday\" /></holidays>"));
+            var slide = NewSlide();
+            Create(slide);
+            LetDialogsOpen();
+            string warning = null;
+            bool canLoad = true;
+            AddInHost.WhenFormOpens<telteZo.Modules.TimelineWizard.Settings.TimelineSettingsForm>(form =>
+            {
+                Field<DevExpress.XtraEditors.CheckEdit>(form, "ShowHolidays").Checked = true;
+                warning = Field<DevExpress.XtraEditors.LabelControl>(form, "HolidayWarning").Text;
+                canLoad = Field<DevExpress.XtraEditors.SimpleButton>(form, "LoadButton").Enabled;
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+            });
+            // The service's requests go through a proxy on this machine where nothing listens.
+            var proxy = System.Net.WebRequest.DefaultWebProxy;
+            System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("127.0.0.1", Tests.talraNex.TempFolder.FreePort());
+            try
+            {
+                ClickMenu("contextMenuColumns", "Calendar");
+            }
+            finally
+            {
+                System.Net.WebRequest.DefaultWebProxy = proxy;
+            }
+
+            Assert.Equal("PopulateCountry_Error", warning);
+            Assert.False(canLoad);
+            var holidays = (XmlElement)PlanSettings(slide).SelectSingleNode("calendar/holidays");
+            Assert.Equal("1", holidays.GetAttribute("shaded"));
+            Assert.Equal(new[] { "2024-04-01 Easter Monday" }, holidays.SelectNodes("holiday").Cast<XmlElement>().Select(h => h.GetAttribute("date") + " " + h.GetAttribute("name")));
         }
 
         [Fact]

@@ -73,12 +73,13 @@ namespace telteZo.Core
 
         /// <summary>
         /// The ribbon: one tab with a group per UI.xml group, then the add-in's own group.
-        /// Control ids are telteZo.Module.Id-n, so that <see cref="Command"/> parses them.
+        /// Control ids are telteZo.Module.Id-n, so that <see cref="Command"/> parses them; the
+        /// commands repurpose built-in commands.
         /// </summary>
-        public static string GetRibbonXml(IEnumerable<string> addInControls)
+        public static string GetRibbonXml(IEnumerable<string> addInControls, IEnumerable<string> commands)
         {
             var ribbon = new StringBuilder();
-            ribbon.Append("<customUI xmlns=\"http://schemas.microsoft.com/office/2009/07/customui\" onLoad=\"OnLoad\"><ribbon><tabs><tab id=\"ee_0001\" getLabel=\"GetLabel\">");
+            ribbon.Append("<customUI xmlns=\"http://schemas.microsoft.com/office/2009/07/customui\" onLoad=\"OnLoad\"><commands>" + string.Concat(commands) + "</commands><ribbon><tabs><tab id=\"ee_0001\" getLabel=\"GetLabel\">");
             var number = 0;
             foreach (var group in Groups)
             {

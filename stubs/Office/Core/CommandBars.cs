@@ -42,7 +42,8 @@ namespace Microsoft.Office.Core
         {
             if (!Commands.TryGetValue(idMso, out var action) || Disabled.Contains(idMso))
                 throw new System.Runtime.InteropServices.COMException("CommandBars.ExecuteMso : The command is not available: " + idMso);
-            action();
+            if (Repurposed?.Invoke(idMso) != true)
+                action();
         }
 
         public bool GetEnabledMso(string idMso) => Commands.ContainsKey(idMso) && !Disabled.Contains(idMso);
@@ -58,5 +59,8 @@ namespace Microsoft.Office.Core
         public string GetSupertipMso(string idMso) => GetLabelMso(idMso);
 
         public System.Drawing.Image GetImageMso(string idMso, int Width, int Height) => new System.Drawing.Bitmap(Width, Height);
+
+        /// <summary>Set by the host from the add-in's ribbon commands: called before a built-in command runs; true cancels it.</summary>
+        public Func<string, bool> Repurposed { get; set; }
     }
 }

@@ -51,6 +51,9 @@ namespace telteZo.Modules.TimelineWizard
             PptApp.PresentationOpen += PptApp_PresentationOpen;
             cmdbars = PptApp.CommandBars;
             cmdbars.OnUpdate += CommandBars_OnUpdate;
+            // Created for the ribbon and for each task pane; the refusal is shown once.
+            if (!initialized) AddIn.MsoCommand += AddIn_MsoCommandEventHandler;
+            initialized = true;
         }
 
         /// <summary>
