@@ -413,13 +413,13 @@ namespace Tests.TimelineWizard
         /// The pointer at a point of the slide (in points), with the editor's mouse handler for
         /// this kind of event (Move, Down, Up) getting it.
         /// </summary>
-        private void Mouse(string kind, float x, float y)
+        private void Mouse(string kind, float x, float y, MouseButtons button = MouseButtons.Left)
         {
             var window = host.App.ActiveWindow;
             var point = new System.Drawing.Point(window.PointsToScreenPixelsX(x), window.PointsToScreenPixelsY(y));
             Cursor.Position = point;
             typeof(TimelineForm).GetMethod("TimelineForm_Mouse" + kind, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(Editor, new object[] { Editor, new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+                .Invoke(Editor, new object[] { Editor, new MouseEventArgs(button, 1, point.X, point.Y, 0) });
         }
 
         [Fact]
@@ -457,6 +457,77 @@ namespace Tests.TimelineWizard
 
             Assert.Equal("1", PlanItem(slide).GetAttribute("palette"));
             Assert.Equal(ColorTranslator.ToOle(ColorTranslator.FromHtml("#ed7d31")), item.Shape.Fill.ForeColor.RGB);
+        }
+
+        /// <summary>
+        /// A press of a check entry of the context menu (row shade, line above or below).
+        /// </summary>
+        private static void Check(string item) => Run(Editor, "CheckBox" + item + "MenuItem_MouseDown", Field<ContextMenuStrip>(Editor, "contextMenu").Items[item == "RowShade" ? "RowShades" : item], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+
+        [Fact]
+        public void ARightClickedRowTakesAShadeInAPaletteColourAndALineAbove()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            var row = Editor.Timeline.Rows[1];
+            float x = Editor.Timeline.CalendarColumn.Left + 20, y = row.Top + row.Height / 2;
+            Mouse("Move", x, y);
+            Mouse("Down", x, y, MouseButtons.Right);
+            Check("RowShade");
+            Check("LineAbove");
+            var colours = (ToolStripMenuItem)Field<ContextMenuStrip>(Editor, "contextMenu").Items["RowColor"];
+            Run(Editor, "RowColorMenu_DropDownOpening", colours, EventArgs.Empty);
+            colours.DropDownItems.Cast<ToolStripItem>().Single(i => (i.Tag as TimelineColor)?.Value == "#dddddd").PerformClick();
+            Field<ContextMenuStrip>(Editor, "contextMenu").Close();
+
+            var planRow = (XmlElement)Plan(slide).SelectNodes("/rendavo/projectplan/rows/row")[1];
+            Assert.Equal(new[] { "1", "1", "0" }, new[] { planRow.GetAttribute("rowShade"), planRow.GetAttribute("lineAbove"), planRow.GetAttribute("shadespalette") });
+            Assert.Equal(ColorTranslator.ToOle(ColorTranslator.FromHtml("#dddddd")), row.Texts[ColumnType.Activity].Shape.Fill.ForeColor.RGB);
+        }
+
+        [Fact]
+        public void AnIntervalShadeIsInsertedAtTheClickedDayAndDeleted()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            ContextMenuAt(Editor.Timeline.Rows[0], new DateTime(2024, 3, 4));
+            ClickMenu("contextMenu", "InsertIntervalShades");
+            var shade = (XmlElement)Plan(slide).SelectSingleNode("/rendavo/projectplan/intervalshades/intervalshade");
+            Assert.Equal(new[] { "2024-03-04", "2024-03-09" }, new[] { shade.GetAttribute("start"), shade.GetAttribute("end") });
+
+            var shape = Editor.Timeline.Shades[0].Shape;
+            float x = shape.Left + shape.Width / 2, y = shape.Top + shape.Height / 2;
+            Mouse("Move", x, y);
+            Mouse("Down", x, y);
+            Mouse("Up", x, y);
+            LetDialogsOpen();
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => form.DialogResult = DialogResult.OK);
+            ClickMenu("contextMenu", "DeleteShades");
+            Assert.Empty(Editor.Timeline.Shades);
+            Assert.Null(Plan(slide).SelectSingleNode("/rendavo/projectplan/intervalshades/intervalshade"));
+        }
+
+        [Fact]
+        public void AMilestoneRepeatedEveryTwoWeeksIsDrawnUntilTheEnd()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            ContextMenuAt(Editor.Timeline.Rows[0], new DateTime(2024, 3, 4));
+            ((ToolStripMenuItem)Field<ContextMenuStrip>(Editor, "contextMenu").Items["InsertItem"]).DropDownItems[1].PerformClick();
+            var milestone = Editor.Timeline.Items.Single();
+            typeof(TimelineForm).GetField("selectedTimelineItem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Editor, milestone);
+            LetDialogsOpen();
+            AddInHost.WhenFormOpens<TimelineDynamicObjectPropertyForm>(form =>
+            {
+                Field<DevExpress.XtraEditors.SpinEdit>(form, "DaysEdit").EditValue = 2;
+                var periods = Field<DevExpress.XtraEditors.ComboBoxEdit>(form, "PeriodsEdit");
+                periods.EditValue = periods.Properties.Items.Cast<object>().Single(i => (PeriodType)i.GetType().GetProperty("PeriodType").GetValue(i) == PeriodType.Weeks);
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+            });
+            ClickMenu("contextMenu", "Property");
+
+            Assert.Equal(new[] { "03-18", "04-01", "04-15", "04-29", "05-13", "05-27" }, Editor.Timeline.Items.Where(i => i.Repeated).Select(i => i.Start.ToString("MM-dd")).OrderBy(d => d));
+            Assert.Equal("2", PlanItem(slide).GetAttribute("repeat"));
         }
     }
 }
