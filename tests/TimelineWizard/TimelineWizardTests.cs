@@ -155,10 +155,14 @@ namespace Tests.TimelineWizard
             var box = slide.Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
             slide.Shapes.Range(new object[] { group.Name, box.Name }).Select();
             int shapes = slide.Shapes.Count;
-            bool told = false;
-            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => { told = true; form.DialogResult = DialogResult.OK; });
+            string text = null;
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form =>
+            {
+                text = form.Controls.Find("TextLabel", true)[0].Text;
+                form.DialogResult = DialogResult.OK;
+            });
             host.Click("telteZo.Native.ObjectsGroup-1");
-            Assert.True(told);
+            Assert.Equal("GroupingNotSupported", text);
             Assert.Equal(shapes, slide.Shapes.Count);
             Assert.Contains(slide.Shapes.Cast<Shape>(), s => s.Name == "rendavo_timeline");
         }
