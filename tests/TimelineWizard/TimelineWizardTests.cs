@@ -147,6 +147,27 @@ namespace Tests.TimelineWizard
         }
 
         [Fact]
+        public void GroupingATimelineWithAnotherShapeIsRefused()
+        {
+            var slide = NewSlide();
+            var group = Create(slide);
+            Editor.Close();
+            var box = slide.Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
+            slide.Shapes.Range(new object[] { group.Name, box.Name }).Select();
+            int shapes = slide.Shapes.Count;
+            string text = null;
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form =>
+            {
+                text = form.Controls.Find("TextLabel", true)[0].Text;
+                form.DialogResult = DialogResult.OK;
+            });
+            host.Click("telteZo.Native.ObjectsGroup-1");
+            Assert.Equal("GroupingNotSupported", text);
+            Assert.Equal(shapes, slide.Shapes.Count);
+            Assert.Contains(slide.Shapes.Cast<Shape>(), s => s.Name == "rendavo_timeline");
+        }
+
+        [Fact]
         public void AddRowAddsARowToThePlan()
         {
             var slide = NewSlide();
@@ -260,6 +281,41 @@ namespace Tests.TimelineWizard
         }
 
         [Fact]
+        public void WithTheHolidayServiceOutOfReachTheHolidaysStayAsTheyWere()
+        {
+            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "TL", "ProjectPlan.xml"), ProjectPlan.Xml.Replace("<holidays />", "<holidays><holiday date=\"2024-04-01\" name=\"Easter Monday\" /></holidays>"));
+            var slide = NewSlide();
+            Create(slide);
+            LetDialogsOpen();
+            string warning = null;
+            bool canLoad = true;
+            AddInHost.WhenFormOpens<telteZo.Modules.TimelineWizard.Settings.TimelineSettingsForm>(form =>
+            {
+                Field<DevExpress.XtraEditors.CheckEdit>(form, "ShowHolidays").Checked = true;
+                warning = Field<DevExpress.XtraEditors.LabelControl>(form, "HolidayWarning").Text;
+                canLoad = Field<DevExpress.XtraEditors.SimpleButton>(form, "LoadButton").Enabled;
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+            });
+            // The service's requests go through a proxy on this machine where nothing listens.
+            var proxy = System.Net.WebRequest.DefaultWebProxy;
+            System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("127.0.0.1", Tests.talraNex.TempFolder.FreePort());
+            try
+            {
+                ClickMenu("contextMenuColumns", "Calendar");
+            }
+            finally
+            {
+                System.Net.WebRequest.DefaultWebProxy = proxy;
+            }
+
+            Assert.Equal("PopulateCountry_Error", warning);
+            Assert.False(canLoad);
+            var holidays = (XmlElement)PlanSettings(slide).SelectSingleNode("calendar/holidays");
+            Assert.Equal("1", holidays.GetAttribute("shaded"));
+            Assert.Equal(new[] { "2024-04-01 Easter Monday" }, holidays.SelectNodes("holiday").Cast<XmlElement>().Select(h => h.GetAttribute("date") + " " + h.GetAttribute("name")));
+        }
+
+        [Fact]
         public void AnExportedPlanImportedIntoAnotherTimelineAddsItsRowsAndItems()
         {
             InsertBar(NewSlide());
@@ -361,13 +417,13 @@ namespace Tests.TimelineWizard
         /// The pointer at a point of the slide (in points), with the editor's mouse handler for
         /// this kind of event (Move, Down, Up) getting it.
         /// </summary>
-        private void Mouse(string kind, float x, float y)
+        private void Mouse(string kind, float x, float y, MouseButtons button = MouseButtons.Left)
         {
             var window = host.App.ActiveWindow;
             var point = new System.Drawing.Point(window.PointsToScreenPixelsX(x), window.PointsToScreenPixelsY(y));
             Cursor.Position = point;
             typeof(TimelineForm).GetMethod("TimelineForm_Mouse" + kind, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(Editor, new object[] { Editor, new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+                .Invoke(Editor, new object[] { Editor, new MouseEventArgs(button, 1, point.X, point.Y, 0) });
         }
 
         [Fact]
@@ -405,6 +461,77 @@ namespace Tests.TimelineWizard
 
             Assert.Equal("1", PlanItem(slide).GetAttribute("palette"));
             Assert.Equal(ColorTranslator.ToOle(ColorTranslator.FromHtml("#ed7d31")), item.Shape.Fill.ForeColor.RGB);
+        }
+
+        /// <summary>
+        /// A press of a check entry of the context menu (row shade, line above or below).
+        /// </summary>
+        private static void Check(string item) => Run(Editor, "CheckBox" + item + "MenuItem_MouseDown", Field<ContextMenuStrip>(Editor, "contextMenu").Items[item == "RowShade" ? "RowShades" : item], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+
+        [Fact]
+        public void ARightClickedRowTakesAShadeInAPaletteColourAndALineAbove()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            var row = Editor.Timeline.Rows[1];
+            float x = Editor.Timeline.CalendarColumn.Left + 20, y = row.Top + row.Height / 2;
+            Mouse("Move", x, y);
+            Mouse("Down", x, y, MouseButtons.Right);
+            Check("RowShade");
+            Check("LineAbove");
+            var colours = (ToolStripMenuItem)Field<ContextMenuStrip>(Editor, "contextMenu").Items["RowColor"];
+            Run(Editor, "RowColorMenu_DropDownOpening", colours, EventArgs.Empty);
+            colours.DropDownItems.Cast<ToolStripItem>().Single(i => (i.Tag as TimelineColor)?.Value == "#dddddd").PerformClick();
+            Field<ContextMenuStrip>(Editor, "contextMenu").Close();
+
+            var planRow = (XmlElement)Plan(slide).SelectNodes("/rendavo/projectplan/rows/row")[1];
+            Assert.Equal(new[] { "1", "1", "0" }, new[] { planRow.GetAttribute("rowShade"), planRow.GetAttribute("lineAbove"), planRow.GetAttribute("shadespalette") });
+            Assert.Equal(ColorTranslator.ToOle(ColorTranslator.FromHtml("#dddddd")), row.Texts[ColumnType.Activity].Shape.Fill.ForeColor.RGB);
+        }
+
+        [Fact]
+        public void AnIntervalShadeIsInsertedAtTheClickedDayAndDeleted()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            ContextMenuAt(Editor.Timeline.Rows[0], new DateTime(2024, 3, 4));
+            ClickMenu("contextMenu", "InsertIntervalShades");
+            var shade = (XmlElement)Plan(slide).SelectSingleNode("/rendavo/projectplan/intervalshades/intervalshade");
+            Assert.Equal(new[] { "2024-03-04", "2024-03-09" }, new[] { shade.GetAttribute("start"), shade.GetAttribute("end") });
+
+            var shape = Editor.Timeline.Shades[0].Shape;
+            float x = shape.Left + shape.Width / 2, y = shape.Top + shape.Height / 2;
+            Mouse("Move", x, y);
+            Mouse("Down", x, y);
+            Mouse("Up", x, y);
+            LetDialogsOpen();
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form => form.DialogResult = DialogResult.OK);
+            ClickMenu("contextMenu", "DeleteShades");
+            Assert.Empty(Editor.Timeline.Shades);
+            Assert.Null(Plan(slide).SelectSingleNode("/rendavo/projectplan/intervalshades/intervalshade"));
+        }
+
+        [Fact]
+        public void AMilestoneRepeatedEveryTwoWeeksIsDrawnUntilTheEnd()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            ContextMenuAt(Editor.Timeline.Rows[0], new DateTime(2024, 3, 4));
+            ((ToolStripMenuItem)Field<ContextMenuStrip>(Editor, "contextMenu").Items["InsertItem"]).DropDownItems[1].PerformClick();
+            var milestone = Editor.Timeline.Items.Single();
+            typeof(TimelineForm).GetField("selectedTimelineItem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Editor, milestone);
+            LetDialogsOpen();
+            AddInHost.WhenFormOpens<TimelineDynamicObjectPropertyForm>(form =>
+            {
+                Field<DevExpress.XtraEditors.SpinEdit>(form, "DaysEdit").EditValue = 2;
+                var periods = Field<DevExpress.XtraEditors.ComboBoxEdit>(form, "PeriodsEdit");
+                periods.EditValue = periods.Properties.Items.Cast<object>().Single(i => (PeriodType)i.GetType().GetProperty("PeriodType").GetValue(i) == PeriodType.Weeks);
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "OkButton").PerformClick();
+            });
+            ClickMenu("contextMenu", "Property");
+
+            Assert.Equal(new[] { "03-18", "04-01", "04-15", "04-29", "05-13", "05-27" }, Editor.Timeline.Items.Where(i => i.Repeated).Select(i => i.Start.ToString("MM-dd")).OrderBy(d => d));
+            Assert.Equal("2", PlanItem(slide).GetAttribute("repeat"));
         }
     }
 }
