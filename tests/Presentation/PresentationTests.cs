@@ -306,6 +306,32 @@ namespace Tests.PresentationCommands
         }
 
         [Fact]
+        public void SavedDeckIsSelectedInTheFileManager()
+        {
+            var pres = host.App.Presentations.Add();
+            pres.SaveAs(Path.Combine(ProgramFolder.Root, "Shown.pptx"));
+            // A stand-in file manager first on the path records what it is asked to show.
+            var bin = Path.Combine(ProgramFolder.Root, "bin");
+            var log = Path.Combine(bin, "explorer.txt");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "explorer.exe"), $"#!/bin/sh\necho \"$@\" > \"{log}\"\n");
+            System.Diagnostics.Process.Start("chmod", $"+x \"{bin}/explorer.exe\"").WaitForExit();
+            var path = System.Environment.GetEnvironmentVariable("PATH");
+            System.Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                host.Click("telteZo.Presentation.FindInWindowsExplorer-1");
+                for (int i = 0; i < 50 && !File.Exists(log); i++)
+                    System.Threading.Thread.Sleep(100);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Equal("/select, " + pres.FullName, File.ReadAllText(log).Trim());
+        }
+
+        [Fact]
         public void GridSlideShowArrowsSkipHiddenSlides()
         {
             const int VK_LEFT = 0x25, VK_RIGHT = 0x27;

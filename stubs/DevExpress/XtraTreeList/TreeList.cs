@@ -147,7 +147,11 @@ namespace DevExpress.XtraTreeList
                 : h.Location == TreeViewHitTestLocations.StateImage ? HitInfoType.StateImage
                 : h.Location == TreeViewHitTestLocations.Image ? HitInfoType.SelectImage
                 : h.Location == TreeViewHitTestLocations.Label ? HitInfoType.Cell : HitInfoType.Row;
-            return new TreeListHitInfo(pt, node, type == HitInfoType.Cell ? Columns.FirstOrDefault(c => c.Visible) : null, type);
+            // The label shows the visible columns' texts side by side: the cell is the column whose text is under the point.
+            var shown = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+            int right = h.Node?.Bounds.Left ?? 0;
+            var column = type != HitInfoType.Cell ? null : shown.FirstOrDefault(c => pt.X < (right += TextRenderer.MeasureText(Convert.ToString(DisplayValue(node, c)) + "    ", Font).Width)) ?? shown.LastOrDefault();
+            return new TreeListHitInfo(pt, node, column, type);
         }
 
         public int GetNodeIndex(TreeListNode node) => node?.OwnerCollection?.IndexOf(node) ?? -1;
@@ -445,5 +449,12 @@ namespace DevExpress.XtraTreeList
 
         /// <summary>Creates the handle so the tree's layout exists before it is first shown.</summary>
         public void ForceInitialize() { CreateControl(); }
+
+        /// <summary>The value a cell shows (column: a column, its index or field name).</summary>
+        internal object DisplayValueOf(TreeListNode node, object column)
+        {
+            int i = IndexOfColumn(column);
+            return i >= 0 && i < Columns.Count ? DisplayValue(node, Columns[i]) : node.GetValue(column);
+        }
     }
 }

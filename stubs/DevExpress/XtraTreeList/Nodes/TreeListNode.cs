@@ -98,9 +98,10 @@ namespace DevExpress.XtraTreeList.Nodes
             TreeList.OnNodeValueChanged(this, TreeList.Columns.Count > i ? TreeList.Columns[i] : null, value, old);
         }
 
+        /// <summary>The text the cell shows: its value as the tree's GetNodeDisplayValue handlers give it.</summary>
         public string GetDisplayText(object column)
         {
-            return Convert.ToString(GetValue(column));
+            return TreeList == null ? Convert.ToString(GetValue(column)) : Convert.ToString(TreeList.DisplayValueOf(this, column));
         }
 
         public void Expand() { View.Expand(); }
