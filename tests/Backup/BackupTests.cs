@@ -1,15 +1,22 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Columns;
 using telteZo.Core;
 using telteZo.Modules.Backup;
 using Tests.Start;
 using Xunit;
+using Message = telteZo.Forms.Message;
 
 namespace Tests.Backup
 {
     /// <summary>
-    /// Automatic backups of the user folder: only the newest are kept.
+    /// Automatic backups of the user folder: only the newest are kept; one is restored from the
+    /// backups dialog.
     /// </summary>
     [Collection("AddIn")]
     public class BackupTests
@@ -23,6 +30,8 @@ namespace Tests.Backup
             // The backup folder of Program.xml, whatever an earlier test left in User.xml.
             Settings.Delete("autoBackupPath");
         }
+
+        private Exception failed;
 
         private static string MachineFolder => Path.Combine(ProgramFolder.Root, "Backup", Environment.MachineName + " [Windows]");
 
@@ -43,6 +52,72 @@ namespace Tests.Backup
             var kept = Directory.GetFiles(MachineFolder, "*.zip").Select(Path.GetFileName).OrderBy(n => n).ToArray();
             Assert.Equal(2, kept.Length);
             Assert.Equal("old2.zip", kept[1]);
+        }
+
+        [Fact]
+        public void ABackupIsRestoredIntoTheUserFolder()
+        {
+            host.App.Presentations.Add();
+            Directory.CreateDirectory(MachineFolder);
+            foreach (var old in Directory.GetFiles(MachineFolder))
+                File.Delete(old);
+            // The backup: the user folder as it is, plus one file more.
+            var zip = Path.Combine(MachineFolder, "restore.zip");
+            var staged = Path.Combine(ProgramFolder.Root, "Staged");
+            Directory.CreateDirectory(staged);
+            var user = Path.Combine(ProgramFolder.Root, "User");
+            foreach (var file in Directory.GetFiles(user, "*", SearchOption.AllDirectories))
+            {
+                var copy = Path.Combine(staged, file.Substring(user.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            File.WriteAllText(Path.Combine(staged, "Marker.txt"), "restored");
+            if (!File.Exists(Path.Combine(staged, "User.xml")))
+                File.WriteAllText(Path.Combine(staged, "User.xml"), "<rendavo/>");
+            ZipFile.CreateFromDirectory(staged, zip);
+            Directory.Delete(staged, true);
+            var before = Directory.GetDirectories(ProgramFolder.Root);
+            string done = null;
+            AddInHost.WhenFormOpens<AutoBackupForm>(form =>
+            {
+                AddInHost.WhenFormOpens<Message>(confirm =>
+                {
+                    AddInHost.WhenFormOpens<Message>(m =>
+                    {
+                        done = m.Controls.Find("TextLabel", true).OfType<LabelControl>().Single().Text;
+                        m.DialogResult = DialogResult.OK;
+                        form.Close();
+                    });
+                    confirm.DialogResult = DialogResult.Yes;
+                });
+                try
+                {
+                    var tree = form.Controls.Find("PreviousBackupsTree", true).OfType<TreeList>().Single();
+                    var path = (TreeListColumn)typeof(AutoBackupForm).GetField("PathColumn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                    tree.FocusedNode = tree.Nodes[0].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => ((string)n.GetValue(path)).EndsWith("restore.zip"));
+                    form.Controls.Find("RestoreBackupButton", true).OfType<SimpleButton>().Single().PerformClick();
+                }
+                catch (Exception ex)
+                {
+                    failed = ex;
+                    form.Close();
+                }
+            });
+            host.Click("telteZo.Backup.AutoBackup-1");
+            try
+            {
+                Assert.Null(failed);
+                Assert.Equal("RestoreBackup_Success", done);
+                Assert.Equal("restored", File.ReadAllText(Paths.User + "Marker.txt"));
+            }
+            finally
+            {
+                File.Delete(Paths.User + "Marker.txt");
+                foreach (var aside in Directory.GetDirectories(ProgramFolder.Root).Except(before))
+                    Directory.Delete(aside, true);
+                AddInHost.SetLicenseStatus(LicenseManager.Status.LicenseValid);
+            }
         }
     }
 }

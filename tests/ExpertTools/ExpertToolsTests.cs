@@ -14,7 +14,7 @@ namespace Tests.ExpertTools
 {
     /// <summary>
     /// The expert tools through ribbon clicks: texts replaced or deleted, black-and-white mode,
-    /// a shape sliced or multiplied.
+    /// a shape sliced or multiplied, a deck rebuilt on a template of its style.
     /// </summary>
     [Collection("AddIn")]
     public class ExpertToolsTests
@@ -198,6 +198,30 @@ namespace Tests.ExpertTools
             host.Click("telteZo.ExpertTools.SliceOrMultiplyShape-1");
             Assert.Equal("SliceOrMultiplyShape_InvalidSelection", info);
             Assert.Equal(count, slide.Shapes.Count);
+        }
+
+        [Fact]
+        public void AnInvalidMasterIsFixedByCopyingTheSlidesIntoTheTemplate()
+        {
+            var pres = TwoSlidesWithTexts();
+            var path = System.IO.Path.Combine(ProgramFolder.Root, "Invalid.pptx");
+            pres.Tags.Add("RENDAVO_STYLE_ID", "A");
+            pres.SaveAs(path);
+            using (new Tests.PresentationCommands.StyleFolder(host.App, "A"))
+            {
+                AddInHost.WhenFormOpens<FixInvalidMasterForm>(form =>
+                {
+                    Find<CheckEdit>(form, "CopySlidesRadio").Checked = true;
+                    Find<SimpleButton>(form, "OkButton").PerformClick();
+                }, form => form.Template != null);
+                host.Click("telteZo.ExpertTools.FixInvalidMaster-1");
+            }
+            var fixedDeck = host.App.Presentations.Cast<Presentation>().Last(p => p.FullName == path && p != pres);
+            Assert.Equal("A", fixedDeck.Tags["RENDAVO_STYLE_ID"]);
+            Assert.Equal(2, fixedDeck.Slides.Count);
+            Assert.Equal(2, Texts(fixedDeck).Count(t => t == "a"));
+            Assert.Contains(fixedDeck.Slides[1].Shapes.Cast<Shape>(), s => s.Name == "rendavoFixInvalidMaster");
+            Assert.Single(System.IO.Directory.GetFiles(ProgramFolder.Root, "Invalid_backup_*.pptx"));
         }
     }
 }

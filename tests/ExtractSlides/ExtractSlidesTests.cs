@@ -90,6 +90,26 @@ namespace Tests.ExtractSlides
         }
 
         [Fact]
+        public void TheDeckIsSavedAsPptxAndPdf()
+        {
+            NewDeck(3);
+            var folder = Path.Combine(ProgramFolder.Root, "Both");
+            SaveAs(folder, "Y.pptx", "PptxAndPdfRadio");
+            // The PDF is then shown by the shell, which can't open it here (Mono: access denied): the error report is closed.
+            AddInHost.WhenFormOpens<telteZo.Forms.ErrorReport>(form => form.Close());
+            host.Click("telteZo.ExtractSlides.SavePresentation-1");
+            Assert.Null(failed);
+
+            var copy = host.App.ActivePresentation;
+            Assert.Equal(Path.Combine(folder, "Y.pptx"), copy.FullName);
+            Assert.Equal(3, copy.Slides.Count);
+            using (var pdf = PdfReader.Open(Path.Combine(folder, "Y.pdf"), PdfDocumentOpenMode.Import))
+            {
+                Assert.Equal(3, pdf.PageCount);
+            }
+        }
+
+        [Fact]
         public void ProtectedPdfOnTheClipboardOpensOnlyWithItsPassword()
         {
             NewDeck(2);

@@ -190,8 +190,8 @@ namespace Tests.PresentationCommands
                 try
                 {
                     Directory.CreateDirectory(Paths.Templates);
-                    File.Copy(StyleFolder.Template("G"), Paths.Templates + "Q.pptx");
-                    File.WriteAllText(TemplatesXml, "<rendavo><styles><style id=\"Q\" name=\"Mine\" parentId=\"G\"><template name=\"Mine\" file=\"Q.pptx\"/></style></styles></rendavo>");
+                    File.Copy(StyleFolder.Template("G"), Paths.Templates + "Q1.pptx");
+                    File.WriteAllText(TemplatesXml, "<rendavo><styles><style id=\"Q\" name=\"Mine\" parentId=\"G\"><template name=\"Mine deck\" id=\"Q1\" file=\"Q1.pptx\"/></style></styles></rendavo>");
                     StyleManager.Initialize();
                     InDialog(form => NodeMenu(form, "Mine", "Edit_Caption"));
 

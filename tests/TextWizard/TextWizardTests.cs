@@ -7,11 +7,13 @@ using telteZo.Core;
 using telteZo.Modules.TextWizard;
 using Tests.Start;
 using Xunit;
+using Message = telteZo.Forms.Message;
 
 namespace Tests.TextWizard
 {
     /// <summary>
-    /// My Texts: the selected text saved as a snippet of a new set.
+    /// My Texts: the selected text saved as a snippet of a new set, entries renamed and deleted,
+    /// a snippet of the style pasted at the caret.
     /// </summary>
     [Collection("AddIn")]
     public class TextWizardTests
@@ -46,6 +48,39 @@ namespace Tests.TextWizard
             Assert.NotEmpty(snippet.GetAttribute("id"));
             Assert.Contains("N", snippet.Attributes.Cast<XmlAttribute>().Where(a => a.Name.StartsWith("name")).Select(a => a.Value));
             Assert.Contains("G", ((XmlElement)snippet.ParentNode).Attributes.Cast<XmlAttribute>().Where(a => a.Name.StartsWith("name")).Select(a => a.Value));
+        }
+
+        [Fact]
+        public void MyTextsEntriesAreRenamedAndDeleted()
+        {
+            host.App.Presentations.Add();
+            var file = telteZo.Modules.TextWizard.TextWizard.MyTextsXmlPath;
+            var kept = File.Exists(file) ? File.ReadAllText(file) : null;
+            File.WriteAllText(file, "<rendavo><set name=\"G\" id=\"g1\"><snippet name=\"A\" id=\"s1\">aaa</snippet><snippet name=\"B\" id=\"s2\">bbb</snippet></set></rendavo>");
+            try
+            {
+                AddInHost.WhenFormOpens<ManageMyTextsForm>(form =>
+                {
+                    var tree = form.Controls.Find("ElementList", true).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                    tree.FocusedNode = tree.Nodes[0].Nodes[1];
+                    AddInHost.WhenFormOpens<Message>(m => m.DialogResult = System.Windows.Forms.DialogResult.Yes);
+                    form.Controls.Find("DeleteButton", true).OfType<SimpleButton>().Single().PerformClick();
+                    tree.FocusedNode = tree.Nodes[0].Nodes[0];
+                    tree.FocusedNode.SetValue(0, "A2");
+                    form.Controls.Find("OkButton", true).OfType<SimpleButton>().Single().PerformClick();
+                });
+                host.Click("telteZo.TextWizard.ManageMyTexts-1");
+                var doc = new XmlDocument();
+                doc.Load(file);
+                var snippets = doc.SelectNodes("/rendavo/set/snippet").Cast<XmlElement>().ToArray();
+                Assert.Equal(new[] { "s1" }, snippets.Select(e => e.GetAttribute("id")));
+                Assert.Equal("aaa", snippets[0].InnerText);
+                Assert.Contains("A2", snippets[0].Attributes.Cast<XmlAttribute>().Where(a => a.Name.StartsWith("name")).Select(a => a.Value));
+            }
+            finally
+            {
+                if (kept == null) File.Delete(file); else File.WriteAllText(file, kept);
+            }
         }
 
         [Fact]

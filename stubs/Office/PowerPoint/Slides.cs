@@ -53,7 +53,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             int n = 0;
             for (int i = SlideStart; i <= SlideEnd; i++)
             {
-                var copy = other.Slides.Item(i).CopyTo(pres, Index + n);
+                // The slides go in after the slide at Index (0: at the start).
+                var copy = other.Slides.Item(i).CopyTo(pres, Index + n + 1);
                 n++;
             }
             return n;

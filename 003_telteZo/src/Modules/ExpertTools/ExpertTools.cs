@@ -67,7 +67,12 @@ namespace telteZo.Modules.ExpertTools
                 if (form.ShowDialog() != DialogResult.OK)
                     return;
                 if (form.Template != null)
+                {
+                    // The rebuild tells valid layouts by the style's designs, which are loaded on demand.
+                    if (form.Template.Style.Designs == null)
+                        form.Template.Style.LoadDesigns();
                     StyleManager.FixInvalidMaster(pres, form.Template);
+                }
                 else
                     StyleManager.DeleteMasters(form.SelectedMasterIndices);
             }
