@@ -22,7 +22,7 @@ namespace Tests.PresentationCommands
     /// <summary>
     /// The template library of the new-presentation dialog: the current deck added as a template,
     /// a user template renamed and deleted, a template made the default, a quick customization
-    /// edited again.
+    /// exported and edited again.
     /// </summary>
     [Collection("AddIn")]
     public class TemplateLibraryTests
@@ -178,6 +178,53 @@ namespace Tests.PresentationCommands
             }
         }
 
+        /// <summary>A style the quick customization made: "Mine" on the generic "G", its deck "Mine deck" among the user's templates.</summary>
+        private static void QuickCustomizedStyle()
+        {
+            Directory.CreateDirectory(Paths.Templates);
+            File.Copy(StyleFolder.Template("G"), Paths.Templates + "Q1.pptx");
+            File.WriteAllText(TemplatesXml, "<rendavo><styles><style id=\"Q\" name=\"Mine\" parentId=\"G\"><template name=\"Mine deck\" id=\"Q1\" file=\"Q1.pptx\"/></style></styles></rendavo>");
+            StyleManager.Initialize();
+        }
+
+        [Fact]
+        public void AQuickCustomizedStyleIsExportedWithItsDeck()
+        {
+            host.App.Presentations.Add();
+            var target = Path.Combine(ProgramFolder.Root, "Mine.rendavo");
+            using (new StyleFolder(host.App, "A", "G"))
+            {
+                try
+                {
+                    QuickCustomizedStyle();
+                    string message = null;
+                    InDialog(form =>
+                    {
+                        // The host's file dialog (Mono's own form) gets the file name and its save button.
+                        AddInHost.WhenFormOpens<Form>(dialog =>
+                        {
+                            var owner = dialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).Text = target;
+                            ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).PerformClick();
+                        }, dialog => dialog.GetType().Name == "DialogForm");
+                        Answer<Message>(m => { message = PresentationTests.Find<LabelControl>(m, "TextLabel").Text; m.DialogResult = DialogResult.OK; });
+                        NodeMenu(form, "Mine", "Export_Caption");
+                    });
+                    Assert.Equal("ExportStyle_Success", message);
+                    var unpacked = Path.Combine(ProgramFolder.Root, "Unpacked");
+                    System.IO.Compression.ZipFile.ExtractToDirectory(target, unpacked);
+                    Assert.Equal(new[] { "Q1.pptx", "Style.xml" }, Directory.GetFiles(unpacked).Select(Path.GetFileName).OrderBy(n => n));
+                    Assert.Contains("parentId=\"G\"", File.ReadAllText(Path.Combine(unpacked, "Style.xml")));
+                    Directory.Delete(unpacked, true);
+                }
+                finally
+                {
+                    Cleanup();
+                    StyleManager.Initialize();
+                }
+            }
+        }
+
         [Fact]
         public void AQuickCustomizationIsOpenedAgainForEditing()
         {
@@ -189,10 +236,7 @@ namespace Tests.PresentationCommands
                 host.App.HWND = (int)window.Handle;
                 try
                 {
-                    Directory.CreateDirectory(Paths.Templates);
-                    File.Copy(StyleFolder.Template("G"), Paths.Templates + "Q1.pptx");
-                    File.WriteAllText(TemplatesXml, "<rendavo><styles><style id=\"Q\" name=\"Mine\" parentId=\"G\"><template name=\"Mine deck\" id=\"Q1\" file=\"Q1.pptx\"/></style></styles></rendavo>");
-                    StyleManager.Initialize();
+                    QuickCustomizedStyle();
                     InDialog(form => NodeMenu(form, "Mine", "Edit_Caption"));
 
                     var wizard = System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Single();
