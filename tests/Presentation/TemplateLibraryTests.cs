@@ -75,7 +75,7 @@ namespace Tests.PresentationCommands
         private static void Name(string name) => Answer<GetTemplateName>(f =>
         {
             f.NameEdit.Text = name;
-            f.DialogResult = DialogResult.OK;
+            PresentationTests.Find<SimpleButton>(f, "OkButton").PerformClick();
         });
 
         private static void Cleanup()
