@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
@@ -9,7 +10,8 @@ using Xunit;
 namespace Tests.Review
 {
     /// <summary>
-    /// Review's jobs: page badges, finding the next comment and deleting all comments.
+    /// Review's jobs: page badges, finding the next comment, deleting all comments, and inserting
+    /// comments and stickers from the style's hidden element menu.
     /// </summary>
     [Collection("AddIn")]
     public class ReviewTests
@@ -94,6 +96,53 @@ namespace Tests.Review
             Assert.Equal(0, pres.Slides[1].Shapes.Count);
             Assert.Same(other, pres.Slides[2].Shapes[1]);
             Assert.Equal(1, pres.Slides[2].Shapes.Count);
+        }
+
+        /// <summary>The style's element file with one text box tagged as a comment or sticker.</summary>
+        private void Element(string id, string tag, string text)
+        {
+            var element = host.App.Presentations.Add();
+            var box = element.Slides.AddSlide(1, element.SlideMaster.CustomLayouts[4]).Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 20, 100, 30);
+            box.Name = id;
+            box.TextFrame.TextRange.Text = text;
+            box.Tags.Add(tag, text);
+            Directory.CreateDirectory(Path.Combine(TestStyle.Folder, "ElementWizard"));
+            element.SaveAs(Path.Combine(TestStyle.Folder, "ElementWizard", id + ".pptx"));
+            element.Close();
+        }
+
+        [Fact]
+        public void CommentsAndStickersComeFromTheHiddenElementMenu()
+        {
+            TestStyle.Install(host.App, ("ElementWizard.xml", System.Text.Encoding.UTF8.GetBytes(
+                "<rendavo><menu id=\"m\" hidden=\"1\" thumbs=\"0\"><item id=\"Comment1\" name=\"Note\"/><item id=\"StickerDraft\" name=\"Draft\"/><item id=\"StickerFinal\" name=\"Final\" replace=\"Draft\"/></menu></rendavo>")));
+            try
+            {
+                Element("Comment1", "RENDAVO_COMMENT", "Note");
+                Element("StickerDraft", "RENDAVO_STICKER", "Draft");
+                Element("StickerFinal", "RENDAVO_STICKER", "Final");
+                var pres = NewPresentation(1);
+                var shapes = pres.Slides[1].Shapes;
+                host.App.ActiveWindow.View.GotoSlide(1);
+
+                Assert.Contains("label=\"Draft\" tag=\"StickerDraft\"", host.AddIn.GetContent(new AddInHost.RibbonControl("telteZo.Review.InsertStickerMenu-1", "", null)));
+                host.Click("telteZo.Review.InsertComment-1");
+                var comment = shapes.Cast<Shape>().Single(s => s.Name == "Comment1");
+                var caret = host.App.ActiveWindow.Selection.TextRange2;
+                Assert.Equal(new[] { 5, 0 }, new[] { caret.Start, caret.Length });
+
+                host.Click("telteZo.Review.InsertSticker-1", "StickerDraft");
+                // The pane's menu of stickers.
+                var button = (telteZo.Controls.TaskPaneSplitButton)telteZo.TaskPaneManager.GetCurrentTaskPane().Modules["Review"].FindControl("InsertSticker");
+                button.DropMenu.Show();
+                button.DropMenu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Final").PerformClick();
+                button.DropMenu.Close();
+                Assert.Equal(new[] { "Comment1", "StickerFinal" }, shapes.Cast<Shape>().Select(s => s.Name));
+            }
+            finally
+            {
+                TestStyle.Remove();
+            }
         }
     }
 }

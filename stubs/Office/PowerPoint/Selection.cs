@@ -94,6 +94,9 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             get
             {
+                // One selected shape with a text frame gives all of its text.
+                if (Type == PpSelectionType.ppSelectionShapes && Shapes.Count == 1 && Shapes[0].HasTextFrame == MsoTriState.msoTrue)
+                    return Shapes[0].TextFrame2.TextRange;
                 if (Type != PpSelectionType.ppSelectionText)
                     throw new System.Runtime.InteropServices.COMException("Selection.TextRange2 : Invalid request.  Nothing appropriate is currently selected.");
                 return new TextRange2(TextShape.TextStore, TextStart, TextLength, TextUnit.None);

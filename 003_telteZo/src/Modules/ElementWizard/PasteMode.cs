@@ -2,7 +2,8 @@ namespace telteZo.Modules.ElementWizard
 {
     /// <summary>
     /// How an element is put into the presentation. Saved shapes carry pasteMode "0"
-    /// (PasteElement); the form remembers Auto and InsertSlide as an int setting.
+    /// (PasteElement); the form remembers Auto and InsertSlide as an int setting. Review's
+    /// stickers (Default) and comments (Unknown) go onto the current slide as PasteElement does.
     /// </summary>
     public enum PasteMode
     {
@@ -15,7 +16,7 @@ namespace telteZo.Modules.ElementWizard
         PasteOnSelectedSlides = 5,
         Auto = 6,
         AutoStyle = 7,
-        Default = 8,
-        Unknown = 9
+        Default = PasteElement,
+        Unknown = PasteElement
     }
 }
