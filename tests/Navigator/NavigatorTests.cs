@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Core;
@@ -8,7 +10,8 @@ using Xunit;
 namespace Tests.Navigator
 {
     /// <summary>
-    /// The Navigator's jobs: zoom steps, notes view, slide history, hidden shapes and the first
+    /// The Navigator's jobs: zoom steps, full screen, notes view, master shapes, slide numbers,
+    /// slide history, going to a slide or the next invalid layout, hidden shapes and the first
     /// slide number.
     /// </summary>
     [Collection("AddIn")]
@@ -118,6 +121,88 @@ namespace Tests.Navigator
             host.Click("telteZo.Navigator.SetFirstSlideNumber-1");
             Assert.Equal(0, pres.PageSetup.FirstSlideNumber);
             Assert.Equal(1, pres.Slides[2].SlideNumber);
+        }
+
+        [Fact]
+        public void FullScreenShowsThePaneOnlyUnderALowRibbon()
+        {
+            NewPresentation(1);
+            var pane = telteZo.TaskPaneManager.GetCurrentTaskPane().CustomTaskPane;
+            var bars = host.App.CommandBars;
+            bars["Status Bar"].Height = 20;
+            bars["Ribbon"].Height = 150;
+            host.Click("telteZo.Navigator.ToggleFullScreen-1");
+            Assert.False(pane.Visible);
+            bars["Ribbon"].Height = 60;
+            host.Click("telteZo.Navigator.ToggleFullScreen-1");
+            Assert.True(pane.Visible);
+            bars["Ribbon"].Height = bars["Status Bar"].Height = 100;
+        }
+
+        [Fact]
+        public void MasterShapesAreHiddenExceptLinesAndPageNumbers()
+        {
+            var pres = NewPresentation(1);
+            var shapes = pres.SlideMaster.Shapes;
+            var logo = shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
+            var line = shapes.AddLine(0, 20, 100, 20);
+            var number = shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 30, 20, 10);
+            number.TextFrame.TextRange.Text = "‹#›";
+            host.Click("telteZo.Navigator.ToggleMasterShapes-1");
+            Assert.Equal(new[] { MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoTrue }, new[] { logo.Visible, line.Visible, number.Visible });
+            Assert.Equal("1", logo.Tags["rendavo_hidden_master_shape"]);
+            host.Click("telteZo.Navigator.ToggleMasterShapes-1");
+            Assert.Equal(MsoTriState.msoTrue, logo.Visible);
+            Assert.Equal("", pres.Tags["rendavo_hidden_master_shapes"]);
+        }
+
+        [Fact]
+        public void SlideNumbersToggleOnTheMasterAndItsLayouts()
+        {
+            var pres = NewPresentation(1);
+            var onMaster = pres.SlideMaster.Shapes.AddPlaceholder(PpPlaceholderType.ppPlaceholderSlideNumber);
+            var onLayout = pres.SlideMaster.CustomLayouts[2].Shapes.AddPlaceholder(PpPlaceholderType.ppPlaceholderSlideNumber);
+            int shapesOnLayout1 = pres.SlideMaster.CustomLayouts[1].Shapes.Count;
+            host.Click("telteZo.Navigator.ToggleSlideNumbers-1");
+            Assert.Equal(new[] { MsoTriState.msoFalse, MsoTriState.msoFalse }, new[] { onMaster.Visible, onLayout.Visible });
+            host.Click("telteZo.Navigator.ToggleSlideNumbers-1");
+            Assert.Equal(new[] { MsoTriState.msoTrue, MsoTriState.msoTrue }, new[] { onMaster.Visible, onLayout.Visible });
+            // The probe placeholder on a layout without one is gone again.
+            Assert.Equal(shapesOnLayout1, pres.SlideMaster.CustomLayouts[1].Shapes.Count);
+        }
+
+        [Fact]
+        public void GoToSlideTakesTheNumberTypedInThePane()
+        {
+            var pres = NewPresentation(10);
+            pres.PageSetup.FirstSlideNumber = 0;
+            var edit = (telteZo.Controls.TaskPaneTextEdit)telteZo.TaskPaneManager.GetCurrentTaskPane().Modules["Navigator"].FindControl("GoToSlide");
+            int GoTo(string text)
+            {
+                edit.Text = text;
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(edit, new object[] { new KeyEventArgs(Keys.Return) });
+                return ((Slide)host.App.ActiveWindow.View.Slide).SlideIndex;
+            }
+            Assert.Equal(4, GoTo("3"));
+            Assert.Equal(10, GoTo("99"));
+            Assert.Equal(10, GoTo("abc"));
+            Assert.Equal(1, GoTo("-5"));
+        }
+
+        [Fact]
+        public void NextInvalidLayoutCyclesThroughTheMarkedShapes()
+        {
+            var pres = NewPresentation(3);
+            pres.Slides[1].Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Name = "rendavoInvalidLayout";
+            pres.Slides[2].Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Name = "rendavoInvalidLayout2";
+            pres.Slides[3].Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Name = "rendavoInvalidLayout";
+            var found = Enumerable.Range(0, 4).Select(_ =>
+            {
+                host.Click("telteZo.Navigator.GoToNextInvalidLayout-1");
+                return ((Slide)host.App.ActiveWindow.View.Slide).SlideIndex;
+            }).ToList();
+            Assert.Equal(new[] { 1, 3, 1, 3 }, found);
+            Assert.Equal("rendavoInvalidLayout", host.App.ActiveWindow.Selection.ShapeRange[1].Name);
         }
     }
 }

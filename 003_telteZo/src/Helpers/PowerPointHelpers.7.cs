@@ -728,16 +728,16 @@ namespace telteZo.Helpers
         /// <summary>
         /// Whether a text is a page number: digits, optionally (when allowDecorations) with a short
         /// word before them, dashes around them or a total after them ("Page 3", "- 3 -", "3/12",
-        /// "3 of 12").
+        /// "3 of 12"). A master or layout shows the number as "‹#›".
         /// </summary>
         public static bool IsPageNumber(string text, bool allowDecorations)
         {
             if (string.IsNullOrWhiteSpace(text)) return false;
             text = text.Trim();
-            if (Regex.IsMatch(text, @"^\d+$")) return true;
+            if (Regex.IsMatch(text, @"^(\d+|‹#›)$")) return true;
             if (!allowDecorations) return false;
 
-            return Regex.IsMatch(text, @"^(\p{L}{1,10}\.?\s*)?[-–]?\s*\d+\s*[-–]?(\s*(/|\p{L}{1,5})\s*\d+)?$");
+            return Regex.IsMatch(text, @"^(\p{L}{1,10}\.?\s*)?[-–]?\s*(\d+|‹#›)\s*[-–]?(\s*(/|\p{L}{1,5})\s*\d+)?$");
         }
 
         #endregion
