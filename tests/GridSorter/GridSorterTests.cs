@@ -15,7 +15,8 @@ using Xunit;
 namespace Tests.GridSorter
 {
     /// <summary>
-    /// The grid sorter: its cap on the number of slides, and reordering slides by dragging.
+    /// The grid sorter: its cap on the number of slides, reordering slides by dragging, the
+    /// picture export and the slide show started from it.
     /// </summary>
     [Collection("AddIn")]
     public class GridSorterTests
@@ -62,13 +63,12 @@ namespace Tests.GridSorter
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
         }
 
-        [Fact]
-        public void DraggingTheFirstSlideBehindTheLastReordersTheDeck()
+        /// <summary>Opens the sorter on the active deck and waits for its grid of thumbnails.</summary>
+        private GridSorterControl OpenSorter(out GridSorterForm sorterForm)
         {
-            var pres = NewPresentation(3);
             AddInHost.WhenFormOpens<telteZo.Styles.SelectStyleForm>(form => form.DialogResult = DialogResult.Cancel);
             host.Click("telteZo.GridSorter.ShowGridSorter-1");
-            var sorterForm = System.Windows.Forms.Application.OpenForms.OfType<GridSorterForm>().Single();
+            sorterForm = System.Windows.Forms.Application.OpenForms.OfType<GridSorterForm>().Single();
             var grid = (GridSorterControl)sorterForm.Controls.Find("GridSorter", true).Single();
             var watch = Stopwatch.StartNew();
             while (!grid.Visible && watch.Elapsed < TimeSpan.FromSeconds(20))
@@ -76,6 +76,14 @@ namespace Tests.GridSorter
                 System.Windows.Forms.Application.DoEvents();
             }
             Assert.True(grid.Visible);
+            return grid;
+        }
+
+        [Fact]
+        public void DraggingTheFirstSlideBehindTheLastReordersTheDeck()
+        {
+            var pres = NewPresentation(3);
+            var grid = OpenSorter(out var sorterForm);
 
             // Thumbnails of 240 x 135 in cells 260 wide: the first slide's centre, then the right
             // half of the third.
@@ -115,6 +123,47 @@ namespace Tests.GridSorter
             finally
             {
                 TestStyle.Remove();
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        [Fact]
+        public void TheSorterExportsItsGridAsAPictureAndStartsTheShow()
+        {
+            var pres = NewPresentation(3);
+            var grid = OpenSorter(out var sorterForm);
+            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            // The save dialog: the file name typed in and Save.
+            AddInHost.WhenFormOpens<Form>(form =>
+            {
+                All(form).OfType<ComboBox>().First(c => c.Text.EndsWith(".png")).Text = file;
+                ((Button)form.AcceptButton).PerformClick();
+            }, form => form.GetType().Name == "DialogForm");
+            sorterForm.Controls.Find("ExportButton", true).OfType<SimpleButton>().Single().PerformClick();
+            try
+            {
+                using (var picture = new System.Drawing.Bitmap(file))
+                {
+                    Assert.Equal(grid.AutoScrollMinSize, picture.Size);
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+
+            host.App.CommandBars.Commands["SlideShowFromBeginning"] = () => pres.SlideShowSettings.Run();
+            try
+            {
+                sorterForm.Controls.Find("GridSlideShowButton", true).OfType<SimpleButton>().Single().PerformClick();
+                Assert.True(sorterForm.IsDisposed);
+                Assert.Equal(1, pres.SlideShowWindow.View.CurrentShowPosition);
+                pres.SlideShowWindow.View.Exit();
+            }
+            finally
+            {
+                host.App.CommandBars.Commands.Remove("SlideShowFromBeginning");
             }
         }
     }
