@@ -128,7 +128,9 @@ namespace Tests.Review
                 Assert.Contains("label=\"Draft\" tag=\"StickerDraft\"", host.AddIn.GetContent(new AddInHost.RibbonControl("telteZo.Review.InsertStickerMenu-1", "", null)));
                 host.Click("telteZo.Review.InsertComment-1");
                 var comment = shapes.Cast<Shape>().Single(s => s.Name == "Comment1");
+                // The caret after the comment's text.
                 var caret = host.App.ActiveWindow.Selection.TextRange2;
+                Assert.Same(comment, host.App.ActiveWindow.Selection.ShapeRange[1]);
                 Assert.Equal(new[] { 5, 0 }, new[] { caret.Start, caret.Length });
 
                 host.Click("telteZo.Review.InsertSticker-1", "StickerDraft");
