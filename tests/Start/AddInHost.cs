@@ -137,6 +137,9 @@ namespace Tests.Start
         {
             public override void Before(MethodInfo methodUnderTest)
             {
+                // Mono's WinForms posts every synchronization-context call (a BackgroundWorker's completion, ...)
+                // to one control, made on the thread that first uses the context: the tests' thread, not one a test starts.
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(WindowsFormsSynchronizationContext).TypeHandle);
                 foreach (var timer in pending)
                 {
                     timer.Dispose();
