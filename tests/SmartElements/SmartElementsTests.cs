@@ -42,8 +42,6 @@ namespace Tests.SmartElements
 
         public void Dispose()
         {
-            // An empty selection closes the bar the module opened for the test's element.
-            host.App.ActiveWindow.Selection.Unselect();
             for (int i = 0; i < files.Length; i++)
             {
                 if (before[i] == null) File.Delete(files[i]); else File.WriteAllText(files[i], before[i]);
