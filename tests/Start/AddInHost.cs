@@ -125,6 +125,10 @@ namespace Tests.Start
         {
             public override void Before(MethodInfo methodUnderTest)
             {
+                // Mono's WindowsFormsSynchronizationContext sends every Post (await continuations) to the
+                // thread that made the process's first control; made here, that is the test thread, not
+                // the dialog thread of a test that ends (e.g. the sync dialog's).
+                _ = WindowsFormsSynchronizationContext.AutoInstall;
                 foreach (var timer in pending)
                 {
                     timer.Dispose();
