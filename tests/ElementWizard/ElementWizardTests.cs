@@ -173,5 +173,61 @@ namespace Tests.ElementWizard
             Assert.Contains(shapes, s => s.HasTextFrame == MsoTriState.msoTrue && s.TextFrame.TextRange.Text == "Star");
             handbook.Close();
         }
+
+        [Fact]
+        public void ATeamElementsLocationOnAFolderIsSetUpAndSynced()
+        {
+            // A template for network shares; the share is a local folder holding a folder with one
+            // presentation (files at the share's root are not elements).
+            var templates = Customization("TeamElements.xml");
+            File.WriteAllText(templates, "<rendavo><template id=\"T\" type=\"NetworkShare\"/></rendavo>");
+            var share = Path.Combine(ProgramFolder.Root, "TeamShare");
+            Directory.CreateDirectory(Path.Combine(share, "Folder"));
+            var deck = host.App.Presentations.Add();
+            deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]);
+            deck.SaveAs(Path.Combine(share, "Folder", "Deck.pptx"));
+            deck.Close();
+            NewSlide();
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                tree.FocusedNode = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.GetDisplayText(0) == "TeamElements_Label");
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "AddTeamElementsButton").PerformClick();
+            });
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.TeamElements.TeamElementsForm>(form =>
+            {
+                T Get<T>(string name) => (T)typeof(telteZo.Modules.ElementWizard.TeamElements.TeamElementsForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Get<DevExpress.XtraEditors.ComboBoxEdit>("ProviderEdit").SelectedIndex = 0;
+                Get<DevExpress.XtraEditors.TextEdit>("NameEdit").Text = "Team";
+                Get<DevExpress.XtraEditors.TextEdit>("LocationEdit").Text = ProgramFolder.Windows(share);
+                Get<DevExpress.XtraEditors.SimpleButton>("OkButton").PerformClick();
+            });
+            // The sync's message, then the wizard is closed.
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form =>
+            {
+                form.DialogResult = DialogResult.OK;
+                AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(wizard => wizard.Close());
+            });
+            var locations = telteZo.Modules.ElementWizard.TeamElements.TeamElementsCore.TeamElementsLocations;
+            try
+            {
+                host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+                var location = locations.Values.Single(l => l.Name == "Team");
+                // The location keeps the share's folder and its presentation, synced into the user folder.
+                Assert.Equal(ProgramFolder.Windows(share), location.Provider.Location);
+                Assert.True(location.LastSyncSuccess);
+                Assert.True(File.Exists(Path.Combine(location.TeamElementsUserPath.Replace('\\', '/'), "Folder", "Deck.pptx")));
+                Assert.NotNull(location.TeamElementsXml.SelectSingleNode("/teamelements/menu[@name='Folder']"));
+            }
+            finally
+            {
+                foreach (var location in locations.Values.Where(l => l.Name == "Team").ToList())
+                {
+                    telteZo.Modules.ElementWizard.TeamElements.TeamElementsCore.RemoveTeamElementsLocation(location);
+                }
+                File.Delete(templates);
+                Directory.Delete(share, true);
+            }
+        }
     }
 }
