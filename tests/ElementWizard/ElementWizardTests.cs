@@ -229,5 +229,76 @@ namespace Tests.ElementWizard
                 Directory.Delete(share, true);
             }
         }
+
+        private static void Click(Form form, string button) => Field<DevExpress.XtraEditors.SimpleButton>(form, button).PerformClick();
+
+        /// <summary>The next text input gets this text and OK.</summary>
+        private static void Input(string text) => AddInHost.WhenFormOpens<telteZo.Forms.TextInput>(input =>
+        {
+            ((DevExpress.XtraEditors.TextEdit)input.Controls.Find("InputEdit", true).Single()).Text = text;
+            ((DevExpress.XtraEditors.SimpleButton)input.Controls.Find("OkButton", true).Single()).PerformClick();
+        });
+
+        /// <summary>The next file dialog (the framework's own form) takes this file name and OK.</summary>
+        private static void ChooseFile(string path) => AddInHost.WhenFormOpens<Form>(dialog =>
+        {
+            dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            ((Button)dialog.AcceptButton).PerformClick();
+        }, dialog => dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+
+        [Fact]
+        public void MyElementsFoldersArePicturedRenamedExportedRemovedAndImported()
+        {
+            NewSlide();
+            var picture = Path.Combine(ProgramFolder.Root, "Pic.png");
+            using (var bitmap = new System.Drawing.Bitmap(40, 30))
+            {
+                bitmap.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            var zip = Path.Combine(ProgramFolder.Root, "Mine.zip");
+            var myElements = Paths.MyElementsXml;
+            var before = File.Exists(myElements) ? File.ReadAllText(myElements) : null;
+            string exported = null, removed = null;
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                var root = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.GetDisplayText(0) == "MyElements_Label");
+                tree.FocusedNode = root;
+                Input("Folder");
+                Click(form, "CreateFolderButton");
+                ChooseFile(picture);
+                Click(form, "AddPicturesButton");
+                tree.Focus();
+                Input("Pictures");
+                Click(form, "RenameButton");
+                ChooseFile(zip);
+                AddInHost.WhenFormOpens<telteZo.Forms.Message>(message => message.DialogResult = DialogResult.OK);
+                Click(form, "ExportButton");
+                exported = File.ReadAllText(myElements);
+                AddInHost.WhenFormOpens<telteZo.Forms.Message>(question => question.DialogResult = DialogResult.Yes);
+                Click(form, "RemoveButton");
+                removed = File.ReadAllText(myElements);
+                tree.FocusedNode = root;
+                ChooseFile(zip);
+                AddInHost.WhenFormOpens<telteZo.Forms.Message>(message => message.DialogResult = DialogResult.OK);
+                Click(form, "ImportButton");
+                form.Close();
+            });
+            try
+            {
+                host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+                // The folder held the picture under its new name; removed, it came back from the zip.
+                Assert.Contains("name=\"Pictures\"", exported);
+                Assert.DoesNotContain("Pictures", removed);
+                var element = (System.Xml.XmlElement)telteZo.Modules.ElementWizard.ElementWizard.GetMyElementsXml().SelectSingleNode("/rendavo/group[@name='Pictures']/element[@name='Pic']");
+                Assert.True(File.Exists(Path.Combine(Paths.MyElements, element.GetAttribute("file"))));
+                Assert.True(File.Exists(Path.Combine(Paths.MyElements, element.GetAttribute("thumb"))));
+            }
+            finally
+            {
+                if (before == null) File.Delete(myElements); else File.WriteAllText(myElements, before);
+                File.Delete(zip);
+            }
+        }
     }
 }

@@ -644,7 +644,7 @@ namespace telteZo.Modules.ElementWizard
             Alphaleonis.Win32.Filesystem.File.Copy(path, destFileName);
             using (Image thumbnailImage = ElementWizard.CreatePictureThumbnail(path))
             {
-              thumbnailImage?.Save(thumbnailPath, ImageFormat.Png);
+              if (thumbnailImage != null) using (var stream = System.IO.File.Create(thumbnailPath)) thumbnailImage.Save(stream, ImageFormat.Png); // GDI+ under Mono takes no Windows path
             }
             XmlElement child = this.xmlMyElements.CreateElement("element");
             child.SetAttribute("name", Path.GetFileNameWithoutExtension(path));
