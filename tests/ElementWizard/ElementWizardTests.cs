@@ -300,5 +300,68 @@ namespace Tests.ElementWizard
                 File.Delete(zip);
             }
         }
+
+        /// <summary>Next to the star, a picture P that goes on a slide's background or into the master.</summary>
+        private static void PictureElement(string pasteModes)
+        {
+            using (var bitmap = new System.Drawing.Bitmap(40, 30))
+            {
+                bitmap.Save(StyleFolder("ElementWizard/P.png"), System.Drawing.Imaging.ImageFormat.Png);
+            }
+            File.WriteAllText(StyleFolder("ElementWizard.xml"), "<rendavo><menu id=\"m\" name=\"Shapes\" source=\"ElementWizard\"><item id=\"E1\" name=\"Star\" pasteMode=\"PasteElement|InsertSlide\"/>" +
+                $"<item id=\"P\" name=\"Picture\" file=\"P.png\" pasteMode=\"{pasteModes}\"/></menu></rendavo>");
+        }
+
+        /// <summary>The wizard with this element of the menu "Shapes" checked, this paste mode chosen, and OK.</summary>
+        private void Insert(string element, string radio)
+        {
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                tree.FocusedNode = tree.Nodes[0].Nodes[0];
+                var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
+                gallery.SetItemCheck(gallery.GetAllItems().Single(i => i.Caption == element), true, false);
+                Field<DevExpress.XtraEditors.CheckEdit>(form, radio).Checked = true;
+                Click(form, "OkButton");
+            });
+            host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+        }
+
+        [Fact]
+        public void ThePasteModesPutTheElementOnTheSlideItsBackgroundOrTheMaster()
+        {
+            PictureElement("SlideBackground|ReplaceInMaster");
+            var slide = NewSlide();
+            var pres = (Presentation)slide.Parent;
+            Insert("Star", "PasteElementRadio");
+            Assert.Equal(1, pres.Slides.Count);
+            Assert.Contains(slide.Shapes.Cast<Shape>(), s => s.Name == "Star");
+            slide.Select();
+            Insert("Picture", "SlideBackgroundRadio");
+            Assert.Equal(MsoTriState.msoFalse, slide.FollowMasterBackground);
+            Assert.Equal(MsoFillType.msoFillPicture, slide.Background.Fill.Type);
+            Insert("Picture", "ReplaceInMasterRadio");
+            var logo = pres.SlideMaster.Shapes.Cast<Shape>().Single(s => s.Tags["RENDAVO_MASTERWIZARD"] == "P");
+            Assert.Equal(MsoShapeType.msoPicture, logo.Type);
+        }
+
+        [Fact]
+        public void APictureReplacesTheSelectedOneWhenChosenInTheImageOptions()
+        {
+            PictureElement("PasteElement");
+            var slide = NewSlide();
+            var old = slide.Shapes.AddPicture(StyleFolder("ElementWizard/Thumbs/E1.png"), MsoTriState.msoFalse, MsoTriState.msoTrue, 100, 120, 80, 60);
+            old.Select();
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ImageOptionsForm>(form =>
+            {
+                form.SelectedImageRadio.Checked = true;
+                ((DevExpress.XtraEditors.SimpleButton)form.Controls.Find("OkButton", true).Single()).PerformClick();
+            });
+            host.Click("telteZo.ElementWizard.PasteElement-1", "P;Picture");
+            // The new picture fills the old one's frame, which is gone.
+            var picture = slide.Shapes.Cast<Shape>().Single(s => s.Type == MsoShapeType.msoPicture);
+            Assert.NotEqual(old.Id, picture.Id);
+            Assert.Equal(new[] { 100f, 120f, 80f, 60f }, new[] { picture.Left, picture.Top, picture.Width, picture.Height });
+        }
     }
 }
