@@ -348,7 +348,7 @@ namespace Tests.ElementWizard
         [Fact]
         public void APictureReplacesTheSelectedOneWhenChosenInTheImageOptions()
         {
-            PictureElement("PasteElement");
+            PictureElement("0");
             var slide = NewSlide();
             var old = slide.Shapes.AddPicture(StyleFolder("ElementWizard/Thumbs/E1.png"), MsoTriState.msoFalse, MsoTriState.msoTrue, 100, 120, 80, 60);
             old.Select();
