@@ -363,5 +363,18 @@ namespace Tests.ElementWizard
             Assert.NotEqual(old.Id, picture.Id);
             Assert.Equal(new[] { 100f, 120f, 80f, 60f }, new[] { picture.Left, picture.Top, picture.Width, picture.Height });
         }
+
+        [Fact]
+        public void UpdateThumbsRedrawsTheThumbnailsOfTheStylesElements()
+        {
+            // E1's thumbnail is a blank 160 x 90 one; the picture P (40 x 30) has none yet.
+            PictureElement("4");
+            NewSlide();
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(question => question.DialogResult = DialogResult.OK);
+            host.Click("telteZo.Admin.UpdateThumbs-1");
+            // A slide's thumbnail is a sheet of its scalings side by side; a picture's, the largest.
+            Assert.Equal(new System.Drawing.Size(920, 180), telteZo.Helpers.ImageHelpers.GetPngSize(StyleFolder("ElementWizard/Thumbs/E1.png")));
+            Assert.Equal(new System.Drawing.Size(320, 180), telteZo.Helpers.ImageHelpers.GetPngSize(StyleFolder("ElementWizard/Thumbs/P.png")));
+        }
     }
 }

@@ -211,7 +211,7 @@ namespace telteZo.Modules.ElementWizard
 					}
 				}
 				else
-					img = Image.FromFile(file);
+					img = Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(file))); // GDI+ under Mono takes no Windows path
 				// The source image is always disposed, so CreateThumbnail must return an
 				// independent image.
 				return PowerPointHelpers.CreateThumbnail(img);

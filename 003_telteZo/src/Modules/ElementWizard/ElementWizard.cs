@@ -919,7 +919,7 @@ namespace telteZo.Modules.ElementWizard
                         {
                             if (thumb != null)
                             {
-                                thumb.Save(thumbPath, ImageFormat.Png);
+                                using (var stream = System.IO.File.Create(thumbPath)) thumb.Save(stream, ImageFormat.Png); // GDI+ under Mono takes no Windows path
                                 Alphaleonis.Win32.Filesystem.File.SetCreationTimeUtc(thumbPath, pptLastWriteTime);
                                 Alphaleonis.Win32.Filesystem.File.SetLastWriteTimeUtc(thumbPath, pptLastWriteTime);
                             }
