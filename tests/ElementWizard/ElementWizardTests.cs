@@ -174,19 +174,28 @@ namespace Tests.ElementWizard
             handbook.Close();
         }
 
-        [Fact]
-        public void ATeamElementsLocationOnAFolderIsSetUpAndSynced()
+        [Theory]
+        [InlineData("NetworkShare")]
+        [InlineData("SharePoint")]
+        [InlineData("OneDrive")]
+        public void ATeamElementsLocationIsSetUpAndSynced(string provider)
         {
-            // A template for network shares; the share is a local folder holding a folder with one
-            // presentation (files at the share's root are not elements).
+            // A template for the provider; the share (a local folder, or the library of the
+            // stand-in SharePoint site, or a OneDrive folder) holds a folder with one presentation
+            // (files at the share's root are not elements).
             var templates = Customization("TeamElements.xml");
-            File.WriteAllText(templates, "<rendavo><template id=\"T\" type=\"NetworkShare\"/></rendavo>");
+            File.WriteAllText(templates, $"<rendavo><template id=\"T\" type=\"{provider}\" authType=\"NTLM\"/></rendavo>");
             var share = Path.Combine(ProgramFolder.Root, "TeamShare");
-            Directory.CreateDirectory(Path.Combine(share, "Folder"));
+            var folder = provider == "SharePoint" ? Path.Combine(share, "Shared Documents", "Team") : share;
+            Directory.CreateDirectory(Path.Combine(folder, "Folder"));
             var deck = host.App.Presentations.Add();
             deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]);
-            deck.SaveAs(Path.Combine(share, "Folder", "Deck.pptx"));
+            deck.SaveAs(Path.Combine(folder, "Folder", "Deck.pptx"));
             deck.Close();
+            var site = new SharePointServer.SharePointServer(share, Tests.talraNex.TempFolder.FreePort(), "anna", "secret");
+            site.Start();
+            // A network share's path begins with '\\', a OneDrive folder's is a local one.
+            var address = provider == "SharePoint" ? site.Url + "Shared Documents/Team" : provider == "OneDrive" ? share : ProgramFolder.Windows(share);
             NewSlide();
             AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
             {
@@ -199,7 +208,9 @@ namespace Tests.ElementWizard
                 T Get<T>(string name) => (T)typeof(telteZo.Modules.ElementWizard.TeamElements.TeamElementsForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 Get<DevExpress.XtraEditors.ComboBoxEdit>("ProviderEdit").SelectedIndex = 0;
                 Get<DevExpress.XtraEditors.TextEdit>("NameEdit").Text = "Team";
-                Get<DevExpress.XtraEditors.TextEdit>("LocationEdit").Text = ProgramFolder.Windows(share);
+                Get<DevExpress.XtraEditors.TextEdit>("LocationEdit").Text = address;
+                Get<DevExpress.XtraEditors.TextEdit>("UserEdit").Text = "anna";
+                Get<DevExpress.XtraEditors.TextEdit>("PasswordEdit").Text = "secret";
                 Get<DevExpress.XtraEditors.SimpleButton>("OkButton").PerformClick();
             });
             // The sync's message, then the wizard is closed.
@@ -213,10 +224,12 @@ namespace Tests.ElementWizard
             {
                 host.Click("telteZo.ElementWizard.ShowElementWizard-1");
                 var location = locations.Values.Single(l => l.Name == "Team");
-                // The location keeps the share's folder and its presentation, synced into the user folder.
-                Assert.Equal(ProgramFolder.Windows(share), location.Provider.Location);
+                // The location keeps the share and its presentation, synced into the user folder
+                // (OneDrive syncs the folder itself: its elements stay there).
+                Assert.Equal(address, location.Provider.Location);
                 Assert.True(location.LastSyncSuccess);
-                Assert.True(File.Exists(Path.Combine(location.TeamElementsUserPath.Replace('\\', '/'), "Folder", "Deck.pptx")));
+                Assert.Equal(provider == "OneDrive", location.Provider.NoSync);
+                Assert.True(File.Exists(Path.Combine(location.TeamElementsPath.Replace('\\', '/'), "Folder", "Deck.pptx")));
                 Assert.NotNull(location.TeamElementsXml.SelectSingleNode("/teamelements/menu[@name='Folder']"));
             }
             finally
@@ -225,6 +238,7 @@ namespace Tests.ElementWizard
                 {
                     telteZo.Modules.ElementWizard.TeamElements.TeamElementsCore.RemoveTeamElementsLocation(location);
                 }
+                site.Dispose();
                 File.Delete(templates);
                 Directory.Delete(share, true);
             }

@@ -25,7 +25,8 @@ namespace talraNex.Helpers
         /// </summary>
         private static T AsyncToSyncWithTimeout<T>(Func<AsyncCallback, object, IAsyncResult> begin, Func<IAsyncResult, T> end, int millisecondsTimeout)
         {
-            var iar = begin(null, null);
+            // Begun off the caller's synchronization context: under Mono the request goes on there, and the wait below blocks it.
+            var iar = System.Threading.Tasks.Task.Run(() => begin(null, null)).GetAwaiter().GetResult();
             if (!iar.AsyncWaitHandle.WaitOne(millisecondsTimeout))
             {
                 var timeoutEx = new TimeoutException();
