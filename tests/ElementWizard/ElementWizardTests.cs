@@ -261,7 +261,7 @@ namespace Tests.ElementWizard
         }, dialog => dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
 
         [Fact]
-        public void MyElementsFoldersArePicturedRenamedExportedRemovedAndImported()
+        public void MyElementsFoldersArePicturedTaggedRenamedExportedRemovedAndImported()
         {
             NewSlide();
             var picture = Path.Combine(ProgramFolder.Root, "Pic.png");
@@ -282,6 +282,10 @@ namespace Tests.ElementWizard
                 Click(form, "CreateFolderButton");
                 ChooseFile(picture);
                 Click(form, "AddPicturesButton");
+                var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
+                gallery.ClickItem(gallery.GetAllItems().Single());
+                Field<DevExpress.XtraEditors.TextEdit>(form, "TagValuesEdit").Text = "red, round ;big";
+                form.ValidateChildren();
                 tree.Focus();
                 Input("Pictures");
                 Click(form, "RenameButton");
@@ -301,12 +305,13 @@ namespace Tests.ElementWizard
             try
             {
                 host.Click("telteZo.ElementWizard.ShowElementWizard-1");
-                // The folder held the picture under its new name; removed, it came back from the zip.
+                // The folder held the tagged picture under its new name; removed, it came back from the zip.
                 Assert.Contains("name=\"Pictures\"", exported);
                 Assert.DoesNotContain("Pictures", removed);
                 var element = (System.Xml.XmlElement)telteZo.Modules.ElementWizard.ElementWizard.GetMyElementsXml().SelectSingleNode("/rendavo/group[@name='Pictures']/element[@name='Pic']");
                 Assert.True(File.Exists(Path.Combine(Paths.MyElements, element.GetAttribute("file"))));
                 Assert.True(File.Exists(Path.Combine(Paths.MyElements, element.GetAttribute("thumb"))));
+                Assert.Equal("red; round; big", element.GetAttribute("tags"));
             }
             finally
             {
