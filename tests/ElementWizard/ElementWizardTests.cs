@@ -173,5 +173,227 @@ namespace Tests.ElementWizard
             Assert.Contains(shapes, s => s.HasTextFrame == MsoTriState.msoTrue && s.TextFrame.TextRange.Text == "Star");
             handbook.Close();
         }
+
+        [Theory]
+        [InlineData("NetworkShare")]
+        [InlineData("SharePoint")]
+        [InlineData("OneDrive")]
+        public void ATeamElementsLocationIsSetUpAndSynced(string provider)
+        {
+            // A template for the provider; the share (a local folder, or the library of the
+            // stand-in SharePoint site, or a OneDrive folder) holds a folder with one presentation
+            // (files at the share's root are not elements).
+            var templates = Customization("TeamElements.xml");
+            File.WriteAllText(templates, $"<rendavo><template id=\"T\" type=\"{provider}\" authType=\"NTLM\"/></rendavo>");
+            var share = Path.Combine(ProgramFolder.Root, "TeamShare");
+            var folder = provider == "SharePoint" ? Path.Combine(share, "Shared Documents", "Team") : share;
+            Directory.CreateDirectory(Path.Combine(folder, "Folder"));
+            var deck = host.App.Presentations.Add();
+            deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]);
+            deck.SaveAs(Path.Combine(folder, "Folder", "Deck.pptx"));
+            deck.Close();
+            var site = new SharePointServer.SharePointServer(share, Tests.talraNex.TempFolder.FreePort(), "anna", "secret");
+            site.Start();
+            // A network share's path begins with '\\', a OneDrive folder's is a local one.
+            var address = provider == "SharePoint" ? site.Url + "Shared Documents/Team" : provider == "OneDrive" ? share : ProgramFolder.Windows(share);
+            NewSlide();
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                tree.FocusedNode = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.GetDisplayText(0) == "TeamElements_Label");
+                Field<DevExpress.XtraEditors.SimpleButton>(form, "AddTeamElementsButton").PerformClick();
+            });
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.TeamElements.TeamElementsForm>(form =>
+            {
+                T Get<T>(string name) => (T)typeof(telteZo.Modules.ElementWizard.TeamElements.TeamElementsForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Get<DevExpress.XtraEditors.ComboBoxEdit>("ProviderEdit").SelectedIndex = 0;
+                Get<DevExpress.XtraEditors.TextEdit>("NameEdit").Text = "Team";
+                Get<DevExpress.XtraEditors.TextEdit>("LocationEdit").Text = address;
+                Get<DevExpress.XtraEditors.TextEdit>("UserEdit").Text = "anna";
+                Get<DevExpress.XtraEditors.TextEdit>("PasswordEdit").Text = "secret";
+                Get<DevExpress.XtraEditors.SimpleButton>("OkButton").PerformClick();
+            });
+            // The sync's message, then the wizard is closed.
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(form =>
+            {
+                form.DialogResult = DialogResult.OK;
+                AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(wizard => wizard.Close());
+            });
+            var locations = telteZo.Modules.ElementWizard.TeamElements.TeamElementsCore.TeamElementsLocations;
+            try
+            {
+                host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+                var location = locations.Values.Single(l => l.Name == "Team");
+                // The location keeps the share and its presentation, synced into the user folder
+                // (OneDrive syncs the folder itself: its elements stay there).
+                Assert.Equal(address, location.Provider.Location);
+                Assert.True(location.LastSyncSuccess);
+                Assert.Equal(provider == "OneDrive", location.Provider.NoSync);
+                Assert.True(File.Exists(Path.Combine(location.TeamElementsPath.Replace('\\', '/'), "Folder", "Deck.pptx")));
+                Assert.NotNull(location.TeamElementsXml.SelectSingleNode("/teamelements/menu[@name='Folder']"));
+            }
+            finally
+            {
+                foreach (var location in locations.Values.Where(l => l.Name == "Team").ToList())
+                {
+                    telteZo.Modules.ElementWizard.TeamElements.TeamElementsCore.RemoveTeamElementsLocation(location);
+                }
+                site.Dispose();
+                File.Delete(templates);
+                Directory.Delete(share, true);
+            }
+        }
+
+        private static void Click(Form form, string button) => Field<DevExpress.XtraEditors.SimpleButton>(form, button).PerformClick();
+
+        /// <summary>The next text input gets this text and OK.</summary>
+        private static void Input(string text) => AddInHost.WhenFormOpens<telteZo.Forms.TextInput>(input =>
+        {
+            ((DevExpress.XtraEditors.TextEdit)input.Controls.Find("InputEdit", true).Single()).Text = text;
+            ((DevExpress.XtraEditors.SimpleButton)input.Controls.Find("OkButton", true).Single()).PerformClick();
+        });
+
+        /// <summary>The next file dialog (the framework's own form) takes this file name and OK.</summary>
+        private static void ChooseFile(string path) => AddInHost.WhenFormOpens<Form>(dialog =>
+        {
+            dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            ((Button)dialog.AcceptButton).PerformClick();
+        }, dialog => dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+
+        [Fact]
+        public void MyElementsFoldersArePicturedTaggedRenamedExportedRemovedAndImported()
+        {
+            NewSlide();
+            var picture = Path.Combine(ProgramFolder.Root, "Pic.png");
+            using (var bitmap = new System.Drawing.Bitmap(40, 30))
+            {
+                bitmap.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            var zip = Path.Combine(ProgramFolder.Root, "Mine.zip");
+            var myElements = Paths.MyElementsXml;
+            var before = File.Exists(myElements) ? File.ReadAllText(myElements) : null;
+            string exported = null, removed = null;
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                var root = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.GetDisplayText(0) == "MyElements_Label");
+                tree.FocusedNode = root;
+                Input("Folder");
+                Click(form, "CreateFolderButton");
+                ChooseFile(picture);
+                Click(form, "AddPicturesButton");
+                var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
+                gallery.ClickItem(gallery.GetAllItems().Single());
+                Field<DevExpress.XtraEditors.TextEdit>(form, "TagValuesEdit").Text = "red, round ;big";
+                form.ValidateChildren();
+                tree.Focus();
+                Input("Pictures");
+                Click(form, "RenameButton");
+                ChooseFile(zip);
+                AddInHost.WhenFormOpens<telteZo.Forms.Message>(message => message.DialogResult = DialogResult.OK);
+                Click(form, "ExportButton");
+                exported = File.ReadAllText(myElements);
+                AddInHost.WhenFormOpens<telteZo.Forms.Message>(question => question.DialogResult = DialogResult.Yes);
+                Click(form, "RemoveButton");
+                removed = File.ReadAllText(myElements);
+                tree.FocusedNode = root;
+                ChooseFile(zip);
+                AddInHost.WhenFormOpens<telteZo.Forms.Message>(message => message.DialogResult = DialogResult.OK);
+                Click(form, "ImportButton");
+                form.Close();
+            });
+            try
+            {
+                host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+                // The folder held the tagged picture under its new name; removed, it came back from the zip.
+                Assert.Contains("name=\"Pictures\"", exported);
+                Assert.DoesNotContain("Pictures", removed);
+                var element = (System.Xml.XmlElement)telteZo.Modules.ElementWizard.ElementWizard.GetMyElementsXml().SelectSingleNode("/rendavo/group[@name='Pictures']/element[@name='Pic']");
+                Assert.True(File.Exists(Path.Combine(Paths.MyElements, element.GetAttribute("file"))));
+                Assert.True(File.Exists(Path.Combine(Paths.MyElements, element.GetAttribute("thumb"))));
+                Assert.Equal("red; round; big", element.GetAttribute("tags"));
+            }
+            finally
+            {
+                if (before == null) File.Delete(myElements); else File.WriteAllText(myElements, before);
+                File.Delete(zip);
+            }
+        }
+
+        /// <summary>Next to the star, a picture P that goes on a slide's background or into the master.</summary>
+        private static void PictureElement(string pasteModes)
+        {
+            using (var bitmap = new System.Drawing.Bitmap(40, 30))
+            {
+                bitmap.Save(StyleFolder("ElementWizard/P.png"), System.Drawing.Imaging.ImageFormat.Png);
+            }
+            File.WriteAllText(StyleFolder("ElementWizard.xml"), "<rendavo><menu id=\"m\" name=\"Shapes\" source=\"ElementWizard\"><item id=\"E1\" name=\"Star\" pasteMode=\"PasteElement|InsertSlide\"/>" +
+                $"<item id=\"P\" name=\"Picture\" file=\"P.png\" pasteMode=\"{pasteModes}\"/></menu></rendavo>");
+        }
+
+        /// <summary>The wizard with this element of the menu "Shapes" checked, this paste mode chosen, and OK.</summary>
+        private void Insert(string element, string radio)
+        {
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                tree.FocusedNode = tree.Nodes[0].Nodes[0];
+                var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
+                gallery.SetItemCheck(gallery.GetAllItems().Single(i => i.Caption == element), true, false);
+                Field<DevExpress.XtraEditors.CheckEdit>(form, radio).Checked = true;
+                Click(form, "OkButton");
+            });
+            host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+        }
+
+        [Fact]
+        public void ThePasteModesPutTheElementOnTheSlideItsBackgroundOrTheMaster()
+        {
+            PictureElement("SlideBackground|ReplaceInMaster");
+            var slide = NewSlide();
+            var pres = (Presentation)slide.Parent;
+            Insert("Star", "PasteElementRadio");
+            Assert.Equal(1, pres.Slides.Count);
+            Assert.Contains(slide.Shapes.Cast<Shape>(), s => s.Name == "Star");
+            slide.Select();
+            Insert("Picture", "SlideBackgroundRadio");
+            Assert.Equal(MsoTriState.msoFalse, slide.FollowMasterBackground);
+            Assert.Equal(MsoFillType.msoFillPicture, slide.Background.Fill.Type);
+            Insert("Picture", "ReplaceInMasterRadio");
+            var logo = pres.SlideMaster.Shapes.Cast<Shape>().Single(s => s.Tags["RENDAVO_MASTERWIZARD"] == "P");
+            Assert.Equal(MsoShapeType.msoPicture, logo.Type);
+        }
+
+        [Fact]
+        public void APictureReplacesTheSelectedOneWhenChosenInTheImageOptions()
+        {
+            PictureElement("0");
+            var slide = NewSlide();
+            var old = slide.Shapes.AddPicture(StyleFolder("ElementWizard/Thumbs/E1.png"), MsoTriState.msoFalse, MsoTriState.msoTrue, 100, 120, 80, 60);
+            old.Select();
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ImageOptionsForm>(form =>
+            {
+                form.SelectedImageRadio.Checked = true;
+                ((DevExpress.XtraEditors.SimpleButton)form.Controls.Find("OkButton", true).Single()).PerformClick();
+            });
+            host.Click("telteZo.ElementWizard.PasteElement-1", "P;Picture");
+            // The new picture fills the old one's frame, which is gone.
+            var picture = slide.Shapes.Cast<Shape>().Single(s => s.Type == MsoShapeType.msoPicture);
+            Assert.NotEqual(old.Id, picture.Id);
+            Assert.Equal(new[] { 100f, 120f, 80f, 60f }, new[] { picture.Left, picture.Top, picture.Width, picture.Height });
+        }
+
+        [Fact]
+        public void UpdateThumbsRedrawsTheThumbnailsOfTheStylesElements()
+        {
+            // E1's thumbnail is a blank 160 x 90 one; the picture P (40 x 30) has none yet.
+            PictureElement("4");
+            NewSlide();
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(question => question.DialogResult = DialogResult.OK);
+            host.Click("telteZo.Admin.UpdateThumbs-1");
+            // A slide's thumbnail is a sheet of its scalings side by side; a picture's, the largest.
+            Assert.Equal(new System.Drawing.Size(920, 180), telteZo.Helpers.ImageHelpers.GetPngSize(StyleFolder("ElementWizard/Thumbs/E1.png")));
+            Assert.Equal(new System.Drawing.Size(320, 180), telteZo.Helpers.ImageHelpers.GetPngSize(StyleFolder("ElementWizard/Thumbs/P.png")));
+        }
     }
 }
