@@ -74,9 +74,6 @@ namespace Tests.Sync
             var result = false;
             string progress = null;
             var messages = new List<string>();
-            // Under Mono every await in a form goes on on the thread that made the process's first
-            // control: that must be the runner's thread, not this short-lived one.
-            new Control().Dispose();
             var thread = new Thread(() =>
             {
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
