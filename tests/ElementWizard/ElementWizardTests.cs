@@ -320,6 +320,43 @@ namespace Tests.ElementWizard
             }
         }
 
+        [Fact]
+        public void APresentationAddedToMyElementsBecomesAFolderOfItsSlides()
+        {
+            NewSlide();
+            var deck = host.App.Presentations.Add();
+            deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]).Shapes.Title.TextFrame.TextRange.Text = "Intro";
+            deck.Slides.AddSlide(2, deck.SlideMaster.CustomLayouts[1]).Shapes.AddShape(MsoAutoShapeType.msoShapeOval, 1, 2, 3, 4);
+            var path = Path.Combine(ProgramFolder.Root, "Deck.pptx");
+            deck.SaveAs(path);
+            deck.Close();
+            var myElements = Paths.MyElementsXml;
+            var before = File.Exists(myElements) ? File.ReadAllText(myElements) : null;
+            AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
+            {
+                var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
+                tree.FocusedNode = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.GetDisplayText(0) == "MyElements_Label");
+                ChooseFile(path);
+                Click(form, "AddPresentationButton");
+                form.Close();
+            });
+            try
+            {
+                host.Click("telteZo.ElementWizard.ShowElementWizard-1");
+                // One element per slide, named by its title (the untitled one by the default name).
+                var elements = telteZo.Modules.ElementWizard.ElementWizard.GetMyElementsXml().SelectNodes("/rendavo/group[@name='Deck']/element").Cast<System.Xml.XmlElement>().ToList();
+                Assert.Equal(new[] { "Intro", "AddPresentation_DefaultName" }, elements.Select(e => e.GetAttribute("name")));
+                Assert.True(File.Exists(Path.Combine(Paths.MyElements, elements[0].GetAttribute("id") + ".png")));
+                var second = host.App.Presentations.Open(Path.Combine(Paths.MyElements, elements[1].GetAttribute("id") + ".pptx"));
+                Assert.Contains(second.Slides[1].Shapes.Cast<Shape>(), s => s.AutoShapeType == MsoAutoShapeType.msoShapeOval);
+                second.Close();
+            }
+            finally
+            {
+                if (before == null) File.Delete(myElements); else File.WriteAllText(myElements, before);
+            }
+        }
+
         /// <summary>Next to the star, a picture P that goes on a slide's background or into the master.</summary>
         private static void PictureElement(string pasteModes)
         {
