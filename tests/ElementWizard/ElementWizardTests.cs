@@ -321,7 +321,7 @@ namespace Tests.ElementWizard
         }
 
         [Fact]
-        public void APresentationAddedToMyElementsBecomesAFolderOfItsSlides()
+        public void APresentationBecomesAMyElementsFolderWhoseElementsDragIntoAnother()
         {
             NewSlide();
             var deck = host.App.Presentations.Add();
@@ -332,20 +332,40 @@ namespace Tests.ElementWizard
             deck.Close();
             var myElements = Paths.MyElementsXml;
             var before = File.Exists(myElements) ? File.ReadAllText(myElements) : null;
+            var effect = DragDropEffects.None;
             AddInHost.WhenFormOpens<telteZo.Modules.ElementWizard.ElementWizardForm>(form =>
             {
                 var tree = Field<DevExpress.XtraTreeList.TreeList>(form, "ElementsTree");
-                tree.FocusedNode = tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => n.GetDisplayText(0) == "MyElements_Label");
+                // A root or a folder of the tree (the tree is built anew after changes).
+                DevExpress.XtraTreeList.Nodes.TreeListNode Node(string name) => tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().SelectMany(n => n.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Prepend(n)).First(n => n.GetDisplayText(0) == name);
+                tree.FocusedNode = Node("MyElements_Label");
+                Input("First");
+                Click(form, "CreateFolderButton");
                 ChooseFile(path);
                 Click(form, "AddPresentationButton");
+                // The first slide's element dragged from the gallery onto the folder "First".
+                tree.FocusedNode = Node("Deck");
+                var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
+                gallery.SetItemCheck(gallery.GetAllItems().Single(i => i.Caption == "Intro"), true, false);
+                var row = tree.ViewInfo.RowsInfo[Node("First")].Bounds;
+                var at = tree.PointToScreen(new System.Drawing.Point(row.Left + row.Width / 2, row.Top + row.Height / 2));
+                var drag = new DragEventArgs(new DataObject(gallery.GetCheckedItems()), 1, at.X, at.Y, DragDropEffects.Move, DragDropEffects.None);
+                // The tree's drag events as the gallery's own drag (its checked items) raises them.
+                void Raise(string name) => typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { drag });
+                Raise("OnDragOver");
+                effect = drag.Effect;
+                AddInHost.WhenFormOpens<telteZo.Forms.Message>(question => question.DialogResult = DialogResult.Yes);
+                Raise("OnDragDrop");
                 form.Close();
             });
             try
             {
                 host.Click("telteZo.ElementWizard.ShowElementWizard-1");
-                // One element per slide, named by its title (the untitled one by the default name).
-                var elements = telteZo.Modules.ElementWizard.ElementWizard.GetMyElementsXml().SelectNodes("/rendavo/group[@name='Deck']/element").Cast<System.Xml.XmlElement>().ToList();
-                Assert.Equal(new[] { "Intro", "AddPresentation_DefaultName" }, elements.Select(e => e.GetAttribute("name")));
+                // One element per slide, named by its title (the untitled one by the default name);
+                // the first moved into "First".
+                Assert.Equal(DragDropEffects.Move, effect);
+                var elements = telteZo.Modules.ElementWizard.ElementWizard.GetMyElementsXml().SelectNodes("/rendavo/group[@name='First' or @name='Deck']/element").Cast<System.Xml.XmlElement>().ToList();
+                Assert.Equal(new[] { "First: Intro", "Deck: AddPresentation_DefaultName" }, elements.Select(e => ((System.Xml.XmlElement)e.ParentNode).GetAttribute("name") + ": " + e.GetAttribute("name")));
                 Assert.True(File.Exists(Path.Combine(Paths.MyElements, elements[0].GetAttribute("id") + ".png")));
                 var second = host.App.Presentations.Open(Path.Combine(Paths.MyElements, elements[1].GetAttribute("id") + ".pptx"));
                 Assert.Contains(second.Slides[1].Shapes.Cast<Shape>(), s => s.AutoShapeType == MsoAutoShapeType.msoShapeOval);
