@@ -446,6 +446,45 @@ namespace Tests.TimelineWizard
             Assert.Equal("2024-03-11", PlanSettings(slide).GetAttribute("start"));
         }
 
+        /// <summary>
+        /// Ctrl held as Mono's X11 driver records it: its keyboard's key state table (by virtual
+        /// key, 0x80 = down), which Control.ModifierKeys reads.
+        /// </summary>
+        private static byte[] KeyStates()
+        {
+            var keyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return Field<byte[]>(keyboard, "key_state_table");
+        }
+
+        [Fact]
+        public void ARowDraggedWithCtrlIsCopiedWithItsTextsAndItems()
+        {
+            var slide = NewSlide();
+            InsertBar(slide);
+            var rows = Editor.Timeline.Rows;
+            rows[0].Texts[ColumnType.Activity].Text = "Design";
+            float x = Editor.Timeline.CalendarColumn.Left + 60 * Editor.Timeline.DayWidth;
+            KeyStates()[0x11] = 0x80;
+            try
+            {
+                Mouse("Move", x, rows[0].Top + rows[0].Height / 2);
+                Mouse("Down", x, rows[0].Top + rows[0].Height / 2);
+                Mouse("Move", x, rows[2].Top + rows[2].Height / 2);
+                Mouse("Up", x, rows[2].Top + rows[2].Height / 2);
+            }
+            finally
+            {
+                KeyStates()[0x11] = 0;
+            }
+
+            var plan = Plan(slide);
+            Assert.Equal(4, PlanRows(slide));
+            var copied = plan.SelectNodes("/rendavo/projectplan/rows/row[text[@type='1']/@text='Design']/@id").Cast<XmlAttribute>().Select(a => a.Value).ToList();
+            Assert.Equal(2, copied.Count);
+            Assert.Equal(rows[0].Id, copied[0]);
+            Assert.Equal(copied, plan.SelectNodes("/rendavo/projectplan/items/item").Cast<XmlElement>().Where(i => i.GetAttribute("start") == "2024-03-04").Select(i => i.GetAttribute("rowId")));
+        }
+
         [Fact]
         public void TheColourMenuColoursTheClickedItemWithAPaletteColour()
         {
