@@ -168,38 +168,22 @@ namespace Tests.PresentationCommands
         public void QuickCustomizationWizardOffersTheGenericStyles()
         {
             host.App.Presentations.Add();
-            int hwnd = host.App.HWND;
-            // The wizard is owned by the host's main window, a real window here.
-            using (var window = new Form())
-            using (new StyleFolder(host.App, "A", "G"))
+            WithWizardOwner(host, () =>
             {
-                host.App.HWND = (int)window.Handle;
-                try
-                {
-                    host.Click("telteZo.Presentation.ShowQuickCustomizationWizard-1");
-                    var wizard = System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Single();
-                    Assert.True(wizard.Visible);
-                    var styles = (ComboBoxEdit)typeof(QuickCustomizationForm).GetField("StyleEdit", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(wizard);
-                    Assert.Equal(new[] { "Style G" }, styles.Properties.Items.Cast<Style>().Select(s => s.Name));
-                }
-                finally
-                {
-                    host.App.HWND = hwnd;
-                    foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().ToArray())
-                        form.Close();
-                }
-            }
+                host.Click("telteZo.Presentation.ShowQuickCustomizationWizard-1");
+                var wizard = System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().Single();
+                Assert.True(wizard.Visible);
+                var styles = (ComboBoxEdit)typeof(QuickCustomizationForm).GetField("StyleEdit", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(wizard);
+                Assert.Equal(new[] { "Style G" }, styles.Properties.Items.Cast<Style>().Select(s => s.Name));
+            });
         }
 
         [Fact]
         public void QuickCustomizationDeclinedForGoodIsNotOfferedAgain()
         {
             host.App.Presentations.Add();
-            int hwnd = host.App.HWND;
-            using (var window = new Form())
-            using (new StyleFolder(host.App, "A", "G"))
+            WithWizardOwner(host, () =>
             {
-                host.App.HWND = (int)window.Handle;
                 try
                 {
                     host.Click("telteZo.Presentation.ShowQuickCustomizationWizard-1");
@@ -217,12 +201,9 @@ namespace Tests.PresentationCommands
                 }
                 finally
                 {
-                    host.App.HWND = hwnd;
                     Settings.Delete("quickCustomizationDoNotAsk");
-                    foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().ToArray())
-                        form.Close();
                 }
-            }
+            });
         }
 
         [Fact]
@@ -231,11 +212,8 @@ namespace Tests.PresentationCommands
             var deck = host.App.Presentations.Add();
             deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]);
             deck.SaveAs(Path.Combine(ProgramFolder.Root, "Own.pptx"));
-            int hwnd = host.App.HWND;
-            using (var window = new Form())
-            using (new StyleFolder(host.App, "A", "G"))
+            WithWizardOwner(host, () =>
             {
-                host.App.HWND = (int)window.Handle;
                 try
                 {
                     host.Click("telteZo.Presentation.ShowQuickCustomizationWizard-1");
@@ -257,9 +235,30 @@ namespace Tests.PresentationCommands
                 }
                 finally
                 {
-                    host.App.HWND = hwnd;
                     Settings.Delete("quickCustomizationDoNotAsk");
                     File.Delete(Paths.User + "Templates.xml");
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs a test of the quick customization wizard in the customization of styles A and G; the
+        /// wizard is owned by the host's main window, a real window here. The wizard is closed after.
+        /// </summary>
+        internal static void WithWizardOwner(AddInHost host, System.Action test)
+        {
+            int hwnd = host.App.HWND;
+            using (var window = new Form())
+            using (new StyleFolder(host.App, "A", "G"))
+            {
+                host.App.HWND = (int)window.Handle;
+                try
+                {
+                    test();
+                }
+                finally
+                {
+                    host.App.HWND = hwnd;
                     foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().ToArray())
                         form.Close();
                 }

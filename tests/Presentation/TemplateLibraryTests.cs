@@ -229,11 +229,8 @@ namespace Tests.PresentationCommands
         public void AQuickCustomizationIsOpenedAgainForEditing()
         {
             host.App.Presentations.Add();
-            int hwnd = host.App.HWND;
-            using (var window = new Form())
-            using (new StyleFolder(host.App, "A", "G"))
+            PresentationTests.WithWizardOwner(host, () =>
             {
-                host.App.HWND = (int)window.Handle;
                 try
                 {
                     QuickCustomizedStyle();
@@ -245,13 +242,10 @@ namespace Tests.PresentationCommands
                 }
                 finally
                 {
-                    host.App.HWND = hwnd;
-                    foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<QuickCustomizationForm>().ToArray())
-                        form.Close();
                     Cleanup();
                     StyleManager.Initialize();
                 }
-            }
+            });
         }
     }
 }
