@@ -1,6 +1,7 @@
 // Stand-in for PowerPoint's ribbon: shows the add-in's custom UI XML as tabs of buttons and menus whose callbacks
 // (onAction, getLabel, getEnabled, getVisible, getPressed, getImage, getContent, ...) reach the add-in by name; the onAction of a
-// repurposed built-in command (customUI commands) runs before that command, which it may cancel.
+// repurposed built-in command (customUI commands) runs before that command, which it may cancel. The tabs of a contextual tab
+// set show, and their controls are queried, only while its object is selected (the chart tools: a chart).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -16,6 +17,7 @@ namespace PowerPoint
         private readonly Func<object> context;
         private readonly Action<string, Action, bool> run;
         private readonly List<KeyValuePair<XElement, Control>> shown = new List<KeyValuePair<XElement, Control>>();
+        private readonly Dictionary<TabPage, XElement> contextual = new Dictionary<TabPage, XElement>();
 
         /// <param name="run">Runs a callback for the host, which notes what it changed.</param>
         public RibbonView(AddInLoader loader, Func<object> context, Action<string, Action, bool> run)
@@ -25,6 +27,7 @@ namespace PowerPoint
             this.run = run;
             Dock = DockStyle.Top;
             Height = 120;
+            loader.App.WindowSelectionChange += sel => { if (IsHandleCreated) BeginInvoke((Action)ShowContextualTabs); };
         }
 
         private static string A(XElement e, string name) => (string)e.Attribute(name);
@@ -70,6 +73,7 @@ namespace PowerPoint
             var root = XElement.Parse(xml);
             TabPages.Clear();
             shown.Clear();
+            contextual.Clear();
             foreach (var tab in root.Descendants().Where(x => x.Name.LocalName == "tab"))
             {
                 var page = new TabPage(Label(tab)) { Tag = A(tab, "id") ?? A(tab, "idMso") };
@@ -84,7 +88,10 @@ namespace PowerPoint
                     Track(group, box);
                 }
                 page.Controls.Add(flow);
-                TabPages.Add(page);
+                if (tab.Parent.Name.LocalName == "tabSet")
+                    contextual.Add(page, tab.Parent);
+                else
+                    TabPages.Add(page);
             }
             var commands = root.Descendants().Where(x => x.Name.LocalName == "command" && A(x, "onAction") != null).ToDictionary(x => A(x, "idMso"));
             loader.App.CommandBars.Repurposed = id => commands.TryGetValue(id, out var command) && Cancelled(command);
@@ -100,6 +107,27 @@ namespace PowerPoint
             var args = new object[] { ControlOf(command), false };
             loader.Invoke(A(command, "onAction"), args);
             return (bool)args[1];
+        }
+
+        /// <summary>Whether the object of a contextual tab set is selected: for the chart tools, one chart.</summary>
+        private bool Selected(XElement tabSet)
+        {
+            var sel = (context() as Microsoft.Office.Interop.PowerPoint.DocumentWindow)?.Selection;
+            return A(tabSet, "idMso") == "TabSetChartTools" && sel?.Type == Microsoft.Office.Interop.PowerPoint.PpSelectionType.ppSelectionShapes
+                && sel.ShapeRange.Count == 1 && sel.ShapeRange.HasChart == Microsoft.Office.Core.MsoTriState.msoTrue;
+        }
+
+        /// <summary>After a selection change: a contextual tab shows while its object is selected; its controls are queried as it appears.</summary>
+        private void ShowContextualTabs()
+        {
+            foreach (var pair in contextual)
+                if (!Selected(pair.Value))
+                    TabPages.Remove(pair.Key);
+                else if (!TabPages.Contains(pair.Key))
+                {
+                    TabPages.Add(pair.Key);
+                    Refresh(null);
+                }
         }
 
         private void Track(XElement e, Control c) => shown.Add(new KeyValuePair<XElement, Control>(e, c));
@@ -243,7 +271,7 @@ namespace PowerPoint
             {
                 var e = pair.Key;
                 var c = pair.Value;
-                if (id != null && A(e, "id") != id)
+                if (id != null && A(e, "id") != id || e.Ancestors().Any(x => x.Name.LocalName == "tabSet" && !Selected(x)))
                     continue;
                 if (c is TextBox)
                     c.Text = Get(e, "getText", c.Text);
