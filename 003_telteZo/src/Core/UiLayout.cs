@@ -73,29 +73,38 @@ namespace telteZo.Core
 
         /// <summary>
         /// The ribbon: one tab with a group per UI.xml group, then the add-in's own group.
+        /// ChartWizard's groups go on a tab of the chart tools, which PowerPoint shows (and whose
+        /// controls it queries for the selected chart) only while a chart is selected.
         /// Control ids are telteZo.Module.Id-n, so that <see cref="Command"/> parses them; the
         /// commands repurpose built-in commands.
         /// </summary>
         public static string GetRibbonXml(IEnumerable<string> addInControls, IEnumerable<string> commands)
         {
             var ribbon = new StringBuilder();
+            var chartTools = new StringBuilder();
             ribbon.Append("<customUI xmlns=\"http://schemas.microsoft.com/office/2009/07/customui\" onLoad=\"OnLoad\"><commands>" + string.Concat(commands) + "</commands><ribbon><tabs><tab id=\"ee_0001\" getLabel=\"GetLabel\">");
             var number = 0;
             foreach (var group in Groups)
             {
-                ribbon.Append($"<group id=\"ee_group{++number}\" label=\"{SecurityElement.Escape(group.GetAttribute("module"))}\" getVisible=\"GetVisible\">");
+                var tab = group.GetAttribute("module") == "ChartWizard" ? chartTools : ribbon;
+                tab.Append($"<group id=\"ee_group{++number}\" label=\"{SecurityElement.Escape(group.GetAttribute("module"))}\" getVisible=\"GetVisible\">");
                 foreach (XmlElement element in group.ChildNodes.OfType<XmlElement>())
                 {
-                    AppendControl(ribbon, element);
+                    AppendControl(tab, element);
                 }
-                ribbon.Append("</group>");
+                tab.Append("</group>");
             }
             ribbon.Append("<group id=\"ee_group\" getLabel=\"GetLabel\">");
             foreach (var control in addInControls)
             {
                 ribbon.Append(control);
             }
-            ribbon.Append("</group></tab></tabs></ribbon></customUI>");
+            ribbon.Append("</group></tab></tabs>");
+            if (chartTools.Length > 0)
+            {
+                ribbon.Append($"<contextualTabs><tabSet idMso=\"TabSetChartTools\"><tab id=\"ee_0002\" label=\"ChartWizard\">{chartTools}</tab></tabSet></contextualTabs>");
+            }
+            ribbon.Append("</ribbon></customUI>");
             return ribbon.ToString();
         }
 
