@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
@@ -73,6 +76,56 @@ namespace Tests.ChartWizard
             Shape shape = chart.Parent;
             Assert.Equal(new[] { 10f, 20f, 300f, 200f }, new[] { shape.Left, shape.Top, shape.Width, shape.Height });
             Assert.Equal("p1", Tag(chart, "preset"));
+        }
+
+        [Fact]
+        public void HostsRibbonShowsTheChartToolsOnlyForAChartAndAppliesAPresetChosenThere()
+        {
+            var messages = new List<string>();
+            void Answer(telteZo.Forms.Message form)
+            {
+                messages.Add(form.Controls.Find("TextLabel", true)[0].Text);
+                form.DialogResult = DialogResult.OK;
+                AddInHost.WhenFormOpens<telteZo.Forms.Message>(Answer);
+            }
+            AddInHost.WhenFormOpens<telteZo.Forms.Message>(Answer);
+            var pres = host.App.Presentations.Add();
+            var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
+            var loader = new PowerPoint.AddInLoader(host.App);
+            loader.Load(typeof(telteZo.AddIn).Assembly.Location, "telteZo.AddIn");
+            var repurposed = host.App.CommandBars.Repurposed;
+            try
+            {
+                using (var form = new Form())
+                {
+                    var ribbon = new PowerPoint.RibbonView(loader, () => host.App.ActiveWindow, (what, action, quiet) => action?.Invoke());
+                    form.Controls.Add(ribbon);
+                    form.Show();
+                    ribbon.Load(loader.GetCustomUI());
+                    slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 10, 10, 50, 50).Select();
+                    System.Windows.Forms.Application.DoEvents();
+                    Assert.Equal(new[] { "ee_0001" }, ribbon.TabPages.Cast<TabPage>().Select(p => (string)p.Tag));
+
+                    var shape = slide.Shapes.AddChart2(-1, XlChartType.xlColumnClustered, 50, 50, 400, 300);
+                    shape.Select();
+                    System.Windows.Forms.Application.DoEvents();
+                    ribbon.SelectedTab = ribbon.TabPages.Cast<TabPage>().Single(p => (string)p.Tag == "ee_0002");
+                    IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+                    ((Button)All(ribbon.SelectedTab).Single(c => c.Text == "Presets_Label ▾")).PerformClick();
+                    var strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                    var menu = strips.Select(w => w.Target).OfType<ContextMenuStrip>().Single(m => m.Visible);
+                    ((ToolStripMenuItem)menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Sizes")).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Preset one").PerformClick();
+                    menu.Close();
+
+                    Assert.Equal(new[] { 10f, 20f, 300f, 200f }, new[] { shape.Left, shape.Top, shape.Width, shape.Height });
+                    Assert.Empty(messages);
+                }
+            }
+            finally
+            {
+                host.App.CommandBars.Repurposed = repurposed;
+                telteZo.Ribbon.RibbonManager.RibbonUI = null;
+            }
         }
 
         [Fact]
