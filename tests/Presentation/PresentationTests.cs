@@ -309,14 +309,11 @@ namespace Tests.PresentationCommands
         {
             var pres = host.App.Presentations.Add();
             pres.SaveAs(Path.Combine(ProgramFolder.Root, "Shown.pptx"));
-            // A stand-in file manager first on the path records what it is asked to show.
-            var bin = Path.Combine(ProgramFolder.Root, "bin");
-            var log = Path.Combine(bin, "explorer.txt");
-            Directory.CreateDirectory(bin);
-            File.WriteAllText(Path.Combine(bin, "explorer.exe"), $"#!/bin/sh\necho \"$@\" > \"{log}\"\n");
-            System.Diagnostics.Process.Start("chmod", $"+x \"{bin}/explorer.exe\"").WaitForExit();
-            var path = System.Environment.GetEnvironmentVariable("PATH");
-            System.Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            // The stand-in file manager (stubs/Windows, on the path from run-tests.sh) records what it is asked to show
+            // in its temp folder.
+            var log = Path.Combine(ProgramFolder.Root, "explorer.txt");
+            var temp = System.Environment.GetEnvironmentVariable("TMPDIR");
+            System.Environment.SetEnvironmentVariable("TMPDIR", ProgramFolder.Root);
             try
             {
                 host.Click("telteZo.Presentation.FindInWindowsExplorer-1");
@@ -325,7 +322,7 @@ namespace Tests.PresentationCommands
             }
             finally
             {
-                System.Environment.SetEnvironmentVariable("PATH", path);
+                System.Environment.SetEnvironmentVariable("TMPDIR", temp);
             }
             Assert.Equal("/select, " + pres.FullName, File.ReadAllText(log).Trim());
         }

@@ -20,16 +20,7 @@ namespace Tests.SmallParts
         {
             var info = new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe)}\" {arguments}") { UseShellExecute = false };
             info.EnvironmentVariables["TMPDIR"] = Temp + "/";
-            info.EnvironmentVariables["PATH"] = Bin + ":" + Environment.GetEnvironmentVariable("PATH");
             return Process.Start(info);
-        }
-
-        /// <summary>Puts a shell script named <paramref name="name"/> first on the child's PATH.</summary>
-        public void AddCommand(string name, string script)
-        {
-            var path = Path.Combine(Bin, name);
-            File.WriteAllText(path, "#!/bin/sh\n" + script + "\n");
-            Process.Start("chmod", $"+x \"{path}\"").WaitForExit();
         }
 
         public string ReadTemp(string name)

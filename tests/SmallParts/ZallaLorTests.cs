@@ -5,13 +5,15 @@ using Xunit;
 
 namespace Tests.SmallParts
 {
-    /// <summary>The updater runs the MSI named in %TEMP%/zallaLor.txt once PowerPoint has exited.</summary>
+    /// <summary>
+    /// The updater runs the MSI named in %TEMP%/zallaLor.txt once PowerPoint has exited: the stand-in msiexec
+    /// (stubs/Windows, on the path from run-tests.sh) records its arguments in %TEMP%/msiexec.txt.
+    /// </summary>
     public class ZallaLorTests
     {
         private static string RunUpdater(ExeRunner runner, string settings)
         {
             if (settings != null) File.WriteAllText(Path.Combine(runner.Temp, "zallaLor.txt"), settings);
-            runner.AddCommand("msiexec", $"echo \"$@\" > \"{runner.Temp}/msiexec.txt\"");
             var process = runner.Start("zallaLor.exe");
             Assert.True(process.WaitForExit(30000));
             return runner.ReadTemp("zallaLor_error_log.txt");
@@ -36,7 +38,6 @@ namespace Tests.SmallParts
             {
                 var msi = Path.Combine(runner.Temp, "update 1.msi");
                 File.WriteAllText(Path.Combine(runner.Temp, "zallaLor.txt"), msi);
-                runner.AddCommand("msiexec", $"echo \"$@\" > \"{runner.Temp}/msiexec.txt\"");
                 var powerPoint = Path.Combine(runner.Bin, "POWERPNT");
                 File.Copy("/bin/sleep", powerPoint);
                 Process.Start("chmod", $"+x \"{powerPoint}\"").WaitForExit();
