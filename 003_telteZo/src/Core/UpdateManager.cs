@@ -20,8 +20,9 @@ namespace telteZo.Core
         /// <summary>
         /// Computed once when the class is first used, so changes made to tempPath after that point
         /// are not picked up.
+        /// The updater reads its settings file from the system's temp folder.
         /// </summary>
-        public static string SettingsPath = Paths.Temp + UpdaterName + ".txt";
+        public static string SettingsPath = Path.GetTempPath() + UpdaterName + ".txt";
         public static string UpdaterPath = Paths.Program + UpdaterName + ".exe";
         public static string TempFolder = Paths.Temp + UpdaterName + "\\";
 
