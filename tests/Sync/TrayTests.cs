@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -108,10 +109,9 @@ namespace Tests.Sync
         }
 
         [Fact]
-        public void SyncDialogStartsTheSyncAndReportsSuccess()
+        public void SyncDialogStartsTheTrayProgramAndReportsSuccess()
         {
             fixture.Reset(new[] { "Styles.xml" }, new[] { SyncFixture.LastSync });
-            var tray = fixture.StartTray();
             try
             {
                 var (result, _, messages) = RunDialog(() => SyncManager.Sync(), null);
@@ -122,9 +122,18 @@ namespace Tests.Sync
             }
             finally
             {
-                tray.Kill();
-                tray.WaitForExit();
+                // Under Mono the tray program that the add-in started runs as mono with its exe as argument.
+                foreach (var tray in Process.GetProcesses().Where(p => CommandLine(p).Contains(SyncManager.SyncExePath)))
+                {
+                    tray.Kill();
+                    tray.WaitForExit();
+                }
             }
+        }
+
+        private static string CommandLine(Process process)
+        {
+            try { return File.ReadAllText($"/proc/{process.Id}/cmdline"); } catch (IOException) { return ""; }
         }
 
         [Fact]
