@@ -55,14 +55,28 @@ namespace Tests.Start
         }
 
         [Fact]
-        public void ActivationRefusedByTheLicenceServerLeavesOnlyTheActivationEntry()
+        public void ActivationShowsTheLicenceStatusAndARefusalLeavesOnlyTheActivationEntry()
         {
-            AddInHost.SetLicenseStatus(LicenseManager.Status.NewInstallation);
+            var before = LicenseManager.LicenseStatus;
             host.App.Presentations.Add();
+            // The dialog opens in each licence status with that status's own text.
+            foreach (var status in new[] { LicenseManager.Status.TrialInstallation, LicenseManager.Status.LicenseValid, LicenseManager.Status.LicenseExpired, LicenseManager.Status.Outdated })
+            {
+                AddInHost.SetLicenseStatus(status);
+                string shown = null;
+                AddInHost.WhenFormOpens<Activation>(form =>
+                {
+                    shown = Find<DevExpress.XtraEditors.LabelControl>(form, "Info").Text;
+                    form.Close();
+                });
+                host.Click("ee_1003");
+                Assert.Equal("Info_" + status, shown);
+            }
+            AddInHost.SetLicenseStatus(LicenseManager.Status.NewInstallation);
             var port = 0;
             var listener = new HttpListener();
             for (port = 16500 + new System.Random().Next(2000); !TryStart(listener, port); port++) { listener = new HttpListener(); }
-            string request = null;
+            string request = null, info = null, refusal = null;
             var server = new Thread(() =>
             {
                 var context = listener.GetContext();
@@ -77,14 +91,16 @@ namespace Tests.Start
             {
                 AddInHost.WhenFormOpens<Activation>(form =>
                 {
+                    info = Find<DevExpress.XtraEditors.LabelControl>(form, "Info").Text;
                     Find<DevExpress.XtraEditors.TextEdit>(form, "LicenseKeyEdit").Text = "1234-5678-9012-3456";
                     Find<DevExpress.XtraEditors.TextEdit>(form, "LicenseUserEdit").Text = "User";
                     Find<DevExpress.XtraEditors.TextEdit>(form, "LicenseOrgEdit").Text = "Org";
                     Find<DevExpress.XtraEditors.TextEdit>(form, "LicenseEmailEdit").Text = "user@example.com";
                     Find<DevExpress.XtraEditors.CheckEdit>(form, "PrivacyCheck").Checked = true;
-                    // The refusal is shown in a message box.
+                    // The refusal is shown in a message box (Mono keeps its text in msgbox_text).
                     AddInHost.WhenFormOpens<Form>(message =>
                     {
+                        refusal = (string)message.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(message);
                         message.Close();
                         form.Close();
                     }, message => message != form);
@@ -98,9 +114,12 @@ namespace Tests.Start
                 listener.Close();
                 ProgramFolder.Write("");
             }
+            Assert.Equal("Info_NewInstallation", info);
             Assert.Equal("/activate", request);
+            Assert.Equal("Activate_Invalid", refusal);
             Assert.Equal(LicenseManager.Status.NewInstallation, LicenseManager.LicenseStatus);
             Assert.Empty(telteZo.TaskPaneManager.GetCurrentTaskPane().Modules);
+            AddInHost.SetLicenseStatus(before);
         }
 
         [Fact]
