@@ -66,7 +66,7 @@ namespace telteZo.Resources.Modules.Backup {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to BackupUserData_Filter.
+        ///   Looks up a localized string similar to BackupUserData_Filter|*.zip.
         /// </summary>
         internal static string BackupUserData_Filter {
             get {
