@@ -94,8 +94,11 @@ namespace telteZo.Helpers
                 return Path.GetFileName(file.Replace('\\', Path.DirectorySeparatorChar));
             }
 
-            var relative = file.StartsWith(basePath, StringComparison.OrdinalIgnoreCase) ? file.Substring(basePath.Length) : file;
-            return relative.Replace('\\', '/').TrimStart('/');
+            // Compared with '/' only: a folder from the settings may mix both separators (e.g.
+            // %HOME%\User\ expanded), while the file names come back with '\'.
+            var relative = file.Replace('\\', '/');
+            var root = basePath.Replace('\\', '/');
+            return (relative.StartsWith(root, StringComparison.OrdinalIgnoreCase) ? relative.Substring(root.Length) : relative).TrimStart('/');
         }
     }
 }
