@@ -16,7 +16,7 @@ namespace Tests.Backup
 {
     /// <summary>
     /// Automatic backups of the user folder: only the newest are kept; one is restored from the
-    /// backups dialog.
+    /// backups dialog. The manual backup and restore, each through its file dialog.
     /// </summary>
     [Collection("AddIn")]
     public class BackupTests
@@ -52,6 +52,32 @@ namespace Tests.Backup
             var kept = Directory.GetFiles(MachineFolder, "*.zip").Select(Path.GetFileName).OrderBy(n => n).ToArray();
             Assert.Equal(2, kept.Length);
             Assert.Equal("old2.zip", kept[1]);
+        }
+
+        [Fact]
+        public void TheUserFolderIsBackedUpAndRestoredThroughTheFileDialogs()
+        {
+            host.App.Presentations.Add();
+            var zip = Path.Combine(ProgramFolder.Root, "Manual.zip");
+            var marker = Paths.User + "Marker.txt";
+            File.WriteAllText(marker, "backed up");
+            try
+            {
+                AddInHost.ChooseFile(zip);
+                AddInHost.WhenFormOpens<Message>(m => m.DialogResult = DialogResult.OK);
+                host.Click("telteZo.Backup.BackupUserData-1");
+                Assert.True(File.Exists(zip));
+                File.WriteAllText(marker, "changed");
+                AddInHost.ChooseFile(zip);
+                AddInHost.WhenFormOpens<Message>(m => m.DialogResult = DialogResult.OK);
+                host.Click("telteZo.Backup.RestoreUserData-1");
+                Assert.Equal("backed up", File.ReadAllText(marker));
+            }
+            finally
+            {
+                File.Delete(marker);
+                File.Delete(zip);
+            }
         }
 
         [Fact]

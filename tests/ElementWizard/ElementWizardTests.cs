@@ -253,13 +253,6 @@ namespace Tests.ElementWizard
             ((DevExpress.XtraEditors.SimpleButton)input.Controls.Find("OkButton", true).Single()).PerformClick();
         });
 
-        /// <summary>The next file dialog (the framework's own form) takes this file name and OK.</summary>
-        private static void ChooseFile(string path) => AddInHost.WhenFormOpens<Form>(dialog =>
-        {
-            dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-            ((Button)dialog.AcceptButton).PerformClick();
-        }, dialog => dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
-
         [Fact]
         public void MyElementsFoldersArePicturedTaggedRenamedExportedRemovedAndImported()
         {
@@ -280,7 +273,7 @@ namespace Tests.ElementWizard
                 tree.FocusedNode = root;
                 Input("Folder");
                 Click(form, "CreateFolderButton");
-                ChooseFile(picture);
+                AddInHost.ChooseFile(picture);
                 Click(form, "AddPicturesButton");
                 var gallery = Field<DevExpress.XtraBars.Ribbon.GalleryControl>(form, "ElementsGalleryControl").Gallery;
                 gallery.ClickItem(gallery.GetAllItems().Single());
@@ -289,7 +282,7 @@ namespace Tests.ElementWizard
                 tree.Focus();
                 Input("Pictures");
                 Click(form, "RenameButton");
-                ChooseFile(zip);
+                AddInHost.ChooseFile(zip);
                 AddInHost.WhenFormOpens<telteZo.Forms.Message>(message => message.DialogResult = DialogResult.OK);
                 Click(form, "ExportButton");
                 exported = File.ReadAllText(myElements);
@@ -297,7 +290,7 @@ namespace Tests.ElementWizard
                 Click(form, "RemoveButton");
                 removed = File.ReadAllText(myElements);
                 tree.FocusedNode = root;
-                ChooseFile(zip);
+                AddInHost.ChooseFile(zip);
                 AddInHost.WhenFormOpens<telteZo.Forms.Message>(message => message.DialogResult = DialogResult.OK);
                 Click(form, "ImportButton");
                 form.Close();
@@ -341,7 +334,7 @@ namespace Tests.ElementWizard
                 tree.FocusedNode = Node("MyElements_Label");
                 Input("First");
                 Click(form, "CreateFolderButton");
-                ChooseFile(path);
+                AddInHost.ChooseFile(path);
                 Click(form, "AddPresentationButton");
                 // The first slide's element dragged from the gallery onto the folder "First".
                 tree.FocusedNode = Node("Deck");

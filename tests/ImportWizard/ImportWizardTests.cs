@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Reflection;
 using Microsoft.Office.Interop.PowerPoint;
 using telteZo.Core;
 using Tests.Start;
@@ -35,14 +34,13 @@ namespace Tests.ImportWizard
             var file = Path.Combine(ProgramFolder.Root, "import.pptx");
             source.SaveAs(file);
             source.Close();
+            host.App.Presentations.Add();
             TestStyle.Install(host.App, ("ImportWizard.xml", Encoding.UTF8.GetBytes("<rendavo><layouts><layout name=\"Title Only\" pattern=\"^Title and Content$\"/></layouts></rendavo>")));
             try
             {
-                // The file dialog's filter is one of the code's hidden strings, so the import
-                // starts where the dialog hands over the chosen file.
-                var module = Globals.AllModules["ImportWizard"];
-                var template = telteZo.Styles.StyleManager.Styles["Test"].Templates.Single();
-                module.GetType().GetMethod("Import", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(module, new object[] { file, template });
+                // The style's only template is taken without asking; the deck comes from the file dialog.
+                AddInHost.ChooseFile(file);
+                host.Click("telteZo.ImportWizard.ShowImportWizard-1");
                 var imported = host.App.ActivePresentation;
                 Assert.Equal(new[] { "One", "Two" }, imported.Slides.Cast<Slide>().Select(s => s.Shapes.Title.TextFrame.TextRange.Text));
                 Assert.All(imported.Slides.Cast<Slide>(), s => Assert.Equal("Title Only", s.CustomLayout.Name));

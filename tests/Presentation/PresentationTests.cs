@@ -207,11 +207,15 @@ namespace Tests.PresentationCommands
         }
 
         [Fact]
-        public void QuickCustomizationMakesAUserStyleFromTheCurrentDeck()
+        public void QuickCustomizationMakesAUserStyleFromATemplateChosenInItsFileDialog()
         {
             var deck = host.App.Presentations.Add();
             deck.Slides.AddSlide(1, deck.SlideMaster.CustomLayouts[1]);
-            deck.SaveAs(Path.Combine(ProgramFolder.Root, "Own.pptx"));
+            deck.Tags.Add("CHOSEN", "yes");
+            var chosen = Path.Combine(ProgramFolder.Root, "Own.pptx");
+            deck.SaveAs(chosen);
+            deck.Close();
+            host.App.Presentations.Add();
             WithWizardOwner(host, () =>
             {
                 try
@@ -221,7 +225,10 @@ namespace Tests.PresentationCommands
                     var steps = Find<DevExpress.XtraWizard.WizardControl>(wizard, "QuickCustomizationWizard");
                     Button next() => All(steps).OfType<Button>().First(b => b.Text == steps.NextText || b.Text == steps.FinishText);
                     next().PerformClick();
-                    Assert.True(Find<CheckEdit>(wizard, "UseCurrentRadio").Checked);
+                    Find<CheckEdit>(wizard, "SelectTemplateRadio").Checked = true;
+                    AddInHost.ChooseFile(chosen);
+                    Find<SimpleButton>(wizard, "SelectTemplateButton").PerformClick();
+                    Assert.Equal(chosen, Find<LabelControl>(wizard, "TemplatePath").Text);
                     next().PerformClick();
                     Assert.Equal("CustomizeStylePage_Text", steps.SelectedPage.Text);
                     Find<TextEdit>(wizard, "NameEdit").Text = "Mine";
@@ -231,7 +238,7 @@ namespace Tests.PresentationCommands
                     var mine = StyleManager.Styles.Values.Single(s => s.Name == "Mine");
                     Assert.Equal("G", mine.ParentId);
                     Assert.True(mine.User);
-                    Assert.True(File.Exists(mine.Templates.Single().Path));
+                    Assert.Equal("yes", host.App.Presentations.Open(mine.Templates.Single().Path).Tags["CHOSEN"]);
                 }
                 finally
                 {

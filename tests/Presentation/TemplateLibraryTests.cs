@@ -22,7 +22,7 @@ namespace Tests.PresentationCommands
     /// <summary>
     /// The template library of the new-presentation dialog: the current deck added as a template,
     /// a user template renamed and deleted, a template made the default, a quick customization
-    /// exported and edited again.
+    /// exported, imported again from its package and edited again.
     /// </summary>
     [Collection("AddIn")]
     public class TemplateLibraryTests
@@ -188,7 +188,7 @@ namespace Tests.PresentationCommands
         }
 
         [Fact]
-        public void AQuickCustomizedStyleIsExportedWithItsDeck()
+        public void AQuickCustomizedStyleIsExportedWithItsDeckAndImportedAgain()
         {
             host.App.Presentations.Add();
             var target = Path.Combine(ProgramFolder.Root, "Mine.rendavo");
@@ -216,6 +216,21 @@ namespace Tests.PresentationCommands
                     Assert.Equal(new[] { "Q1.pptx", "Style.xml" }, Directory.GetFiles(unpacked).Select(Path.GetFileName).OrderBy(n => n));
                     Assert.Contains("parentId=\"G\"", File.ReadAllText(Path.Combine(unpacked, "Style.xml")));
                     Directory.Delete(unpacked, true);
+
+                    // Gone from the library, the style comes back from the package chosen in the import's file dialog.
+                    Cleanup();
+                    StyleManager.Initialize();
+                    InDialog(form =>
+                    {
+                        AddInHost.ChooseFile(target);
+                        Answer<Message>(m => { message = PresentationTests.Find<LabelControl>(m, "TextLabel").Text; m.DialogResult = DialogResult.OK; });
+                        var manager = (BarManager)typeof(SelectTemplateForm).GetField("BarManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                        manager.Items.OfType<BarButtonItem>().Single(i => i.Caption == "ImportStyleItem_Caption").PerformClick();
+                    });
+                    Assert.Equal("ImportStyle_Completed", message);
+                    var mine = StyleManager.Styles["Q"];
+                    Assert.Equal("G", mine.ParentId);
+                    Assert.True(File.Exists(mine.Templates.Single().Path));
                 }
                 finally
                 {

@@ -128,6 +128,13 @@ namespace Tests.Start
             timer.Start();
         }
 
+        /// <summary>The next file dialog (the framework's own form) takes this file name and OK.</summary>
+        public static void ChooseFile(string path) => WhenFormOpens<Form>(dialog =>
+        {
+            dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            ((Button)dialog.AcceptButton).PerformClick();
+        }, dialog => dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+
         private static readonly System.Collections.Generic.List<Timer> pending = new System.Collections.Generic.List<Timer>();
 
         /// <summary>
