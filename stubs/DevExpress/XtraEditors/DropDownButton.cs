@@ -25,7 +25,8 @@ namespace DevExpress.XtraEditors
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            if (e.Button == MouseButtons.Left && ClientRectangle.Contains(e.Location) && OnArrow(e.Location))
+            // With the arrow hidden, a click anywhere on the button opens the drop-down.
+            if (e.Button == MouseButtons.Left && ClientRectangle.Contains(e.Location) && (OnArrow(e.Location) || DropDownArrowStyle == DropDownArrowStyle.Hide))
             {
                 ArrowButtonClick?.Invoke(this, EventArgs.Empty);
                 ShowDropDown();
