@@ -65,6 +65,12 @@ namespace Tests.PresentationCommands
             var flags = BindingFlags.Instance | BindingFlags.NonPublic;
             typeof(Control).GetMethod("OnMouseDown", flags).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
             typeof(Control).GetMethod("OnClick", flags).Invoke(tree, new object[] { EventArgs.Empty });
+            MenuItem(item);
+        }
+
+        /// <summary>A click on the item of the menu that is open.</summary>
+        private static void MenuItem(string item)
+        {
             var strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             var menu = strips.Select(w => w.Target).OfType<ContextMenuStrip>().Single(s => s.Visible);
             menu.Items.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
@@ -224,8 +230,10 @@ namespace Tests.PresentationCommands
                     {
                         AddInHost.ChooseFile(target);
                         Answer<Message>(m => { message = PresentationTests.Find<LabelControl>(m, "TextLabel").Text; m.DialogResult = DialogResult.OK; });
-                        var manager = (BarManager)typeof(SelectTemplateForm).GetField("BarManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                        manager.Items.OfType<BarButtonItem>().Single(i => i.Caption == "ImportStyleItem_Caption").PerformClick();
+                        // A click on the actions button opens its menu.
+                        var actions = PresentationTests.Find<DropDownButton>(form, "Actions");
+                        typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(actions, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                        MenuItem("ImportStyleItem_Caption");
                     });
                     Assert.Equal("ImportStyle_Completed", message);
                     var mine = StyleManager.Styles["Q"];
