@@ -22,7 +22,7 @@ namespace Tests.PresentationCommands
     /// <summary>
     /// The template library of the new-presentation dialog: the current deck added as a template,
     /// a user template renamed and deleted, a template made the default, a quick customization
-    /// exported and edited again.
+    /// exported, imported again from its package and edited again.
     /// </summary>
     [Collection("AddIn")]
     public class TemplateLibraryTests
@@ -65,6 +65,12 @@ namespace Tests.PresentationCommands
             var flags = BindingFlags.Instance | BindingFlags.NonPublic;
             typeof(Control).GetMethod("OnMouseDown", flags).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
             typeof(Control).GetMethod("OnClick", flags).Invoke(tree, new object[] { EventArgs.Empty });
+            MenuItem(item);
+        }
+
+        /// <summary>A click on the item of the menu that is open.</summary>
+        private static void MenuItem(string item)
+        {
             var strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             var menu = strips.Select(w => w.Target).OfType<ContextMenuStrip>().Single(s => s.Visible);
             menu.Items.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
@@ -188,7 +194,7 @@ namespace Tests.PresentationCommands
         }
 
         [Fact]
-        public void AQuickCustomizedStyleIsExportedWithItsDeck()
+        public void AQuickCustomizedStyleIsExportedWithItsDeckAndImportedAgain()
         {
             host.App.Presentations.Add();
             var target = Path.Combine(ProgramFolder.Root, "Mine.rendavo");
@@ -216,6 +222,23 @@ namespace Tests.PresentationCommands
                     Assert.Equal(new[] { "Q1.pptx", "Style.xml" }, Directory.GetFiles(unpacked).Select(Path.GetFileName).OrderBy(n => n));
                     Assert.Contains("parentId=\"G\"", File.ReadAllText(Path.Combine(unpacked, "Style.xml")));
                     Directory.Delete(unpacked, true);
+
+                    // Gone from the library, the style comes back from the package chosen in the import's file dialog.
+                    Cleanup();
+                    StyleManager.Initialize();
+                    InDialog(form =>
+                    {
+                        AddInHost.ChooseFile(target);
+                        Answer<Message>(m => { message = PresentationTests.Find<LabelControl>(m, "TextLabel").Text; m.DialogResult = DialogResult.OK; });
+                        // A click on the actions button opens its menu.
+                        var actions = PresentationTests.Find<DropDownButton>(form, "Actions");
+                        typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(actions, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                        MenuItem("ImportStyleItem_Caption");
+                    });
+                    Assert.Equal("ImportStyle_Completed", message);
+                    var mine = StyleManager.Styles["Q"];
+                    Assert.Equal("G", mine.ParentId);
+                    Assert.True(File.Exists(mine.Templates.Single().Path));
                 }
                 finally
                 {
