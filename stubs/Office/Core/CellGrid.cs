@@ -49,6 +49,16 @@ namespace Microsoft.Office.Core
             }
         }
 
+        /// <summary>The cells that hold a value.</summary>
+        public IEnumerable<(int Row, int Column, object Value)> Values
+        {
+            get
+            {
+                foreach (var kv in cells)
+                    yield return ((int)(kv.Key >> 20), (int)(kv.Key & 0xFFFFF), kv.Value);
+            }
+        }
+
         public string Format(int row, int column) => formats.TryGetValue(Key(row, column), out var f) ? f : "General";
 
         public void SetFormat(int row, int column, string format) => formats[Key(row, column)] = format;

@@ -1,5 +1,6 @@
 // Stand-in for Microsoft.Office.Interop.Excel.Application: Excel as the chart data's host, in memory (no window).
 using System;
+using System.Linq;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Excel
@@ -40,9 +41,11 @@ namespace Microsoft.Office.Interop.Excel
         public double Width { get; set; } = 800;
         public double Height { get; set; } = 600;
 
-        /// <summary>Runs a macro; the stand-in's workbooks hold none.</summary>
+        /// <summary>Runs a macro: the stand-in knows only WriteInteriorPropertyToSheet of rendavoMapWizard.xlam, run while that workbook is open.</summary>
         public object Run(object Macro, params object[] Args)
         {
+            if ((string)Macro == WriteInteriorPropertyToSheet.Macro && Workbooks.Items.Any(w => w.Name == WriteInteriorPropertyToSheet.Workbook))
+                return WriteInteriorPropertyToSheet.Run(this, Args);
             throw new System.Runtime.InteropServices.COMException("Cannot run the macro '" + Macro + "'. The macro may not be available in this workbook.", unchecked((int)0x800A03EC));
         }
 

@@ -50,8 +50,10 @@ namespace Microsoft.Office.Interop.Excel
         public string Address => "$" + Name(c1) + "$" + r1 + (r1 == r2 && c1 == c2 ? "" : ":$" + Name(c2) + "$" + r2);
         public string ID { get; set; } = "";
         public Font Font => new Font(this);
-        /// <summary>The fill of the range's first cell, kept by the sheet.</summary>
-        public Interior Interior => sheet.Interiors.TryGetValue((r1, c1), out var interior) ? interior : sheet.Interiors[(r1, c1)] = new Interior();
+        /// <summary>The fill of a cell, kept by the sheet; a range's stands for its cells' fills.</summary>
+        public Interior Interior => r1 == r2 && c1 == c2 ? CellInterior((r1, c1)) : new Interior(CellsOf().Select(CellInterior).ToList());
+
+        private Interior CellInterior((int, int) cell) => sheet.Interiors.TryGetValue(cell, out var interior) ? interior : sheet.Interiors[cell] = new Interior();
         public DisplayFormat DisplayFormat => new DisplayFormat(Interior);
 
         public object NumberFormat

@@ -16,12 +16,10 @@ namespace Microsoft.Office.Interop.Excel
             return wb;
         }
 
-        /// <summary>Opens a workbook; the stand-in reads no Excel files, so it gets an empty sheet named after the file.</summary>
+        /// <summary>Opens a workbook file of the stand-in's own format.</summary>
         public Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null)
         {
-            if (!System.IO.File.Exists(Filename))
-                throw new System.Runtime.InteropServices.COMException("Sorry, we couldn't find " + Filename, unchecked((int)0x800A03EC));
-            var wb = new Workbook(app, new CellGrid()) { FullName = System.IO.Path.GetFullPath(Filename) };
+            var wb = WorkbookFile.Load(app, Filename);
             if (!Items.Contains(wb)) Items.Add(wb);
             return wb;
         }

@@ -22,12 +22,18 @@ namespace Microsoft.Office.Interop.Excel
         public OfficeTheme Theme { get; } = new OfficeTheme();
         public bool IsClosed { get; private set; }
 
-        public void Save() => Saved = true;
+        /// <summary>Writes the workbook to its file (in the stand-in's own format), if it has one.</summary>
+        public void Save()
+        {
+            if (FullName != "")
+                WorkbookFile.Save(this, FullName);
+            Saved = true;
+        }
 
         public void SaveAs(object Filename)
         {
             FullName = System.IO.Path.GetFullPath((string)Filename);
-            Saved = true;
+            Save();
         }
 
         public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
