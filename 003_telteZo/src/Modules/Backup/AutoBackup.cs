@@ -251,7 +251,7 @@ namespace telteZo.Modules.Backup
                             // Entry names are paths relative to the user folder with forward
                             // slashes, so User.xml lands at the archive root where Restore looks
                             // for it.
-                            zip.CreateEntryFromFileLongPath(file, file.Replace(Paths.User, "").Replace('\\', '/'), CompressionLevel.Optimal);
+                            zip.CreateEntryFromFileLongPath(file, file.Substring(Paths.User.Length).Replace('\\', '/'), CompressionLevel.Optimal);
                         }
                         catch (System.IO.FileNotFoundException)
                         {
