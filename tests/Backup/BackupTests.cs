@@ -16,7 +16,7 @@ namespace Tests.Backup
 {
     /// <summary>
     /// Automatic backups of the user folder: only the newest are kept; one is restored from the
-    /// backups dialog. The manual backup and restore, each through its file dialog.
+    /// backups dialog; a refused one leaves the user folder as it was. The manual backup and restore, each through its file dialog.
     /// </summary>
     [Collection("AddIn")]
     public class BackupTests
@@ -72,6 +72,29 @@ namespace Tests.Backup
                 AddInHost.WhenFormOpens<Message>(m => m.DialogResult = DialogResult.OK);
                 host.Click("telteZo.Backup.RestoreUserData-1");
                 Assert.Equal("backed up", File.ReadAllText(marker));
+            }
+            finally
+            {
+                File.Delete(marker);
+                File.Delete(zip);
+            }
+        }
+
+        [Fact]
+        public void ARefusedBackupLeavesTheUserFolderAsItWas()
+        {
+            // An archive without User.xml at its root.
+            var zip = Path.Combine(ProgramFolder.Root, "NoUser.zip");
+            var staged = Directory.CreateDirectory(Path.Combine(ProgramFolder.Root, "NoUser")).FullName;
+            File.WriteAllText(Path.Combine(staged, "Other.txt"), "");
+            ZipFile.CreateFromDirectory(staged, zip);
+            Directory.Delete(staged, true);
+            var marker = Paths.User + "Marker.txt";
+            File.WriteAllText(marker, "kept");
+            try
+            {
+                Assert.False(AutoBackup.Restore(zip));
+                Assert.Equal("kept", File.ReadAllText(marker));
             }
             finally
             {

@@ -361,7 +361,11 @@ namespace telteZo.Modules.Backup
                 {
                     if (Directory.Exists(original))
                     {
-                        Directory.Delete(current, true, true);
+                        // Nothing may have been extracted yet (an archive refused before that).
+                        if (Directory.Exists(current))
+                        {
+                            Directory.Delete(current, true, true);
+                        }
                         Directory.Move(original, current);
                     }
                 }
