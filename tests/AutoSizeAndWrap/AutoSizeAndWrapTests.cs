@@ -31,14 +31,16 @@ namespace Tests.AutoSizeAndWrap
         }
 
         [Fact]
-        public void AutoFitToggles()
+        public void AutoFitTogglesOnEverySelectedShape()
         {
             var shape = SelectedShape();
+            var box = ((Slide)shape.Parent).Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 100, 100, 50);
+            box.Select(MsoTriState.msoFalse);
             shape.TextFrame.AutoSize = PpAutoSize.ppAutoSizeNone;
             host.Click("telteZo.AutoSizeAndWrap.AutoSizeForm-1");
-            Assert.Equal(PpAutoSize.ppAutoSizeShapeToFitText, shape.TextFrame.AutoSize);
+            Assert.Equal(new[] { PpAutoSize.ppAutoSizeShapeToFitText, PpAutoSize.ppAutoSizeShapeToFitText }, new[] { shape.TextFrame.AutoSize, box.TextFrame.AutoSize });
             host.Click("telteZo.AutoSizeAndWrap.AutoSizeForm-1");
-            Assert.Equal(PpAutoSize.ppAutoSizeNone, shape.TextFrame.AutoSize);
+            Assert.Equal(new[] { PpAutoSize.ppAutoSizeNone, PpAutoSize.ppAutoSizeNone }, new[] { shape.TextFrame.AutoSize, box.TextFrame.AutoSize });
         }
 
         [Fact]

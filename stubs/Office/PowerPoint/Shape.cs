@@ -117,7 +117,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
         }
 
-        private void CheckText()
+        internal void CheckText()
         {
             if (HasTextFrame != MsoTriState.msoTrue)
                 throw new System.Runtime.InteropServices.COMException("Shape.TextFrame : This type of shape cannot have text.");

@@ -48,7 +48,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public GlowFormat Glow => First.Glow;
         public ReflectionFormat Reflection => First.Reflection;
         public MsoBlackWhiteMode BlackWhiteMode { get => First.BlackWhiteMode; set => Each(s => s.BlackWhiteMode = value); }
-        public TextFrame TextFrame => First.TextFrame;
+        public TextFrame TextFrame => new TextFrame(Items.Select(s => { s.CheckText(); return s.TextStore; }).ToArray());
         public TextFrame2 TextFrame2 => First.TextFrame2;
         public MsoTriState HasTextFrame => First.HasTextFrame;
         public MsoTriState HasTable => First.HasTable;
