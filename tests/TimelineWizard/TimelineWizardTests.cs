@@ -76,6 +76,8 @@ namespace Tests.TimelineWizard
         public void CreateTimelineBuildsTheGroupFromTheProjectPlan()
         {
             var slide = NewSlide();
+            // As right after the start, nothing is selected: the timeline goes on the current slide.
+            host.App.ActiveWindow.Selection.Unselect();
             var group = Create(slide);
 
             var canvas = group.GroupItems["rendavo_timeline_canvas"];

@@ -72,7 +72,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             get
             {
                 var type = Type;
-                if (type == PpSelectionType.ppSelectionNone)
+                // With nothing selected, the normal view gives its current slide.
+                if (type == PpSelectionType.ppSelectionNone && wnd.ViewType != PpViewType.ppViewNormal)
                     throw new System.Runtime.InteropServices.COMException("Selection.SlideRange : Invalid request.  Nothing appropriate is currently selected.");
                 if (Slides.Count > 0 && type == PpSelectionType.ppSelectionSlides)
                     return new SlideRange(Slides);
