@@ -47,14 +47,21 @@ namespace PowerPoint
             if (slide == null)
                 return;
             var ps = ((Presentation)slide.Parent).PageSetup;
-            scale = Math.Min((Width - 20) / ps.SlideWidth, (Height - 20) / ps.SlideHeight);
-            if (scale <= 0)
+            float fit = Math.Min((Width - 20) / ps.SlideWidth, (Height - 20) / ps.SlideHeight);
+            if (fit <= 0)
                 return;
+            // The slide pane follows the view's zoom; zoomed to fit, the view's zoom is the fitting one.
+            var view = Window.View;
+            if (view.ZoomToFit == MsoTriState.msoTrue)
+            {
+                view.Zoom = (int)Math.Round(fit * 100 * 72 / 96);
+                view.ZoomToFit = MsoTriState.msoTrue;
+            }
+            scale = view.Zoom / 100f * 96 / 72;
             origin = new PointF((Width - ps.SlideWidth * scale) / 2, (Height - ps.SlideHeight * scale) / 2);
             var screen = PointToScreen(Point.Round(origin));
             Window.SlideScreenLeft = screen.X;
             Window.SlideScreenTop = screen.Y;
-            Window.View.Zoom = (int)Math.Round(scale * 100 * 72 / 96);
             var g = e.Graphics;
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.TranslateTransform(origin.X, origin.Y);

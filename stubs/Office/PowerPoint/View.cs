@@ -11,7 +11,18 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal View(DocumentWindow wnd) { this.wnd = wnd; }
 
         public PpViewType Type => wnd.ViewType;
-        public int Zoom { get; set; } = 100;
+        private int zoom = 100;
+
+        /// <summary>Setting the zoom ends zoom to fit, as in PowerPoint.</summary>
+        public int Zoom
+        {
+            get => zoom;
+            set
+            {
+                zoom = value;
+                ZoomToFit = Microsoft.Office.Core.MsoTriState.msoFalse;
+            }
+        }
         public Microsoft.Office.Core.MsoTriState ZoomToFit { get; set; } = Microsoft.Office.Core.MsoTriState.msoTrue;
         public Microsoft.Office.Core.MsoTriState DisplaySlideMiniature { get; set; }
 
