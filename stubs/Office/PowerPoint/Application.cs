@@ -67,7 +67,21 @@ namespace Microsoft.Office.Interop.PowerPoint
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public FileDialog this[MsoFileDialogType Type] => get_FileDialog(Type);
 
-        public void StartNewUndoEntry() => UndoEntries++;
+        private UndoEntry undo;
+
+        /// <summary>Later changes go into a new undo entry; the host's Undo takes the presentations back to here.</summary>
+        public void StartNewUndoEntry()
+        {
+            UndoEntries++;
+            undo = new UndoEntry(this);
+        }
+
+        /// <summary>For the host's Undo command: takes back the changes of the last undo entry.</summary>
+        public void Undo()
+        {
+            undo?.TakeBack();
+            undo = null;
+        }
 
         public object Run(string MacroName, ref object[] safeArrayOfParams)
         {

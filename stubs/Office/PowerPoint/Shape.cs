@@ -378,7 +378,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             return copy;
         }
 
-        private Shape CloneDetached()
+        internal Shape CloneDetached()
         {
             var c = new Shape(Type, left, top, width, height)
             {
@@ -420,6 +420,27 @@ namespace Microsoft.Office.Interop.PowerPoint
                 }
             }
             return c;
+        }
+
+        /// <summary>Takes this shape's own properties back to those of a copy CloneDetached made of it (undo).</summary>
+        internal void TakeBack(Shape kept)
+        {
+            Place(kept.left, kept.top, kept.width, kept.height);
+            AutoShapeType = kept.AutoShapeType;
+            Name = kept.Name;
+            Rotation = kept.Rotation;
+            HorizontalFlip = kept.HorizontalFlip;
+            VerticalFlip = kept.VerticalFlip;
+            Visible = kept.Visible;
+            LockAspectRatio = kept.LockAspectRatio;
+            nodes = kept.nodes == null ? null : new ShapeNodes(this, kept.nodes.Items.Select(n => new[] { n.X, n.Y }));
+            Tags.Items.Clear();
+            kept.Tags.CopyTo(Tags);
+            Adjustments.CopyFrom(kept.Adjustments);
+            Fill.CopyFrom(kept.Fill);
+            Line.CopyFrom(kept.Line);
+            Shadow.Visible = kept.Shadow.Visible;
+            TextStore.CopyFrom(kept.TextStore);
         }
 
         /// <summary>Makes this shape's fill and line the ones the presentation's new shapes get.</summary>
