@@ -22,6 +22,7 @@ namespace PowerPoint
         private readonly ToolStripMenuItem windowMenu = new ToolStripMenuItem("&Window");
         private readonly Dictionary<DocumentWindow, Panel> panes = new Dictionary<DocumentWindow, Panel>();
         private AddInLoader loader;
+        private BuiltInCommands commands;
         private RibbonView ribbon;
         private bool updating;
 
@@ -35,13 +36,13 @@ namespace PowerPoint
             var menu = new MenuStrip();
             var file = new ToolStripMenuItem("&File");
             file.DropDownItems.Add("&New", null, (s, e) => Run("New", () => App.Presentations.Add()));
-            file.DropDownItems.Add("&Open...", null, (s, e) => OpenFile());
-            file.DropDownItems.Add("&Save", null, (s, e) => SaveFile(false));
-            file.DropDownItems.Add("Save &As...", null, (s, e) => SaveFile(true));
+            file.DropDownItems.Add("&Open...", null, (s, e) => Run("Open", commands.Open));
+            file.DropDownItems.Add("&Save", null, (s, e) => Run("Save", () => commands.Save(false)));
+            file.DropDownItems.Add("Save &As...", null, (s, e) => Run("Save As", () => commands.Save(true)));
             file.DropDownItems.Add("&Close", null, (s, e) => Run("Close", () => App.ActivePresentation.Close()));
             file.DropDownItems.Add("E&xit", null, (s, e) => Close());
             var show = new ToolStripMenuItem("Slide &Show");
-            show.DropDownItems.Add("From &Beginning", null, (s, e) => SlideShow());
+            show.DropDownItems.Add("From &Beginning", null, (s, e) => Run("Slide show", () => commands.SlideShow(false)));
             var slides = new ToolStripMenuItem("S&lides");
             slides.DropDownItems.Add("&New Slide", null, (s, e) => Run("New Slide", () => App.ActivePresentation.Slides.AddSlide(App.ActivePresentation.Slides.Count + 1, App.ActivePresentation.SlideMaster.CustomLayouts.Item(2))));
             slides.DropDownItems.Add("New &Rectangle", null, (s, e) => Run("New Rectangle", () => ((Slide)App.ActiveWindow.View.Slide).Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 100, 100, 200, 100).Select()));
@@ -75,11 +76,8 @@ namespace PowerPoint
             App = new Microsoft.Office.Interop.PowerPoint.Application();
             App.HWND = (int)Handle;
             Win32Stub.RegisterWindow(Handle, "PPTFrameClass", Text);
-            App.CommandBars.Commands["Copy"] = () => App.ActiveWindow.Selection.ShapeRange.Copy();
-            App.CommandBars.Commands["Cut"] = () => App.ActiveWindow.Selection.ShapeRange.Cut();
-            App.CommandBars.Commands["Paste"] = () => App.ActiveWindow.View.Paste();
-            App.CommandBars.Commands["ObjectsGroup"] = () => App.ActiveWindow.Selection.ShapeRange.Group().Select();
-            App.CommandBars.Commands["ObjectsUngroup"] = () => App.ActiveWindow.Selection.ShapeRange.Ungroup().Select();
+            commands = BuiltInCommands.Register(App, this);
+            canvas.Guides = () => commands.GuidesShown;
             // The host's handlers come first, so a window has its handle before the add-in sees it.
             App.WindowActivate += (pres, wnd) => ShowWindow(wnd);
             App.WindowSelectionChange += sel => { if (!updating) BeginInvoke((Action)RefreshViews); };
@@ -298,60 +296,6 @@ namespace PowerPoint
                 else
                     slide.Shapes.Range(indices).Select();
             });
-        }
-
-        private void OpenFile()
-        {
-            using (var dlg = new OpenFileDialog { Filter = "Stand-in presentations (*.pptx.xml)|*.xml|All files|*.*" })
-                if (dlg.ShowDialog(this) == DialogResult.OK)
-                    Run("Open " + dlg.FileName, () => App.Presentations.Open(dlg.FileName));
-        }
-
-        private void SaveFile(bool ask)
-        {
-            var pres = Active?.Presentation;
-            if (pres == null)
-                return;
-            if (ask || string.IsNullOrEmpty(pres.Path))
-            {
-                using (var dlg = new SaveFileDialog { Filter = "Stand-in presentations (*.pptx.xml)|*.xml", FileName = pres.Name + ".pptx.xml" })
-                    if (dlg.ShowDialog(this) == DialogResult.OK)
-                        Run("Save As " + dlg.FileName, () => pres.SaveAs(dlg.FileName));
-            }
-            else
-                Run("Save", pres.Save);
-        }
-
-        /// <summary>Shows the slides full screen; the document window is deactivated meanwhile, as in PowerPoint.</summary>
-        private void SlideShow()
-        {
-            var wnd = Active;
-            if (wnd == null)
-                return;
-            var pres = wnd.Presentation;
-            SlideShowWindow ssw = null;
-            Run("Slide show begins", () => ssw = pres.SlideShowSettings.Run());
-            int index = 1;
-            using (var form = new Form { WindowState = FormWindowState.Maximized, FormBorderStyle = FormBorderStyle.None, BackColor = Color.Black, KeyPreview = true })
-            {
-                var show = new SlideCanvas { Window = wnd, BackColor = Color.Black };
-                form.Controls.Add(show);
-                form.KeyDown += (s, e) =>
-                {
-                    if (e.KeyCode == Keys.Escape || index >= pres.Slides.Count && e.KeyCode != Keys.Left)
-                        form.Close();
-                    else
-                    {
-                        index = Math.Max(1, index + (e.KeyCode == Keys.Left ? -1 : 1));
-                        wnd.View.GotoSlide(index);
-                        show.Invalidate();
-                    }
-                };
-                if (pres.Slides.Count > 0)
-                    wnd.View.GotoSlide(1);
-                form.ShowDialog(this);
-            }
-            Run("Slide show ends", () => ssw?.View.Exit());
         }
 
         /// <summary>Key presses go to the keyboard hooks first; a key a hook ate goes no further.</summary>

@@ -25,12 +25,20 @@ namespace PowerPoint
 
         public DocumentWindow Window { get; set; }
 
+        /// <summary>Set for a slide show's screen: it shows the show's slide, fitting the screen.</summary>
+        public SlideShowView Show { get; set; }
+
+        /// <summary>Whether the guides are shown.</summary>
+        public Func<bool> Guides { get; set; }
+
         private Slide CurrentSlide
         {
             get
             {
                 try
                 {
+                    if (Show != null)
+                        return Show.Slide;
                     return Window?.Presentation.Slides.Count > 0 ? (Slide)Window.View.Slide : null;
                 }
                 catch (System.Runtime.InteropServices.COMException)
@@ -52,12 +60,12 @@ namespace PowerPoint
                 return;
             // The slide pane follows the view's zoom; zoomed to fit, the view's zoom is the fitting one.
             var view = Window.View;
-            if (view.ZoomToFit == MsoTriState.msoTrue)
+            if (Show == null && view.ZoomToFit == MsoTriState.msoTrue)
             {
                 view.Zoom = (int)Math.Round(fit * 100 * 72 / 96);
                 view.ZoomToFit = MsoTriState.msoTrue;
             }
-            scale = view.Zoom / 100f * 96 / 72;
+            scale = Show != null ? fit : view.Zoom / 100f * 96 / 72;
             origin = new PointF((Width - ps.SlideWidth * scale) / 2, (Height - ps.SlideHeight * scale) / 2);
             var screen = PointToScreen(Point.Round(origin));
             Window.SlideScreenLeft = screen.X;
@@ -69,6 +77,12 @@ namespace PowerPoint
             g.FillRectangle(Brushes.White, 0, 0, ps.SlideWidth, ps.SlideHeight);
             foreach (var s in slide.Shapes)
                 SlideRenderer.Draw(g, s, slide.ThemeColorScheme);
+            if (Guides?.Invoke() == true)
+                using (var pen = new Pen(Color.Gray, 1 / scale) { DashStyle = DashStyle.Dot })
+                {
+                    g.DrawLine(pen, ps.SlideWidth / 2, 0, ps.SlideWidth / 2, ps.SlideHeight);
+                    g.DrawLine(pen, 0, ps.SlideHeight / 2, ps.SlideWidth, ps.SlideHeight / 2);
+                }
             using (var pen = new Pen(Color.DodgerBlue, 1.5f / scale) { DashStyle = DashStyle.Dash })
             {
                 var sel = Window.Selection;

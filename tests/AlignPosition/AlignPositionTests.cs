@@ -61,9 +61,12 @@ namespace Tests.AlignPosition
         }
 
         [Fact]
-        public void DistributeWithCtrlLeavesEqualGapsAcrossTheSlide()
+        public void DistributeLeavesEqualGapsBetweenTheOuterShapesOrWithCtrlAcrossTheSlide()
         {
             var s = ABC();
+            // The host's distribution: the outer two stay, (480 - 230) / 2 = 125 between.
+            host.Click("telteZo.AlignPosition.DistributeHorizontally-1");
+            Assert.Equal(new[] { 0f, 225f, 400f }, s.Select(x => x.Left));
             Win32Stub.KeyEvent((int)System.Windows.Forms.Keys.LControlKey, true);
             try
             {
@@ -236,6 +239,12 @@ namespace Tests.AlignPosition
         public void ArrangeCircularPutsTheShapesRoundATaggedGuide()
         {
             var s = Shapes(new float[] { 0, 0, 20, 20 }, new float[] { 100, 0, 20, 20 }, new float[] { 100, 100, 20, 20 }, new float[] { 0, 100, 20, 20 });
+            // Closed, the dialog takes its preview back (the host's undo).
+            int count = slide.Shapes.Count;
+            AddInHost.WhenFormOpens<ArrangeCircularForm>(form => Find<SimpleButton>(form, "CloseButton").PerformClick());
+            host.Click("telteZo.AlignPosition.ArrangeCircular-1");
+            Assert.Equal(count, slide.Shapes.Count);
+            Assert.Equal(new[] { 0f, 100f, 100f, 0f, 0f, 0f, 100f, 100f, 0f, 0f, 0f, 0f }, s.Select(x => x.Left).Concat(s.Select(x => x.Top)).Concat(s.Select(x => x.Rotation)));
             AddInHost.WhenFormOpens<ArrangeCircularForm>(form => Find<SimpleButton>(form, "OkButton").PerformClick());
             Settings.Write("unitOfMeasurement", "cm");
             try

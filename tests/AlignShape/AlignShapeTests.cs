@@ -80,8 +80,17 @@ namespace Tests.AlignShape
         {
             var arrows = new[] { 0f, 150f, 300f }.Select(left => Add(MsoAutoShapeType.msoShapeChevron, left, 0, 100, 50, 0.25f)).ToArray();
             Select(arrows);
-            decimal space = -1;
+            // Closed, the dialog takes its preview back (the host's undo).
             var check = WhenFormOpens<AlignProcessChainForm>(form =>
+            {
+                Find<SpinEdit>(form, "SpaceEdit").Value = 0;
+                Find<SimpleButton>(form, "CloseButton").PerformClick();
+            });
+            host.Click("telteZo.AlignShape.AlignProcessChain-1");
+            check();
+            Assert.Equal(new[] { 0f, 150f, 300f, 100f, 100f, 100f }, arrows.Select(a => a.Left).Concat(arrows.Select(a => a.Width)));
+            decimal space = -1;
+            check = WhenFormOpens<AlignProcessChainForm>(form =>
             {
                 var unit = Find<ComboBoxEdit>(form, "SpaceUnit");
                 unit.EditValue = "pt";

@@ -153,18 +153,16 @@ namespace Tests.GridSorter
                 System.IO.File.Delete(file);
             }
 
-            host.App.CommandBars.Commands["SlideShowFromBeginning"] = () => pres.SlideShowSettings.Run();
-            try
+            // The host's show starts at the first slide; ended, its window closes.
+            int position = 0;
+            AddInHost.WhenFormOpens<Form>(show =>
             {
-                sorterForm.Controls.Find("GridSlideShowButton", true).OfType<SimpleButton>().Single().PerformClick();
-                Assert.True(sorterForm.IsDisposed);
-                Assert.Equal(1, pres.SlideShowWindow.View.CurrentShowPosition);
+                position = pres.SlideShowWindow.View.CurrentShowPosition;
                 pres.SlideShowWindow.View.Exit();
-            }
-            finally
-            {
-                host.App.CommandBars.Commands.Remove("SlideShowFromBeginning");
-            }
+            }, show => show.Text == "Slide Show");
+            sorterForm.Controls.Find("GridSlideShowButton", true).OfType<SimpleButton>().Single().PerformClick();
+            Assert.True(sorterForm.IsDisposed);
+            Assert.Equal(1, position);
         }
     }
 }

@@ -12,7 +12,6 @@ using Message = telteZo.Forms.Message;
 using telteZo.Modules.Presentation;
 using telteZo.Styles;
 using Tests.Start;
-using Win32;
 using Xunit;
 using PPT = Microsoft.Office.Interop.PowerPoint;
 
@@ -270,23 +269,25 @@ namespace Tests.PresentationCommands
         [Fact]
         public void OpenAndSaveRunTheHostsCommands()
         {
-            var pres = host.App.Presentations.Add();
+            host.App.Presentations.Add();
             var path = Path.Combine(ProgramFolder.Root, "Saved.pptx");
-            var opened = false;
-            host.App.CommandBars.Commands["FileOpen"] = () => opened = true;
-            host.App.CommandBars.Commands["FileSave"] = () => pres.SaveAs(path);
-            try
+            var saved = host.App.Presentations.Add();
+            saved.Slides.AddSlide(1, saved.SlideMaster.CustomLayouts[1]);
+            saved.SaveAs(path);
+            saved.Close();
+            // The host's file dialog (Mono's own form) gets the file name and OK.
+            AddInHost.WhenFormOpens<Form>(dialog =>
             {
-                host.Click("telteZo.Presentation.OpenPresentation-1");
-                host.Click("telteZo.Presentation.SavePresentation-1");
-            }
-            finally
-            {
-                host.App.CommandBars.Commands.Remove("FileOpen");
-                host.App.CommandBars.Commands.Remove("FileSave");
-            }
-            Assert.True(opened);
-            Assert.True(File.Exists(path));
+                dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                ((Button)dialog.AcceptButton).PerformClick();
+            }, dialog => dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            host.Click("telteZo.Presentation.OpenPresentation-1");
+            var pres = host.App.ActivePresentation;
+            Assert.Equal(path, pres.FullName);
+
+            pres.Slides[1].Shapes.AddShape(MsoAutoShapeType.msoShapeOval, 0, 0, 10, 10).Name = "Added";
+            host.Click("telteZo.Presentation.SavePresentation-1");
+            Assert.Contains("\"Added\"", File.ReadAllText(path));
         }
 
         [Fact]
@@ -330,33 +331,44 @@ namespace Tests.PresentationCommands
             Assert.Equal("/select, " + pres.FullName, File.ReadAllText(log).Trim());
         }
 
+        /// <summary>A key pressed in the host's slide show window.</summary>
+        private static void Press(Form show, Keys key)
+        {
+            foreach (var method in new[] { "OnKeyDown", "OnKeyUp" })
+                typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(show, new object[] { new KeyEventArgs(key) });
+        }
+
         [Fact]
         public void GridSlideShowArrowsSkipHiddenSlides()
         {
-            const int VK_LEFT = 0x25, VK_RIGHT = 0x27;
             var pres = host.App.Presentations.Add();
             for (int i = 1; i <= 4; i++)
                 pres.Slides.AddSlide(i, pres.SlideMaster.CustomLayouts[1]);
             pres.Slides[2].SlideShowTransition.Hidden = MsoTriState.msoTrue;
-            host.App.CommandBars.Commands["SlideShowFromBeginning"] = () => pres.SlideShowSettings.Run();
-            try
+            // The show's position at its start and after each key; Escape ends it.
+            int[] Show(string id, params Keys[] keys)
             {
-                host.Click("telteZo.Presentation.GridSlideShowFromBeginning-1");
-                var view = pres.SlideShowWindow.View;
-                Win32Stub.KeyEvent(VK_RIGHT, true);
-                Win32Stub.KeyEvent(VK_RIGHT, false);
-                Assert.Equal(3, view.CurrentShowPosition);
-                Win32Stub.KeyEvent(VK_LEFT, true);
-                Win32Stub.KeyEvent(VK_LEFT, false);
-                Assert.Equal(1, view.CurrentShowPosition);
-                view.Exit();
-                // The show is over: the keys no longer reach it.
-                Assert.Equal(0, host.App.SlideShowWindows.Count);
+                var positions = new System.Collections.Generic.List<int>();
+                AddInHost.WhenFormOpens<Form>(show =>
+                {
+                    var view = pres.SlideShowWindow.View;
+                    positions.Add(view.CurrentShowPosition);
+                    foreach (var key in keys)
+                    {
+                        Press(show, key);
+                        positions.Add(view.CurrentShowPosition);
+                    }
+                    Press(show, Keys.Escape);
+                }, show => show.Text == "Slide Show");
+                host.Click(id);
+                return positions.ToArray();
             }
-            finally
-            {
-                host.App.CommandBars.Commands.Remove("SlideShowFromBeginning");
-            }
+
+            Assert.Equal(new[] { 1, 3, 1 }, Show("telteZo.Presentation.GridSlideShowFromBeginning-1", Keys.Right, Keys.Left));
+            // The show is over and the deck's window active again.
+            Assert.Equal(0, host.App.SlideShowWindows.Count);
+            host.App.ActiveWindow.View.GotoSlide(3);
+            Assert.Equal(new[] { 3, 4, 3, 1 }, Show("telteZo.Presentation.GridSlideShowFromCurrent-1", Keys.Right, Keys.Left, Keys.Left));
         }
     }
 }

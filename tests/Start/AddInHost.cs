@@ -36,8 +36,8 @@ namespace Tests.Start
             ProgramFolder.Write("");
             Directory.CreateDirectory(ProgramFolder.Customization);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "Customization", "UI.xml"), Path.Combine(ProgramFolder.Customization, "UI.xml"), true);
-            // A built-in command of the host, run by idMso.
-            App.CommandBars.Commands["ObjectsGroup"] = () => App.ActiveWindow.Selection.ShapeRange.Group().Select();
+            // The host's built-in commands, run by idMso; there is no main window.
+            PowerPoint.BuiltInCommands.Register(App, null);
             Array custom = null;
             AddIn.OnConnection(App, ext_ConnectMode.ext_cm_Startup, null, ref custom);
             RibbonXml = AddIn.GetCustomUI("Microsoft.PowerPoint.Presentation");
