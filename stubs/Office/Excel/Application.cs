@@ -1,13 +1,15 @@
-// Stand-in for Microsoft.Office.Interop.Excel.Application: Excel as the chart data's host, in memory (no window).
+// Stand-in for Microsoft.Office.Interop.Excel.Application: Excel as the chart data's host, in memory; its main window (class XLMAIN)
+// is known to the Win32 stand-in from its start until Quit, drawn nowhere.
 using System;
 using System.Linq;
 using Microsoft.Office.Core;
+using Win32;
 
 namespace Microsoft.Office.Interop.Excel
 {
     public class Application
     {
-        public Application() { Workbooks = new Workbooks(this); Running = this; }
+        public Application() { Workbooks = new Workbooks(this); Running = this; Win32Stub.RegisterWindow((IntPtr)Hwnd, "XLMAIN", "Excel"); }
 
         /// <summary>The Excel that runs (the last one started and not quit): what GetActiveObject finds.</summary>
         internal static Application Running { get; private set; }
@@ -54,6 +56,7 @@ namespace Microsoft.Office.Interop.Excel
             foreach (Workbook wb in Workbooks)
                 wb.Close(false);
             if (Running == this) Running = null;
+            Win32Stub.UnregisterWindow((IntPtr)Hwnd);
         }
 
         /// <summary>The main window's handle, numbered like the host's windows.</summary>
