@@ -14,8 +14,8 @@ namespace Tests.MapWizard
 {
     /// <summary>
     /// MapWizard on the stand-in PowerPoint: the map picker, and a map's data opened in the Excel
-    /// stand-in, one row per map ID, its fills edited there recolouring the map, closed again when
-    /// the map is no longer selected and kept in the map for the next edit.
+    /// stand-in, one row per map ID, its fills edited there recolouring the map when the map is
+    /// deselected, which closes the sheet and keeps it in the map for the next edit.
     /// </summary>
     [Collection("AddIn")]
     public class MapWizardTests
@@ -71,8 +71,8 @@ namespace Tests.MapWizard
             map.Select();
 
             // The sheet: ID, Country, fill colour (column 3), line colour, label. The user fills DE
-            // red and IT blue and gives FR a pattern; the edit of a value that follows raises the
-            // sheet's Change, on which the map is updated from the sheet.
+            // red and IT blue and gives FR a pattern (formats raise no Change), then deselects the
+            // map, on which the map is updated from the sheet before Excel closes.
             host.Click("telteZo.MapWizard.EditMap-1");
             var excel = (X.Application)Field(typeof(MapWizardManager), null, "xlApp");
             var sheet = (X._Worksheet)Field(typeof(MapWizardManager), null, "sht");
@@ -86,7 +86,6 @@ namespace Tests.MapWizard
                 sheet.Cells[3, 3].Interior.Pattern = X.XlPattern.xlPatternGray50;
                 sheet.Cells[3, 3].Interior.PatternColor = 0x00FF00;
                 sheet.Cells[4, 3].Interior.Color = 0xFF0000;
-                sheet.Cells[2, 2].Value = "Deutschland";
             }
             finally
             {
@@ -107,7 +106,6 @@ namespace Tests.MapWizard
             sheet = (X._Worksheet)Field(typeof(MapWizardManager), null, "sht");
             try
             {
-                Assert.Equal("Deutschland", sheet.Cells[2, 2].Value);
                 Assert.Equal(new[] { 0x0000FF, colour, 0xFF0000 }, Enumerable.Range(2, 3).Select(r => (int)sheet.Cells[r, 3].Interior.Color));
                 Assert.Equal(new object[] { (int)X.XlPattern.xlPatternGray50, 0x00FF00 }, new object[] { System.Convert.ToInt32(sheet.Cells[3, 3].Interior.Pattern), System.Convert.ToInt32(sheet.Cells[3, 3].Interior.PatternColor) });
             }
