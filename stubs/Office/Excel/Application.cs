@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Office.Interop.Excel.Application: Excel as the chart data's host, in memory; its main window (class XLMAIN)
-// is known to the Win32 stand-in from its start until Quit, drawn nowhere.
+// is known to the Win32 stand-in from when it is made visible until Quit, drawn nowhere.
 using System;
 using System.Linq;
 using Microsoft.Office.Core;
@@ -9,13 +9,24 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class Application
     {
-        public Application() { Workbooks = new Workbooks(this); Running = this; Win32Stub.RegisterWindow((IntPtr)Hwnd, "XLMAIN", "Excel"); }
+        public Application() { Workbooks = new Workbooks(this); Running = this; }
 
         /// <summary>The Excel that runs (the last one started and not quit): what GetActiveObject finds.</summary>
         internal static Application Running { get; private set; }
 
         public Workbooks Workbooks { get; }
-        public bool Visible { get; set; }
+        private bool visible;
+
+        public bool Visible
+        {
+            get => visible;
+            set
+            {
+                visible = value;
+                if (value)
+                    Win32Stub.RegisterWindow((IntPtr)Hwnd, "XLMAIN", "Excel");
+            }
+        }
         public bool ScreenUpdating { get; set; } = true;
         public bool DisplayAlerts { get; set; } = true;
         public bool Interactive { get; set; } = true;
