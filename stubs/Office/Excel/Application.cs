@@ -1,7 +1,9 @@
-// Stand-in for Microsoft.Office.Interop.Excel.Application: Excel as the chart data's host, in memory (no window).
+// Stand-in for Microsoft.Office.Interop.Excel.Application: Excel as the chart data's host, in memory; its main window (class XLMAIN)
+// is known to the Win32 stand-in from when it is made visible until Quit, drawn nowhere.
 using System;
 using System.Linq;
 using Microsoft.Office.Core;
+using Win32;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -13,7 +15,18 @@ namespace Microsoft.Office.Interop.Excel
         internal static Application Running { get; private set; }
 
         public Workbooks Workbooks { get; }
-        public bool Visible { get; set; }
+        private bool visible;
+
+        public bool Visible
+        {
+            get => visible;
+            set
+            {
+                visible = value;
+                if (value)
+                    Win32Stub.RegisterWindow((IntPtr)Hwnd, "XLMAIN", "Excel");
+            }
+        }
         public bool ScreenUpdating { get; set; } = true;
         public bool DisplayAlerts { get; set; } = true;
         public bool Interactive { get; set; } = true;
@@ -54,6 +67,7 @@ namespace Microsoft.Office.Interop.Excel
             foreach (Workbook wb in Workbooks)
                 wb.Close(false);
             if (Running == this) Running = null;
+            Win32Stub.UnregisterWindow((IntPtr)Hwnd);
         }
 
         /// <summary>The main window's handle, numbered like the host's windows.</summary>
