@@ -25,6 +25,9 @@ namespace PowerPoint
         private BuiltInCommands commands;
         private RibbonView ribbon;
         private bool updating;
+        // What the views show; a change the add-in made outside a command (task pane, dialog, timer) is found on the next tick.
+        private Dictionary<string, string> shown;
+        private readonly Timer watch = new Timer { Interval = 250 };
 
         public Microsoft.Office.Interop.PowerPoint.Application App { get; private set; }
 
@@ -109,6 +112,8 @@ namespace PowerPoint
                     pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts.Item(1));
                 }
             });
+            watch.Tick += (s, e) => { if (!updating) LogChanges("Add-in", shown, true); };
+            watch.Start();
         }
 
         public void Log(string line)
@@ -139,7 +144,14 @@ namespace PowerPoint
             {
                 updating = false;
             }
-            var changes = ChangeLog.Compare(before, ChangeLog.Snapshot(App)).ToList();
+            LogChanges(what, before, quiet);
+        }
+
+        /// <summary>Logs the changes made since before and refreshes the views.</summary>
+        private void LogChanges(string what, Dictionary<string, string> before, bool quiet)
+        {
+            shown = ChangeLog.Snapshot(App);
+            var changes = ChangeLog.Compare(before, shown).ToList();
             if (quiet && changes.Count == 0)
                 return;
             Log(what + (changes.Count == 0 ? ": no change" : ":"));
