@@ -98,6 +98,26 @@ namespace Tests.Start
         }
 
         /// <summary>
+        /// A listener started on a free port of 127.0.0.1, for a test's stand-in of a service that a setting points at.
+        /// </summary>
+        public static System.Net.HttpListener Listen(out int port)
+        {
+            for (port = 16500 + new Random().Next(4000); ; port++)
+            {
+                var listener = new System.Net.HttpListener();
+                try
+                {
+                    listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+                    listener.Start();
+                    return listener;
+                }
+                catch (System.Net.HttpListenerException)
+                {
+                }
+            }
+        }
+
+        /// <summary>
         /// A ribbon click on the control with this id, as the host's ribbon sends it.
         /// </summary>
         public void Click(string id, string tag = "")

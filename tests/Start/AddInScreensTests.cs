@@ -73,9 +73,7 @@ namespace Tests.Start
                 Assert.Equal("Info_" + status, shown);
             }
             AddInHost.SetLicenseStatus(LicenseManager.Status.NewInstallation);
-            var port = 0;
-            var listener = new HttpListener();
-            for (port = 16500 + new System.Random().Next(2000); !TryStart(listener, port); port++) { listener = new HttpListener(); }
+            var listener = AddInHost.Listen(out var port);
             string request = null, info = null, refusal = null;
             var server = new Thread(() =>
             {
@@ -150,9 +148,7 @@ namespace Tests.Start
             {
                 error = ex;
             }
-            var port = 0;
-            var listener = new HttpListener();
-            for (port = 16500 + new System.Random().Next(2000); !TryStart(listener, port); port++) { listener = new HttpListener(); }
+            var listener = AddInHost.Listen(out var port);
             string body = null;
             var server = new Thread(() =>
             {
@@ -198,9 +194,7 @@ namespace Tests.Start
         public void NewsFromTheInfoServiceAreShown()
         {
             host.App.Presentations.Add();
-            var port = 0;
-            var listener = new HttpListener();
-            for (port = 16500 + new System.Random().Next(2000); !TryStart(listener, port); port++) { listener = new HttpListener(); }
+            var listener = AddInHost.Listen(out var port);
             var server = new Thread(() =>
             {
                 var context = listener.GetContext();
@@ -227,20 +221,6 @@ namespace Tests.Start
                 ProgramFolder.Write("");
             }
             Assert.True(shown);
-        }
-
-        private static bool TryStart(HttpListener listener, int port)
-        {
-            try
-            {
-                listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-                listener.Start();
-                return true;
-            }
-            catch (HttpListenerException)
-            {
-                return false;
-            }
         }
     }
 }

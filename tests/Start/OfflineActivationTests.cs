@@ -44,9 +44,7 @@ namespace Tests.Start
         {
             AddInHost.SetLicenseStatus(LicenseManager.Status.NewInstallation);
             host.App.Presentations.Add();
-            var listener = new HttpListener();
-            int port;
-            for (port = 18500 + new System.Random().Next(1000); !TryStart(listener, port); port++) { listener = new HttpListener(); }
+            var listener = AddInHost.Listen(out var port);
             var server = new Thread(() =>
             {
                 var context = listener.GetContext();
@@ -102,20 +100,6 @@ namespace Tests.Start
             Assert.Equal("ActivateButton_ActivationFailed", wrong);
             Assert.Equal("ActivateButton_ActivationKeyIsLicenseInfo", echoed);
             Assert.Equal(LicenseManager.Status.NewInstallation, LicenseManager.LicenseStatus);
-        }
-
-        private static bool TryStart(HttpListener listener, int port)
-        {
-            try
-            {
-                listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-                listener.Start();
-                return true;
-            }
-            catch (HttpListenerException)
-            {
-                return false;
-            }
         }
     }
 }

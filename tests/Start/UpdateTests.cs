@@ -23,13 +23,7 @@ namespace Tests.Start
             var msi = new byte[] { 1, 2, 3, 4, 5 };
             var msiexec = Path.Combine(Path.GetTempPath(), "msiexec.txt");
             File.Delete(msiexec);
-            var listener = new HttpListener();
-            int port = 18600 + new Random().Next(2000);
-            while (true)
-            {
-                try { listener.Prefixes.Add($"http://127.0.0.1:{port}/"); listener.Start(); break; }
-                catch (HttpListenerException) { listener = new HttpListener(); port++; }
-            }
+            var listener = AddInHost.Listen(out var port);
             new Thread(() =>
             {
                 try
