@@ -29,8 +29,7 @@ namespace telteZo.Controls
 
         private void ColorPaletteNoColorButton_MouseUp(object sender, MouseEventArgs e)
         {
-            // Only this handler invalidates. The other handlers only update flags, which take
-            // effect on the next paint.
+            // Each handler updates flags and invalidates, so the new state is painted at once.
             isMouseDown = false;
             Invalidate();
         }
@@ -38,6 +37,7 @@ namespace telteZo.Controls
         private void ColorPaletteNoColorButton_MouseDown(object sender, MouseEventArgs e)
         {
             isMouseDown = true;
+            Invalidate();
         }
 
         private void ColorPaletteNoColorButton_MouseMove(object sender, MouseEventArgs e)
@@ -53,16 +53,19 @@ namespace telteZo.Controls
             {
                 isMouseWithinButton = true;
             }
+            Invalidate();
         }
 
         private void ColorPaletteNoColorButton_MouseLeave(object sender, EventArgs e)
         {
             isMouseWithinButton = false;
+            Invalidate();
         }
 
         private void ColorPaletteNoColorButton_MouseEnter(object sender, EventArgs e)
         {
             isMouseWithinButton = true;
+            Invalidate();
         }
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -97,12 +100,12 @@ namespace telteZo.Controls
 
                     using (SolidBrush brush = new SolidBrush(this.ForeColor))
                     {
-                        // Text is centered within the area being repainted.
+                        // Text is centered within the control.
                         e.Graphics.DrawString
                        (
                            this.Text, this.Font, 
                            brush, 
-                           e.ClipRectangle, format
+                           this.ClientRectangle, format
                        );
                     }
                 }
