@@ -631,10 +631,12 @@ namespace telteZo.Controls
                 base.OnKeyDown(e);
             }
             // This check follows the paste branch without an else, so Delete and Backspace always
-            // lift protection and remove the selected text before the base handler runs.
+            // lift protection and remove the selected text before the base handler runs. When a
+            // selection was removed, the key itself is suppressed so nothing more is deleted.
             if (e.KeyData == Keys.Delete || e.KeyData == Keys.Back)
             {
                 SelectionProtected = false;
+                e.SuppressKeyPress = SelectionLength > 0;
                 SelectedText = "";
                 base.OnKeyDown(e);
             }
@@ -667,8 +669,9 @@ namespace telteZo.Controls
         protected override void OnKeyUp(KeyEventArgs e)
         {
             // Arrow keys are skipped because GetProtected runs a full markup export, which would
-            // interfere with the selection jumps made in OnKeyDown.
-            if (e.KeyData != Keys.Left && e.KeyData != Keys.Right)
+            // interfere with the selection jumps made in OnKeyDown. It is also skipped while text
+            // is selected, so a keyboard selection is kept.
+            if (e.KeyData != Keys.Left && e.KeyData != Keys.Right && SelectionLength == 0)
             {
                 GetProtected();
             }
