@@ -128,7 +128,7 @@ namespace telteZo.Controls
             base.OnMouseMove(e);
 
             // no drag
-            if (downPoint == InvalidPoint || checkedItems == null)
+            if (downPoint == InvalidPoint || checkedItems == null || e.Button != MouseButtons.Left)
                 return;
 
             // start drag once the mouse moved beyond the drag size
@@ -202,12 +202,11 @@ namespace telteZo.Controls
             // get hit gallery item
             GalleryItemViewInfo itemInfo = GalleryInfo.GetGalleryItemInfo(hitInfo.GalleryItem);
 
-            // The target's index is read once, before any removals, and is reused for every
-            // dragged item.
+            // The target's index is read again after each removal, because removals can shift it.
             int groupindex = hitInfo.GalleryItem.GalleryGroup.Items.IndexOf(hitInfo.GalleryItem);
 
             // move all the items there
-            for (var i = dragItems.Count - 1; i >= 0; i--)
+            for (var i = 0; i < dragItems.Count; i++)
             {
                 GalleryItem dragItem = dragItems[i];
                 if (dragItem != null)
@@ -217,17 +216,11 @@ namespace telteZo.Controls
 
                     // move the item
                     dragItem.GalleryGroup.Items.Remove(dragItem);
+                    groupindex = hitInfo.GalleryItem.GalleryGroup.Items.IndexOf(hitInfo.GalleryItem);
 
                     // Example: in [A,B,T,C], dragging C (3) onto T (2) gives [A,B,C,T]. Dragging A
-                    // (0) gives [B,A,T,C], because removing A shifts T down to 1.
-                    if (srcIndex > groupindex)
-                    {
-                        hitInfo.GalleryItem.GalleryGroup.Items.Insert(groupindex, dragItem);
-                    }
-                    else if (groupindex > 0)
-                    {
-                        hitInfo.GalleryItem.GalleryGroup.Items.Insert(groupindex - 1, dragItem);
-                    }
+                    // (0) gives [B,A,T,C]; each item is inserted directly before T.
+                    hitInfo.GalleryItem.GalleryGroup.Items.Insert(groupindex, dragItem);
 
 
                 }
