@@ -186,6 +186,7 @@ namespace telteZo.Forms
 
         private void DropOverlay_DragDrop(object sender, DragEventArgs e)
         {
+            e.Effect = DragDropEffects.None;
         }
 
         private void DropOverlay_DragEnter(object sender, DragEventArgs e)
