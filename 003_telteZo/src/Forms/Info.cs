@@ -46,7 +46,7 @@ namespace telteZo.Forms
             this.Table.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.Table.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.Table.Controls.Add(this.ShowAtStartup, 0, 1);
-            this.Table.Controls.Add(this.Button, 0, 1);
+            this.Table.Controls.Add(this.Button, 1, 1);
             this.Table.Controls.Add(this.Browser, 0, 0);
             this.Table.Dock = System.Windows.Forms.DockStyle.Fill;
             this.Table.Location = new System.Drawing.Point(0, 0);
