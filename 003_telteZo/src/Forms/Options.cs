@@ -203,7 +203,7 @@ namespace telteZo.Forms
             }
 
             // The picture export options are offered only when the ExpertTools command
-            // "InsertSelectedSlidesAsPictures" exists. OkButton_Click uses the panel's visibility
+            // "InsertSelectedSlidesAsPictures" exists. OkButton_Click uses the same condition
             // to decide whether to save them.
             if (Globals.AllCommands.Any(c => c.Class == "ExpertTools" && c.Id == "InsertSelectedSlidesAsPictures"))
             {
@@ -266,7 +266,7 @@ namespace telteZo.Forms
             if (SmartElementsDeactivateForTablesCheck.Enabled) Settings.Write("smartElementsDeactivateForTables", SmartElementsDeactivateForTablesCheck.Checked);
             // Smart Zoom is also skipped when the checkbox is hidden, that is, when no "Zoom"
             // module is loaded.
-            if (DeactivateSmartZoomsCheck.Visible && DeactivateSmartZoomsCheck.Enabled) Settings.Write("disableSmartZoom", DeactivateSmartZoomsCheck.Checked);
+            if (Globals.AllModules.ContainsKey("Zoom") && DeactivateSmartZoomsCheck.Enabled) Settings.Write("disableSmartZoom", DeactivateSmartZoomsCheck.Checked);
             if (UnitEdit.Enabled) Settings.Write("unitOfMeasurement", UnitEdit.Text);
             if (NoExpirationReminderCheck.Enabled) Settings.Write("noExpirationReminder", NoExpirationReminderCheck.Checked);
             if (NoHiddenShapesWarningCheck.Enabled) Settings.Write("noHiddenShapesWarning", NoHiddenShapesWarningCheck.Checked);
@@ -284,7 +284,7 @@ namespace telteZo.Forms
                 Settings.Write("restoreClipboard", restore);
             }
 
-            if (InsertAsPicturesPanel.Visible)
+            if (Globals.AllCommands.Any(c => c.Class == "ExpertTools" && c.Id == "InsertSelectedSlidesAsPictures"))
             {
                 if (InsertAsPicturesPngRadio.Enabled)
                 {
