@@ -305,9 +305,9 @@ namespace telteZo.Helpers
             {
                 return string.Format(filePathFormat, currentCulture.Name);
             }
-            else if (File.Exists(string.Format(filePathFormat, currentCulture.Name)))
+            else if (File.Exists(string.Format(filePathFormat, currentCulture.TwoLetterISOLanguageName)))
             {
-                return string.Format(filePathFormat, currentCulture.Name);
+                return string.Format(filePathFormat, currentCulture.TwoLetterISOLanguageName);
             }
             else if (File.Exists(fullPath))
             {
