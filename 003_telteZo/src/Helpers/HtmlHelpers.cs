@@ -18,9 +18,8 @@ namespace telteZo.Helpers
             bool superscript = false;
             bool subscript = false;
             bool block = false;
-            // Entities are decoded before tags are scanned, so an encoded "&lt;b&gt;" in the input
-            // is treated as a real bold tag.
-            html = HttpUtility.HtmlDecode(html);
+            // Entities are decoded per text run after tags are scanned, so an encoded "&lt;b&gt;"
+            // in the input stays literal text.
             for (int index = 0; index < html.Length; ++index)
             {
                 if (html[index] == '<')
@@ -100,7 +99,7 @@ namespace telteZo.Helpers
                     // A text run goes up to the next '<' or to the end of the string, and is
                     // tagged with whatever formatting is active at its start.
                     string str = num > -1 ? html.Substring(index, num - index) : html.Substring(index);
-                    textPropertyList.Add(new TextProperty(str, flag1, flag2, flag3, bulletType, superscript, subscript, block));
+                    textPropertyList.Add(new TextProperty(HttpUtility.HtmlDecode(str), flag1, flag2, flag3, bulletType, superscript, subscript, block));
                     // For "ab<b>" the run is "ab" (length 2), so the index advances by 1 and the
                     // loop increment lands on '<'.
                     index += str.Length - 1;
@@ -112,9 +111,9 @@ namespace telteZo.Helpers
         {
             try
             {
-                // Decoding happens before tags are stripped, so encoded angle brackets in the text
-                // are removed as if they were markup.
-                return System.Text.RegularExpressions.Regex.Replace(HttpUtility.HtmlDecode(source), "<[^>]*>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                // Tags are stripped before decoding, so encoded angle brackets in the text stay
+                // as text.
+                return HttpUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(source, "<[^>]*>", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase));
             }
             catch (Exception ex)
             {
