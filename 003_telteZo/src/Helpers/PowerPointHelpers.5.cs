@@ -969,7 +969,8 @@ namespace telteZo.Helpers
                             shp = shprng[idx];
                             tgs = shp.Tags;
                             shapeIds.Add(shp.Id);
-                            if (shp.Type == Microsoft.Office.Core.MsoShapeType.msoTable ||
+                            if (shp.Type == Microsoft.Office.Core.MsoShapeType.msoPlaceholder ||
+                                shp.Type == Microsoft.Office.Core.MsoShapeType.msoTable ||
                                 shp.Type == Microsoft.Office.Core.MsoShapeType.msoChart ||
                                 shp.Type == Microsoft.Office.Core.MsoShapeType.msoDiagram ||
                                 shp.Type == Microsoft.Office.Core.MsoShapeType.msoSmartArt ||
