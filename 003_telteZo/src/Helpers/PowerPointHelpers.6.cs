@@ -153,7 +153,7 @@ namespace telteZo.Helpers
                     ratios.Add(String.Format("{0}:{1}x{2}", Resolution, ThumbWidthCurrent1, ThumbHeightCurrent1));
                 }
 
-                using (Bitmap b = new Bitmap(SheetWidth, SheetHeight))
+                Bitmap b = new Bitmap(SheetWidth, SheetHeight);
                 {
                     //set resolution
                     b.SetResolution(96, 96);
@@ -567,19 +567,31 @@ namespace telteZo.Helpers
                         // SavingFromCode marks saves started here, for code that reacts to save
                         // events.
                         SavingFromCode = true;
-                        pptx.SaveAs(targetPath, PpSaveAsFileType.ppSaveAsOpenXMLTemplate, Microsoft.Office.Core.MsoTriState.msoTriStateMixed);
-                        SavingFromCode = false;
-                        pptx.Close();
+                        try
+                        {
+                            pptx.SaveAs(targetPath, PpSaveAsFileType.ppSaveAsOpenXMLTemplate, Microsoft.Office.Core.MsoTriState.msoTriStateMixed);
+                        }
+                        finally
+                        {
+                            SavingFromCode = false;
+                            pptx.Close();
 
-                        Marshal.ReleaseComObject(pptx);
-                        Marshal.ReleaseComObject(pptxs);
+                            Marshal.ReleaseComObject(pptx);
+                            Marshal.ReleaseComObject(pptxs);
+                        }
                     }
                 }
                 else if (templatePptx != null)
                 {
                     SavingFromCode = true;
-                    templatePptx.SaveAs(targetPath, PpSaveAsFileType.ppSaveAsOpenXMLTemplate, Microsoft.Office.Core.MsoTriState.msoTriStateMixed);
-                    SavingFromCode = false;
+                    try
+                    {
+                        templatePptx.SaveAs(targetPath, PpSaveAsFileType.ppSaveAsOpenXMLTemplate, Microsoft.Office.Core.MsoTriState.msoTriStateMixed);
+                    }
+                    finally
+                    {
+                        SavingFromCode = false;
+                    }
                 }
                 else
                 {
