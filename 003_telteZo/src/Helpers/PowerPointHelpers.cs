@@ -586,9 +586,12 @@ namespace telteZo.Helpers
                 {
                     using (var s = thumb.Open())
                     {
-                        // Image.FromStream is called on a stream that is disposed on return, and
-                        // GDI+ expects the stream to stay open for the image's lifetime.
-                        return Image.FromStream(s);
+                        // The entry is copied into a seekable memory stream that is left open,
+                        // because GDI+ expects the stream to stay open for the image's lifetime.
+                        var ms = new MemoryStream();
+                        s.CopyTo(ms);
+                        ms.Position = 0;
+                        return Image.FromStream(ms);
                     }
                 }
             }
