@@ -320,7 +320,7 @@ namespace telteZo.Helpers
 
                 if (xChildDst == null)
                 {
-                    xElementDst.AppendChild((XmlElement)xChildSrc.Clone());
+                    xElementDst.AppendChild((XmlElement)xElementDst.OwnerDocument.ImportNode(xChildSrc, true));
                 }
                 else
                 {
