@@ -556,9 +556,9 @@ namespace telteZo.Modules.AIWizard
                     // A new StringContent is built for every send because a sent content object is
                     // not reused. The serialized body string is reused instead.
                     StringContent content = new StringContent(requestBodyStr, Encoding.UTF8, "application/json");
-                    HttpResponseMessage response = await httpClient.PostAsync(
-                        this.chatRestUrl,
-                        content,
+                    HttpResponseMessage response = await httpClient.SendAsync(
+                        new HttpRequestMessage(HttpMethod.Post, this.chatRestUrl) { Content = content },
+                        HttpCompletionOption.ResponseHeadersRead,
                         cancellationToken);
 
                     // Reauthenticates once per attempt. A second 401 falls through to the error
@@ -566,12 +566,13 @@ namespace telteZo.Modules.AIWizard
                     if (response.StatusCode == HttpStatusCode.Unauthorized)
                     {
                         // try reauthentication once
+                        response.Dispose();
                         this.authenticator = this.authenticator.Reauthenticate();
                         this.httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", authenticator.Token);
                         content = new StringContent(requestBodyStr, Encoding.UTF8, "application/json");
-                        response = await httpClient.PostAsync(
-                            this.chatRestUrl,
-                            content,
+                        response = await httpClient.SendAsync(
+                            new HttpRequestMessage(HttpMethod.Post, this.chatRestUrl) { Content = content },
+                            HttpCompletionOption.ResponseHeadersRead,
                             cancellationToken);
                     }
 
@@ -622,6 +623,7 @@ namespace telteZo.Modules.AIWizard
                             }
                         }
 
+                        response.Dispose();
                         attempt++;
                         backoff = backoff * 2;
                     }
