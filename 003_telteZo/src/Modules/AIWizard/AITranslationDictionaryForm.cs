@@ -554,7 +554,7 @@ namespace telteZo.Modules.AIWizard
             BindingList<PredefinedTranslation> list = grid.DataSource as BindingList<PredefinedTranslation>;
             List<PredefinedTranslation> draggedItems = e.Data.GetData(typeof(List<PredefinedTranslation>)) as List<PredefinedTranslation>;
 
-            if (list == null || draggedItems == null || draggedItems.Count == 0)
+            if (list == null || !list.AllowRemove || draggedItems == null || draggedItems.Count == 0)
                 return;
 
             Point pt = grid.PointToClient(new Point(e.X, e.Y));
@@ -702,6 +702,7 @@ namespace telteZo.Modules.AIWizard
             {
                 selectedRows = new int[] { this.TranslationDictionaryGridView.FocusedRowHandle };
             }
+            Array.Sort(selectedRows);
 
             // Rows are deleted from the last handle to the first, so the handles still to be
             // deleted keep pointing at the same rows.
@@ -1016,7 +1017,7 @@ namespace telteZo.Modules.AIWizard
         /// </summary>
         private void TranslationDictionaryGridView_InitNewRow(object sender, InitNewRowEventArgs e)
         {
-            this.TranslationDictionaryGridView.SetRowCellValue(e.RowHandle, this.SourceLanguage, this.prioritizedTranslationLanguages.Find(l => l.Code == UiHelpers.CurrentCulture.TwoLetterISOLanguageName).ListBoxEntry);
+            this.TranslationDictionaryGridView.SetRowCellValue(e.RowHandle, this.SourceLanguage, this.prioritizedTranslationLanguages.Find(l => l.Code == UiHelpers.CurrentCulture.TwoLetterISOLanguageName)?.ListBoxEntry ?? TranslationLanguage.AnyLanguage.ListBoxEntry);
             this.TranslationDictionaryGridView.SetRowCellValue(e.RowHandle, this.TargetLanguage, this.prioritizedTranslationLanguages.Find(l => l.Code == "*").ListBoxEntry);
 
             this.hasChanges = true;
