@@ -635,7 +635,7 @@ namespace telteZo.Modules.AIWizard
         {
             if (xPrompts == null) return;
 
-            foreach (System.Xml.XmlElement xNode in xPrompts.ChildNodes)
+            foreach (System.Xml.XmlElement xNode in xPrompts.ChildNodes.OfType<System.Xml.XmlElement>())
             {
                 switch (xNode.Name)
                 {
