@@ -34,10 +34,9 @@ namespace telteZo.Modules.AIWizard
                 return new List<TranslationResult>();
             }
 
-            // The paragraph count comes from the first language; a later language with more
-            // paragraphs would overflow the array, and one with fewer leaves those entries without
-            // it.
-            TranslationResult[] results = new TranslationResult[translationsAsParagraphs.Values.ElementAt(0).Count];
+            // The paragraph count comes from the language with the most paragraphs; one with fewer
+            // leaves those entries without it.
+            TranslationResult[] results = new TranslationResult[translationsAsParagraphs.Values.Max(v => v.Count)];
             for (int i = 0; i < translationsAsParagraphs.Count; i++)
             {
                 var item = translationsAsParagraphs.ElementAt(i);
