@@ -407,11 +407,13 @@ namespace telteZo.Modules.Admin
                                 {
                                     // Master views
                                     Microsoft.Office.Interop.PowerPoint.View view = dw.View;
-                                    // In master views View.Slide is taken here as a Master. Its
-                                    // shapes are placed under a CustomLayout node that uses the
-                                    // master's name.
-                                    Master master = view.Slide;
-                                    Design design = master.Design;
+                                    // In master views View.Slide is either a Master or a
+                                    // CustomLayout. Its shapes are placed under a CustomLayout
+                                    // node that uses its name.
+                                    object viewSlide = view.Slide;
+                                    CustomLayout viewLayout = viewSlide as CustomLayout;
+                                    Master master = viewLayout == null ? (Master)viewSlide : null;
+                                    Design design = viewLayout != null ? viewLayout.Design : master.Design;
                                     // Unlike the slide branch, this designs node is added at the
                                     // top level and not under the Selection root.
                                     TreeListNode designsNode = ElementList.AppendNode(
@@ -423,10 +425,10 @@ namespace telteZo.Modules.Admin
                                         designsNode,
                                         null);
                                     TreeListNode layoutNode = ElementList.AppendNode(
-                                        new object[] { master.Name, resources.GetString("CustomLayout"), "" },
+                                        new object[] { viewLayout != null ? viewLayout.Name : master.Name, resources.GetString("CustomLayout"), "" },
                                         designNode,
                                         null);
-                                    Shapes shapes = master.Shapes;
+                                    Shapes shapes = viewLayout != null ? viewLayout.Shapes : master.Shapes;
                                     foreach (Shape shape in shapes)
                                     {
                                         // Shape Tags
@@ -479,7 +481,7 @@ namespace telteZo.Modules.Admin
 
                                     Marshal.ReleaseComObject(shapes);
                                     Marshal.ReleaseComObject(design);
-                                    Marshal.ReleaseComObject(master);
+                                    Marshal.ReleaseComObject(viewSlide);
                                     Marshal.ReleaseComObject(view);
                                 }
                                 else
