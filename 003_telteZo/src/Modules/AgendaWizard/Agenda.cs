@@ -613,8 +613,8 @@ namespace telteZo.Modules.AgendaWizard
                 string[] array = twelveHoursFormatAmPm.Split('/');
                 if (array.Length == 2)
                 {
-                    text = text.Replace(cultureInfo.DateTimeFormat.AMDesignator, array[0]);
-                    text = text.Replace(cultureInfo.DateTimeFormat.PMDesignator, array[1]);
+                    if (!string.IsNullOrEmpty(cultureInfo.DateTimeFormat.AMDesignator)) text = text.Replace(cultureInfo.DateTimeFormat.AMDesignator, array[0]);
+                    if (!string.IsNullOrEmpty(cultureInfo.DateTimeFormat.PMDesignator)) text = text.Replace(cultureInfo.DateTimeFormat.PMDesignator, array[1]);
                 }
             }
             return text;
