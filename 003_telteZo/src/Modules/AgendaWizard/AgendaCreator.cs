@@ -330,7 +330,7 @@ namespace telteZo.Modules.AgendaWizard
         {
             // The font is replaced only where the element names a font explicitly. Elements that
             // inherit their font stay inherited.
-            if (element.Font != null && element.Font.HasAttribute("name"))
+            if (element.Font != null && element.Font.HasAttribute("name") && !string.IsNullOrEmpty(font))
             {
                 element.Font.SetAttribute("name", font);
                 element.Font.SetAttribute("nameFarEast", fontFarEast);
@@ -2554,7 +2554,7 @@ namespace telteZo.Modules.AgendaWizard
                 ParseVariable(ref expression, "columnsLeftSpacing", agenda.Columns.LeftSpacing * agenda.Scale);
                 ParseVariable(ref expression, "columnsRightSpacing", agenda.Columns.RightSpacing * agenda.Scale);
                 ParseVariable(ref expression, "topicLeftSpacing", agenda.Columns[Field.Topic].LeftSpacing * agenda.Scale);
-                ParseVariable(ref expression, "topicWidth", agenda.Columns[Field.Topic].Width);
+                ParseVariable(ref expression, "topicWidth", agenda.Columns[Field.Topic].Width * agenda.Scale);
                 ParseVariable(ref expression, "topicRightSpacing", agenda.Columns[Field.Topic].RightSpacing * agenda.Scale);
                 ParseVariable(ref expression, "topicLeft", agenda.Columns[Field.Topic].Left * agenda.Scale);
                 ParseVariable(ref expression, "responsibleLeftSpacing", agenda.Columns[Field.Responsible].LeftSpacing * agenda.Scale);
