@@ -184,12 +184,13 @@ namespace telteZo.Modules.AgendaWizard
                 if (items.Count == 1)
                 {
                     Presentations presentations = PowerPointHelpers.PptApp.Presentations;
+                    Presentation sourcePres = null;
 
                     try
                     {
                         // Opens the source presentation untitled and without a window. It is not
                         // opened read-only.
-                        Presentation sourcePres = presentations.Open(items.Item(1), MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
+                        sourcePres = presentations.Open(items.Item(1), MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
 
                         if (sourcePres != null)
                         {
@@ -215,13 +216,20 @@ namespace telteZo.Modules.AgendaWizard
                                 UiHelpers.ShowInformation(resources.GetString("ImportFromPptx_NoAgendasFound"));
                             }
 
-                            Marshal.ReleaseComObject(sourcePres);
                         }
                     }
                     catch (Exception ex)
                     {
                         UiHelpers.LogError(ex);
                         UiHelpers.ShowError(resources.GetString("ImportFromPptx_PptxError"));
+                    }
+                    finally
+                    {
+                        if (sourcePres != null)
+                        {
+                            sourcePres.Close();
+                            Marshal.ReleaseComObject(sourcePres);
+                        }
                     }
 
                     // COM objects are released in the reverse order of their acquisition. Each one
