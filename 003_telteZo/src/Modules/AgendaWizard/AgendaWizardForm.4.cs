@@ -107,7 +107,7 @@ namespace telteZo.Modules.AgendaWizard
 
         private void FreeColumn_EditValueChanging(object sender, ChangingEventArgs e)
         {
-            freeColumn.Caption = FreeColumnName.Text;
+            freeColumn.Caption = Convert.ToString(e.NewValue);
         }
 
         private void ShowResponsible_CheckedChanged(object sender, EventArgs e)
