@@ -128,11 +128,14 @@ namespace telteZo.Modules.AlignPosition
                 if (shapeRange.Count == 1)
                 {
                     shape = shapeRange[1];
-                    // The original range is released before the variable is reused for the
-                    // ungrouped range. Otherwise that COM reference would never be freed.
-                    Marshal.ReleaseComObject(shapeRange);
-                    shapeRange = shape.Ungroup();
-                    shapeRange.Select();
+                    if (shape.Type == MsoShapeType.msoGroup)
+                    {
+                        // The original range is released before the variable is reused for the
+                        // ungrouped range. Otherwise that COM reference would never be freed.
+                        Marshal.ReleaseComObject(shapeRange);
+                        shapeRange = shape.Ungroup();
+                        shapeRange.Select();
+                    }
                 }
 
                 // Process all selected objects
