@@ -103,11 +103,12 @@ namespace telteZo.Modules.AlignPosition {
         private void SpacingUnit_SelectedValueChanged (object sender, EventArgs   e) {
             // OldEditValue is the unit the spin value is still expressed in, so 2 cm becomes about
             // 0.79 in instead of being read as 2 in.
-            this.SpacingEdit.Value               = PowerPointHelpers.ConvertUnit(this.SpacingEdit.Value, (string)this.SpacingUnit.OldEditValue, (string)this.SpacingUnit.EditValue);
+            var convertedSpacing                 = PowerPointHelpers.ConvertUnit(this.SpacingEdit.Value, (string)this.SpacingUnit.OldEditValue, (string)this.SpacingUnit.EditValue);
             // The cap stays the same physical length in every unit: 56 in, i.e. 142.24 cm or 4032
-            // pt. It is set after converting the value, so a value in a finer unit is not clamped
-            // against the cap of the previous unit.
+            // pt. It is set before the converted value is applied, so a value in a finer unit is
+            // not clamped against the cap of the previous unit.
             this.SpacingEdit.Properties.MaxValue = PowerPointHelpers.ConvertUnit(56, "in", (string)this.SpacingUnit.EditValue);
+            this.SpacingEdit.Value               = convertedSpacing;
             // Revalidates the unit editor so the new unit is committed and OldEditValue matches it
             // on the next change.
             this.SpacingUnit.DoValidate();
