@@ -22,6 +22,8 @@ namespace telteZo.Modules.AlignShape
         private PowerPoint.Shape mshp;
         private RotatedShape masterShape;
         private List<RotatedShape> arrows = new List<RotatedShape>();
+        private readonly List<(float Left, float Top, float Width, float Height, double Angle)> originals =
+            new List<(float Left, float Top, float Width, float Height, double Angle)>();
         private bool defaults = false;
 
         public AlignProcessChainForm()
@@ -111,6 +113,11 @@ namespace telteZo.Modules.AlignShape
                 270 => shp1.Top == shp2.Top ? 0 : shp1.Top > shp2.Top ? -1 : 1,
                 _ => shp1.Left == shp2.Left ? 0 : shp1.Left < shp2.Left ? -1 : 1
             });
+            foreach (RotatedShape arrow in arrows)
+            {
+                originals.Add((arrow.Shape.Left, arrow.Shape.Top, arrow.Shape.Width, arrow.Shape.Height,
+                    PowerPointHelpers.GetAngle(arrow.Shape)));
+            }
         }
 
         /// <summary>
@@ -213,12 +220,19 @@ namespace telteZo.Modules.AlignShape
                         arrows.Last().Height = width + overlap;
                         break;
                     case 180:
-                        arrows.Last().Left -= arrows.Last().Width - width - overlap;
+                        arrows[0].Left += arrows[0].Width - width - overlap;
+                        arrows[0].Shape.Width = width + overlap;
                         arrows.Last().Shape.Width = width + overlap;
                         break;
                     case 270:
-                        arrows.Last().Top -= arrows.Last().Height - width - overlap;
-                        arrows.Last().Shape.Height = width + overlap;
+                        // The size is set first, because resizing a turned shape moves its box;
+                        // the tail's bottom and the head's top are then put back.
+                        float bottom = arrows[0].Bottom;
+                        float top = arrows.Last().Top;
+                        arrows[0].Height = width + overlap;
+                        arrows[0].Top = bottom - width - overlap;
+                        arrows.Last().Height = width + overlap;
+                        arrows.Last().Top = top;
                         break;
                     default:
                         arrows.Last().Left += arrows.Last().Width - width - overlap;
@@ -345,9 +359,18 @@ namespace telteZo.Modules.AlignShape
 
         private void CloseButton_Click(object sender, EventArgs e)
         {
-            // Cancel reverts the live preview by sending PowerPoint's Undo command before
-            // releasing the COM objects.
+            // Cancel reverts the live preview by sending PowerPoint's Undo command and restoring
+            // each arrow's original geometry before releasing the COM objects.
             PowerPointHelpers.ExecuteMso("Undo");
+            for (int i = 0; i < arrows.Count; i++)
+            {
+                PowerPoint.Shape s = arrows[i].Shape;
+                s.Width = originals[i].Width;
+                s.Height = originals[i].Height;
+                s.Left = originals[i].Left;
+                s.Top = originals[i].Top;
+                PowerPointHelpers.SetAngle(s, originals[i].Angle);
+            }
             CleanUp();
             Close();
         }
