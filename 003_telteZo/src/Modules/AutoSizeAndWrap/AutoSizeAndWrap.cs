@@ -149,6 +149,10 @@ namespace telteZo.Modules.AutoSizeAndWrap
 							}
 						}
 					}
+					catch
+					{
+						//nop
+					}
 					finally
 					{
 						if (tr != null) Marshal.ReleaseComObject(tr);
@@ -219,6 +223,10 @@ namespace telteZo.Modules.AutoSizeAndWrap
 								//nop
 							}
 						}
+					}
+					catch
+					{
+						//nop
 					}
 					finally
 					{
