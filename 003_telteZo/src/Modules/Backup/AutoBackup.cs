@@ -318,6 +318,7 @@ namespace telteZo.Modules.Backup
         {
             var current = Paths.User.TrimEnd('\\');
             var original = current + DateTime.Now.ToString("_yyMMdd_HHmmss", CultureInfo.InvariantCulture);
+            var restored = false;
 
             try
             {
@@ -346,6 +347,8 @@ namespace telteZo.Modules.Backup
 
                     zip.ExtractToDirectoryLongPath(current);
                 }
+
+                restored = true;
 
                 return true;
             }
@@ -381,10 +384,10 @@ namespace telteZo.Modules.Backup
             {
                 // Runs on both paths. After success the renamed copy is no longer needed; after a
                 // rollback that moved it back, it no longer exists. If the rollback itself failed,
-                // this still deletes the renamed copy.
+                // the renamed copy is kept.
                 try
                 {
-                    if (Directory.Exists(original))
+                    if (restored && Directory.Exists(original))
                     {
                         Directory.Delete(original, true, true);
                     }
