@@ -93,14 +93,41 @@ namespace telteZo.Modules.Backup
 
                             zip.ExtractToDirectoryLongPath(path);
 
-                            // Old data is deleted only after extraction succeeded; the staged copy
-                            // then takes its place by a move.
+                            // Old data is moved aside only after extraction succeeded; the staged copy
+                            // then takes its place by a move, and the old data is deleted afterwards.
+                            var old = path + "_old";
+
                             if (Directory.Exists(Paths.User))
                             {
-                                Directory.Delete(Paths.User, true, true);
+                                Directory.Move(Paths.User, old);
                             }
 
-                            Directory.Move(path, Paths.User);
+                            try
+                            {
+                                Directory.Move(path, Paths.User);
+                            }
+                            catch
+                            {
+                                if (Directory.Exists(old))
+                                {
+                                    Directory.Move(old, Paths.User);
+                                }
+
+                                throw;
+                            }
+
+                            try
+                            {
+                                if (Directory.Exists(old))
+                                {
+                                    Directory.Delete(old, true, true);
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                UiHelpers.LogError("Could not delete " + old);
+                                UiHelpers.LogError(ex);
+                            }
 
                             // Reloads settings, shortcuts and team element locations from the
                             // restored files.
