@@ -143,7 +143,7 @@ namespace telteZo.Modules.ChartWizard
                 k++;
                 // The tag carries the scheme name itself, and buttons are numbered from 1 in
                 // document order.
-                content += $"<button id=\"telteZo.ChartWizard.Color-{k}\" label=\"{XmlHelpers.EncodeAttribute(xcolorscheme.GetAttribute("name"), true)}\" tag=\"{xcolorscheme.GetAttribute("name")}\" onAction=\"OnAction\"/>";
+                content += $"<button id=\"telteZo.ChartWizard.Color-{k}\" label=\"{XmlHelpers.EncodeAttribute(xcolorscheme.GetAttribute("name"), true)}\" tag=\"{XmlHelpers.EncodeAttribute(xcolorscheme.GetAttribute("name"))}\" onAction=\"OnAction\"/>";
             }
 
             content += "</menu>";
