@@ -231,7 +231,7 @@ namespace telteZo.Modules.ChartWizard
                                     // label sits on the shape. Labels outside a bar or pie slice
                                     // keep their colour so they stay readable against the plot
                                     // background.
-                                    if (point.HasDataLabel)
+                                    if (point.HasDataLabel && pointFontColor.HasValue)
                                     {
                                         dataLabel = point.DataLabel;
                                         switch (series.Type)
@@ -359,7 +359,7 @@ namespace telteZo.Modules.ChartWizard
                         // Surface series are excluded before HasDataLabels is read. The && stops
                         // that property from being read for them.
                         if (series.Type != xl3DSurface &&
-                            series.HasDataLabels)
+                            series.HasDataLabels && fontColor.HasValue)
                         {
                             dataLabels = series.DataLabels(Type.Missing);
                             switch (series.Type)
