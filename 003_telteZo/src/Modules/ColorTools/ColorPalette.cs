@@ -66,7 +66,7 @@ namespace telteZo.Modules.ColorTools
             Selection selection = ppWindow.Selection;
             // When shapes inside a group are selected, the child range holds them rather than the
             // group.
-            ShapeRange shapeRange = selection.HasChildShapeRange ? selection.ChildShapeRange : selection.ShapeRange;
+            ShapeRange shapeRange = selection.Type != PpSelectionType.ppSelectionShapes ? null : (selection.HasChildShapeRange ? selection.ChildShapeRange : selection.ShapeRange);
 
             // Get the selected color
             if (selection.Type == PpSelectionType.ppSelectionShapes)
@@ -102,7 +102,8 @@ namespace telteZo.Modules.ColorTools
 
             // Releases only the COM wrappers fetched in this constructor. currentColor is a
             // separate object and is not released here.
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(shapeRange);
+            if (shapeRange != null)
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(shapeRange);
             System.Runtime.InteropServices.Marshal.ReleaseComObject(selection);
             System.Runtime.InteropServices.Marshal.ReleaseComObject(ppWindow);
         }
