@@ -1314,10 +1314,10 @@ namespace telteZo.Modules.ColorTools {
 
           if (changeMarkerColor) {
             if (markerBackgroungColors[pntIndex] != -1)
-              se.MarkerBackgroundColor = markerBackgroungColors[pntIndex]; // Keep color index
+              pnt.MarkerBackgroundColor = markerBackgroungColors[pntIndex]; // Keep color index
 
             if (markerForeColors[pntIndex] != -1)
-              se.MarkerForegroundColor = markerForeColors[pntIndex]; // Keep color index
+              pnt.MarkerForegroundColor = markerForeColors[pntIndex]; // Keep color index
           }
 
           if (pnt.HasDataLabel == true) {
