@@ -320,10 +320,29 @@ namespace telteZo.Modules.ColorTools
                     else if (this.GetProfileXml(name) == null)
                     {
                         ProfileItem profile = (ProfileItem)this.ProfileEdit.SelectedItem;
-                        // This assumes the user document and its profiles element already exist;
-                        // only user and customization profiles can be duplicated, per the popup
-                        // menu.
-                        XmlElement xProfiles = (XmlElement)this.xDoc.SelectSingleNode("/rendavo/profiles");
+                        // The user document and its profiles element are built on demand when they
+                        // do not exist yet; only user and customization profiles can be duplicated,
+                        // per the popup menu.
+                        if (this.xDoc == null)
+                        {
+                            this.xDoc = new SafeXmlDocument();
+                        }
+
+                        XmlElement xRoot = this.xDoc.SelectSingleNode("/rendavo") as XmlElement;
+
+                        if (xRoot == null)
+                        {
+                            xRoot = this.xDoc.CreateElement("rendavo");
+                            this.xDoc.AppendChild(xRoot);
+                        }
+
+                        XmlElement xProfiles = this.xDoc.SelectSingleNode("/rendavo/profiles") as XmlElement;
+
+                        if (xProfiles == null)
+                        {
+                            xProfiles = this.xDoc.CreateElement("profiles");
+                            xRoot.AppendChild(xProfiles);
+                        }
                         // A user profile already belongs to this.xDoc and can be cloned, but a
                         // customization profile belongs to the style's document and has to be
                         // imported before it can be appended here.
@@ -998,7 +1017,6 @@ namespace telteZo.Modules.ColorTools
 
                             Marshal.ReleaseComObject(tf);
                         }
-                        Marshal.ReleaseComObject(ff);
                         Marshal.ReleaseComObject(cell);
                     }
                 }
