@@ -291,7 +291,7 @@ namespace telteZo.Modules.DesignChecker {
                     slideNode[FindingsSlideColumn] = sld;
                     // Rules are ordered by their first finding label on this slide, then by rule
                     // name, and Distinct keeps the first occurrence of each rule. The findings
-                    // below are taken from every slide for that rule, not only this one.
+                    // below are only those of that rule on this slide.
                     foreach (Rule rule in foundFindings.Where(f => f.Slide == sld).OrderBy(f => f.Label).ThenBy(f => f.Rule.Name).Select(f => f.Rule).Distinct()) {
                         TreeListNode ruleNode = slideNode.Nodes.Add();
                         ruleNode[FindingsLabelColumn] = rule.Name;
@@ -299,11 +299,11 @@ namespace telteZo.Modules.DesignChecker {
                         ruleNode[FindingsSlideColumn] = sld;
                         ruleNode[FindingsRuleColumn] = rule;
                         ruleNode[FindingsFindingLevelColumn] = rule.Level;
-                        foreach (Finding finding in foundFindings.Where(f => f.Rule == rule)) {
+                        foreach (Finding finding in foundFindings.Where(f => f.Rule == rule && (f is FindingGroup g ? g.Findings.Any(gf => gf.Slide == sld) : f.Slide == sld))) {
                             if (finding is FindingGroup group) {
                                 // Only the group members on this slide are listed, and the label
-                                // is built from that subset. A group with no members on this slide
-                                // still gets an empty group node.
+                                // is built from that subset. Groups with no members on this slide
+                                // are skipped.
                                 List<Finding> findings = group.Findings.Where(f => f.Slide == sld).ToList();
                                 TreeListNode groupNode = ruleNode.Nodes.Add();
                                 groupNode[FindingsLabelColumn] = group.GetLabel(findings);
