@@ -282,6 +282,7 @@ namespace telteZo.Modules.DesignChecker {
                             e.Appearance.DrawString(e.Cache, parts[1], r, regularFont, Brushes.White, e.Appearance.GetStringFormat());
                             r.X += realTextSize.Width;
                             e.Appearance.DrawString(e.Cache, parts[2], r, regularFont, e.Appearance.GetForeBrush(e.Cache), e.Appearance.GetStringFormat());
+                            regularFont.Dispose();
                             e.Handled = true;
                             return;
                         }
