@@ -367,10 +367,11 @@ namespace telteZo.Modules.DesignChecker
                 // Rename profiles stored under the old default name
                 if (profileName == "rendavo_default")
                 {
-                    // The legacy name is rewritten in memory only; it reaches disk with the next
-                    // SaveSettings call.
+                    // The legacy name is rewritten and saved at once, so later reloads see the new
+                    // name.
                     profileName = GetNextUserProfileName();
                     xProfile.SetAttribute("name", profileName);
+                    SaveSettings();
 
                     if (checkInstance != null)
                     {
