@@ -15,12 +15,15 @@ namespace telteZo.Modules.DesignChecker.Findings
 
         private MsoShadowType type = MsoShadowType.msoShadowMixed;
 
+        private MsoTriState visible = MsoTriState.msoTriStateMixed;
+
         public ShadowFinding(Rule rule, PowerPointSlide sld, PowerPointShape shp, string label, string description)
             : base(rule, sld, label, description)
         {
             Shape = shp;
 
             type = shp.Shadow.Type;
+            visible = shp.Shadow.Visible;
         }
 
         public override void Fix(FixOption option)
@@ -41,11 +44,15 @@ namespace telteZo.Modules.DesignChecker.Findings
 
         public override void Undo()
         {
-            // A mixed type cannot be assigned back, so Undo leaves the shadow as it is in that
+            // A mixed type cannot be assigned back, so Undo leaves the shadow type as it is in that
             // case.
             if (type != MsoShadowType.msoShadowMixed)
             {
                 Shape.Shadow.Type = type;
+            }
+            if (visible != MsoTriState.msoTriStateMixed)
+            {
+                Shape.Shadow.Visible = visible;
             }
 
             base.Undo();
