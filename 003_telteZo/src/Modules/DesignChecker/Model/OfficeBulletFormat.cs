@@ -184,19 +184,22 @@ namespace telteZo.Modules.DesignChecker.Model
             }
             // UseTextColor and UseTextFont are not compared, so formats differing only there are
             // equal.
-            if (other.Character == this.Character && object.Equals(other.Font, this.Font) && other.RelativeSize == this.RelativeSize && other.StartValue == this.StartValue && other.Style == this.Style && other.Type == this.Type) {
+            if (other.Visible == this.Visible && other.Character == this.Character && object.Equals(other.Font, this.Font) && other.RelativeSize == this.RelativeSize && other.StartValue == this.StartValue && other.Style == this.Style && other.Type == this.Type) {
                 return (true);
             }
             return (false);
         }
 
         /// <summary>
-        /// Visible is left out of the hash: two hidden bullets that are equal can still hash
-        /// differently.
+        /// Visible is left out of the hash, except that all hidden bullets share one hash
+        /// because they are all equal.
         /// </summary>
         public override int GetHashCode() {
             const int prime = 7;
             int result = 13;
+            if (Visible == MsoTriState.msoFalse) {
+                return result;
+            }
             result = result * prime + Character.GetHashCode();
             result = result * prime + Font.GetHashCode();
             result = result * prime + RelativeSize.GetHashCode();
