@@ -255,20 +255,20 @@ namespace telteZo.Modules.DesignChecker.Model {
         }
 
         /// <summary>
-        /// Mixes the same fields that Equals compares plus BaselineAlignment, folding each in with
+        /// Mixes the same fields that Equals compares, folding each in with
         /// a multiplier of 7; overflow wraps because of unchecked.
         /// </summary>
         public override int GetHashCode() {
             return unchecked(
                 (((((((((((((((13 * 7 + alignment.GetHashCode()) * 7 +
-                baselineAlignment.GetHashCode()) * 7 +
+                0) * 7 +
                 Bullet.GetHashCode()) * 7 +
                 firstLineIndent.GetHashCode()) * 7 +
                 hangingPunctuation.GetHashCode()) * 7 +
                 indentLevel.GetHashCode()) * 7 +
                 leftIndent.GetHashCode()) * 7 +
-                lineRuleAfter.GetHashCode()) * 7 +
-                lineRuleBefore.GetHashCode()) * 7 +
+                (spaceAfter != 0f ? lineRuleAfter.GetHashCode() : 0)) * 7 +
+                (spaceBefore != 0f ? lineRuleBefore.GetHashCode() : 0)) * 7 +
                 lineRuleWithin.GetHashCode()) * 7 +
                 rightIndent.GetHashCode()) * 7 +
                 spaceAfter.GetHashCode()) * 7 +
@@ -298,7 +298,7 @@ namespace telteZo.Modules.DesignChecker.Model {
             pf.LineRuleAfter = LineRuleAfter;
             pf.LineRuleBefore = LineRuleBefore;
             pf.LineRuleWithin = LineRuleWithin;
-            // RightIndent is not copied, so the target keeps its own right indent.
+            pf.RightIndent = RightIndent;
             pf.SpaceAfter = SpaceAfter;
             pf.SpaceBefore = SpaceBefore;
             pf.SpaceWithin = SpaceWithin;
