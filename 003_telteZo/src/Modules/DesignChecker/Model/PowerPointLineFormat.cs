@@ -211,11 +211,11 @@ namespace telteZo.Modules.DesignChecker.Model {
             get {
                 return transparency;
             }
-            // Zero and negative values are cached but not written, so the document keeps its old
+            // Negative values are cached but not written, so the document keeps its old
             // transparency while this object reports the new one.
             set {
                 if (value != transparency) {
-                    if (value > 0) {
+                    if (value >= 0) {
                         LineFormat.Transparency = value;
                     }
                     transparency = value;
