@@ -135,7 +135,10 @@ namespace telteZo.Modules.DesignChecker.Model {
 			this.top = shp.Top;
 			this.width = shp.Width;
 			this.height = shp.Height;
-			this.autoShapeType = shp.AutoShapeType;
+			try {
+				this.autoShapeType = shp.AutoShapeType;
+			} catch {
+			}
 			this.Fill = new PowerPointFillFormat(shp.Fill);
 			this.Glow = new OfficeGlowFormat(shp.Glow);
 			this.horizontalFlip = shp.HorizontalFlip;
