@@ -136,7 +136,7 @@ namespace telteZo.Modules.DesignChecker.Model {
 			this.TextRange = new OfficeTextRange(tf.TextRange, isTitle, tableShape, true);
 			// Index -1, -1 asks TextRange2.Paragraphs for all paragraphs. The returned collection
 			// is released once the wrappers are built.
-			var tRanges = this.TextRange.TextRange[-1, -1];
+			var tRanges = this.TextRange.TextRange.Paragraphs[-1, -1];
 			foreach (TextRange2 tRange in tRanges) {
 				this.paragraphs.Add(new OfficeParagraph(tRange, this.IsTitle, tableShape));
 			}
