@@ -137,8 +137,8 @@ namespace telteZo.Modules.DesignChecker.Rules
                                 }
                                 // Hits of the variant chosen by autofix are already correct and
                                 // produce no finding. For a whole-match hit, groupIndex stays 0,
-                                // so it is dropped only when autofix is 0.
-                                if (tr != null && groupIndex!=autofix)
+                                // and autofix 0 means no variant is chosen, so it is kept.
+                                if (tr != null && (autofix == 0 || groupIndex!=autofix))
                                 {
                                     // Context shown on each side of the hit: half of what is left
                                     // of 20 characters, but at least 5. For example, a 6-character
@@ -227,8 +227,8 @@ namespace telteZo.Modules.DesignChecker.Rules
                           group f by new { f.Index, f.Value } into g
                           orderby g.Key.Index
                           select new { Findings = g.Select(a => a.Finding).ToList(), g.Key.Index, g.Key.Value, Count = g.Count() };
-                // Finds the highest and second-highest counts. A tie for the top leaves max2 below
-                // max only if a smaller count exists.
+                // Finds the highest and second-highest counts. A tie for the top sets max2 equal
+                // to max.
                 int max = 0;
                 int max2 = 0;
                 foreach (var a in arr)
@@ -238,7 +238,7 @@ namespace telteZo.Modules.DesignChecker.Rules
                         max2 = max;
                         max = a.Count;
                     }
-                    else if (a.Count > max2 && a.Count < max)  // check second-largest group - if one match is clearly more frequent than all other matches
+                    else if (a.Count > max2 && a.Count <= max)  // check second-largest group - if one match is clearly more frequent than all other matches
                     {
                         max2 =  a.Count;
                     }
