@@ -283,7 +283,7 @@ namespace telteZo.Modules.ElementWizard
                             if (shpRng.Count == 1)
                             {
                                 shp = shpRng[1];
-                                phf = shp.PlaceholderFormat;
+                                if (shp.Type == MsoShapeType.msoPlaceholder) { phf = shp.PlaceholderFormat; }
                             }
                         }
                         var phCll = new List<AvailablePlaceholder>();
