@@ -411,7 +411,7 @@ namespace telteZo.Modules.ElementWizard
             if (style.Levels != null && style.Levels.ContainsKey(1))
             {
                 // Passing -1, -1 gives the collection of all paragraphs in the range.
-                TextRange2 trs = tr[-1, -1];
+                TextRange2 trs = tr.Paragraphs[-1, -1];
                 foreach (TextRange2 t in trs)
                 {
                     ParagraphFormat2 pf = t.ParagraphFormat;
