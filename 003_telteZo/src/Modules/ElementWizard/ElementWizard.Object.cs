@@ -35,7 +35,16 @@ public partial class ElementWizard : Module
 			// are migrated on every call.
 			if (!File.Exists(MyElementsXmlPath))
 			{
-				MigrateMyElementsV1();
+				try
+				{
+					MigrateMyElementsV1();
+				}
+				catch
+				{
+					// Remove the incomplete file so that migration runs again next time.
+					File.Delete(MyElementsXmlPath);
+					throw;
+				}
 			}
 
 			MigrateMyElementsThumbs(Paths.LocalAppData + @"Thumbs\MyElements\");
@@ -150,11 +159,16 @@ public partial class ElementWizard : Module
 					try
 					{
 						// The flag is set around SaveAs so that save handling can tell a save made
-						// by code from one made by the user; if SaveAs throws, the flag stays
-						// true.
+						// by code from one made by the user.
 						PowerPointHelpers.SavingFromCode = true;
-						presentation.SaveAs(MyElementsPath + id + ".pptx");
-						PowerPointHelpers.SavingFromCode = false;
+						try
+						{
+							presentation.SaveAs(MyElementsPath + id + ".pptx");
+						}
+						finally
+						{
+							PowerPointHelpers.SavingFromCode = false;
+						}
 						Directory.CreateDirectory(MyElementsPath);
 						string text2 = MyElementsPath + id + ".png";
 						Slide slide2 = slides[1];
