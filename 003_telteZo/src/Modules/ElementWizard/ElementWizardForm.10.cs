@@ -62,8 +62,8 @@ namespace telteZo.Modules.ElementWizard
                     {
                         // Odczytujemy wielkość elementu z miniatury która jest obrazem w skali 1: 1 i przeliczamy
                         var width = size[0] * currentScaling / thisScale;
-                        // If no entry matches, the last listed slice size is rescaled, but the
-                        // whole strip is drawn into it, not just the last slice. With integer
+                        // If no entry matches, the last listed slice is cut from the strip and
+                        // rescaled to the requested scaling. With integer
                         // math, 120x90 at scale 100 becomes 96x72 at scale 80. A result of zero
                         // width or height makes the Bitmap constructor throw.
                         var height = size[1] * currentScaling / thisScale;
@@ -71,7 +71,7 @@ namespace telteZo.Modules.ElementWizard
                         using (Graphics g = Graphics.FromImage(result))
                         {
                             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-                            g.DrawImage(temp, 0, 0, width, height);
+                            g.DrawImage(temp, new Rectangle(0, 0, width, height), new Rectangle(currentOffset, 0, size[0], size[1]), GraphicsUnit.Pixel);
                             g.Flush();
                         }
                     }
