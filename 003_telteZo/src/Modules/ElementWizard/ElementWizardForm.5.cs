@@ -268,7 +268,7 @@ namespace telteZo.Modules.ElementWizard
                                     // Duplicates are found by id anywhere in the document, not
                                     // only in the target group. A replaced element therefore stays
                                     // where its existing copy was, which may be a different group.
-                                    XmlElement existingElement = xmlMyElements.SelectSingleNode("//element[@id='" + importID + "']") as XmlElement;
+                                    XmlElement existingElement = xmlMyElements.SelectNodes("//element[@id]").OfType<XmlElement>().FirstOrDefault(x => x.GetAttribute("id") == importID);
 
                                     XmlElement newElement = (XmlElement)xmlMyElements.ImportNode(element, true);
 
