@@ -657,7 +657,11 @@ namespace telteZo.Modules.ElementWizard
                             }
                             finally
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(slide);
+                                if (slide != null)
+                                {
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(slide);
+                                    slide = null;
+                                }
                             }
                         }
                     }
