@@ -256,9 +256,9 @@ namespace telteZo.Modules.ElementWizard
             // Tags are shown only when exactly one gallery item is checked.
             bool showTags = ElementsGalleryControl.Gallery.GetCheckedItems().Count == 1;
             // Tags are editable in admin mode, for "element" items and for team items. For
-            // anything else they are shown read-only in the label. The "element" name check reads
-            // xElement before the null check below, so a null xElement throws here.
-            if (adminMode || xElement.Name == "element" || TeamElementsCore.IsTeamElements(xElement))
+            // anything else they are shown read-only in the label. Outside admin mode, a null
+            // xElement takes the read-only branch.
+            if (adminMode || (xElement != null && (xElement.Name == "element" || TeamElementsCore.IsTeamElements(xElement))))
             {
                 TagValuesLabel.Visible = false;
                 TagValuesEdit.Visible = showTags;
