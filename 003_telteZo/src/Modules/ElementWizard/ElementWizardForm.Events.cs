@@ -72,9 +72,9 @@ namespace telteZo.Modules.ElementWizard
                                         try
                                         {
                                             // MoveItem is given the item's own XML and the drop
-                                            // folder's XML. On any handled exception below, the
-                                            // loop ends with return. This skips the gallery
-                                            // refresh and the save for items already moved in this
+                                            // folder's XML. On any classified exception below, the
+                                            // loop ends with break, so the gallery refresh and the
+                                            // save still run for items already moved in this
                                             // batch.
                                             dropItem.TeamElementsLocation.MoveItem(draggedElement, dropItem.Xml);
                                         }
@@ -148,8 +148,8 @@ namespace telteZo.Modules.ElementWizard
 
                                             // Every classified error has already shown its own
                                             // warning. Processing stops here, and the later
-                                            // refresh and save do not run.
-                                            return;
+                                            // refresh and save still run.
+                                            break;
                                         }
                                     }
                                     else
