@@ -23,7 +23,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
       {
         // Computed once per process: anything not running as POWERPNT.EXE counts as the tray app.
         if (!trayApp.HasValue)
-          trayApp = !(Process.GetCurrentProcess().ProcessName.Equals("POWERPNT.EXE",
+          trayApp = !(Process.GetCurrentProcess().ProcessName.Equals("POWERPNT",
             System.StringComparison.OrdinalIgnoreCase));
         return trayApp.Value;
       }
