@@ -326,6 +326,11 @@ namespace telteZo.Modules.ElementWizard.TeamElements
 			// or one that GetUNCPath can resolve (a mapped drive), is rejected, and so is a URL.
 			if (TeamElementsProviderType == "ThirdPartySync" || TeamElementsProviderType == "OneDrive")
 			{
+				if (string.IsNullOrEmpty(TeamElementsLocation))
+				{
+					UiHelpers.ShowWarning(resources.GetString("SaveLocation_Warning"), FormLocation.NearCursor);
+					return;
+				}
 				var uncPath = NetworkHelpers.GetUNCPath(TeamElementsLocation);
 				if (TeamElementsLocation.StartsWith("\\") || uncPath != null)
 				{
@@ -837,7 +842,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
 			xProvider.SetAttribute("templateId", GetAttributeOfSelectedTemplate("id"));
 			UpdateProviderAttribute("type", ProviderEdit, TeamElementsProviderType, xProvider);
 			UpdateProviderAttribute("location", LocationEdit, TeamElementsLocation, xProvider);
-			UpdateProviderAttribute("authProvider", AuthEdit, TeamElementsAuthenticator, xProvider);
+			UpdateProviderAttribute("authType", AuthEdit, TeamElementsAuthenticator, xProvider);
 			UpdateProviderAttribute("username", UserEdit, TeamElementsUsername, xProvider);
 			UpdateProviderAttribute("password", PasswordEdit, TeamElementsPassword, xProvider);
 			UpdateProviderAttribute("scopes", ScopesEdit, TeamElementsScopes, xProvider);
