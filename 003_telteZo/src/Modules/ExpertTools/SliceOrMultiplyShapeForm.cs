@@ -192,15 +192,17 @@ namespace telteZo.Modules.ExpertTools {
         private void RowSpacingUnit_SelectedValueChanged(object sender, EventArgs e) {
             // OldEditValue holds the unit before the change, so the number keeps the same physical
             // distance, e.g. 1 in becomes 72 pt. The limit is recalculated for the new unit
-            // afterwards.
-            RowSpacingEdit.Value = PowerPointHelpers.ConvertUnit(RowSpacingEdit.Value, (string)RowSpacingUnit.OldEditValue, (string)RowSpacingUnit.EditValue);
+            // before the converted number is applied.
+            var rowSpacing = PowerPointHelpers.ConvertUnit(RowSpacingEdit.Value, (string)RowSpacingUnit.OldEditValue, (string)RowSpacingUnit.EditValue);
             RowSpacingEdit.Properties.MaxValue = PowerPointHelpers.ConvertUnit(56, "in", (string)RowSpacingUnit.EditValue);
+            RowSpacingEdit.Value = rowSpacing;
             RowSpacingUnit.DoValidate();
         }
 
         private void ColumnSpacingUnit_SelectedValueChanged(object sender, EventArgs e) {
-            ColumnSpacingEdit.Value = PowerPointHelpers.ConvertUnit(ColumnSpacingEdit.Value, (string)ColumnSpacingUnit.OldEditValue, (string)ColumnSpacingUnit.EditValue);
+            var columnSpacing = PowerPointHelpers.ConvertUnit(ColumnSpacingEdit.Value, (string)ColumnSpacingUnit.OldEditValue, (string)ColumnSpacingUnit.EditValue);
             ColumnSpacingEdit.Properties.MaxValue = PowerPointHelpers.ConvertUnit(56, "in", (string)ColumnSpacingUnit.EditValue);
+            ColumnSpacingEdit.Value = columnSpacing;
             ColumnSpacingUnit.DoValidate();
         }
 
