@@ -79,13 +79,13 @@ namespace telteZo.Modules.ExpertTools
 		/// </summary>
 		public bool Covers(TableBorder b)
 		{
-			// A shared P1.Y is read as a horizontal line and is tested before X, so a zero-length
-			// border matches this branch first.
-			if (Math.Abs(this.P1.Y - b.P1.Y) < EPSILON)
+			// A Y shared by both ends of both borders is read as a horizontal line and is tested
+			// before X, so a zero-length border matches this branch first.
+			if (Math.Abs(this.P1.Y - b.P1.Y) < EPSILON && Math.Abs(this.P2.Y - b.P2.Y) < EPSILON && Math.Abs(this.P1.Y - this.P2.Y) < EPSILON)
 			{
 				return this.P1.X <= b.P1.X && this.P2.X >= b.P2.X;
 			}
-			else if (Math.Abs(this.P1.X - b.P1.X) < EPSILON)
+			else if (Math.Abs(this.P1.X - b.P1.X) < EPSILON && Math.Abs(this.P2.X - b.P2.X) < EPSILON && Math.Abs(this.P1.X - this.P2.X) < EPSILON)
 			{
 				return this.P1.Y <= b.P1.Y && this.P2.Y >= b.P2.Y;
 			}
