@@ -684,6 +684,7 @@ namespace telteZo.Modules.ExtractSlides
                                 // then shows the options dialog again.
                                 if (pdfFilePath == null)
                                 {
+                                    extract.Close();
                                     Marshal.ReleaseComObject(extract);
                                     extract = null;
                                 }
@@ -729,6 +730,10 @@ namespace telteZo.Modules.ExtractSlides
                                 catch (Exception exc)
                                 {
                                     UiHelpers.LogError(exc);
+                                    if (extract.FullName != actPres.FullName)
+                                    {
+                                        extract.Close();
+                                    }
                                     Marshal.ReleaseComObject(extract);
                                     extract = null;
                                 }
@@ -1013,6 +1018,7 @@ namespace telteZo.Modules.ExtractSlides
                     {
                         doc.Save(stream);
                     }
+                    request.GetResponse().Close();
                 }
                 else
                 {
