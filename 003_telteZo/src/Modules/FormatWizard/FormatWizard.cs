@@ -820,10 +820,10 @@ namespace telteZo.Modules.FormatWizard
             if (sel.Type == PpSelectionType.ppSelectionShapes || isOutsideSelection)
             {
                 ShapeRange shprng = (sel.HasChildShapeRange) ? sel.ChildShapeRange : sel.ShapeRange;
-                // Only the static advancedFormat preset decides whether shapes are unlocked first,
-                // not the xPreset being applied. Unlocking is needed only when size, position or
-                // geometry may change.
-                if (PresetPosition(advancedFormat))
+                // The xPreset being applied decides whether shapes are unlocked first; a preset
+                // looked up by id per shape is not known yet, so the shapes are unlocked then.
+                // Unlocking is needed only when size, position or geometry may change.
+                if (id != null || PresetPosition(xPreset))
                 {
                     UnlockShapeHelpers.Unlock(shprng, () =>
                     {
@@ -1447,10 +1447,10 @@ namespace telteZo.Modules.FormatWizard
                         catch { }
                         if (i < ajtCount)
                         {
-                            // The loop stops at the first adjustment that already matches, so
-                            // later values are not set, even if they differ.
+                            // An adjustment that already matches is skipped, and later values are
+                            // still set when they differ.
                             if (ajts[i + 1] == xAdjustments[i])
-                                break;
+                                continue;
                             ajts[i + 1] = xAdjustments[i];
                         }
                     }
@@ -1815,8 +1815,9 @@ namespace telteZo.Modules.FormatWizard
             xMenu.SetAttribute("xmlns", "http://schemas.microsoft.com/office/2006/01/customui");
             xResult.AppendChild(xMenu);
             // The tag is placed directly inside single quotes, unlike GetPreset, which uses
-            // XPathLiteral. A ribbon tag must not contain '. This also assumes the style's
-            // FormatWizard.xml loaded, because xDoc is used without a null check.
+            // XPathLiteral. A ribbon tag must not contain '. If the style's FormatWizard.xml did
+            // not load, only the fallback button is added.
+            if (xDoc != null)
             foreach (XmlElement xPreset in xDoc.SelectNodes("//group[@id='" + tag + "']/preset"))
             {
                 XmlElement xButton = xResult.CreateElement("button");
@@ -1834,7 +1835,7 @@ namespace telteZo.Modules.FormatWizard
             // The Default group falls back to the presets Level1 to Level9. Each one that exists
             // in the style gets one of these fixed labels, and the label index matches the level
             // number minus one.
-            if (tag == "Default" && !xMenu.HasChildNodes)
+            if (xDoc != null && tag == "Default" && !xMenu.HasChildNodes)
             {
                 string[] fallbackLabels = new string[] { "First level", "Second level", "Third level", "Heading", "Emphasis", "Large text bullet", "Statements", "Data", "Data subtext" };
                 for (int i = 0; i < 9; i++)
