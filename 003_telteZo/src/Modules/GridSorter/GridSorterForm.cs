@@ -271,6 +271,7 @@ namespace telteZo.Modules.GridSorter
             // suppressed. "Do not ask again" is saved only when the user confirms.
             if ((bool)e.NewValue && !Settings.Read("noGridSorterNavigationArrowsHint", false) && UiHelpers.ShowMessageBoxWithCheck(resources.GetString("NavigationArrowsCheck_Confirm"), MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, resources.GetString("DoNotAskAgain"), ref doNotAskAgain) == DialogResult.Cancel)
             {
+                e.Cancel = true;
                 return;
             }
 
@@ -287,6 +288,7 @@ namespace telteZo.Modules.GridSorter
             // setting.
             if ((bool)e.NewValue && !Settings.Read("noGridSorterClientFriendlyHint", false) && UiHelpers.ShowMessageBoxWithCheck(resources.GetString("ClientFriendlyCheck_Confirm"), MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, resources.GetString("DoNotAskAgain"), ref doNotAskAgain) == DialogResult.Cancel)
             {
+                e.Cancel = true;
                 return;
             }
 
