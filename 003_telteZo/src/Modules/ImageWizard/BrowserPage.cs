@@ -94,6 +94,10 @@ namespace telteZo.Modules.ImageWizard
         /// </summary>
         private void WebView2_CoreWebView2InitializationCompleted(object sender, CoreWebView2InitializationCompletedEventArgs e)
         {
+            if (!e.IsSuccess)
+            {
+                return;
+            }
             coreWebView2 = webView2.CoreWebView2;
             coreWebView2.Settings.AreDefaultContextMenusEnabled = true;
             coreWebView2.Settings.IsPasswordAutosaveEnabled = true;
