@@ -103,11 +103,15 @@ namespace telteZo.Modules.ImageWizard
             // -1 keeps the first tab selected.
             if (selectedIndex > -1)
                 tabs.SelectedTabPageIndex = selectedIndex;
+
+            ImageWizardForm_Shown(this, EventArgs.Empty);
         }
 
         private void ImageWizardForm_Shown(object sender, EventArgs e)
         {
-            // This requires at least one site. Otherwise there is no page 0.
+            // The pages may not exist yet while Load is awaiting, so Load calls this again once
+            // they are added.
+            if (tabs.TabPages.Count == 0) return;
             tabs.TabPages[0].Controls[0].Focus();
         }
 
