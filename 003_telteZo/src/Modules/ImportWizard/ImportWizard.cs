@@ -355,13 +355,13 @@ namespace telteZo.Modules.ImportWizard
                                 // shapes to keep, since an index is added only when exclude stayed
                                 // false. The range built from it is what gets copied to the
                                 // destination slide.
-                                srcPptShpsRng = srcPptShps.Range(shapes2Exclude.ToArray());
+                                srcPptShpsRng = shapes2Exclude.Count > 0 ? srcPptShps.Range(shapes2Exclude.ToArray()) : null;
 
                                 // scaling factor
                                 var scaling = new double[] { 1.0, 1.0 };
-                                // Range with no indices is only reached when the count is zero;
-                                // nothing is copied then, and scaling stays 1:1.
-                                if (srcPptShpsRng.Count > 0)
+                                // With no indices there is no range; nothing is copied then, and
+                                // scaling stays 1:1.
+                                if (srcPptShpsRng != null && srcPptShpsRng.Count > 0)
                                 {
                                     // The clipboard is cleared first and polled afterwards, so
                                     // Paste cannot pick up older content. If the paste still
