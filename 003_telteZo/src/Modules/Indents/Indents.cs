@@ -232,11 +232,11 @@ namespace telteZo.Modules.Indents
 				}
 			}
 			List<TextRange2> trs = new List<TextRange2>();
-			// Each sub-range of tr[-1, -1] is handled on its own. If there are none, the whole
+			// Each sub-range of tr.Paragraphs[-1, -1] is handled on its own. If there are none, the whole
 			// range is treated as one.
-			if (tr[-1, -1].Count > 0)
+			if (tr.Paragraphs[-1, -1].Count > 0)
 			{
-				foreach (TextRange2 sentenceTR in tr[-1, -1])
+				foreach (TextRange2 sentenceTR in tr.Paragraphs[-1, -1])
 				{
 					trs.Add(sentenceTR);
 				}
@@ -390,7 +390,7 @@ namespace telteZo.Modules.Indents
 		{
 			// Simple mode holds only when the mode attribute equals "simple". A missing levels
 			// element or attribute means not simple.
-			XmlElement xLevels = (XmlElement)xmlDoc.SelectSingleNode("/rendavo/levels");
+			XmlElement xLevels = (XmlElement)xmlDoc?.SelectSingleNode("/rendavo/levels");
 			return xLevels?.GetAttribute("mode") == "simple";
 		}
 		/// <summary>
