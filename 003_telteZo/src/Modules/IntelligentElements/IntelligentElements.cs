@@ -350,9 +350,9 @@ namespace telteZo.Modules.IntelligentElements
                                             // before any group was replaced in this pass.
                                             // Positions therefore refer to the unchanged text,
                                             // which is why the offset is needed.
+                                            var offset = 0;
                                             foreach (Match m in Regex.Matches(tr2.Text, elRegParts[0]))
                                             {
-                                                var offset = 0;
                                                 // Group 1 takes the second part, group 2 the third,
                                                 // and so on. Groups without a replacement part, and
                                                 // parts without a group, are ignored.
@@ -378,9 +378,11 @@ namespace telteZo.Modules.IntelligentElements
                                                     replacement = replacement.Replace("{\\v}", "\v");
                                                     replacement = replacement.Replace("{\\t}", "\t");
                                                     var matchGroup = m.Groups[i];
+                                                    if (!matchGroup.Success)
+                                                        continue;
 
                                                     // Characters is 1-based, and each earlier group
-                                                    // replacement in this match changes the text length.
+                                                    // replacement in this pass changes the text length.
                                                     // The offset shifts later group positions to match.
                                                     // For example, a 5-character group at index 10
                                                     // replaced by 2 characters gives an offset of 3, so
@@ -391,9 +393,9 @@ namespace telteZo.Modules.IntelligentElements
                                                     range.Text = replacement;
                                                     Marshal.ReleaseComObject(range);
                                                     // Grows when the replacement is shorter than the
-                                                    // group and shrinks when it is longer. Only groups
-                                                    // within the same match are shifted, because the
-                                                    // offset resets to zero for each match.
+                                                    // group and shrinks when it is longer. The offset
+                                                    // carries over from match to match, so groups in
+                                                    // later matches are shifted too.
                                                     offset += matchGroup.Length - replacement.Length;
                                                 }
                                             }
