@@ -385,10 +385,10 @@ namespace telteZo.Modules.MagicResizer
 
 					if (CheckTextIndent.Checked)
 					{
-						foreach (Microsoft.Office.Core.TextRange2 textLine in textRange.get_Lines(-1, -1))
+						foreach (Microsoft.Office.Core.TextRange2 textLine in textRange.get_Paragraphs(-1, -1))
 						{
-							// Indents are scaled line by line, so a paragraph spanning several
-							// lines is multiplied once per line.
+							// Indents are scaled paragraph by paragraph, so a paragraph spanning
+							// several lines is multiplied only once.
 							textLine.ParagraphFormat.FirstLineIndent *= (float)ratio;
 							textLine.ParagraphFormat.LeftIndent *= (float)ratio;
 						}
@@ -419,15 +419,17 @@ namespace telteZo.Modules.MagicResizer
 		{
 			// OldEditValue is the previous unit, so the current number is converted rather than
 			// reinterpreted. For example, 2.54 cm becomes 1 in.
-			EditWidth.Value = PowerPointHelpers.ConvertUnit(EditWidth.Value, (string)WidthUnit.OldEditValue, (string)WidthUnit.EditValue);
+			var width = PowerPointHelpers.ConvertUnit(EditWidth.Value, (string)WidthUnit.OldEditValue, (string)WidthUnit.EditValue);
 			EditWidth.Properties.MaxValue = PowerPointHelpers.ConvertUnit(56, "in", (string)WidthUnit.EditValue);
+			EditWidth.Value = width;
 			WidthUnit.DoValidate();
 		}
 
 		void HeightUnit_SelectedValueChanged(object sender, EventArgs e)
 		{
-			EditHeight.Value = PowerPointHelpers.ConvertUnit(EditHeight.Value, (string)HeightUnit.OldEditValue, (string)HeightUnit.EditValue);
+			var height = PowerPointHelpers.ConvertUnit(EditHeight.Value, (string)HeightUnit.OldEditValue, (string)HeightUnit.EditValue);
 			EditHeight.Properties.MaxValue = PowerPointHelpers.ConvertUnit(56, "in", (string)HeightUnit.EditValue);
+			EditHeight.Value = height;
 			HeightUnit.DoValidate();
 		}
 
