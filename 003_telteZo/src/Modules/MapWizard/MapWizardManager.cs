@@ -842,6 +842,10 @@ namespace telteZo.Modules.MapWizard
                                                 {
                                                     var clr = line.ForeColor;
                                                     if (clr.RGB != clc) { clr.RGB = (int)clc; }
+                                                    if (line.Visible != MO.MsoTriState.msoTrue)
+                                                    {
+                                                        line.Visible = MO.MsoTriState.msoTrue;
+                                                    }
                                                     Marshal.ReleaseComObject(clr);
                                                 }
                                                 Marshal.ReleaseComObject(line);
@@ -866,7 +870,7 @@ namespace telteZo.Modules.MapWizard
 
                         // The map is regrouped only when a new label was created. Deletions and
                         // recolours keep the existing group.
-                        if (createdNewLabel) { UpdateGroup(sld); }
+                        if (createdNewLabel) { UpdateGroup(sld); sld = null; }
 
                         // The workbook is not saved back to tags while Excel itself is closing.
                         if (!closingExcelFromExcel) { SetTag(); }
@@ -1026,8 +1030,8 @@ namespace telteZo.Modules.MapWizard
                 {
                     if (sRng != null) { Marshal.ReleaseComObject(sRng); }
                     if (sts != null) { Marshal.ReleaseComObject(sts); }
-                    // This releases the caller's slide object as well. UpdateMap releases it again
-                    // in its own finally.
+                    // This releases the caller's slide object as well. UpdateMap drops its own
+                    // reference after this call.
                     if (sld != null) { Marshal.ReleaseComObject(sld); }
                 }
             }
@@ -1066,6 +1070,7 @@ namespace telteZo.Modules.MapWizard
                 // Scratch columns start 10 columns past the used range, so the macro output cannot
                 // overwrite user data. With 6 used columns the results go to columns 17 to 20.
                 int csCount = cols.Count + 10;
+                MO.MsoAutomationSecurity? autoSource = null;
                 TryInvokeExcel(() =>
                 {
                     var path = Paths.Program + XLAM;
@@ -1073,9 +1078,9 @@ namespace telteZo.Modules.MapWizard
                     X.Workbooks wbs = null;
                     try
                     {
-                        var autoSource = xlApp.AutomationSecurity;
+                        autoSource ??= xlApp.AutomationSecurity;
                         // Security is lowered so the add-in's macro can run, and the saved level
-                        // is put back afterwards. If Run throws, that restore line is skipped.
+                        // is put back afterwards. The restore also runs if Run throws.
                         xlApp.AutomationSecurity = Microsoft.Office.Core.MsoAutomationSecurity.msoAutomationSecurityLow;
                         xlApp.ScreenUpdating = false;
                         wbs = xlApp.Workbooks;
@@ -1087,10 +1092,10 @@ namespace telteZo.Modules.MapWizard
                         xlApp.Run(XLAM_SUB, lineColumn, csCount + 2, 2, rows.Count, 1);
                         xlApp.Run(XLAM_SUB, fillColumn, csCount + 3, 2, rows.Count, 2);
                         xlApp.Run(XLAM_SUB, fillColumn, csCount + 4, 2, rows.Count, 3);
-                        xlApp.AutomationSecurity = autoSource;
                     }
                     finally
                     {
+                        if (autoSource.HasValue) { xlApp.AutomationSecurity = autoSource.Value; }
                         xlApp.ScreenUpdating = true;
 
                         if (funWb != null)
@@ -1120,7 +1125,7 @@ namespace telteZo.Modules.MapWizard
                 TryInvokeExcel(() =>
                 {
                     X.Range wRng = sht.Range[sht.Cells[2, 1], sht.Cells[rows.Count, 1]];
-                    ids = wRng.Value;
+                    ids = ToArray2D((object)wRng.Value);
                     Marshal.ReleaseComObject(wRng);
                 });
 
@@ -1128,7 +1133,7 @@ namespace telteZo.Modules.MapWizard
                 TryInvokeExcel(() =>
                 {
                     X.Range wRng = sht.Range[sht.Cells[2, labelColumn], sht.Cells[rows.Count, labelColumn]];
-                    lbls = wRng.Value;
+                    lbls = ToArray2D((object)wRng.Value);
                     Marshal.ReleaseComObject(wRng);
                 });
 
@@ -1208,6 +1213,14 @@ namespace telteZo.Modules.MapWizard
                 }
             }
             catch (Exception err) { UiHelpers.LogError(err); }
+        }
+
+        private static object[,] ToArray2D(object value)
+        {
+            if (value is object[,] arr) { return arr; }
+            var result = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+            result[1, 1] = value;
+            return result;
         }
 
         private static MsoPatternType XlPatternToMsoPatternType(X.XlPattern xlPattern)
