@@ -875,7 +875,7 @@ namespace telteZo.Modules.MasterWizard
                                 texts.Add(match.Result(replacePattern));
                             }
 
-                            for (var i = 0; i < ranges.Count; i++)
+                            for (var i = ranges.Count - 1; i >= 0; i--)
                             {
                                 TextRange2 tr3 = null;
                                 Font2 font2 = null;
