@@ -1227,7 +1227,8 @@ namespace telteZo.Modules.Navigator
 
                 // Only the first slide of the selection gets the marker that
                 // GetSlideNumbersWithHiddenShapes and the save warning rely on.
-                Tags tags = slideRange[1].Tags;
+                Slide firstSlide = slideRange[1];
+                Tags tags = firstSlide.Tags;
                 tags.Add("rendavo_hiddenShapes", "1"); // mark slide as having hidden shapes, so we only need to look in those slides when showing them
                 foreach (Shape shp in shapeRange)
                 {
@@ -1239,7 +1240,7 @@ namespace telteZo.Modules.Navigator
                     Marshal.ReleaseComObject(shpTags);
                 }
                 Marshal.ReleaseComObject(tags);
-                Marshal.ReleaseComObject(slideRange);
+                Marshal.ReleaseComObject(firstSlide);
                 Marshal.ReleaseComObject(shapeRange);
                 Marshal.ReleaseComObject(slideRange);
                 Marshal.ReleaseComObject(sel);
