@@ -58,6 +58,7 @@ namespace telteZo.Modules.Presentation
             if (NameEdit.Text.Length == 0)
             {
                 UiHelpers.ShowInformation(resources.GetString("EmptyNameWarning"), FormLocation.NearCursor, false);
+                DialogResult = DialogResult.None;
                 return;
             }
 
