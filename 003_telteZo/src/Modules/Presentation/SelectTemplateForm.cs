@@ -1213,7 +1213,7 @@ namespace telteZo.Modules.Presentation
                 string.Format(@"/rendavo/styles/style[@id='{0}']", style.Id));
             if (styleElement != null)
             {
-                foreach (XmlElement templateElement in xmlTemplates.SelectNodes(string.Format(@"/rendavo/styles/style[@id='{0}']/template|/rendavo/templates/template[@styleId='{0}']", style.Id)))
+                foreach (XmlElement templateElement in xmlTemplates.SelectNodes(string.Format(@"/rendavo/styles/style[@id='{0}']/template|/rendavo/templates/template[@styleId='{0}']", style.Id)).Cast<XmlElement>().ToList())
                 {
                     var file = templateElement.GetAttribute("file");
                     if (string.IsNullOrEmpty(file)) file = templateElement.GetAttribute("id") + ".pptx";
