@@ -38,9 +38,12 @@ namespace telteZo.Modules.Presentation
         }
         protected Point GetShowPoint()
         {
-            // Requires a focused node with row info in the current view; with no focused node the
-            // lookup has nothing to index.
-            Rectangle r = TreeList.ViewInfo.RowsInfo[TreeList.FocusedNode].Bounds;
+            // Uses the focused node's row info in the current view; without a focused node or
+            // visible row the current location is kept.
+            var rowInfo = TreeList.FocusedNode == null ? null : TreeList.ViewInfo.RowsInfo[TreeList.FocusedNode];
+            if (rowInfo == null)
+                return Location;
+            Rectangle r = rowInfo.Bounds;
             Point p = TreeList.PointToScreen(new Point(r.Right, r.Bottom));
             // Right-aligns the menu with the row: a row ending at screen x 500 with a 120-wide
             // menu gives a left edge of 380, top at the row's bottom.
