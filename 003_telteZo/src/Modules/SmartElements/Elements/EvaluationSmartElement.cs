@@ -580,7 +580,7 @@ namespace telteZo.Modules.SmartElements.Elements
                         float shapeLeft = 0;
                         if (RightToLeft)
                         {
-                            shapeLeft = visibleShape ? left - leftPaddingWidth + (padding + (Columns - col) * (1 + spacing)) * shapeWidthPts : left;
+                            shapeLeft = visibleShape ? left + leftPaddingWidth + (padding + (Columns - col) * (1 + spacing)) * shapeWidthPts : left;
                         }
                         else
                         {
@@ -593,7 +593,7 @@ namespace telteZo.Modules.SmartElements.Elements
                         float shapeTop = 0;
                         if (BottomUp)
                         {
-                            shapeTop = visibleShape ? top - topPaddingHeight + (padding + (rows - row) * (1 + spacing)) * shapeWidthPts : top;
+                            shapeTop = visibleShape ? top + topPaddingHeight + (padding + (rows - row) * (1 + spacing)) * shapeWidthPts : top;
                         }
                         else
                         {
