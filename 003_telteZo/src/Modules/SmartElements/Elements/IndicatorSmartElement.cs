@@ -451,6 +451,8 @@ namespace telteZo.Modules.SmartElements.Elements
                             referenceTop -= extraHeight;
                             break;
                     }
+
+                    countOld = 0;
                 }
 
                 on.Left = referenceLeft;
