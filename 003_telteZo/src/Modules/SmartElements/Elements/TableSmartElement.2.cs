@@ -533,12 +533,9 @@ namespace telteZo.Modules.SmartElements.Elements
                                 }
 
 
-                                // The bottom row style is read through GetTopRowBorder, not
-                                // GetBottomRowBorder, so this call and the one on line 398 can
-                                // give different borders for the same element.
-                                border = Layout.GetTopRowBorder(LastBottomRow, BorderType.Bord);
-                                borderInnerHorizontal = Layout.GetTopRowBorder(LastBottomRow, BorderType.InnerHorizontal);
-                                borderInnerVertical = Layout.GetTopRowBorder(LastBottomRow, BorderType.InnerVertical);
+                                border = Layout.GetBottomRowBorder(LastBottomRow, BorderType.Bord);
+                                borderInnerHorizontal = Layout.GetBottomRowBorder(LastBottomRow, BorderType.InnerHorizontal);
+                                borderInnerVertical = Layout.GetBottomRowBorder(LastBottomRow, BorderType.InnerVertical);
                             }
                             else
                             {
