@@ -678,11 +678,10 @@ namespace telteZo.Modules.SmartElements.Elements {
 
             foreach (string number in numbers) {
                 decimal val;
-                // The invariant-culture parse only screens a value as numeric. The amount added
-                // comes from the separator-specific parse, which can throw for text that passed
-                // the screen, and that ends the whole sum.
-                if (decimal.TryParse(number, NumberStyles.Any, CultureInfo.InvariantCulture, out val)) {
-                    sum += decimal.Parse(number, decimalSeparator == "," ? new CultureInfo("de") : new CultureInfo("en-US"));
+                // Each value is parsed with the culture that matches the decimal separator, and
+                // text that does not parse in that culture is skipped.
+                if (decimal.TryParse(number, NumberStyles.Number, decimalSeparator == "," ? new CultureInfo("de") : new CultureInfo("en-US"), out val)) {
+                    sum += val;
                 }
             }
 
