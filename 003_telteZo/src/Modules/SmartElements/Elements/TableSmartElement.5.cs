@@ -134,6 +134,7 @@ namespace telteZo.Modules.SmartElements.Elements
                 if (rs != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(rs);
                 if (cls != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(cls);
                 if (tbl != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(tbl);
+                rs = null; cls = null; tbl = null;
 
                 // The name is read before SetShape, because SetShape deletes the current shape and
                 // its name is then gone.
@@ -438,6 +439,7 @@ namespace telteZo.Modules.SmartElements.Elements
                 if (gtRws != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(gtRws);
                 if (gtClms != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(gtClms);
                 if (tbl != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(tbl);
+                gtRws = null; gtClms = null; tbl = null;
 
                 string name = Shape.Name;
 
@@ -496,11 +498,12 @@ namespace telteZo.Modules.SmartElements.Elements
                 finally
                 {
                     if (tbl != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(tbl);
-                    // Placeholders are emptied here only when there is no style. A styled table
-                    // keeps them filled after Reverse.
+                    // Placeholders are emptied here when there is no style. A styled table has
+                    // them emptied right after this block.
                     FillEmptyPlaceholders(false);
                 }
             }
+            if (!styleNone) FillEmptyPlaceholders(false);
 
             tbl = null; gtRws = null; gtClms = null;
             try
