@@ -14,10 +14,9 @@ namespace telteZo.Modules.SmartElements.Elements
 		private XmlElement xTable;
 
 		/// <summary>
-		/// These flags are static, so the live-table fallback state is shared by every instance,
-		/// and the latest constructor call overwrites it.
+		/// These flags hold the live-table fallback state for this instance only.
 		/// </summary>
-		static private bool FirstRow, LastRow, FirstCol, LastCol, HorizBanding, VertBanding;
+		private bool FirstRow, LastRow, FirstCol, LastCol, HorizBanding, VertBanding;
 
 		public TableSmartElementTable(SafeXmlDocument xDoc, XmlElement xTable)
 		{
@@ -97,7 +96,7 @@ namespace telteZo.Modules.SmartElements.Elements
 
 		/// <summary>
 		/// Snapshot of a live table's header, footer and banding flags, taken when no XML exists.
-		/// Later setters only change the static flags, not the slide.
+		/// Later setters only change this instance's flags, not the slide.
 		/// </summary>
 		public TableSmartElementTable(TableSmartElement smartElement)
 		{
