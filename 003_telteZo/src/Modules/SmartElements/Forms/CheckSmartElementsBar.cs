@@ -83,7 +83,7 @@ namespace telteZo.Modules.SmartElements.Forms
             {
                 if (SE.Shape != null)
                 {
-                    BoxEdit.Checked = FileHelpers.ParseBool(Xml.GetAttribute("box"), true);
+                    BoxEdit.Checked = SE.BoxVisible;
                     SizeEdit.EditValue = SE.Size.ToString("0.#");
                     ShapeEdit.EditValue = (int)SE.ShapeType;
                     UpdateColors(SE.Color, SE.Auto);
