@@ -105,14 +105,18 @@ namespace telteZo.Modules.SmartElements.Forms
 
         private void InvertEdit_CheckedChanged(object sender, System.EventArgs e)
         {
+            if (Updating)
+                return;
+
+            // Flipping changes the end the bend is measured from, so each connector's own
+            // absolute value is written again after the flip.
             foreach (SmartElement shape in this.SmartElements)
             {
-                (shape as ElbowConnectorSmartElement).Inverted = InvertEdit.Checked;
+                var connector = shape as ElbowConnectorSmartElement;
+                var absolute = connector.Absolute;
+                connector.Inverted = InvertEdit.Checked;
+                connector.Absolute = absolute;
             }
-
-            // Flipping may change how the bend is measured, so the current absolute value is
-            // written again and the percent refreshed; both arguments are unused.
-            AbsoluteEdit_EditValueChanged(null, null);
         }
 
         protected override void Dispose(bool disposing)
