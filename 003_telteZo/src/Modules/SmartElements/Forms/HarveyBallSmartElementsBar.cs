@@ -193,7 +193,9 @@ namespace telteZo.Modules.SmartElements.Forms
             {
                 var radius = size / 2f;
 
+                Updating = true;
                 AreaEdit.EditValue = Math.PI * radius * radius;
+                Updating = false;
 
                 foreach (SmartElement shape in this.SmartElements)
                 {
