@@ -169,6 +169,8 @@ namespace telteZo.Modules.SmartElements.Forms
             var el = SmartElements.LastOrDefault() as IndicatorSmartElement;
             if (el != null)
             {
+                var wasUpdating = Updating;
+                Updating = true;
                 // This mirrors the direction mapping in the change handler. Right-to-left and
                 // vertical gives index 3 (Down), right-to-left alone gives 2 (Left), vertical
                 // alone gives 1 (Up), and neither gives 0 (Right).
@@ -176,6 +178,7 @@ namespace telteZo.Modules.SmartElements.Forms
                     DirectionEdit.SelectedIndex = el.Vertical ? 3 : 2;
                 else
                     DirectionEdit.SelectedIndex = el.Vertical ? 1 : 0;
+                Updating = wasUpdating;
             }
         }
         //- - -
@@ -189,6 +192,8 @@ namespace telteZo.Modules.SmartElements.Forms
         //- - -
         void DirectionEdit_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (Updating)
+                return;
             // The cast relies on the item order in DirectionEdit matching this enum: index 0
             // Right, 1 Up, 2 Left, 3 Down. Reordering either one changes which direction each
             // glyph applies.
