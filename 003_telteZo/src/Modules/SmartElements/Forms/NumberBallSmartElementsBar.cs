@@ -107,7 +107,9 @@ namespace telteZo.Modules.SmartElements.Forms
                 // until it forms a number.
                 if (float.TryParse(SizeEdit.EditValue as string, out float size))
                 {
+                    Updating = true;
                     AreaEdit.EditValue = GetArea(size);
+                    Updating = false;
                     foreach (NumberBallSmartElement item in SmartElements)
                     {
                         item.Size = size;
