@@ -223,7 +223,7 @@ namespace telteZo.Modules.SmartElements.Forms
                 case StyleSelectorMode.Selection:
                 default:
                     // In Selection mode the list is the bar's own SmartElements, so the dispose
-                    // loop below also affects elements the bar still holds.
+                    // loop below leaves them to the bar.
                     objects = SmartElements;
                     break;
             }
@@ -265,7 +265,7 @@ namespace telteZo.Modules.SmartElements.Forms
             // Table elements are not disposed here.
             foreach (var o in objects)
             {
-                if (o.Id != "Table")
+                if (o.Id != "Table" && !ReferenceEquals(objects, SmartElements))
                 {
                     o.Dispose();
                 }
