@@ -215,6 +215,7 @@ namespace telteZo.Modules.SmartElements.Forms {
             if (indices.Length == 0) {
                 return;
             }
+            System.Array.Sort(indices);
             // Rows are looked up by handle, so removing from the end backwards keeps the handles
             // of rows not yet processed valid.
             for (int i = indices.Length - 1; i >= 0; i--) {
