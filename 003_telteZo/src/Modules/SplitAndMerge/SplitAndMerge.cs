@@ -52,7 +52,9 @@ namespace telteZo.Modules.SplitAndMerge {
                 for (int i = shapesToDelete.Count - 1; i >= 0; i--) {
                     try {
                         PowerPoint.Shape shape = shapesToDelete[i];
-                        shape.Delete();
+                        if (shape.Visible == Office.MsoTriState.msoFalse) {
+                            shape.Delete();
+                        }
                         Marshal.ReleaseComObject(shape);
                     } catch { }
                     shapesToDelete.RemoveAt(i);
