@@ -483,12 +483,14 @@ namespace telteZo.Modules.TextWizard
                 xMyTextsSnippet.RemoveAttribute("fontName");
             }
 
-            if (SaveFontSize.Checked)
+            float fontSize;
+
+            if (SaveFontSize.Checked && FontSize.EditValue != null && float.TryParse(FontSize.EditValue.ToString(), out fontSize))
             {
                 // The size is parsed in the current culture and stored in invariant form, so for
                 // example "10,5" on a German system is written as "10.5".
                 xMyTextsSnippet.SetAttribute("fontSize",
-                    float.Parse(FontSize.EditValue.ToString()).ToString(CultureInfo.InvariantCulture)
+                    fontSize.ToString(CultureInfo.InvariantCulture)
                     );
             }
             else
@@ -791,12 +793,17 @@ namespace telteZo.Modules.TextWizard
                                                 ) == DialogResult.Yes;
                                         }
 
-                                        // Replace keeps the existing node and its element, and
-                                        // only the shown name is updated from the imported
-                                        // snippet.
+                                        // Replace keeps the existing node, but its element and
+                                        // shown name are taken from the imported snippet.
                                         if (replace)
                                         {
+                                            existingSnippetNode.Tag = xImportSnippet;
                                             existingSnippetNode.SetValue(element, snippetName);
+
+                                            if (ElementList.FocusedNode == existingSnippetNode)
+                                            {
+                                                PopulateDetails(existingSnippetNode);
+                                            }
                                         }
                                         else
                                         {
