@@ -39,7 +39,7 @@ namespace telteZo.Modules.TimelineWizard.Highlights
 
             // Outside a move only the main outline is refreshed below, so the side and centre
             // targets are cleared here to stop stale move targets from showing. The corner targets
-            // are not cleared.
+            // are cleared too.
             if (!label.IsMove)
             {
                 PolygonLabel = new Point[5];
@@ -50,6 +50,12 @@ namespace telteZo.Modules.TimelineWizard.Highlights
                 PolygonLabelCL = new Point[5];
                 PolygonLabelCC = new Point[5];
                 PolygonLabelCR = new Point[5];
+                PolygonLabelTL = new Point[5];
+                PolygonLabelTC = new Point[5];
+                PolygonLabelTR = new Point[5];
+                PolygonLabelBL = new Point[5];
+                PolygonLabelBC = new Point[5];
+                PolygonLabelBR = new Point[5];
             }
 
             PowerPoint.DocumentWindow window = null;
