@@ -33,6 +33,7 @@ namespace telteZo.Modules.TimelineWizard.Settings {
 			string parameters = string.Format("code={0}&years={1}&culture={2}",
 				code, years, culture.Name);
 			SafeXmlDocument xml = new SafeXmlDocument();
+			System.Collections.Generic.List<HolidayItem> loadedItems;
 
 			try {
 				using (WebClientExt client = new WebClientExt()) {
@@ -46,6 +47,7 @@ namespace telteZo.Modules.TimelineWizard.Settings {
 					}
 					xml.LoadXml(response);
 				}
+				loadedItems = xml.SelectSingleNode("holidays").SelectNodes("holiday").Cast<System.Xml.XmlElement>().Select(x => new HolidayItem(x)).ToList();
 
 				
 			} catch (Exception ex) {
@@ -61,8 +63,8 @@ namespace telteZo.Modules.TimelineWizard.Settings {
 			// mixed in with older ones.
 			bool resortGrid = holidayItems.Count > 0;
 
-			foreach (System.Xml.XmlElement xmlItem in xml.SelectSingleNode("holidays").SelectNodes("holiday")) {
-				HolidayItem item = new HolidayItem(xmlItem);
+			foreach (HolidayItem loadedItem in loadedItems) {
+				HolidayItem item = loadedItem;
 				// Dates that are already present are skipped, so the first entry for a date is the
 				// one kept.
 				if (!holidayItems.Any(i => i.Date == item.Date))
