@@ -140,6 +140,7 @@ namespace telteZo.Modules.TimelineWizard
                     tags.Add("rendavo_timeline_style_id", StyleId);
                     tags.Add("rendavo_timeline_style_name", StyleName);
                     tags.Delete("rendavo_timeline_style_keep");
+                    keepStyle = false;
                     Marshal.ReleaseComObject(tags);
                 }
             }
@@ -440,6 +441,8 @@ namespace telteZo.Modules.TimelineWizard
             if (xProvidedLayout == null)
                 return;
 
+            layoutId = xProvidedLayout.GetAttribute("id");
+
             XmlElement xLayouts = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/layouts");
 
             if (xLayouts == null)
@@ -449,9 +452,7 @@ namespace telteZo.Modules.TimelineWizard
 
             XmlElement xImportedLayout = (XmlElement)XmlDocument.ImportNode(xProvidedLayout, true);
 
-            // The imported copy only replaces an existing layout with the same id. With a null id
-            // nothing is replaced, yet the imported layout still becomes the active Layout,
-            // unattached to the document.
+            // The imported copy replaces the existing layout with the id of the provided layout.
             foreach (XmlElement xLayout in xLayouts.SelectNodes("./layout"))
             {
                 if (layoutId == xLayout.GetAttribute("id"))
@@ -461,6 +462,10 @@ namespace telteZo.Modules.TimelineWizard
                     break;
                 }
             }
+
+            // A layout id that the document does not hold yet is added.
+            if (xImportedLayout.ParentNode == null)
+                xLayouts.AppendChild(xImportedLayout);
 
             // LayoutId in PRojekteinstellungen ablegen
 
@@ -535,7 +540,9 @@ namespace telteZo.Modules.TimelineWizard
 
                 if (!string.IsNullOrWhiteSpace(StyleId) && StyleManager.Styles.ContainsKey(StyleId))
                 {
+                    bool keep = keepStyle;
                     Style = StyleManager.Styles[StyleId];
+                    KeepStyle = keep;
                 }
 
                 string strExistingXml = tags["rendavo_timeline"];
