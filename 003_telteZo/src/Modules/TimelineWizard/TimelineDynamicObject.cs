@@ -561,7 +561,7 @@ namespace telteZo.Modules.TimelineWizard
         /// <summary>
         /// Returns the horizontal extent covered by shape and label as [left, right]; in
         /// right-to-left mode measured from the calendar's right edge. Empty when no shape exists,
-        /// which makes IntervalContains throw on indexing.
+        /// which makes IntervalContains return false.
         /// </summary>
         public List<float> GetInterval()
         {
@@ -598,7 +598,7 @@ namespace telteZo.Modules.TimelineWizard
             var ptThis = GetInterval();
             var pt = obj.GetInterval();
 
-            if (pt == null) return false;
+            if (pt == null || ptThis.Count < 2 || pt.Count < 2) return false;
 
             float intevalLeft = ptThis[0];
             float intervalRight = ptThis[1];
