@@ -321,7 +321,12 @@ namespace telteZo.Modules.TimelineWizard
       else if (currentObject is TimelineLabel)
       {
         TimelineItem labelItem = (currentObject as TimelineLabel).TimelineItem;
-        labelItem.DateFormat = format;
+        TimelineItem parent = labelItem;
+        if (labelItem.Repeated)
+        {
+          parent = Timeline.Items.Find(i => i.Id == (labelItem.RepeatId));
+        }
+        parent.DateFormat = format;
       }
       else if (currentObject is TimelineShadeLabel)
       {
