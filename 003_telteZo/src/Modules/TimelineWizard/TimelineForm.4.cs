@@ -46,10 +46,15 @@ namespace telteZo.Modules.TimelineWizard {
                         days -= obj.EndBreakDays;
                         obj.End = TimelineHelpers.AddDays(obj.EndEnter, days, Timeline.Settings);
                     }
-                    // The left handle may not pass the end date. It stops at End, which leaves a
+                    // The left handle may not pass the opposite date. It stops there, which leaves a
                     // zero-length object.
                     if (obj.Start > obj.End) {
-                        obj.Start = obj.End;
+                        if (Timeline.Settings.Rtl) {
+                            obj.End = obj.Start;
+                        }
+                        else {
+                            obj.Start = obj.End;
+                        }
                     }
                     break;
 
@@ -63,10 +68,15 @@ namespace telteZo.Modules.TimelineWizard {
                         days += obj.StartBreakDays;
                         obj.Start = TimelineHelpers.AddDays(obj.StartEnter, days, Timeline.Settings);
                     }
-                    // The right handle may not pass the start date. End is pulled back to Start,
-                    // so the object can shrink to zero length but never invert.
+                    // The right handle may not pass the opposite date. It stops there, so the
+                    // object can shrink to zero length but never invert.
                     if (obj.Start > obj.End) {
-                        obj.End = obj.Start;
+                        if (Timeline.Settings.Rtl) {
+                            obj.Start = obj.End;
+                        }
+                        else {
+                            obj.End = obj.Start;
+                        }
                     }
                     break;
                 case DragType.Move:
@@ -141,10 +151,14 @@ namespace telteZo.Modules.TimelineWizard {
                             foreach (var rowMove in selectedObjects) {
                                 list.Add((TimelineRow)rowMove);
                             }
-                            list.Add(destRow);
+                            if (!selectedObjects.Contains(destRow)) {
+                                list.Add(destRow);
+                            }
                         }
                         else {
-                            list.Add(destRow);
+                            if (!selectedObjects.Contains(destRow)) {
+                                list.Add(destRow);
+                            }
                             foreach (var rowMove in selectedObjects) {
                                 list.Add((TimelineRow)rowMove);
                             }
