@@ -247,9 +247,9 @@ namespace telteZo.Modules.TimelineWizard
                 return;
             }
 
-            // The selected label is only used when the selection contains an item label. The
+            // The selected label is only used when the selection contains an item or shade label. The
             // current object under the cursor takes precedence over it.
-            TimelineDynamicObjectLabel label = IsSelectedItemLabelObject() ? (TimelineDynamicObjectLabel)selectedObjects[0] : null;
+            TimelineDynamicObjectLabel label = IsSelectedLabelObject() ? (TimelineDynamicObjectLabel)selectedObjects[0] : null;
 
             TimelineLabel l = currentObject is TimelineLabel ? (TimelineLabel)currentObject :
                 label is TimelineLabel ? (TimelineLabel)label : null;
