@@ -289,6 +289,15 @@ namespace telteZo.Modules.TimelineWizard
             }
             else
             {
+                // Type is applied before blur, offset, size and transparency, so its preset does
+                // not overwrite them; if no type attribute is present, those values are written
+                // onto whatever reflection type the shape already has.
+                if (xReflection.HasAttribute("type"))
+                {
+                    MsoReflectionType type = (MsoReflectionType)FileHelpers.ParseInt(
+                        xReflection.GetAttribute("type"), defaultValue: 0);
+                    if (reflection.Type != type) reflection.Type = type;
+                }
                 if (xReflection.HasAttribute("blur"))
                 {
                     float blur = FileHelpers.ParseFloat(xReflection.GetAttribute("blur")) * fontSize;
@@ -309,15 +318,6 @@ namespace telteZo.Modules.TimelineWizard
                 {
                     float transparency = FileHelpers.ParseFloat(xReflection.GetAttribute("transparency"));
                     if (reflection.Transparency != transparency) reflection.Transparency = transparency;
-                }
-                // Type is applied after blur, offset, size and transparency; if no type attribute
-                // is present, those values are written onto whatever reflection type the shape
-                // already has.
-                if (xReflection.HasAttribute("type"))
-                {
-                    MsoReflectionType type = (MsoReflectionType)FileHelpers.ParseInt(
-                        xReflection.GetAttribute("type"), defaultValue: 0);
-                    if (reflection.Type != type) reflection.Type = type;
                 }
             }
             Marshal.ReleaseComObject(reflection);
@@ -518,9 +518,9 @@ namespace telteZo.Modules.TimelineWizard
             {
                 tf = shp.TextFrame2;
                 tr = tf.TextRange;
-                // The range indexer with -1, -1 yields the text's paragraphs, so each paragraph is
+                // The paragraphs accessor with -1, -1 yields the text's paragraphs, so each paragraph is
                 // visited one at a time and its own font size scales the bullet.
-                paras = tr[-1, -1];
+                paras = tr.get_Paragraphs(-1, -1);
                 foreach (TextRange2 para in paras)
                 {
                     ParagraphFormat2 pf = null;
