@@ -241,8 +241,8 @@ namespace telteZo.Modules.TimelineWizard
         public static int WorkingDays(DateTime start, DateTime end, TimelineSettings settings)
         {
             // Both ends are counted: a start and end on the same date give one day. Each date is
-            // checked once for weekend and once for holiday, and the two counts are subtracted
-            // separately.
+            // checked for weekend and for holiday, and a holiday that falls on a weekend day is
+            // only counted as a weekend day.
             int days = ((TimeSpan)(end - start)).Days + 1;
             DateTime day = start;
             int weekendCount = 0;
@@ -267,7 +267,7 @@ namespace telteZo.Modules.TimelineWizard
 
                 for (int i = 0; i < days; i++)
                 {
-                    if (IsHoliday(day, xHolidays))
+                    if (!IsWeekend(day, settings.Calendar.WeekendDays) && IsHoliday(day, xHolidays))
                     {
                         holidayCount++;
                     }
