@@ -52,7 +52,7 @@ namespace telteZo.Modules.TimelineWizard
 
         private void TimeLineSetTextForm_Shown(object sender, EventArgs e)
         {
-            this.TextEdit.Visible = false;
+            this.TextEdit.Visible = true;
             // Formatting is parsed from the original HTML and applied once the form is shown.
             TextEdit.SetTextProperties(Helpers.HtmlHelpers.ParseText(this.inputTextObject.Text));
             TextEdit.Focus();
