@@ -131,7 +131,7 @@ namespace telteZo.Modules.TimelineWizard {
         public void FindShapes() {
             // Example: column type "Task" and id "7" give "rendavo_task_7"; older slides named
             // the shape with the bare id, which is tried second.
-            string name = "rendavo_" + ColumnType.ToString().ToLowerInvariant() + "_" + Id;
+            string name = Column != null ? "rendavo_" + ColumnType.ToString().ToLowerInvariant() + "_" + Id : Id;
             Shape = Timeline.FindShape(name);
             if (Shape == null) {
                 //Find for old version, where the shape name is the id
