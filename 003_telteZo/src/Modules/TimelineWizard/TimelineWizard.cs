@@ -84,7 +84,7 @@ namespace telteZo.Modules.TimelineWizard
                                 {
                                     shpGrps = shp.GroupItems;
                                     // The indexer throws when the group has no shape of this name;
-                                    // the outer empty catch then lets the command go ahead.
+                                    // the inner empty catch then moves on to the next shape.
                                     shpData = shpGrps["rendavo_timeline_data"];
 
                                     // Reached only when the lookup succeeded, so only timeline
@@ -94,6 +94,7 @@ namespace telteZo.Modules.TimelineWizard
                                     return;
                                 }
                             }
+                            catch { }
                             finally
                             {
                                 if (shpData != null) Marshal.ReleaseComObject(shpData);
