@@ -638,6 +638,7 @@ namespace telteZo.Modules.WaterfallWizard
                             lblNewPos = "LM";
                         }
                         diffName = diffName.Replace(lblPos, lblNewPos);
+                        lblPos = lblNewPos;
                     }
                 }
                 shpDiffLbl.Name = "rendavo_wf_level_diff_lbl_" + diffName;
