@@ -63,6 +63,10 @@ namespace telteZo.Modules.WaterfallWizard
             {
                 nyears++;
             }
+            if (nyears < 1)
+            {
+                nyears = 1;
+            }
 
 
             try
@@ -157,7 +161,7 @@ namespace telteZo.Modules.WaterfallWizard
                     fin1 = 0;
                 }
                 // The rate is (final/init)^(1/nyears) - 1, in percent. For example, 100 to 121
-                // over 2 years gives sqrt(1.21) - 1 = 10%. If nyears is 0, power becomes infinity.
+                // over 2 years gives sqrt(1.21) - 1 = 10%. nyears is at least 1 here.
                 double power = (double)1 / nyears;
                 float val = ((float)Math.Pow(fin1 / init1, power) - 1f) * 100f;
 
