@@ -79,6 +79,7 @@ namespace telteZo.Modules.WaterfallWizard
                             if (line != null)
                             {
                                 Marshal.ReleaseComObject(line);
+                                line = null;
                             }
                         }
                     }
@@ -589,10 +590,9 @@ namespace telteZo.Modules.WaterfallWizard
             for (var i = 1; i <= numEls; i++)
             {
                 var c = hasPlusMinusColors ? dic["rendavo_waterfall_legend_Color_Plus_" + i] : dic["rendavo_waterfall_legend_Color_" + i];
-                // hstart starts at 0, so a first item at exactly top 0 is not recorded as a row.
-                // An empty legend leaves listStarts empty, and listStarts[0] below would then
-                // throw.
-                if (c.Top.ToString("F2") != hstart.ToString("F2"))
+                // The first item always starts a row, even at top 0. An empty legend leaves
+                // listStarts empty, and the loop below then does not run.
+                if (listStarts.Count == 0 || c.Top.ToString("F2") != hstart.ToString("F2"))
                 {
                     hstart = c.Top;
                     listStarts.Add(c.Top);
