@@ -231,7 +231,7 @@ namespace telteZo.Modules.WaterfallWizard
                                         }
                                         if (destColReformFirst != 0)
                                         {
-                                            string keyColReform = srcColReformFirst + "_" + destColReformFirst;
+                                            string keyColReform = srcdestColsFirst[0] + "_" + srcColReformFirst + "_" + destColReformFirst;
                                             if (xDiffArr != null)
                                             {
                                                 xDiffArr.SetAttribute("name", keyColReform);
@@ -956,7 +956,6 @@ namespace telteZo.Modules.WaterfallWizard
                             }
                             yAxis.MaximumScale += yAxis.MajorUnit;
                             yAxis.MinimumScale = firstCol;
-                            Marshal.ReleaseComObject(plotArea);
                             w++;
                         }
                     }
@@ -978,7 +977,6 @@ namespace telteZo.Modules.WaterfallWizard
                                 {
                                     break;
                                 }
-                                Marshal.ReleaseComObject(plotArea);
                                 w++;
                             }
                             yAxis.MajorUnit = majorUnitFix;
