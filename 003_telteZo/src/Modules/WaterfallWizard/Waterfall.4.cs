@@ -222,9 +222,8 @@ namespace telteZo.Modules.WaterfallWizard
 									if (shape != null)
 									{
 										var size = chartType == ChartType.Column ? shape.Height : shape.Width;
-										// The offset is applied to index rather than to other, so
-										// every call moves the same arrow.
-										SetTotalDiffArrowPos(index, posFirst);
+										// The offset is applied to each other arrow in turn.
+										SetTotalDiffArrowPos(other, posFirst);
 										posFirst += size;
 									}
 								}
@@ -325,7 +324,7 @@ namespace telteZo.Modules.WaterfallWizard
 							{
 								if (direction[secondCol - 1] != 2)
 								{
-									pos1X = direction[firstCol - 1] == -1 ? rcSecond.Left + rcSecond.Width : rcSecond.Left;
+									pos1X = direction[secondCol - 1] == -1 ? rcSecond.Left + rcSecond.Width : rcSecond.Left;
 								}
 								else pos1X = GetPosLimit(secondCol);
 							}
