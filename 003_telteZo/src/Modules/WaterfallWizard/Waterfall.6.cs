@@ -26,8 +26,8 @@ namespace telteZo.Modules.WaterfallWizard
             var xDiffArrows = (XmlElement)xWf.SelectSingleNode("./diffArrows");
             var xLayoutDiff = Layout.GetLayoutDiff(layoutDiffArrow);
             var xFont = Layout.GetLayoutDiffFont(xLayoutDiff);
-            var xLine = (XmlElement)xLayoutDiff.SelectSingleNode("label");
-            var xLineLine = xLayoutDiff != null ? (XmlElement)xLine.SelectSingleNode("line") : null;
+            var xLine = (XmlElement?)xLayoutDiff?.SelectSingleNode("label");
+            var xLineLine = xLine != null ? (XmlElement)xLine.SelectSingleNode("line") : null;
             var xDiff = GetDiffArrowXml(ext);
 
             var shapeName = "";
@@ -363,6 +363,7 @@ namespace telteZo.Modules.WaterfallWizard
             if (shapeLabel != null && string.IsNullOrEmpty(labelText))
             {
                 WaterfallWizard.DeleteAndReleaseShape(shapeLabel);
+                shapeLabel = null;
             }
 
             try
