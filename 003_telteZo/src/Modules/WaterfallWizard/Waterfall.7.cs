@@ -176,12 +176,10 @@ namespace telteZo.Modules.WaterfallWizard
 					// FormatText removes any existing b, i and u tags and then adds back only the
 					// ones set in tp, so applying it repeatedly never nests tags.
 					txt = FormatText(txt, tp);
-					// The font size is applied before the paste, and only when the size itself is
+					// The font size is applied after the paste, and only when the size itself is
 					// what changed.
 					if (selectionProperty == SelectionProperty.FontSize)
 					{
-						font2 = txtRange.Font;
-						font2.Size = fontSize;
 						// The size is stored as text using the current culture, so 10.5 is written
 						// as "10,5" on a German system.
 						xColumn.SetAttribute("fontSize", fontSize.ToString());
@@ -189,6 +187,11 @@ namespace telteZo.Modules.WaterfallWizard
 					xColumn.SetAttribute("label", txt);
 
 					HtmlHelpers.PasteHtmlToShape(txt, txtRange);
+					if (selectionProperty == SelectionProperty.FontSize)
+					{
+						font2 = txtRange.Font;
+						font2.Size = fontSize;
+					}
 				}
 				catch (Exception ex)
 				{
@@ -733,11 +736,14 @@ namespace telteZo.Modules.WaterfallWizard
 					gridChartFormat = gridlines.Format;
 					gridlinesLineFormat = gridChartFormat.Line;
 					gridlinesLineFormat.Visible = MsoTriState.msoFalse;
-					// These wrappers are released inside the block, yet the variables are not
-					// cleared, so the finally block releases them a second time.
+					// These wrappers are released inside the block and the variables are
+					// cleared, so the finally block does not release them again.
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(gridlinesLineFormat);
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(gridChartFormat);
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(gridlines);
+					gridlinesLineFormat = null;
+					gridChartFormat = null;
+					gridlines = null;
 				}
 				if (axis.HasMinorGridlines && axis.MinorGridlines != null)
 				{
@@ -748,6 +754,9 @@ namespace telteZo.Modules.WaterfallWizard
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(gridlinesLineFormat);
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(gridChartFormat);
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(gridlines);
+					gridlinesLineFormat = null;
+					gridChartFormat = null;
+					gridlines = null;
 				}
 			}
 			catch
