@@ -310,7 +310,7 @@ namespace telteZo.Modules.WaterfallWizard
             if (xSerie != null)
             {
                 XmlElement xPoint = xSerie.SelectNodes("point")[col - 1] as XmlElement;
-                if (double.TryParse(xPoint.GetAttribute("value"), out double value))
+                if (xPoint != null && double.TryParse(xPoint.GetAttribute("value"), out double value))
                 {
                     return value;
                 }
