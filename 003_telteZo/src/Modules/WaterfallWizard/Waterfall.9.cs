@@ -71,12 +71,13 @@ namespace telteZo.Modules.WaterfallWizard
                                 // so result and the list stay valid afterwards.
                                 result = shape.Name;
                                 System.Runtime.InteropServices.Marshal.ReleaseComObject(shape);
+                                shape = null;
                                 foundDiffShapes.Add(result);
                             }
                         }
                     }
 
-                    // This release runs for every shape, including ones that matched above.
+                    // This release runs for every shape that was not already released above.
                     if (shape != null)
                     {
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(shape);
