@@ -548,21 +548,21 @@ namespace telteZo.Modules.WaterfallWizard
 			XmlNodeList newXColumns = xWaterfallChart.SelectNodes("columns/column");
 			if (columnsReformed)
 			{
-				// Moved columns take the settings of their old column. Target 0 is treated as "not
-				// found", so a column moving to position 0 is never restored.
+				// Moved columns take the settings of their old column. Target 0 (the header
+				// column) is treated as "not found".
 				for (int c = 0; c < oldColumnCount; c++)
 				{
 					XmlElement xOldColumn = xColumns[c] as XmlElement;
 					if(xOldColumn != null)
 					{
 						int reformedXsColumn = 0;
-						if (columnsReform.Count > c)
+						if (columnsReform.Count > c+1)
 						{
-							reformedXsColumn = columnsReform[c];
+							reformedXsColumn = columnsReform[c+1];
 						}
-						if(reformedXsColumn != 0 && reformedXsColumn != c)
+						if(reformedXsColumn != 0 && reformedXsColumn - 1 != c)
 						{
-							XmlElement xColumn = newXColumns[reformedXsColumn] as XmlElement;
+							XmlElement xColumn = newXColumns[reformedXsColumn - 1] as XmlElement;
 							ResetColumn(xColumn, xOldColumn);
 						}
 					}
@@ -648,8 +648,6 @@ namespace telteZo.Modules.WaterfallWizard
 
 			XmlNodeList xNewSeries = xWaterfallChart.SelectNodes("data/series");
 
-			// Uses columnsReform[c + 1] and point index reformed - 1, an offset of one from the
-			// column pass above.
 			if (columnsReformed)
 			{
 				for (int c = 0; c < oldColumnCount; c++)
@@ -669,7 +667,7 @@ namespace telteZo.Modules.WaterfallWizard
 							for (int r = 0; r <= oldSeriesCount; r++)
 							{
 								XmlElement xSerie = xSeries[r] as XmlElement;
-								if (xSerie != null)
+								if (xSerie != null && xNewSeries[r] != null)
 								{
 									XmlElement xOldPoint = xSerie.SelectNodes("point")[c] as XmlElement;
 									XmlElement xPoint = ((XmlElement)xNewSeries[r]).SelectNodes("point")[reformedXsColumn-1] as XmlElement;
