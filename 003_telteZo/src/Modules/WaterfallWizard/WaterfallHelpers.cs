@@ -404,7 +404,7 @@ namespace telteZo.Modules.WaterfallWizard
             {
                 for (int i = 0; i < txt.Length; i++)
                 {
-                    Excel.Characters chs = rng.Characters[i, 1];
+                    Excel.Characters chs = rng.Characters[i + 1, 1];
                     Excel.Font fnt = chs.Font;
 
                     // Any underline value other than -4142 counts as underlined, so every
