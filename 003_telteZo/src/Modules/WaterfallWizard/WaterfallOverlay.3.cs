@@ -468,7 +468,10 @@ namespace telteZo.Modules.WaterfallWizard
                                 // and overwrites the one computed just before.
                                 name = Waterfall.AddLevelDifferenceArrow(src, dest, numColumn, lblPos);
 
-                                diffArrow.SetAttribute("name", name);
+                                if (diffArrow != null)
+                                {
+                                    diffArrow.SetAttribute("name", name);
+                                }
                             }
                             else
                             {
@@ -493,7 +496,10 @@ namespace telteZo.Modules.WaterfallWizard
                                 }
 
                                 name = Waterfall.AddLevelDifferenceArrow(src, dest, numColumn, lblPos);
-                                diffArrow.SetAttribute("name", name);
+                                if (diffArrow != null)
+                                {
+                                    diffArrow.SetAttribute("name", name);
+                                }
                             }
 
 
@@ -560,7 +566,10 @@ namespace telteZo.Modules.WaterfallWizard
 
                                     name = Waterfall.AddLevelDifferenceArrow(src, dest, numCol, lblPos);
 
-                                    diffArrow.SetAttribute("name", name);
+                                    if (diffArrow != null)
+                                    {
+                                        diffArrow.SetAttribute("name", name);
+                                    }
                                 }
 
 
@@ -585,7 +594,10 @@ namespace telteZo.Modules.WaterfallWizard
 
                                         name = Waterfall.AddLevelDifferenceArrow(src, dest, numColumn, lblPosTmp);
 
-                                        diffArrow.SetAttribute("name", name);
+                                        if (diffArrow != null)
+                                        {
+                                            diffArrow.SetAttribute("name", name);
+                                        }
                                     }
 
                                 }
