@@ -107,6 +107,7 @@ namespace telteZo.Modules.WaterfallWizard
                             {
                                 FormatHelpers.FormatLineVisible(line, xmlGridlines);
                                 Marshal.ReleaseComObject(line);
+                                line = null;
                             }
                         }
                     }
@@ -132,6 +133,7 @@ namespace telteZo.Modules.WaterfallWizard
                             {
                                 FormatHelpers.FormatLineVisible(line, xmlGridlines);
                                 Marshal.ReleaseComObject(line);
+                                line = null;
                             }
                         }
                     }
