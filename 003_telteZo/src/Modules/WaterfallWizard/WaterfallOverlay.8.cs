@@ -390,8 +390,8 @@ namespace telteZo.Modules.WaterfallWizard
             int left = this.overlay.Left + offsetX;
             int top = this.overlay.Top + offsetY;
 
-            int right = left + 20;
-            int bottom = top + 20;
+            int right = left + sizeOfButton;
+            int bottom = top + sizeOfButton;
 
             return (Cursor.Position.X >= left && Cursor.Position.X <= right && Cursor.Position.Y >= top && Cursor.Position.Y <= bottom);
         }
