@@ -123,7 +123,6 @@ namespace telteZo.Modules.WaterfallWizard
 
                         Waterfall.Save();
 
-                        font.Size = textForm.FontRes;
                         // A vertical value-axis title in a column chart grows in width, while the
                         // other titles grow in height; the same measure is taken before and after
                         // the text change.
@@ -131,6 +130,7 @@ namespace telteZo.Modules.WaterfallWizard
                                             axisTitle.Width :
                                             axisTitle.Height;
 
+                        font.Size = textForm.FontRes;
                         SetAxisTitleText(axisTitle, textForm.TextRes);
 
                         double sizeAfter = Waterfall.chartType == ChartType.Column && axisType == AxisType.Values ?
@@ -429,7 +429,7 @@ namespace telteZo.Modules.WaterfallWizard
                             // The cell is compared and written as plain text, so markup in the
                             // label never reaches the sheet, and an unchanged value is not written
                             // again.
-                            if (usedRange.Value2 != text.HtmlToPlainText())
+                            if (!object.Equals((object)usedRange.Value2, text.HtmlToPlainText()))
                             {
                                 usedRange.Value2 = text.HtmlToPlainText();
                             }
@@ -475,7 +475,7 @@ namespace telteZo.Modules.WaterfallWizard
                 {
                     Microsoft.Office.Interop.Excel.Range usedRange = worksheet.Cells[i, j];
 
-                    if (usedRange.Value2 != text.HtmlToPlainText())
+                    if (!object.Equals((object)usedRange.Value2, text.HtmlToPlainText()))
                     {
                         usedRange.Value2 = text.HtmlToPlainText();
                     }
