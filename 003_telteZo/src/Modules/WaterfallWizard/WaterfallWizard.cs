@@ -221,9 +221,10 @@ namespace telteZo.Modules.WaterfallWizard
         private static void SendMouseClick(int x, int y, int wm)
         {
             // Packs the point into lParam as the low word X and high word Y, as mouse messages
-            // expect; for X 300 and Y 200 this gives (200 << 16) | 300 = 13107500. Coordinates are
-            // used as given and are not converted to the overlay's client area here.
-            int l = (y << 16) | x;
+            // expect; for X 300 and Y 200 this gives (200 << 16) | 300 = 13107500. Screen
+            // coordinates are converted to the overlay's client area first.
+            System.Drawing.Point p = Overlay.PointToClient(new System.Drawing.Point(x, y));
+            int l = ((p.Y & 0xFFFF) << 16) | (p.X & 0xFFFF);
             // Requires Overlay to be non-null and to have a handle; the message is delivered
             // synchronously to the overlay window.
             SendMessage(Overlay.Handle, wm, 1, (IntPtr)l); // wParam = 1 identifies as mouse
