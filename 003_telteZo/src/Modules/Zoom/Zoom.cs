@@ -128,6 +128,9 @@ namespace telteZo.Modules.Zoom
             {
                 if (id == "InsertZoomLines" || id == "InsertZoomFill" || id == "CleanZoom")
                 {
+                    shapeIdsAll = new List<string>();
+                    zoomsAll = new List<string>();
+                    GetAllShapesProp();
                     GetSelectedShapesProp();
                 }
             }
@@ -1012,7 +1015,7 @@ namespace telteZo.Modules.Zoom
                     else
                     {
                         lines = Calculate2Ellipse(ac, bc, cx, cy, ca, af, bf, rf[0], rf[1],
-                            Math.Sign(fa - ca) * Math.PI / 90, shps, tangent);
+                            (fa - ca < 0 ? -1 : 1) * Math.PI / 90, shps, tangent);
                     }
                 }
                 else
@@ -1107,10 +1110,11 @@ namespace telteZo.Modules.Zoom
 
                         if (lines.Count == 0)
                         {
-                            sitesRect = GetSiteLinks(corners1, corners2, false, sitesRect.C11);
+                            var sitesRetry = GetSiteLinks(corners1, corners2, false, sitesRect.C11);
 
-                            if (sitesRect.C11 != -1)
+                            if (sitesRetry.C11 != -1)
                             {
+                                sitesRect = sitesRetry;
                                 x0 = corners1[sitesRect.C11].X;
                                 y0 = corners1[sitesRect.C11].Y;
 
