@@ -476,9 +476,9 @@ namespace telteZo.Styles
                                     // one is kept, so Add does not throw.
                                     if (!d.CustomLayouts.ContainsKey(name))
                                     {
-                                        // The stored flag is true when Preserved is 0, which is
-                                        // msoFalse.
-                                        bool preserved = pptCustomLayout.Preserved == 0;
+                                        // The stored flag is true when Preserved is not 0, which
+                                        // is msoFalse.
+                                        bool preserved = pptCustomLayout.Preserved != MsoTriState.msoFalse;
                                         d.CustomLayouts.Add(name, preserved);
                                     }
                                 }
