@@ -630,6 +630,7 @@ namespace telteZo.Styles
             Tags newTags = null;
             SectionProperties newSctns = null;
             Progress progress = null;
+            bool completed = false;
 
             try
             {
@@ -843,6 +844,7 @@ namespace telteZo.Styles
                 }
 
                 progress.SetPercentage(100);
+                completed = true;
             }
             catch (Exception ex)
             {
@@ -880,26 +882,38 @@ namespace telteZo.Styles
                 if (ps != null)
                     Marshal.ReleaseComObject(ps);
 
-                if (newPptx != null)
+                if (newPptx != null && completed)
                 {
-                    // Save a backup of the previous presentation.
-                    PowerPointHelpers.SavingFromCode = true;
-                    // The untouched original is saved beside it under a timestamped _backup_ name
-                    // before the new file takes its path. The flag keeps these saves from
-                    // triggering the save handlers.
-                    pptx.SaveAs(Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + "_backup_" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss", CultureInfo.InvariantCulture) + Path.GetExtension(path)), PpSaveAsFileType.ppSaveAsDefault);
-                    PowerPointHelpers.SavingFromCode = false;
+                    try
+                    {
+                        // Save a backup of the previous presentation.
+                        PowerPointHelpers.SavingFromCode = true;
+                        // The untouched original is saved beside it under a timestamped _backup_ name
+                        // before the new file takes its path. The flag keeps these saves from
+                        // triggering the save handlers.
+                        pptx.SaveAs(Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + "_backup_" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss", CultureInfo.InvariantCulture) + Path.GetExtension(path)), PpSaveAsFileType.ppSaveAsDefault);
+                        PowerPointHelpers.SavingFromCode = false;
 
-                    // Make sure the last saved presentation has a visible window before saving.
-                    newPptx.NewWindow();
+                        // Make sure the last saved presentation has a visible window before saving.
+                        newPptx.NewWindow();
 
-                    // Save the new master.
-                    PowerPointHelpers.SavingFromCode = true;
-                    // Saving over the original path replaces the user's file with the rebuilt one.
-                    // This runs in finally, so it happens even if an earlier step threw.
-                    newPptx.SaveAs(path, PpSaveAsFileType.ppSaveAsDefault);
-                    PowerPointHelpers.SavingFromCode = false;
+                        // Save the new master.
+                        PowerPointHelpers.SavingFromCode = true;
+                        // Saving over the original path replaces the user's file with the rebuilt one.
+                        // This happens only when every step of the rebuild completed.
+                        newPptx.SaveAs(path, PpSaveAsFileType.ppSaveAsDefault);
+                        PowerPointHelpers.SavingFromCode = false;
+                    }
+                    finally
+                    {
+                        PowerPointHelpers.SavingFromCode = false;
+                    }
 
+                    Marshal.ReleaseComObject(newPptx);
+                }
+                else if (newPptx != null)
+                {
+                    newPptx.Close();
                     Marshal.ReleaseComObject(newPptx);
                 }
 
@@ -1251,6 +1265,8 @@ namespace telteZo.Styles
                     }
                     finally
                     {
+                        PowerPointHelpers.SavingFromCode = false;
+
                         if (newWindow != null)
                             Marshal.ReleaseComObject(newWindow);
 
@@ -2087,7 +2103,7 @@ namespace telteZo.Styles
                                                         // 10 and 40 files gives one point every 4 files.
                                                         if (entriesStyle.Count < barIncrementFile)
                                                             p.Increment(barIncrementFile / entriesStyle.Count);
-                                                        else
+                                                        else if (barIncrementFile > 0)
                                                         {
                                                             if (i % (entriesStyle.Count / barIncrementFile) == 0)
                                                                 p.Increment(1);
