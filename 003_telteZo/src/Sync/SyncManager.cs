@@ -430,7 +430,7 @@ namespace telteZo.Sync
         /// </summary>
         private static bool CreateLockFile(bool silent = false)
         {
-            string lockString = user + "\t" + DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+            string lockString = user + "\t" + DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             Client.UploadString(lockFile, lockString, false, true, Encoding.UTF8);
 
             // Verify we got the lock.
