@@ -368,6 +368,13 @@ namespace brivaNor
 				trayIcon.Icon = new Icon(Properties.Resources.LogoWarning, SystemInformation.SmallIconSize);
 				UpdateToolTip();
 
+				// Exit was requested during the run, so the exit is finished here.
+				if (cts.IsCancellationRequested)
+				{
+					trayIcon.Visible = false;
+					Application.Exit();
+				}
+
 				return;
 			}
 
@@ -412,6 +419,13 @@ namespace brivaNor
 			{
 				UiHelpers.LogToWindowsEventLogRaw("Contoso Sync completed: no changes.", EventLogEntryType.Information, 2000);
 				StatusHelpers.SendInfo("Sync", "SyncSuccess", "No changes");
+			}
+
+			// Exit was requested during the run, so the exit is finished here.
+			if (cts.IsCancellationRequested)
+			{
+				trayIcon.Visible = false;
+				Application.Exit();
 			}
 		}
 
