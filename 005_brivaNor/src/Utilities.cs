@@ -49,10 +49,10 @@ namespace brivaNor
                 return "0 " + Suffix[0];
             }
 
-            // power = floor(log base 1024 of bytes), e.g. 1536 → power 1 → "1.5 KB". A long tops
+            // power = floor(log base 1024 of the magnitude of bytes), e.g. 1536 → power 1 → "1.5 KB". A long tops
             // out below 8 EB, so power stays within Suffix.
-            var power = Convert.ToInt32(Math.Floor(Math.Log(bytes, 1024)));
-            var result = Math.Round(bytes / Math.Pow(1024, power), 1);
+            var power = Convert.ToInt32(Math.Floor(Math.Log(Math.Abs((double)bytes), 1024)));
+            var result = Math.Round(Math.Abs((double)bytes) / Math.Pow(1024, power), 1);
             return (Math.Sign(bytes) * result).ToString() + " " + Suffix[power];
         }
 
