@@ -39,7 +39,7 @@ namespace talraNex.Authenticators
         public override Authenticator Reauthenticate()
         {
             // Reuses the same credentials, so no new prompt or lookup takes place.
-            return new NtlmAuthenticator(credentials);
+            return new NtlmAuthenticator(credentials) { username = username };
         }
     }
 }
