@@ -28,12 +28,13 @@ namespace talraNex.Helpers
 
         /// <summary>
         /// Enumeration stops when the callback returns false, which happens for a dialog-class
-        /// window without a 0xFFFF item; that stop is then reported as an open box.
+        /// window with a 0xFFFF item; that stop is then reported as an open box.
         /// </summary>
         public static bool IsMessageBoxOpen()
         {
             foreach (ProcessThread t in Process.GetCurrentProcess().Threads)
             {
+                bool found = false;
                 if (!EnumThreadWindows(t.Id, (hWnd, lParam) => {
 
                     StringBuilder clsName = new StringBuilder(260);
@@ -43,9 +44,10 @@ namespace talraNex.Helpers
                         return true;
                     }
 
-                    return GetDlgItem(hWnd, 0xFFFF) == IntPtr.Zero; 
+                    found = GetDlgItem(hWnd, 0xFFFF) != IntPtr.Zero;
+                    return !found; 
 
-                }, IntPtr.Zero))
+                }, IntPtr.Zero) && found)
                 {
                     return true;
                 }
