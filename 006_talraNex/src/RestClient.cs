@@ -110,7 +110,7 @@ namespace talraNex
 			restrictedHeaderActions.Add("Referer", (r, v) => r.Referer = v);
 			// Setting TransferEncoding requires SendChunked to be true, otherwise the request
 			// throws.
-			restrictedHeaderActions.Add("Transfer-Encoding", (r, v) => { r.TransferEncoding = v; r.SendChunked = true; });
+			restrictedHeaderActions.Add("Transfer-Encoding", (r, v) => { r.SendChunked = true; r.TransferEncoding = v; });
 			restrictedHeaderActions.Add("User-Agent", (r, v) => r.UserAgent = v);
 		}
 
