@@ -208,7 +208,7 @@ namespace talraNex.SharePoint
         public void DownloadStream(string serverRelativeUrl, Stream stream)
         {
             //Create request with endpoint and method
-            RestRequest request = new RestRequest($"GetFileByServerRelativeUrl('{serverRelativeUrl}')/$value", Method.GET);
+            RestRequest request = new RestRequest($"GetFileByServerRelativeUrl('{serverRelativeUrl.Replace("'", "''")}')/$value", Method.GET);
 
             // The body is copied straight into the caller's stream only for successful responses,
             // so an error body never reaches it.
