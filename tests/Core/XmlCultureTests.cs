@@ -43,5 +43,18 @@ namespace Tests.Core
             Assert.Equal("English", item.GetAttribute("label"));
             Assert.Equal("Français", item.GetAttributeInCulture("label", new CultureInfo("fr-FR")));
         }
+
+        [Fact]
+        public void MergeAppendsAChildMissingFromTheOtherDocument()
+        {
+            var standard = Element("size=\"10\"");
+            var xml = new XmlDocument();
+            xml.LoadXml("<item size=\"12\"><font name=\"Arial\"/></item>");
+
+            var merged = XmlHelpers.MergeXmlElementsCloned(standard, xml.DocumentElement);
+
+            Assert.Equal("12", merged.GetAttribute("size"));
+            Assert.Equal("Arial", ((XmlElement)merged.SelectSingleNode("font")).GetAttribute("name"));
+        }
     }
 }
