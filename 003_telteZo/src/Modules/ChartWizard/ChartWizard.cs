@@ -322,7 +322,7 @@ namespace telteZo.Modules.ChartWizard
                                     // colored shape: any doughnut label, and pie, bar or column
                                     // labels placed inside or centered. Labels outside keep their
                                     // own color.
-                                    if (oCurrentPoint.HasDataLabel)
+                                    if (oCurrentPoint.HasDataLabel && fontColor.HasValue)
                                     {
                                         oDataLabel = oCurrentPoint.DataLabel;
                                         switch (oCurrentSeries.Type)
@@ -512,7 +512,7 @@ namespace telteZo.Modules.ChartWizard
                             // Surface series are excluded before HasDataLabels is read. Area and
                             // doughnut labels always get the font color, while bubble labels only
                             // get it when centered on the bubble.
-                            if (oCurrentSeries.Type != xl3DSurface && oCurrentSeries.HasDataLabels)
+                            if (oCurrentSeries.Type != xl3DSurface && oCurrentSeries.HasDataLabels && fontColor.HasValue)
                             {
                                 oLabels = oCurrentSeries.DataLabels();
                                 switch (oCurrentSeries.Type)
