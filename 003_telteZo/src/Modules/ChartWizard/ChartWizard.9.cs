@@ -236,7 +236,7 @@ namespace telteZo.Modules.ChartWizard
                                     }
 
                                     // change font color
-                                    if (WdPoint.HasDataLabel)
+                                    if (WdPoint.HasDataLabel && PointFontColor.HasValue)
                                     {
                                         WdPointDataLabel = WdPoint.DataLabel;
                                         switch (WdSeries.Type)
@@ -373,7 +373,7 @@ namespace telteZo.Modules.ChartWizard
 
                         // change font color
                         if (WdSeries.Type != xl3DSurface
-                            && WdSeries.HasDataLabels)
+                            && WdSeries.HasDataLabels && SeriesFontColor.HasValue)
                         {
                             WdDataLabels = WdSeries.DataLabels(System.Type.Missing);
                             switch (WdSeries.Type)
