@@ -46,6 +46,18 @@ namespace Tests.AIWizard
         }
 
         [Fact]
+        public void ALanguageWithMoreParagraphsThanTheFirstKeepsThemAllWhenSplit()
+        {
+            var result = new telteZo.Modules.AIWizard.TranslationResult(null, new System.Collections.Generic.List<telteZo.Modules.AIWizard.Translation>
+            {
+                new telteZo.Modules.AIWizard.Translation("►eins◄", "de"),
+                new telteZo.Modules.AIWizard.Translation("►un◄►deux◄", "fr"),
+            });
+            var paragraphs = result.SplitIntoParagraphs();
+            Assert.Equal(new[] { "un", "deux" }, paragraphs.Select(p => p.Translations.Single(t => t.To == "fr").Text));
+        }
+
+        [Fact]
         public void RemoveTheSourceSlidesOrTheTranslatedSlidesOfASlideCopyTranslation()
         {
             var pres = host.App.Presentations.Add();
