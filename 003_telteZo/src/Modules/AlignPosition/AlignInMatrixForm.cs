@@ -266,17 +266,19 @@ namespace telteZo.Modules.AlignPosition
 		{
 			// OldEditValue still holds the previous unit, so the number keeps the same physical
 			// length after the unit changes.
-			RowSpacingEdit.Value = PowerPointHelpers.ConvertUnit(RowSpacingEdit.Value,
+			var rowSpacing = PowerPointHelpers.ConvertUnit(RowSpacingEdit.Value,
 				(string)RowSpacingUnit.OldEditValue, (string)RowSpacingUnit.EditValue);
 			RowSpacingEdit.Properties.MaxValue = PowerPointHelpers.ConvertUnit(56, "in", (string)RowSpacingUnit.EditValue);
+			RowSpacingEdit.Value = rowSpacing;
 			RowSpacingUnit.DoValidate();
 		}
 
 		private void ColumnSpacingUnit_SelectedValueChanged(object sender, EventArgs e)
 		{
-			ColumnSpacingEdit.Value = PowerPointHelpers.ConvertUnit(ColumnSpacingEdit.Value,
+			var columnSpacing = PowerPointHelpers.ConvertUnit(ColumnSpacingEdit.Value,
 				(string)ColumnSpacingUnit.OldEditValue, (string)ColumnSpacingUnit.EditValue);
 			ColumnSpacingEdit.Properties.MaxValue = PowerPointHelpers.ConvertUnit(56, "in", (string)ColumnSpacingUnit.EditValue);
+			ColumnSpacingEdit.Value = columnSpacing;
 			ColumnSpacingUnit.DoValidate();
 		}
 
