@@ -103,5 +103,21 @@ namespace Tests.SplitAndMerge
             Assert.Equal(count + 1, slide.Shapes.Count);
             Assert.Same(first, slide.Shapes[count + 1]);
         }
+
+        [Fact]
+        public void BoxesBroughtBackByUndoStayWhenSaved()
+        {
+            var first = TextBox("A", 50);
+            var second = TextBox("B", 150);
+            first.Select();
+            second.Select(MsoTriState.msoFalse);
+            var button = (Button)telteZo.TaskPaneManager.GetCurrentTaskPane().Modules["SplitAndMerge"].FindControl("MergeTextBoxes");
+            button.PerformClick();
+            host.App.Undo();
+            Assert.Equal(MsoTriState.msoTrue, second.Visible);
+            pres.SaveAs(System.IO.Path.Combine(ProgramFolder.Root, "undone.pptx"));
+            Assert.Equal(count + 2, slide.Shapes.Count);
+            Assert.Equal("B", second.TextFrame.TextRange.Text);
+        }
     }
 }
