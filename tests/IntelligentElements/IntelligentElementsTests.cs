@@ -62,6 +62,18 @@ namespace Tests.IntelligentElements
         }
 
         [Fact]
+        public void RegexFieldReplacesEveryMatchInPlace()
+        {
+            var pres = Deck(10);
+            var box = pres.Slides[1].Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 200, 50);
+            box.TextFrame2.TextRange.Text = "v1 and v2";
+            box.Tags.Add("rendavo_intelligent_element_regex", "v(\\d+)¶{TotalSlideNo}");
+            SaveAs(pres, "Regex2.pptx");
+
+            Assert.Equal("v10 and v10", box.TextFrame2.TextRange.Text);
+        }
+
+        [Fact]
         public void ForceOnlyFieldIsLeftAsItIs()
         {
             var pres = Deck(1);
