@@ -193,6 +193,30 @@ namespace Tests.SmartElements
         }
 
         [Fact]
+        public void TheTableBarSumsNumbersWrittenWithADecimalComma()
+        {
+            var shape = NewSlide().Shapes.AddTable(1, 3, 10, 10, 300, 30);
+            var table = shape.Table;
+            var numbers = new[] { "1.000,5", "2" };
+            for (int c = 1; c <= 2; c++)
+            {
+                table.Cell(1, c).Shape.TextFrame.TextRange.Text = numbers[c - 1];
+                table.Cell(1, c).Selected = true;
+            }
+            var bar = Bar(shape);
+            AddInHost.WhenFormOpens<TableSmartElementsSum>(form =>
+            {
+                ((DevExpress.XtraEditors.CheckEdit)form.Controls.Find("HorizontalCheckEdit", true).Single()).Checked = true;
+                ((Button)form.Controls.Find("OkButton", true).Single()).PerformClick();
+            });
+
+            Click(bar, "Table_Sum_ToolTip");
+
+            Assert.Equal("1002,5", table.Cell(1, 3).Shape.TextFrame.TextRange.Text);
+            bar.Dispose();
+        }
+
+        [Fact]
         public void TheTableBarTransposesAnUntaggedTable()
         {
             var slide = NewSlide();
