@@ -325,6 +325,19 @@ namespace Tests.WaterfallWizard
         }
 
         [Fact]
+        public void ACagrArrowOverOneStepShowsAFiniteRate()
+        {
+            // the fall before the rise, so the rise stands beside the End total
+            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "Waterfall.xml"), Config.Replace("<point value=\"20\" labelPosition=\"1\"/><point value=\"-30\"/>", "<point value=\"-30\"/><point value=\"20\"/>"));
+            var shape = Build();
+            ClickPoint(shape, 2, 3, MouseButtons.Right);
+            ClickMenu("seriesContextMenu", "CagrDifferenceArrowMenu");
+
+            // from the rise of 20 to the End total of 90 right beside it: one step (not zero), 350 %
+            Assert.Equal("350.0000", WaterfallXml(shape).SelectSingleNode("diffArrows/diff[@name='cagr_3_4']/@procent")?.Value);
+        }
+
+        [Fact]
         public void ALegendIsAddedBelowAndDeleted()
         {
             var shape = Build();
