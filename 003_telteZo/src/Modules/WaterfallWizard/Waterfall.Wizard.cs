@@ -68,6 +68,7 @@ namespace telteZo.Modules.WaterfallWizard
                     tags.Add("rendavo_waterfall_style_id", StyleId);
                     tags.Add("rendavo_wterfall_style_name", StyleName);
                     tags.Delete("rendavo_waterfall_style_keep");
+                    keepStyle = false;
                     Marshal.ReleaseComObject(tags);
                 }
             }
