@@ -200,7 +200,7 @@ namespace telteZo.Modules.SmartElements.Elements
             set
             {
                 // Null is ignored rather than clearing the style. A new style drops the keep flag
-                // tag, but the keepStyle field keeps its old value.
+                // tag and clears the keepStyle field.
                 if (value == null || value == style) return;
                 style = value;
 
@@ -211,6 +211,7 @@ namespace telteZo.Modules.SmartElements.Elements
                 tags.Add("rendavo_style_id", StyleId);
                 tags.Add("rendavo_style_name", StyleName);
                 tags.Delete("rendavo_style_keep");
+                keepStyle = false;
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(tags);
             }
         }
