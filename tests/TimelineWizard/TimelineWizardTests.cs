@@ -390,6 +390,27 @@ namespace Tests.TimelineWizard
             Assert.Equal("TL2", Editor.Timeline.Data.Tags["rendavo_timeline_style_id"]);
         }
 
+        [Fact]
+        public void ApplyingTheStyleAgainPutsItsLayoutBackIntoThePlan()
+        {
+            var slide = NewSlide();
+            Create(slide);
+            ((XmlElement)Editor.Timeline.XmlDocument.SelectSingleNode("/rendavo/layouts/layout/standard/fill")).SetAttribute("foreColor", "#123456");
+            Editor.Timeline.ApplyStyle(false);
+            Assert.Equal("#ffffff", ((XmlElement)Editor.Timeline.XmlDocument.SelectSingleNode("/rendavo/layouts/layout/standard/fill")).GetAttribute("foreColor"));
+            Assert.Equal("std", ((XmlElement)Editor.Timeline.XmlDocument.SelectSingleNode("/rendavo/projectplan")).GetAttribute("layoutId"));
+        }
+
+        [Fact]
+        public void AHolidayOnAWeekendIsTakenOffTheWorkingDaysOnce()
+        {
+            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "TL", "ProjectPlan.xml"), ProjectPlan.Xml.Replace("<holidays />", "<holidays shaded=\"1\"><holiday date=\"2024-03-30\" name=\"Holy Saturday\" /></holidays>"));
+            var slide = NewSlide();
+            Create(slide);
+            // Friday 29 March to Monday 1 April: the holiday is the Saturday, so two working days remain.
+            Assert.Equal(2, TimelineHelpers.WorkingDays(new DateTime(2024, 3, 29), new DateTime(2024, 4, 1), Editor.Timeline.Settings));
+        }
+
         private static void Press(System.Windows.Forms.Keys key)
         {
             Win32.Win32Stub.KeyEvent((int)key, true);
