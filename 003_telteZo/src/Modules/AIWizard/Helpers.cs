@@ -825,7 +825,7 @@ namespace telteZo.Modules.AIWizard
                 }
                 else
                 {
-                    paragraphs = tr[-1, -1];
+                    paragraphs = tr.Paragraphs[-1, -1];
                     foreach (Microsoft.Office.Core.TextRange2 paragraph in paragraphs)
                     {
                         Microsoft.Office.Core.ParagraphFormat2 paragraphFormat = null;
@@ -971,7 +971,7 @@ namespace telteZo.Modules.AIWizard
             Microsoft.Office.Core.TextRange2 paragraphs = null;
             try
             {
-                paragraphs = tr[-1, -1];
+                paragraphs = tr.Paragraphs[-1, -1];
                 if (paragraphs.Count == 1)
                 {
                     return !paragraphs.Text.Contains("\r");
