@@ -149,7 +149,7 @@ namespace telteZo.Modules.AgendaWizard
                                             isHeading = true;
                                             Microsoft.Office.Interop.PowerPoint.TextFrame2 tfr2 = shp.TextFrame2;
                                             Microsoft.Office.Core.TextRange2 txr2Obj = tfr2.TextRange;
-                                            Microsoft.Office.Core.TextRange2 txr2Paragraphs = txr2Obj[-1, -1];
+                                            Microsoft.Office.Core.TextRange2 txr2Paragraphs = txr2Obj.Paragraphs[-1, -1];
                                             if (txr2Paragraphs.Count >= 1)
                                             {
                                                 Microsoft.Office.Core.TextRange2 txr2 = txr2Paragraphs.Item(1);
