@@ -218,7 +218,7 @@ namespace telteZo.Modules.AIWizard
                     allTheParagraphs = shapeTextFrame.TextRange;
                     if (allTheParagraphs != null)
                     {
-                        Microsoft.Office.Core.TextRange2 temp = allTheParagraphs[-1, -1];
+                        Microsoft.Office.Core.TextRange2 temp = allTheParagraphs.Paragraphs[-1, -1];
                         foreach (Microsoft.Office.Core.TextRange2 aParagraph in temp)
                         {
                             // check if the caret (selection start) is located in this nonbreaking-terminated string                    
