@@ -604,9 +604,9 @@ namespace telteZo.Modules.FormatWizard
 
                         // Paragraphs are visited in document order, so the first paragraph of a
                         // level decides that level's format.
-                        for (int i = 1; i <= textRange[-1, -1].Count; i++)
+                        for (int i = 1; i <= textRange.Paragraphs[-1, -1].Count; i++)
                         {
-                            Core.TextRange2 rParagraph = textRange[i, -1];
+                            Core.TextRange2 rParagraph = textRange.Paragraphs[i, -1];
                             Core.ParagraphFormat2 paragraphFormat = rParagraph.ParagraphFormat;
                             Core.BulletFormat2 bulletFormat = paragraphFormat.Bullet;
                             Core.Font2 bulletFont = bulletFormat.Font;
