@@ -129,6 +129,29 @@ namespace Tests.DesignChecker
         }
 
         [Fact]
+        public void APatternWithoutGroupsReportsItsHit()
+        {
+            var box = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 300, 50);
+            box.TextFrame.TextRange.Text = "one  two";
+            var file = Path.Combine(Paths.Customization, "Check.xml");
+            File.WriteAllText(file, "<rendavo><category id=\"Text\"><rule id=\"ExcessSpaces\" level=\"2\"><patterns><pattern id=\"1\" replace=\" \">  +</pattern></patterns></rule></category></rendavo>");
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) => System.Windows.Forms.Application.OpenForms.OfType<telteZo.Styles.SelectStyleForm>().FirstOrDefault(f => f.Visible)?.Close();
+            timer.Start();
+            try
+            {
+                host.Click("telteZo.DesignChecker.CheckCompletePresentation-1");
+            }
+            finally
+            {
+                timer.Dispose();
+                File.Delete(file);
+            }
+            var finding = Assert.IsType<TextRangeFinding>(Assert.Single(Pane.Findings));
+            Assert.Equal("  ", finding.TextRange.Text);
+        }
+
+        [Fact]
         public void AddProfileStoresItWithEveryRuleInTheUsersCheckXml()
         {
             Run("ShowDesignChecker");
