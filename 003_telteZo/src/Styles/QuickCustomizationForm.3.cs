@@ -143,8 +143,14 @@ namespace telteZo.Styles
                 // Set only around the save this code starts, so save handlers can tell it apart
                 // from a user save.
                 PowerPointHelpers.SavingFromCode = true;
-                tempPptx.Save();
-                PowerPointHelpers.SavingFromCode = false;
+                try
+                {
+                    tempPptx.Save();
+                }
+                finally
+                {
+                    PowerPointHelpers.SavingFromCode = false;
+                }
                 tempPptx.Close();
                 Marshal.ReleaseComObject(tempPptx);
             }
@@ -349,8 +355,14 @@ namespace telteZo.Styles
                 // The tag ties the template file to the style entry by the style's GUID.
                 tags.Add("RENDAVO_STYLE_ID", styleGuid);
                 PowerPointHelpers.SavingFromCode = true;
-                tempPptx.Save();
-                PowerPointHelpers.SavingFromCode = false;
+                try
+                {
+                    tempPptx.Save();
+                }
+                finally
+                {
+                    PowerPointHelpers.SavingFromCode = false;
+                }
                 if (makeDefault)
                 {
                     PowerPointHelpers.MakeDefault(tempPptx);
