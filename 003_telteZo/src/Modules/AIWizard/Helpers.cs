@@ -218,7 +218,7 @@ namespace telteZo.Modules.AIWizard
                     allTheParagraphs = shapeTextFrame.TextRange;
                     if (allTheParagraphs != null)
                     {
-                        Microsoft.Office.Core.TextRange2 temp = allTheParagraphs[-1, -1];
+                        Microsoft.Office.Core.TextRange2 temp = allTheParagraphs.Paragraphs[-1, -1];
                         foreach (Microsoft.Office.Core.TextRange2 aParagraph in temp)
                         {
                             // check if the caret (selection start) is located in this nonbreaking-terminated string                    
@@ -825,7 +825,7 @@ namespace telteZo.Modules.AIWizard
                 }
                 else
                 {
-                    paragraphs = tr[-1, -1];
+                    paragraphs = tr.Paragraphs[-1, -1];
                     foreach (Microsoft.Office.Core.TextRange2 paragraph in paragraphs)
                     {
                         Microsoft.Office.Core.ParagraphFormat2 paragraphFormat = null;
@@ -971,7 +971,7 @@ namespace telteZo.Modules.AIWizard
             Microsoft.Office.Core.TextRange2 paragraphs = null;
             try
             {
-                paragraphs = tr[-1, -1];
+                paragraphs = tr.Paragraphs[-1, -1];
                 if (paragraphs.Count == 1)
                 {
                     return !paragraphs.Text.Contains("\r");
