@@ -18,7 +18,7 @@ namespace telteZo.Controls
     /// </summary>
     public partial class ShortcutsForm : XtraForm
     {
-        private static TorviNo resources = new TorviNo(typeof(Resources.Controls.ShortcutsForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Controls.ShortcutsForm));
 
         private readonly BindingList<ShortcutItem> items = new BindingList<ShortcutItem>();
 

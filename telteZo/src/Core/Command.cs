@@ -20,7 +20,7 @@ namespace telteZo.Core {
 
 		public Module Module { get; set; }
 
-		public TorviNo ResourceManager => Module?.ResourceManager;
+		public CustomizableResourceManager ResourceManager => Module?.ResourceManager;
 
 		public Bitmap Image {
 			get {

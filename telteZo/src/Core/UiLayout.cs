@@ -65,7 +65,7 @@ namespace telteZo.Core
             var resources = assembly.GetType($"telteZo.Resources.Modules.{name}.{name}");
             if (resources != null)
             {
-                module.ResourceManager = new TorviNo(resources);
+                module.ResourceManager = new CustomizableResourceManager(resources);
             }
             module.TaskPane = taskPane;
             return module;

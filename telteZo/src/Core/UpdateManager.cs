@@ -15,7 +15,7 @@ namespace telteZo.Core
     {
         private const string SERVICE_UPDATE = "update";
         public const string UpdaterName = "zallaLor";
-        private static Resources.TorviNo resources = new Resources.TorviNo(typeof(Resources.Core.UpdateManager));
+        private static Resources.CustomizableResourceManager resources = new Resources.CustomizableResourceManager(typeof(Resources.Core.UpdateManager));
 
         /// <summary>
         /// Computed once when the class is first used, so changes made to tempPath after that point

@@ -15,7 +15,7 @@ namespace telteZo.Forms
 
 		const string SERVICE_NEWSLETTER = "newsletter";
 
-		static readonly TorviNo resources = new TorviNo(typeof(Resources.Forms.Activation));
+		static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Forms.Activation));
 
 		#endregion
 		#region Constructors

@@ -5,7 +5,7 @@ namespace telteZo.Forms
 {
     partial class Credentials
     {
-        private static TorviNo resources = new TorviNo(typeof(Resources.Forms.Credentials));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Forms.Credentials));
 
         public string User => UserEdit.Text.Trim();
         public string Password => PasswordEdit.Text.Trim();

@@ -44,7 +44,7 @@ namespace telteZo.Forms
         /// All display text is loaded from this manager in the constructor, which overrides the
         /// designer text.
         /// </summary>
-        private static readonly TorviNo resources = new TorviNo(typeof(ResourceForms));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(ResourceForms));
 
         private Bitmap dragImageNormal;
         private Bitmap dragImageSelected;

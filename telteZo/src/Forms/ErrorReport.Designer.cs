@@ -4,7 +4,7 @@ namespace telteZo.Forms
 {
     partial class ErrorReport
     {
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Forms.ErrorReport));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Forms.ErrorReport));
 
         /// <summary> 
         /// Required designer variable.

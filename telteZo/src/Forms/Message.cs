@@ -12,7 +12,7 @@ namespace telteZo.Forms
     /// </summary>
     public partial class Message : XtraForm
     {
-        private static TorviNo resources = new TorviNo(typeof(Resources.Forms.Message));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Forms.Message));
 
         /// <summary>
         /// The state of the check box when the form closed.

@@ -238,6 +238,6 @@ namespace telteZo.Forms
         /// The field is static, so it is set before any constructor runs and the resource lookups
         /// in the constructor can use it.
         /// </summary>
-        private static TorviNo resources = new TorviNo(typeof(Resources.Forms.NumberFormatForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Forms.NumberFormatForm));
     }
 }

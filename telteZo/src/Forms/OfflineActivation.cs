@@ -15,7 +15,7 @@ namespace telteZo.Forms
   {
     private string licenseInfo;
     private bool trial;
-    private static TorviNo resources = new TorviNo(typeof(Resources.Forms.OfflineActivation));
+    private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Forms.OfflineActivation));
 
     public OfflineActivation(bool trial)
     {

@@ -17,7 +17,7 @@ namespace telteZo.Forms
     /// </summary>
     public class Options : XtraForm
     {
-        private static Resources.TorviNo resources = new Resources.TorviNo(typeof(Resources.Forms.Options));
+        private static Resources.CustomizableResourceManager resources = new Resources.CustomizableResourceManager(typeof(Resources.Forms.Options));
         /// <summary>
         /// Sync mode as read from SyncSettings: 1 selects SharePoint and 2 selects network drive.
         /// Other values leave both radios unchecked.

@@ -16,7 +16,7 @@ namespace telteZo.Forms
         #region Variables
         const string BRANDING_PNG = "Branding.png";
 
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Forms.Splash));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Forms.Splash));
 
         private System.ComponentModel.IContainer components;
         private LabelControl Copyright;

@@ -11,7 +11,7 @@ namespace telteZo.Forms
     /// </summary>
     public partial class TextInput : XtraForm
     {
-        private static TorviNo resources = new TorviNo(typeof(Resources.Forms.TextInput));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Forms.TextInput));
 
         private readonly bool allowEmpty;
         private readonly Func<string, bool> validate;

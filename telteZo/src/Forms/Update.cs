@@ -23,7 +23,7 @@ namespace telteZo.Forms
             Complete
         }
 
-        private static readonly TorviNo resources = new TorviNo(typeof (Resources.Forms.Update));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof (Resources.Forms.Update));
         private string link;
         private string target;
 

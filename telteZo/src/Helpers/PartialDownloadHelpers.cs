@@ -12,7 +12,7 @@ namespace telteZo.Helpers
     public static class PartialDownloadHelpers
     {
         public const int NotFullyDownloadedErrorCode = -2147188128;
-        private static readonly TorviNo resources = new TorviNo(typeof(Resources.Helpers.PartialDownloadHelpers));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Helpers.PartialDownloadHelpers));
 
         public static string NotFullyDownloaded_Error => resources.GetString("NotFullyDownloaded_Error");
 

@@ -634,7 +634,7 @@ namespace telteZo.Helpers
             return false;
         }
 
-        private static telteZo.Resources.TorviNo resources = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Helpers.PowerPointHelpers));
+        private static telteZo.Resources.CustomizableResourceManager resources = new telteZo.Resources.CustomizableResourceManager(typeof(telteZo.Resources.Helpers.PowerPointHelpers));
 
         public static bool IsIRM(string filename, bool showInfo)
         {

@@ -16,7 +16,7 @@ namespace telteZo.Helpers
     public static class WebHelpers
     {
         private const int TIMEOUT = 30000;
-        private static readonly TorviNo resources = new TorviNo(typeof(Resources.Helpers.WebHelpers));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Helpers.WebHelpers));
 
         /// <summary>
         /// Posts <paramref name="data"/> to the service and returns the trimmed reply text; an HTTP

@@ -42,7 +42,7 @@ namespace telteZo.Modules
 
         public Microsoft.Office.Interop.PowerPoint.Application PptApp => PowerPointHelpers.PptApp;
 
-        public TorviNo ResourceManager { get; set; }
+        public CustomizableResourceManager ResourceManager { get; set; }
 
         public Module()
         {

@@ -16,7 +16,7 @@ namespace telteZo.Shortcuts
 	/// </summary>
 	public class AssignShortcutForm : XtraForm
 	{
-		private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Shortcuts.AssignShortcutForm));
+		private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Shortcuts.AssignShortcutForm));
 
 		private string module;
 		private string id;

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace telteZo.Shortcuts {
     public class AssignShortcutItemForm : XtraForm {
-        static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Shortcuts.AssignShortcutForm));
+        static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Shortcuts.AssignShortcutForm));
         ShortcutItem item;
         BindingList<ShortcutItem> shortcutItems;
 

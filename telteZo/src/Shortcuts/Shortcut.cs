@@ -18,7 +18,7 @@ namespace telteZo.Shortcuts
 	/// </summary>
 	public class Shortcut
 	{
-		private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Shortcuts.Shortcut));
+		private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Shortcuts.Shortcut));
 
 		public bool Empty { get; set; }
 		public bool Ctrl { get; set; }

@@ -13,7 +13,7 @@ namespace telteZo.Styles
     /// </summary>
     public partial class InvalidMasterForm : XtraForm
     {
-        private static TorviNo resources = new TorviNo(typeof(Resources.Styles.InvalidMasterForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Styles.InvalidMasterForm));
 
         public InvalidMasterResult Result { get; private set; } = InvalidMasterResult.NoSave;
 

@@ -26,7 +26,7 @@ namespace telteZo.Styles
         /// Shares the field name "resources" with SelectStyleForm but points at this form's own
         /// localized strings.
         /// </summary>
-        private static TorviNo resources = new TorviNo(typeof(Resources.Styles.QuickCustomizationForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Styles.QuickCustomizationForm));
 
         private enum SlideType
         {

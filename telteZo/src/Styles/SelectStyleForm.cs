@@ -26,7 +26,7 @@ namespace telteZo.Styles
         /// Holds the localized texts for this form; InitializeComponent declares a local of the
         /// same name that hides this field inside that method.
         /// </summary>
-        private static TorviNo resources = new TorviNo(typeof(Resources.Styles.SelectStyleForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Styles.SelectStyleForm));
 
         /// <summary>
         /// Create form

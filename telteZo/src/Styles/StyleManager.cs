@@ -44,7 +44,7 @@ namespace telteZo.Styles
 
         #region Variables
 
-        private static TorviNo resources = new TorviNo(typeof(Resources.Styles.StyleManager));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Styles.StyleManager));
 
         private static bool eventsInitialized = false;
         private static Dictionary<string, Style> styles = null;

@@ -18,7 +18,7 @@ namespace telteZo.Sync
     /// </summary>
     public class SyncForm : XtraForm
     {
-        private static TorviNo resources = new TorviNo(typeof(Resources.Sync.SyncForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Sync.SyncForm));
 
         private NamedPipeClient<string, string> client;
         private bool adminMode;

@@ -37,7 +37,7 @@ namespace telteZo.Sync
     {
         private static readonly string UserAgent = "ISV|TellaNix|Sync/" + telteZo.Core.LicenseManager.ProductVersion;
         private static talraNex.Client client;
-        private static TorviNo resources = new TorviNo(typeof(Resources.Sync.SyncManager));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Sync.SyncManager));
         private static readonly string user = Environment.UserDomainName + "\\" + Environment.UserName;
         private static string lockFile;
 

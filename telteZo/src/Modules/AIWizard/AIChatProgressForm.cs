@@ -20,7 +20,7 @@ namespace telteZo.Modules.AIWizard
         /// </summary>
         public static CancellationTokenSource CancellationTokenSource;
 
-        private static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.AIWizard.AIChatProgressForm));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.AIWizard.AIChatProgressForm));
 
         private IContainer components;
         private DevExpress.XtraEditors.SimpleButton CloseButton;

@@ -18,7 +18,7 @@ namespace telteZo.Modules.AIWizard
     {        
         private readonly object _lock = new object();
 
-        private static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.AIWizard.AIWizard));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.AIWizard.AIWizard));
 
         public List<IAIAzureWizardClient> WizardClients { get; private set; } = new List<IAIAzureWizardClient>();
         public List<Translator> Translators { get; private set; } = new List<Translator>();

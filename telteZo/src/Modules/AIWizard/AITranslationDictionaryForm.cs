@@ -21,7 +21,7 @@ namespace telteZo.Modules.AIWizard
     public partial class AITranslationDictionaryForm : XtraForm
     {
         #region Member
-        private static telteZo.Resources.TorviNo resources = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Modules.AIWizard.AITranslationDictionaryForm));
+        private static telteZo.Resources.CustomizableResourceManager resources = new telteZo.Resources.CustomizableResourceManager(typeof(telteZo.Resources.Modules.AIWizard.AITranslationDictionaryForm));
 
         private TranslationSettings translationSettings;
         private List<TranslationLanguage> prioritizedTranslationLanguages;

@@ -21,7 +21,7 @@ namespace telteZo.Modules.AIWizard
   /// </summary>
   public class AITranslationForm : DevExpress.XtraEditors.XtraForm
   {
-    private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AIWizard.AITranslationForm));
+    private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.AIWizard.AITranslationForm));
     private readonly PowerPoint.Application pptApp;
     private readonly AIProvider aiProvider;
 

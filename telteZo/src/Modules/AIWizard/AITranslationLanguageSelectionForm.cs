@@ -9,7 +9,7 @@ namespace telteZo.Modules.AIWizard
 {
     public class AITranslationLanguageSelectionForm : DevExpress.XtraEditors.XtraForm
     {
-        private static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.AIWizard.AITranslationLanguageSelectionForm));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.AIWizard.AITranslationLanguageSelectionForm));
 
         private IContainer components;
         private DevExpress.XtraEditors.ListBoxControl LanguageSelectionListBox;

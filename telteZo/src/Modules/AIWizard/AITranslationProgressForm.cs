@@ -23,7 +23,7 @@ namespace telteZo.Modules.AIWizard
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class AITranslationProgressForm : DevExpress.XtraEditors.XtraForm
     {
-        private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AIWizard.AITranslationProgressForm));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.AIWizard.AITranslationProgressForm));
 
         private readonly Application pptApp;
 

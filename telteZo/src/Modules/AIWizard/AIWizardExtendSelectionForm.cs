@@ -28,7 +28,7 @@ namespace telteZo.Modules.AIWizard
             SelectSlide
         }
 
-        private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AIWizard.AIWizardExtendSelectionForm));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.AIWizard.AIWizardExtendSelectionForm));
 
         private LabelControl ExtendedSelectionLabel;
         private RadioGroup OptionsGroup;

@@ -7,7 +7,7 @@ namespace telteZo.Modules.AIWizard
 {
     public partial class AIWizardForm : DevExpress.XtraEditors.XtraForm
     {
-        private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AIWizard.AIWizardForm));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.AIWizard.AIWizardForm));
 
         private static int tokenCount = 0;
 

@@ -847,7 +847,7 @@ namespace telteZo.Modules.AIWizard
                 return;
             }
 
-            var resources = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Modules.AIWizard.AIChatProgressForm));
+            var resources = new telteZo.Resources.CustomizableResourceManager(typeof(telteZo.Resources.Modules.AIWizard.AIChatProgressForm));
             // A call with attempt 0 and retryAfter 0 restores the normal in-progress texts. Any
             // other values show the delayed-retry message with attempt and retryAfter filled in.
             if (attempt == 0 && retryAfter == 0)

@@ -10,7 +10,7 @@ namespace telteZo.Modules.AIWizard
     public partial class EditPromptForm : DevExpress.XtraEditors.XtraForm
     {
 
-        private static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.AIWizard.EditPromptForm));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.AIWizard.EditPromptForm));
 
         /// <summary>
         /// New and Change only select the heading and window title; the fields and validation

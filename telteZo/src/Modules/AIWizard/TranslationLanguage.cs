@@ -16,7 +16,7 @@ namespace telteZo.Modules.AIWizard
         /// text.
         /// </summary>
         private const string AdditionalLanguageCode = "NEW";
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AIWizard.AITranslationForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.AIWizard.AITranslationForm));
         private static string automaticDetectionResource = "Automatic detection";
         private static string additionalLanguageResource = "Additional language";
         private static string anyLanguageResource = "Any";

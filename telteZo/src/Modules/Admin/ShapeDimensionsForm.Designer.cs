@@ -7,7 +7,7 @@ namespace telteZo.Modules.Admin
 {
     partial class ShapeDimensionsForm
     {
-        private static TorviNo resources = new TorviNo(typeof(Resources.Modules.Admin.ShapeDimensionsForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.Admin.ShapeDimensionsForm));
 
         private IContainer components = null;
         private PictureBox Logo;

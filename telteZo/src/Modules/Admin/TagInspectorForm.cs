@@ -19,7 +19,7 @@ namespace telteZo.Modules.Admin
         /// Resource lookups for all captions and messages on this form; the keys used below must
         /// exist in this resource set.
         /// </summary>
-        static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.Admin.TagInspectorForm));
+        static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.Admin.TagInspectorForm));
 
         #region Class level variables
 

@@ -36,7 +36,7 @@ namespace telteZo.Modules.AgendaWizard
 
         private const MsoShapeType MsoShapeTypeGraphic = (MsoShapeType)28;
 
-        private static TorviNo resources = new TorviNo(typeof(global::telteZo.Resources.Modules.AgendaWizard.AgendaWizardForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(global::telteZo.Resources.Modules.AgendaWizard.AgendaWizardForm));
 
         Presentation ppt;
         Progress progress;

@@ -41,7 +41,7 @@ namespace telteZo.Modules.AgendaWizard {
 		private Presentation ppt;
 		private XtraTabPage page;
 		private System.Drawing.Point p = System.Drawing.Point.Empty;
-		private static telteZo.Resources.TorviNo resources = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Modules.AgendaWizard.AgendaWizardForm));
+		private static telteZo.Resources.CustomizableResourceManager resources = new telteZo.Resources.CustomizableResourceManager(typeof(telteZo.Resources.Modules.AgendaWizard.AgendaWizardForm));
 
 		private IContainer components;
 		private FlowLayoutPanel ButtonPanel;

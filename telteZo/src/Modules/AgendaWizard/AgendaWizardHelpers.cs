@@ -24,7 +24,7 @@ namespace telteZo.Modules.AgendaWizard
     {
         private const string RENDAVO_INDICATOR_TAG = "rendavo_agendawizard_indicator";
 
-        private static readonly TorviNo resources = new TorviNo(typeof(global::telteZo.Resources.Modules.AgendaWizard.AgendaWizardHelpers));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(global::telteZo.Resources.Modules.AgendaWizard.AgendaWizardHelpers));
 
         #region public members
         #region getter-only properties

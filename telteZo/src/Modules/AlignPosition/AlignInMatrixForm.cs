@@ -12,7 +12,7 @@ namespace telteZo.Modules.AlignPosition
 {
 	public partial class AlignInMatrixForm : XtraForm
 	{
-		private static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.AlignPosition.AlignInMatrixForm));
+		private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.AlignPosition.AlignInMatrixForm));
 
 		private int shpCount;
 		private PowerPoint.Shape[,] matrix;

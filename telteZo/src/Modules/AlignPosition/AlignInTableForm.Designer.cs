@@ -7,7 +7,7 @@ namespace telteZo.Modules.AlignPosition
 {
     public class AlignInTableForm : XtraForm
 	{
-        private static TorviNo resources = new TorviNo(typeof(global::telteZo.Resources.Modules.AlignPosition.AlignInTableForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(global::telteZo.Resources.Modules.AlignPosition.AlignInTableForm));
 
         private IContainer components;
 

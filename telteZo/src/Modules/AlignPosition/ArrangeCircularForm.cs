@@ -36,7 +36,7 @@ namespace telteZo.Modules.AlignPosition
         #endregion
 
         #region Private variables
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AlignPosition.ArrangeCircularForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.AlignPosition.ArrangeCircularForm));
         private System.Collections.Generic.List<PowerPoint.Shape> shapes;
         private PowerPoint.Shape circle;
         private PointF center;

@@ -61,7 +61,7 @@ namespace telteZo.Modules.AlignPosition {
             }
         }
 
-        private static TorviNo resources = new TorviNo(typeof(global::telteZo.Resources.Modules.AlignPosition.MultiplyAndDistributeForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(global::telteZo.Resources.Modules.AlignPosition.MultiplyAndDistributeForm));
 
         /// <summary>
         /// Builds a new snapshot of the current control values on each read. Read it after the

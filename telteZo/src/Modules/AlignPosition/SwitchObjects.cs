@@ -422,7 +422,7 @@ namespace telteZo.Modules.AlignPosition
 
 		#region II. Declarations
 
-		static TorviNo resources = new TorviNo(typeof(Resources.Modules.AlignPosition.SwitchObjects));
+		static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.AlignPosition.SwitchObjects));
 		#endregion
 	}
 }

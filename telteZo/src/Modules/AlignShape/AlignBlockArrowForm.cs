@@ -14,7 +14,7 @@ namespace telteZo.Modules.AlignShape
 	/// </summary>
 	public class AlignBlockArrowForm : XtraForm
 	{
-		private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AlignShape.AlignBlockArrowForm));
+		private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.AlignShape.AlignBlockArrowForm));
 
 		private LabelControl Heading;
 		private RadioGroup AngleGroup;

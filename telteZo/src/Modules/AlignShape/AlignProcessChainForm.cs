@@ -391,7 +391,7 @@ namespace telteZo.Modules.AlignShape
 
     public partial class AlignProcessChainForm
     {
-        private static readonly TorviNo resources =
-            new TorviNo(typeof(telteZo.Resources.Modules.AlignShape.AlignProcessChainForm));
+        private static readonly CustomizableResourceManager resources =
+            new CustomizableResourceManager(typeof(telteZo.Resources.Modules.AlignShape.AlignProcessChainForm));
     }
 }

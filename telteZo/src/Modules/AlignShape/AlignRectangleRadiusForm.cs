@@ -16,9 +16,9 @@ namespace telteZo.Modules.AlignShape
 	{
 		/// <summary>
 		/// Responsible for automatically providing amended localized resources.
-		/// As long as this field is static, all <see cref="TorviNo"/> fields are shared and the amendment will only happen once.
+		/// As long as this field is static, all <see cref="CustomizableResourceManager"/> fields are shared and the amendment will only happen once.
 		/// </summary>
-		private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.AlignShape.AlignRectangleRadiusForm));
+		private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.AlignShape.AlignRectangleRadiusForm));
 
 		#region Initialization
 

@@ -17,7 +17,7 @@ namespace telteZo.Modules.Backup
 	/// </summary>
 	public class AutoBackupForm : XtraForm
 	{
-		private static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.Backup.AutoBackupForm));
+		private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.Backup.AutoBackupForm));
 
 		private readonly BackgroundWorker backupWorker = new BackgroundWorker();
 		private readonly BackgroundWorker restoreWorker = new BackgroundWorker();

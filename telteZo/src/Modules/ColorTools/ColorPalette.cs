@@ -12,7 +12,7 @@ namespace telteZo.Modules.ColorTools
     public partial class ColorPalette : XtraForm
     {
         #region Fields
-        static Resources.TorviNo resources = new Resources.TorviNo(typeof(Resources.Modules.ColorTools.ColorPalette));
+        static Resources.CustomizableResourceManager resources = new Resources.CustomizableResourceManager(typeof(Resources.Modules.ColorTools.ColorPalette));
         public PaletteColor SelectedColor;
 
         /// <summary>

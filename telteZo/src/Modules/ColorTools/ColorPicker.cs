@@ -24,7 +24,7 @@ namespace telteZo.Modules.ColorTools
     /// </summary>
     public class ColorPicker : XtraForm
     {
-        private static TorviNo resources = new TorviNo(typeof(ColorPicker_res));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(ColorPicker_res));
 
         private const int WH_MOUSE_LL = 14;
         private const int WM_MOUSEMOVE = 0x0200;

@@ -82,7 +82,7 @@ namespace telteZo.Modules.ColorTools
         private DevExpress.XtraGrid.Columns.GridColumn IsNumericColumn;
         private DevExpress.XtraGrid.Columns.GridColumn ValueColumn;
 
-        private static telteZo.Resources.TorviNo resources = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Modules.ColorTools.ConditionalFormatting));
+        private static telteZo.Resources.CustomizableResourceManager resources = new telteZo.Resources.CustomizableResourceManager(typeof(telteZo.Resources.Modules.ColorTools.ConditionalFormatting));
 
         public ConditionalFormatting(ShapeRange shprng, List<string> texts, FormatHelpers.CheckNumberFormatResult result, string decimalSeparator)
         {

@@ -40,7 +40,7 @@ namespace telteZo.Modules.ColorTools
         private telteZo.Styles.Style style;
 
         private SafeXmlDocument xDoc;
-        private static telteZo.Resources.TorviNo resources = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Modules.ColorTools.ReplaceColors));
+        private static telteZo.Resources.CustomizableResourceManager resources = new telteZo.Resources.CustomizableResourceManager(typeof(telteZo.Resources.Modules.ColorTools.ReplaceColors));
         private List<string> colors = new List<string>();
         private DXPopupMenu ProfileSettingsMenu;
         private DXMenuItem SaveProfileButton;

@@ -42,7 +42,7 @@ namespace telteZo.Modules.DesignChecker {
         /// <summary>
         /// Shared by all instances of the pane; created once when the type is first used.
         /// </summary>
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.CheckTaskPane));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.CheckTaskPane));
 
         #region TreeList filters
 

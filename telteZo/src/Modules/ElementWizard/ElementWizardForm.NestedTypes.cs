@@ -28,7 +28,7 @@ namespace telteZo.Modules.ElementWizard
     public partial class ElementWizardForm :
         XtraForm
     {
-        public static TorviNo Resources = new TorviNo(typeof(Resources));
+        public static CustomizableResourceManager Resources = new CustomizableResourceManager(typeof(Resources));
 
         /// <summary>
         /// Title and keywords read from an image file's embedded metadata; each property stays null

@@ -12,7 +12,7 @@ namespace telteZo.Modules.ElementWizard
 {
   public partial class ImageOptionsForm : XtraForm
   {
-    private static TorviNo resources = new TorviNo(typeof(dx));
+    private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(dx));
 
     public ImageMode ImageMode { get; private set; }
     public ImageOptionsForm(ImageMode mode)

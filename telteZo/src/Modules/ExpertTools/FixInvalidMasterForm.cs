@@ -15,7 +15,7 @@ namespace telteZo.Modules.ExpertTools
 {
   public partial class FixInvalidMasterForm : XtraForm
   {
-    static TorviNo resources = new TorviNo(typeof(global::telteZo.Resources.Modules.ExpertTools.FixInvalidMasterForm));
+    static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(global::telteZo.Resources.Modules.ExpertTools.FixInvalidMasterForm));
     public List<int> SelectedMasterIndices { get; private set; }
     public Template Template { get; private set; }
 

@@ -23,7 +23,7 @@ namespace telteZo.Modules.ExpertTools
 		private DevExpress.XtraEditors.LabelControl ShapesLabel;
 		private telteZo.Controls.ComboBoxAutoWidth SlideBackgroundEdit;
 
-		private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.ExpertTools.SetBlackAndWhiteModeForm));
+		private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.ExpertTools.SetBlackAndWhiteModeForm));
 
 		public SetBlackAndWhiteModeForm()
 		{

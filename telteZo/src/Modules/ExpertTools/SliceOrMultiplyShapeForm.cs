@@ -566,6 +566,6 @@ namespace telteZo.Modules.ExpertTools {
         private LabelControl ModeLabel;
         private CheckEdit SliceRadio;
         private CheckEdit MultiplyRadio;
-        private static Resources.TorviNo resources = new Resources.TorviNo(typeof(Resources.Modules.ExpertTools.SliceOrMultiplyShapeForm));
+        private static Resources.CustomizableResourceManager resources = new Resources.CustomizableResourceManager(typeof(Resources.Modules.ExpertTools.SliceOrMultiplyShapeForm));
     }
 }

@@ -10,7 +10,7 @@ namespace telteZo.Modules.ExtractSlides
 		/// <summary>
 		/// Static, so one resource manager is shared by every instance of this dialog.
 		/// </summary>
-		private static TorviNo resources = new TorviNo(typeof(Resources.Modules.ExtractSlides.ProtectPdfForm));
+		private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.ExtractSlides.ProtectPdfForm));
 
 		public ProtectPdfForm()
 		{

@@ -15,7 +15,7 @@ namespace telteZo.Modules.ExtractSlides
     /// <summary>
     /// Static, so every instance of the form shares one resource manager.
     /// </summary>
-    private static Resources.TorviNo resources = new Resources.TorviNo(typeof(Resources.Modules.ExtractSlides.SaveOptionsForm));
+    private static Resources.CustomizableResourceManager resources = new Resources.CustomizableResourceManager(typeof(Resources.Modules.ExtractSlides.SaveOptionsForm));
 
     #endregion [Private Fields]
 

@@ -13,7 +13,7 @@ namespace telteZo.Modules.Fonts
 {
 	public partial class ReplaceFontsForm : XtraForm
 	{
-		private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.Fonts.ReplaceFontsForm));
+		private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.Fonts.ReplaceFontsForm));
 
 		private List<FontCombination> combinations;
 

@@ -14,7 +14,7 @@ namespace telteZo.Modules.Footers
 	/// </summary>
 	public class SetFootersForm : XtraForm
 	{
-		private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.Footers.SetFootersForm));
+		private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.Footers.SetFootersForm));
 
 		private CheckEdit FooterCheck;
 		private TextEdit FooterEdit;

@@ -48,7 +48,7 @@ namespace telteZo.Modules.FormatWizard
         /// Captions come from embedded resources so the dialog can be localized. The designer texts
         /// only apply until Initialize overwrites them.
         /// </summary>
-        private static TorviNo resources = new TorviNo(typeof(Resources.Modules.FormatWizard.AddToMyFormatsForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.FormatWizard.AddToMyFormatsForm));
 
         /// <summary>
         /// Loaded again from FormatWizard.MyFormatsXmlPath when the dialog is shown, so it replaces

@@ -20,7 +20,7 @@ namespace telteZo.Modules.FormatWizard
     /// </summary>
     public partial class ManageMyFormatsForm : XtraForm
     {
-        private static Resources.TorviNo resources = new Resources.TorviNo(typeof(Resources.Modules.FormatWizard.ManageMyFormatsForm));
+        private static Resources.CustomizableResourceManager resources = new Resources.CustomizableResourceManager(typeof(Resources.Modules.FormatWizard.ManageMyFormatsForm));
 
         private SafeXmlDocument xMyFormats;
 

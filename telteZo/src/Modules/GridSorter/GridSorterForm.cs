@@ -15,7 +15,7 @@ namespace telteZo.Modules.GridSorter
 {
     public partial class GridSorterForm : XtraForm
     {
-        private static TorviNo resources = new TorviNo(typeof(Resources.Modules.GridSorter.GridSorterForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.GridSorter.GridSorterForm));
 
         /// <summary>
         /// The presentation is a COM reference released in Dispose.

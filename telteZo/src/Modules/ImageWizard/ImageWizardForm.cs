@@ -23,7 +23,7 @@ namespace telteZo.Modules.ImageWizard
 {
     public partial class ImageWizardForm : XtraForm
     {
-        static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.ImageWizard.ImageWizardForm));
+        static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.ImageWizard.ImageWizardForm));
 
         static string[] imageExts = new string[] { ".jpg", ".jpeg", ".png", ".bmp", ".gif", ".tif", ".tiff", ".svg", ".emf" };
         List<Site> sites;

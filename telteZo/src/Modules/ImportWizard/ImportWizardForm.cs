@@ -122,6 +122,6 @@ namespace telteZo.Modules.ImportWizard
             };
         }
 
-        private static TorviNo resources = new TorviNo(typeof(Resources.Modules.ImportWizard.ImportWizardForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.ImportWizard.ImportWizardForm));
     }
 }

@@ -10,7 +10,7 @@ namespace telteZo.Modules.MagicResizer
 {
 	public partial class MagicResizerForm : DevExpress.XtraEditors.XtraForm
 	{
-		static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.MagicResizer.MagicResizerForm));
+		static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.MagicResizer.MagicResizerForm));
 
 		bool IsLeft => (OriginTopLeft.Checked || OriginMiddleLeft.Checked || OriginBottomLeft.Checked);
 		bool IsCenter => (OriginTopCenter.Checked || OriginMiddleCenter.Checked || OriginBottomCenter.Checked);

@@ -34,7 +34,7 @@ namespace telteZo.Modules.MapWizard
 
         #region Private variables
 
-        private static TorviNo resources = new(typeof(telteZo.Resources.Modules.MapWizard.MapWizard));
+        private static CustomizableResourceManager resources = new(typeof(telteZo.Resources.Modules.MapWizard.MapWizard));
         private static X.Application xlApp;
         private static X.Workbook xls;
         private static X._Worksheet sht;

@@ -9,7 +9,7 @@ namespace telteZo.Modules.Navigator
     /// </summary>
     public class SetFirstSlideNumberForm : XtraForm
     {
-        private static TorviNo resources = new TorviNo(typeof(Resources.Forms.TextInput));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Forms.TextInput));
 
         private readonly SpinEdit NumberEdit = new SpinEdit { Left = 10, Top = 10, Width = 100 };
         private readonly SimpleButton OkButton = new SimpleButton { Left = 10, Top = 40, DialogResult = DialogResult.OK };

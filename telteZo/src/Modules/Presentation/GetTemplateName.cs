@@ -23,7 +23,7 @@ namespace telteZo.Modules.Presentation
         private LabelControl NameLabel;
         public TextEdit DescriptionEdit;
         private LabelControl DescriptionLabel;
-        private static TorviNo resources = new TorviNo(typeof(P4E));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(P4E));
 
         public GetTemplateName(string name, string description)
         {

@@ -50,7 +50,7 @@ namespace telteZo.Modules.Presentation
         private TaskPane taskPane;
         private bool glueFormToTaskPane;
 
-        private static readonly Resources.TorviNo resources = new Resources.TorviNo(typeof(Resources.Modules.Presentation.SelectTemplateForm));
+        private static readonly Resources.CustomizableResourceManager resources = new Resources.CustomizableResourceManager(typeof(Resources.Modules.Presentation.SelectTemplateForm));
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.FlowLayoutPanel ButtonPanel;

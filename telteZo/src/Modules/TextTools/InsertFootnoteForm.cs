@@ -6,7 +6,7 @@ namespace telteZo.Modules.TextTools
 {
     public partial class InsertFootnoteForm : XtraForm
     {
-        private static global::telteZo.Resources.TorviNo resources = new global::telteZo.Resources.TorviNo(typeof(global::telteZo.Resources.Modules.TextTools.InsertFootnoteForm));
+        private static global::telteZo.Resources.CustomizableResourceManager resources = new global::telteZo.Resources.CustomizableResourceManager(typeof(global::telteZo.Resources.Modules.TextTools.InsertFootnoteForm));
 
         /// <summary>
         /// Stays -1 when the dialog closes without a digit, so callers can tell cancel apart from a

@@ -19,7 +19,7 @@ namespace telteZo.Modules.TextWizard
 	{
 		private SafeXmlDocument xMyTexts;
 
-		private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.TextWizard.AddToMyTextsForm));
+		private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.TextWizard.AddToMyTextsForm));
 
 
 		public AddToMyTextsForm(SafeXmlDocument xMyTexts)

@@ -21,7 +21,7 @@ namespace telteZo.Modules.TextWizard
 {
     public partial class ManageMyTextsForm : XtraForm
     {
-        private static Resources.TorviNo resources = new Resources.TorviNo(typeof(Resources.Modules.TextWizard.ManageMyTextsForm));
+        private static Resources.CustomizableResourceManager resources = new Resources.CustomizableResourceManager(typeof(Resources.Modules.TextWizard.ManageMyTextsForm));
 
         private SafeXmlDocument xMyTexts;
         private List<string> deletedElements = new List<string>();

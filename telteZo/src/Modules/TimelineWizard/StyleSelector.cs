@@ -13,7 +13,7 @@ namespace telteZo.Modules.TimelineWizard
 {
     public partial class StyleSelector : XtraForm
     {
-        static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.TimelineWizard.StyleSelector));
+        static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.TimelineWizard.StyleSelector));
 
         Timeline timeline;
         public StyleSelector(Timeline timeline)

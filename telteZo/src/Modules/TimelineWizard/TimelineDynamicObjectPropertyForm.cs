@@ -61,9 +61,9 @@ namespace telteZo.Modules.TimelineWizard
             }
         }
 
-        private static TorviNo resources = new TorviNo(typeof(Resources.Modules.TimelineWizard.TimelineItemPropertyForm));
-        private static TorviNo resourcesTW = new TorviNo(typeof(Resources.Modules.TimelineWizard.TimelineWizard));
-        private static TorviNo resourcesST = new TorviNo(typeof(Resources.Modules.TimelineWizard.TimelineSettingsForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.TimelineWizard.TimelineItemPropertyForm));
+        private static CustomizableResourceManager resourcesTW = new CustomizableResourceManager(typeof(Resources.Modules.TimelineWizard.TimelineWizard));
+        private static CustomizableResourceManager resourcesST = new CustomizableResourceManager(typeof(Resources.Modules.TimelineWizard.TimelineSettingsForm));
 
         private Timeline timeline;
         private TimelineForm form;

@@ -26,9 +26,9 @@ namespace telteZo.Modules.TimelineWizard
 {
     public partial class TimelineForm : System.Windows.Forms.Form
     {
-        private TorviNo resourcesCM = new TorviNo(typeof(TimelineFormContextMenu));
-        private TorviNo resourcesTW = new TorviNo(typeof(Resources.Modules.TimelineWizard.TimelineWizard));
-        private TorviNo resourcesST = new TorviNo(typeof(Resources.Modules.TimelineWizard.TimelineSettingsForm));
+        private CustomizableResourceManager resourcesCM = new CustomizableResourceManager(typeof(TimelineFormContextMenu));
+        private CustomizableResourceManager resourcesTW = new CustomizableResourceManager(typeof(Resources.Modules.TimelineWizard.TimelineWizard));
+        private CustomizableResourceManager resourcesST = new CustomizableResourceManager(typeof(Resources.Modules.TimelineWizard.TimelineSettingsForm));
 
         public Timeline Timeline { get; private set; }
 

@@ -19,7 +19,7 @@ namespace telteZo.Modules.TimelineWizard
         public Rectangle ShapeRect { get; set; }
         public int Center { get; set; }
         public int Mitte { get; set; }
-        private Resources.TorviNo resourcesTW = new TorviNo(typeof(Resources.Modules.TimelineWizard.TimelineWizard));
+        private Resources.CustomizableResourceManager resourcesTW = new CustomizableResourceManager(typeof(Resources.Modules.TimelineWizard.TimelineWizard));
         public bool LeftInBorders = true;
         public bool TopInBorders = true;
         public bool RightInBorders = true;

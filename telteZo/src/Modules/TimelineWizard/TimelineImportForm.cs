@@ -17,8 +17,8 @@ namespace telteZo.Modules.TimelineWizard
 {
     public partial class TimelineImportForm : XtraForm
     {
-        private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineImportForm));
-        private static readonly TorviNo resourcesST = new TorviNo(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineSettingsForm));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineImportForm));
+        private static readonly CustomizableResourceManager resourcesST = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineSettingsForm));
 
         /// <summary>
         /// An empty xml means a spreadsheet import; any other value is a saved layout file whose

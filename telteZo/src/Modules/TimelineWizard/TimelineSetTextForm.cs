@@ -27,9 +27,9 @@ namespace telteZo.Modules.TimelineWizard
         private CheckButton Superscript;
         private CheckButton Subscript;
         private PanelControl TextEditPanel;
-        private static telteZo.Resources.TorviNo resources = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Modules.TimelineWizard.TimeLineSetTextForm));
-        private static telteZo.Resources.TorviNo resourcesCM = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineFormContextMenu));
-        private static telteZo.Resources.TorviNo resourcesTW = new telteZo.Resources.TorviNo(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineWizard));
+        private static telteZo.Resources.CustomizableResourceManager resources = new telteZo.Resources.CustomizableResourceManager(typeof(telteZo.Resources.Modules.TimelineWizard.TimeLineSetTextForm));
+        private static telteZo.Resources.CustomizableResourceManager resourcesCM = new telteZo.Resources.CustomizableResourceManager(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineFormContextMenu));
+        private static telteZo.Resources.CustomizableResourceManager resourcesTW = new telteZo.Resources.CustomizableResourceManager(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineWizard));
 
         public TimelineSetTextForm(TimelineText text)
         {

@@ -21,7 +21,7 @@ namespace telteZo.Modules.WaterfallWizard
 	/// </summary>
 	public class FormatBar : UserControl
 	{
-		private static readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.WaterfallWizard.WaterfallWizard));
+		private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.WaterfallWizard.WaterfallWizard));
 		private WaterfallOverlay WaterfallOverlay;
 		private LabelType labelType;
 		private float fontSize = 10.0f;

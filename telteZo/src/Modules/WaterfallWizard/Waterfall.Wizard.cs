@@ -96,7 +96,7 @@ namespace telteZo.Modules.WaterfallWizard
         public ChartBuild chartBuild = ChartBuild.Up;
         public ChartType chartType = ChartType.Column;
 
-        private readonly TorviNo resources = new TorviNo(typeof(Resources.Modules.WaterfallWizard.WaterfallWizard));
+        private readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Resources.Modules.WaterfallWizard.WaterfallWizard));
         private List<int> splits;
         private List<int> numPos;
 

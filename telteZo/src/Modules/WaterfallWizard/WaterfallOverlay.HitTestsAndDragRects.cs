@@ -10,7 +10,7 @@ namespace telteZo.Modules.WaterfallWizard
 {
     public partial class WaterfallOverlay : Form
     {
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard));
 
         public void CalculateLegendPossibleRects()
         {

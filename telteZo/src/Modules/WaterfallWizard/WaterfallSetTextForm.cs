@@ -68,7 +68,7 @@ namespace telteZo.Modules.WaterfallWizard
 
     #endregion
 
-    private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard));
+    private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard));
 
     private HookProc MouseHookProcedure;
     private IntPtr mouseHandle;

@@ -691,7 +691,7 @@ namespace telteZo.Modules.WaterfallWizard
 
         #region Design
 
-        static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard));
+        static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard));
         public SplashScreenManager splashScreenManager1;
 
         private void InitializeComponent()

@@ -20,7 +20,7 @@ namespace telteZo.Modules.Zoom
     using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
     public partial class Zoom : Module
     {
-        private static TorviNo resources = new TorviNo(typeof(ZoomResources));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(ZoomResources));
 
         private static bool initialized = false;
 

@@ -21,7 +21,7 @@ namespace telteZo.Modules.DesignChecker.Model
         /// <summary>
         /// Localized resources used only by ToString.
         /// </summary>
-        private TorviNo modelResources = new TorviNo(typeof(Resources.Modules.DesignChecker.Model));
+        private CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(Resources.Modules.DesignChecker.Model));
 
         public OfficeArrowHeadFormat(MsoArrowheadLength length, MsoArrowheadStyle style, MsoArrowheadWidth width) {
             Length = length;

@@ -24,7 +24,7 @@ namespace telteZo.Modules.DesignChecker.Model
         /// Looks up display names for theme colours in ToString, keyed by the MsoThemeColorIndex
         /// member name.
         /// </summary>
-        private static readonly TorviNo resources = new TorviNo(typeof(Model));
+        private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Model));
 
         private string name = "";
         private float brightness = 0.0f;

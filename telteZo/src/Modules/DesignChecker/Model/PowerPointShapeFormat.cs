@@ -309,6 +309,6 @@ namespace telteZo.Modules.DesignChecker.Model {
 			}
 		}
 
-		private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Model));
+		private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Model));
 	}
 }

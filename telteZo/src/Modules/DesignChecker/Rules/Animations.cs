@@ -18,7 +18,7 @@ namespace telteZo.Modules.DesignChecker.Rules
     {
         private List<int> allowedAnimEffects;
         private List<FixOption> options = new List<FixOption>();
-        private static TorviNo modelResources = new TorviNo(typeof(Resources.Modules.DesignChecker.Model)); 
+        private static CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(Resources.Modules.DesignChecker.Model)); 
 
         public Animations(XmlElement xRule, XmlElement xCategory) : base(xRule, xCategory)
         {

@@ -17,7 +17,7 @@ namespace telteZo.Modules.DesignChecker.Rules
     /// </summary>
     public class Colors : Rule
     {
-        static TorviNo modelResources = new TorviNo(typeof(Resources.Modules.DesignChecker.Model));
+        static CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(Resources.Modules.DesignChecker.Model));
 
         private bool themeAllowed;
         private List<OfficeColorFormat> allowedColors = new List<OfficeColorFormat>();

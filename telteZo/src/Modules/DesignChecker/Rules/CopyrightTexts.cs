@@ -21,7 +21,7 @@ namespace telteZo.Modules.DesignChecker.Rules
     using TextFrame2 = Microsoft.Office.Interop.PowerPoint.TextFrame2;
     public class CopyrightTexts : Rule
     {
-        private static TorviNo modelResources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Model));
+        private static CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Model));
 
         public CopyrightTexts(XmlElement xRule, XmlElement xCategory) : base(xRule, xCategory) { }
 

@@ -16,7 +16,7 @@ namespace telteZo.Modules.DesignChecker.Rules
 	/// </summary>
 	public class FooterTexts : Rule
 	{
-		private static TorviNo modelResources = new TorviNo(typeof(global::telteZo.Resources.Modules.DesignChecker.Model));
+		private static CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(global::telteZo.Resources.Modules.DesignChecker.Model));
 
 		public FooterTexts(XmlElement xRule, XmlElement xCategory) : base(xRule, xCategory) { }
 

@@ -19,7 +19,7 @@ namespace telteZo.Modules.DesignChecker.Rules
     {
         private List<OfficeArrowHeadFormat> allowedFormats;
         private List<FixOption> options;
-        private TorviNo modelResources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Model));
+        private CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Model));
         public LineArrowHeads(System.Xml.XmlElement xRule, System.Xml.XmlElement xCategory) : base(xRule, xCategory)
         {
        

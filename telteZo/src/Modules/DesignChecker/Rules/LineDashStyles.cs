@@ -22,7 +22,7 @@ namespace telteZo.Modules.DesignChecker.Rules
     {
         private List<MsoLineDashStyle> allowedDashStyles;
         private List<FixOption> options;
-        private TorviNo modelResources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Model));
+        private CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Model));
         public LineDashStyles(System.Xml.XmlElement xRule, System.Xml.XmlElement xCategory) : base(xRule, xCategory)
         {
        

@@ -16,8 +16,8 @@ namespace telteZo.Modules.DesignChecker.Rules
     /// </summary>
     public abstract class Rule
     {
-        protected static TorviNo Resources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Rule));
-        private static TorviNo categoryResources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Category));
+        protected static CustomizableResourceManager Resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Rule));
+        private static CustomizableResourceManager categoryResources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Category));
 
         protected XmlElement xRule;
         private XmlElement xProfileRule;

@@ -20,7 +20,7 @@ namespace telteZo.Modules.DesignChecker.Rules
     public class SlideNumbers : Rule
     {
         //needed for translation of logging results
-        private static TorviNo modelResources = new TorviNo(typeof(modelResources));
+        private static CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(modelResources));
 
         public SlideNumbers(XmlElement xRule, XmlElement xCategory) : base(xRule, xCategory) { }
 

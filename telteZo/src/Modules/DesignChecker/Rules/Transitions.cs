@@ -18,7 +18,7 @@ namespace telteZo.Modules.DesignChecker.Rules
         public Transitions(XmlElement xRule, XmlElement xCategory) : base(xRule, xCategory) { }
 
         private List<PpEntryEffect> allowedTransitions;
-        private TorviNo modelResources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Model));
+        private CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Model));
         private List<FixOption> options = new List<FixOption>();
 
         public override List<Finding> Check(PowerPointPresentation model)

@@ -9,7 +9,7 @@ namespace telteZo.Modules.DesignChecker.Settings
     public class FontSettingsForm : RuleValuesSettingsForm
     {
         public FontSettingsForm(XmlElement xRule, XmlElement xProfileRule)
-            : base(xRule, xProfileRule, new[] { "name", "nameFarEast", "nameComplexScript", "bold", "italic", "underlineStyle", "title", "symbol", "autofix" }, new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Settings.FontSettingsForm)))
+            : base(xRule, xProfileRule, new[] { "name", "nameFarEast", "nameComplexScript", "bold", "italic", "underlineStyle", "title", "symbol", "autofix" }, new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Settings.FontSettingsForm)))
         {
         }
     }

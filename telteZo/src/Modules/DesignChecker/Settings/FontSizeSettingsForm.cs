@@ -9,7 +9,7 @@ namespace telteZo.Modules.DesignChecker.Settings
     public class FontSizeSettingsForm : RuleValuesSettingsForm
     {
         public FontSizeSettingsForm(XmlElement xRule, XmlElement xProfileRule)
-            : base(xRule, xProfileRule, new[] { "layoutId", "size", "autofix" }, new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Settings.FontSizeSettingsForm)))
+            : base(xRule, xProfileRule, new[] { "layoutId", "size", "autofix" }, new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Settings.FontSizeSettingsForm)))
         {
         }
     }

@@ -9,7 +9,7 @@ namespace telteZo.Modules.DesignChecker.Settings
     public class LineArrowHeadSettingsForm : RuleValuesSettingsForm
     {
         public LineArrowHeadSettingsForm(XmlElement xRule, XmlElement xProfileRule)
-            : base(xRule, xProfileRule, new[] { "length", "style", "width", "autofix" }, new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Settings.LineArrowHeadSettingsForm)))
+            : base(xRule, xProfileRule, new[] { "length", "style", "width", "autofix" }, new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Settings.LineArrowHeadSettingsForm)))
         {
         }
     }

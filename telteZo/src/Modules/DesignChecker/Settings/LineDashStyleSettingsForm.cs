@@ -52,7 +52,7 @@ namespace telteZo.Modules.DesignChecker.Settings
 
             public int Style { get; set; }
 
-            private TorviNo modelResources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Model));
+            private CustomizableResourceManager modelResources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Model));
 
             #endregion
 
@@ -89,7 +89,7 @@ namespace telteZo.Modules.DesignChecker.Settings
 
         #region Private Variables
 
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.DesignChecker.Settings.LineDashStyleSettingsForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.DesignChecker.Settings.LineDashStyleSettingsForm));
 
         private XmlElement xRule;
         private XmlElement xProfileRule;

@@ -14,7 +14,7 @@ namespace telteZo.Modules.DesignChecker.Settings
 {
     public partial class LineSpacingSettingsForm : XtraForm
     {
-        private static Resources.TorviNo resources = new Resources.TorviNo(typeof(Resources.Modules.DesignChecker.Settings.LineSpacingSettingsForm));
+        private static Resources.CustomizableResourceManager resources = new Resources.CustomizableResourceManager(typeof(Resources.Modules.DesignChecker.Settings.LineSpacingSettingsForm));
 
         private XmlElement xRule;
         private XmlElement xProfileRule;

@@ -19,7 +19,7 @@ namespace telteZo.Modules.DesignChecker.Settings
 		private XmlElement xRule, xProfileRule;
 		private BindingList<Value> values;
 
-		private static TorviNo resources = new TorviNo(typeof(global::telteZo.Resources.Modules.DesignChecker.Settings.ProofingLanguageSettingsForm));
+		private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(global::telteZo.Resources.Modules.DesignChecker.Settings.ProofingLanguageSettingsForm));
 
 		private IContainer components;
 		private FlowLayoutPanel ButtonPanel;

@@ -20,7 +20,7 @@ namespace telteZo.Modules.DesignChecker.Settings
         private XmlElement xProfileRule;
         private DataTable values = new DataTable();
 
-        protected RuleValuesSettingsForm(XmlElement xRule, XmlElement xProfileRule, string[] attributes, TorviNo resources)
+        protected RuleValuesSettingsForm(XmlElement xRule, XmlElement xProfileRule, string[] attributes, CustomizableResourceManager resources)
         {
             Attributes = attributes;
             this.xProfileRule = xProfileRule;

@@ -18,7 +18,7 @@ namespace telteZo.Modules.ElementWizard.TeamElements
 {
 	public class TeamElementsForm : XtraForm
 	{
-		private static readonly TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.ElementWizard.TeamElements.TeamElementsForm));
+		private static readonly CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.ElementWizard.TeamElements.TeamElementsForm));
 
 		#region Fields
 

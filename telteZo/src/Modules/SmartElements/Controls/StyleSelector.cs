@@ -201,7 +201,7 @@ namespace telteZo.Modules.SmartElements.Controls
         /// <summary>
         /// This is static, so it is ready before any instance calls Initialize.
         /// </summary>
-        private static global::telteZo.Resources.TorviNo resources = new global::telteZo.Resources.TorviNo(typeof(global::telteZo.Resources.Modules.SmartElements.Controls.StyleSelector));
+        private static global::telteZo.Resources.CustomizableResourceManager resources = new global::telteZo.Resources.CustomizableResourceManager(typeof(global::telteZo.Resources.Modules.SmartElements.Controls.StyleSelector));
     }
 
     public class StyleSelectedEventArgs : EventArgs

@@ -28,7 +28,7 @@ namespace telteZo.Modules.SmartElements.Forms
 {
     public partial class SmartElementsBar : Form, ISmartElementsForm
     {
-        protected static TorviNo resources = new TorviNo(typeof(Res));
+        protected static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(Res));
 
         private MdiClientMonitor mdiClientMonitor;
         private PptMonitor pptMonitor;

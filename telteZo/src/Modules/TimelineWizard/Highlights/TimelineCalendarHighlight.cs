@@ -14,7 +14,7 @@ namespace telteZo.Modules.TimelineWizard.Highlights
     /// </summary>
     public class TimelineCalendarHighlight : TimelineHighlight
     {
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineWizard));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineWizard));
 
         public TimelineObject Obj => Object;
         public TimelineCalendar Calendar => Object as TimelineCalendar;

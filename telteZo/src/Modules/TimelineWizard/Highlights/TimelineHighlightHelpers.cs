@@ -20,7 +20,7 @@ namespace telteZo.Modules.TimelineWizard.Highlights
     public class TimelineHighlightHelpers
     {
         #region Static Fields
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineWizard));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineWizard));
         #endregion
 
 

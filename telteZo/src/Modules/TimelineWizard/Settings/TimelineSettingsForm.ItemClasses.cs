@@ -22,7 +22,7 @@ namespace telteZo.Modules.TimelineWizard.Settings
     public partial class TimelineSettingsForm : XtraForm
     {
         #region Private Fields
-        private static TorviNo resources = new TorviNo(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineSettingsForm));
+        private static CustomizableResourceManager resources = new CustomizableResourceManager(typeof(telteZo.Resources.Modules.TimelineWizard.TimelineSettingsForm));
         #endregion
 
         #region Item Classes
@@ -103,14 +103,14 @@ namespace telteZo.Modules.TimelineWizard.Settings
 
         private class CalendarWeekItem
         {
-            TorviNo resources;
+            CustomizableResourceManager resources;
             private CalendarWeekType type;
             public CalendarWeekType CalendarWeekType
             {
                 get { return type; }
             }
 
-            public CalendarWeekItem(CalendarWeekType type, TorviNo resources)
+            public CalendarWeekItem(CalendarWeekType type, CustomizableResourceManager resources)
             {
                 this.resources = resources;
                 this.type = type;
@@ -146,8 +146,8 @@ namespace telteZo.Modules.TimelineWizard.Settings
                 get { return type; }
             }
 
-            TorviNo resources;
-            public WeekendFormatItem(WeekendFormatType type, TorviNo resources)
+            CustomizableResourceManager resources;
+            public WeekendFormatItem(WeekendFormatType type, CustomizableResourceManager resources)
             {
                 this.type = type;
                 this.resources = resources;
@@ -205,8 +205,8 @@ namespace telteZo.Modules.TimelineWizard.Settings
                 get { return type; }
             }
 
-            TorviNo resources;
-            public SeparatorsItem(SeparatorsType type, TorviNo resources)
+            CustomizableResourceManager resources;
+            public SeparatorsItem(SeparatorsType type, CustomizableResourceManager resources)
             {
                 this.type = type; this.resources = resources;
             }
@@ -249,8 +249,8 @@ namespace telteZo.Modules.TimelineWizard.Settings
                 get { return type; }
             }
 
-            TorviNo resources;
-            public OverlapTypeItem(OverlapType type, TorviNo resources)
+            CustomizableResourceManager resources;
+            public OverlapTypeItem(OverlapType type, CustomizableResourceManager resources)
             {
                 this.type = type;
                 this.resources = resources;
@@ -280,8 +280,8 @@ namespace telteZo.Modules.TimelineWizard.Settings
                 get { return type; }
             }
 
-            TorviNo resources;
-            public DatePositionInLabelItem(UseDate type, TorviNo resources)
+            CustomizableResourceManager resources;
+            public DatePositionInLabelItem(UseDate type, CustomizableResourceManager resources)
             {
                 this.type = type;
                 this.resources = resources;
@@ -318,8 +318,8 @@ namespace telteZo.Modules.TimelineWizard.Settings
                 get { return type; }
             }
 
-            TorviNo resources;
-            public DateFormatInLabelItem(FormatDate type, TorviNo resources)
+            CustomizableResourceManager resources;
+            public DateFormatInLabelItem(FormatDate type, CustomizableResourceManager resources)
             {
                 this.type = type;
                 this.resources = resources;
@@ -364,10 +364,10 @@ namespace telteZo.Modules.TimelineWizard.Settings
                 get { return type; }
             }
 
-            TorviNo resources;
+            CustomizableResourceManager resources;
             private string prefix;
 
-            public YearsFormatItem(FormatType type, TorviNo resources, string prefix = "")
+            public YearsFormatItem(FormatType type, CustomizableResourceManager resources, string prefix = "")
             {
                 this.type = type;
                 this.resources = resources;
@@ -495,9 +495,9 @@ namespace telteZo.Modules.TimelineWizard.Settings
             }
 
             private CultureInfo info;
-            TorviNo resources;
+            CustomizableResourceManager resources;
 
-            public MonthsFormatItem(FormatType type, CultureInfo info, TorviNo resources)
+            public MonthsFormatItem(FormatType type, CultureInfo info, CustomizableResourceManager resources)
             {
                 this.type = type;
                 this.info = info;
@@ -540,9 +540,9 @@ namespace telteZo.Modules.TimelineWizard.Settings
                 get { return type; }
             }
 
-            TorviNo resources;
+            CustomizableResourceManager resources;
             private string prefix;
-            public WeeksFormatItem(FormatType type, TorviNo resources, string prefix = "")
+            public WeeksFormatItem(FormatType type, CustomizableResourceManager resources, string prefix = "")
             {
                 this.type = type;
                 this.resources = resources;
@@ -584,9 +584,9 @@ namespace telteZo.Modules.TimelineWizard.Settings
             }
 
             private CultureInfo info;
-            TorviNo resources;
+            CustomizableResourceManager resources;
 
-            public DaysFormatItem(FormatType type, CultureInfo info, TorviNo resources)
+            public DaysFormatItem(FormatType type, CultureInfo info, CustomizableResourceManager resources)
             {
                 this.type = type;
                 this.info = info;

@@ -14,7 +14,7 @@ namespace telteZo.Resources
     /// Lets entries in Resources.xml in the customization folder override embedded string
     /// resources, per resource type and per culture.
     /// </summary>
-    public class TorviNo : ResourceManager
+    public class CustomizableResourceManager : ResourceManager
     {
         private static SafeXmlDocument resourcesXml;
 
@@ -79,25 +79,25 @@ namespace telteZo.Resources
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="TorviNo"/> class.
+        /// Initializes a new instance of the <see cref="CustomizableResourceManager"/> class.
         /// </summary>
         /// <param name="resourceSource">The resource source.</param>
-        public TorviNo(Type resourceSource) : base(resourceSource) { }
+        public CustomizableResourceManager(Type resourceSource) : base(resourceSource) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="TorviNo"/> class.
+        /// Initializes a new instance of the <see cref="CustomizableResourceManager"/> class.
         /// </summary>
         /// <param name="baseName">Name of the base.</param>
         /// <param name="assembly">The assembly.</param>
-        public TorviNo(string baseName, Assembly assembly) : base(baseName, assembly) { }
+        public CustomizableResourceManager(string baseName, Assembly assembly) : base(baseName, assembly) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="TorviNo"/> class.
+        /// Initializes a new instance of the <see cref="CustomizableResourceManager"/> class.
         /// </summary>
         /// <param name="baseName">Name of the base.</param>
         /// <param name="assembly">The assembly.</param>
         /// <param name="usingResourceSet">The using resource set.</param>
-        public TorviNo(string baseName, Assembly assembly, Type usingResourceSet) : base(baseName, assembly, usingResourceSet) { }
+        public CustomizableResourceManager(string baseName, Assembly assembly, Type usingResourceSet) : base(baseName, assembly, usingResourceSet) { }
 
         /// <summary>
         /// Returns the value of the specified string resource.
