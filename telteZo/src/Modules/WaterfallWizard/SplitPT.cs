@@ -20,9 +20,9 @@ namespace telteZo.Modules.WaterfallWizard
         public SplitPT(Waterfall waterfall, int j)
         {
             this.SplitPoint2 = waterfall.GetSplitPoint2(j);
-            double num1 = Math.Abs(value: Convert.ToDouble(value: waterfall.GetXmlElement(
+            double absoluteValue = Math.Abs(value: Convert.ToDouble(value: waterfall.GetXmlElement(
                     new System.Drawing.Point(x: 1, y: j)).GetAttribute("value")));
-            double num2 = 0.0;
+            double topSize = 0.0;
             SeriesCollection seriesCollection = null;
 
             try
@@ -33,10 +33,10 @@ namespace telteZo.Modules.WaterfallWizard
                 Point point = points1.Item(j);
                 // Column charts measure along the height and bar charts along the width, so the
                 // same ratio works for both orientations.
-                num2 = waterfall.chartType == ChartType.Column ? (double)point.Height : (double)point.Width;
+                topSize = waterfall.chartType == ChartType.Column ? point.Height : point.Width;
                 this.Top = waterfall.chartType == ChartType.Column
                     ? (float)point.Top
-                    : (float)((double)point.Left + (double)point.Width);
+                    : (float)(point.Left + point.Width);
                 this.Name = point.Name;
                 Marshal.ReleaseComObject(o: (object)point);
                 Marshal.ReleaseComObject(o: (object)points1);
@@ -47,31 +47,30 @@ namespace telteZo.Modules.WaterfallWizard
                 Points points2 = series.Points(Type.Missing);
 
                 Points points = points2;
-                double num4;
-                double num5;
+                double bottomSize;
+                double bottomEdge;
                 if (waterfall.chartType == ChartType.Column)
                 {
                     point = points.Item(j);
-                    num4 = (double)point.Height;
+                    bottomSize = point.Height;
                     // The bottom edge of a column is Top plus Height.
-                    num5 = (double)(point.Top + point.Height);
+                    bottomEdge = point.Top + point.Height;
                 }
                 else
                 {
                     point = points.Item(j);
-                    num4 = (double)point.Width;
-                    num5 = (double)point.Left;
+                    bottomSize = point.Width;
+                    bottomEdge = point.Left;
                 }
-                double num6 = num5;
-                this.Bottom = (float)Convert.ToDouble(value: num6);
+                this.Bottom = (float)Convert.ToDouble(value: bottomEdge);
                 Marshal.ReleaseComObject(o: (object)point);
                 Marshal.ReleaseComObject(o: (object)points2);
                 Marshal.ReleaseComObject(o: (object)series);
                 // This is a proportional split. For example, a value of 90 with a top height of 20
                 // and a bottom height of 10 gives ValT 60 and ValB 30. If both heights are zero,
                 // the division yields NaN and no exception is thrown.
-                this.ValT = (float)(num1 * num2 / (num2 + num4));
-                this.ValB = (float)(num1 - (double)this.ValT);
+                this.ValT = (float)(absoluteValue * topSize / (topSize + bottomSize));
+                this.ValB = (float)(absoluteValue - (double)this.ValT);
             }
             catch
             {
