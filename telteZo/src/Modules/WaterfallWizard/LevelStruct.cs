@@ -27,10 +27,10 @@ namespace telteZo.Modules.WaterfallWizard
 
         public override bool Equals(object obj)
         {
-            LevelStruct a = obj as LevelStruct;
+            LevelStruct other = obj as LevelStruct;
             // A null or non-LevelStruct argument makes this throw instead of returning false;
             // GetHashCode is not overridden, so hashed collections will not match equal instances.
-            return ChartPoint.X == a.ChartPoint.X && a.ChartPoint.Y == ChartPoint.Y && Pos == a.Pos;
+            return ChartPoint.X == other.ChartPoint.X && other.ChartPoint.Y == ChartPoint.Y && Pos == other.Pos;
         }
     }
 }
