@@ -46,15 +46,15 @@ namespace telteZo.Modules.WaterfallWizard
             // = 3 years.
             int minj = Math.Min(j, j1);
             int maxj = Math.Max(j, j1);
-            int num = 0;
+            int totalColumnCount = 0;
             for (int i = minj; i <= maxj; i++)
             {
                 if (total[i - 1] != -1)
                 {
-                    num++;
+                    totalColumnCount++;
                 }
             }
-            int nyears = Math.Abs(j1 - j) - num;
+            int nyears = Math.Abs(j1 - j) - totalColumnCount;
 
             // When both ends are totals, both were subtracted above although the span between them
             // still counts. Adding one back gives, for j=1, j1=5 with totals only at the ends, 4 -
@@ -610,12 +610,12 @@ namespace telteZo.Modules.WaterfallWizard
                         ss = c.Item(o);
                         ps = ss.Points();
 
-                        for (int i2 = 1; i2 <= ps.Count; i2++)
+                        for (int pointIndex = 1; pointIndex <= ps.Count; pointIndex++)
                         {
                             PowerPoint.Point p = null;
                             try
                             {
-                                p = ps.Item(i2);
+                                p = ps.Item(pointIndex);
                                 PowerPoint.Shape ptlbl = GetShape("rendavo_wf_lbl_line_" + p.Name, false);
                                 if (ptlbl != null)
                                 {
