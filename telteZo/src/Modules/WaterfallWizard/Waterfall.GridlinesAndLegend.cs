@@ -509,12 +509,12 @@ namespace telteZo.Modules.WaterfallWizard
             {
                 // Items are spread so the first groups take the remainder. For example, 7 items in
                 // 3 groups gives 3, 2, 2.
-                int num = numElements / numColumns;
+                int itemsInGroup = numElements / numColumns;
                 if (i < numElements % numColumns)
                 {
-                    num++;
+                    itemsInGroup++;
                 }
-                listOfEl[i] = num;
+                listOfEl[i] = itemsInGroup;
             }
 
             // These are running totals, so listOfResultsEl[n] is the last item index of group n.
