@@ -377,25 +377,25 @@ namespace telteZo.Modules.WaterfallWizard
 						clr.RGB = ColorHelpers.ToRgb(WaterfallHelpers.ToColor(xColor.GetAttribute("value")));
 					}
 
-					WaterfallColor color1 = this.GetResultColorFromXml(index + 1, false);
-					string color2 = (color1 != null) ? color1.Value : "";
-					if (color2 != null && color2.Length > 0)
+					WaterfallColor resultColor = this.GetResultColorFromXml(index + 1, false);
+					string storedColor = (resultColor != null) ? resultColor.Value : "";
+					if (storedColor != null && storedColor.Length > 0)
 					{
 						int col = -1;
 						// Stored colours are integer RGB values. A value that does not parse
 						// leaves the earlier colour unchanged.
-						if (Int32.TryParse(color2, out col))
+						if (Int32.TryParse(storedColor, out col))
 						{
 							clr.RGB = col;
 						}
 					}
 					else																					// result series color empty use series color
 					{
-						color2 = this.GetSerieColorFromXml(index + 1);
-						if (color2 != null && color2.Length > 0)
+						storedColor = this.GetSerieColorFromXml(index + 1);
+						if (storedColor != null && storedColor.Length > 0)
 						{
 							int col = -1;
-							if (int.TryParse(color2, out col))
+							if (int.TryParse(storedColor, out col))
 							{
 								clr.RGB = col;
 							}
