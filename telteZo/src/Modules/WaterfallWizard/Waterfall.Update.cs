@@ -97,10 +97,10 @@ namespace telteZo.Modules.WaterfallWizard
                             }
                             else if (shp.Name.StartsWith("rendavo_wf_lbl_header_"))
                             {
-                                int num = int.Parse(shp.Name.Substring("rendavo_wf_lbl_header_".Length));
+                                int columnNumber = int.Parse(shp.Name.Substring("rendavo_wf_lbl_header_".Length));
                                 // Header and total labels for columns beyond the current column
                                 // count are removed. The others are kept and repositioned later.
-                                if (num > numCols)
+                                if (columnNumber > numCols)
                                 {
                                     WaterfallWizard.DeleteAndReleaseShape(shp);
                                 }
@@ -111,8 +111,8 @@ namespace telteZo.Modules.WaterfallWizard
                             }
                             else if (shp.Name.StartsWith("rendavo_wf_lbl_total_"))
                             {
-                                int num = int.Parse(shp.Name.Substring("rendavo_wf_lbl_total_".Length));
-                                if (num > numCols)
+                                int columnNumber = int.Parse(shp.Name.Substring("rendavo_wf_lbl_total_".Length));
+                                if (columnNumber > numCols)
                                 {
                                     WaterfallWizard.DeleteAndReleaseShape(shp);
                                 }
@@ -830,14 +830,14 @@ namespace telteZo.Modules.WaterfallWizard
                     string[] colLabels = new string[numCols];
                     string[] colFontSizes = new string[numCols];
                     XmlElement xColumns = (XmlElement)XmlDocument.SelectSingleNode("/rendavo/waterfall/columns");
-                    int i2 = 0;
+                    int columnIndex = 0;
                     // The columns are assumed to be listed in order, with no more than numCols of
                     // them.
                     foreach (XmlElement xColumn in xColumns.SelectNodes("column"))
                     {
-                        colLabels[i2] = xColumn.GetAttribute("label");
-                        colFontSizes[i2] = xColumn.GetAttribute("fontSize");
-                        i2++;
+                        colLabels[columnIndex] = xColumn.GetAttribute("label");
+                        colFontSizes[columnIndex] = xColumn.GetAttribute("fontSize");
+                        columnIndex++;
                     }
                     for (int c = 1; c <= numCols; c++)  // colonne
                     {
