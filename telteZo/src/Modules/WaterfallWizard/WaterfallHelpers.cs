@@ -413,9 +413,9 @@ namespace telteZo.Modules.WaterfallWizard
 
                     if (bold != fnt.Bold || italic != fnt.Italic || underline != underlineTmp || superscript != fnt.Superscript || subscript != fnt.Subscript)
                     {
-                        string str = txt.Substring(p, i - p);
+                        string textRun = txt.Substring(p, i - p);
                         p = i;
-                        html += str;
+                        html += textRun;
 
                         if (bold != fnt.Bold)
                         {
