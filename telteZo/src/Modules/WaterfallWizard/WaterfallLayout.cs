@@ -72,73 +72,73 @@ namespace telteZo.Modules.WaterfallWizard
                 this.xLegend = (XmlElement)xLayout.SelectSingleNode(xpath: "./legend");
                 // This variable is reused across sections, so if a merge returns null, the font
                 // for that section is taken from the previous section's merge.
-                XmlElement xmlElement = (XmlElement)null;
+                XmlElement mergedElement = (XmlElement)null;
                 if (this.xStandard != null)
-                    xmlElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
+                    mergedElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
                         xmlElement: (XmlElement)xLayout.SelectSingleNode(xpath: "./legend"));
-                if (xmlElement != null)
-                    this.xLegendFont = (XmlElement)xmlElement.SelectSingleNode(xpath: "font");
+                if (mergedElement != null)
+                    this.xLegendFont = (XmlElement)mergedElement.SelectSingleNode(xpath: "font");
                 this.xChartLabels = (XmlElement)xLayout.SelectSingleNode(xpath: "./chartlabels");
                 if (this.xStandard != null)
-                    xmlElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
+                    mergedElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
                         xmlElement: this.xChartLabels);
-                if (xmlElement != null)
-                    this.xChartLabelsFont = (XmlElement)xmlElement.SelectSingleNode(xpath: "font");
+                if (mergedElement != null)
+                    this.xChartLabelsFont = (XmlElement)mergedElement.SelectSingleNode(xpath: "font");
                 // This throws if there is no chartlabels element. The catch block then leaves all
                 // later sections unset.
                 this.xChartLabelsLine = (XmlElement)this.xChartLabels.SelectSingleNode(xpath: "line");
                 this.xTotalLabels = (XmlElement)xLayout.SelectSingleNode(xpath: "./totallabels");
                 if (this.xStandard != null)
-                    xmlElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
+                    mergedElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
                         xmlElement: (XmlElement)xLayout.SelectSingleNode(xpath: "./totallabels"));
-                if (xmlElement != null)
-                    this.xTotalLabelsFont = (XmlElement)xmlElement.SelectSingleNode(xpath: "font");
+                if (mergedElement != null)
+                    this.xTotalLabelsFont = (XmlElement)mergedElement.SelectSingleNode(xpath: "font");
                 this.xTotalDiff = (XmlElement)xLayout.SelectSingleNode(xpath: "./totaldiff");
                 this.xLevelDiff = (XmlElement)xLayout.SelectSingleNode(xpath: "./leveldiff");
                 this.xCagrDiff = (XmlElement)xLayout.SelectSingleNode(xpath: "./cagr");
                 this.xValueLine = (XmlElement)xLayout.SelectSingleNode(xpath: "./valueline");
                 this.xLabelsFormat = (XmlElement)xLayout.SelectSingleNode(xpath: "./labelsformat");
-                foreach (XmlElement selectNode in this.xAxes.SelectNodes("axis"))
+                foreach (XmlElement axisNode in this.xAxes.SelectNodes("axis"))
                 {
                     // An axis with type 1 is the category axis. Every other type, including a
                     // missing or unparsable one, is treated as the value axis. When several axes
                     // match, the last one wins.
-                    if (FileHelpers.ParseInt(value: selectNode.GetAttribute("type")) == 1)
+                    if (FileHelpers.ParseInt(value: axisNode.GetAttribute("type")) == 1)
                     {
-                        this.xAxisCategory = selectNode;
+                        this.xAxisCategory = axisNode;
                         if (this.xStandard != null)
-                            xmlElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
-                                xmlElement: selectNode);
-                        if (xmlElement != null)
-                            this.xAxisCategoryFont = (XmlElement)xmlElement.SelectSingleNode(xpath: "font");
-                        this.xAxisCategoryTitle = (XmlElement)selectNode.SelectSingleNode(xpath: "./title");
+                            mergedElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
+                                xmlElement: axisNode);
+                        if (mergedElement != null)
+                            this.xAxisCategoryFont = (XmlElement)mergedElement.SelectSingleNode(xpath: "font");
+                        this.xAxisCategoryTitle = (XmlElement)axisNode.SelectSingleNode(xpath: "./title");
                         if (this.xAxisCategoryTitle != null)
                         {
                             // Unlike the other merges, this one is not guarded by a null check on
                             // xStandard.
-                            xmlElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
+                            mergedElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
                                 xmlElement: this.xAxisCategoryTitle);
-                            if (xmlElement != null)
+                            if (mergedElement != null)
                                 this.xAxisCategoryTitleFont =
-                                    (XmlElement)xmlElement.SelectSingleNode(xpath: "font");
+                                    (XmlElement)mergedElement.SelectSingleNode(xpath: "font");
                         }
                     }
                     else
                     {
-                        this.xAxisValues = selectNode;
+                        this.xAxisValues = axisNode;
                         if (this.xStandard != null)
-                            xmlElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
-                                xmlElement: selectNode);
-                        if (xmlElement != null)
-                            this.xAxisValuesFont = (XmlElement)xmlElement.SelectSingleNode(xpath: "font");
-                        this.xAxisValuesTitle = (XmlElement)selectNode.SelectSingleNode(xpath: "./title");
+                            mergedElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
+                                xmlElement: axisNode);
+                        if (mergedElement != null)
+                            this.xAxisValuesFont = (XmlElement)mergedElement.SelectSingleNode(xpath: "font");
+                        this.xAxisValuesTitle = (XmlElement)axisNode.SelectSingleNode(xpath: "./title");
                         if (this.xAxisValuesTitle != null)
                         {
-                            xmlElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
+                            mergedElement = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard,
                                 xmlElement: this.xAxisValuesTitle);
-                            if (xmlElement != null)
+                            if (mergedElement != null)
                                 this.xAxisValuesTitleFont =
-                                    (XmlElement)xmlElement.SelectSingleNode(xpath: "font");
+                                    (XmlElement)mergedElement.SelectSingleNode(xpath: "font");
                         }
                     }
                 }
@@ -156,24 +156,24 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public XmlElement GetLayoutDiff(LayoutDiffArrow layoutDiffArrow)
         {
-            XmlElement xmlElement = (XmlElement)null;
+            XmlElement layoutDiff = (XmlElement)null;
             switch (layoutDiffArrow)
             {
                 case LayoutDiffArrow.Level:
-                    xmlElement = this.xLevelDiff;
+                    layoutDiff = this.xLevelDiff;
                     break;
                 case LayoutDiffArrow.Total:
-                    xmlElement = this.xTotalDiff;
+                    layoutDiff = this.xTotalDiff;
                     break;
                 case LayoutDiffArrow.Cagr:
-                    xmlElement = this.xCagrDiff;
+                    layoutDiff = this.xCagrDiff;
                     break;
                 case LayoutDiffArrow.LineValue:
-                    xmlElement = this.xValueLine;
+                    layoutDiff = this.xValueLine;
                     break;
             }
 
-            return xmlElement;
+            return layoutDiff;
         }
 
         /// <summary>
@@ -181,18 +181,18 @@ namespace telteZo.Modules.WaterfallWizard
         /// </summary>
         public XmlElement GetLayoutDiffFont(XmlElement xLayoutDiff)
         {
-            XmlElement xmlElement1 = (XmlElement)null;
+            XmlElement fontElement = (XmlElement)null;
             if (xLayoutDiff != null)
             {
-                XmlElement xmlElement = (XmlElement)xLayoutDiff.SelectSingleNode(xpath: "label");
-                XmlElement xmlElement2 = (XmlElement)null;
+                XmlElement labelElement = (XmlElement)xLayoutDiff.SelectSingleNode(xpath: "label");
+                XmlElement mergedLabel = (XmlElement)null;
                 if (this.xStandard != null)
-                    xmlElement2 = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard, xmlElement: xmlElement);
-                if (xmlElement2 != null)
-                    xmlElement1 = (XmlElement)xmlElement2.SelectSingleNode(xpath: "font");
+                    mergedLabel = XmlHelpers.MergeXmlElementsCloned(overrule: this.xStandard, xmlElement: labelElement);
+                if (mergedLabel != null)
+                    fontElement = (XmlElement)mergedLabel.SelectSingleNode(xpath: "font");
             }
 
-            return xmlElement1;
+            return fontElement;
         }
 
         /// <summary>
@@ -207,44 +207,44 @@ namespace telteZo.Modules.WaterfallWizard
             this.dicFillColorsMinus = new Dictionary<int, string>();
             this.dicFontColorsPlus = new Dictionary<int, string>();
             this.dicFontColorsMinus = new Dictionary<int, string>();
-            foreach (XmlElement selectNode in this.xColorschemes.SelectNodes("colorscheme"))
+            foreach (XmlElement schemeNode in this.xColorschemes.SelectNodes("colorscheme"))
             {
-                if (selectNode.GetAttribute("id") == colorScheme)
+                if (schemeNode.GetAttribute("id") == colorScheme)
                 {
                     // Separate running indexes are kept for neutral, minus and plus colours, so
                     // each dictionary is keyed 0, 1, 2 in document order.
-                    int num1 = 0;
-                    int num2 = 0;
-                    int num3 = 0;
-                    foreach (XmlElement selectNode1 in selectNode.SelectNodes("./color"))
+                    int neutralIndex = 0;
+                    int minusIndex = 0;
+                    int plusIndex = 0;
+                    foreach (XmlElement colorNode in schemeNode.SelectNodes("./color"))
                     {
-                        string attribute = selectNode1.GetAttribute("auto");
+                        string attribute = colorNode.GetAttribute("auto");
                         // Only the last colour marked as total is kept.
                         if (attribute == "total")
-                            this.xTotalColumnColor = selectNode1;
+                            this.xTotalColumnColor = colorNode;
                         else if (string.IsNullOrEmpty(value: attribute))
                         {
-                            this.dicColors.Add(key: num1, value: selectNode1);
-                            ++num1;
+                            this.dicColors.Add(key: neutralIndex, value: colorNode);
+                            ++neutralIndex;
                         }
                         else if (attribute == "-")
                         {
-                            this.dicFillColorsMinus.Add(key: num2, value: selectNode1.GetAttribute("value"));
+                            this.dicFillColorsMinus.Add(key: minusIndex, value: colorNode.GetAttribute("value"));
                             // Font-colour entries exist only where a contrast attribute is
                             // present, so font-colour keys can have gaps that the fill-colour keys
                             // do not.
-                            if (selectNode1.HasAttribute("contrast"))
-                                this.dicFontColorsMinus.Add(key: num2,
-                                    value: selectNode1.GetAttribute("contrast"));
-                            ++num2;
+                            if (colorNode.HasAttribute("contrast"))
+                                this.dicFontColorsMinus.Add(key: minusIndex,
+                                    value: colorNode.GetAttribute("contrast"));
+                            ++minusIndex;
                         }
                         else if (attribute == "+")
                         {
-                            this.dicFillColorsPlus.Add(key: num3, value: selectNode1.GetAttribute("value"));
-                            if (selectNode1.HasAttribute("contrast"))
-                                this.dicFontColorsPlus.Add(key: num3,
-                                    value: selectNode1.GetAttribute("contrast"));
-                            ++num3;
+                            this.dicFillColorsPlus.Add(key: plusIndex, value: colorNode.GetAttribute("value"));
+                            if (colorNode.HasAttribute("contrast"))
+                                this.dicFontColorsPlus.Add(key: plusIndex,
+                                    value: colorNode.GetAttribute("contrast"));
+                            ++plusIndex;
                         }
                     }
                 }
