@@ -266,10 +266,10 @@ namespace telteZo.Modules.WaterfallWizard {
 			System.Runtime.InteropServices.Marshal.ReleaseComObject(axis);
 			System.Runtime.InteropServices.Marshal.ReleaseComObject(axes);
 			
-			ToolStripMenuItem item2 = sender as ToolStripMenuItem;
+			ToolStripMenuItem parentItem = sender as ToolStripMenuItem;
 			// The sub-items are rebuilt on every opening so their check marks reflect the axis's
 			// current tick mark setting.
-			item2.DropDownItems.Clear();
+			parentItem.DropDownItems.Clear();
 			foreach(TickMarkMenu val in Enum.GetValues(typeof(TickMarkMenu))) { 
 				ToolStripMenuItem item = new ToolStripMenuItem();	
 				item.Tag = val.ToString();
@@ -282,7 +282,7 @@ namespace telteZo.Modules.WaterfallWizard {
 				else { 
 					item.Click += new System.EventHandler(this.MinorTickMarkMenu_Click);
 				}
-				item2.DropDownItems.Add(item);
+				parentItem.DropDownItems.Add(item);
 			}
 		}
 
@@ -328,22 +328,22 @@ namespace telteZo.Modules.WaterfallWizard {
  			List<Point> labels = this.Waterfall.GetLabelPoints();
 			List<Point> chartPoints = this.Waterfall.GetAllValidChartPoints();		
 			foreach(LabelsGeneralMenu val in Enum.GetValues(typeof(LabelsGeneralMenu))) { 
-				ToolStripMenuItem item2 = new ToolStripMenuItem();
-				item2.Tag = val.ToString();
-				item2.Name = "Labels" + val.ToString();
-				item2.Text = WaterfallOverlay.resources.GetString("CM_Labels" + val.ToString());
-				item2.MouseDown += new MouseEventHandler(this.LabelsGeneralMenu_MouseDown);
+				ToolStripMenuItem subItem = new ToolStripMenuItem();
+				subItem.Tag = val.ToString();
+				subItem.Name = "Labels" + val.ToString();
+				subItem.Text = WaterfallOverlay.resources.GetString("CM_Labels" + val.ToString());
+				subItem.MouseDown += new MouseEventHandler(this.LabelsGeneralMenu_MouseDown);
 				// Auto-position and delete-all appear only when labels exist; add-all appears only
 				// while some valid points still lack a label.
 				if (((val.ToString() == "AutoPosition") || (val.ToString() == "DeleteAll")) && (labels.Count > 0)) {
-					item.DropDownItems.Add(item2);	
+					item.DropDownItems.Add(subItem);	
 					if (val.ToString() == "DeleteAll") {
-						item2.Image = telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
+						subItem.Image = telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
 					}
 				}
 				else if (val.ToString() == "AddAll" && labels.Count < chartPoints.Count) {
-					item2.Image = telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Labels_Image;
-					item.DropDownItems.Add(item2);	
+					subItem.Image = telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Labels_Image;
+					item.DropDownItems.Add(subItem);	
 				}
 				else if (val.ToString() == "FormatAll" && labels.Count > 0) {
 					// Format-all selects every valid point and uses the first label's text
@@ -364,18 +364,18 @@ namespace telteZo.Modules.WaterfallWizard {
 			item.DropDownItems.Clear();
  			List<int> colsWithLabels = this.Waterfall.GetTotalLabelColumns();
 			foreach(TotalLabelsGeneralMenu val in Enum.GetValues(typeof(TotalLabelsGeneralMenu))) { 
-				ToolStripMenuItem item2 = new ToolStripMenuItem();
-				item2.Tag = val.ToString();
-				item2.Name = "TotalLabels" + val.ToString();
-				item2.Text = WaterfallOverlay.resources.GetString("CM_TotalLabels" + val.ToString());
-				item2.MouseDown += new MouseEventHandler(this.TotalLabelsGeneralMenu_MouseDown);
+				ToolStripMenuItem subItem = new ToolStripMenuItem();
+				subItem.Tag = val.ToString();
+				subItem.Name = "TotalLabels" + val.ToString();
+				subItem.Text = WaterfallOverlay.resources.GetString("CM_TotalLabels" + val.ToString());
+				subItem.MouseDown += new MouseEventHandler(this.TotalLabelsGeneralMenu_MouseDown);
 				if (val.ToString() == "DeleteAll" && colsWithLabels.Count > 0) {
-					item2.Image = telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
-					item.DropDownItems.Add(item2);
+					subItem.Image = telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.Delete_Image;
+					item.DropDownItems.Add(subItem);
 				}
 				else if (val.ToString() == "AddAll" && colsWithLabels.Count < this.Waterfall.numCols) {
-					item2.Image = telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.TotalLabels_Image;
-					item.DropDownItems.Add(item2);
+					subItem.Image = telteZo.Resources.Modules.WaterfallWizard.WaterfallWizard.TotalLabels_Image;
+					item.DropDownItems.Add(subItem);
 				}
 				else if (val.ToString() == "FormatAll") {
 					selectedTotalLabels = new List<int>();
