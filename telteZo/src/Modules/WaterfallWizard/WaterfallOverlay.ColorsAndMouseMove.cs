@@ -39,8 +39,8 @@ namespace telteZo.Modules.WaterfallWizard {
                     // A colour stored for this series in the chart settings replaces the scheme
                     // colour, but only when it parses as an integer; otherwise the scheme colour
                     // is kept.
-                    WaterfallColor color2 = this.Waterfall.GetResultColorFromXml(currentSerie, false);
-                    string resultColor = (color2 != null) ? color2.Value : "";
+                    WaterfallColor storedColor = this.Waterfall.GetResultColorFromXml(currentSerie, false);
+                    string resultColor = (storedColor != null) ? storedColor.Value : "";
                     if (!string.IsNullOrEmpty(resultColor)) {
                         int value = -1;
                         if (int.TryParse(resultColor, out value)) {
