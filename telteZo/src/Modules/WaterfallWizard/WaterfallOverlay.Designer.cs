@@ -171,13 +171,13 @@ namespace telteZo.Modules.WaterfallWizard
                     {
                         if (IsAltDown)
                         {
-                            int num2 = (int)Math.Round(value / minorUnit);
-                            value = minorUnit * num2;
+                            int minorSteps = (int)Math.Round(value / minorUnit);
+                            value = minorUnit * minorSteps;
                         }
                         else
                         {
-                            int num3 = (int)Math.Round(value / majorUnit);
-                            value = majorUnit * num3;
+                            int majorSteps = (int)Math.Round(value / majorUnit);
+                            value = majorUnit * majorSteps;
                         }
 
                         if (value != 0 && (axisDelta / Math.Abs(value)) > 16)
@@ -500,8 +500,8 @@ namespace telteZo.Modules.WaterfallWizard
                             {
                                 var valueStep = WaterfallHelpers.GetValueStep(Waterfall.chartType);
 
-                                int num = (int)Math.Round(value / valueStep);
-                                value = (float)(valueStep * num);
+                                int stepCount = (int)Math.Round(value / valueStep);
+                                value = (float)(valueStep * stepCount);
 
                                 var xmlMag = (System.Xml.XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
 
