@@ -414,7 +414,7 @@ namespace telteZo.Modules.WaterfallWizard
 
         private System.Collections.Generic.Dictionary<int, RectangleF> GetTotalDragRects(string selectedDiffArrowName)
         {
-            System.Collections.Generic.Dictionary<int, RectangleF> dictionary = new System.Collections.Generic.Dictionary<int, RectangleF>();
+            System.Collections.Generic.Dictionary<int, RectangleF> dragRects = new System.Collections.Generic.Dictionary<int, RectangleF>();
             if (selectedDiffArrowName.Length > 0)
             {
                 string ext = Waterfall.GetExt(selectedDiffArrowName);
@@ -427,12 +427,12 @@ namespace telteZo.Modules.WaterfallWizard
                 // Dictionary.Add throws if start and end columns are equal; an empty arrow name
                 // gives an empty dictionary.
                 RectangleF RectTotStart = GetTotalDragRect(iStart);
-                dictionary.Add(iStart, RectTotStart);
+                dragRects.Add(iStart, RectTotStart);
 
                 RectangleF RectTotEnd = GetTotalDragRect(iEnd);
-                dictionary.Add(iEnd, RectTotEnd);
+                dragRects.Add(iEnd, RectTotEnd);
             }
-            return dictionary;
+            return dragRects;
         }
 
         private RectangleF GetTotalDragRect(int j)
