@@ -197,10 +197,10 @@ namespace telteZo.Modules.WaterfallWizard
             // The line-value arrow drags by its first line shape. The rectangle is kept in slide
             // points and is empty when that shape is missing.
             if (selectedLineValueArrowName.Length > 0) {
-                var shape0 = Waterfall.GetShape("rendavo_wf_range_value_line1", true);
-                selectedLineValueArrowDragRect = shape0 == null ? RectangleF.Empty : new RectangleF(shape0.Left, shape0.Top, shape0.Width, shape0.Height);
-                if (shape0 != null)
-                    Marshal.ReleaseComObject(shape0);
+                var firstLineShape = Waterfall.GetShape("rendavo_wf_range_value_line1", true);
+                selectedLineValueArrowDragRect = firstLineShape == null ? RectangleF.Empty : new RectangleF(firstLineShape.Left, firstLineShape.Top, firstLineShape.Width, firstLineShape.Height);
+                if (firstLineShape != null)
+                    Marshal.ReleaseComObject(firstLineShape);
             }
             selectedLevelDiffArrowName = Waterfall.GetDiffArrowNameInPosition("rendavo_wf_level_diff_", selectedLevelDiffArrowName, Cursor.Position);
             // Level-diff drag markers are checked only when the pointer is over a chart point with
