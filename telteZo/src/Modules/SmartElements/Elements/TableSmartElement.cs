@@ -432,13 +432,13 @@ namespace telteZo.Modules.SmartElements.Elements
 					// With banding on, the base pass starts at index 1 and steps by 2, because
 					// SetInnerCells doubles the step whenever the start is not 0. The banded pass
 					// then starts at 0 with step 2 and takes the other half.
-					int i1 = banded_Rows ? 1 : 0;
-					int j1 = banded_Columns ? 1 : 0;
+					int startRow = banded_Rows ? 1 : 0;
+					int startColumn = banded_Columns ? 1 : 0;
 
 					if (only_Rows && !only_Columns)
-						SetInnerCells(Layout.Row, false, false, i1, j1);
+						SetInnerCells(Layout.Row, false, false, startRow, startColumn);
 					else if (only_Columns)
-						SetInnerCells(Layout.Column, false, false, i1, j1);
+						SetInnerCells(Layout.Column, false, false, startRow, startColumn);
 
 					if (banded_Rows)
 						SetInnerCells(Layout.BandedRow, true, false);
@@ -524,10 +524,10 @@ namespace telteZo.Modules.SmartElements.Elements
 				bool banded_Rows = tbl.HorizBanding;
 				bool banded_Columns = tbl.VertBanding;
 
-				int i1 = banded_Rows ? 1 : 0;
-				int j1 = banded_Columns ? 1 : 0;
+				int startRow = banded_Rows ? 1 : 0;
+				int startColumn = banded_Columns ? 1 : 0;
 
-				SetInnerCells(Layout.Row, false, false, i1, j1);
+				SetInnerCells(Layout.Row, false, false, startRow, startColumn);
 
 				// A null layout element makes SetInnerCells apply the style's band colour, font
 				// and alignment directly.
@@ -727,24 +727,24 @@ namespace telteZo.Modules.SmartElements.Elements
 		}
 
 		/// <summary>
-		/// i1 and j1 are start indices. The step is 2 for a banded pass or a nonzero start, and 1
+		/// startRow and startColumn are start indices. The step is 2 for a banded pass or a nonzero start, and 1
 		/// otherwise. Only cells inside lastRow and lastCol that SollCellUpdate accepts are
 		/// changed.
 		/// </summary>
-		private void SetInnerCells(XmlElement xCell, bool bandedRow, bool bandedColumn, int i1 = 0, int j1 = 0)
+		private void SetInnerCells(XmlElement xCell, bool bandedRow, bool bandedColumn, int startRow = 0, int startColumn = 0)
 		{
 			Microsoft.Office.Interop.PowerPoint.Table tbl = null;
 			try
 			{
 				tbl = Shape.Table;
-				// Example: i1 1 on a non-banded pass gives rows 1, 3, 5; i1 0 with bandedRow gives
+				// Example: startRow 1 on a non-banded pass gives rows 1, 3, 5; startRow 0 with bandedRow gives
 				// 0, 2, 4.
-				int i2 = !bandedRow && i1 == 0 ? 1 : 2;
-				int j2 = !bandedColumn && j1 == 0 ? 1 : 2;
+				int rowStep = !bandedRow && startRow == 0 ? 1 : 2;
+				int columnStep = !bandedColumn && startColumn == 0 ? 1 : 2;
 
-				for (int j = j1; j <= lastCol; j += j2)
+				for (int j = startColumn; j <= lastCol; j += columnStep)
 				{
-					for (int i = i1; i <= lastRow; i += i2)
+					for (int i = startRow; i <= lastRow; i += rowStep)
 					{
 						if (SollCellUpdate(i, j))
 						{
@@ -796,11 +796,11 @@ namespace telteZo.Modules.SmartElements.Elements
 				// lines. These lines also bound the rows between them.
 				bool banded_Rows = Layout.BandedRowBorders != null && Table.BandedRows;
 				XmlElement xCell = banded_Rows ? Layout.BandedRowBorders : xCell = Layout.RowBorders;
-				int i2 = !banded_Rows ? 1 : 2;
+				int rowStep = !banded_Rows ? 1 : 2;
 
 				for (int j = firstCol; j <= lastCol; j++)
 				{
-					for (int i = i2; i <= rows.Count; i += i2)
+					for (int i = rowStep; i <= rows.Count; i += rowStep)
 					{
 						// Header and footer rows are left to SetTopRows and SetBottomRows.
 						if (i >= firstRow && i <= lastRow)
@@ -864,11 +864,11 @@ namespace telteZo.Modules.SmartElements.Elements
 				// Same scheme as SetRowBorders, for the left and right lines of columns.
 				bool banded_Columns = Layout.BandedColumnBorders != null && Table.BandedColumns;
 				XmlElement xCell = banded_Columns ? Layout.BandedColumnBorders : Layout.ColumnBorders;
-				int j2 = !banded_Columns ? 1 : 2;
+				int columnStep = !banded_Columns ? 1 : 2;
 
 				for (int i = firstRow; i <= lastRow; i++)
 				{
-					for (int j = j2; j <= clmns.Count; j += j2)
+					for (int j = columnStep; j <= clmns.Count; j += columnStep)
 					{
 						if (j >= firstCol && j <= lastCol)
 						{
