@@ -329,20 +329,20 @@ namespace telteZo.Modules.SmartElements.Elements
             Dictionary<POINT, ColorProp> cellsPropNew = new Dictionary<POINT, ColorProp>();
             foreach (POINT key in cellsProp.Keys)
             {
-                bool flag = false;
-                for (int i2 = 0; i2 < rows.Count; i2++)
+                bool isMoved = false;
+                for (int index = 0; index < rows.Count; index++)
                 {
-                    int ir = i2 + offX;
+                    int newRow = index + offX;
                     // The first matching entry in rows wins, so a row listed twice only maps to
                     // its first slot.
-                    if (rows[i2] == key.X && UpdateColumns.Contains(key.Y))
+                    if (rows[index] == key.X && UpdateColumns.Contains(key.Y))
                     {
-                        cellsPropNew.Add(new POINT(ir, key.Y), cellsProp[key]);
-                        flag = true;
+                        cellsPropNew.Add(new POINT(newRow, key.Y), cellsProp[key]);
+                        isMoved = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!isMoved)
                 {
                     // If a moved entry lands on a key that an unmoved entry keeps, Add throws on
                     // the duplicate, so the target rows should be among the ones being moved.
@@ -363,18 +363,18 @@ namespace telteZo.Modules.SmartElements.Elements
             List<POINT> cellsPropNew = new List<POINT>();
             foreach (POINT key in cellsProp)
             {
-                bool flag = false;
-                for (int i2 = 0; i2 < rows.Count; i2++)
+                bool isMoved = false;
+                for (int index = 0; index < rows.Count; index++)
                 {
-                    int ir = i2 + offX;
-                    if (rows[i2] == key.X && UpdateColumns.Contains(key.Y))
+                    int newRow = index + offX;
+                    if (rows[index] == key.X && UpdateColumns.Contains(key.Y))
                     {
-                        cellsPropNew.Add(new POINT(ir, key.Y));
-                        flag = true;
+                        cellsPropNew.Add(new POINT(newRow, key.Y));
+                        isMoved = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!isMoved)
                 {
                     cellsPropNew.Add(new POINT(key.X, key.Y));
                 }
@@ -393,18 +393,18 @@ namespace telteZo.Modules.SmartElements.Elements
             Dictionary<POINT, HyperlinkIdent> hyperlinksIdentityNew = new Dictionary<POINT, HyperlinkIdent>();
             foreach (POINT key in hyperlinksIdentity.Keys)
             {
-                bool flag = false;
-                for (int i2 = 0; i2 < rows.Count; i2++)
+                bool isMoved = false;
+                for (int index = 0; index < rows.Count; index++)
                 {
-                    int ir = i2 + offX;
-                    if (rows[i2] == key.X && UpdateColumns.Contains(key.Y))
+                    int newRow = index + offX;
+                    if (rows[index] == key.X && UpdateColumns.Contains(key.Y))
                     {
-                        hyperlinksIdentityNew.Add(new POINT(ir, key.Y), hyperlinksIdentity[key]);
-                        flag = true;
+                        hyperlinksIdentityNew.Add(new POINT(newRow, key.Y), hyperlinksIdentity[key]);
+                        isMoved = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!isMoved)
                 {
                     hyperlinksIdentityNew.Add(new POINT(key.X, key.Y), hyperlinksIdentity[key]);
                 }
@@ -415,78 +415,78 @@ namespace telteZo.Modules.SmartElements.Elements
         }
 
         /// <summary>
-        /// Swaps rows i and i1 in every point and leaves the rest as they are; e.g. i = 2, i1 = 4
-        /// turns (2,3) into (4,3) and (4,1) into (2,1). If i == i1 nothing changes.
+        /// Swaps rows row and otherRow in every point and leaves the rest as they are; e.g. row = 2, otherRow = 4
+        /// turns (2,3) into (4,3) and (4,1) into (2,1). If row == otherRow nothing changes.
         /// </summary>
-        private List<POINT> ResetRowPoints(List<POINT> points, int i, int i1)
+        private List<POINT> ResetRowPoints(List<POINT> points, int row, int otherRow)
         {
-            List<POINT> points1 = new List<POINT>();
+            List<POINT> swappedPoints = new List<POINT>();
             foreach (POINT key in points)
             {
-                if (key.X == i)
+                if (key.X == row)
                 {
-                    points1.Add(new POINT(i1, key.Y));
+                    swappedPoints.Add(new POINT(otherRow, key.Y));
                 }
-                else if (key.X == i1)
+                else if (key.X == otherRow)
                 {
-                    points1.Add(new POINT(i, key.Y));
+                    swappedPoints.Add(new POINT(row, key.Y));
                 }
                 else
                 {
-                    points1.Add(key);
+                    swappedPoints.Add(key);
                 }
             }
-            return points1;
+            return swappedPoints;
         }
 
         /// <summary>
-        /// Column counterpart of ResetRowPoints: swaps columns j and j1 in every point.
+        /// Column counterpart of ResetRowPoints: swaps columns column and otherColumn in every point.
         /// </summary>
-        private List<POINT> ResetColumnPoints(List<POINT> points, int j, int j1)
+        private List<POINT> ResetColumnPoints(List<POINT> points, int column, int otherColumn)
         {
-            List<POINT> points1 = new List<POINT>();
+            List<POINT> swappedPoints = new List<POINT>();
             foreach (POINT key in points)
             {
-                if (key.Y == j)
+                if (key.Y == column)
                 {
-                    points1.Add(new POINT(key.X, j1));
+                    swappedPoints.Add(new POINT(key.X, otherColumn));
                 }
-                else if (key.Y == j1)
+                else if (key.Y == otherColumn)
                 {
-                    points1.Add(new POINT(key.X, j));
+                    swappedPoints.Add(new POINT(key.X, column));
                 }
                 else
                 {
-                    points1.Add(key);
+                    swappedPoints.Add(key);
                 }
             }
-            return points1;
+            return swappedPoints;
         }
 
         /// <summary>
-        /// Returns a copy of the list with the items at 1-based positions j and j1 swapped; e.g.
-        /// {7,8,9} with j = 1, j1 = 3 gives {9,8,7}. Both indexes must be in 1..Count, or the
+        /// Returns a copy of the list with the items at 1-based positions firstPosition and secondPosition swapped; e.g.
+        /// {7,8,9} with firstPosition = 1, secondPosition = 3 gives {9,8,7}. Both indexes must be in 1..Count, or the
         /// indexer throws.
         /// </summary>
-        private List<int> ResetColumnsOrRows(List<int> points, int j, int j1)
+        private List<int> ResetColumnsOrRows(List<int> points, int firstPosition, int secondPosition)
         {
-            List<int> points1 = new List<int>();
+            List<int> swappedItems = new List<int>();
             for (int pt = 1; pt <= points.Count; pt++)
             {
-                if (pt == j)
+                if (pt == firstPosition)
                 {
-                    points1.Add(points[j1 - 1]);
+                    swappedItems.Add(points[secondPosition - 1]);
                 }
-                else if (pt == j1)
+                else if (pt == secondPosition)
                 {
-                    points1.Add(points[j - 1]);
+                    swappedItems.Add(points[firstPosition - 1]);
                 }
                 else
                 {
-                    points1.Add(points[pt - 1]);
+                    swappedItems.Add(points[pt - 1]);
                 }
             }
-            return points1;
+            return swappedItems;
         }
 
         /// <summary>
