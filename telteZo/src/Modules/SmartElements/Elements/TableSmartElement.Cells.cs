@@ -28,11 +28,11 @@ namespace telteZo.Modules.SmartElements.Elements
                 t = Shape.Table;
                 clmns = t.Columns;
                 rows = t.Rows;
-                int i1 = 1;
+                int startRow = 1;
                 // A row counts as selected once any one of its cells is selected. The inner loop
                 // stops at the first hit, so each row number is added only once, in ascending
                 // order.
-                for (int i = i1; i <= rows.Count; i++)
+                for (int i = startRow; i <= rows.Count; i++)
                 {
                     for (int j = 1; j <= clmns.Count; j++)
                     {
