@@ -79,7 +79,7 @@ namespace telteZo.Modules.SmartElements.Elements
                 {
                     // A child whose name parses as an integer is taken as the mark. Its name holds
                     // the CheckType value, which is read back below.
-                    if (int.TryParse(group.Name, out int num))
+                    if (int.TryParse(group.Name, out int checkTypeValue))
                     {
                         checkShape = group;
                         // The aspect ratio is captured only once, from the first matching child,
