@@ -31,22 +31,22 @@ namespace telteZo.Modules.SmartElements.Forms
             this.Updating = true;
             if (this.Xml != null)
             {
-                int num = 0;
+                int imageIndex = 0;
                 foreach (var item in this.Xml.SelectNodes("shapes/value"))
                 {
                     string id = ((System.Xml.XmlElement) item).GetAttribute("id");
                     // Only ids that name an MsoAutoShapeType member are listed. The image index
-                    // comes from num, so it only counts accepted ids, which keeps each item
+                    // comes from imageIndex, so it only counts accepted ids, which keeps each item
                     // aligned with the image it added.
                     if (System.Enum.TryParse(string.Format("msoShape{0}", id), out MsoAutoShapeType shapeType))
                     {
                         this.ShapeImages.AddImage((Image)resources.GetObject(string.Format("NumberBall{0}_Image", id)));
-                        ImageComboBoxItem item2 = new ImageComboBoxItem(num)
+                        ImageComboBoxItem shapeItem = new ImageComboBoxItem(imageIndex)
                         {
                             Value = shapeType
                         };
-                        this.ShapeEdit.Properties.Items.Add(item2);
-                        num++;
+                        this.ShapeEdit.Properties.Items.Add(shapeItem);
+                        imageIndex++;
                     }
                 }
             }
