@@ -225,10 +225,10 @@ namespace telteZo.Modules.SmartElements.Forms {
             }
 
             // After a deletion, the labels are renumbered so the new first row reads "sort by".
-            int num = 0;
+            int position = 0;
             foreach (ColumnItem item in columnItems) {
-                item.SortBy = (num == 0 ? resources.GetString("TableSort_SortBy") : resources.GetString("TableSort_ThenBy"));
-                num++;
+                item.SortBy = (position == 0 ? resources.GetString("TableSort_SortBy") : resources.GetString("TableSort_ThenBy"));
+                position++;
             }
 
             // Focus moves to the row just above the first deleted one, or to row 0.
