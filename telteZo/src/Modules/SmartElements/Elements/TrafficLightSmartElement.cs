@@ -283,41 +283,41 @@ namespace telteZo.Modules.SmartElements.Elements
             
             if (Xml == null) { return; }
 
-            var e0 = Xml.SelectSingleNode("elements/element[@name='background']") as XmlElement;
-            var e1 = Xml.SelectSingleNode("elements/element[@name='red']") as XmlElement;
-            var e2 = Xml.SelectSingleNode("elements/element[@name='amber']") as XmlElement;
-            var e3 = Xml.SelectSingleNode("elements/element[@name='green']") as XmlElement;
-            var e4 = Xml.SelectSingleNode("elements/element[@name='off']") as XmlElement;
+            var backgroundElement = Xml.SelectSingleNode("elements/element[@name='background']") as XmlElement;
+            var redElement = Xml.SelectSingleNode("elements/element[@name='red']") as XmlElement;
+            var amberElement = Xml.SelectSingleNode("elements/element[@name='amber']") as XmlElement;
+            var greenElement = Xml.SelectSingleNode("elements/element[@name='green']") as XmlElement;
+            var offElement = Xml.SelectSingleNode("elements/element[@name='off']") as XmlElement;
 
             try
             {                
-                // In the element nodes, e1 is red, e2 is amber, e3 is green and e4 is off. Each
+                // In the element nodes, redElement is red, amberElement is amber, greenElement is green and offElement is off. Each
                 // state sets both the single light and the three-light set, so switching Type
                 // needs no re-format.
-                background.FormatElement(e0);
+                background.FormatElement(backgroundElement);
 
                 if (!Mixed)
                 {
                     switch (TrafficLight)
                     {
                         case 0:
-                            single.FormatElement(e1); red.FormatElement(e1);
-                            amber.FormatElement(e4); green.FormatElement(e4);
+                            single.FormatElement(redElement); red.FormatElement(redElement);
+                            amber.FormatElement(offElement); green.FormatElement(offElement);
                             break;
 
                         case 1:
-                            single.FormatElement(e2); red.FormatElement(e4);
-                            amber.FormatElement(e2); green.FormatElement(e4);
+                            single.FormatElement(amberElement); red.FormatElement(offElement);
+                            amber.FormatElement(amberElement); green.FormatElement(offElement);
                             break;
 
                         case 2:
-                            single.FormatElement(e3); red.FormatElement(e4);
-                            amber.FormatElement(e4); green.FormatElement(e3);
+                            single.FormatElement(greenElement); red.FormatElement(offElement);
+                            amber.FormatElement(offElement); green.FormatElement(greenElement);
                             break;
 
                         case 3:
-                            single.FormatElement(e4); red.FormatElement(e4);
-                            amber.FormatElement(e4); green.FormatElement(e4);
+                            single.FormatElement(offElement); red.FormatElement(offElement);
+                            amber.FormatElement(offElement); green.FormatElement(offElement);
                             break;
                     }
                 }
@@ -328,33 +328,33 @@ namespace telteZo.Modules.SmartElements.Elements
                     switch (TrafficLight)
                     {
                         case 0:
-                            single.FormatElement(e1); red.FormatElement(e1);
-                            amber.FormatElement(e4); green.FormatElement(e4);
+                            single.FormatElement(redElement); red.FormatElement(redElement);
+                            amber.FormatElement(offElement); green.FormatElement(offElement);
                             break;
 
                         case 1:
-                            single.FormatElement(e2); red.FormatElement(e1);
-                            amber.FormatElement(e2); green.FormatElement(e4);
+                            single.FormatElement(amberElement); red.FormatElement(redElement);
+                            amber.FormatElement(amberElement); green.FormatElement(offElement);
                             break;
 
                         case 2:
-                            single.FormatElement(e2); red.FormatElement(e4);
-                            amber.FormatElement(e2); green.FormatElement(e4);
+                            single.FormatElement(amberElement); red.FormatElement(offElement);
+                            amber.FormatElement(amberElement); green.FormatElement(offElement);
                             break;
 
                         case 3:
-                            single.FormatElement(e2); red.FormatElement(e4);
-                            amber.FormatElement(e2); green.FormatElement(e3);
+                            single.FormatElement(amberElement); red.FormatElement(offElement);
+                            amber.FormatElement(amberElement); green.FormatElement(greenElement);
                             break;
 
                         case 4:
-                            single.FormatElement(e3); red.FormatElement(e4);
-                            amber.FormatElement(e4); green.FormatElement(e3);
+                            single.FormatElement(greenElement); red.FormatElement(offElement);
+                            amber.FormatElement(offElement); green.FormatElement(greenElement);
                             break;
 
                         case 5:
-                            single.FormatElement(e4); red.FormatElement(e4);
-                            amber.FormatElement(e4); green.FormatElement(e4);
+                            single.FormatElement(offElement); red.FormatElement(offElement);
+                            amber.FormatElement(offElement); green.FormatElement(offElement);
                             break;
                     }
                 }
