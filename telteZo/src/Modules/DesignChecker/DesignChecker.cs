@@ -175,11 +175,11 @@ namespace telteZo.Modules.DesignChecker
             if (PowerPointHelpers.HasActiveWindow(false, true))
             {
                 DocumentWindow wnd = PowerPointHelpers.PptApp.ActiveWindow;
-                var n = wnd.HWND;
+                var hwnd = wnd.HWND;
                 // Only the handle is kept, so the window wrapper can be released right away; the
                 // lookup needs just the integer.
                 Marshal.ReleaseComObject(wnd);
-                if (dict.TryGetValue(n, out CustomTaskPane ctp))
+                if (dict.TryGetValue(hwnd, out CustomTaskPane ctp))
                 {
                     return ctp;
                 }
@@ -190,18 +190,18 @@ namespace telteZo.Modules.DesignChecker
 
         public static CustomTaskPane CreateTaskPane(DocumentWindow wnd)
         {
-            var n = wnd.HWND;
+            var hwnd = wnd.HWND;
             var ctp = TaskPaneManager.Factory.CreateCTP("telteZo.CheckTaskPane", "EE", wnd);
             // 300 is scaled for the window's display, so the pane keeps the same visual width on
             // high DPI screens.
-            ctp.Width = UiHelpers.Zoom(300, n);
-            LoadInstance(ctp, n);
+            ctp.Width = UiHelpers.Zoom(300, hwnd);
+            LoadInstance(ctp, hwnd);
 
             // TryAdd fails only if a pane is already stored for this handle. The new pane is still
             // returned and used, but it is not tracked for closing or cleanup.
-            if (!dict.TryAdd(n, ctp))
+            if (!dict.TryAdd(hwnd, ctp))
             {
-                UiHelpers.ReportError("Could not add check task pane for " + n.ToString() + " to dictionary.",
+                UiHelpers.ReportError("Could not add check task pane for " + hwnd.ToString() + " to dictionary.",
                     EventLogEntryType.Warning);
             }
 
