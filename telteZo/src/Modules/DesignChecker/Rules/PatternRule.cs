@@ -227,20 +227,20 @@ namespace telteZo.Modules.DesignChecker.Rules
                           group f by new { f.Index, f.Value } into g
                           orderby g.Key.Index
                           select new { Findings = g.Select(a => a.Finding).ToList(), g.Key.Index, g.Key.Value, Count = g.Count() };
-                // Finds the highest and second-highest counts. A tie for the top sets max2 equal
+                // Finds the highest and second-highest counts. A tie for the top sets secondMax equal
                 // to max.
                 int max = 0;
-                int max2 = 0;
+                int secondMax = 0;
                 foreach (var a in arr)
                 {
                     if (a.Count > max)
                     {
-                        max2 = max;
+                        secondMax = max;
                         max = a.Count;
                     }
-                    else if (a.Count > max2 && a.Count <= max)  // check second-largest group - if one match is clearly more frequent than all other matches
+                    else if (a.Count > secondMax && a.Count <= max)  // check second-largest group - if one match is clearly more frequent than all other matches
                     {
-                        max2 =  a.Count;
+                        secondMax =  a.Count;
                     }
                 }
                 var arrList = new List<FixOption>();
@@ -250,7 +250,7 @@ namespace telteZo.Modules.DesignChecker.Rules
                     // Only a variant that strictly outnumbers every other variant is auto-fixed.
                     // For example, counts 5, 2 and 2 auto-fix the 5; counts 3 and 3 auto-fix
                     // nothing.
-                    bool autoFix = a.Count == max && max2<max && max2>0;
+                    bool autoFix = a.Count == max && secondMax<max && secondMax>0;
                     var f = new TextRangeFixOption(replacement, autoFix, replacement);
                     f.Findings = a.Findings;
                     arrList.Add(f);

@@ -113,7 +113,7 @@ namespace telteZo.Modules.DesignChecker.Rules
             if ((allowedLanguages.Count == 0 && arr.Count() > 1) || (allowedLanguages.Count > 0 && arr.Count() > 0))
             {
                 int max = 0;
-                int max2 = 0;
+                int secondMax = 0;
                 foreach (var a in arr)
                 {
                     // Only allowed languages compete for the auto-fix choice.
@@ -123,12 +123,12 @@ namespace telteZo.Modules.DesignChecker.Rules
                     }
                     if (a.Count > max)
                     {
-                        max2 = max;
+                        secondMax = max;
                         max = a.Count;
                     }
-                    else if (a.Count > max2 && a.Count < max)  // check second-largest group - if one match is clearly more frequent than all other matches
+                    else if (a.Count > secondMax && a.Count < max)  // check second-largest group - if one match is clearly more frequent than all other matches
                     {
-                        max2 = a.Count;
+                        secondMax = a.Count;
                     }
                 }
                 var arrList = new List<FixOption>();
@@ -146,9 +146,9 @@ namespace telteZo.Modules.DesignChecker.Rules
                         Microsoft.Office.Core.MsoLanguageID lcid = (Microsoft.Office.Core.MsoLanguageID)a.Value;
                         if (allowedLanguages.Count == 0 || allowedLanguages.Contains(lcid))
                         {
-                            // Unlike in PatternRule, max2 is not required to be below max here, so
+                            // Unlike in PatternRule, secondMax is not required to be below max here, so
                             // tied leading languages are all marked auto-fix.
-                            bool autoFix = a.Count == max && max2 > 0;
+                            bool autoFix = a.Count == max && secondMax > 0;
                             var f = new ProofingLanguageFixOption(GetLanguageName(a.Value), autoFix, lcid);
                             f.Findings = a.Findings;
                             arrList.Add(f);
