@@ -162,8 +162,8 @@ namespace telteZo.Modules.DesignChecker.Rules
                 ShapePosition p1 = positions[i - 1];
                 ShapePosition p2 = positions[i];
 
-                float d1 = Math.Abs(p1.Position - p2.Position);
-                if (d1 < this.max)
+                float distance = Math.Abs(p1.Position - p2.Position);
+                if (distance < this.max)
                 {
                     if (cluster == null)
                     {

@@ -359,9 +359,9 @@ namespace telteZo.Modules.DesignChecker.Rules
             {
                 // The last character's font colour is taken as the paragraph text colour used to
                 // pick allowed bullet colours.
-                var tr2 = mp.TextRange.get_Characters(-1, 0);
-                var f2 = tr2.Font;
-                var ff = f2.Fill;
+                var lastCharacter = mp.TextRange.get_Characters(-1, 0);
+                var lastCharacterFont = lastCharacter.Font;
+                var ff = lastCharacterFont.Fill;
                 var fc = ff.ForeColor;
                 FontColor = ColorHelpers.ToHtml(fc.RGB);
 
@@ -369,8 +369,8 @@ namespace telteZo.Modules.DesignChecker.Rules
                 // promptly.
                 Marshal.ReleaseComObject(fc);
                 Marshal.ReleaseComObject(ff);
-                Marshal.ReleaseComObject(f2);
-                Marshal.ReleaseComObject(tr2);
+                Marshal.ReleaseComObject(lastCharacterFont);
+                Marshal.ReleaseComObject(lastCharacter);
             }
         }
 

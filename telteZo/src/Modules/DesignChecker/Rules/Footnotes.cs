@@ -81,11 +81,11 @@ namespace telteZo.Modules.DesignChecker.Rules
                                         {
                                             // A number too large for int throws OverflowException
                                             // here and aborts the whole check.
-                                            int n = int.Parse(m.Groups[1].Value);
+                                            int footnoteNumber = int.Parse(m.Groups[1].Value);
                                             // Regex indices are zero-based while Characters is
                                             // one-based, hence the + 1.
                                             OfficeTextRange tr = new OfficeTextRange(textrange.TextRange.Characters[m.Index + 1, m.Length]);
-                                            flags.Add(new FootnoteOccurrence(n, tr));
+                                            flags.Add(new FootnoteOccurrence(footnoteNumber, tr));
                                         }
                                     }
                                 }
@@ -95,9 +95,9 @@ namespace telteZo.Modules.DesignChecker.Rules
                                     {
                                         if (m.Success)
                                         {
-                                            int n = int.Parse(m.Groups[1].Value);
+                                            int footnoteNumber = int.Parse(m.Groups[1].Value);
                                             OfficeTextRange tr = new OfficeTextRange(textrange.TextRange.Characters[m.Index + 1, m.Length]);
-                                            footnotes.Add(new FootnoteOccurrence(n, tr));
+                                            footnotes.Add(new FootnoteOccurrence(footnoteNumber, tr));
                                         }
                                     }
                                 }
