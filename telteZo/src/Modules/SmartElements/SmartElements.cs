@@ -597,10 +597,10 @@ namespace telteZo.Modules.SmartElements
 				// returns null without trying it.
 				if (xResult != null) { return xResult; }
 
-				string path1 = Core.Paths.Customization + SMARTELEMENTS_XML;
-				if (xDoc.Path != path1)
+				string customizationPath = Core.Paths.Customization + SMARTELEMENTS_XML;
+				if (xDoc.Path != customizationPath)
 				{
-					xDoc = Helpers.FileHelpers.LoadXmlDocument(path1);
+					xDoc = Helpers.FileHelpers.LoadXmlDocument(customizationPath);
 					if (xDoc != null)
 					{
 						return GetSmartElementXml(xDoc, id);
