@@ -206,9 +206,9 @@ namespace telteZo.Modules.SmartElements.Elements {
                     // Moving 3..4 down puts the old row 5 into row 3; moving 3..4 up puts the old
                     // row 2 into row 4.
                     int rowFrom = (direction == DragType.Down ? lastSelectedRow + 1 : firstSelectedRow - 1);
-                    int rowTo1 = (direction == DragType.Down ? firstSelectedRow : lastSelectedRow);
-                    List<Microsoft.Office.Interop.PowerPoint.Shape> cells1 = this.GetRowCells(rowFrom, GetAllColumns());
-                    SetRowCells(undoShape, rowTo1, cells1);
+                    int neighbourRowTo = (direction == DragType.Down ? firstSelectedRow : lastSelectedRow);
+                    List<Microsoft.Office.Interop.PowerPoint.Shape> neighbourCells = this.GetRowCells(rowFrom, GetAllColumns());
+                    SetRowCells(undoShape, neighbourRowTo, neighbourCells);
 
                     // SetShape swaps in the copy, so the original name is carried over to keep the
                     // element identifiable by name.
@@ -475,9 +475,9 @@ namespace telteZo.Modules.SmartElements.Elements {
                     }
                     // The neighbour column wraps around to the opposite end of the moved block.
                     int colFrom = (direction == DragType.Right ? lastSelectedCol + 1 : firstSelectedCol - 1);
-                    int colTo1 = (direction == DragType.Right ? firstSelectedCol : lastSelectedCol);
-                    List<Microsoft.Office.Interop.PowerPoint.Shape> cells1 = this.GetColumnCells(colFrom, GetAllRows());
-                    SetColumnCells(undoShape, colTo1, cells1);
+                    int neighbourColTo = (direction == DragType.Right ? firstSelectedCol : lastSelectedCol);
+                    List<Microsoft.Office.Interop.PowerPoint.Shape> neighbourCells = this.GetColumnCells(colFrom, GetAllRows());
+                    SetColumnCells(undoShape, neighbourColTo, neighbourCells);
 
                     string name = this.Shape.Name;
                     SetShape(undoShape);
