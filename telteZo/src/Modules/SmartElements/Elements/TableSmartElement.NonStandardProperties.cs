@@ -276,21 +276,21 @@ namespace telteZo.Modules.SmartElements.Elements
 
         /// <summary>
         /// Rebuilds the map so the value at the i-th key (in the dictionary's enumeration order)
-        /// moves to points[i]. Precondition: points has no more entries than cellsProp, or lst[i]
+        /// moves to points[i]. Precondition: points has no more entries than cellsProp, or oldKeys[i]
         /// throws, and points holds no duplicates, or Add throws. Extra source entries beyond
         /// points.Count are dropped.
         /// </summary>
         private void ResetNoStandardProp(ref Dictionary<POINT, ColorProp> cellsProp, List<POINT> points)
         {
             Dictionary<POINT, ColorProp> cellsPropNew = new Dictionary<POINT, ColorProp>();
-            List<POINT> lst = cellsProp.Keys.ToList();
+            List<POINT> oldKeys = cellsProp.Keys.ToList();
             int i = 0;
             foreach (POINT point in points)
             {
                 // Pairing is by position, so the caller must list points in the same order the
                 // dictionary enumerates its keys; e.g. keys (1,1),(1,2) with points (2,1),(1,1)
                 // move the (1,1) value to (2,1).
-                cellsPropNew.Add(point, cellsProp[lst[i]]);
+                cellsPropNew.Add(point, cellsProp[oldKeys[i]]);
                 i++;
             }
             // The ref target gets a fresh dictionary instead of being cleared and refilled, so any
@@ -307,11 +307,11 @@ namespace telteZo.Modules.SmartElements.Elements
         private void ResetHyperlinks(ref Dictionary<POINT, HyperlinkIdent> hyperlinksIdentity, List<POINT> points)
         {
             Dictionary<POINT, HyperlinkIdent> hyperlinksIdentityNew = new Dictionary<POINT, HyperlinkIdent>();
-            List<POINT> lst = hyperlinksIdentity.Keys.ToList();
+            List<POINT> oldKeys = hyperlinksIdentity.Keys.ToList();
             int i = 0;
             foreach (POINT point in points)
             {
-                hyperlinksIdentityNew.Add(point, hyperlinksIdentity[lst[i]]);
+                hyperlinksIdentityNew.Add(point, hyperlinksIdentity[oldKeys[i]]);
                 i++;
             }
             hyperlinksIdentity = new Dictionary<POINT, HyperlinkIdent>();
