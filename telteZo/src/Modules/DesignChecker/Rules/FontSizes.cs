@@ -105,7 +105,7 @@ namespace telteZo.Modules.DesignChecker.Rules
 							if (part.MathZones.Count > 0) { continue; } // skip equation pieces
 
 							float size = part.Font.Size;
-							int start = (int)part.TextRange.Start;
+							int start = part.TextRange.Start;
 							string text = part.Text;
 
 							// Size changed?
