@@ -42,34 +42,34 @@ namespace telteZo.Modules.AgendaWizard
             XmlElement xmlElement = (XmlElement)xAgenda.SelectSingleNode("items");
             if (xmlElement != null)
             {
-                AgendaItem agendaItem = null;
+                AgendaItem lastMainItem = null;
                 foreach (XmlElement childNode in xmlElement.SelectNodes("item"))
                 {
-                    AgendaItem agendaItem2 = new AgendaItem();
-                    agendaItem2.XmlElement = childNode;
-                    agendaItem2.Agenda = this;
-                    AgendaItems.Add(agendaItem2);
+                    AgendaItem loadedItem = new AgendaItem();
+                    loadedItem.XmlElement = childNode;
+                    loadedItem.Agenda = this;
+                    AgendaItems.Add(loadedItem);
                     // Items without an id use the older two-level form. Each one gets a new id,
                     // and a level 2 item is attached to the most recent level 1 item seen before
                     // it.
                     if (!childNode.HasAttribute("id"))
                     {
                         childNode.SetAttribute("id", Guid.NewGuid().ToString());
-                        childNode.SetAttribute("parentId", (agendaItem2.OldLevel == 2 && agendaItem != null) ? agendaItem.Id : "");
+                        childNode.SetAttribute("parentId", (loadedItem.OldLevel == 2 && lastMainItem != null) ? lastMainItem.Id : "");
                     }
-                    if (agendaItem2.OldLevel == 1)
+                    if (loadedItem.OldLevel == 1)
                     {
-                        agendaItem = agendaItem2;
+                        lastMainItem = loadedItem;
                     }
                     // The level is rebuilt from the depth of the parent chain, so the stored
                     // parentId values, not any stored level, decide the nesting. A root item gets
                     // level 1.
-                    AgendaItem parent = agendaItem2.Parent;
-                    agendaItem2.Level = 1;
+                    AgendaItem parent = loadedItem.Parent;
+                    loadedItem.Level = 1;
                     while (parent != null)
                     {
                         parent = parent.Parent;
-                        agendaItem2.Level++;
+                        loadedItem.Level++;
                     }
                 }
             }
@@ -86,10 +86,9 @@ namespace telteZo.Modules.AgendaWizard
         /// </summary>
         public void IncreaseLevel(int[] indices)
         {
-            int[] array = indices;
-            foreach (int num in array)
+            foreach (int index in indices)
             {
-                AgendaItems[num].Level++;
+                AgendaItems[index].Level++;
             }
             UpdateLevelsAndParents();
         }
@@ -99,12 +98,11 @@ namespace telteZo.Modules.AgendaWizard
         /// </summary>
         public void DecreaseLevel(int[] indices)
         {
-            int[] array = indices;
-            foreach (int num in array)
+            foreach (int index in indices)
             {
-                if (AgendaItems[num].Level > 1)
+                if (AgendaItems[index].Level > 1)
                 {
-                    AgendaItems[num].Level--;
+                    AgendaItems[index].Level--;
                 }
             }
             UpdateLevelsAndParents();
@@ -127,10 +125,10 @@ namespace telteZo.Modules.AgendaWizard
                 }
                 else
                 {
-                    int num = AgendaItems[i - 1].Level;
-                    if (agendaItem.Level > num + 1)
+                    int previousLevel = AgendaItems[i - 1].Level;
+                    if (agendaItem.Level > previousLevel + 1)
                     {
-                        agendaItem.Level = num + 1;
+                        agendaItem.Level = previousLevel + 1;
                     }
                 }
                 int allowedLevels = Layout.Settings.AllowedLevels;
@@ -139,14 +137,14 @@ namespace telteZo.Modules.AgendaWizard
                     agendaItem.Level = allowedLevels;
                 }
             }
-            List<AgendaItem> list = new List<AgendaItem>();
-            foreach (AgendaItem agendaItem2 in AgendaItems)
+            List<AgendaItem> earlierItems = new List<AgendaItem>();
+            foreach (AgendaItem currentItem in AgendaItems)
             {
                 // The closest earlier item with a smaller level is the parent. This relies on the
                 // levels already being clamped by the loop above.
-                AgendaItem agendaItem3 = list.LastOrDefault((AgendaItem i) => i.Level < agendaItem2.Level);
-                agendaItem2.ParentId = ((agendaItem3 != null) ? agendaItem3.Id : "");
-                list.Add(agendaItem2);
+                AgendaItem parentItem = earlierItems.LastOrDefault((AgendaItem i) => i.Level < currentItem.Level);
+                currentItem.ParentId = ((parentItem != null) ? parentItem.Id : "");
+                earlierItems.Add(currentItem);
             }
         }
 
@@ -183,40 +181,40 @@ namespace telteZo.Modules.AgendaWizard
             // The target's level is read before any removal, because removing items can shift
             // which item sits at targetIndex.
             int level = AgendaItems[targetIndex].Level;
-            List<AgendaItem> list = new List<AgendaItem>();
+            List<AgendaItem> movedItems = new List<AgendaItem>();
             // Indices are removed from highest to lowest so the indices still to be removed keep
             // pointing at the same items. The moved items are collected in that descending order.
             // Inserting each one at the same position then puts them back in their original
             // relative order.
-            int[] array = sourceIndices.OrderByDescending((int i) => i).ToArray();
-            foreach (int num in array)
+            int[] descendingIndices = sourceIndices.OrderByDescending((int i) => i).ToArray();
+            foreach (int sourceIndex in descendingIndices)
             {
-                list.Add(AgendaItems[num]);
-                AgendaItems.RemoveAt(num);
+                movedItems.Add(AgendaItems[sourceIndex]);
+                AgendaItems.RemoveAt(sourceIndex);
                 // Each removed item that sat before the target moves the target up one place, so
                 // targetIndex keeps pointing at the same item.
-                if (num < targetIndex)
+                if (sourceIndex < targetIndex)
                 {
                     targetIndex--;
                 }
             }
-            foreach (AgendaItem sourceItem in list)
+            foreach (AgendaItem sourceItem in movedItems)
             {
                 // Only the top-most moved items, those whose parent is not also being moved, are
                 // re-levelled here. UpdateLevel carries the same shift down to their moved
                 // descendants, so each item is shifted exactly once.
-                if (list.FirstOrDefault((AgendaItem i) => i.Id == sourceItem.ParentId) == null)
+                if (movedItems.FirstOrDefault((AgendaItem i) => i.Id == sourceItem.ParentId) == null)
                 {
                     // The shift makes the moved root take the target's level, or one deeper for
                     // AsChildren. For example, a level 3 item moved before a level 1 target gets a
                     // shift of 2 and becomes level 1; moved as a child, the shift is 1 and it
                     // becomes level 2.
-                    int num2 = sourceItem.Level - level;
+                    int levelShift = sourceItem.Level - level;
                     if (mode == AgendaInsertMode.AsChildren)
                     {
-                        num2--;
+                        levelShift--;
                     }
-                    UpdateLevel(list, sourceItem, num2);
+                    UpdateLevel(movedItems, sourceItem, levelShift);
                 }
                 switch (mode)
                 {
@@ -239,9 +237,9 @@ namespace telteZo.Modules.AgendaWizard
         private void UpdateLevel(List<AgendaItem> sourceItems, AgendaItem item, int deltaLevel)
         {
             item.Level -= deltaLevel;
-            foreach (AgendaItem item2 in sourceItems.Where((AgendaItem i) => i.ParentId == item.Id))
+            foreach (AgendaItem childItem in sourceItems.Where((AgendaItem i) => i.ParentId == item.Id))
             {
-                UpdateLevel(sourceItems, item2, deltaLevel);
+                UpdateLevel(sourceItems, childItem, deltaLevel);
             }
         }
 
@@ -251,8 +249,8 @@ namespace telteZo.Modules.AgendaWizard
         /// </summary>
         public void Delete(int[] indices)
         {
-            int[] array = indices.OrderByDescending((int i) => i).ToArray();
-            foreach (int index in array)
+            int[] descendingIndices = indices.OrderByDescending((int i) => i).ToArray();
+            foreach (int index in descendingIndices)
             {
                 AgendaItems.RemoveAt(index);
             }
@@ -268,74 +266,74 @@ namespace telteZo.Modules.AgendaWizard
             string[] itemNoFormats = Layout.Settings.ItemNoFormats;
             if (itemNoFormats.Length == 0)
             {
-                int num = StartItemNo - 1;
-                int num2 = 0;
-                AgendaItem agendaItem = null;
-                bool flag = false;
-                foreach (AgendaItem agendaItem3 in AgendaItems)
+                int itemNo = StartItemNo - 1;
+                int subItemNo = 0;
+                AgendaItem previousItem = null;
+                bool foundFirstMainItem = false;
+                foreach (AgendaItem currentItem in AgendaItems)
                 {
-                    if (agendaItem3.ShowAgendaItem)
+                    if (currentItem.ShowAgendaItem)
                     {
                         // The first visible non-break item is forced to level 1, because a
                         // sub-item cannot come before any main item.
-                        if (!agendaItem3.IsBreak && !flag)
+                        if (!currentItem.IsBreak && !foundFirstMainItem)
                         {
-                            flag = true;
-                            if (agendaItem3.OldLevel == 2)
+                            foundFirstMainItem = true;
+                            if (currentItem.OldLevel == 2)
                             {
-                                agendaItem3.OldLevel = 1;
+                                currentItem.OldLevel = 1;
                             }
                         }
-                        if (agendaItem != null && agendaItem.IsBreak && agendaItem.OldLevel == 1 && agendaItem3.OldLevel == 2 && !agendaItem3.IsBreak)
+                        if (previousItem != null && previousItem.IsBreak && previousItem.OldLevel == 1 && currentItem.OldLevel == 2 && !currentItem.IsBreak)
                         {
-                            agendaItem.OldLevel = 2;
+                            previousItem.OldLevel = 2;
                         }
-                        if (agendaItem != null && agendaItem.IsBreak && agendaItem.OldLevel == 1 && agendaItem3.OldLevel == 2 && !agendaItem3.IsBreak)
+                        if (previousItem != null && previousItem.IsBreak && previousItem.OldLevel == 1 && currentItem.OldLevel == 2 && !currentItem.IsBreak)
                         {
-                            agendaItem3.IsBreak = true;
+                            currentItem.IsBreak = true;
                         }
-                        agendaItem = agendaItem3;
-                        string text = Layout.Settings.OldSubItemNoFormat;
-                        if (string.IsNullOrEmpty(text))
+                        previousItem = currentItem;
+                        string subItemNoFormat = Layout.Settings.OldSubItemNoFormat;
+                        if (string.IsNullOrEmpty(subItemNoFormat))
                         {
-                            text = "%itemNoArabic%.%subItemNoArabic%";
+                            subItemNoFormat = "%itemNoArabic%.%subItemNoArabic%";
                         }
-                        string text2 = Layout.Settings.OldItemNoFormat;
-                        if (string.IsNullOrEmpty(text2))
+                        string itemNoFormat = Layout.Settings.OldItemNoFormat;
+                        if (string.IsNullOrEmpty(itemNoFormat))
                         {
-                            text2 = "%itemNoArabic%";
+                            itemNoFormat = "%itemNoArabic%";
                         }
-                        switch (agendaItem3.OldLevel)
+                        switch (currentItem.OldLevel)
                         {
                         case 1:
-                            if (!agendaItem3.IsBreak)
+                            if (!currentItem.IsBreak)
                             {
-                                num2 = 0;
+                                subItemNo = 0;
                             }
                             // Breaks take -1 and do not use up a number, so the next main item
                             // continues the count. The sub-item counter is reset only by real main
                             // items.
-                            agendaItem3.OldItemNo = ((!agendaItem3.IsBreak) ? (++num) : (-1));
-                            agendaItem3.OldSubItemNo = 0;
-                            agendaItem3.ItemNoString = (agendaItem3.IsBreak ? "" : FormatOldItemNo(text2, agendaItem3.OldItemNo, agendaItem3.OldSubItemNo));
+                            currentItem.OldItemNo = ((!currentItem.IsBreak) ? (++itemNo) : (-1));
+                            currentItem.OldSubItemNo = 0;
+                            currentItem.ItemNoString = (currentItem.IsBreak ? "" : FormatOldItemNo(itemNoFormat, currentItem.OldItemNo, currentItem.OldSubItemNo));
                             break;
                         case 2:
-                            agendaItem3.OldItemNo = num;
-                            agendaItem3.OldSubItemNo = ((!agendaItem3.IsBreak) ? (++num2) : 0);
-                            agendaItem3.ItemNoString = (agendaItem3.IsBreak ? "" : FormatOldItemNo(text, agendaItem3.OldItemNo, agendaItem3.OldSubItemNo));
+                            currentItem.OldItemNo = itemNo;
+                            currentItem.OldSubItemNo = ((!currentItem.IsBreak) ? (++subItemNo) : 0);
+                            currentItem.ItemNoString = (currentItem.IsBreak ? "" : FormatOldItemNo(subItemNoFormat, currentItem.OldItemNo, currentItem.OldSubItemNo));
                             break;
                         }
                     }
                     else
                     {
-                        agendaItem3.OldItemNo = 0;
-                        agendaItem3.OldSubItemNo = 0;
+                        currentItem.OldItemNo = 0;
+                        currentItem.OldSubItemNo = 0;
                     }
                 }
             }
             else
             {
-                int num3 = StartItemNo;
+                int itemNo = StartItemNo;
                 List<int> list = new List<int>();
                 // Only visible non-break roots use up a number. Breaks and hidden roots, along
                 // with all their descendants, get an empty number string.
@@ -347,8 +345,8 @@ namespace telteZo.Modules.AgendaWizard
                     }
                     else
                     {
-                        UpdateItemNumber(item, list, num3, itemNoFormats);
-                        num3++;
+                        UpdateItemNumber(item, list, itemNo, itemNoFormats);
+                        itemNo++;
                     }
                 }
             }
@@ -368,22 +366,22 @@ namespace telteZo.Modules.AgendaWizard
             }
             else
             {
-                int num = item.Level;
+                int level = item.Level;
                 // Levels deeper than the format list reuse its last format.
-                string itemNoFormat = (num - 1 < itemNoFormats.Length) ? itemNoFormats[num - 1] : itemNoFormats.Last();
+                string itemNoFormat = (level - 1 < itemNoFormats.Length) ? itemNoFormats[level - 1] : itemNoFormats.Last();
                 item.ItemNoString = FormatItemNo(itemNoFormat, item.ItemNos);
             }
             // The children's numbering starts at the item's own StartItemNo, not at 1.
-            int num2 = item.StartItemNo;
-            foreach (AgendaItem item2 in item.SubItems)
+            int subItemNo = item.StartItemNo;
+            foreach (AgendaItem subItem in item.SubItems)
             {
-                if (item2.IsBreak || !item2.ShowAgendaItem)
+                if (subItem.IsBreak || !subItem.ShowAgendaItem)
                 {
-                    UpdateItemNumber(item2);
+                    UpdateItemNumber(subItem);
                     continue;
                 }
-                UpdateItemNumber(item2, item.ItemNos, num2, itemNoFormats);
-                num2++;
+                UpdateItemNumber(subItem, item.ItemNos, subItemNo, itemNoFormats);
+                subItemNo++;
             }
         }
 
@@ -403,46 +401,45 @@ namespace telteZo.Modules.AgendaWizard
         /// </summary>
         public string FormatItemNo(string itemNoFormat, List<int> itemNos)
         {
-            string text = Regex.Replace(itemNoFormat, "\\{(\\d+)(?::([^}]+))?\\}", (Match match) =>
+            return Regex.Replace(itemNoFormat, "\\{(\\d+)(?::([^}]+))?\\}", (Match match) =>
             {
-                int num = int.Parse(match.Groups[1].Value);
-                string text3 = "";
+                int position = int.Parse(match.Groups[1].Value);
+                string option = "";
                 // This pattern always has three groups, so the check is always true. When no
                 // option is written the group is empty, and the default branch then formats a
                 // plain number.
                 if (match.Groups.Count == 3)
                 {
-                    text3 = match.Groups[2].Value;
+                    option = match.Groups[2].Value;
                 }
-                if (num > 0 && num <= itemNos.Count)
+                if (position > 0 && position <= itemNos.Count)
                 {
-                    int num2 = itemNos[num - 1];
-                    switch (text3)
+                    int itemNo = itemNos[position - 1];
+                    switch (option)
                     {
                         case "roman":
                         case "romanUC":
-                            return FormatHelpers.ToRoman(num2);
+                            return FormatHelpers.ToRoman(itemNo);
                         case "romanLC":
-                            return FormatHelpers.ToRoman(num2).ToLowerInvariant();
+                            return FormatHelpers.ToRoman(itemNo).ToLowerInvariant();
                         case "alphaLC":
-                            return ToAlpha(num2, false);
+                            return ToAlpha(itemNo, false);
                         case "alphaUC":
-                            return ToAlpha(num2, true);
+                            return ToAlpha(itemNo, true);
                         default:
                             int result;
                             // A numeric option is a minimum digit count, padded with leading
                             // zeros.
-                            if (int.TryParse(text3, out result))
+                            if (int.TryParse(option, out result))
                             {
-                                return num2.ToString("D" + result.ToString());
+                                return itemNo.ToString("D" + result.ToString());
                             }
                             break;
                         }
-                    return num2.ToString();
+                    return itemNo.ToString();
                 }
                 return "";
             });
-            return text;
         }
 
         public string FormatOldItemNo(string oldItemNoFormat, int oldItemNo, int oldSubItemNo)
@@ -464,16 +461,16 @@ namespace telteZo.Modules.AgendaWizard
         /// </summary>
         private string ToAlpha(int number, bool upperCase)
         {
-            int num = number;
+            int remaining = number;
             string text = string.Empty;
-            int num2 = upperCase ? 65 : 97;
-            while (num > 0)
+            int firstLetterCode = upperCase ? 65 : 97;
+            while (remaining > 0)
             {
                 // Subtracting one before the modulo makes this bijective base 26 with no zero
                 // digit, so 26 stays a single Z and does not become "A@".
-                int num3 = (num - 1) % 26;
-                text = Convert.ToChar(num2 + num3) + text;
-                num = (num - num3) / 26;
+                int digit = (remaining - 1) % 26;
+                text = Convert.ToChar(firstLetterCode + digit) + text;
+                remaining = (remaining - digit) / 26;
             }
             return text;
         }
@@ -495,7 +492,7 @@ namespace telteZo.Modules.AgendaWizard
                 item.TotalDuration = GetTotalDuration(item);
                 AgendaItem agendaItem = item;
                 dateTime2 = item.StartTime;
-                int num;
+                int shownDuration;
                 // An item with no own duration shows the span of its sub-items instead. That span
                 // is suppressed, and the slot left empty, when the layout hides totals for the
                 // current time format.
@@ -503,25 +500,25 @@ namespace telteZo.Modules.AgendaWizard
                 {
                     if (Layout.Settings.HideTotalDuration.HasFlag(HideTotalDuration.Hours) && TimeFormatId < Modules.AgendaWizard.TimeFormatId.Minutes)
                     {
-                        num = 0;
+                        shownDuration = 0;
                     }
                     else
                     {
                         if (Layout.Settings.HideTotalDuration.HasFlag(HideTotalDuration.Minutes) && TimeFormatId == Modules.AgendaWizard.TimeFormatId.Minutes)
                         {
-                            num = 0;
+                            shownDuration = 0;
                         }
                         else
                         {
-                            num = item.TotalDuration;
+                            shownDuration = item.TotalDuration;
                         }
                     }
                 }
                 else
                 {
-                    num = item.Duration;
+                    shownDuration = item.Duration;
                 }
-                agendaItem.SingleTimeSlot = FormatTimeSlot(dateTime2, num);
+                agendaItem.SingleTimeSlot = FormatTimeSlot(dateTime2, shownDuration);
                 dateTime2 = item.StartTime;
                 item.TotalTimeSlot = FormatTimeSlot(dateTime2, item.TotalDuration);
             }
@@ -530,12 +527,12 @@ namespace telteZo.Modules.AgendaWizard
 
         private int GetTotalDuration(AgendaItem item)
         {
-            int num = item.Duration;
+            int totalDuration = item.Duration;
             foreach (AgendaItem subItem in item.SubItems)
             {
-                num += GetTotalDuration(subItem);
+                totalDuration += GetTotalDuration(subItem);
             }
-            return num;
+            return totalDuration;
         }
 
         /// <summary>
@@ -610,11 +607,11 @@ namespace telteZo.Modules.AgendaWizard
             {
                 // The custom designators are written as "am-text/pm-text". Any value without
                 // exactly one slash is ignored.
-                string[] array = twelveHoursFormatAmPm.Split('/');
-                if (array.Length == 2)
+                string[] designators = twelveHoursFormatAmPm.Split('/');
+                if (designators.Length == 2)
                 {
-                    if (!string.IsNullOrEmpty(cultureInfo.DateTimeFormat.AMDesignator)) text = text.Replace(cultureInfo.DateTimeFormat.AMDesignator, array[0]);
-                    if (!string.IsNullOrEmpty(cultureInfo.DateTimeFormat.PMDesignator)) text = text.Replace(cultureInfo.DateTimeFormat.PMDesignator, array[1]);
+                    if (!string.IsNullOrEmpty(cultureInfo.DateTimeFormat.AMDesignator)) text = text.Replace(cultureInfo.DateTimeFormat.AMDesignator, designators[0]);
+                    if (!string.IsNullOrEmpty(cultureInfo.DateTimeFormat.PMDesignator)) text = text.Replace(cultureInfo.DateTimeFormat.PMDesignator, designators[1]);
                 }
             }
             return text;
@@ -631,23 +628,23 @@ namespace telteZo.Modules.AgendaWizard
             agendaItem.Agenda = this;
             if (referenceItem != null)
             {
-                int num = AgendaItems.IndexOf(referenceItem);
+                int referenceIndex = AgendaItems.IndexOf(referenceItem);
                 switch (mode)
                 {
                 case AgendaInsertMode.Before:
                     agendaItem.ParentId = referenceItem.ParentId;
                     agendaItem.Level = referenceItem.Level;
-                    AgendaItems.Insert(num, agendaItem);
+                    AgendaItems.Insert(referenceIndex, agendaItem);
                     break;
                 case AgendaInsertMode.After:
                     agendaItem.ParentId = referenceItem.ParentId;
                     agendaItem.Level = referenceItem.Level;
-                    AgendaItems.Insert(num + 1, agendaItem);
+                    AgendaItems.Insert(referenceIndex + 1, agendaItem);
                     break;
                 case AgendaInsertMode.AsChildren:
                     agendaItem.ParentId = referenceItem.Id;
                     agendaItem.Level = referenceItem.Level + 1;
-                    AgendaItems.Insert(num + 1, agendaItem);
+                    AgendaItems.Insert(referenceIndex + 1, agendaItem);
                     break;
                 }
             }
@@ -828,8 +825,8 @@ namespace telteZo.Modules.AgendaWizard
         {
             get
             {
-                int num = FileHelpers.ParseInt(xAgenda.GetAttribute("startTime"), 540);
-                return new DateTime(1, 1, 1, num / 60, num % 60, 0);
+                int startMinutes = FileHelpers.ParseInt(xAgenda.GetAttribute("startTime"), 540);
+                return new DateTime(1, 1, 1, startMinutes / 60, startMinutes % 60, 0);
             }
             set
             {
