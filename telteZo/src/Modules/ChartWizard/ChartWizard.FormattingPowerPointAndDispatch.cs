@@ -275,7 +275,7 @@ namespace telteZo.Modules.ChartWizard
 
                 // Stays true only when no series qualified. In that case the user is told the
                 // feature does not apply.
-                bool flag = true;
+                bool noSeriesQualified = true;
                 series = chart.SeriesCollection() as SeriesCollection;
                 plotArea = chart.PlotArea;
                 for (int i = 1; i <= series.Count; i++)
@@ -285,7 +285,7 @@ namespace telteZo.Modules.ChartWizard
                     // series, labels pinned to one top line would overlap.
                     if (s.ChartType == XlChartType.xlColumnClustered || (s.ChartType == XlChartType.xlColumnStacked && series.Count == 1))
                     {
-                        flag = false;
+                        noSeriesQualified = false;
                         if (s.HasDataLabels)
                         {
                             DataLabels dataLabels = s.DataLabels() as DataLabels;
@@ -313,7 +313,7 @@ namespace telteZo.Modules.ChartWizard
                     }
                 }
 
-                if (flag)
+                if (noSeriesQualified)
                     UiHelpers.ShowInformation("This feature is only available for clustered column charts and stacked column charts with only one series.", FormLocation.NearCursor, false);
             }
             finally
