@@ -1928,15 +1928,15 @@ namespace telteZo.Modules.TimelineWizard
                     List<TimelineItem> layerObjects = this.Items.Where(o => o.Visible && o.Layer == i && o.ShapeType == ShapeType.Brace && o.Row == row).ToList();
                     float layerHeight = 0f;
 
-                    foreach (TimelineItem obj in layerObjects)
+                    foreach (TimelineItem layerItem in layerObjects)
                     {
-                        var labelHeight = obj.HasText ? obj.TimelineDynObjLabel.TextRect.Height : 0f;
-                        layerHeight = Math.Max(layerHeight, labelHeight + obj.Height);
+                        var labelHeight = layerItem.HasText ? layerItem.TimelineDynObjLabel.TextRect.Height : 0f;
+                        layerHeight = Math.Max(layerHeight, labelHeight + layerItem.Height);
                     }
 
-                    foreach (TimelineItem obj in layerObjects)
+                    foreach (TimelineItem layerItem in layerObjects)
                     {
-                        obj.ShapeTop = curTop;
+                        layerItem.ShapeTop = curTop;
                     }
 
                     curTop += layerHeight;
@@ -1960,18 +1960,18 @@ namespace telteZo.Modules.TimelineWizard
                 List<TimelineItem> layerObjects = this.Items.Where(o => o.Visible && o.MilestoneGlobal && o.Layer == i).ToList();
                 float layerHeight = 0f;
 
-                foreach (TimelineItem obj in layerObjects)
+                foreach (TimelineItem layerItem in layerObjects)
                 {
-                    if (obj.HasText)
+                    if (layerItem.HasText)
                     {
-                        layerHeight = Math.Max(layerHeight, obj.TimelineDynObjLabel.TextRect.Height);
+                        layerHeight = Math.Max(layerHeight, layerItem.TimelineDynObjLabel.TextRect.Height);
                     }
                 }
 
-                foreach (TimelineItem obj in layerObjects)
+                foreach (TimelineItem layerItem in layerObjects)
                 {
-                    obj.LabelTop = curTop;
-                    obj.LabelHeight = layerHeight;
+                    layerItem.LabelTop = curTop;
+                    layerItem.LabelHeight = layerHeight;
                 }
 
                 curTop += layerHeight; 
@@ -2044,7 +2044,7 @@ namespace telteZo.Modules.TimelineWizard
             {
                 // Only shades that overlap the plan's date range get a position; shades outside it
                 // keep their old label values.
-                List<TimelineShade> layerShades = this.Shades.Where(i2 => i2.Layer == i && i2.End > this.Settings.Start && i2.Start < this.Settings.End).ToList();
+                List<TimelineShade> layerShades = this.Shades.Where(shade => shade.Layer == i && shade.End > this.Settings.Start && shade.Start < this.Settings.End).ToList();
                 float layerHeight = 0f;
 
                 foreach (TimelineShade shade in layerShades)
@@ -2060,7 +2060,7 @@ namespace telteZo.Modules.TimelineWizard
                     layerHeight += this.Settings.BraceHeight;
                 }
 
-                int offset = (this.Items.Any(i3 => i3.Visible && i3.MilestoneGlobal)) ? 0 : 1;
+                int offset = (this.Items.Any(timelineItem => timelineItem.Visible && timelineItem.MilestoneGlobal)) ? 0 : 1;
 
                 foreach (TimelineShade shade in layerShades)
                 {
@@ -2112,14 +2112,14 @@ namespace telteZo.Modules.TimelineWizard
             Dictionary<int, float> layers = new Dictionary<int, float>();
             layers.Add(0, float.MinValue);            
 
-            foreach (TimelineDynamicObject obj in objects)
+            foreach (TimelineDynamicObject dynamicObject in objects)
             {
-                if (obj.Shape == null)
+                if (dynamicObject.Shape == null)
                 {
                     break;
                 }
 
-                List<float> interval = obj.GetInterval();
+                List<float> interval = dynamicObject.GetInterval();
                 float start = interval[0];
                 float end = interval[1];
 
@@ -2134,7 +2134,7 @@ namespace telteZo.Modules.TimelineWizard
                         {
                             // It does, place item to that layer, remove shape on that layer an place endDate of current item
 
-                            obj.Layer = layerIndex;
+                            dynamicObject.Layer = layerIndex;
 
                             layers.Remove(layerIndex);
                             layers.Add(layerIndex, end);
@@ -2145,7 +2145,7 @@ namespace telteZo.Modules.TimelineWizard
                     {
                         // Layer startet noch nicht, current item starten und layer anlegen
 
-                        obj.Layer = layerIndex;
+                        dynamicObject.Layer = layerIndex;
                         layers.Add(layerIndex, end);
                         break;
                     }
@@ -3349,16 +3349,16 @@ namespace telteZo.Modules.TimelineWizard
             {
                 float staticHeight = 0f;
 
-                foreach (TimelineShade obj in this.Shades.Where(i => i.End > this.Settings.Start && i.Start < this.Settings.End && i.HasText).ToList())
+                foreach (TimelineShade shade in this.Shades.Where(i => i.End > this.Settings.Start && i.Start < this.Settings.End && i.HasText).ToList())
                 {
-                    staticHeight = Math.Max(staticHeight, obj.LabelTop + obj.LabelHeight);
+                    staticHeight = Math.Max(staticHeight, shade.LabelTop + shade.LabelHeight);
                 }
 
-                foreach (TimelineItem obj in this.Items.Where(i => i.Start > this.Settings.Start && i.Start < this.Settings.End && i.MilestoneGlobal).ToList())
+                foreach (TimelineItem milestoneItem in this.Items.Where(i => i.Start > this.Settings.Start && i.Start < this.Settings.End && i.MilestoneGlobal).ToList())
                 {
-                    float absTop = obj.HasText ? obj.LabelTop + obj.LabelHeight : 0f;
+                    float absTop = milestoneItem.HasText ? milestoneItem.LabelTop + milestoneItem.LabelHeight : 0f;
 
-                    staticHeight = Math.Max(staticHeight, obj.Height + absTop);
+                    staticHeight = Math.Max(staticHeight, milestoneItem.Height + absTop);
                 }
 
                 float rowHeightDyn = 0;
@@ -4017,40 +4017,40 @@ namespace telteZo.Modules.TimelineWizard
                     until = item.CalculateUntil();
                 }
 
-                DateTime i2 = item.Start;
+                DateTime repeatStart = item.Start;
 
                 while (true)
                 {
                     switch (item.RepeatPeriod)
                     {
                         case PeriodType.Days:
-                            i2 = item.Start.AddDays(cntEls * item.Repeat);
+                            repeatStart = item.Start.AddDays(cntEls * item.Repeat);
                             break;
                         case PeriodType.Weeks:
-                            i2 = item.Start.AddDays(cntEls * item.Repeat * 7);
+                            repeatStart = item.Start.AddDays(cntEls * item.Repeat * 7);
                             break;
                         case PeriodType.Months:
-                            i2 = item.Start.AddMonths(cntEls * item.Repeat);
+                            repeatStart = item.Start.AddMonths(cntEls * item.Repeat);
                             break;
                         case PeriodType.Years:
-                            i2 = item.Start.AddYears(cntEls * item.Repeat);
+                            repeatStart = item.Start.AddYears(cntEls * item.Repeat);
                             break;
                         case PeriodType.Quarters:
-                            i2 = item.Start.AddMonths(cntEls * item.Repeat * 3);
+                            repeatStart = item.Start.AddMonths(cntEls * item.Repeat * 3);
                             break;
                         default:
                             break;
                     }
 
-                    // The default case leaves i2 at Start, and Start never passes until, so an
+                    // The default case leaves repeatStart at Start, and Start never passes until, so an
                     // unlisted period type would loop forever.
-                    if (i2 > until)
+                    if (repeatStart > until)
                     {
                         break;
                     }
 
                     TimelineDynamicObject wItem = this.CreateDynamicObjectFromSrc(item);
-                    wItem.Start = i2;
+                    wItem.Start = repeatStart;
                     wItem.End = until;
                     wItem.Repeated = true;
                     wItem.RepeatId = item.Id;
