@@ -12,10 +12,10 @@ namespace telteZo.Modules.TimelineWizard {
 
         #region Private Methods
 
-        private void UpdateDateTimeOfObject(TimelineDynamicObject obj, DragType dragType, float offsetX) {
-            var oldStart = obj.Start;
-            var oldEnd = obj.End;
-            var milestone = obj.Milestone;
+        private void UpdateDateTimeOfObject(TimelineDynamicObject draggedObject, DragType dragType, float offsetX) {
+            var oldStart = draggedObject.Start;
+            var oldEnd = draggedObject.End;
+            var milestone = draggedObject.Milestone;
             // Math.Floor rounds toward negative infinity, so a partial day to the left counts as a
             // full day. With DayWidth 10, an offsetX of -5 gives -1 day, not 0. Compare the
             // truncating cast in UpdateDateTimeOfCalendar.
@@ -28,74 +28,74 @@ namespace telteZo.Modules.TimelineWizard {
                 days = -days;
             }
 
-            var dynamicObject = obj.Repeat > 0 ? true : false;
+            var dynamicObject = draggedObject.Repeat > 0 ? true : false;
             switch (dragType) {
                 case DragType.Left:
                     if (Timeline.Settings.Rtl == false) {
                         // The offset is corrected by the object's StartBreakDays before it is
                         // applied to StartEnter. In RTL the other edge uses EndBreakDays with the
                         // opposite sign.
-                        days += obj.StartBreakDays;
+                        days += draggedObject.StartBreakDays;
                         // The new date is always computed from StartEnter/EndEnter, not from the
                         // current Start/End. Each mouse move therefore re-applies the whole offset
                         // from the drag origin instead of adding to it.
-                        obj.Start = TimelineHelpers.AddDays(obj.StartEnter, days, Timeline.Settings);
+                        draggedObject.Start = TimelineHelpers.AddDays(draggedObject.StartEnter, days, Timeline.Settings);
                     }
                     else {
                         // rtl
-                        days -= obj.EndBreakDays;
-                        obj.End = TimelineHelpers.AddDays(obj.EndEnter, days, Timeline.Settings);
+                        days -= draggedObject.EndBreakDays;
+                        draggedObject.End = TimelineHelpers.AddDays(draggedObject.EndEnter, days, Timeline.Settings);
                     }
                     // The left handle may not pass the opposite date. It stops there, which leaves a
                     // zero-length object.
-                    if (obj.Start > obj.End) {
+                    if (draggedObject.Start > draggedObject.End) {
                         if (Timeline.Settings.Rtl) {
-                            obj.End = obj.Start;
+                            draggedObject.End = draggedObject.Start;
                         }
                         else {
-                            obj.Start = obj.End;
+                            draggedObject.Start = draggedObject.End;
                         }
                     }
                     break;
 
                 case DragType.Right:
                     if (Timeline.Settings.Rtl == false) {
-                        days -= obj.EndBreakDays;
-                        obj.End = TimelineHelpers.AddDays(obj.EndEnter, days, Timeline.Settings);
+                        days -= draggedObject.EndBreakDays;
+                        draggedObject.End = TimelineHelpers.AddDays(draggedObject.EndEnter, days, Timeline.Settings);
                     }
                     else {
                         // rtl
-                        days += obj.StartBreakDays;
-                        obj.Start = TimelineHelpers.AddDays(obj.StartEnter, days, Timeline.Settings);
+                        days += draggedObject.StartBreakDays;
+                        draggedObject.Start = TimelineHelpers.AddDays(draggedObject.StartEnter, days, Timeline.Settings);
                     }
                     // The right handle may not pass the opposite date. It stops there, so the
                     // object can shrink to zero length but never invert.
-                    if (obj.Start > obj.End) {
+                    if (draggedObject.Start > draggedObject.End) {
                         if (Timeline.Settings.Rtl) {
-                            obj.Start = obj.End;
+                            draggedObject.Start = draggedObject.End;
                         }
                         else {
-                            obj.End = obj.Start;
+                            draggedObject.End = draggedObject.Start;
                         }
                     }
                     break;
                 case DragType.Move:
                     if (dynamicObject) {
-                        // A repeated copy moves its series source, found by RepeatId. When obj is
-                        // the source itself, repeatObject is obj, so Start is simply set twice
+                        // A repeated copy moves its series source, found by RepeatId. When draggedObject is
+                        // the source itself, repeatObject is draggedObject, so Start is simply set twice
                         // from the same StartEnter.
-                        var repeatObject = obj.Repeated ? Timeline.Items.Find(i => i.Id == obj.RepeatId) : obj;
-                        obj.Start = TimelineHelpers.AddDays(obj.StartEnter, days, Timeline.Settings);
+                        var repeatObject = draggedObject.Repeated ? Timeline.Items.Find(i => i.Id == draggedObject.RepeatId) : draggedObject;
+                        draggedObject.Start = TimelineHelpers.AddDays(draggedObject.StartEnter, days, Timeline.Settings);
                         repeatObject.Start = TimelineHelpers.AddDays(repeatObject.StartEnter, days, Timeline.Settings);
                         // The series end is recalculated from the shifted source with
                         // CalculateUntil rather than shifted by the day offset.
                         repeatObject.End = repeatObject.CalculateUntil();
                     }
                     else {
-                        obj.Start = TimelineHelpers.AddDays(obj.StartEnter, days, Timeline.Settings);
+                        draggedObject.Start = TimelineHelpers.AddDays(draggedObject.StartEnter, days, Timeline.Settings);
                         // A milestone moves only its Start; its End is left as it was.
                         if (!milestone) {
-                            obj.End = TimelineHelpers.AddDays(obj.EndEnter, days, Timeline.Settings);
+                            draggedObject.End = TimelineHelpers.AddDays(draggedObject.EndEnter, days, Timeline.Settings);
                         }
                     }
                     break;
@@ -104,10 +104,10 @@ namespace telteZo.Modules.TimelineWizard {
             // outside the calendar bounds snaps back to its pre-drag dates. An object that still
             // touches a bound is kept.
             if (!dynamicObject) {
-                if (obj.End < Timeline.Settings.Start || obj.Start > Timeline.Settings.End) {
-                    obj.Start = oldStart;
+                if (draggedObject.End < Timeline.Settings.Start || draggedObject.Start > Timeline.Settings.End) {
+                    draggedObject.Start = oldStart;
                     if (!milestone) {
-                        obj.End = oldEnd;
+                        draggedObject.End = oldEnd;
                     }
                 }
             }
@@ -117,8 +117,8 @@ namespace telteZo.Modules.TimelineWizard {
         /// that point. Non-repeating items are each moved individually.
         /// </summary>
         private void ItemsToRow() {
-            foreach (var obj in selectedObjects) {
-                if (obj is TimelineItem item) {
+            foreach (var selectedObject in selectedObjects) {
+                if (selectedObject is TimelineItem item) {
                     if (item.Repeat > 0) {
                         ItemToRow(selectedTimelineItem);
                         break;
@@ -342,7 +342,7 @@ namespace telteZo.Modules.TimelineWizard {
             catch {
             }
         }
-        private void UpdateDateTimeOfCalendar(TimelineCalendar obj, DragType dragType, float offsetX) {
+        private void UpdateDateTimeOfCalendar(TimelineCalendar calendar, DragType dragType, float offsetX) {
             // A plain cast truncates toward zero, so -5 / 10 gives 0 days here, unlike the
             // Math.Floor used for items.
             var days = (int)(offsetX / Timeline.DayWidth);
@@ -355,11 +355,11 @@ namespace telteZo.Modules.TimelineWizard {
                         if (rtl == false) {
                             // As with items, the new bound is computed from StartEnter/EndEnter,
                             // the values at drag start.
-                            obj.Start = TimelineHelpers.AddDays(obj.StartEnter, days, Timeline.Settings);
+                            calendar.Start = TimelineHelpers.AddDays(calendar.StartEnter, days, Timeline.Settings);
                         }
                         else {
                             // rtl
-                            obj.End = TimelineHelpers.AddDays(obj.EndEnter, -days, Timeline.Settings);
+                            calendar.End = TimelineHelpers.AddDays(calendar.EndEnter, -days, Timeline.Settings);
 
                         }
                     }
@@ -369,17 +369,17 @@ namespace telteZo.Modules.TimelineWizard {
                     // dragged toward the start.
                     if (-days < Timeline.Calendar.TotalDays) {
                         if (rtl == false) {
-                            obj.End = TimelineHelpers.AddDays(obj.EndEnter, days, Timeline.Settings);
+                            calendar.End = TimelineHelpers.AddDays(calendar.EndEnter, days, Timeline.Settings);
                         }
                         else {
                             // rtl
-                            obj.Start = TimelineHelpers.AddDays(obj.StartEnter, -days, Timeline.Settings);
+                            calendar.Start = TimelineHelpers.AddDays(calendar.StartEnter, -days, Timeline.Settings);
                         }
                     }
                     break;
             }
-            obj.Start = obj.Start;
-            obj.End = obj.End;
+            calendar.Start = calendar.Start;
+            calendar.End = calendar.End;
         }
         /// <summary>
         /// Settings and the full timeline are updated only when the dragged calendar bounds differ

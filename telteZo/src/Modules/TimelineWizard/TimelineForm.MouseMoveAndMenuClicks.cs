@@ -233,9 +233,9 @@ namespace telteZo.Modules.TimelineWizard
             }
             else
             {
-                foreach (TimelineObject obj in this.selectedObjects)
+                foreach (TimelineObject selectedObject in this.selectedObjects)
                 {
-                    dynamicObjects.Add((TimelineDynamicObject)obj);
+                    dynamicObjects.Add((TimelineDynamicObject)selectedObject);
                 }
             }
 

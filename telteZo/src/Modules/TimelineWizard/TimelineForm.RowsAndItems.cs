@@ -112,9 +112,9 @@ namespace telteZo.Modules.TimelineWizard
         {
             if (selectedObjects.Count > 0)
             {
-                foreach (TimelineObject obj in selectedObjects)
+                foreach (TimelineObject selectedObject in selectedObjects)
                 {
-                    if (obj is TimelineItem item)
+                    if (selectedObject is TimelineItem item)
                     {
                         Timeline.DeleteItem(item);
                     }
@@ -140,9 +140,9 @@ namespace telteZo.Modules.TimelineWizard
         {
             if (selectedObjects.Count > 0)
             {
-                foreach (TimelineObject obj in selectedObjects)
+                foreach (TimelineObject selectedObject in selectedObjects)
                 {
-                    if (obj is TimelineShade shade)
+                    if (selectedObject is TimelineShade shade)
                     {
                         Timeline.DeleteShade(shade);
                     }
@@ -290,9 +290,9 @@ namespace telteZo.Modules.TimelineWizard
                     }
                     else if (selectedObjects.Count > 0)
                     {
-                        foreach (TimelineObject obj in selectedObjects)
+                        foreach (TimelineObject selectedObject in selectedObjects)
                         {
-                            if (obj is TimelineDynamicObject item)
+                            if (selectedObject is TimelineDynamicObject item)
                             {
                                 // A failure on one object is logged and the loop goes on to the
                                 // other selected objects.
@@ -937,13 +937,13 @@ namespace telteZo.Modules.TimelineWizard
         {
             if (IsSelectedDynamicObjects())
             {
-                foreach (TimelineObject obj in selectedObjects)
+                foreach (TimelineObject selectedObject in selectedObjects)
                 {
                     // Only non-repeated items and other dynamic objects are cloned. Repeated
                     // instances come back when their base is rebuilt.
-                    if ((!(obj is TimelineItem item)) || (!item.Repeated))
+                    if ((!(selectedObject is TimelineItem item)) || (!item.Repeated))
                     {
-                        TimelineDynamicObject objDyn = Timeline.CreateDynamicObjectFromSrc((TimelineDynamicObject)obj);
+                        TimelineDynamicObject objDyn = Timeline.CreateDynamicObjectFromSrc((TimelineDynamicObject)selectedObject);
                         copyedDynamicObjects.Add(objDyn);
                     }
                 }
@@ -957,9 +957,9 @@ namespace telteZo.Modules.TimelineWizard
         {
             if (IsSelectedRowObjects())
             {
-                foreach (TimelineRow obj in selectedObjects)
+                foreach (TimelineRow selectedRow in selectedObjects)
                 {
-                    copyedRows.Add(obj);
+                    copyedRows.Add(selectedRow);
                 }
             }
         }
@@ -997,9 +997,9 @@ namespace telteZo.Modules.TimelineWizard
         {
             if (IsSelectedDynamicObjects())
             {
-                foreach (TimelineObject obj in selectedObjects)
+                foreach (TimelineObject selectedObject in selectedObjects)
                 {
-                    ((TimelineDynamicObject)obj).SetEnterProperty();
+                    ((TimelineDynamicObject)selectedObject).SetEnterProperty();
                 }
             }
         }
@@ -1070,47 +1070,47 @@ namespace telteZo.Modules.TimelineWizard
 
         private bool IsSelectedRowObjects()
         {
-            return selectedObjects.Any(obj => obj is TimelineRow);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineRow);
         }
 
         private bool IsSelectedItemObjects()
         {
-            return selectedObjects.Any(obj => obj is TimelineItem);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineItem);
         }
 
         private bool IsSelectedMilestoneLineObjects()
         {
-            return selectedObjects.Any(obj => (obj is TimelineItem) && ((TimelineItem)obj).MilestoneLine);
+            return selectedObjects.Any(selectedObject => (selectedObject is TimelineItem) && ((TimelineItem)selectedObject).MilestoneLine);
         }
 
         private bool IsSelectedBraceObjects()
         {
-            return selectedObjects.Any(obj => (obj is TimelineItem) && ((TimelineItem)obj).ShapeType == ShapeType.Brace);
+            return selectedObjects.Any(selectedObject => (selectedObject is TimelineItem) && ((TimelineItem)selectedObject).ShapeType == ShapeType.Brace);
         }
 
         private bool IsSelectedLineGlobalObjects()
         {
-            return selectedObjects.Any(obj => (obj is TimelineItem) && ((TimelineItem)obj).ShapeType == ShapeType.LineGlobal);
+            return selectedObjects.Any(selectedObject => (selectedObject is TimelineItem) && ((TimelineItem)selectedObject).ShapeType == ShapeType.LineGlobal);
         }
 
         private bool IsSelectedRepeatObjects()
         {
-            return selectedObjects.Any(obj => (obj is TimelineItem) && ((TimelineItem)obj).Repeat > 0);
+            return selectedObjects.Any(selectedObject => (selectedObject is TimelineItem) && ((TimelineItem)selectedObject).Repeat > 0);
         }
 
         private bool IsSelectedLabelObject()
         {
-            return selectedObjects.Any(obj => (obj is TimelineLabel) || (obj is TimelineShadeLabel));
+            return selectedObjects.Any(selectedObject => (selectedObject is TimelineLabel) || (selectedObject is TimelineShadeLabel));
         }
 
         private bool IsSelectedItemLabelObject()
         {
-            return selectedObjects.Any(obj => (obj is TimelineLabel));
+            return selectedObjects.Any(selectedObject => (selectedObject is TimelineLabel));
         }
 
         private bool IsSelectedShadeObjects()
         {
-            return selectedObjects.Any(obj => (obj is TimelineShade));
+            return selectedObjects.Any(selectedObject => (selectedObject is TimelineShade));
         }
     }
 }

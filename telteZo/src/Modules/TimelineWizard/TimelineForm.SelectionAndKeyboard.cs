@@ -17,54 +17,54 @@ namespace telteZo.Modules.TimelineWizard
         private bool IsSelectedCurrentTypeObjects()
         {
             // Items and shades count as the same type here because both are dynamic objects.
-            return selectedObjects.Any(obj => obj.GetType() == currentObject.GetType() ||
-                                              (obj is TimelineDynamicObject && currentObject is TimelineDynamicObject));
+            return selectedObjects.Any(selectedObject => selectedObject.GetType() == currentObject.GetType() ||
+                                              (selectedObject is TimelineDynamicObject && currentObject is TimelineDynamicObject));
         }
 
         private bool IsSelectedDynamicObjects()
         {
-            return selectedObjects.Any(obj => obj is TimelineDynamicObject);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineDynamicObject);
         }
 
         private bool IsSelectedCalendarObject()
         {
-            return selectedObjects.Any(obj => obj is TimelineCalendar);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineCalendar);
         }
 
         private bool IsMoveDynamicObject()
         {
-            return selectedObjects.Any(obj => obj is TimelineDynamicObject && ((TimelineDynamicObject) obj).IsMove);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineDynamicObject && ((TimelineDynamicObject) selectedObject).IsMove);
         }
 
         private bool IsMoveLabel()
         {
-            return selectedObjects.Any(obj => obj is TimelineLabel && ((TimelineLabel) obj).IsMove);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineLabel && ((TimelineLabel) selectedObject).IsMove);
         }
 
         private bool IsMoveRow()
         {
-            return selectedObjects.Any(obj => obj is TimelineRow && ((TimelineRow) obj).IsMove);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineRow && ((TimelineRow) selectedObject).IsMove);
         }
 
         private bool IsLabelInSelectedItems()
         {
-            return selectedObjects.Any(obj => obj is TimelineItem && ((TimelineItem) obj).HasText);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineItem && ((TimelineItem) selectedObject).HasText);
         }
 
         private bool IsLabelInSelectedShades()
         {
-            return selectedObjects.Any(obj => obj is TimelineShade && ((TimelineShade) obj).HasText);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineShade && ((TimelineShade) selectedObject).HasText);
         }
 
         private bool IsMoveCalendar()
         {
-            return selectedObjects.Any(obj => obj is TimelineCalendar && ((TimelineCalendar) obj).IsMove);
+            return selectedObjects.Any(selectedObject => selectedObject is TimelineCalendar && ((TimelineCalendar) selectedObject).IsMove);
         }
 
         private bool IsEquallyTypeItems(ShapeType type)
         {
             // True also when no items are selected.
-            return !selectedObjects.Any(obj => obj is TimelineItem && (((TimelineItem) obj).ShapeType != type));
+            return !selectedObjects.Any(selectedObject => selectedObject is TimelineItem && (((TimelineItem) selectedObject).ShapeType != type));
         }
 
         private void ChangeDynamicObjectsVisible()
@@ -185,20 +185,20 @@ namespace telteZo.Modules.TimelineWizard
             selectedTimelineShade = null;
         }
 
-        private void SelectedObjectsAdd(TimelineObject obj)
+        private void SelectedObjectsAdd(TimelineObject timelineObject)
         {
-            selectedObjects.Add(obj);
+            selectedObjects.Add(timelineObject);
         }
 
         /// <summary>
         /// Removing an object also removes it from the copy lists, so it cannot be pasted after
         /// deselection.
         /// </summary>
-        private void SelectedObjectsRemove(TimelineObject obj)
+        private void SelectedObjectsRemove(TimelineObject timelineObject)
         {
-            selectedObjects.Remove(obj);
-            if (obj is TimelineDynamicObject) copyedDynamicObjects.Remove((TimelineDynamicObject) obj);
-            if (obj is TimelineRow) copyedRows.Remove((TimelineRow) obj);
+            selectedObjects.Remove(timelineObject);
+            if (timelineObject is TimelineDynamicObject) copyedDynamicObjects.Remove((TimelineDynamicObject) timelineObject);
+            if (timelineObject is TimelineRow) copyedRows.Remove((TimelineRow) timelineObject);
         }
 
         internal static Cursor GetCopyCursor()

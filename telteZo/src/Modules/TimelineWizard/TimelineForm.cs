@@ -507,39 +507,39 @@ namespace telteZo.Modules.TimelineWizard
             // Copy sources are highlighted only while Ctrl alone is held. IsSrc is set just for
             // this paint call and then reset.
             if (IsCtrlDown)
-                foreach (TimelineDynamicObject obj in copyedDynamicObjects)
+                foreach (TimelineDynamicObject copiedObject in copyedDynamicObjects)
                 {
-                    obj.IsSrc = true;
-                    obj.Highlight.OnPaint(overlay, offset, e);
-                    obj.IsSrc = false;
+                    copiedObject.IsSrc = true;
+                    copiedObject.Highlight.OnPaint(overlay, offset, e);
+                    copiedObject.IsSrc = false;
                 }
 
             var isMoveRow = IsMoveRow();
-            foreach (TimelineObject obj in selectedObjects)
+            foreach (TimelineObject selectedObject in selectedObjects)
             {
-                if (obj is TimelineDynamicObject)
-                    ((TimelineDynamicObject)obj).IsSelected = true;
+                if (selectedObject is TimelineDynamicObject)
+                    ((TimelineDynamicObject)selectedObject).IsSelected = true;
 
-                if (obj is TimelineRow)
-                    ((TimelineRow)obj).IsSrc = isMoveRow;
+                if (selectedObject is TimelineRow)
+                    ((TimelineRow)selectedObject).IsSrc = isMoveRow;
 
-                obj.Highlight.OnPaint(overlay, offset, e);
+                selectedObject.Highlight.OnPaint(overlay, offset, e);
 
                 // Shades and global milestones have separate labels, so the label is highlighted
                 // too, but only when it has text.
-                if (obj is TimelineShade || obj is TimelineItem && ((TimelineItem)obj).MilestoneGlobal)
+                if (selectedObject is TimelineShade || selectedObject is TimelineItem && ((TimelineItem)selectedObject).MilestoneGlobal)
                 {
-                    if(((TimelineDynamicObject)obj).HasText)
-                        ((TimelineDynamicObject)obj).TimelineDynObjLabel.Highlight.OnPaint(overlay, offset, e);
+                    if(((TimelineDynamicObject)selectedObject).HasText)
+                        ((TimelineDynamicObject)selectedObject).TimelineDynObjLabel.Highlight.OnPaint(overlay, offset, e);
                 }
 
-                if(obj is TimelineLabel)
+                if(selectedObject is TimelineLabel)
                 {
-                    TimelineItem item = ((TimelineLabel)obj).TimelineItem;
+                    TimelineItem item = ((TimelineLabel)selectedObject).TimelineItem;
                     // A label of an ordinary item that is not moving is highlighted itself.
                     // Otherwise its item is highlighted instead.
                     if(!item.MilestoneGlobal && !item.IsMove)
-                        obj.Highlight.OnPaint(overlay, offset, e);
+                        selectedObject.Highlight.OnPaint(overlay, offset, e);
                     else
                         item.Highlight.OnPaint(overlay, offset, e);
                 }
