@@ -65,13 +65,13 @@ public partial class ElementWizard : Module
 		list.Add(new MyElementsInfo(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\TellaNix\TellaNix for presentations\user\myelements\"));
 		// An absent registry value becomes an empty string; a non-empty path gets a trailing
 		// backslash so that file names can be appended directly.
-		string text = ("" + ((string)(Registry.GetValue("HKEY_CURRENT_USER\\Software\\TellaNix\\TellaNix for presentations", "myElementsPath", "") ?? ""))).Trim();
-		if (text.Length > 0 && !text.EndsWith("\\", StringComparison.Ordinal))
+		string registryPath = ("" + ((string)(Registry.GetValue("HKEY_CURRENT_USER\\Software\\TellaNix\\TellaNix for presentations", "myElementsPath", "") ?? ""))).Trim();
+		if (registryPath.Length > 0 && !registryPath.EndsWith("\\", StringComparison.Ordinal))
 		{
-			text += "\\";
+			registryPath += "\\";
 		}
 
-		list.Add(new MyElementsInfo(text));
+		list.Add(new MyElementsInfo(registryPath));
 		// After sorting, the first entry is taken as the migration source; an entry with
 		// LastUpdate equal to DateTime.MinValue at the head means no usable source was found.
 		list.Sort();
@@ -93,36 +93,36 @@ public partial class ElementWizard : Module
 
 		Directory.CreateDirectory(MyElementsPath);
 		UiHelpers.ShowInformation(telteZo.Resources.Modules.ElementWizard.ElementWizard.MigrateMyElements_Info);
-		foreach (XmlElement item2 in safeXmlDocument.SelectNodes("//group"))
+		foreach (XmlElement sourceGroup in safeXmlDocument.SelectNodes("//group"))
 		{
-			if (!item2.HasAttribute("name"))
+			if (!sourceGroup.HasAttribute("name"))
 			{
 				continue;
 			}
 
-			string attribute = item2.GetAttribute("name");
+			string groupName = sourceGroup.GetAttribute("name");
 			// Groups with the same name are merged into one target group; XPathLiteral quotes
 			// names containing quote characters.
-			XmlElement xmlElement = (XmlElement)myElementsXml.SelectSingleNode($"/rendavo/group[@name={XmlHelpers.XPathLiteral(attribute)}]");
-			if (xmlElement == null)
+			XmlElement targetGroup = (XmlElement)myElementsXml.SelectSingleNode($"/rendavo/group[@name={XmlHelpers.XPathLiteral(groupName)}]");
+			if (targetGroup == null)
 			{
-				xmlElement = myElementsXml.CreateElement("group");
-				xmlElement.SetAttribute("name", attribute);
-				if (item2.HasAttribute("expanded"))
+				targetGroup = myElementsXml.CreateElement("group");
+				targetGroup.SetAttribute("name", groupName);
+				if (sourceGroup.HasAttribute("expanded"))
 				{
-					xmlElement.SetAttribute("expanded", item2.GetAttribute("expanded"));
+					targetGroup.SetAttribute("expanded", sourceGroup.GetAttribute("expanded"));
 				}
 
-				myElementsXml.DocumentElement.AppendChild(xmlElement);
+				myElementsXml.DocumentElement.AppendChild(targetGroup);
 			}
 
-			Presentations obj = PowerPointHelpers.PptApp.Presentations;
-			foreach (XmlElement item3 in item2.SelectNodes("element"))
+			Presentations presentations = PowerPointHelpers.PptApp.Presentations;
+			foreach (XmlElement sourceElement in sourceGroup.SelectNodes("element"))
 			{
-				string attribute2 = item3.GetAttribute("name");
-				string attribute3 = item3.GetAttribute("slideID");
+				string elementName = sourceElement.GetAttribute("name");
+				string slideIdText = sourceElement.GetAttribute("slideID");
 				// Elements without a name or with a non-integer slideID are skipped.
-				if (string.IsNullOrEmpty(attribute2) || !int.TryParse(attribute3, out var result))
+				if (string.IsNullOrEmpty(elementName) || !int.TryParse(slideIdText, out var slideId))
 				{
 					continue;
 				}
@@ -130,21 +130,21 @@ public partial class ElementWizard : Module
 				Guid guid = Guid.NewGuid();
 				string id = guid.ToString();
 				XmlElement newChild = myElementsXml.CreateElement("element");
-				newChild.SetAttribute("name", attribute2);
+				newChild.SetAttribute("name", elementName);
 				newChild.SetAttribute("id", id);
-				xmlElement.AppendChild(newChild);
+				targetGroup.AppendChild(newChild);
 				// The source file is reopened for every element because each pass deletes all but
 				// one slide; it is closed without saving, so the next element starts again from
 				// the full deck.
-				Presentation presentation = obj.Open(sourcePath, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
+				Presentation presentation = presentations.Open(sourcePath, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
 				Slides slides = presentation.Slides;
 				// Slides are walked from the last index down because deleting one shifts the
 				// indexes of those after it; every slide except the one whose SlideID matches is
 				// deleted.
-				for (int num2 = slides.Count; num2 > 0; num2--)
+				for (int slideIndex = slides.Count; slideIndex > 0; slideIndex--)
 				{
-					Slide slide = slides[num2];
-					if (slide.SlideID != result)
+					Slide slide = slides[slideIndex];
+					if (slide.SlideID != slideId)
 					{
 						slide.Delete();
 					}
@@ -170,16 +170,16 @@ public partial class ElementWizard : Module
 							PowerPointHelpers.SavingFromCode = false;
 						}
 						Directory.CreateDirectory(MyElementsPath);
-						string text2 = MyElementsPath + id + ".png";
-						Slide slide2 = slides[1];
-						PowerPointShapes shapes = slide2.Shapes;
+						string thumbnailPath = MyElementsPath + id + ".png";
+						Slide keptSlide = slides[1];
+						PowerPointShapes shapes = keptSlide.Shapes;
 						ShapeRange range = shapes.Range();
 						PageSetup pageSetup = presentation.PageSetup;
-						PowerPointHelpers.CreateThumbnail(slide2, range, pageSetup, text2, System.Drawing.Color.White);
+						PowerPointHelpers.CreateThumbnail(keptSlide, range, pageSetup, thumbnailPath, System.Drawing.Color.White);
 						Marshal.ReleaseComObject(pageSetup);
 						Marshal.ReleaseComObject(range);
 						Marshal.ReleaseComObject(shapes);
-						Marshal.ReleaseComObject(slide2);
+						Marshal.ReleaseComObject(keptSlide);
 					}
 					catch (Exception ex)
 					{
@@ -192,7 +192,7 @@ public partial class ElementWizard : Module
 				Marshal.ReleaseComObject(presentation);
 			}
 
-			Marshal.ReleaseComObject(obj);
+			Marshal.ReleaseComObject(presentations);
 		}
 
 		try
