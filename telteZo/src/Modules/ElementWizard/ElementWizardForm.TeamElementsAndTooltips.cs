@@ -156,13 +156,13 @@ namespace telteZo.Modules.ElementWizard
                 return;
             }
 
-            if (e.NodeValue1 is ElementWizardTreeItem item1)
+            if (e.NodeValue1 is ElementWizardTreeItem firstItem)
             {
-                if (e.NodeValue2 is ElementWizardTreeItem item2)
+                if (e.NodeValue2 is ElementWizardTreeItem secondItem)
                 {
                     // This is an ordinal-free culture comparison of display text. It is negated
                     // for descending order so ties stay at zero.
-                    var result = item1.ToString().CompareTo(item2.ToString());
+                    var result = firstItem.ToString().CompareTo(secondItem.ToString());
                     e.Result = e.SortOrder == SortOrder.Ascending ? result : -result;
                     return;
                 }
