@@ -590,9 +590,9 @@ namespace telteZo.Modules.ExtractSlides
                                     // The loop counts down because deleting a shape shifts later
                                     // indexes. A shape is removed only when it is both tagged and
                                     // currently invisible.
-                                    for (int i2 = shapes.Count; i2 > 0; i2--)
+                                    for (int shapeIndex = shapes.Count; shapeIndex > 0; shapeIndex--)
                                     {
-                                        Shape shape = shapes[i2];
+                                        Shape shape = shapes[shapeIndex];
                                         Tags shapeTags = shape.Tags;
                                         if (shapeTags["rendavo_hiddenShape"] == "1" && shape.Visible == MsoTriState.msoFalse)
                                         {
