@@ -289,14 +289,14 @@ namespace telteZo.Modules.AIWizard
         {
             foreach (var key in keys)
             {
-                if (map.TryGetValue(key, out var obj) && obj != null)
+                if (map.TryGetValue(key, out var value) && value != null)
                 {
-                    if (obj is long l) return l;
-                    if (obj is int i) return i;
+                    if (value is long l) return l;
+                    if (value is int i) return i;
                     // Covers numbers that the JSON parser returns in other types, such as double
                     // or decimal, or as strings; fractional values fail the parse and fall through
                     // to the next key.
-                    if (long.TryParse(obj.ToString(), out long parsed)) return parsed;
+                    if (long.TryParse(value.ToString(), out long parsed)) return parsed;
                 }
             }
             return 0;

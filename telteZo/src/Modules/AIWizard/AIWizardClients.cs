@@ -91,7 +91,7 @@ namespace telteZo.Modules.AIWizard
         long GetLong(IDictionary<string, object> map, string key)
         {
             // Returns 0 when the key is missing, the value is null, or it is not a valid long.
-            if (map.TryGetValue(key, out object obj) && obj != null && long.TryParse(obj.ToString(), out long l))
+            if (map.TryGetValue(key, out object value) && value != null && long.TryParse(value.ToString(), out long l))
                 return l;
             return 0;
         }
