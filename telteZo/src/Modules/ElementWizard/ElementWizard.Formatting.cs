@@ -366,14 +366,14 @@ namespace telteZo.Modules.ElementWizard
                             if (tf.HasText == MsoTriState.msoTrue)
                             {
                                 var tr = tf.TextRange;
-                                var font2 = tr.Font;
-                                font2.Name = style.Font;
+                                var rangeFont = tr.Font;
+                                rangeFont.Name = style.Font;
                                 // The Far East and complex-script names are applied alongside the
                                 // Latin name, so all scripts follow the style.
-                                font2.NameFarEast = style.FontFarEast;
-                                font2.NameComplexScript = style.FontComplexScript;
+                                rangeFont.NameFarEast = style.FontFarEast;
+                                rangeFont.NameComplexScript = style.FontComplexScript;
                                 ApplyBulletFormat(tr, style);
-                                Marshal.ReleaseComObject(font2);
+                                Marshal.ReleaseComObject(rangeFont);
                                 Marshal.ReleaseComObject(tr);
                             }
                             Marshal.ReleaseComObject(tf);
@@ -392,12 +392,12 @@ namespace telteZo.Modules.ElementWizard
                 if (tf.HasText == MsoTriState.msoTrue)
                 {
                     var tr = tf.TextRange;
-                    var font2 = tr.Font;
-                    font2.Name = style.Font;
-                    font2.NameFarEast = style.FontFarEast;
-                    font2.NameComplexScript = style.FontComplexScript;
+                    var rangeFont = tr.Font;
+                    rangeFont.Name = style.Font;
+                    rangeFont.NameFarEast = style.FontFarEast;
+                    rangeFont.NameComplexScript = style.FontComplexScript;
                     ApplyBulletFormat(tr, style);
-                    Marshal.ReleaseComObject(font2);
+                    Marshal.ReleaseComObject(rangeFont);
                     Marshal.ReleaseComObject(tr);
                 }
                 Marshal.ReleaseComObject(tf);
@@ -446,23 +446,23 @@ namespace telteZo.Modules.ElementWizard
                         pf.FirstLineIndent = firstIndent;
                         pf.LeftIndent = leftIndent;
                     }
-                    Styles.Numbering num = style.Levels[1].Numbering;
+                    Styles.Numbering numbering = style.Levels[1].Numbering;
                     // Numbered paragraphs keep their numbering and get only the style, colour and
                     // size. Their character and font are not set.
-                    if (num != null && bf.Type == MsoBulletType.msoBulletNumbered)
+                    if (numbering != null && bf.Type == MsoBulletType.msoBulletNumbered)
                     {
                         var firstIndent = pf.FirstLineIndent;
                         var leftIndent = pf.LeftIndent;
-                        bf.Style = num.Style;
-                        if (num.UseTextColor)
+                        bf.Style = numbering.Style;
+                        if (numbering.UseTextColor)
                         {
                             bf.UseTextColor = MsoTriState.msoTrue;
                         }
                         else
                         {
-                            FormatHelpers.AssignColor(bf.Font.Fill.ForeColor, num.Color);
+                            FormatHelpers.AssignColor(bf.Font.Fill.ForeColor, numbering.Color);
                         }
-                        bf.RelativeSize = num.RelativeSize;
+                        bf.RelativeSize = numbering.RelativeSize;
                         pf.FirstLineIndent = firstIndent;
                         pf.LeftIndent = leftIndent;
                     }
@@ -478,9 +478,9 @@ namespace telteZo.Modules.ElementWizard
         {
             var tf = cf.TextFrame2;
             var tr = tf.TextRange;
-            var font2 = tr.Font;
-            font2.Name = font;
-            Marshal.ReleaseComObject(font2);
+            var rangeFont = tr.Font;
+            rangeFont.Name = font;
+            Marshal.ReleaseComObject(rangeFont);
             Marshal.ReleaseComObject(tr);
             Marshal.ReleaseComObject(tf);
         }
