@@ -41,8 +41,8 @@ namespace telteZo.Modules.ElementWizard
             DocumentWindow window = null;
             Pane pane = null;
             Panes panes = null;
-            Pane pane2 = null;
-            Presentation presentation2 = null;
+            Pane slidePane = null;
+            Presentation windowPresentation = null;
             Microsoft.Office.Interop.PowerPoint.View view = null;
             dynamic missing = null;
             Selection selection = null;
@@ -137,8 +137,8 @@ namespace telteZo.Modules.ElementWizard
                             {
                                 panes = window.Panes;
                                 // In normal view the second pane is the slide pane.
-                                pane2 = panes[2];
-                                pane2.Activate();
+                                slidePane = panes[2];
+                                slidePane.Activate();
                             }
                             else
                             {
@@ -155,7 +155,7 @@ namespace telteZo.Modules.ElementWizard
                 }
 
 
-                presentation2 = window.Presentation;
+                windowPresentation = window.Presentation;
 
                 view = window.View;
                 // Despite its name, this holds the slide shown in the view, which is a master
@@ -342,7 +342,7 @@ namespace telteZo.Modules.ElementWizard
                     // PPT / PPTX
 
                     Microsoft.Office.Interop.PowerPoint.Presentations presentations = PowerPointHelpers.PptApp.Presentations;
-                    Microsoft.Office.Interop.PowerPoint.Presentation presentation3 = null;
+                    Microsoft.Office.Interop.PowerPoint.Presentation sourcePresentation = null;
 
                     try
                     {
@@ -356,14 +356,14 @@ namespace telteZo.Modules.ElementWizard
                             File.Copy(fullPath, tempPath, true);
                             // The arguments are ReadOnly false, Untitled true and WithWindow
                             // false, so the source opens hidden.
-                            presentation3 = presentations.Open(tempPath, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
+                            sourcePresentation = presentations.Open(tempPath, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
                         }
                         else
                         {
-                            presentation3 = presentations.Open(fullPath, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
+                            sourcePresentation = presentations.Open(fullPath, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
                         }
                     }
-                    catch (Exception exc1)
+                    catch (Exception openException)
                     {
                         // When VBA is disabled the element is skipped silently.
                         if (PowerPointHelpers.IsVBAOff(false))
@@ -378,43 +378,43 @@ namespace telteZo.Modules.ElementWizard
                         {
                             try
                             {
-                                presentation3 = presentations.Open(fullPath, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
+                                sourcePresentation = presentations.Open(fullPath, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoFalse);
                             }
-                            catch (Exception exc2)
+                            catch (Exception retryException)
                             {
-                                UiHelpers.ReportError($"The template '{fullPath}' could not be opened.\r\n{exc2.ToString()}", System.Diagnostics.EventLogEntryType.Warning);
+                                UiHelpers.ReportError($"The template '{fullPath}' could not be opened.\r\n{retryException.ToString()}", System.Diagnostics.EventLogEntryType.Warning);
 
                                 continue;
                             }
                         }
                         else
                         {
-                            UiHelpers.ReportError($"The template '{fullPath}' could not be opened or removed from disabled items.\r\n{exc1.ToString()}", System.Diagnostics.EventLogEntryType.Warning);
+                            UiHelpers.ReportError($"The template '{fullPath}' could not be opened or removed from disabled items.\r\n{openException.ToString()}", System.Diagnostics.EventLogEntryType.Warning);
 
                             continue;
                         }
                     }
 
-                    if (presentation3 != null)
+                    if (sourcePresentation != null)
                     {
-                        Slides slides2 = presentation3.Slides;
-                        if (slides2.Count > 0)
+                        Slides sourceSlides = sourcePresentation.Slides;
+                        if (sourceSlides.Count > 0)
                         {
-                            Slide slide2 = null;
-                            // An out-of-range slide number leaves slide2 null, and the element is
+                            Slide sourceSlide = null;
+                            // An out-of-range slide number leaves sourceSlide null, and the element is
                             // then skipped.
-                            try { slide2 = slides2[slideNoIndex]; }
+                            try { sourceSlide = sourceSlides[slideNoIndex]; }
                             catch { }
 
-                            if (slide2 != null)
+                            if (sourceSlide != null)
                             {
                                 // Text is switched to the presentation's default language unless
                                 // the global setting or the element itself keeps the language.
                                 if (!(keepLanguage || FileHelpers.ParseBool(xElement.GetAttribute("keepLanguage"), false)))
                                 {
-                                    Shapes shapes = slide2.Shapes;
+                                    Shapes shapes = sourceSlide.Shapes;
 
-                                    telteZo.Modules.SetLanguage.SetLanguage.Iterate(shapes, (int)presentation2.DefaultLanguageID);
+                                    telteZo.Modules.SetLanguage.SetLanguage.Iterate(shapes, (int)windowPresentation.DefaultLanguageID);
                                     Marshal.ReleaseComObject(shapes);
                                 }
 
@@ -432,11 +432,11 @@ namespace telteZo.Modules.ElementWizard
                                         bool handled = false;
                                         // handled stays false when the direct paste did not
                                         // happen, and the content is then updated on that slide.
-                                        TryPasteOnCurrentSlide(view, slide2, pasteSlide, zOrder, ref handled);
+                                        TryPasteOnCurrentSlide(view, sourceSlide, pasteSlide, zOrder, ref handled);
 
                                         if (handled == false)
                                         {
-                                            UpdatePastedContent(xElement, presentation3, presentation2, slides2, slide2, pasteSlide, style, isCommonUserElement | isTeamElement, false, lastShapeIndex, deleteTags);
+                                            UpdatePastedContent(xElement, sourcePresentation, windowPresentation, sourceSlides, sourceSlide, pasteSlide, style, isCommonUserElement | isTeamElement, false, lastShapeIndex, deleteTags);
                                         }
                                     }
                                 }
@@ -461,7 +461,7 @@ namespace telteZo.Modules.ElementWizard
                                         int shapeCount = shapesOfSlide.Count;
                                         Marshal.ReleaseComObject(shapesOfSlide);
 
-                                        TryPasteOnCurrentSlide(view, slide2, missing, zOrder, ref insertAsNewSlide);
+                                        TryPasteOnCurrentSlide(view, sourceSlide, missing, zOrder, ref insertAsNewSlide);
                                         if (insertAsNewSlide == false)
                                         {
                                             targetSlideOrNew = missing;
@@ -478,7 +478,7 @@ namespace telteZo.Modules.ElementWizard
                                     {
                                         if (missing is Slide)
                                         {
-                                            targetSlideOrNew = InsertAsNewSlide(xElement, window, slides, fullPath, slide2, missing, style, isCommonUserElement | isTeamElement);
+                                            targetSlideOrNew = InsertAsNewSlide(xElement, window, slides, fullPath, sourceSlide, missing, style, isCommonUserElement | isTeamElement);
                                         }
                                         else
                                         {
@@ -489,7 +489,7 @@ namespace telteZo.Modules.ElementWizard
                                         }
                                     }
 
-                                    UpdatePastedContent(xElement, presentation3, presentation2, slides2, slide2, targetSlideOrNew, style, isCommonUserElement | isTeamElement, pasteAsNewSlide, lastShapeIndex, deleteTags);
+                                    UpdatePastedContent(xElement, sourcePresentation, windowPresentation, sourceSlides, sourceSlide, targetSlideOrNew, style, isCommonUserElement | isTeamElement, pasteAsNewSlide, lastShapeIndex, deleteTags);
 
                                     if (cannnotInsertInMaster)
                                     {
@@ -514,15 +514,15 @@ namespace telteZo.Modules.ElementWizard
                                     }
                                 }
 
-                                Marshal.ReleaseComObject(slide2);
+                                Marshal.ReleaseComObject(sourceSlide);
                             }
                         }
 
                         // The source is closed before its COM wrappers are released.
-                        presentation3.Close();
+                        sourcePresentation.Close();
 
-                        Marshal.ReleaseComObject(slides2);
-                        Marshal.ReleaseComObject(presentation3);
+                        Marshal.ReleaseComObject(sourceSlides);
+                        Marshal.ReleaseComObject(sourcePresentation);
                     }
                     else
                     {
@@ -573,13 +573,13 @@ namespace telteZo.Modules.ElementWizard
                 {
                     Marshal.ReleaseComObject(view);
                 }
-                if (presentation2 != null)
+                if (windowPresentation != null)
                 {
-                    Marshal.ReleaseComObject(presentation2);
+                    Marshal.ReleaseComObject(windowPresentation);
                 }
-                if (pane2 != null)
+                if (slidePane != null)
                 {
-                    Marshal.ReleaseComObject(pane2);
+                    Marshal.ReleaseComObject(slidePane);
                 }
                 if (panes != null)
                 {
@@ -604,7 +604,7 @@ namespace telteZo.Modules.ElementWizard
                 if (tempPath != null)
                 {
                     try { File.Delete(tempPath); }
-                    catch (Exception exc3) { UiHelpers.LogError("Could not delete temp copy: " + tempPath); UiHelpers.LogError(exc3); }
+                    catch (Exception deleteException) { UiHelpers.LogError("Could not delete temp copy: " + tempPath); UiHelpers.LogError(deleteException); }
                 }
             }
 
