@@ -663,15 +663,15 @@ namespace telteZo.Modules.AIWizard
                             while (!reader.EndOfStream)
                             {
                                 cancellationToken.ThrowIfCancellationRequested();
-                                string str= await reader.ReadLineAsync();
+                                string line= await reader.ReadLineAsync();
 
-                                if (!string.IsNullOrWhiteSpace(str) && str.StartsWith("data:"))
+                                if (!string.IsNullOrWhiteSpace(line) && line.StartsWith("data:"))
                                 {
                                     // Drops the first six characters, which assumes exactly one
                                     // space after "data:".
-                                    string str2 = str.Substring(6);
+                                    string eventData = line.Substring(6);
                                     // The [DONE] sentinel ends reading before the stream closes.
-                                    if (str2.Trim() == "[DONE]")
+                                    if (eventData.Trim() == "[DONE]")
                                     {
                                         break;
                                     }
@@ -681,7 +681,7 @@ namespace telteZo.Modules.AIWizard
                                     // choices were read without error.
                                     try
                                     {
-                                        dynamic json = SimpleJson.SimpleJson.DeserializeObject(str2);
+                                        dynamic json = SimpleJson.SimpleJson.DeserializeObject(eventData);
                                         dynamic choices = json["choices"];
                                         // Fragments of every choice go into the same builder, so
                                         // the method always returns one string, whatever
@@ -690,13 +690,13 @@ namespace telteZo.Modules.AIWizard
                                         {
                                             // Role-only and finish events carry no content, so
                                             // they give null here and are skipped.
-                                            string str3 = (string)choice["delta"]?["content"]?.ToString();
-                                            if (!string.IsNullOrEmpty(str3))
+                                            string fragment = (string)choice["delta"]?["content"]?.ToString();
+                                            if (!string.IsNullOrEmpty(fragment))
                                             {
                                                 // Each non-empty fragment is raised before it is
                                                 // appended, in arrival order.
-                                                RaiseTokenReceived(str3);
-                                                completeResponse.Append(str3);
+                                                RaiseTokenReceived(fragment);
+                                                completeResponse.Append(fragment);
                                             }
                                         }
                                         lastJson = json;
