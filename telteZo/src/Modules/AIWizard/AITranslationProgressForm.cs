@@ -518,7 +518,7 @@ namespace telteZo.Modules.AIWizard
                     if (hwnd != IntPtr.Zero)
                     {
                         Screen screen = Screen.FromHandle(hwnd);
-                        IntPtr hwnd2 = (IntPtr)translationPresentationOpened.Application.HWND;
+                        IntPtr copyHwnd = (IntPtr)translationPresentationOpened.Application.HWND;
 
                         int screenWidth = screen.WorkingArea.Width;
                         int screenHeight = screen.WorkingArea.Height;
@@ -527,7 +527,7 @@ namespace telteZo.Modules.AIWizard
                         // working area. Example: width 1920 gives two windows 960 wide, at x = 0
                         // and x = 960.
                         MoveWindow(hwnd, 0, 0, screenWidth / 2, screenHeight, true);
-                        MoveWindow(hwnd2, (screenWidth / 2), 0, screenWidth / 2, screenHeight, true);
+                        MoveWindow(copyHwnd, (screenWidth / 2), 0, screenWidth / 2, screenHeight, true);
                     }
                 }
                 // Set before Close so that FormClosing does not warn about unsaved results.

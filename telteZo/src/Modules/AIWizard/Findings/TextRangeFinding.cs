@@ -80,17 +80,17 @@ namespace telteZo.Modules.AIWizard.Findings
             }
             else if (textrangeLength == 0)
             {
-                PPT.TextFrame2 tf2 = null;
-                TextRange2 tr2 = null;
+                PPT.TextFrame2 parentFrame = null;
+                TextRange2 frameRange = null;
                 try
                 {
-                    tf2 = TextRange.TextRange.Parent;
-                    tr2 = tf2.TextRange;
-                    if (TextRange.TextRange.Start <= tr2.Length)
+                    parentFrame = TextRange.TextRange.Parent;
+                    frameRange = parentFrame.TextRange;
+                    if (TextRange.TextRange.Start <= frameRange.Length)
                     {
                         // Uses the one character at the empty range's start only to get its height
                         // and left edge; the width is then forced to 0.
-                        var mtr = new Model.OfficeTextRange(tr2.Characters[TextRange.TextRange.Start, 1], TextRange.IsTitle, TextRange.TableOffset);
+                        var mtr = new Model.OfficeTextRange(frameRange.Characters[TextRange.TextRange.Start, 1], TextRange.IsTitle, TextRange.TableOffset);
                         highlight.Update(mtr.BoundLeft, mtr.BoundTop, 0, mtr.BoundHeight);
                         mtr.Dispose();
                         return;
@@ -103,18 +103,18 @@ namespace telteZo.Modules.AIWizard.Findings
                         object parent = null;
                         try
                         {
-                            parent = tf2.Parent;
+                            parent = parentFrame.Parent;
                             // The parent can be a Shape or a ShapeRange; for a range, the first
                             // shape is framed.
                             if (parent is PPT.Shape)
                             {
-                                shp = (PPT.Shape)tf2.Parent;
+                                shp = (PPT.Shape)parentFrame.Parent;
                                 highlight.Update(shp);
                                 return;
                             }
                             else if (parent is PPT.ShapeRange)
                             {
-                                shpRa = (PPT.ShapeRange)tf2.Parent;
+                                shpRa = (PPT.ShapeRange)parentFrame.Parent;
                                 shp = shpRa[1];
                                 highlight.Update(shp);
                                 return;
@@ -137,8 +137,8 @@ namespace telteZo.Modules.AIWizard.Findings
                 }
                 finally
                 {
-                    if (tr2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(tr2);
-                    if (tf2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(tf2);
+                    if (frameRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(frameRange);
+                    if (parentFrame != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(parentFrame);
                 }
             }
             // Reached only for an unreadable range; every other path returns earlier.
