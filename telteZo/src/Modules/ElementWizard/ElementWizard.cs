@@ -438,22 +438,22 @@ namespace telteZo.Modules.ElementWizard
 
                             if (FileHelpers.ParseBool(xNewMenu.GetAttribute("remove"), false))
                             {
-                                var xOldMenu2 = (XmlElement) xDoc.SelectSingleNode($"//menu[@id='{xNewMenu.GetAttribute("id")}' and not(@inject='0')]");
+                                var xMenuToRemove = (XmlElement) xDoc.SelectSingleNode($"//menu[@id='{xNewMenu.GetAttribute("id")}' and not(@inject='0')]");
 
-                                if (xOldMenu2 != null)
+                                if (xMenuToRemove != null)
                                 {
-                                    xOldMenu2.ParentNode.RemoveChild(xOldMenu2);
+                                    xMenuToRemove.ParentNode.RemoveChild(xMenuToRemove);
                                     continue;
                                 }
                             }
 
                             if (FileHelpers.ParseBool(xNewMenu.GetAttribute("merge"), false))
                             {
-                                var xMenu2 = (XmlElement) xDoc.SelectSingleNode($"//menu[@id='{xNewMenu.GetAttribute("id")}' and not(@inject='0')]");
+                                var xTargetMenu = (XmlElement) xDoc.SelectSingleNode($"//menu[@id='{xNewMenu.GetAttribute("id")}' and not(@inject='0')]");
 
-                                if (xMenu2 != null)
+                                if (xTargetMenu != null)
                                 {
-                                    var xItems = xMenu2.SelectNodes("./item");
+                                    var xItems = xTargetMenu.SelectNodes("./item");
 
                                     foreach (XmlElement xNewItem in xNewMenu.SelectNodes("./item[@file]"))
                                     {
@@ -472,11 +472,11 @@ namespace telteZo.Modules.ElementWizard
 
                                         if (index == 1)
                                         {
-                                            xMenu2.InsertBefore(xNewItem, xItems[index - 1]);
+                                            xTargetMenu.InsertBefore(xNewItem, xItems[index - 1]);
                                         }
                                         else
                                         {
-                                            xMenu2.InsertAfter(xNewItem, xItems[index - 2]);
+                                            xTargetMenu.InsertAfter(xNewItem, xItems[index - 2]);
                                         }
                                     }
                                 }
