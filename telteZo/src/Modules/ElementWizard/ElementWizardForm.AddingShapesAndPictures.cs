@@ -127,11 +127,11 @@ namespace telteZo.Modules.ElementWizard
       if (itemType == ItemType.ElementWizard && this.sync > 0)
       {
         string sourceRemotePath = telteZo.Sync.SyncManager.CombinePath(this.style.Folder, "ElementWizard", Path.GetFileName(sourceFileName));
-        string sourceRemotePath2 = telteZo.Sync.SyncManager.CombinePath(this.style.Folder, "ElementWizard", "Thumbs", Path.GetFileName(sourcePath));
+        string thumbRemotePath = telteZo.Sync.SyncManager.CombinePath(this.style.Folder, "ElementWizard", "Thumbs", Path.GetFileName(sourcePath));
         try
         {
           this.syncClient.UploadFile(sourceFileName, sourceRemotePath, false, false, TimestampSync.Local);
-          this.syncClient.UploadFile(sourcePath, sourceRemotePath2, false, false, TimestampSync.Local);
+          this.syncClient.UploadFile(sourcePath, thumbRemotePath, false, false, TimestampSync.Local);
         }
         catch (Exception ex)
         {
@@ -212,11 +212,11 @@ namespace telteZo.Modules.ElementWizard
           destDirName,
           Alphaleonis.Win32.Filesystem.Path.GetFileName(sourceFileName)
         }), true);
-        string destDirName2 = itemType == ItemType.ElementWizard ? ElementWizard.ElementWizardThumbsPath(this.style, false, false) : ElementWizard.MyElementsPath;
-        Alphaleonis.Win32.Filesystem.Directory.CreateDirectory(destDirName2);
+        string thumbDestDirName = itemType == ItemType.ElementWizard ? ElementWizard.ElementWizardThumbsPath(this.style, false, false) : ElementWizard.MyElementsPath;
+        Alphaleonis.Win32.Filesystem.Directory.CreateDirectory(thumbDestDirName);
         Alphaleonis.Win32.Filesystem.File.Copy(sourcePath, Alphaleonis.Win32.Filesystem.Path.Combine(new string[2]
         {
-          destDirName2,
+          thumbDestDirName,
           Alphaleonis.Win32.Filesystem.Path.GetFileName(sourcePath)
         }), true);
       }
@@ -311,8 +311,8 @@ namespace telteZo.Modules.ElementWizard
         if (galleryItem.Tag is XmlElement tag)
         {
           List<PasteMode> itemPasteModes = new List<PasteMode>();
-          string attribute = tag.GetAttribute("pasteMode");
-          if (string.IsNullOrWhiteSpace(attribute))
+          string pasteModeText = tag.GetAttribute("pasteMode");
+          if (string.IsNullOrWhiteSpace(pasteModeText))
           {
             // An item with no pasteMode attribute can be both inserted as a slide and pasted as an
             // element.
@@ -324,7 +324,7 @@ namespace telteZo.Modules.ElementWizard
             // The attribute may hold several modes joined by '|', for example
             // "InsertSlide|ReplaceInMaster"; names that do not parse are skipped, and Both expands
             // into InsertSlide and PasteElement.
-            foreach (string s in attribute.Split('|'))
+            foreach (string s in pasteModeText.Split('|'))
             {
               PasteMode result;
               if (Enum.TryParse<PasteMode>(s, out result))
