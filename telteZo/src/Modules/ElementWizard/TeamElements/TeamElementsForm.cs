@@ -493,10 +493,10 @@ namespace telteZo.Modules.ElementWizard.TeamElements
 			string fullPath = TeamElementsProviderType == "SharePoint" ? TeamElementsLocation : Path.GetFullPath(Environment.ExpandEnvironmentVariables(TeamElementsLocation));
 			foreach (TeamElementsLocation l in otherTeamElementsLocations)
 			{
-				string fullPath2 = (l.Provider.GetType() == typeof(SharePointProvider)) ? l.Provider.Location : Path.GetFullPath(Environment.ExpandEnvironmentVariables(l.Provider.Location));
+				string otherFullPath = (l.Provider.GetType() == typeof(SharePointProvider)) ? l.Provider.Location : Path.GetFullPath(Environment.ExpandEnvironmentVariables(l.Provider.Location));
 				// ValidatePath returning false means the two locations clash, for example one lies
 				// inside the other. The first clash stops the save.
-				if (!Provider.ValidatePath(fullPath, fullPath2))
+				if (!Provider.ValidatePath(fullPath, otherFullPath))
 				{
 					UiHelpers.ShowWarning(string.Format(resources.GetString("LocationConflict_Warning"), TeamElementsName, l.Name), FormLocation.NearCursor);
 					return;

@@ -444,9 +444,9 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                 Provider.Client.CheckConnection(false);
 
                 // Update thumb
-                XmlElement xItem2 = (XmlElement)xItem.Clone();
-                xItem2.SetAttribute("name", name);
-                UpdateThumbXml(xItem, xItem2.OuterXml);
+                XmlElement xRenamedItem = (XmlElement)xItem.Clone();
+                xRenamedItem.SetAttribute("name", name);
+                UpdateThumbXml(xItem, xRenamedItem.OuterXml);
 
                 // Change name in TeamElements.xml
                 string oldName = xItem.GetAttribute("name");
@@ -468,9 +468,9 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                 Provider.Client.CheckConnection(false);
 
                 // Update thumb
-                XmlElement xItem2 = (XmlElement)xItem.Clone();
-                xItem2.SetAttribute("tags", tags);
-                UpdateThumbXml(xItem, xItem2.OuterXml);
+                XmlElement xTaggedItem = (XmlElement)xItem.Clone();
+                xTaggedItem.SetAttribute("tags", tags);
+                UpdateThumbXml(xItem, xTaggedItem.OuterXml);
 
                 // Update tags for item in TeamElements.xml
                 string oldTags = xItem.GetAttribute("tags");
@@ -556,18 +556,18 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                     string localDestinationPath = Path.Combine(TeamElementsPath, destinationPathThumb);
                     talraNex.Client.CheckLocalFolderExists(Path.GetDirectoryName(localDestinationPath));
                     talraNex.Client.CheckLocalFileNotExists(localDestinationPath);
-                    string localPath2 = Path.Combine(TeamElementsPath, path);
-                    talraNex.Client.CheckLocalFileExists(localPath2);
-                    string localDestinationPath2 = Path.Combine(TeamElementsPath, destinationPath);
-                    talraNex.Client.CheckLocalFileNotExists(localDestinationPath2);
+                    string localFilePath = Path.Combine(TeamElementsPath, path);
+                    talraNex.Client.CheckLocalFileExists(localFilePath);
+                    string localDestinationFilePath = Path.Combine(TeamElementsPath, destinationPath);
+                    talraNex.Client.CheckLocalFileNotExists(localDestinationFilePath);
 
                     // Move local thumb
                     File.Move(localPath, localDestinationPath);
                     Log("Local thumb " + localPath + " moved to " + localDestinationPath + ".");
 
                     // Move local file
-                    File.Move(localPath2, localDestinationPath2);
-                    Log("Local file " + localPath2 + " moved to " + localDestinationPath2 + ".");
+                    File.Move(localFilePath, localDestinationFilePath);
+                    Log("Local file " + localFilePath + " moved to " + localDestinationFilePath + ".");
                 }
             }
         }
@@ -590,17 +590,17 @@ namespace telteZo.Modules.ElementWizard.TeamElements
             string tag = xItem.GetAttribute("name") + "¦" + xItem.GetAttribute("file");
             for (int i = 0; i < xItems.Count; i++)
             {
-                XmlElement xItem2 = (XmlElement)xItems[i];
-                string tag2 = xItem2.GetAttribute("name") + "¦" + xItem2.GetAttribute("file");
-                if (String.Compare(tag, tag2, StringComparison.OrdinalIgnoreCase) < 0)
+                XmlElement xExistingItem = (XmlElement)xItems[i];
+                string existingTag = xExistingItem.GetAttribute("name") + "¦" + xExistingItem.GetAttribute("file");
+                if (String.Compare(tag, existingTag, StringComparison.OrdinalIgnoreCase) < 0)
                 {
-                    xMenu.InsertBefore(xItem, xItem2);
+                    xMenu.InsertBefore(xItem, xExistingItem);
                     return;
                 }
                 // Reached only when no existing item sorts after the new one, so it goes last.
                 if (i == xItems.Count - 1)
                 {
-                    xMenu.InsertAfter(xItem, xItem2);
+                    xMenu.InsertAfter(xItem, xExistingItem);
                 }
             }
         }
@@ -763,14 +763,14 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                     // elsewhere.
                     foreach (string f in foldersToBeCreated)
                     {
-                        string path2 = Path.Combine(TeamElementsPath, f);
-                        if (!IsInTeamElementsPath(path2))
+                        string localPath = Path.Combine(TeamElementsPath, f);
+                        if (!IsInTeamElementsPath(localPath))
                         {
                             Log("Remote folder " + f + " is outside of " + TeamElementsPath + " and is skipped.");
                             continue;
                         }
-                        Directory.CreateDirectory(path2);
-                        Log("Local folder " + path2 + " created.");
+                        Directory.CreateDirectory(localPath);
+                        Log("Local folder " + localPath + " created.");
                     }
                     foreach (string f in filesToBeUpdated)
                     {
@@ -780,14 +780,14 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                             {
                                 SuspendHelpers.AutoSuspend(10000);
                             }
-                            string path2 = Path.Combine(TeamElementsPath, f);
-                            if (!IsInTeamElementsPath(path2))
+                            string localPath = Path.Combine(TeamElementsPath, f);
+                            if (!IsInTeamElementsPath(localPath))
                             {
                                 Log("Remote file " + f + " is outside of " + TeamElementsPath + " and is skipped.");
                                 continue;
                             }
-                            Provider.Client.DownloadFile(f, path2, createFolder: true, keepTimestamp: true);
-                            Log("Remote file " + f + " downloaded to " + path2 + ".");
+                            Provider.Client.DownloadFile(f, localPath, createFolder: true, keepTimestamp: true);
+                            Log("Remote file " + f + " downloaded to " + localPath + ".");
                         }
                         catch (talraNex.Exceptions.FileNotFoundException)
                         {
@@ -798,18 +798,18 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                     // Files go before folders so each file still has its folder when deleted.
                     foreach (string f in filesToBeDeleted)
                     {
-                        string path2 = Path.Combine(TeamElementsPath, f);
-                        File.Delete(path2);
-                        Log("Local file " + path2 + " deleted.");
+                        string localPath = Path.Combine(TeamElementsPath, f);
+                        File.Delete(localPath);
+                        Log("Local file " + localPath + " deleted.");
                     }
                     // Descending order visits deeper folders before their parents, e.g. "A\B"
                     // before "A"; deleting a parent first would leave the child path gone when its
                     // turn came.
                     foreach (string folder in foldersToBeDeleted.OrderByDescending(f => f))
                     {
-                        string path2 = Path.Combine(TeamElementsPath, folder);
-                        Directory.Delete(path2, true, true);
-                        Log("Local folder " + path2 + " deleted.");
+                        string localPath = Path.Combine(TeamElementsPath, folder);
+                        Directory.Delete(localPath, true, true);
+                        Log("Local folder " + localPath + " deleted.");
                     }
 
                     RebuildTeamElementsXML();
@@ -881,10 +881,10 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                                     xml = Regex.Replace(xml, "&#x[0-1]?[0-f];", " ", RegexOptions.IgnoreCase);
                                     XmlDocumentFragment docFrag = xMenu.OwnerDocument.CreateDocumentFragment();
                                     docFrag.InnerXml = xml;
-                                    XmlElement xItem2 = docFrag.FirstChild as XmlElement;
-                                    if (xItem2 != null)
+                                    XmlElement xThumbItem = docFrag.FirstChild as XmlElement;
+                                    if (xThumbItem != null)
                                     {
-                                        string filenameFromXml = Path.Combine(Path.GetDirectoryName(file), xItem2.GetAttribute("file"));
+                                        string filenameFromXml = Path.Combine(Path.GetDirectoryName(file), xThumbItem.GetAttribute("file"));
                                         if (File.Exists(filenameFromXml))
                                         {
                                             if (Provider.IsFileAvailable(filenameFromXml))
@@ -893,13 +893,13 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                                                 // SortedDictionary orders items by name, with the
                                                 // file name separating equal names; a duplicate key
                                                 // makes Add throw.
-                                                sortedXItems.Add(xItem2.GetAttribute("name") + "Ξ" + xItem2.GetAttribute("file"), xItem2);
+                                                sortedXItems.Add(xThumbItem.GetAttribute("name") + "Ξ" + xThumbItem.GetAttribute("file"), xThumbItem);
                                             }
                                             else
                                             {
                                                 // A placeholder keyed with an empty name sorts
                                                 // before named items.
-                                                sortedXItems.Add("Ξ" + xItem2.GetAttribute("file"), xItem);
+                                                sortedXItems.Add("Ξ" + xThumbItem.GetAttribute("file"), xItem);
                                             }
                                         }
                                     }
@@ -928,10 +928,10 @@ namespace telteZo.Modules.ElementWizard.TeamElements
                 // Hidden directories are left out of the menu tree.
                 if (!di.Attributes.HasFlag(FileAttributes.Hidden))
                 {
-                    XmlElement xMenu2 = xMenu.OwnerDocument.CreateElement("menu");
-                    xMenu2.SetAttribute("name", di.Name);
-                    AddTeamElementsFolder(d, xMenu2);
-                    xMenu.AppendChild(xMenu2);
+                    XmlElement xSubMenu = xMenu.OwnerDocument.CreateElement("menu");
+                    xSubMenu.SetAttribute("name", di.Name);
+                    AddTeamElementsFolder(d, xSubMenu);
+                    xMenu.AppendChild(xSubMenu);
                 }
             }
         }
