@@ -11,9 +11,9 @@ namespace telteZo.Helpers
         public static List<TextProperty> ParseText(string html)
         {
             List<TextProperty> textPropertyList = new List<TextProperty>();
-            bool flag1 = false;
-            bool flag2 = false;
-            bool flag3 = false;
+            bool bold = false;
+            bool italic = false;
+            bool underline = false;
             BulletType bulletType = BulletType.None;
             bool superscript = false;
             bool subscript = false;
@@ -26,34 +26,34 @@ namespace telteZo.Helpers
                 {
                     // If a '<' has no closing '>', parsing stops here and the rest of the text is
                     // dropped.
-                    int num = html.IndexOf('>', index + 1);
-                    if (num != -1)
+                    int tagEndIndex = html.IndexOf('>', index + 1);
+                    if (tagEndIndex != -1)
                     {
-                        string str = html.Substring(index, num - index + 1);
+                        string tag = html.Substring(index, tagEndIndex - index + 1);
                         // Tags are matched exactly and case-sensitively; anything else, such as
                         // "<B>" or "<b class=x>", is skipped without changing state or emitting
                         // text.
-                        switch (str)
+                        switch (tag)
                         {
                             case "<b>":
                                 // Formatting flags are plain booleans, so nested tags of the same
                                 // kind do not stack: the first closing tag turns the style off.
-                                flag1 = true;
+                                bold = true;
                                 break;
                             case "</b>":
-                                flag1 = false;
+                                bold = false;
                                 break;
                             case "<i>":
-                                flag2 = true;
+                                italic = true;
                                 break;
                             case "</i>":
-                                flag2 = false;
+                                italic = false;
                                 break;
                             case "<u>":
-                                flag3 = true;
+                                underline = true;
                                 break;
                             case "</u>":
-                                flag3 = false;
+                                underline = false;
                                 break;
                             case "<sup>":
                                 superscript = true;
@@ -88,21 +88,21 @@ namespace telteZo.Helpers
                         }
                         // Moves the index to the '>' so the loop increment resumes just after the
                         // tag.
-                        index += str.Length - 1;
+                        index += tag.Length - 1;
                     }
                     else
                         break;
                 }
                 else
                 {
-                    int num = html.IndexOf('<', index + 1);
+                    int nextTagIndex = html.IndexOf('<', index + 1);
                     // A text run goes up to the next '<' or to the end of the string, and is
                     // tagged with whatever formatting is active at its start.
-                    string str = num > -1 ? html.Substring(index, num - index) : html.Substring(index);
-                    textPropertyList.Add(new TextProperty(HttpUtility.HtmlDecode(str), flag1, flag2, flag3, bulletType, superscript, subscript, block));
+                    string run = nextTagIndex > -1 ? html.Substring(index, nextTagIndex - index) : html.Substring(index);
+                    textPropertyList.Add(new TextProperty(HttpUtility.HtmlDecode(run), bold, italic, underline, bulletType, superscript, subscript, block));
                     // For "ab<b>" the run is "ab" (length 2), so the index advances by 1 and the
                     // loop increment lands on '<'.
-                    index += str.Length - 1;
+                    index += run.Length - 1;
                 }
             }
             return textPropertyList;
