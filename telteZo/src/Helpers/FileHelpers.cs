@@ -412,8 +412,8 @@ namespace telteZo.Helpers
             // Picks the 1024 power, e.g. 1536 gives i = 1 and "1.5 KB". Math.Abs throws for
             // long.MinValue.
             int i = Convert.ToInt32(Math.Floor(Math.Log(Math.Abs(bytes), 1024)));
-            double num = Math.Round(Math.Abs(bytes) / Math.Pow(1024, i), 1);
-            return (Math.Sign(bytes) * num).ToString() + " " + Suffix[i];
+            double scaledSize = Math.Round(Math.Abs(bytes) / Math.Pow(1024, i), 1);
+            return (Math.Sign(bytes) * scaledSize).ToString() + " " + Suffix[i];
         }
     }
 }
