@@ -217,10 +217,10 @@ namespace telteZo.Modules.GridSorter
                                 slideTags.Add(TAG_HIDDEN_BACKUP, tran.Hidden == MsoTriState.msoTrue ? "1" : "0");
 
                             // hidden for all but the detail slides
-                            MsoTriState flag = isDetailSlide ? MsoTriState.msoFalse : MsoTriState.msoTrue;
+                            MsoTriState hidden = isDetailSlide ? MsoTriState.msoFalse : MsoTriState.msoTrue;
 
-                            if (tran.Hidden != flag)
-                                tran.Hidden = flag;
+                            if (tran.Hidden != hidden)
+                                tran.Hidden = hidden;
                         }
                         else
                         {
@@ -229,10 +229,10 @@ namespace telteZo.Modules.GridSorter
                             if (!string.IsNullOrWhiteSpace(hiddenBakup))
                             {
                                 // restore original setting
-                                MsoTriState flag = FileHelpers.ParseBool(hiddenBakup, false) ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+                                MsoTriState originalHidden = FileHelpers.ParseBool(hiddenBakup, false) ? MsoTriState.msoTrue : MsoTriState.msoFalse;
 
-                                if (tran.Hidden != flag)
-                                    tran.Hidden = flag;
+                                if (tran.Hidden != originalHidden)
+                                    tran.Hidden = originalHidden;
 
                                 // backup is no longer needed
                                 slideTags.Delete(TAG_HIDDEN_BACKUP);
