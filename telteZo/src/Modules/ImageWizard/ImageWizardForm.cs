@@ -159,7 +159,7 @@ namespace telteZo.Modules.ImageWizard
             {
                 if (e.State == CoreWebView2DownloadState.Completed && Path.GetExtension(e.ResultFilePath).ToLowerInvariant() == ".zip")
                 {
-                    bool flag = false;
+                    bool imageAdded = false;
                     try
                     {
                         // Every zip is saved under a GUID name ending in ".zip", so cutting off
@@ -182,7 +182,7 @@ namespace telteZo.Modules.ImageWizard
                                 downloadsPanel.Controls.Add(wdnew);
                                 downloadsPanel.Controls.SetChildIndex(wdnew, pos);
                                 pos++;
-                                flag = true;
+                                imageAdded = true;
                             }
                         }
                     }
@@ -193,7 +193,7 @@ namespace telteZo.Modules.ImageWizard
                     }
                     // This is also reached after a failed unzip, so the user then sees both the
                     // error and the warning.
-                    if (!flag)
+                    if (!imageAdded)
                         UiHelpers.ShowWarning(resources.GetString("ZipNoImages"), FormLocation.NearCursor);
 
                     // The zip entry is removed whether the unzip succeeded or not, so only image
