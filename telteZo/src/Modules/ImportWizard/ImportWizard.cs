@@ -369,10 +369,10 @@ namespace telteZo.Modules.ImportWizard
                                     ClipboardHelpers.ClearClipboard();
                                     srcPptShpsRng.Copy();
                                     ClipboardHelpers.WaitForShapes();
-                                    object obj;
-                                    if (PowerPointHelpers.TryPaste(() => dstPptShps.Paste(), out obj))
+                                    object pastedObject;
+                                    if (PowerPointHelpers.TryPaste(() => dstPptShps.Paste(), out pastedObject))
                                     {
-                                        var paste = obj as PPt.ShapeRange;
+                                        var paste = pastedObject as PPt.ShapeRange;
                                         // Pumps messages so the pasted shapes are settled before
                                         // their text formats are read.
                                         Application.DoEvents();
