@@ -124,7 +124,7 @@ namespace telteZo.Modules.MagicResizer
 				selection = documentWindow.Selection;
 				selectionShapeRange = selection.HasChildShapeRange ? selection.ChildShapeRange : selection.ShapeRange;
 
-				foreach (Shape obj in selectionShapeRange)
+				foreach (Shape shape in selectionShapeRange)
 				{
 					try
 					{
@@ -136,25 +136,25 @@ namespace telteZo.Modules.MagicResizer
 						{
 							ratio = EditPercent.Value;
 						}
-						else if (RadioWidth.Checked && obj.Width > 0)
+						else if (RadioWidth.Checked && shape.Width > 0)
 						{
-							ratio = PowerPointHelpers.ToPoints(EditWidth.Value, (string)WidthUnit.EditValue) / (decimal)obj.Width;
+							ratio = PowerPointHelpers.ToPoints(EditWidth.Value, (string)WidthUnit.EditValue) / (decimal)shape.Width;
 						}
-						else if (RadioHeight.Checked && obj.Height > 0)
+						else if (RadioHeight.Checked && shape.Height > 0)
 						{
-							ratio = PowerPointHelpers.ToPoints(EditHeight.Value, (string)HeightUnit.EditValue) / (decimal)obj.Height;
+							ratio = PowerPointHelpers.ToPoints(EditHeight.Value, (string)HeightUnit.EditValue) / (decimal)shape.Height;
 						}
 						// 169056 points is the size ceiling checked here; any shape that would
 						// grow past it in width or height fails the whole batch before anything is
 						// changed. Shrinking is never rejected.
-						if (ratio > 1 && (obj.Width * (float)ratio > 169056 || obj.Height * (float)ratio > 169056))
+						if (ratio > 1 && (shape.Width * (float)ratio > 169056 || shape.Height * (float)ratio > 169056))
 						{
 							return false;
 						}
 					}
 					finally
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(obj);
+						System.Runtime.InteropServices.Marshal.ReleaseComObject(shape);
 					}
 				}
 				return true;
