@@ -2570,8 +2570,8 @@ namespace telteZo.Modules.Zoom
             List<Line2D> maxPer = new List<Line2D>();
 
             float pmax = 0;
-            int i0 = 0;
-            int j0 = 0;
+            int maxFirstIndex = 0;
+            int maxSecondIndex = 0;
             for (int i = 0; i < tangentLines.Count; i++)
             {
                 for (int j = 0; j < tangentLines.Count; j++)
@@ -2582,15 +2582,15 @@ namespace telteZo.Modules.Zoom
                         if (per > pmax)
                         {
                             pmax = per;
-                            i0 = i;
-                            j0 = j;
+                            maxFirstIndex = i;
+                            maxSecondIndex = j;
                         }
                     }
                 }
             }
 
-            maxPer.Add(tangentLines[i0]);
-            maxPer.Add(tangentLines[j0]);
+            maxPer.Add(tangentLines[maxFirstIndex]);
+            maxPer.Add(tangentLines[maxSecondIndex]);
 
             return maxPer;
         }
