@@ -1259,29 +1259,29 @@ namespace telteZo.Modules.AlignPosition
 					RotatedShape rotShp2 = new RotatedShape(shp2);
 					// The first shape's position is saved before it is overwritten, because the
 					// second shape needs the old value.
-					float temp = rotShp1.Left;
-					float tmp = rotShp1.Top;
+					float firstOldLeft = rotShp1.Left;
+					float firstOldTop = rotShp1.Top;
 
 					if(swapX)
 					{
 						if(hAlign==1)
 						{
 							rotShp1.Left = rotShp2.Left;
-							rotShp2.Left = temp;
+							rotShp2.Left = firstOldLeft;
 						}
 						else if(hAlign==2)
 						{
 							rotShp1.Left = rotShp2.Left + 0.5f * rotShp2.Width - 0.5f * rotShp1.Width;
 							// Centre mode swaps centres instead of left edges. For example, a 100
 							// wide shape at 0 and a 50 wide shape at 200 end up at 175 and 25.
-							rotShp2.Left = temp + 0.5f * rotShp1.Width - 0.5f * rotShp2.Width;
+							rotShp2.Left = firstOldLeft + 0.5f * rotShp1.Width - 0.5f * rotShp2.Width;
 						}
 						else if(hAlign==3)
 						{
 							// Right mode keeps right edges. Each shape takes the other's right
 							// edge minus its own width.
 							rotShp1.Left = rotShp2.Left + rotShp2.Width - rotShp1.Width;
-							rotShp2.Left = temp + rotShp1.Width - rotShp2.Width;
+							rotShp2.Left = firstOldLeft + rotShp1.Width - rotShp2.Width;
 						}
 					}
 					if(swapY)
@@ -1289,17 +1289,17 @@ namespace telteZo.Modules.AlignPosition
 						if(vAlign==1)
 						{
 							rotShp1.Top = rotShp2.Top;
-							rotShp2.Top = tmp;
+							rotShp2.Top = firstOldTop;
 						}
 						else if(vAlign==2)
 						{
 							rotShp1.Top = rotShp2.Top + 0.5f * rotShp2.Height - 0.5f * rotShp1.Height;
-							rotShp2.Top = tmp + 0.5f * rotShp1.Height - 0.5f * rotShp2.Height;
+							rotShp2.Top = firstOldTop + 0.5f * rotShp1.Height - 0.5f * rotShp2.Height;
 						}
 						else if(vAlign==3)
 						{
 							rotShp1.Top = rotShp2.Top + rotShp2.Height - rotShp1.Height;
-							rotShp2.Top = tmp + rotShp1.Height - rotShp2.Height;
+							rotShp2.Top = firstOldTop + rotShp1.Height - rotShp2.Height;
 						}
 					}
 					if(swapZ)
