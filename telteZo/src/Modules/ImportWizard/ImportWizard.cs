@@ -899,11 +899,11 @@ namespace telteZo.Modules.ImportWizard
         {
             if (scaling[1] < 1)
             {
-                float o = fnt.Size;
-                float n = (float)Math.Floor(o * scaling[1]);
-                if (Math.Abs(o - n) > 0.5)
+                float oldSize = fnt.Size;
+                float newSize = (float)Math.Floor(oldSize * scaling[1]);
+                if (Math.Abs(oldSize - newSize) > 0.5)
                 {
-                    fnt.Size = Math.Max(n, 1f);
+                    fnt.Size = Math.Max(newSize, 1f);
                 }
             }
         }
