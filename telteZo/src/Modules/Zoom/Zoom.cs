@@ -860,7 +860,7 @@ namespace telteZo.Modules.Zoom
                     Marshal.ReleaseComObject(sld);
 
 
-                    var str = "";
+                    var keptLinks = "";
                     if (lstBrokenZom.Count > 0)
                     {
                         for (var i = 0; i < lnks.Length; i++)
@@ -870,15 +870,15 @@ namespace telteZo.Modules.Zoom
                                 continue;
                             }
 
-                            str += lnks[i];
+                            keptLinks += lnks[i];
                             if (i < lnks.Length - 1)
                             {
-                                str += ";";
+                                keptLinks += ";";
                             }
                         }
 
                         tgs.Delete("rendavo_zoom_shape");
-                        tgs.Add("rendavo_zoom_shape", str);
+                        tgs.Add("rendavo_zoom_shape", keptLinks);
                         if (tgs["rendavo_zoom_shape"].Length == 0 && tgs["rendavo_zoom_shape_id"].Length > 0)
                         {
                             tgs.Delete("rendavo_zoom_shape_id");
