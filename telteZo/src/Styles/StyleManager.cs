@@ -525,14 +525,14 @@ namespace telteZo.Styles
                             Dictionary<string, bool> layouts = new Dictionary<string, bool>();
                             for (int n = 1; n <= lays.Count; n++)
                             {
-                                dynamic o = null;
+                                dynamic customLayout = null;
 
                                 try
                                 {
-                                    o = lays[n];
-                                    string lsName = o.Name;
+                                    customLayout = lays[n];
+                                    string lsName = customLayout.Name;
                                     if (!layouts.ContainsKey(lsName))
-                                        layouts.Add(lsName, o.Preserved == 0);
+                                        layouts.Add(lsName, customLayout.Preserved == 0);
                                 }
                                 catch (Exception ex1)
                                 {
@@ -540,8 +540,8 @@ namespace telteZo.Styles
                                 }
                                 finally
                                 {
-                                    if (o != null)
-                                        Marshal.ReleaseComObject(o);
+                                    if (customLayout != null)
+                                        Marshal.ReleaseComObject(customLayout);
                                 }
                             }
 
