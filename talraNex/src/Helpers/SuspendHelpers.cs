@@ -127,10 +127,10 @@ namespace talraNex.Helpers
 
         private static void DetectBasedOnTimestamp(string cause, RegistryKey key, List<AutoSuspendItem> items)
         {
-            object o;
+            object lastUsedTimeStop;
             // A LastUsedTimeStop of 0 is taken as in use now; the key is then searched recursively
             // through all subkeys.
-            if ((o = key.GetValue("LastUsedTimeStop")) is long value && value == 0)
+            if ((lastUsedTimeStop = key.GetValue("LastUsedTimeStop")) is long value && value == 0)
             {
                 // Packaged apps are named from the last key segment before '_', without
                 // "Microsoft."; non-packaged ones from the text after the last '#', without
