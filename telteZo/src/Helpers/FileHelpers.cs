@@ -78,11 +78,11 @@ namespace telteZo.Helpers
             string[] split = value.Split(';', ',', ' ', '/', '\t');
 
             List<float> result = new List<float>();
-            foreach (var str in split)
+            foreach (var piece in split)
             {
                 // float.MinValue marks a failed parse, so a real float.MinValue in the text is
                 // dropped as well.
-                float x = ParseFloat(str, float.MinValue);
+                float x = ParseFloat(piece, float.MinValue);
                 if (x != float.MinValue)
                     result.Add(x);
             }
