@@ -227,8 +227,8 @@ namespace telteZo.Modules.Presentation
                         if (xmlTemplates == null)
                         {
                             xmlTemplates = new SafeXmlDocument();
-                            XmlElement e1 = xmlTemplates.CreateElement("rendavo");
-                            xmlTemplates.AppendChild(e1);
+                            XmlElement rootElement = xmlTemplates.CreateElement("rendavo");
+                            xmlTemplates.AppendChild(rootElement);
                         }
 
                         XmlElement templates = (XmlElement)xmlTemplates.SelectSingleNode("/rendavo/templates");
