@@ -787,11 +787,11 @@ namespace telteZo.Modules.FormatWizard
                 ColorHelpers.SanitizeColorReplacement(qcwSearchColors, qcwReplaceColors);
                 foreach (XmlAttribute xAttribute in xPreset.SelectNodes("//@color|//@foreColor|//@backColor"))
                 {
-                    string val0 = xAttribute.Value;
-                    string[] vals = val0.Split(':');
+                    string attributeValue = xAttribute.Value;
+                    string[] vals = attributeValue.Split(':');
                     for (int i = 0; i < qcwSearchColors.Count && i < qcwReplaceColors.Count; i++)
                     {
-                        if (vals.Length == 1 && val0 == qcwSearchColors[i])
+                        if (vals.Length == 1 && attributeValue == qcwSearchColors[i])
                             xAttribute.Value = qcwReplaceColors[i].ToString();
                         else if (vals.Length == 2 && vals[0] == qcwSearchColors[i])
                             xAttribute.Value = qcwReplaceColors[i] + ":" + vals[1];
