@@ -233,9 +233,9 @@ namespace telteZo.Modules.Plugins
                 // duplicate wins.
                 if (xAttr.LocalName.StartsWith(startsWith, StringComparison.Ordinal))
                 {
-                    string[] tmp = xAttr.LocalName.Split('_');
-                    if (!dict.ContainsKey(tmp[1]))
-                        dict.Add(tmp[1], xAttr.Value);
+                    string[] nameParts = xAttr.LocalName.Split('_');
+                    if (!dict.ContainsKey(nameParts[1]))
+                        dict.Add(nameParts[1], xAttr.Value);
                 }
             }
 
