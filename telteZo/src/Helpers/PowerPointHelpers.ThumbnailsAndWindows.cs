@@ -177,15 +177,15 @@ namespace telteZo.Helpers
                             // A Bitmap built from a file keeps that file locked until disposed. It
                             // must be disposed before the next Export or the final Save writes to
                             // the same filename.
-                            using (Bitmap b2 = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(filename))))
+                            using (Bitmap exportedImage = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(filename))))
                             {
                                 //set resolution
-                                b2.SetResolution(b.HorizontalResolution, b.VerticalResolution);
+                                exportedImage.SetResolution(b.HorizontalResolution, b.VerticalResolution);
 
                                 g.DrawImage(
-                                    b2,
+                                    exportedImage,
                                     ThumbXCurrent,
-                                    Math.Max((ThumbHeightCurrent - b2.Height) / 2, 0)
+                                    Math.Max((ThumbHeightCurrent - exportedImage.Height) / 2, 0)
                                 );
                             }
 
@@ -317,7 +317,7 @@ namespace telteZo.Helpers
                             {
                                 g.FillRectangle(myBrush, new RectangleF(ThumbXCurrent, 0, ThumbWidth, ThumbHeight));
 
-                                using (Bitmap b2 = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(filename))))
+                                using (Bitmap exportedImage = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(filename))))
                                 {
                                     if (thumbMode == "1")
                                     {
@@ -326,38 +326,38 @@ namespace telteZo.Helpers
                                         // other colour centres it horizontally in its slot.
                                         if (backColor != Color.White)
                                         {
-                                            PosX = Math.Max((ThumbWidth - b2.Width) / 2, 0);
+                                            PosX = Math.Max((ThumbWidth - exportedImage.Width) / 2, 0);
                                         }
 
                                         //set resolution
-                                        b2.SetResolution(b.HorizontalResolution, b.VerticalResolution);
+                                        exportedImage.SetResolution(b.HorizontalResolution, b.VerticalResolution);
 
                                         g.DrawImage(
-                                            b2,
+                                            exportedImage,
                                             ThumbXCurrent + PosX,
-                                            Math.Max((ThumbHeight - b2.Height) / 2, 0)
+                                            Math.Max((ThumbHeight - exportedImage.Height) / 2, 0)
                                         );
                                     }
                                     else
                                     {
                                         //trim the exported image
-                                        using (Bitmap b0 = ImageHelpers.TrimBitmap(b2))
+                                        using (Bitmap trimmedImage = ImageHelpers.TrimBitmap(exportedImage))
                                         {
-                                            if (b0 != null)
+                                            if (trimmedImage != null)
                                             {
                                                 int PosX = 0;
                                                 if (backColor != Color.White)
                                                 {
-                                                    PosX = Math.Max((ThumbWidth - b0.Width) / 2, 0);
+                                                    PosX = Math.Max((ThumbWidth - trimmedImage.Width) / 2, 0);
                                                 }
 
                                                 //set resolution
-                                                b0.SetResolution(b.HorizontalResolution, b.VerticalResolution);
+                                                trimmedImage.SetResolution(b.HorizontalResolution, b.VerticalResolution);
 
                                                 g.DrawImage(
-                                                    b0,
+                                                    trimmedImage,
                                                     ThumbXCurrent + PosX,
-                                                    Math.Max((ThumbHeight - b0.Height) / 2, 0)
+                                                    Math.Max((ThumbHeight - trimmedImage.Height) / 2, 0)
                                                 );
                                             }
                                         }
