@@ -369,10 +369,10 @@ namespace telteZo.Modules.ImportWizard
                                     ClipboardHelpers.ClearClipboard();
                                     srcPptShpsRng.Copy();
                                     ClipboardHelpers.WaitForShapes();
-                                    object obj;
-                                    if (PowerPointHelpers.TryPaste(() => dstPptShps.Paste(), out obj))
+                                    object pastedObject;
+                                    if (PowerPointHelpers.TryPaste(() => dstPptShps.Paste(), out pastedObject))
                                     {
-                                        var paste = obj as PPt.ShapeRange;
+                                        var paste = pastedObject as PPt.ShapeRange;
                                         // Pumps messages so the pasted shapes are settled before
                                         // their text formats are read.
                                         Application.DoEvents();
@@ -899,11 +899,11 @@ namespace telteZo.Modules.ImportWizard
         {
             if (scaling[1] < 1)
             {
-                float o = fnt.Size;
-                float n = (float)Math.Floor(o * scaling[1]);
-                if (Math.Abs(o - n) > 0.5)
+                float oldSize = fnt.Size;
+                float newSize = (float)Math.Floor(oldSize * scaling[1]);
+                if (Math.Abs(oldSize - newSize) > 0.5)
                 {
-                    fnt.Size = Math.Max(n, 1f);
+                    fnt.Size = Math.Max(newSize, 1f);
                 }
             }
         }

@@ -860,7 +860,7 @@ namespace telteZo.Modules.Zoom
                     Marshal.ReleaseComObject(sld);
 
 
-                    var str = "";
+                    var keptLinks = "";
                     if (lstBrokenZom.Count > 0)
                     {
                         for (var i = 0; i < lnks.Length; i++)
@@ -870,15 +870,15 @@ namespace telteZo.Modules.Zoom
                                 continue;
                             }
 
-                            str += lnks[i];
+                            keptLinks += lnks[i];
                             if (i < lnks.Length - 1)
                             {
-                                str += ";";
+                                keptLinks += ";";
                             }
                         }
 
                         tgs.Delete("rendavo_zoom_shape");
-                        tgs.Add("rendavo_zoom_shape", str);
+                        tgs.Add("rendavo_zoom_shape", keptLinks);
                         if (tgs["rendavo_zoom_shape"].Length == 0 && tgs["rendavo_zoom_shape_id"].Length > 0)
                         {
                             tgs.Delete("rendavo_zoom_shape_id");
@@ -2570,8 +2570,8 @@ namespace telteZo.Modules.Zoom
             List<Line2D> maxPer = new List<Line2D>();
 
             float pmax = 0;
-            int i0 = 0;
-            int j0 = 0;
+            int maxFirstIndex = 0;
+            int maxSecondIndex = 0;
             for (int i = 0; i < tangentLines.Count; i++)
             {
                 for (int j = 0; j < tangentLines.Count; j++)
@@ -2582,15 +2582,15 @@ namespace telteZo.Modules.Zoom
                         if (per > pmax)
                         {
                             pmax = per;
-                            i0 = i;
-                            j0 = j;
+                            maxFirstIndex = i;
+                            maxSecondIndex = j;
                         }
                     }
                 }
             }
 
-            maxPer.Add(tangentLines[i0]);
-            maxPer.Add(tangentLines[j0]);
+            maxPer.Add(tangentLines[maxFirstIndex]);
+            maxPer.Add(tangentLines[maxSecondIndex]);
 
             return maxPer;
         }
