@@ -1,6 +1,0 @@
-namespace telteZo.Modules.ChartWizard
-{
-	public partial class ChartWizard : Module
-	{
-	}
-}

@@ -1,6 +1,0 @@
-namespace telteZo.Modules.ElementWizard
-{
-  public partial class ElementWizard : Module
-  {
-  }
-}

@@ -1,6 +1,0 @@
-namespace telteZo.Modules.WaterfallWizard
-{
-    public partial class Waterfall
-    {
-    }
-}
