@@ -44,7 +44,7 @@ namespace telteZo.Modules.ElementWizard
             Pane slidePane = null;
             Presentation windowPresentation = null;
             Microsoft.Office.Interop.PowerPoint.View view = null;
-            dynamic missing = null;
+            dynamic viewSlide = null;
             Selection selection = null;
             SlideRange slideRange = null;
             string tempPath = null;
@@ -158,16 +158,16 @@ namespace telteZo.Modules.ElementWizard
                 windowPresentation = window.Presentation;
 
                 view = window.View;
-                // Despite its name, this holds the slide shown in the view, which is a master
+                // This holds the slide shown in the view, which is a master
                 // instead of a Slide in master views. It is released in the finally block, so
                 // other code must not release it separately.
-                missing = view.Slide;
+                viewSlide = view.Slide;
 
                 if (mode == PasteMode.PasteOnSelectedSlides && targetPasteSlides.Count == 0)
                 {
                     // Without a slide selection, the slide shown in the view becomes the only
                     // target.
-                    targetPasteSlides.Add(missing);
+                    targetPasteSlides.Add(viewSlide);
                 }
 
                 int _count = 0;
@@ -444,7 +444,7 @@ namespace telteZo.Modules.ElementWizard
                                 {
                                     // A master-type view target forces the user-element path,
                                     // because new slides cannot be inserted there.
-                                    bool pasteAsMaster = !(missing is Slide); // missing references either slide master or a group of slide masters selected
+                                    bool pasteAsMaster = !(viewSlide is Slide); // viewSlide references either slide master or a group of slide masters selected
 
                                     if (pasteAsMaster)
                                     {
@@ -457,14 +457,14 @@ namespace telteZo.Modules.ElementWizard
 
                                     if (isUserElement)
                                     {
-                                        Shapes shapesOfSlide = ((dynamic) missing).Shapes;
+                                        Shapes shapesOfSlide = ((dynamic) viewSlide).Shapes;
                                         int shapeCount = shapesOfSlide.Count;
                                         Marshal.ReleaseComObject(shapesOfSlide);
 
-                                        TryPasteOnCurrentSlide(view, sourceSlide, missing, zOrder, ref insertAsNewSlide);
+                                        TryPasteOnCurrentSlide(view, sourceSlide, viewSlide, zOrder, ref insertAsNewSlide);
                                         if (insertAsNewSlide == false)
                                         {
-                                            targetSlideOrNew = missing;
+                                            targetSlideOrNew = viewSlide;
                                             lastShapeIndex = shapeCount;
                                         }
                                     }
@@ -476,9 +476,9 @@ namespace telteZo.Modules.ElementWizard
 
                                     if (pasteAsNewSlide)
                                     {
-                                        if (missing is Slide)
+                                        if (viewSlide is Slide)
                                         {
-                                            targetSlideOrNew = InsertAsNewSlide(xElement, window, slides, fullPath, sourceSlide, missing, style, isCommonUserElement | isTeamElement);
+                                            targetSlideOrNew = InsertAsNewSlide(xElement, window, slides, fullPath, sourceSlide, viewSlide, style, isCommonUserElement | isTeamElement);
                                         }
                                         else
                                         {
@@ -508,7 +508,7 @@ namespace telteZo.Modules.ElementWizard
 
                                     // The view's slide is released in the finally block, so only a
                                     // newly created slide is released here.
-                                    if (targetSlideOrNew != null && targetSlideOrNew != missing)
+                                    if (targetSlideOrNew != null && targetSlideOrNew != viewSlide)
                                     {
                                         Marshal.ReleaseComObject(targetSlideOrNew);
                                     }
@@ -544,7 +544,7 @@ namespace telteZo.Modules.ElementWizard
                 {
                     // The view's slide can also be in this list, and it is released once further
                     // down.
-                    if (targetPasteSlide != missing)
+                    if (targetPasteSlide != viewSlide)
                     {
                         Marshal.ReleaseComObject(targetPasteSlide);
                     }
@@ -565,9 +565,9 @@ namespace telteZo.Modules.ElementWizard
                     Marshal.ReleaseComObject(selection);
                 }
                 // Release order runs from child to parent, roughly the reverse of acquisition.
-                if (missing != null)
+                if (viewSlide != null)
                 {
-                    Marshal.ReleaseComObject(missing);
+                    Marshal.ReleaseComObject(viewSlide);
                 }
                 if (view != null)
                 {
