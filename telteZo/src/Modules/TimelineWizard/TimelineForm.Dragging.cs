@@ -28,7 +28,7 @@ namespace telteZo.Modules.TimelineWizard {
                 days = -days;
             }
 
-            var dynamicObject = draggedObject.Repeat > 0 ? true : false;
+            var isRepeating = draggedObject.Repeat > 0;
             switch (dragType) {
                 case DragType.Left:
                     if (Timeline.Settings.Rtl == false) {
@@ -80,7 +80,7 @@ namespace telteZo.Modules.TimelineWizard {
                     }
                     break;
                 case DragType.Move:
-                    if (dynamicObject) {
+                    if (isRepeating) {
                         // A repeated copy moves its series source, found by RepeatId. When draggedObject is
                         // the source itself, repeatObject is draggedObject, so Start is simply set twice
                         // from the same StartEnter.
@@ -103,7 +103,7 @@ namespace telteZo.Modules.TimelineWizard {
             // Repeating objects skip this range check. Any other object that would fall completely
             // outside the calendar bounds snaps back to its pre-drag dates. An object that still
             // touches a bound is kept.
-            if (!dynamicObject) {
+            if (!isRepeating) {
                 if (draggedObject.End < Timeline.Settings.Start || draggedObject.Start > Timeline.Settings.End) {
                     draggedObject.Start = oldStart;
                     if (!milestone) {
