@@ -283,11 +283,7 @@ namespace Tests.PresentationCommands
             saved.SaveAs(path);
             saved.Close();
             // The host's file dialog (Mono's own form) gets the file name and OK.
-            AddInHost.WhenFormOpens<Form>(dialog =>
-            {
-                dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                ((Button)dialog.AcceptButton).PerformClick();
-            }, dialog => dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            AddInHost.ChooseFile(path);
             host.Click("telteZo.Presentation.OpenPresentation-1");
             var pres = host.App.ActivePresentation;
             Assert.Equal(path, pres.FullName);

@@ -35,6 +35,9 @@ namespace Tests.Start
             openApp = App;
             ProgramFolder.Write("");
             Directory.CreateDirectory(ProgramFolder.Customization);
+            // Mono's file dialog falls back to the desktop folder when the folder it last used is gone, and then
+            // refuses every OK with a message while that folder is missing, as on a new machine.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory, Environment.SpecialFolderOption.DoNotVerify));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "Customization", "UI.xml"), Path.Combine(ProgramFolder.Customization, "UI.xml"), true);
             // The host's built-in commands, run by idMso; there is no main window.
             PowerPoint.BuiltInCommands.Register(App, null);
