@@ -417,6 +417,20 @@ namespace Tests.WaterfallWizard
         }
 
         [Fact]
+        public void TheValueAxisMenuOpensWhenTheAxisLacksMinorGridlines()
+        {
+            var shape = Build();
+            // the user deleted the value axis' minor gridlines in PowerPoint; the chart is selected again
+            telteZo.Modules.WaterfallWizard.WaterfallWizard.CloseOverlay();
+            Axis axis = shape.Chart.Axes(XlAxisType.xlValue);
+            axis.HasMinorGridlines = false;
+            shape.Select();
+            ClickChart(shape, axis.Left + axis.Width + 3, shape.Chart.ChartArea.Top + axis.Top + axis.Height / 2, MouseButtons.Right);
+            ClickSubmenu("AxisMenuMajorTickMark", "Cross", "axisContextMenu");
+            Assert.Equal(XlTickMark.xlTickMarkCross, axis.MajorTickMark);
+        }
+
+        [Fact]
         public void SelectingAWaterfallOpensItsOverlay()
         {
             var shape = Build();

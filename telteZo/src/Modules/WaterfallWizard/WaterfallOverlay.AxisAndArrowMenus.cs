@@ -455,12 +455,12 @@ namespace telteZo.Modules.WaterfallWizard {
 			// attribute names.
 			Gridlines gridlinesMayor = (Gridlines)FileHelpers.ParseInt(chartNode.GetAttribute(posInCategoryAxis? "gridlinesHorizontalMayor" : "gridlinesVerticalMayor"),0);
 			Gridlines gridlinesMinor = (Gridlines)FileHelpers.ParseInt(chartNode.GetAttribute(posInCategoryAxis? "gridlinesHorizontalMinor" : "gridlinesVerticalMinor"),0);
-			// Items are looked up in axisContextMenu by name, so CreateGridlinesItems must have
-			// added both items there first, or the cast result is null.
+			// Items are looked up in axisContextMenu by name. CreateGridlinesItems leaves out the
+			// item of a kind the axis had no gridlines of, so a missing item is skipped.
 			ToolStripMenuItem majorGl = (ToolStripMenuItem)axisContextMenu.Items["GridlinesMajor"];				
-			majorGl.CheckState = gridlinesMayor == Gridlines.No? CheckState.Unchecked : CheckState.Checked;
+			if (majorGl != null) majorGl.CheckState = gridlinesMayor == Gridlines.No? CheckState.Unchecked : CheckState.Checked;
 			ToolStripMenuItem minor = (ToolStripMenuItem)axisContextMenu.Items["GridlinesMinor"];				
-			minor.CheckState = gridlinesMinor == Gridlines.No? CheckState.Unchecked : CheckState.Checked;
+			if (minor != null) minor.CheckState = gridlinesMinor == Gridlines.No? CheckState.Unchecked : CheckState.Checked;
 		}
 		
 		private void AxisLabelsShow(AxisType axisType) { 
