@@ -431,6 +431,17 @@ namespace Tests.WaterfallWizard
         }
 
         [Fact]
+        public void TheValueAxisMenuShowsItsHiddenMajorGridlines()
+        {
+            var shape = Build();
+            Axis axis = shape.Chart.Axes(XlAxisType.xlValue);
+            ClickChart(shape, axis.Left + axis.Width + 3, shape.Chart.ChartArea.Top + axis.Top + axis.Height / 2, MouseButtons.Right);
+            ClickMenu("axisContextMenu", "GridlinesMajor");
+            Assert.Equal("1", WaterfallXml(shape).GetAttribute("gridlinesVerticalMayor"));
+            Assert.Equal(MsoTriState.msoTrue, axis.MajorGridlines.Format.Line.Visible);
+        }
+
+        [Fact]
         public void SelectingAWaterfallOpensItsOverlay()
         {
             var shape = Build();

@@ -48,14 +48,13 @@ namespace telteZo.Modules.WaterfallWizard
             string gridlinesAttributeName = posInCategoryAxis ? "gridlinesHorizontalMayor" : "gridlinesVerticalMayor";
             string gridlinesMinorAttributeName = posInCategoryAxis ? "gridlinesHorizontalMinor" : "gridlinesVerticalMinor";
             XmlElement xWaterfall = (XmlElement)Waterfall.XmlDocument.SelectSingleNode("/rendavo/waterfall");
-            // Both states are read before any change so each can be flipped. Zero means hidden;
-            // any nonzero value counts as shown.
-            Gridlines previousGridlinesStatus = (Gridlines)FileHelpers.ParseInt(xWaterfall.GetAttribute(gridlinesAttributeName));
-            Gridlines previousGridlinesMinorStatus = (Gridlines)FileHelpers.ParseInt(xWaterfall.GetAttribute(gridlinesMinorAttributeName));
+            // Both states are read before any change so each can be flipped. Zero, a missing or
+            // an unparsable value means hidden; any other value counts as shown.
+            Gridlines previousGridlinesStatus = (Gridlines)FileHelpers.ParseInt(xWaterfall.GetAttribute(gridlinesAttributeName), 0);
+            Gridlines previousGridlinesMinorStatus = (Gridlines)FileHelpers.ParseInt(xWaterfall.GetAttribute(gridlinesMinorAttributeName), 0);
             if (gridlinesVal == "Major")
             {
-                // This is a toggle: 0 becomes "1", and every other value, including an unparsable
-                // one, becomes "0".
+                // This is a toggle: hidden becomes "1", and every other value becomes "0".
                 xWaterfall.SetAttribute(gridlinesAttributeName, previousGridlinesStatus == 0 ? "1" : "0");
             }
             else if (gridlinesVal == "Minor")
@@ -66,8 +65,8 @@ namespace telteZo.Modules.WaterfallWizard
             // Saved before the current states are read back, so the chart below is updated from
             // the state that was just stored.
             Waterfall.Save();
-            Gridlines currentGridlinesStatus = (Gridlines)FileHelpers.ParseInt(xWaterfall.GetAttribute(gridlinesAttributeName));
-            Gridlines currentGridlinesMinorStatus = (Gridlines)FileHelpers.ParseInt(xWaterfall.GetAttribute(gridlinesMinorAttributeName));
+            Gridlines currentGridlinesStatus = (Gridlines)FileHelpers.ParseInt(xWaterfall.GetAttribute(gridlinesAttributeName), 0);
+            Gridlines currentGridlinesMinorStatus = (Gridlines)FileHelpers.ParseInt(xWaterfall.GetAttribute(gridlinesMinorAttributeName), 0);
 
             
             Axes powerPointAxes = null;
