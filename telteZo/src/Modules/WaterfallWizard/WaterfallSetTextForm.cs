@@ -375,12 +375,11 @@ namespace telteZo.Modules.WaterfallWizard
                   return CallNextHookEx(mouseHandle, nCode, wParam, lParam);
 
                 // A click outside the form commits the result: the text as HTML and the font size.
-                // Dispose then tears the form down directly. The FormClosing handler does not run
-                // on this path, so the hooks it unhooks stay installed.
+                // Close runs the FormClosing handler, which unhooks both hooks.
                 DialogResult = DialogResult.OK;
                 TextRes = TextEdit.GetHtml();
                 FontRes = Convert.ToSingle(FontEdit.EditValue);
-                Dispose();
+                Close();
                 // Returning a non-zero value eats the outside click, so the window under the
                 // cursor does not receive it.
                 return new IntPtr(1);
