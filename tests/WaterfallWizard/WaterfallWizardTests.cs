@@ -291,6 +291,36 @@ namespace Tests.WaterfallWizard
         }
 
         [Fact]
+        public void KeysReleasedInTheLabelsTextPopUpReachIt()
+        {
+            var shape = Build();
+            bool eaten = true;
+            ClickPoint(shape, 1, 1, MouseButtons.Right);
+            AddInHost.WhenFormOpens<WaterfallSetTextForm>(form =>
+            {
+                Win32.Win32Stub.KeyEvent(0x41, true);
+                eaten = Win32.Win32Stub.KeyEvent(0x41, false);
+                Win32.Win32Stub.KeyEvent(0x1B, true);
+                Win32.Win32Stub.KeyEvent(0x1B, false);
+            });
+            // the pop-up is owned by PowerPoint's main window, a real window here
+            int hwnd = host.App.HWND;
+            using (var window = new Form())
+            {
+                host.App.HWND = (int)window.Handle;
+                try
+                {
+                    ClickMenu("seriesContextMenu", "Labels_Set");
+                }
+                finally
+                {
+                    host.App.HWND = hwnd;
+                }
+            }
+            Assert.False(eaten);
+        }
+
+        [Fact]
         public void TotalLabelsShowEachColumnsSumAndAreDeletedAll()
         {
             var shape = Build();

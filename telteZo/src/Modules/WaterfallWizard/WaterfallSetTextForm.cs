@@ -401,8 +401,8 @@ namespace telteZo.Modules.WaterfallWizard
         return CallNextHookEx(mouseHandle, nCode, wParam, lParam);
       }
 
-      // Negative nCode values are not forwarded to CallNextHookEx.
-      return new IntPtr(1);
+      // Negative nCode values are not handled, only passed on.
+      return CallNextHookEx(mouseHandle, nCode, wParam, lParam);
     }
 
     private void HookKeyboard()
@@ -447,9 +447,8 @@ namespace telteZo.Modules.WaterfallWizard
       }
       else
       {
-        // Negative codes and key-up messages are neither passed on nor handled; returning 1 also
-        // swallows every key release.
-        return (IntPtr)1;
+        // Negative codes and key-up messages are not handled, only passed on.
+        return CallNextHookEx(keyboardHandle, nCode, wParam, lParam);
       }
     }
 
