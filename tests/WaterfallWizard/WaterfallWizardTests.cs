@@ -291,6 +291,36 @@ namespace Tests.WaterfallWizard
         }
 
         [Fact]
+        public void KeysReleasedInTheLabelsTextPopUpReachIt()
+        {
+            var shape = Build();
+            bool eaten = true;
+            ClickPoint(shape, 1, 1, MouseButtons.Right);
+            AddInHost.WhenFormOpens<WaterfallSetTextForm>(form =>
+            {
+                Win32.Win32Stub.KeyEvent(0x41, true);
+                eaten = Win32.Win32Stub.KeyEvent(0x41, false);
+                Win32.Win32Stub.KeyEvent(0x1B, true);
+                Win32.Win32Stub.KeyEvent(0x1B, false);
+            });
+            // the pop-up is owned by PowerPoint's main window, a real window here
+            int hwnd = host.App.HWND;
+            using (var window = new Form())
+            {
+                host.App.HWND = (int)window.Handle;
+                try
+                {
+                    ClickMenu("seriesContextMenu", "Labels_Set");
+                }
+                finally
+                {
+                    host.App.HWND = hwnd;
+                }
+            }
+            Assert.False(eaten);
+        }
+
+        [Fact]
         public void TotalLabelsShowEachColumnsSumAndAreDeletedAll()
         {
             var shape = Build();
@@ -414,6 +444,31 @@ namespace Tests.WaterfallWizard
             ClickChart(shape, shape.Chart.ChartArea.Left + axis.Left + axis.Width / 2, Overlay.Waterfall.GetAxisTop(), MouseButtons.Right);
             ClickSubmenu("AxisMenuMajorTickMark", "Cross", "axisContextMenu");
             Assert.Equal(XlTickMark.xlTickMarkCross, axis.MajorTickMark);
+        }
+
+        [Fact]
+        public void TheValueAxisMenuOpensWhenTheAxisLacksMinorGridlines()
+        {
+            var shape = Build();
+            // the user deleted the value axis' minor gridlines in PowerPoint; the chart is selected again
+            telteZo.Modules.WaterfallWizard.WaterfallWizard.CloseOverlay();
+            Axis axis = shape.Chart.Axes(XlAxisType.xlValue);
+            axis.HasMinorGridlines = false;
+            shape.Select();
+            ClickChart(shape, axis.Left + axis.Width + 3, shape.Chart.ChartArea.Top + axis.Top + axis.Height / 2, MouseButtons.Right);
+            ClickSubmenu("AxisMenuMajorTickMark", "Cross", "axisContextMenu");
+            Assert.Equal(XlTickMark.xlTickMarkCross, axis.MajorTickMark);
+        }
+
+        [Fact]
+        public void TheValueAxisMenuShowsItsHiddenMajorGridlines()
+        {
+            var shape = Build();
+            Axis axis = shape.Chart.Axes(XlAxisType.xlValue);
+            ClickChart(shape, axis.Left + axis.Width + 3, shape.Chart.ChartArea.Top + axis.Top + axis.Height / 2, MouseButtons.Right);
+            ClickMenu("axisContextMenu", "GridlinesMajor");
+            Assert.Equal("1", WaterfallXml(shape).GetAttribute("gridlinesVerticalMayor"));
+            Assert.Equal(MsoTriState.msoTrue, axis.MajorGridlines.Format.Line.Visible);
         }
 
         [Fact]
