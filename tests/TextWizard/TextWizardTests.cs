@@ -51,6 +51,31 @@ namespace Tests.TextWizard
         }
 
         [Fact]
+        public void ATypedSizeThatIsNoNumberIsLeftOutOfTheSnippet()
+        {
+            var pres = host.App.Presentations.Add();
+            var box = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]).Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50);
+            box.TextFrame.TextRange.Text = "Sized";
+            box.TextFrame.TextRange.Select();
+            AddInHost.WhenFormOpens<AddToMyTextsForm>(form =>
+            {
+                form.Controls.Find("NameEdit", true).OfType<TextEdit>().Single().Text = "S";
+                form.Controls.Find("GroupEdit", true).OfType<ComboBoxEdit>().Single().Text = "G";
+                form.Controls.Find("SaveFontSize", true).OfType<CheckEdit>().Single().Checked = true;
+                var size = form.Controls.Find("FontSize", true).OfType<ComboBoxEdit>().Single();
+                size.SelectedIndex = -1;
+                size.Text = "big";
+                form.Controls.Find("OkButton", true).OfType<SimpleButton>().Single().PerformClick();
+            });
+            host.Click("telteZo.TextWizard.AddToMyTexts-1");
+            var doc = new XmlDocument();
+            doc.Load(telteZo.Modules.TextWizard.TextWizard.MyTextsXmlPath);
+            var snippet = (XmlElement)doc.SelectSingleNode("/rendavo/set/snippet[last()]");
+            Assert.Equal("Sized", snippet.InnerText);
+            Assert.False(snippet.HasAttribute("fontSize"));
+        }
+
+        [Fact]
         public void MyTextsEntriesAreRenamedAndDeleted()
         {
             host.App.Presentations.Add();

@@ -198,12 +198,13 @@ namespace telteZo.Modules.TextWizard
 				xSnippet.SetAttribute("fontName", this.FontName.EditValue.ToString());
 			}
 
-			if (SaveFontSize.Checked)
+			if (SaveFontSize.Checked && float.TryParse(this.FontSize.EditValue?.ToString(), out float fontSize))
 			{
 				// The size is parsed in the current culture, matching how the combo items were
 				// formatted, and stored invariant so the file reads the same on any machine; for
-				// example, "10,5" under German settings is written as "10.5".
-				xSnippet.SetAttribute("fontSize", float.Parse(this.FontSize.EditValue.ToString()).ToString(CultureInfo.InvariantCulture));
+				// example, "10,5" under German settings is written as "10.5". A typed size that is
+				// no number is left out, as the manage dialog does.
+				xSnippet.SetAttribute("fontSize", fontSize.ToString(CultureInfo.InvariantCulture));
 			}
 
 			if (SaveFontDecoration.Checked)
