@@ -83,6 +83,26 @@ namespace Tests.FormatWizard
         }
 
         [Fact]
+        public void MyFormatsSavesWhenTheFileIsGoneAsTheDialogShows()
+        {
+            var path = telteZo.Modules.FormatWizard.FormatWizard.MyFormatsXmlPath;
+            NewSlide().Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 10, 20, 100, 50).Select();
+            using (var form = new AddToMyFormatsForm(telteZo.Modules.FormatWizard.FormatWizard.GetMyFormatsXmlDoc()))
+            {
+                File.Delete(path);
+                AddInHost.WhenFormOpens<AddToMyFormatsForm>(shown =>
+                {
+                    Only(shown, "WidthCheck");
+                    shown.Controls.Find("NameEdit", true).Single().Text = "Wide";
+                    shown.Controls.Find("OkButton", true).OfType<SimpleButton>().Single().PerformClick();
+                });
+                form.ShowDialog();
+            }
+            var position = telteZo.Modules.FormatWizard.FormatWizard.GetMyFormatsXmlDoc().SelectSingleNode("/rendavo/preset[@name='Wide']/position");
+            Assert.Equal("100", position.Attributes["width"].Value);
+        }
+
+        [Fact]
         public void ThePainterFormatsEachNextSelectionUntilEscape()
         {
             var slide = NewSlide();

@@ -52,7 +52,7 @@ namespace telteZo.Modules.FormatWizard
 
         /// <summary>
         /// Loaded again from FormatWizard.MyFormatsXmlPath when the dialog is shown, so it replaces
-        /// whatever document the constructor received.
+        /// whatever document the constructor received, unless that load fails.
         /// </summary>
         private SafeXmlDocument xMyFormats;
 
@@ -225,11 +225,12 @@ namespace telteZo.Modules.FormatWizard
             GroupEdit.Properties.Items.Add(resources.GetString("NoGroup"));
             GroupEdit.SelectedIndex = 0;
             // If the file is missing or cannot be read, the error is ignored. Only the "no group"
-            // entry is listed, and xMyFormats keeps the partly loaded or empty document.
+            // entry is listed, and xMyFormats keeps the document the constructor received.
             try
             {
-                xMyFormats = new SafeXmlDocument();
-                xMyFormats.Load(FormatWizard.MyFormatsXmlPath);
+                SafeXmlDocument xLoaded = new SafeXmlDocument();
+                xLoaded.Load(FormatWizard.MyFormatsXmlPath);
+                xMyFormats = xLoaded;
                 foreach (XmlElement xGroup in xMyFormats.SelectNodes("/rendavo/group"))
                 {
                     string name = xGroup.GetAttributeInCurrentCulture("name");
