@@ -167,8 +167,8 @@ namespace telteZo.Modules.TimelineWizard
         }
 
         /// <summary>
-        /// Global low-level mouse hook callback. A negative nCode must not be handled here, and
-        /// this branch returns 1 without calling CallNextHookEx.
+        /// Global low-level mouse hook callback. A negative nCode is not handled here, only passed
+        /// on to CallNextHookEx.
         /// </summary>
         private IntPtr MouseHookProc(int nCode, IntPtr wParam, IntPtr lParam)
         {
@@ -230,7 +230,7 @@ namespace telteZo.Modules.TimelineWizard
                 return CallNextHookEx(mouseHandle, nCode, wParam, lParam);
             }
             else
-                return new IntPtr(1);
+                return CallNextHookEx(mouseHandle, nCode, wParam, lParam);
         }
 
         protected override CreateParams CreateParams
