@@ -78,6 +78,45 @@ namespace Tests.Admin
             Assert.Equal(36f, shape.Top, 2);
         }
 
+        /// <summary>
+        /// The dimensions dialog of a selected shape with its X field (points) cleared and this copy
+        /// button clicked: the text of the error box that shows, or null.
+        /// </summary>
+        private string CopyWithClearedX(string button)
+        {
+            var pres = host.App.Presentations.Add();
+            var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[4]);
+            host.App.ActiveWindow.View.GotoSlide(1);
+            slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 72, 36, 144, 72).Select();
+            string error = null;
+            AddInHost.WhenFormOpens<telteZo.Modules.Admin.ShapeDimensionsForm>(form =>
+            {
+                // The user empties the field's text box.
+                Find<SpinEdit>(form, "XPt").Controls.OfType<TextBox>().Single().Text = "";
+                AddInHost.WhenFormOpens<Form>(box =>
+                {
+                    error = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                    box.Close();
+                }, box => box.GetType().Name == "MessageBoxForm");
+                Find<SimpleButton>(form, button).PerformClick();
+                form.Close();
+            });
+            host.Click("telteZo.Admin.ShapeDimensions-1");
+            return error;
+        }
+
+        [Fact]
+        public void CopyingAllDimensionsWithAClearedFieldShowsTheCopyError()
+        {
+            Assert.Equal("CopyButton_Error", CopyWithClearedX("CopyButton"));
+        }
+
+        [Fact]
+        public void CopyingAClearedFieldShowsTheCopyError()
+        {
+            Assert.Equal("CopyButton_Error", CopyWithClearedX("XPtCopyButton"));
+        }
+
         private static IEnumerable<string> Paths(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes, string parent)
         {
             return nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().SelectMany(n =>

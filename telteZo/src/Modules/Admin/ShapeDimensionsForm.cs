@@ -247,14 +247,6 @@ namespace telteZo.Modules.Admin
 
         private void CopyButton_Click(object sender, EventArgs e)
         {
-            // Parses with the current culture, since the editors show the user's decimal
-            // separator, but writes with the invariant culture so the attribute string always uses
-            // a dot. float.Parse throws on an empty field.
-            string x = float.Parse(XPt.Text).ToString(CultureInfo.InvariantCulture);
-            string y = float.Parse(YPt.Text).ToString(CultureInfo.InvariantCulture);
-            string w = float.Parse(WidthPt.Text).ToString(CultureInfo.InvariantCulture);
-            string h = float.Parse(HeightPt.Text).ToString(CultureInfo.InvariantCulture);
-
             string vRef;
             string hRef;
 
@@ -276,8 +268,17 @@ namespace telteZo.Modules.Admin
 
             try
             {
+                // Parses with the current culture, since the editors show the user's decimal
+                // separator, but writes with the invariant culture so the attribute string always
+                // uses a dot. float.Parse throws on an empty field.
+                string x = float.Parse(XPt.Text).ToString(CultureInfo.InvariantCulture);
+                string y = float.Parse(YPt.Text).ToString(CultureInfo.InvariantCulture);
+                string w = float.Parse(WidthPt.Text).ToString(CultureInfo.InvariantCulture);
+                string h = float.Parse(HeightPt.Text).ToString(CultureInfo.InvariantCulture);
+
                 // Produces, for example, left="100" top="20" width="50" height="30". The clipboard
-                // can be held by another process, so a failure is reported instead of thrown.
+                // can be held by another process; that failure and an empty field are reported
+                // instead of thrown.
                 Clipboard.SetText(string.Format("{4}=\"{0}\" {5}=\"{1}\" width=\"{2}\" height=\"{3}\"", x, y, w, h, hRef, vRef));
                 UiHelpers.ShowInformation(resources.GetString("CopyButton_Success"), FormLocation.NearCursor, false);
             }
@@ -553,10 +554,9 @@ namespace telteZo.Modules.Admin
         /// </summary>
         private void CopyValue(Control edit)
         {
-            string s = float.Parse(edit.Text).ToString(CultureInfo.InvariantCulture);
-
             try
             {
+                string s = float.Parse(edit.Text).ToString(CultureInfo.InvariantCulture);
                 Clipboard.SetText(s);
             }
             catch
