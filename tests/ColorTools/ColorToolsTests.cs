@@ -222,6 +222,30 @@ namespace Tests.ColorTools
         }
 
         [Fact]
+        public void ColourByValueOffersThePaletteOfTheDecksStyle()
+        {
+            TestStyle.Install(host.App, ("ColorPalette.xml", System.Text.Encoding.UTF8.GetBytes("<rendavo><palette columns=\"10\"><group name=\"G\" rows=\"1\" columns=\"10\"><color rgb=\"#00FF00\"/></group></palette></rendavo>")));
+            try
+            {
+                var slide = NewSlide();
+                slide.Parent.Tags.Add(telteZo.Styles.StyleManager.STYLE_TAG, "Test");
+                Box(slide, "10", 100).Select();
+                string[] colours = null;
+                AddInHost.WhenFormOpens<ConditionalFormatting>(form =>
+                {
+                    colours = Field<ColorComboBoxEdit>(form, "StartColorEdit").Properties.Items.Cast<ColorItem>().Where(c => !c.ColorPicker).Select(c => c.XmlValue).ToArray();
+                    form.Close();
+                });
+                host.Click("telteZo.ColorTools.ConditionalFormatting-1");
+                Assert.Equal(new[] { "#00ff00" }, colours);
+            }
+            finally
+            {
+                TestStyle.Remove();
+            }
+        }
+
+        [Fact]
         public void TheEyedropperFillsWithThePixelItReads()
         {
             var shape = Selected(NewSlide());

@@ -102,6 +102,8 @@ namespace telteZo.Modules.ColorTools
             numberStyles = NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands;
             tc = new TextComparer();
 
+            // The style must be loaded before the colour lists are filled from its palette.
+            style = StyleManager.GetStyle(false);
             PopulateColorEdit();
             PopulateRuleEdit();
 
@@ -155,11 +157,9 @@ namespace telteZo.Modules.ColorTools
 
             #endregion Adjust widths
 
-            // The style must be loaded before PopulateValuesGrid and the colour lists are used.
-            // The later calls also depend on each other: the range combos and
+            // These calls depend on each other: the range combos and
             // ProporationalOrDiscreteEnable index into valueItems, so PopulateValuesGrid must run
             // first.
-            style = StyleManager.GetStyle(false);
             PopulateValuesGrid();
             GetFontColorsFromSelectedShapes();
             PopulateAutomaticGradientValues();
@@ -607,7 +607,7 @@ namespace telteZo.Modules.ColorTools
                         {
                             UiHelpers.LogError(ex);
                             UiHelpers.LogError(xmlElementColor.OuterXml);
-                            UiHelpers.LogError("Style: " + style.Name + " (" + style.Id + ")");
+                            UiHelpers.LogError("Style: " + style?.Name + " (" + style?.Id + ")");
                         }
 
                         first = false;
