@@ -69,6 +69,42 @@ namespace Tests.ImageWizard
             Assert.Equal("Local images", host.AddIn.GetLabel(new AddInHost.RibbonControl("telteZo.ImageWizard.ShowImageWizard-1", "Local", null)));
         }
 
+        [Fact]
+        public void ATileMadeFromAFinishedDownloadShowsItsFile()
+        {
+            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "ImageWizard.xml"), "<rendavo><sites><site url=\"http://127.0.0.1:9/\" name=\"Local\" label=\"Local images\"/></sites></rendavo>");
+            var image = Path.Combine(ProgramFolder.Root, "b.svg");
+            File.WriteAllText(image, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"40\" height=\"20\"><rect width=\"40\" height=\"20\" fill=\"red\"/></svg>");
+            var pres = host.App.Presentations.Add();
+            pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]).Select();
+            string downloaded = null, shown = null;
+            AddInHost.WhenFormOpens<ImageWizardForm>(form =>
+            {
+                // Once the page is ready the image is downloaded, and a tile is made from the
+                // finished download; the form is then closed, its download discarded.
+                var steps = new Timer { Interval = 50 };
+                steps.Tick += (s, e) =>
+                {
+                    var web = All(form).OfType<WebView2>().FirstOrDefault();
+                    if (web?.CoreWebView2 == null)
+                        return;
+                    steps.Dispose();
+                    Microsoft.Web.WebView2.Core.CoreWebView2DownloadOperation finished = null;
+                    web.CoreWebView2.DownloadStarting += (_, d) => finished = d.DownloadOperation;
+                    web.CoreWebView2.Navigate(new Uri(image).AbsoluteUri);
+                    downloaded = finished.ResultFilePath;
+                    using (var tile = new ImageWizardDownload(finished))
+                        shown = tile.FilePath;
+                    AddInHost.WhenFormOpens<telteZo.Forms.Message>(question => question.DialogResult = DialogResult.Yes);
+                    form.Close();
+                };
+                steps.Start();
+            });
+            host.Click("telteZo.ImageWizard.ShowImageWizard-1", "Local");
+            Assert.EndsWith(".svg", downloaded);
+            Assert.Equal(downloaded, shown);
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> All(Control control)
         {
             foreach (Control child in control.Controls)

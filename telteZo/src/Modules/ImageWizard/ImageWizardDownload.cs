@@ -100,8 +100,8 @@ namespace telteZo.Modules.ImageWizard {
 		}
 		public ImageWizardDownload( CoreWebView2DownloadOperation item )
 			: this() {
-			this.DownloadOperation = item;
 			FilePath = item.ResultFilePath;
+			this.DownloadOperation = item;
 		}
 		public ImageWizardDownload( string filePath )
 			: this() {
