@@ -1381,7 +1381,7 @@ namespace telteZo.Modules.ColorTools
                         {
                             UiHelpers.LogError(ex);
                             UiHelpers.LogError(xColor.OuterXml);
-                            UiHelpers.LogError($"Style: {this.style.Name} ({this.style.Id})");
+                            UiHelpers.LogError($"Style: {this.style?.Name} ({this.style?.Id})");
                         }
 
                         // This runs even when a color throws, so a failed first color still keeps
