@@ -30,10 +30,7 @@ namespace Tests.ImageWizard
         [Fact]
         public void ADownloadedImageIsInsertedOnTheSlide()
         {
-            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "ImageWizard.xml"), "<rendavo><sites><site url=\"http://127.0.0.1:9/\" name=\"Local\" label=\"Local images\"/></sites></rendavo>");
-            // An SVG: Mono's GDI+ can't open the program's '\' paths, the SVG library reads them.
-            var image = Path.Combine(ProgramFolder.Root, "a.svg");
-            File.WriteAllText(image, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"40\" height=\"20\"><rect width=\"40\" height=\"20\" fill=\"red\"/></svg>");
+            var image = LocalSiteWithImage("a.svg");
             var pres = host.App.Presentations.Add();
             var slide = pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]);
             host.App.ActiveWindow.View.GotoSlide(1);
@@ -72,9 +69,7 @@ namespace Tests.ImageWizard
         [Fact]
         public void ATileMadeFromAFinishedDownloadShowsItsFile()
         {
-            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "ImageWizard.xml"), "<rendavo><sites><site url=\"http://127.0.0.1:9/\" name=\"Local\" label=\"Local images\"/></sites></rendavo>");
-            var image = Path.Combine(ProgramFolder.Root, "b.svg");
-            File.WriteAllText(image, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"40\" height=\"20\"><rect width=\"40\" height=\"20\" fill=\"red\"/></svg>");
+            var image = LocalSiteWithImage("b.svg");
             var pres = host.App.Presentations.Add();
             pres.Slides.AddSlide(1, pres.SlideMaster.CustomLayouts[1]).Select();
             string downloaded = null, shown = null;
@@ -103,6 +98,19 @@ namespace Tests.ImageWizard
             host.Click("telteZo.ImageWizard.ShowImageWizard-1", "Local");
             Assert.EndsWith(".svg", downloaded);
             Assert.Equal(downloaded, shown);
+        }
+
+        /// <summary>
+        /// Offers the site "Local" in the image wizard and writes an image of that name for the
+        /// user to browse to; returns its path.
+        /// </summary>
+        private static string LocalSiteWithImage(string name)
+        {
+            File.WriteAllText(Path.Combine(ProgramFolder.Customization, "ImageWizard.xml"), "<rendavo><sites><site url=\"http://127.0.0.1:9/\" name=\"Local\" label=\"Local images\"/></sites></rendavo>");
+            // An SVG: Mono's GDI+ can't open the program's '\' paths, the SVG library reads them.
+            var image = Path.Combine(ProgramFolder.Root, name);
+            File.WriteAllText(image, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"40\" height=\"20\"><rect width=\"40\" height=\"20\" fill=\"red\"/></svg>");
+            return image;
         }
 
         private static System.Collections.Generic.IEnumerable<Control> All(Control control)

@@ -151,6 +151,12 @@ namespace Tests.WaterfallWizard
             typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Overlay, new object[] { new MouseEventArgs(button, 1, client.X, client.Y, 0) });
         }
 
+        /// <summary>Opens the axis menu by a right click just right of the value axis, halfway down.</summary>
+        private void RightClickValueAxis(Shape shape, Axis axis)
+        {
+            ClickChart(shape, axis.Left + axis.Width + 3, shape.Chart.ChartArea.Top + axis.Top + axis.Height / 2, MouseButtons.Right);
+        }
+
         /// <summary>A click on the middle of point index of a chart series.</summary>
         private void ClickPoint(Shape shape, int series, int index, MouseButtons button = MouseButtons.Left)
         {
@@ -455,7 +461,7 @@ namespace Tests.WaterfallWizard
             Axis axis = shape.Chart.Axes(XlAxisType.xlValue);
             axis.HasMinorGridlines = false;
             shape.Select();
-            ClickChart(shape, axis.Left + axis.Width + 3, shape.Chart.ChartArea.Top + axis.Top + axis.Height / 2, MouseButtons.Right);
+            RightClickValueAxis(shape, axis);
             ClickSubmenu("AxisMenuMajorTickMark", "Cross", "axisContextMenu");
             Assert.Equal(XlTickMark.xlTickMarkCross, axis.MajorTickMark);
         }
@@ -465,7 +471,7 @@ namespace Tests.WaterfallWizard
         {
             var shape = Build();
             Axis axis = shape.Chart.Axes(XlAxisType.xlValue);
-            ClickChart(shape, axis.Left + axis.Width + 3, shape.Chart.ChartArea.Top + axis.Top + axis.Height / 2, MouseButtons.Right);
+            RightClickValueAxis(shape, axis);
             ClickMenu("axisContextMenu", "GridlinesMajor");
             Assert.Equal("1", WaterfallXml(shape).GetAttribute("gridlinesVerticalMayor"));
             Assert.Equal(MsoTriState.msoTrue, axis.MajorGridlines.Format.Line.Visible);
